@@ -1,0 +1,18 @@
+public class CheatButton : UnityEngine.MonoBehaviour {
+    public enum CheatType {
+        Invincible, // 무적
+	}
+	
+	public CheatType cheatType;
+	
+	void OnClick() {
+		switch(cheatType) {
+		case CheatType.Invincible:
+			UnityEngine.GameObject _player = UnityEngine.GameObject.FindGameObjectWithTag("Player");
+			_player.GetComponent<DamageInfo>().invincible = !_player.GetComponent<DamageInfo>().invincible;
+            break;
+        }
+
+        SendMessageUpwards("CloseDialog");
+	}
+}

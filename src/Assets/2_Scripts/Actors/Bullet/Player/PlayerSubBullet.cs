@@ -1,0 +1,95 @@
+using UnityEngine;
+
+public class BombPlayerSubBullet : PlayerSubBullet {
+	
+	public GameObject BombVisual;
+	bool isAreadyExplosion = false;
+	public float DestroyTime = 1f;
+	
+	public SplashDamageCheckPatern checkImpactType;
+	
+	void Start () {
+		base.Start();
+	}
+
+	public override void Move(){
+		DestroyTime = DestroyTime - Time.smoothDeltaTime;
+		if(DestroyTime < 0)
+		{
+			Explosion();
+		}
+		Vector3 pos = gameObject.transform.position;
+		pos += Dir * bulletSpeed * Time.smoothDeltaTime;
+		gameObject.transform.position = pos;
+		
+	}
+	
+	protected override void OnTriggerEnter(Collider other)
+	{
+		foreach(string collObjTag in m_CollBreakObjectTags)
+		{
+			if(other.gameObject.CompareTag(collObjTag))
+			{
+				return;
+			}
+		}
+		if(isAreadyExplosion == false){
+			
+			Explosion();
+			isAreadyExplosion = true;
+		}
+	}
+	
+	void Explosion(){
+		if(BombVisual != null)
+		{
+			GameObject BombV = Global.m_kSpawnPool.EnemySpawn (BombVisual.transform);
+			BombV.transform.position = gameObject.transform.position;
+			SplashDamageBullet splashBomb = BombV.GetComponent<SplashDamageBullet>();
+			if(null != splashBomb){
+				splashBomb.addDamage = damagePlus;
+				switch(checkImpactType)
+				{
+				case SplashDamageCheckPatern.PATERN_ENEMYTAG:
+					splashBomb.checkPatern = SplashDamageCheckPatern.PATERN_ENEMYTAG;
+					splashBomb._SplashDamageType = SplashDamageType.DAMAGE_TYPE_TEST;
+					splashBomb.splashDamage = damage;
+					splashBomb.radius = 1000.0f;
+					splashBomb.irregularity = 0.1f;
+					splashBomb.minDistance = 0.2f;
+					splashBomb.range = 2.0f;
+					splashBomb.explosionForce = 2.0f;
+					break;
+				case SplashDamageCheckPatern.PATERN_TEST:
+					splashBomb.checkPatern = SplashDamageCheckPatern.PATERN_TEST;
+					splashBomb._SplashDamageType = SplashDamageType.DAMAGE_TYPE_TEST;
+					splashBomb.splashDamage = 80;
+					splashBomb.radius = damage;
+					splashBomb.irregularity = 0.1f;
+					splashBomb.minDistance = 0.2f;
+					splashBomb.range = 2.0f;
+					splashBomb.explosionForce = 2.0f;
+					break;
+				case SplashDamageCheckPatern.PATERN_DEFAULT:
+					splashBomb.checkPatern = SplashDamageCheckPatern.PATERN_DEFAULT;
+					splashBomb._SplashDamageType = SplashDamageType.DAMAGE_TYPE_TEST;
+					splashBomb.splashDamage = damage;
+					splashBomb.irregularity = 0.1f;
+					splashBomb.minDistance = 0.2f;
+					splashBomb.range = 2.0f;
+					splashBomb.explosionForce = 2.0f;
+					break;
+				default:
+					return;
+				}
+			}
+		}
+		if(destroyEffect != null)
+		{
+			GameObject destroyEffectObj = Global.m_kSpawnPool.EnemySpawn (this.destroyEffect.transform);
+			destroyEffectObj.transform.position = gameObject.transform.position;
+			Destroy(destroyEffectObj, 0.5f);
+		}
+		Global.m_kSpawnPool.EnemyDespawn (gameObject);
+	}
+}

@@ -1,0 +1,93 @@
+using UnityEngine;
+
+public class TutorialMission_SupportBombingItem: TutorialMissionBase {
+	
+	public enum eState {
+		Init = 0,
+		PlayerChangeIdle,
+		SpawnTestItem,
+		DestroyItem,
+		END,
+		NUMBER
+	}
+	
+	private int m_getItemCount = 0;
+	public int m_targetItemCount = 0;
+	private eState m_eState;
+	
+	public int m_targetEnemyDestroy = 5;
+	private int m_countEnemyDestroy = 0;
+
+	private bool m_isTestEnemy = true;
+
+	public TutorialMission_SupportBombingItem() : base() {
+		
+	}
+	
+	public override void Action() {
+		base.Action();
+		
+		ChangeState( eState.PlayerChangeIdle );
+	}
+	
+	public override void Update() {
+		switch ( m_eState ) {
+		case eState.SpawnTestItem:
+			TutorialCmdHelper.TutorialInstance.PlayerBullet(false);
+			if ( m_isTestEnemy ) {
+				m_isTestEnemy = Global.GameInstance.SpawnTutorialAppear5();
+			}
+			break;
+		case eState.END:
+			MissionEnd();
+			break;
+		}
+	}
+	
+	public void ChangeState( eState state ) {
+		m_eState = state;
+		
+		switch ( m_eState ) {
+		case eState.PlayerChangeIdle:
+			Global.GameInstance.SpawnTutorialItem( new Vector3( 0, 0, 350f ), INGAME_ITEM_ID.BOMB_MISSILE);
+			TutorialCmdHelper.TutorialInstance.PlayerPosReset();
+			TutorialCmdHelper.TutorialInstance.PlayerControl(false);
+			TutorialCmdHelper.TutorialInstance.PlayerBullet(false);
+			TutorialCmdHelper.TutorialInstance.PlayerBoomReset();
+			TutorialCmdHelper.TutorialInstance.PlayerIsBoom(false);
+			CommonMessageBox.SingletonInstance.SendMsg( eMessage.MSG_TutorialHelp20, CommonMessageBox.MessageType.OK, OnResultMsgBoxBegin);
+			break;			
+			
+		case eState.SpawnTestItem:
+			m_getItemCount = 0;
+			ShowTooptip( eUIText.TUTORIAL_NOTICE_GET_BOMB, 5f);
+			TutorialCmdHelper.TutorialInstance.PlayerControl(true);
+			break;
+
+		case eState.DestroyItem:
+			TutorialCmdHelper.TutorialInstance.PlayerPosReset();
+			TutorialCmdHelper.TutorialInstance.PlayerControl(false);
+			TutorialCmdHelper.TutorialInstance.PlayerBullet(false);
+			CommonMessageBox.SingletonInstance.SendMsg( eMessage.MSG_TutorialHelp21, CommonMessageBox.MessageType.OK, OnResultMsgBoxComplete);
+			break;
+		}
+	}
+
+	public override void OnEnemyDestroy ()
+	{
+		if ( m_eState == eState.SpawnTestItem ) {
+			m_countEnemyDestroy++;
+			if ( m_countEnemyDestroy >= m_targetEnemyDestroy ) {
+				ChangeState( eState.DestroyItem );
+			}
+		}
+	}
+	
+	private void OnResultMsgBoxBegin(bool isYes) {
+		ChangeState( eState.SpawnTestItem );
+	}
+	
+	private void OnResultMsgBoxComplete(bool isYes) {
+		ChangeState( eState.END );
+	}
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class PartyInviteTimeChecker : MonoBehaviour {
+
+    CommunityEventHandler   eventHandler;
+    private UIButton        button;
+
+	void Start () {
+	}
+
+    private void Init()
+    {
+        eventHandler = gameObject.GetComponent<CommunityEventHandler>();
+        button = gameObject.GetComponentInChildren<UIButton>();
+    }
+
+    void Update()
+    {
+        if (null == eventHandler)
+        {
+            Init();
+        }
+
+        if (null == eventHandler)
+        {
+            return;
+        }
+
+
+        if (eventHandler.inviteInfo.EndDate != null)
+        {            
+            if (eventHandler.inviteInfo.EndDateTime < System.DateTime.Now)
+            {
+                button.isEnabled = false;
+            }
+
+            if (eventHandler.inviteInfo.EndDateTime >= System.DateTime.Now)
+            {
+                button.isEnabled = true;
+            }
+        }
+
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum GIFTBOX_REWARDTYPE
+{
+    Core,
+    Crystal,
+    StoreItem
+}

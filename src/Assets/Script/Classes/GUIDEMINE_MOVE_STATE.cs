@@ -1,0 +1,11 @@
+using UnityEngine;
+
+enum GUIDEMINE_MOVE_STATE
+{
+	None,
+	Start,
+	Move,
+	Wait,
+	Chase,
+	End,
+}

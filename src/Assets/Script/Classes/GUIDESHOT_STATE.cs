@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum GUIDESHOT_STATE
+{
+    Straight,
+    Guide,
+}

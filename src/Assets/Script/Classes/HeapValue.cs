@@ -1,0 +1,7 @@
+using UnityEngine;
+
+interface HeapValue<ValueType> where ValueType : struct
+{
+    ValueType key { get; set; }
+    byte[] value { get; set; }
+}

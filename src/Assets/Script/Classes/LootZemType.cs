@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum LootZemType
+{
+    Small,
+    Medium,
+    Large,
+    Huge
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum MOVE_TYPE
+{
+    Straight,
+	Curve,
+	Follow,
+	Stop
+}

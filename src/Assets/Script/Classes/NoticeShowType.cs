@@ -1,0 +1,6 @@
+public enum NoticeShowType
+{
+    Once,
+    Daily,
+    Always,
+}

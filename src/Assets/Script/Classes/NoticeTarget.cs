@@ -1,0 +1,6 @@
+public enum NoticeTarget
+{
+    All,
+    Android,
+    IOS,
+}

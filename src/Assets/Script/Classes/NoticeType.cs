@@ -1,0 +1,7 @@
+public enum NoticeType
+{
+    Text,
+    Image,
+    Event,
+    Update,
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum PARTS_TYPE
+{
+	Passive , 
+	Active
+}

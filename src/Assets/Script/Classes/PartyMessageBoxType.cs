@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum PartyMessageBoxType
+{
+    ConfirmPartyCreate,
+    ConfirmInviteMember,
+    ConFirmCancelInvite
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum PartyStatus
+{
+    Party,
+    MemberInvite,
+    MemberInviteList,
+    CaptainLoby,
+    MemberLoby,
+}

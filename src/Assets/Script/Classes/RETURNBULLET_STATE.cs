@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum RETURNBULLET_STATE
+{
+    Forward,
+    Stop,
+    Return,
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum SHOP_KIND
+{
+    StoreItem = 0,
+    Core,
+    Crystal,
+}

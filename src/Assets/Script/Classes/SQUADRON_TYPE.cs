@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public enum SQUADRON_TYPE
+{
+	Squadron0 = 0,
+	Squadron1,
+	Squadron2,
+	Squadron3,
+	Squadron4,
+	Squadron5,
+	Squadron6,
+	Squadron7,
+	Squadron8,
+	Squadron9,
+	Squadron10,
+	Squadron11,
+	Squadron12,
+	Squadron13,
+	Squadron14,
+	Squadron15,
+	Squadron16,
+	Squadron17,
+	Squadron18,
+	Squadron19,
+	Squadron20,
+	Squadron21,
+	Squadron22,
+	Squadron23,
+	Squadron24,
+	Squadron25,
+}

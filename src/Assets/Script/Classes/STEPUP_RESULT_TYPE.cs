@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum STEPUP_RESULT_TYPE
+{
+    None,
+    Lock,//Lock
+    Remove,//Remove
+    Reset//Reset
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum STEPUP_TYPE
+{
+    None,
+    PowerUp,
+    Transform
+}

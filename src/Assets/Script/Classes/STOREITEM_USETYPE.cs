@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum STOREITEM_USETYPE
+{
+    Auto,
+    Use
+}

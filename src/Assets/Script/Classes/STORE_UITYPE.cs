@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum STORE_UITYPE
+{
+    StoreItem,
+    CoreBuy,
+    StarBuy,
+    CrystalBuy,
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum SplashDamageCheckPatern
+{
+	Circle = 0,
+	Box,
+	Line,
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum SplashDamageType
+{
+	Once = 0,
+	Continuous,
+}

@@ -1,0 +1,7 @@
+public enum WAKE_UP_SENDER
+{
+    None,
+    GoldCubeTicket,
+    AllCubeTicket,
+    Cubes
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum WIPERLASERBULLET_STATE  
+{
+    Ready,
+    Fire,
+    Sweep,
+    End,
+}

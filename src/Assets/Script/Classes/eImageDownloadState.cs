@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum eImageDownloadState
+{
+	None = 0,
+	Downloading,
+	Complete,
+}

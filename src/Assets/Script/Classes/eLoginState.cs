@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum eLoginState
+{
+	None = 0,
+	LoggingIn,
+	LoggedIn,
+}

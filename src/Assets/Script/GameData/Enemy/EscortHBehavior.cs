@@ -1,0 +1,84 @@
+using UnityEngine;
+
+public class EscortHBehavior : EnemyBaseBehavior {
+	
+	private float m_Timer;
+	
+	public float MovementTime = 15.0f;
+	
+	bool m_bMovetoDisappeaerState = true;
+	
+	// Use this for initialization
+	public override void Start () {
+		
+		m_Timer = Time.time;
+		base.Start();
+	}
+	
+	// Update is called once per frame
+	public override void Update () {
+		base.Update();
+		
+		if( m_bMovetoDisappeaerState)
+		{
+			moveHandler.AngleRotate();
+			
+			if( Time.time -m_Timer > MovementTime)
+			{
+				moveHandler.SetbStateMove( true);
+				moveHandler.MoveToDisAppear();
+				m_bMovetoDisappeaerState = false;
+			}
+		}
+	}
+	
+	
+	public override void AfterSpawned ()
+	{
+		base.AfterSpawned();
+	}
+	public override void TransformAttackReady()
+	{
+		Invoke ( "FireReady", 0.0f);
+	}
+	public override void FireReady()
+	{
+		Invoke ( "FireRocket", 0.0f);
+	}
+	public override void FireRocket()
+	{
+		GuideMissileTargetToPlayer();
+	}
+	
+	public void GuideMissileTargetToPlayer()
+	{
+		for ( int i=0; i<missileCount; i++)
+		{
+			GameObject missileInstance = Global.Instance.EnemySpawn(enemyMissileArray[0].transform);
+			missileInstance.transform.position = new Vector3 ( enemyMissileFiringPosition.transform.position.x, 0.0f, enemyMissileFiringPosition.transform.position.z);
+			
+			Vector3 posToTarget;
+			
+			GameObject playerObj = GameObject.FindGameObjectWithTag("Player");
+			if( playerObj == null)
+			{
+				return;
+			}
+
+			posToTarget = playerObj.transform.position - transform.position; 
+			Quaternion targetRotation = Quaternion.LookRotation( posToTarget );
+			missileInstance.transform.eulerAngles = new Vector3( 0f, targetRotation.eulerAngles.y + i*30, 0f);
+			
+			missileInstance.GetComponent<DamageInfo>().damageType = 1;
+			
+			missileInstance.BroadcastMessage( "AfterSpawned");			
+		}
+		
+		PlayAnim( AnimationSet.Attack_ReadyBack);
+	}
+	
+	public override void MoveToDisappearPos()
+	{
+		base.MoveToDisappearPos();
+	}
+}

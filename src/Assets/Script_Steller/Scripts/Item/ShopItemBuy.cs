@@ -1,0 +1,174 @@
+using UnityEngine;
+
+using System;
+using Object = UnityEngine.Object;
+
+public class ShopItemBuy : MonoBehaviour
+{
+    public GameObject m_Page;
+    private CommonMessageBox m_MegBox = null;
+
+    private ShopItemInfo m_SelectItemInfo;
+
+    // Use this for initialization
+    void Start()
+    {
+        GameObject obj = Global.Ins.GetChild_AtLobby("CommonMessageBox");
+        if (null != obj)
+        {
+            m_MegBox = obj.GetComponent<CommonMessageBox>();
+        }
+
+        //캡션
+        GameObject label = Global.Ins.GetChild(this.gameObject, "Label");
+        if (null != label)
+        {
+            UILabel _Label = label.GetComponent<UILabel>();
+            if (null != _Label)
+            {
+                QDataUIText data = GaldeVioDataMgr.Get.FindUIText(eUIText.Text_151);
+                if(data != null)
+                    _Label.text = data.Context;
+            }
+        }
+    }
+
+    void OnClick()
+    {
+        //라디오버튼
+        UICheckbox[] arrRadio = m_Page.GetComponentsInChildren<UICheckbox>();
+        foreach (UICheckbox recCheckBox in arrRadio)
+        {
+            if ( null != recCheckBox)
+            {
+                if( recCheckBox.isChecked)
+                {
+                    buy_item(recCheckBox.gameObject);
+                    break;
+                }
+            }
+        }
+    }
+
+    void buy_item(GameObject select_obj)
+    {
+        m_SelectItemInfo = select_obj.GetComponent<ShopItemInfo>();
+
+        if (null == m_SelectItemInfo)
+        {
+            Debug.LogError("ShopItemInfo is null.");
+            return;
+        }        
+
+        PlayerInfo m_Player = Global.PlayerInfo;
+        QDataMessage recMessage = null;
+
+        //크리스탈로 하는 구매
+        if (m_SelectItemInfo.buy_type == STORE_UITYPE.CrystalBuy)
+        {
+            QDataBilling rec_billing = GaldeVioDataMgr.Get.FindBilling(m_SelectItemInfo.item_index);
+            
+            if (rec_billing != null)
+            {
+                if (m_Player.Crystal + rec_billing.Cash > 9999 )
+                {
+                    recMessage = GaldeVioDataMgr.Get.FindMessage(39); 
+                    m_MegBox.SendMsg(recMessage.Context, CommonMessageBox.MessageType.MSG_OK, null);
+                    return;
+                }
+
+                int iCash = rec_billing.Cash;
+
+                //세일중이면
+                SaleInfo info = Global.PlayerInfo.Inventory.Find_Sale_Info(Inventory.SALE_CATEGORY.CRYSTAL, m_SelectItemInfo.item_index);
+                if (info != null)
+                {
+                    iCash = rec_billing.sale_count[info.index];
+                }
+
+                recMessage = GaldeVioDataMgr.Get.FindMessage(21);
+                string sMessage = string.Format(recMessage.Context, iCash.ToString());
+                m_MegBox.SendMsg(sMessage, CommonMessageBox.MessageType.MSG_OKCANCEL, RecvFuncBilling);
+            }
+        }
+        else
+        {
+            QDataStore storeData = GaldeVioDataMgr.Get.FindStoreData(m_SelectItemInfo.item_index);
+            if (storeData != null)
+            {
+                REQ_BUY_ITEM req_buy_item = new REQ_BUY_ITEM();
+                req_buy_item.accesstoken = Global.LoginInfo.AccessToken;
+                req_buy_item.userid = m_Player.UserID;
+                req_buy_item.store_item = m_SelectItemInfo.item_index.ToString();
+
+                switch (m_SelectItemInfo.buy_type)
+                {
+                    case STORE_UITYPE.CoreBuy:
+                        QUseNetworkHelper.Ins.SendBuyCoreItem(req_buy_item);
+                        break;
+                    case STORE_UITYPE.StarBuy:
+                        QUseNetworkHelper.Ins.SendBuyStarItem(req_buy_item);
+                        break;
+                    default:
+                        break;
+                }
+
+                
+            }
+        }       
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    private void RecvFuncDisableBuy(bool isOk)
+    {
+        if (isOk == true)
+        {
+            QDataStore storeData = GaldeVioDataMgr.Get.FindStoreData(m_SelectItemInfo.item_index);
+            if (storeData != null)
+            {
+                GameObject obj = GameObject.FindWithTag("UI_CommonBottomMenu");
+                if (obj != (GameObject)null)
+                {
+                    CommonBottomMenu menu = obj.GetComponent<CommonBottomMenu>();
+                    if (menu != (CommonBottomMenu)null)
+                    {
+                        if (storeData.Buy_type == BUY_TYPE.Core)
+                        {
+                            menu.OnClickEvent(CommonBottomMenu.EventType.Back);
+                        }
+                        else if (storeData.Buy_type == BUY_TYPE.Crystal)
+                        {
+                            menu.OnClickEvent(CommonBottomMenu.EventType.Buy);
+                        }
+                    }
+                }                
+            }
+        }
+    }
+
+    private void RecvFuncBilling(bool isOk)
+    {
+        if (isOk == true)
+        {
+            if (Application.platform == RuntimePlatform.WindowsEditor )
+            {
+                return;
+            }
+
+            //결제한 아이템
+            Global.ShopInfo.BuyItemIndex = m_SelectItemInfo.item_index;
+
+            QDataBilling rec_billing = GaldeVioDataMgr.Get.FindBilling(m_SelectItemInfo.item_index);
+            if (rec_billing != null)
+            {
+                WaitNetworkMgr.Ins.Show("Payment", true);
+                Google_Billing.purchaseProduct(rec_billing.ProductID);
+            }
+        }
+    }
+}

@@ -1,0 +1,347 @@
+using UnityEngine;
+using System.Collections;
+public class BossMoveGatlingShotSkill : MonoBehaviour {
+	
+	private enum MoveGatlingState {
+		NON_SKILL,
+		MOVE_PARTS,
+		FIRE_SHOT,
+		RETURN_PARTS,
+		DELETE_OBJECT
+	}
+	
+	private MoveGatlingState oState;
+	private BossSkillManager.sBossPartsInfo[] tParts;
+	private QDataBossSkill tData;
+	private GameObject parentObj;
+	private MoveGatlingState oNextState;
+	
+	GameObject[] spawnParticle = new GameObject[2];
+	public GameObject prefabBullet;
+	public GameObject prefabParticle;
+	private Vector3 vecMove;
+	private float moveSpeed = 100f;
+	private float[] originPosX;
+	private bool rMoveParts;
+	private Transform orignParent;
+	private Vector3 vecOrigin;
+	private DamageInfo damageInfo;
+	private int shotCount;
+	
+	private Bounds boundPossible;
+	
+	
+	void Start ()
+	{
+		
+	}
+	
+	public void Init(int SkillID, GameObject parentObj, ArrayList parentObjList)
+	{
+		tData = GaldeVioDataMgr.Get.FindBossSkillData(SkillID);
+		this.parentObj = parentObj;
+		
+		tParts = new BossSkillManager.sBossPartsInfo[parentObjList.Count];
+		damageInfo = this.parentObj.GetComponent<DamageInfo>();
+		
+		boundPossible = Global.Stage.GetBound();
+		boundPossible.max = new Vector3(boundPossible.max.x - 40f,boundPossible.max.y,boundPossible.max.z);
+		boundPossible.min = new Vector3(boundPossible.min.x + 40f,boundPossible.min.y,boundPossible.min.z);
+		originPosX = new float[parentObjList.Count];
+		
+		for(int i = 0; i < parentObjList.Count; i ++)
+		{
+			tParts[i] = (BossSkillManager.sBossPartsInfo)parentObjList[i];
+			originPosX[i] = tParts[i].bObject.transform.position.x;
+		}
+		
+		if (this.parentObj.transform.position.x < 0f)
+		{
+			vecMove = new Vector3(1f, 0f, 0f);
+		}
+		else
+		{
+			vecMove = new Vector3(-1f, 0f, 0f);
+		}
+		
+		for (int i = 0 ; i < tParts.Length ; i ++)
+		{
+			if (false == tParts[i].isBreaked)
+			{
+				orignParent = tParts[i].bObject.transform.parent;
+				break;
+			}
+		}
+		
+		if (tParts[0].isBreaked && tParts[1].isBreaked)
+		{
+			Destroy(gameObject);
+		}
+		
+		ChangeState(MoveGatlingState.MOVE_PARTS);
+		
+		SkillAction();
+	}
+	
+	void Update ()
+	{
+		if(rMoveParts)
+		{			
+			MoveParts();
+			CheckBound();
+		}
+		
+		CheckBossDestroy();
+	}
+	
+	private void ChangeState(MoveGatlingState state)
+	{
+		oState = state;
+	}
+	//so trick so care with it!
+	private void ChangeNextStateToAction()
+	{
+		oState = oNextState;
+		SkillAction();
+	}
+	
+	private void SkillAction()
+	{
+		switch(oState)
+		{
+		case MoveGatlingState.NON_SKILL:
+			
+			break;
+		case MoveGatlingState.MOVE_PARTS:			
+			SpawnParticle();
+			vecOrigin = parentObj.gameObject.transform.position;
+			
+			for(int i = 0; i < tParts.Length; i ++)
+			{				
+				tParts[i].bObject.transform.parent = null;
+			}	
+			rMoveParts = true;	
+			
+			
+			oNextState = MoveGatlingState.FIRE_SHOT;
+			Invoke("ChangeNextStateToAction", 1.5f);
+			break;
+		case MoveGatlingState.FIRE_SHOT:
+			InvokeRepeating("GatlingShot", tData.UseDelay * 0.01f, tData.UseDelay * 0.01f);
+			
+			oNextState = MoveGatlingState.RETURN_PARTS;
+			Invoke("ChangeNextStateToAction", (tData.SkillTime - 350) * 0.01f);
+			break;
+		case MoveGatlingState.RETURN_PARTS:
+			BossAttackBehavior rAtckBehavior = parentObj.GetComponent<BossAttackBehavior>();
+			
+			if(null != rAtckBehavior)
+				rAtckBehavior.SetMove(false);
+			
+			ReturnParts(parentObj, vecOrigin.x);
+			rMoveParts = false;
+			
+			CancelInvoke("GatlingShot");
+			for(int i = 0; i < tParts.Length; i ++)
+			{	
+				ReturnParts(tParts[i].bObject, originPosX[i]);
+			}
+			oNextState = MoveGatlingState.DELETE_OBJECT;
+			Invoke("ChangeNextStateToAction", 1.5f);
+			break;
+		case MoveGatlingState.DELETE_OBJECT:
+			for(int i = 0; i < tParts.Length; i ++)
+			{
+				if(null == tParts[i].bObject.transform.parent)
+				{
+					tParts[i].bObject.transform.parent = orignParent;
+				}
+			}
+
+			BossAttackBehavior rEndBehavior = parentObj.GetComponent<BossAttackBehavior>();
+			
+			if(null != rEndBehavior)
+				rEndBehavior.SetMove(true);
+
+			Destroy(gameObject);			
+			break;
+		}
+	}
+	
+	private void SpawnParticle()
+	{
+		if(!tParts[0].isBreaked || !tParts[1].isBreaked)
+		{
+			GameObject act = QSoundMgr.Get.Play("Sound/Sound/MoveGatling_Obj", false);
+		}
+
+		for(int i = 0; i < tParts.Length; i ++)
+		{
+			if(false == tParts[i].isBreaked)
+			{
+				if(null != prefabParticle)
+				{
+					GameObject particle;
+					particle = Global.Spawn.Spawn( prefabParticle.transform );
+					particle.transform.position = new Vector3(tParts[i].bObject.transform.position.x, 100, tParts[i].bObject.transform.position.z);	
+					particle.transform.parent = tParts[i].bObject.transform;
+					
+					spawnParticle[i] = particle;				
+				}
+			}			
+		}
+		
+		if(null != spawnParticle[0] || null != spawnParticle[1])
+		{
+			Invoke("DespawnParticle", 1.5f);
+		}
+	}	
+	
+	private void DespawnParticle()
+	{
+		for(int i = 0; i < tParts.Length; i ++)
+		{
+			if(null != spawnParticle[i])
+			{
+				Global.Spawn.Despawn(spawnParticle[i]);
+				
+				spawnParticle[i] = null;
+			}
+		}
+	}	
+	
+	private void GatlingShot()
+	{
+		Shot();
+	}
+	private void Shot()
+	{
+		for(int i = 0; i < tParts.Length; i ++)
+		{
+			if(tParts[i].bObject.active && false == tParts[i].isBreaked)
+			{
+				MissileBullet bullet = Global.Spawn.EnemySpawn(prefabBullet.transform).GetComponent<MissileBullet>();
+				bullet.lfSpeed = tData.BulletSpeed;
+				bullet.vReverse = new Vector3(0, 0, -1);
+				int shotPos = i + tData.ShotPoint;
+				string strShotPos = "ShotPos" + shotPos.ToString();
+				GameObject shotObject = Global.obj.GetChild(tParts[i].bObject,strShotPos);
+				bullet.transform.position = new Vector3(shotObject.transform.position.x, 0, shotObject.transform.position.z);
+
+				DamageInfo _damageInfo = bullet.GetComponent<DamageInfo>();
+				if(null != _damageInfo)
+				{
+					_damageInfo.Damage = tData.Damage;
+				}
+			}
+		}
+		shotCount ++;
+		if(shotCount <= 3)
+		{
+			Invoke("Shot",0.1f);
+		}
+		else
+		{
+			shotCount = 0;
+		}
+	}
+	
+	private void MoveParts()
+	{
+		for(int i = 0; i < tParts.Length; i ++)
+		{
+			if(tParts[i].bObject.active && false == tParts[i].isBreaked)
+			{
+				Vector3 vecNextPos = tParts[i].bObject.transform.position;
+				vecNextPos +=  vecMove * (moveSpeed + tData.AddSpeed) * Time.smoothDeltaTime;
+				tParts[i].bObject.transform.position = vecNextPos;	
+			}
+		}
+	}
+	
+	private void ReturnParts(GameObject parts, float orignx)
+	{
+		if(null != parts)
+		{
+			if(parts.active)
+			{
+				Vector3 vecPosition = parts.transform.position;
+				vecPosition = new Vector3(orignx, 0, parts.transform.position.z);				
+			    Hashtable args = new Hashtable();    
+			    args["time"] = 0.5f;
+			    args["position"] = vecPosition;
+			    args["delay"] = 0f;
+			    args["easeType"] = "easeInOutQuad";
+			    iTween.MoveTo(parts, args);
+			}
+		}
+	}
+	
+	private void CheckBossDestroy()
+	{
+		if(0 != damageInfo.HP)
+		{
+			return ;
+		}
+		
+		for(int i = 0; i < tParts.Length ; i++)
+		{
+			if(null != tParts[i].bObject)
+			{
+				tParts[i].bObject.SetActiveRecursively(false);
+				Destroy(tParts[i].bObject);
+			}
+		}
+		
+		Destroy(gameObject);
+	}
+	private void CheckBound()
+	{
+		if(false == tParts[0].isBreaked)
+		{		
+			if(true == Global.obj.OutOfBound(boundPossible,tParts[0].bObject.transform.position))
+			{
+				tParts[0].bObject.transform.position = new Vector3(tParts[0].bObject.transform.position.x + 5.0f,0,
+														   tParts[0].bObject.transform.position.z);
+				vecMove *= -1f;
+				return ;
+			}
+		}
+		if(false == tParts[1].isBreaked)
+		{	
+			if(true == Global.obj.OutOfBound(boundPossible,tParts[1].bObject.transform.position))
+			{
+
+				tParts[1].bObject.transform.position = new Vector3(tParts[1].bObject.transform.position.x - 5.0f,0,
+														   tParts[1].bObject.transform.position.z);
+				vecMove *= -1f;
+				return ;
+			}
+		}
+		
+		if(tParts[0].isBreaked)
+		{
+			Vector3 vecNowPosition = tParts[1].bObject.transform.position;
+			if(vecNowPosition.x < originPosX[1] - 360.0f)
+			{
+				tParts[1].bObject.transform.position = new Vector3(tParts[1].bObject.transform.position.x + 5.0f,0,
+														   tParts[1].bObject.transform.position.z);
+				vecMove *= -1f;		
+				return ;
+			}
+		}
+		
+		if(tParts[1].isBreaked)
+		{
+			Vector3 vecNowPosition = tParts[0].bObject.transform.position;
+			if(vecNowPosition.x > originPosX[0] + 360.0f)
+			{
+				tParts[0].bObject.transform.position = new Vector3(tParts[0].bObject.transform.position.x - 5.0f,0,
+														   tParts[0].bObject.transform.position.z);
+				vecMove *= -1f;
+				return ;
+			}
+		}
+	}
+	
+}

@@ -1,0 +1,92 @@
+using UnityEngine;
+
+public class MissionSystemRewardType2 : MonoBehaviour 
+{
+    public UIPanel panel;
+    public UIDraggablePanel draggablePanel;
+    public UIGrid grid;
+
+    private void Start () 
+    {
+	
+	}
+	
+	private void Update () 
+    {
+	
+	}
+
+    private void UpdateGrid()
+    {
+        panel.Refresh();
+        draggablePanel.ResetPosition();
+        grid.Reposition();
+    }
+
+    public void Init(RES_MISSIONCONFIRM data)
+    {
+        int core = data.Core - Global.UserInfo.Core;
+        if (0 < core)
+        {
+            QDataUIText dataUIText = GaldeVioDataMgr.Get.FindUIText(eUIText.UI_TEXT_InformationText1);
+            AddItem("SHOP_POP_ICO_GOLD4", string.Format(dataUIText.Context, data.Core - Global.UserInfo.Core));
+        }
+        int crystal = data.Crystal - Global.UserInfo.Crystal;
+        if (0 < crystal)
+        {
+            QDataUIText dataUIText = GaldeVioDataMgr.Get.FindUIText(eUIText.UI_TEXT_InformationText2);
+            AddItem("NON_EFFECT_CRYSTAL", string.Format(dataUIText.Context, data.Crystal - Global.UserInfo.Crystal));
+        }
+        int star = data.Star - Global.UserInfo.GameTicket.Count;
+        if (0 < star)
+        {
+            QDataUIText dataUIText = GaldeVioDataMgr.Get.FindUIText(eUIText.UI_TEXT_InformationText3);
+            AddItem("SHOP_POP_ICO_STAR2", string.Format(dataUIText.Context, data.Star - Global.UserInfo.GameTicket.Count));
+        }
+        UpdateGrid();
+    }
+
+    private void AddItem(string spriteName, string context)
+    {
+        string path = "Prefabs/UI/MissionSystem/MissionRewardItem";
+        GameObject gameObject = Instantiate(Resources.Load(path, typeof(GameObject))) as GameObject;
+        if (null == gameObject)
+            return;
+        gameObject.transform.parent = grid.transform;
+        gameObject.transform.localPosition = new Vector3(0.0f, 0.0f, -1.0f);
+        gameObject.transform.localRotation = Quaternion.identity;
+        gameObject.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+
+        MissionSystemRewardItemInfo info = gameObject.GetComponent<MissionSystemRewardItemInfo>();
+        if(null == info)
+            return;
+        info.icoSprite.spriteName = spriteName;
+        info.contextLabel.text = context;
+    }
+
+    private string GetContext(RES_MISSIONCONFIRM data)
+    {
+        if (Global.UserInfo.Core != data.Core)
+        {
+            QDataUIText dataUIText = GaldeVioDataMgr.Get.FindUIText(eUIText.UI_TEXT_InformationText1);
+            if (dataUIText == null)
+                return string.Empty;
+            return string.Format(dataUIText.Context, data.Core - Global.UserInfo.Core);
+        }
+        if (Global.UserInfo.Crystal != data.Crystal)
+        {
+            QDataUIText dataUIText = GaldeVioDataMgr.Get.FindUIText(eUIText.UI_TEXT_InformationText2);
+            if (dataUIText == null)
+                return string.Empty;
+            return string.Format(dataUIText.Context, data.Crystal - Global.UserInfo.Crystal);
+        }
+        if (Global.UserInfo.GameTicket.Count != data.Star)
+        {
+            QDataUIText dataUIText = GaldeVioDataMgr.Get.FindUIText(eUIText.UI_TEXT_InformationText3);
+            if (dataUIText == null)
+                return string.Empty;
+            return string.Format(dataUIText.Context, data.Star - Global.UserInfo.GameTicket.Count);
+        }
+        return string.Empty;
+    }
+}

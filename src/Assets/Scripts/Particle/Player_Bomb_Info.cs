@@ -1,0 +1,270 @@
+using UnityEngine;
+
+public class PlayerBombInfo : MonoBehaviour
+{
+    public int _max_bp = 50;
+    public int _max_bpCharge = 2;
+    public int _bpCount;
+
+    PlayerInfo _player_info;
+    PlayerBehavior _player_behavior;
+    MainShipInfo _mainShip_info;
+
+    bool _isPlayerPlaying;
+    bool _is_bomb_charge = true;
+
+    public float Ratio
+    {
+        get
+        {
+            return (float)(_bpCount) / (float)(_max_bp);
+        }
+    }
+
+    public bool IsFull
+    {
+        get
+        {
+            return _bpCount >= _max_bp;
+        }
+    }
+
+    public int Bp
+    {
+        get
+        {
+            return _bpCount;
+        }
+        private set
+        {
+            _bpCount = Mathf.Min(value, _max_bp);
+        }
+    }
+
+    PlayerInfo _player_Info
+    {
+        get
+        {
+            return _player_info;
+        }
+
+        set
+        {
+            _player_info = value;
+        }
+    }
+
+    PlayerBehavior _player_Behavior
+    {
+        get
+        {
+            return _player_behavior;
+        }
+
+        set
+        {
+            _player_behavior = value;
+        }
+    }
+
+    MainShipInfo _mainShip_Info
+    {
+        get
+        {
+            return _mainShip_info;
+        }
+
+        set
+        {
+            _mainShip_info = value;
+        }
+    }
+
+    void Start()
+    {
+        _is_bomb_charge = true;
+        if (!Global.player_info.GameInfo.IsActive(STOREITEM_VALUETYPE.BombOn))
+        {
+            if (Global.player_info.GameInfo.OnBombChargeToStart != null)
+            {
+                Global.player_info.GameInfo.OnBombChargeToStart();
+            }
+            return;
+        }
+
+        initProperties();
+        applyAbilities();
+
+        if(Global.player_info.GameInfo != null)
+        {
+            Global.player_info.GameInfo.OnDied += OnPlayerDied;
+            Global.player_info.GameInfo.OnGameBegin += OnPlayerPlay;
+        }
+    }
+
+    void initProperties()
+    {
+        _player_Info = Global.player_info;
+        _mainShip_Info = _player_Info.GameInfo.CurrentMainShip;
+        _player_Behavior = GetComponent<PlayerBehavior>();
+    }
+
+    void applyAbilities()
+    {
+        AddBpPenalty();
+        _max_bpCharge = _mainShip_Info.PlaneSpec.ChargeBP;
+        Bp = 0;
+
+        if (_mainShip_Info.PlaneSpec.IsFullBPStart)
+        {
+            Bp = _max_bp;
+        }
+
+        GameObject _gauge_gameObject = Global.GameMgr.GetChild_AtMainGame("Bomb Gauge Charge");
+        if (_gauge_gameObject != null)
+        {
+            BoomGaugeCharge _boom_gauge_charge = _gauge_gameObject.GetComponent<BoomGaugeCharge>();
+            if (_boom_gauge_charge != null)
+            {
+                _boom_gauge_charge.ChangeBoomTimer(this.gameObject);
+            }
+        }
+    }
+
+    public void AddBpPenalty()
+    {
+        if (!Global.player_info.GameInfo.IsActive(STOREITEM_VALUETYPE.BombOn))
+        {
+            return;
+        }
+
+		_max_bp = _mainShip_Info.PlaneSpec.MaxBP - _mainShip_Info.PartsInfo.CmdPartsAbility.ReduceBP;
+
+		float add_rate;
+
+		if (Global.player_info.GameInfo != null) {
+			if (Global.player_info.GameInfo.InGamePartsInfo != null) {
+				add_rate = (Global.player_info.GameInfo.InGamePartsInfo.AddBombBpChargePenalty * 0.01f);
+				_max_bp += (int)(_max_bp * add_rate);
+				Debug.Log("Add Penalty Parts % :" + Global.player_info.GameInfo.InGamePartsInfo.AddBombBpChargePenalty + " = " + _max_bp);
+			}
+		}
+
+		if (SpawnEnemyMgr.instanceSpawnEnemyMgr == null)
+		{
+			return;
+		}
+		QDataStageLeveling _stage_leveling = SpawnEnemyMgr.instanceSpawnEnemyMgr.StageInfo.GetStageLevelingData();
+		if (_stage_leveling == null) return;
+		_max_bp = _max_bp + (int)(_max_bp * (_stage_leveling.PlayerBPCharge_Rate * 0.01f)) + _stage_leveling.PlayerBPCharge_Add;
+		Bp = _max_bp;
+
+        if(Global.player_info.GameInfo.OnBpMaxChanged != null)
+        {
+            Global.player_info.GameInfo.OnBpMaxChanged();
+        }
+    }
+
+    public void IncreaseBp(DamageInfo.DamageResult damageResult)
+    {
+        Increase(Mathf.Max(0, (int)damageResult._finalDamage));
+    }
+
+    bool _is_player_playing
+    {
+        get
+        {
+            return _isPlayerPlaying;
+        }
+
+        set
+        {
+            _isPlayerPlaying = value;
+        }
+    }
+
+    public bool IncreProgress
+    {
+        get
+        {
+            if (_is_bomb_charge)
+            {
+                return _is_player_playing && Global.player_info.GameInfo.Life > 0;
+            }
+            return _is_bomb_charge;
+        }
+        set
+        {
+            _is_bomb_charge = value;
+        }
+    }
+
+    public void Increase(int value)
+    {
+        if (IsFull || !IncreProgress)
+        {
+            return;
+        }
+
+        bool wasFull = IsFull;
+
+        _bpCount += value;
+
+		if(!wasFull)
+		{
+			if(IsFull)
+			{
+				QSoundMgr.instance_sound_mgr.Play("Sound/Sound/PlayerBoomReady_Obj", false);
+
+                if(Global.player_info.GameInfo.OnBombFull != null)
+                {
+                    Global.player_info.GameInfo.OnBombFull();
+                }
+			}
+		}
+
+        if (_bpCount > _max_bp)
+        {
+            _bpCount = _max_bp;
+        }
+    }
+
+    public void Reset()
+    {
+        _bpCount = 0;
+
+        if(Global.player_info.GameInfo.OnBombChargeReleased != null)
+        {
+            Global.player_info.GameInfo.OnBombChargeReleased();
+        }
+    }
+
+    public void ChargeFull()
+    {
+        if (Application.loadedLevelName == "TutorialGameScene")
+        {
+            _bpCount = _max_bp;
+
+            QSoundMgr.instance_sound_mgr.Play("Sound/Sound/PlayerBoomReady_Obj", false);
+
+            if(Global.player_info.GameInfo.OnBombFull != null)
+            {
+                Global.player_info.GameInfo.OnBombFull();
+            }
+        }
+        else
+        {
+            Increase(_max_bp);
+        }
+    }
+
+    void OnPlayerPlay()
+    {
+        _is_player_playing = true;
+    }
+
+    void OnPlayerDied()
+    {
+        _is_player_playing = false;
+    }
+}

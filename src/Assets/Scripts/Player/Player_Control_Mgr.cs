@@ -1,0 +1,70 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class PlayerControlMgr : MonoBehaviour
+{
+    public List<GameObject> AllPlayerShip;
+    GameObject _player_ship;
+
+    public GameObject PlayerShip
+    {
+        get
+        {
+            return _player_ship;
+        }
+        private set
+        {
+            _player_ship = value;
+        }
+    }
+
+    void Start()
+    {
+		Debug.Log("PlayerControllerAwake");
+
+        Debug.Log ("CreateMainShip");
+        GameObject go = CreateMainShip();
+		Debug.Log ("passed");
+
+        Global.player_info.GameInfo.OnContinue += ContinueGame;
+    }
+
+    GameObject CreateMainShip()
+    {
+        GameObject _player_ship_prefab;
+		Debug.Log(string.Format("PlayerInfo:{0}", Global.player_info));
+		Debug.Log(string.Format("GameInfo:{0}", Global.player_info.GameInfo));
+		Debug.Log(string.Format("CurrentMainShip:{0}", Global.player_info.GameInfo.CurrentMainShip));
+        MainShipInfo mainShipInfo = Global.player_info.GameInfo.CurrentMainShip;
+        _player_ship_prefab = AllPlayerShip.Find(go => go.GetComponent<PlayerBehavior>().PlaneColor == mainShipInfo.PlaneSpec.PlaneType);
+
+		Debug.Log(string.Format("playerShipPrefab:{0}", _player_ship_prefab));
+        PlayerShip = Instantiate(_player_ship_prefab) as GameObject;
+		Debug.Log(string.Format("playership:{0}",PlayerShip));
+		Debug.Log(string.Format("PlayerSpawnPos:{0}",GameObject.Find("PlayerSpawnPos")));
+        PlayerShip.transform.position = GameObject.Find ("PlayerSpawnPos").transform.position;
+
+		Debug.Log(string.Format("CurrentMainShip.Weapon:{0}", Global.player_info.GameInfo.CurrentMainShip.Weapon));
+		Debug.Log(string.Format("CurrentMainShip.Weapon.Id:{0}", Global.player_info.GameInfo.CurrentMainShip.Weapon.Id));
+		Debug.Log(PlayerShip.GetComponent<WeaponEquip>());
+        PlayerShip.GetComponent<WeaponEquip>().SelectedWeaponData = Global.player_info.GameInfo.CurrentMainShip.Weapon.Data;
+
+		Debug.Log(string.Format("SubWeaponEquip:{0}", PlayerShip.GetComponent<SubWeaponEquip>()));
+        PlayerShip.GetComponent<SubWeaponEquip>().SelectedWeaponData = Global.player_info.GameInfo.CurrentMainShip.Weapon.SubData;
+
+        return PlayerShip;
+    }
+
+    void ContinueGame()
+    {
+        Global.player_info.GameInfo.RemainLifeCount = 0;
+
+        GameObject _go = CreateMainShip();
+        BuffInfo avoidItemBuff = BuffInfo.AddBuff(_go, BuffInfo.Buff_Type.ItemShield);
+        avoidItemBuff.Duration = 4.0f;
+    }
+
+    void Update()
+    {
+	}
+}

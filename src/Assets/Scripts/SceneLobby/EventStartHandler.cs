@@ -1,0 +1,31 @@
+using UnityEngine;
+
+
+public class EventStartHandler : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+    void OnClick()
+    {
+        if (cmtMessageBox != null)
+        {
+            cmtMessageBox.SendMsg("dd?", CommonMessageBox.MessageType.OKCANCEL, Res);
+        }
+                
+    }
+
+    void Res(bool isOk)
+    {
+        Debug.Log("idOk" + isOk);
+    }
+
+    public CommonMessageBox cmtMessageBox;
+}

@@ -1,0 +1,37 @@
+/// @brief 즐겨찾기 UI En/Dis Event Handler
+using UnityEngine;
+
+public class Event_PlaneFavor : MonoBehaviour {
+    public GameObject FavorPanel;
+    private UICheckbox m_CheckBox;
+
+
+	// Use this for initialization
+	void Start () {
+        m_CheckBox = gameObject.GetComponent<UICheckbox>();
+        if(null == m_CheckBox)
+        {
+            Debug.LogError("check box null");
+        }
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+    void OnActivate(bool isOk)
+    {
+        if (HangarUIManager.Instance.UI_MODE != HangarUIManager.UI_PLANETYPE.MAIN)
+        {
+            m_CheckBox.isChecked = false;
+            return;
+        }
+
+        if (null != FavorPanel)
+        {
+            FavorPanel.GetComponent<FavorPanel>().ActiveFavorPanel = isOk;
+        }
+
+    }
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public class RequestResultEventHandler : MonoBehaviour {
+}

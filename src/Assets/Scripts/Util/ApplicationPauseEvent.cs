@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class ApplicationPauseEvent : MonoBehaviour
+{
+	void OnApplicationPause(bool focus) 
+	{
+		if( !focus )
+		{
+			KakaoManager.Instance.InitKakaoInfo();
+			WaitNetworkMgr.Instance.HideForce();
+		}
+	}
+}

@@ -1,0 +1,62 @@
+using UnityEngine;
+using LitJson;
+
+public class GuestLoginEventHandler : MonoBehaviour
+{
+	public CommonMessageBox _messageBox;
+
+	void OnEnable ()
+	{
+
+	}
+
+	void OnClick ()
+	{
+		Global.m_AuthenticationInfo.AccessToken = null;
+		Global.m_PlayerInfo.GameInfo = null;
+
+		GuestGameData data;
+
+		string strJsonData = DataSerializeMgr.GetString("GuestGameData");
+		if (string.IsNullOrEmpty(strJsonData))
+		{
+			data = new GuestGameData();
+			data.m_StartDatetTime = System.DateTime.Now;
+		}
+		else
+		{
+			data = JsonMapper.ToObject<GuestGameData>(strJsonData);
+		}
+
+		//마지막으로 처음 시작한 날이 수일 경우 초기화
+		if (data.m_StartDatetTime.Date != System.DateTime.Today.Date)
+		{
+			data.m_GuestLndacount = 0;
+			data.m_StartDatetTime = System.DateTime.Now;
+		}
+				
+		//하루에 기공할 수 있는 횟수를 넘겼을 경우
+		if (data.m_GuestLndacount >= 5)
+		{
+			if(_messageBox)
+			{
+				_messageBox.SendMsg(eMessage.MSG_LoginGuestMassage, CommonMessageBox.MessageType.OK, null );
+				return;
+			}
+		}
+	
+		data.m_GuestLndacount++;
+		DataSerializeMgr.SetString("GuestGameData", JsonMapper.ToJson(data));
+
+		GameObject loadingObject = GameObject.Find("UILoadingView");
+		UILoadingView loadingView = loadingObject != null ? loadingObject.GetComponent<UILoadingView>() : null;
+		if (loadingView != null)
+		{
+			loadingView.LoadingPop("MainGameScene");
+		}
+		else
+		{
+			Application.LoadLevel("MainGameScene");
+		}
+	}
+}

@@ -1,0 +1,70 @@
+using UnityEngine;
+
+public class TurtleBehavior : EnemyBaseBehavior
+{
+	public float SelfDestroyTime = 5f;
+
+	private void SelfDestroyTurtle()
+	{
+		GameObject gameObject = Global.GameSystem.ParticleSpawn(GetComponent<EnemyBehavior>().OwnerMonster.transform);
+		if (null != gameObject)
+		{
+			gameObject.transform.position = base.gameObject.transform.position;
+		}
+		Invoke("DespawnSelf", 0.3f);
+	}
+
+	public override void Start()
+	{
+		base.Start();
+		Invoke("SelfDestroyTurtle", SelfDestroyTime);
+	}
+
+	public override void Update()
+	{
+		floatingPattern.AngleRotate();
+		base.Update();
+	}
+
+	public override void AfterSpawned()
+	{
+		base.AfterSpawned();
+	}
+
+	public override void TransformAttackReady()
+	{
+		Invoke("FireReady", 0f);
+	}
+
+	public override void FireReady()
+	{
+		Invoke("FireRocket", 0f);
+	}
+
+	public override void FireRocket()
+	{
+		floatingPattern.AngleRotate();
+		MissileTargetToFixed();
+	}
+
+	public override void MoveToDisappearPos()
+	{
+		base.MoveToDisappearPos();
+	}
+
+	public override void MissileTargetToFixed()
+	{
+		float num = 360 / attackCount;
+		for (int i = 1; i <= attackCount; i++)
+		{
+			GameObject gameObject = Global.GameSystem.EnemySpawn(this.transforms[0].transform);
+			gameObject.transform.position = new Vector3(missilegen.transform.position.x, 0f, missilegen.transform.position.z);
+			missilegen.transform.Rotate(new Vector3(0f, 1f, 0f) * num);
+			Vector3 direction = missilegen.transform.forward;
+			gameObject.transform.rotation = Quaternion.AngleAxis(180f, Vector3.up);
+			gameObject.GetComponent<DamageInfo>().ChangeModeNum = 1;
+			gameObject.GetComponent<TurtleMissileBehavior>().FireRotationTurret(attackCount, direction);
+		}
+		missilegen.transform.Rotate(missilegen.forward);
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class LinePlayerSubBullet : MonoBehaviour
+{
+	// Use this for initialization
+	void Start()
+	{
+	}
+	
+	void Update()
+	{
+	}
+}

@@ -1,0 +1,55 @@
+using UnityEngine;
+
+public class MoveSideBeeLineTurtle : MoveBeeLine {
+	
+	private float m_RotatioZ;
+	
+	public MoveSideBeeLineTurtle(EnemyBaseBehavior Behavior):base(Behavior)
+	{
+		
+	}
+	void Start () {
+		
+	}
+	
+	void Update () {
+		
+	}
+	
+	public override void MoveToAppear()
+	{
+		m_EnemyBase.InvokeRepeating("EventFire",m_FireDelayTime,m_FireIntervalTime);
+		Quaternion aimLookAt = Quaternion.AngleAxis(180.0f, Vector3.up);
+		m_EnemyBase.gameObject.transform.rotation = aimLookAt;
+	}
+	
+	
+	public override void MoveToDisAppear()
+	{
+		
+	}
+	
+	
+	public override void SetDelayTime(int SpawnIndex)
+	{
+		m_EnemyBase.Invoke("EventFire",m_FireDelayTime);
+	}
+	public override void AngleRotate()
+	{
+		Vector3 curPos = m_AfterAppearPos;
+		Vector3 aimLook;
+		var player = GameObject.FindGameObjectWithTag("Player") ;
+		if ( null == player)
+			return;
+		
+		aimLook = player.transform.position - curPos;
+		aimLook.Normalize();
+		
+		Quaternion aimLookAt = Quaternion.LookRotation(aimLook, Vector3.up);
+		float currentY =aimLookAt.eulerAngles.y;
+
+		aimLookAt = Quaternion.AngleAxis(currentY, new Vector3(0,1,0));
+		m_EnemyBase.gameObject.transform.rotation = Quaternion.Slerp(m_EnemyBase.gameObject.transform.rotation, aimLookAt, Time.smoothDeltaTime * 1);
+	}
+
+}

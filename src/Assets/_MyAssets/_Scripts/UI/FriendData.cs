@@ -1,0 +1,115 @@
+using System;
+
+public class FriendData
+{
+	public string m_Key;
+
+	public string m_Name;
+
+	public int LeaderPlaneNo;
+
+	public int LeaderBulletLv;
+
+	public int LeaderBombLv;
+
+	public bool HasEnding;
+
+	public bool HasAccesory;
+
+	public bool HasColor;
+
+	public string OnlineTime;
+
+	public string LoginTime;
+
+	public string LogoutTime;
+
+	public eImageDownloadState ImageDownloadStatus;
+
+	public bool HasDownloadImage;
+
+	public UnityEngine.Texture2D Image;
+
+	public string ImageHash;
+
+	public WAKE_UP_STATUS WakeUpStatus;
+
+	public DateTime CreateDate;
+
+	public int ConnectedFlag;
+
+	public ItemData flightEffectItem;
+
+	public bool requestShopInfo;
+
+	private int m_RemainTime;
+
+	public DateTime mRemainTimeStart;
+
+	public string shotName
+	{
+		get
+		{
+			return SceneMaster.Instance.GetShortString(m_Name, 5);
+		}
+		set
+		{
+			m_Name = value;
+		}
+	}
+
+	public string shotName_330(UILabel label)
+	{
+		return RankTextUtil.TextSliceByWidth(label, m_Name, 330);
+	}
+
+	public string shotName_380(UILabel label)
+	{
+		return RankTextUtil.TextSliceByWidth(label, m_Name, 380);
+	}
+
+	public string shotName_220(UILabel label)
+	{
+		return RankTextUtil.TextSliceByWidth(label, m_Name, 220);
+	}
+
+	public int RemainTime
+	{
+		get
+		{
+			return m_RemainTime;
+		}
+		set
+		{
+			m_RemainTime = value;
+			mRemainTimeStart = DateTime.Now;
+		}
+	}
+
+	public DateTime RemainTimeEnd
+	{
+		get
+		{
+			DateTime result = mRemainTimeStart;
+			result = result.AddSeconds(m_RemainTime);
+			return result;
+		}
+	}
+
+	public ScoreData ScoreData
+	{
+		get
+		{
+			return SingletonMonoBehaviour<MainGameInfo>.Instance.GetScoreData(m_Key);
+		}
+	}
+
+	public bool isImageDownloadComplete()
+	{
+		if (ImageDownloadStatus == eImageDownloadState.DOWNLOADED)
+		{
+			return true;
+		}
+		return false;
+	}
+}

@@ -1,0 +1,377 @@
+using UnityEngine;
+
+public class PlayerBomb : MonoBehaviour 
+{
+	private GameObject player;
+	private PlayerBehavior playerBehavior;
+	private PlayerBombInfo playerBombInfo;
+
+	public GameObject bombEffectObj;
+	public GameObject bigBomb;
+	public GameObject bigBomb2;
+	public GameObject deformedBomb;
+	public GameObject deformedBomb_Trail;
+	public GameObject bombMtm;
+
+	private void Start()
+	{
+		player = GameObject.FindWithTag("Player");
+		if (null != player)
+		{
+			playerBehavior = player.GetComponent<PlayerBehavior>();
+		}
+
+		playerBombInfo = GetComponent<PlayerBombInfo>();
+	}
+
+	public void OnAirBombing()
+	{
+		player = GameObject.FindWithTag("Player");
+		if (null != player)
+		{
+			playerBehavior = player.GetComponent<PlayerBehavior>();
+		}
+		GameObject bombObj = null;
+
+		// 비행기 주변에 이펙트를 발생시킨다.
+		if (bombEffectObj)
+		{
+			bombObj = Global.m_PoolManager.GetObject(bombEffectObj, new Vector3(0f, 0f, 0f), Quaternion.identity);
+		}
+		if (null != bombObj)
+		{
+			if(null != player)
+			{
+				bombObj.transform.parent = player.transform;
+				bombObj.transform.localPosition = new Vector3(0f, 0f, 0f);
+			}
+		}
+
+		// 총알을 없앤다.
+		GameObject tempEnemyBullet;
+		if( null != deformedBomb )
+		{
+			tempEnemyBullet = Global.m_Vanish.EnemySpawn(deformedBomb.transform);
+			tempEnemyBullet.transform.position = Vector3.zero;
+		}
+
+		// 변형폭탄을 발생시킨다
+		GameObject bomb3;
+		DamageInfo dmgInfo;
+		if(null != deformedBomb_Trail)
+		{
+			bomb3 = Global.m_Vanish.EnemySpawn(deformedBomb_Trail.transform);
+			bomb3.transform.position = new Vector3(0f, 0f, 0f);
+			bomb3.transform.localPosition = new Vector3(0f, 0f, 0f);
+			dmgInfo = bomb3.GetComponentInChildren<DamageInfo>();
+
+			if (dmgInfo)
+			{
+				dmgInfo.m_Damage = Global.m_GameDataMgr.GameInfo.CurrentMainShip.mainInfo.BombPower;
+				Debug.Log(dmgInfo.m_Damage.ToString());
+				dmgInfo.m_DestroyDelayTime = 0f;
+			}
+		}
+
+		const float magneticDuration = 2f;
+		// 자신에게 자석버프를 부여한다.
+		// 자신에게 실드버프(결함) 부여
+		if (null != playerBehavior)
+		{
+			ClearBullet();
+			BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.BombMagnetic).duration = magneticDuration;
+			if(false == IsHasShieldBuff(magneticDuration))
+			{
+				BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.RiskShield).duration = magneticDuration;
+			}
+		}
+
+		// 일정시간 후에 날렸던 탄알이 돌아온다.
+		Global.m_GameDataMgr.GameInfo.isPlayerShot = false;
+		Invoke("OnRetrunEnemyShotBullet", magneticDuration);
+
+		if (Global.m_GameDataMgr.GameInfo.OnInGameInfoChanged != null)
+		{
+			Global.m_GameDataMgr.GameInfo.OnInGameInfoChanged();
+		}
+
+		// 사운드 출력
+		GameObject bgmPlayer = QSoundMgr.m_SFXSoundManager.Play("Sound/Sound/ItemBoom_Obj");
+	}
+
+	private bool IsHasShieldBuff(float duration)
+	{
+		bool bHasShield = false;
+
+		BuffInfo[] buffs = this.gameObject.GetComponents<BuffInfo>();
+		foreach (BuffInfo buff in buffs)
+		{
+			if (buff.m_Type == BuffInfo.Buff_Type.ItemShield || buff.m_Type == BuffInfo.Buff_Type.RiskShield || buff.m_Type == BuffInfo.Buff_Type.RiskControlShield)
+			{
+				bHasShield = true;
+				buff.CheckShieldBuff();
+				buff.duration = Mathf.Max(buff.duration, duration);
+				
+				break;
+			}
+		}
+
+		return bHasShield;
+	}
+
+	public void OnPlayerBomb()
+	{
+		if (false == playerBombInfo.isLoadOn ||
+			false == playerBombInfo.isBombButtonActive)
+		{
+			return;
+		}
+
+		playerBombInfo.Reset();
+		Global.m_GameDataMgr.GameInfo.useBombNum += 1;
+
+		// 원폭 폭탄
+		GameObject bombObj = null;
+		// 폭탄 주변에 이펙트를 발생시킨다.
+		if(bombEffectObj)
+		{
+			bombObj = Global.m_PoolManager.GetObject(bombEffectObj, new Vector3(0f, 0f, 0f), Quaternion.identity);
+		}
+		if (null != bombObj)
+		{
+			if (null != player)
+			{
+				bombObj.transform.parent = player.transform;
+				bombObj.transform.localPosition = new Vector3(0f, 0f, 0f);
+			}
+		}
+		// 폭탄을 발생한다.
+		bool isNewType = true;
+		MAIN_PLANE_GROUP planeGroup;
+		planeGroup = Global.m_GameInfoMgr.GetPlayerGroup(playerBehavior.m_PlaneType);
+		QDataPlaneAbility evoPlaneData = GaldeVioDataMgr.Get.FindPlaneAbilityData(playerBehavior.m_PlaneType);
+		GameObject bomb = null;
+		if (planeGroup == MAIN_PLANE_GROUP.GROUP_HAGORA_1)
+		{
+            if (evoPlaneData != null)
+            {
+                if(evoPlaneData.Step >= EVOGRADE.GRADE_R)
+                {
+                    bomb = Global.m_Vanish.EnemySpawn(Global.m_Vanish.m_lstObject.playerBRBomb.transform);
+                }
+                else
+                {
+                    bomb = Global.m_Vanish.EnemySpawn(bombMtm.transform);
+                }
+            }
+			else bomb = Global.m_Vanish.EnemySpawn(bombMtm.transform);
+			if (bomb != null)
+			{
+				bomb.transform.parent = player.transform;
+				bomb.transform.position = player.transform.position;
+				GameObject bbb = QSoundMgr.m_SFXSoundManager.Play("Sound/Sound/PlayerBoom2_Obj");
+			}
+		}
+		else if (planeGroup == MAIN_PLANE_GROUP.GROUP_PALADIN || planeGroup == MAIN_PLANE_GROUP.GROUP_PALADIN_FULLMOUNT)
+		{
+            if (evoPlaneData != null)
+            {
+                if(evoPlaneData.Step >= EVOGRADE.GRADE_R)
+                {
+                    bomb = Global.m_Vanish.EnemySpawn(Global.m_Vanish.m_lstObject.onBRBomb.transform);
+                }
+                else
+                {
+                    bomb = Global.m_Vanish.EnemySpawn(bigBomb2.transform);
+                }
+            }
+            else
+            {
+                bomb = Global.m_Vanish.EnemySpawn(bigBomb2.transform);
+            }
+			
+			if (bomb != null)
+			{
+				bomb.transform.position = player.transform.position;
+				GameObject cll = QSoundMgr.m_SFXSoundManager.Play("Sound/Sound/ClayBoom_Obj");
+				GameObject ch = QSoundMgr.m_SFXSoundManager.Play("Sound/Sound/PlayerBoomSuper_Obj");
+				isNewType = false;
+			}
+		}
+		else if (planeGroup == MAIN_PLANE_GROUP.GROUP_DARK_SOUL)
+		{
+			if (playerBehavior.m_PlaneType == MAIN_PLANE_TYPE.DarkSoul1)
+			{
+				bomb = Global.m_Vanish.EnemySpawn(Global.m_Vanish.m_lstObject.darkSoulBRBomb.transform);
+				if (bomb != null)
+				{
+					bomb.transform.position = player.transform.position;
+				}
+                if (bomb != null)
+                {
+                    GameObject BombSoundClip = QSoundMgr.m_SFXSoundManager.Play("Sound/Sound/DarkSoulBombSound");
+                }
+			}
+			else if (playerBehavior.m_PlaneType == MAIN_PLANE_TYPE.HolyAvenger1)
+			{
+				bomb = Global.m_Vanish.EnemySpawn(Global.m_Vanish.m_lstObject.holyAvenger.transform);
+			}
+		}
+        else
+        {
+            if (evoPlaneData != null)
+            {
+                if(evoPlaneData.Step >= EVOGRADE.GRADE_R)
+                {
+                    bomb = Global.m_Vanish.EnemySpawn(Global.m_Vanish.m_lstObject.palBRBomb.transform);
+                }
+                else
+                {
+                    bomb = Global.m_Vanish.EnemySpawn(bigBomb.transform);
+                }
+            }
+            else bomb = Global.m_Vanish.EnemySpawn(bigBomb.transform);
+			
+			if (bomb != null)
+			{
+				GameObject bawmClip = QSoundMgr.m_SFXSoundManager.Play("Sound/Sound/PlayerBoom_Obj");
+			}
+        }
+
+		int bombPower = 0;
+		if (Global.m_GameDataMgr.GameInfo.CurrentMainShip != null)
+		{
+			bombPower = Global.m_GameDataMgr.GameInfo.CurrentMainShip.mainInfo.BombPower + Global.m_GameDataMgr.GameInfo.CurrentMainShip.subInfo.mainInSubInfo.AddBombPower;
+		}
+
+		DamageInfo damageInfo;
+		if (bomb != null)
+		{
+			damageInfo = bomb.GetComponentInChildren<DamageInfo>();
+			if (damageInfo)
+			{
+				damageInfo.m_DestroyDelayTime = 0f;
+
+				if(Global.m_GameDataMgr.GameInfo != null)
+				{
+					if(Global.m_GameDataMgr.GameInfo.InGamePartsInfo != null)
+					{
+						bombPower += (int)(bombPower * Global.m_GameDataMgr.GameInfo.InGamePartsInfo.BombDamage * 0.01f);
+					}
+				}
+
+				damageInfo.m_Damage = bombPower;
+			}
+		}
+
+		// 총알 제거 연출에서 보너스 타임이 지원되지 않아  여기에서 보너스 타임을 계산한다.
+		float shieldTime = Global.m_GameDataMgr.GameInfo.CurrentMainShip.mainInfo.ItemTimeBonus * 0.001f;
+		float duration = Global.m_GameDataMgr.GameInfo.CurrentMainShip.mainInfo.BombSafetyTime * 0.001f;
+		duration += shieldTime;
+		// 파츠 시간 추가
+		if(Global.m_GameDataMgr.GameInfo != null)
+		{
+			if(Global.m_GameDataMgr.GameInfo.InGamePartsInfo != null)
+			{
+				duration += Global.m_GameDataMgr.GameInfo.InGamePartsInfo.BombShieldTime * 0.01f;
+			}
+		}
+
+		// 자신에게 자석버프를 부여한다.
+		// 자신에게 실드버프(결함) 부여
+		if (null != playerBehavior)
+		{
+
+			// 플레이어의 기체에 따라 다른 방식으로 탄을 제거한다.
+			if (playerBehavior.m_PlaneType == MAIN_PLANE_TYPE.HolyAvenger1)
+			{
+				BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.SuperShot).duration = duration;
+			}
+
+			// 원폭 기체들은 처리 방식이 다릅니다.
+			if (planeGroup == MAIN_PLANE_GROUP.GROUP_PALADIN || planeGroup == MAIN_PLANE_GROUP.GROUP_PALADIN_FULLMOUNT)
+			{
+                if (evoPlaneData != null)
+                {
+                    if (evoPlaneData.Step >= EVOGRADE.GRADE_R)
+                    {
+                        BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.ClaymoreShield_GradeR).duration = duration;
+                    }
+                    else
+                    {
+                        BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.ClaymoreShield).duration = duration;
+                    }
+                }
+                else
+                {
+                    BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.ClaymoreShield).duration = duration;
+                }
+
+				BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.SuperShot).duration = duration;
+			}
+			else if(isNewType)
+			{
+				ClearBullet();
+				if (false == IsHasShieldBuff(duration))
+				{
+					Debug.Log("RiskShield duration: " + duration.ToString());
+					BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.RiskShield).duration = duration;
+				}
+
+			}
+			
+
+			BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.BombMagnetic).duration = duration;
+		}
+
+
+
+		// 폭탄이 남지 않았다면 모드를 꺼준다 
+		if (Global.m_GameDataMgr.GameInfo.bombCount <= 0)
+		{
+			Global.m_GameDataMgr.GameInfo.ActiveItem(STOREITEM_VALUETYPE.BombOn, false);
+
+			if (Global.m_GameDataMgr.GameInfo.OnInGameInfoChanged2 != null)
+			{
+				Global.m_GameDataMgr.GameInfo.OnInGameInfoChanged2();
+			}
+		}
+
+        if (Global.m_GameDataMgr.GameInfo.OnInGameInfoChanged != null)
+        {
+            Global.m_GameDataMgr.GameInfo.OnInGameInfoChanged();
+        }
+	}
+
+	private void OnRetrunEnemyShotBullet()
+	{
+		Global.m_GameDataMgr.GameInfo.isPlayerShot = true;
+	}
+
+	private void ClearBullet()
+	{
+		Debug.Log("ClearBullet");
+		GameObject[] enemyBullets = GameObject.FindGameObjectsWithTag("EnemyBullet");
+		foreach (GameObject bullet in enemyBullets)
+		{
+			// 스코어 아이템을 드랍한다.
+			DropScoreItem(bullet.transform.position);
+
+			// 총알을 소멸시킨다.
+			bullet.SendMessage("OnClearBullet", SendMessageOptions.DontRequireReceiver);
+		}
+	}
+
+	private void DropScoreItem(Vector3 bulletPos)
+	{
+		INGAME_ITEM_ID droppedItemID = INGAME_ITEM_ID.ScoreItem;
+
+		// 스코어 아이템, 골드 아이템을 떨구게 한다.
+		if (Random.Range(0, 100) < Global.m_GameDataMgr.GameInfo.percentGoldItem)
+		{
+			droppedItemID = INGAME_ITEM_ID.GoldItem;
+		}
+
+		GameObject scoreObj = RewardInfo.CreateItem(bulletPos, droppedItemID);
+	}
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class QSound : MonoBehaviour 
+{
+    public GameObject SoundPrefab;
+
+    void StartSound()
+    {
+        if (null != SoundPrefab)
+        {
+            GameObject go = QSoundMgr.m_SFXSoundManager.Play(SoundPrefab);
+        }
+    }
+
+    void Start()
+    {
+        StartSound();
+    }
+
+    void OnSpawned()
+    {
+        StartSound();
+    }
+}

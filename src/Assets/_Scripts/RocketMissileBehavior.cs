@@ -1,0 +1,74 @@
+using UnityEngine;
+
+public class RocketMissileBehavior : MonoBehaviour 
+{
+    public GameObject extEffectObj;
+    public Animation ea;
+    private Transform transformVenish;
+
+
+    //------------------------------------
+    // for event...
+    //------------------------------------
+    private void OnTriggerEnter(Collider other)
+    {
+        ProcessDamage(other);
+    }
+
+    private void OnTriggerStay(Collider other)
+    {
+        ProcessDamage(other);
+    }
+
+    private void ProcessDamage(Collider other)
+    {
+        DamageInfo damageToOther = other.GetComponent<DamageInfo>();
+        if (other.gameObject.CompareTag("Player"))
+        {
+            transformVenish = other.gameObject.transform;
+            DestroyGameObject();
+        }
+        else if (other.gameObject.CompareTag("Missile"))
+        {
+            transformVenish = other.gameObject.transform;
+
+            DamageInfo damageSelf = GetComponent<DamageInfo>();
+
+            damageSelf.OnDamage(damageToOther);
+
+            if (damageSelf.m_Count <= 0)
+            {
+                DestroyGameObject();
+            }
+        }
+    }
+
+    void Update()
+    {
+        if (null != ea)
+        {
+            if (!ea.isPlaying)
+                Global.m_Vanish.EnemyDespawn(this.gameObject);
+        }
+    }
+
+    private void DestroyGameObject()
+    {
+        if (extEffectObj != null)
+        {
+            GameObject particleObj = Global.m_Vanish.ParticleSpawn(extEffectObj.transform);
+            if (null != particleObj)
+            {
+                particleObj.transform.position = transformVenish.position;
+                particleObj.transform.rotation = transformVenish.rotation;
+            }
+        }
+
+        GameObject missileBoom = QSoundMgr.m_SFXSoundManager.Play("Sound/Sound/MissileBoom_Obj");
+
+        Global.m_Vanish.EnemyDespawn(this.gameObject);
+    }
+
+    private void AfterSpawned()
+    { }
+}

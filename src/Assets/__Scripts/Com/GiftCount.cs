@@ -1,0 +1,58 @@
+using UnityEngine;
+
+public class GiftCount : MonoBehaviour 
+{
+    UILabel CountLabel = null;
+    GameObject BackGround = null;
+    int Count = 0;
+
+	void Start ()
+    {
+	    
+	}
+
+    void Init()
+    {
+        BackGround = Global.gUtil.GetChild(gameObject, "BackGround");
+        CountLabel = (UILabel)GetComponentInChildren(typeof(UILabel));
+    }
+
+    public void UpdateString()
+    {
+        if (CountLabel == null)
+        {
+            Init();
+        }
+
+        if (null != CountLabel)
+        {
+            NGUITools.SetActive(gameObject, true);
+            if (Global.gUserInfo.GetGiftCount() == 0)
+            {
+                if (BackGround != null)
+                {
+                    NGUITools.SetActive(BackGround, false);
+                }
+                CountLabel.text = string.Empty;
+            }
+            else
+            {
+                if (BackGround != null)
+                {
+                    NGUITools.SetActive(BackGround, true);
+                }
+				CountLabel.text = string.Format("{0:D2}", Global.gUserInfo.GetGiftCount());
+            }
+        }
+    }
+	
+	// Update is called once per frame
+	void Update () 
+    {
+        if (Count != Global.gUserInfo.GetGiftCount())
+        {
+            UpdateString();
+            Count = Global.gUserInfo.GetGiftCount();
+        }
+	}
+}

@@ -1,0 +1,181 @@
+using UnityEngine;
+
+[AddComponentMenu("Game/Damage/EnemyDamageHandler")]
+public class EnemyDamageHandler : MonoBehaviour
+{
+	private float HitParticleTimer = 0;
+	public enum Hit_Particle_Type
+	{
+		USUAL = 0,
+		ATTACK = 1,
+		RED = 2,
+		PURPLE = 3,
+		AQUA = 4,
+	}
+
+	public bool isReward = true;
+
+	public Renderer[] m_Renderers;
+
+	public Hit_Particle_Type HitType;
+
+	private float _rendererDamagedTime;
+
+	private GameObject HitParticle
+	{
+		get
+		{
+			if (HitType == Hit_Particle_Type.USUAL) { return Global.Main.mObjectTables.BaseGameEffect; }
+			else if (HitType == Hit_Particle_Type.PURPLE) { return Global.Main.mObjectTables.ShipHitFieldDamgeFX; }
+			else { return Global.Main.mObjectTables.ShipHitFX; }
+		}
+	}
+
+	void Start()
+	{
+		_rendererDamagedTime = 0.0f;
+		if (m_Renderers.Length == 0)
+		{
+			m_Renderers = GetComponentsInChildren<Renderer>();
+		}
+	}
+
+	void Update()
+	{
+		HitParticleTimer = Mathf.Max(0, HitParticleTimer - Time.smoothDeltaTime);
+
+		if (0 < m_Renderers.Length)
+		{
+			foreach (var Renderer in m_Renderers)
+			{
+				if (null != Renderer)
+				{
+					Renderer.material.SetFloat("_DamagedTime", _rendererDamagedTime);
+				}
+			}
+		}
+
+		_rendererDamagedTime = Mathf.Max(0, _rendererDamagedTime - Time.smoothDeltaTime * 20f);
+	}
+
+	void OnDamaged(DamageInfo.DamageResult damageResult)
+	{
+		if (HitParticle != null)
+		{
+			if (HitParticleTimer <= 0)
+			{
+				HitParticleTimer = 0.05f;
+
+				Vector3 pos = damageResult.Fire;
+				GameObject newHitParticle;
+				newHitParticle = Global.Main.ParticleSpawn(HitParticle.transform);
+				if (null != newHitParticle)
+				{
+					newHitParticle.transform.position = Global.DamageManager.GetHitPositionCheckLaserTypeBullet(damageResult, gameObject, false);
+				}
+			}
+		}
+
+		_rendererDamagedTime = 0.6f;
+
+		GameObject tempPlayer = GameObject.FindGameObjectWithTag("Player");
+		if (tempPlayer != null)
+		{
+			PlayerBombInfo playerBomb = tempPlayer.GetComponent<PlayerBombInfo>();
+			playerBomb.IncreaseBp(damageResult);
+		}
+	}
+
+	void OnHitDestroy(DamageInfo.DamageResult damageResult)
+	{
+		GameObject tempPlayer = GameObject.FindGameObjectWithTag("Player");
+		if (tempPlayer != null)
+		{
+			PlayerBombInfo playerBomb = tempPlayer.GetComponent<PlayerBombInfo>();
+			playerBomb.IncreaseBp(damageResult);
+		}
+
+		DestroyShip();
+	}
+
+	protected void DestroyShip()
+	{
+		if (this.gameObject == null)
+		{
+
+			return;
+		}
+
+
+		if (isReward)
+			Global.PlayerInfo.GameInfo.KillCount += 1;
+
+		Transform explodeTransform = GetComponent<Transform>();
+		GameObject newParticle = Global.Main.mObjectTables.ShipExplodeFX;
+		if (HitType == Hit_Particle_Type.RED)
+		{
+			newParticle = Global.Main.mObjectTables.FireExdFx;
+		}
+		else if (HitType == Hit_Particle_Type.AQUA)
+		{
+			newParticle = Global.Main.mObjectTables.BreakExdFx;
+		}
+		if (null != newParticle)
+		{
+			GameObject newExplodeEffect;
+
+			newExplodeEffect = Global.Main.ParticleSpawn(newParticle.transform);
+			if (null != newExplodeEffect)
+			{
+				newExplodeEffect.transform.position = explodeTransform.position;
+				newExplodeEffect.transform.rotation = explodeTransform.rotation;
+			}
+		}
+
+		// 적 사망 이펙트는 적의 위치를 posision으로 보내준다.
+		if (null != newParticle)
+			this.gameObject.BroadcastMessage("MakeRewards", explodeTransform.position, SendMessageOptions.DontRequireReceiver);
+
+		// 소리
+		if (Random.Range(0, 2) == 0)
+		{
+			GameObject soundObj = QSoundMgr.Instance.Play("Sound/Sound/SlaveDamage_Obj", false);
+		}
+		else
+		{
+			GameObject soundObj = QSoundMgr.Instance.Play("Sound/Sound/SlaveDamage2_Obj", false);
+		}
+
+		EnemyBaseBehavior enemyBehavior = this.gameObject.GetComponent<EnemyBaseBehavior>();
+		if (enemyBehavior != null)
+		{
+			if (!Global.PlayerInfo.GameInfo.BossRushMode)
+			{
+				int enemyHPScore = this.gameObject.GetComponent<EnemyInfo>().mInfo.Score;
+				int spawnID = enemyBehavior.GetEnemySpawnID();
+				int maxCount = enemyBehavior.GetEnemyMaxCount();
+				int dropDotMoney = this.gameObject.GetComponent<RewardInfo>().DropDotMoney;
+
+
+				// 적 소탕하기 위한 정보
+				SpawnEnemyMgr.Instance.mSweepInfoByLevel.AddEnemySweepItem(spawnID, maxCount, transform.position, enemyHPScore, dropDotMoney);
+
+				float quickShotMinTime = enemyBehavior.GetQuickShotTime();
+				float appearTime = enemyBehavior.GetAppearTime();
+
+				if (quickShotMinTime != 0.0f)
+				{
+					SpawnEnemyMgr.Instance.CheckQuickShot(quickShotMinTime, appearTime);
+				}
+			}
+		}
+
+		if (null != Global.PlayerInfo.GameInfo.OnMonsterKill)
+		{
+			Global.PlayerInfo.GameInfo.OnMonsterKill(this.gameObject);
+
+		}
+
+		Global.Main.Despawn(this.gameObject);
+	}
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class CommunityEventReceiver : MonoBehaviour
+{
+    private GameObject m_TopMenu;   //이벤트 메뉴	
+    private GameObject m_ScrollGrid;   // 이벤트   스크롤뷰 그릿
+
+    void Start()
+    {
+        m_TopMenu    = GameObject.Find("CommonTopMenuPrefab");
+        m_ScrollGrid = GameObject.Find("GiftGrid");
+    }
+
+    void Update()
+    {
+    }
+
+    void OnTabActive()
+    {
+        {
+            REQ_LIST_MSG_V31 msg = new REQ_LIST_MSG_V31();
+            msg.accesstoken = Global.m_LoginInfo.AccessToken;
+            msg.userid = Global.m_PlayerInfo.UserID;
+            msg.playerkey = Global.m_Platform.PlayerKey();
+            QUseNetworkHelper.m_NetworkHelper.SendListMsg(msg);
+        }
+    }
+
+    void OnControlAwake()
+    {
+        if (null != m_ScrollGrid)
+        {
+            m_ScrollGrid.SendMessage("OnAwake");
+        }
+    }
+
+    void OnEventClick(GameObject sendObj)
+    {
+        if (null != m_TopMenu)
+        {
+            m_TopMenu.SendMessage("OnTabChangeRequest", TopMenuEvent.TopMenuPanelType.Event);
+        }
+    }
+}

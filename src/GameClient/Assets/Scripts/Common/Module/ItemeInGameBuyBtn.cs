@@ -1,0 +1,65 @@
+using UnityEngine;
+
+public class ItemeInGameBuyBtn : MonoBehaviour {
+
+	public GameObject PanelObj;
+	UICheckbox CheckBox;
+	
+	int StoreID;
+	
+	// Use this for initialization
+	void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	}
+	
+	public void SetItemID( int store_id )
+	{
+		StoreID = store_id;
+		
+		GameObject CorePriceObj = Global.gTopUILayer.GetChild( this.gameObject , "CorePrice" );
+		if( null != CorePriceObj )
+		{
+			QDataStore StoreData = GaldeVioDataMgr.Get.FindStoreData( StoreID );
+			if( null != StoreData )
+			{
+				UILabel CorePrice = CorePriceObj.GetComponent<UILabel>();
+				if( null != CorePrice )
+				{
+					CorePrice.text = Global.gTopUILayer.AddComaString(StoreData.Core);
+				}
+			}
+		}
+	}
+	
+
+
+	void OnClick()
+	{
+		// check server connect state		
+		if( true == WaitNetworkMgr.instance.IsUse( "StoreBuy" ) )
+		{
+			return;
+		}
+
+		WaitNetworkMgr.instance.Show( "StoreBuy" , false );
+		
+		PlayerInfo clientinfo = Global.gClientInfo;
+		REQ_BUY_ITEM reqItem = new REQ_BUY_ITEM();
+		reqItem.accesstoken = Global.gClientToken.AccessToken;
+		reqItem.userid = clientinfo.UserID;
+		reqItem.store_item = StoreID.ToString();
+		
+		QDataStore StoreData = GaldeVioDataMgr.Get.FindStoreData( StoreID );
+		if( null != StoreData )
+		{
+			QUseNetworkHelper.GetInstance.SendBuyStoreItem( reqItem );
+		}else{
+			WaitNetworkMgr.instance.Hide( "StoreBuy" );
+		}
+	}
+	
+
+}

@@ -1,0 +1,55 @@
+using UnityEngine;
+
+public class BossStunnerPanel : MonoBehaviour {
+	
+	bool mbUseStunner;
+	GameObject mBtnFrame;
+	GameObject mGaugeFrame;
+	
+	// Use this for initialization
+	void Start () {
+		mBtnFrame = transform.FindChild("BossStunnerButton").gameObject;
+		mGaugeFrame = transform.FindChild("BossStunnerGauge").gameObject;
+		
+		mBtnFrame.SetActiveRecursively(false);
+		mGaugeFrame.SetActiveRecursively(false);
+		
+		mbUseStunner = Global.GameImance.GameInfo.IsActive(STOREITEM_VALUETYPE.BossStunner);
+		
+		if(mbUseStunner)
+		{
+			Global.GameImance.GameInfo.OnBossAppeared += OnBossAppeared;
+		}
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		ItemInfo item = Global.GameImance.Inventory.FindStoreItem(
+				GaldeVioDataMgr.Get.FindStoreItemData(STORE_RETURN_TYPE.StorageItem, STOREITEM_VALUETYPE.BossStunner).ItemID);
+		
+		if(null == item){
+			mBtnFrame.SetActiveRecursively(false);
+			mGaugeFrame.SetActiveRecursively(false);
+			return;
+		}
+		
+		if(item.Quantity <= Global.GameImance.GameInfo.BossStunnerUseCount){
+			mBtnFrame.SetActiveRecursively(false);
+			mGaugeFrame.SetActiveRecursively(false);
+			
+			Global.GameImance.GameInfo.OnBossAppeared -= OnBossAppeared;
+		}
+	}
+	
+	void OnBossAppeared(int bossID)
+	{
+		mGaugeFrame.SetActiveRecursively(true);
+		
+		if (Global.GameImance.GameInfo != null) {
+            if (Global.GameImance.GameInfo.OnBossStunnerTimeUp != null) {
+				// BossStunnerTimeUp 기간을 체크한다.
+                Global.GameImance.GameInfo.OnBossStunnerTimeUp();                
+            }
+        }
+	}
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class ComboUI : MonoBehaviour {
+	
+	tk2dTextMesh mComboLabel;
+	UIPanel mUIPanel;
+	
+	// Use this for initialization
+	void Start () {
+		mComboLabel = transform.FindChild("ComboNumber").GetComponent<tk2dTextMesh>();
+		mUIPanel = GetComponent<UIPanel>();
+	}
+	
+	// Update is called once per frame
+	void Update () {	
+		int combo = Global.GameImance.GameInfo.Combo;
+				
+		if( combo < 1 )
+		{
+			mComboLabel.text = string.Empty;
+			mComboLabel.Commit();
+			
+			mUIPanel.enabled = false;
+			return;
+		}
+		
+		mUIPanel.enabled = true;
+		
+		mComboLabel.text = Global.NGUITools.AddComaString(Global.GameImance.GameInfo.Combo).ToString();
+		mComboLabel.Commit();
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class GaldeVioDataSample : MonoBehaviour
+{
+	void Start()
+	{
+	}
+}

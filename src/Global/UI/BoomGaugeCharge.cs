@@ -1,0 +1,63 @@
+using UnityEngine;
+
+public class BoomGaugeCharge : MonoBehaviour {
+	private GameObject mPlayerShip;
+	private PlayerBombInfo mPlayerBombInfo;
+	
+	public UISlider ChargeTimer;
+	public GameObject ChargeTimerSpark;
+	
+	public UISlicedSprite BoomGaugePanelEditor;
+	public UISlicedSprite BoomGaugePanelLevel2;
+	
+	public UISlicedSprite BoomGaugePanelLevel2Editor;
+	public UIFilledSprite BoomGaugeLeftRevisionShadow;
+	public UIFilledSprite BoomGaugeRightRevisionShadow;
+	
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	
+	public void ChangeBoomTimer(GameObject playership)
+	{
+		mPlayerBombInfo = playership.GetComponent<PlayerBombInfo>();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+		if(null == mPlayerShip)
+		{
+			mPlayerShip = GameObject.FindWithTag("Player");
+			
+			if(null != mPlayerShip)
+			{
+				mPlayerBombInfo = mPlayerShip.GetComponent<PlayerBombInfo>();
+			}
+		}
+		
+		
+		if(null != mPlayerBombInfo)
+		{
+			ChargeTimer.Value = mPlayerBombInfo.ChargeTime;
+			
+			if(null != BoomGaugeRightRevisionShadow)
+			{
+				BoomGaugeRightRevisionShadow.fillAmount = 1.0f - mPlayerBombInfo.ChargeTime;
+			}
+				
+			if(true == mPlayerBombInfo.IsChargeFull)
+			{
+				if(false == BoomGaugePanelLevel2.gameObject.active)
+				{
+					if (Global.GameImance.GameInfo.OnBoomGaugeCharged != null) 
+			        {
+			            Global.GameImance.GameInfo.OnBoomGaugeCharged();
+			        }
+				}
+			}
+		}
+	}
+}

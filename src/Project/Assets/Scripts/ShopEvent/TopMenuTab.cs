@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class TopMenuTab : MonoBehaviour {
+
+	public TopMenuEvent.TopMenuPanelType tabType;
+	// Use this for initialization
+	void Start ()
+	{
+	
+	}
+	
+}

@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class CoreEventHandler : MonoBehaviour
+{
+    public GameObject m_GameResourcePanel;
+    public GameObject m_ResourcePurchasePanel;
+
+    int currentCoreValue = 0;
+
+    void Start()
+    {
+        UpdateCoreLabel();
+    }
+
+    void Update()
+    {
+        if (Global.lko.Core != currentCoreValue)
+        {
+            UpdateCoreLabel();
+        }
+    }
+
+    void UpdateCoreLabel()
+    {
+        Transform trans = gameObject.transform.FindChild("Label");
+        UILabel labelClass = trans.GetComponent<UILabel>();
+
+        labelClass.text = Global.lko.Core.ToString();
+
+        currentCoreValue = Global.lko.Core;
+    }
+
+    void OnClick()
+    {
+        NGUITools.SetActive(m_GameResourcePanel, true);
+
+        NGUITools.SetActive(m_ResourcePurchasePanel, false);
+    }
+}

@@ -1,0 +1,45 @@
+using UnityEngine;
+
+public class CrystalEventHandler : MonoBehaviour
+{
+    public GameObject m_GameResourcePanel;
+    public GameObject m_ResourcePurchasePanel;
+
+    int m_CurrentCrystalValue = 0;
+
+    void Start()
+    {
+        UpdateCrystalLabel();
+    }
+
+    void Update()
+    {
+        if (Global.lko.Crystal != m_CurrentCrystalValue)
+        {
+            UpdateCrystalLabel();
+        }
+    }
+
+    void UpdateCrystalLabel()
+    {
+        Transform trans = gameObject.transform.FindChild("Label");
+        UILabel labelClass = trans.GetComponent<UILabel>();
+
+        labelClass.text = Global.lko.Crystal.ToString();
+
+        m_CurrentCrystalValue = Global.lko.Crystal;
+    }
+
+    void OnClick()
+    {
+        if (m_GameResourcePanel != null)
+        {
+            NGUITools.SetActive(m_GameResourcePanel, true);
+
+            if (null != m_ResourcePurchasePanel)
+            {
+                NGUITools.SetActive(m_ResourcePurchasePanel, false);
+            }
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class EnemyInfo : MonoBehaviour
+{
+    public float            hp;
+
+    public QDataEnemyAbility m_enemyInfo
+    {
+        get { return m_enemyInfo_; }
+        set { m_enemyInfo_ = value; Init(); }
+    }
+    public QDataEnemyAbility m_enemyInfo_ = null;
+
+	// Use this for initialization
+	void Start () 
+    {
+        Init();
+	}
+
+    public void Init()
+    {
+        DamageInfo di = gameObject.GetComponent<DamageInfo>();
+        if (di)
+        {
+            di.damage       = SpawnEnemyMgr.Instance.lvUpMgr.AddEnemyLevelingHp(m_enemyInfo.HP);
+            di.bodyDamage   = m_enemyInfo.BodyDamage;
+        }
+    }
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class WebWeme : MonoBehaviour
+{
+    public void ActivateWebView()
+    {
+
+        Global.llb.WmShowPlatformView(WemeManager.WmPlatformViewType.Community, null);
+    }
+
+    public void DeactivateWebView()
+    {
+    }
+
+    public bool IsVisible()
+    {
+        return false;
+    }
+
+    void ProcessMessages()
+    {
+    }
+
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}

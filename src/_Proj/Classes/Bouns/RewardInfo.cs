@@ -1,0 +1,225 @@
+using UnityEngine;
+
+[AddComponentMenu("Enemy/RewardInfo")]
+public class RewardInfo : MonoBehaviour
+{
+    public int SpawnProbability;
+    public int DropZemProbability;
+    public int DropItemProbability;
+
+    public int[] RewardItemIDs = new int[4];
+
+    public int CoreReward;
+    public int RecollectionScoreReward;
+    
+    public int LootItemDataId;
+    public int LootZemDataId;
+
+    public QDataLootItem LootItemData
+    {
+        get { return GaldeVioDataMgr.Get.FindLootItemData(LootItemDataId); }
+    }
+
+    public QDataLootZem LootZemData
+    {
+        get { return GaldeVioDataMgr.Get.FindLootZemData(LootZemDataId); }
+
+    }
+    public static void MakeItemText(string text, Vector3 pos)
+    {
+        if(Global.Parent.Prefabs.FontSpawnPos == null)
+            return;
+
+        GameObject scoreObj =  Global.Parent.EnemySpawn(Global.Parent.Prefabs.FontSpawnPos.transform);
+
+        pos.y = 100;
+        scoreObj.transform.position = pos;
+
+        tk2dTextMesh text2 = scoreObj.GetComponentInChildren<tk2dTextMesh>() as tk2dTextMesh;
+        text2.text = text;
+        text2.Commit();
+    }
+
+
+
+
+    void MakeRewards(Vector3 pos)
+    {
+        int coreReward = CoreReward;
+        int recollectionScoreReward = RecollectionScoreReward;
+
+        if(Global.gameApp.GameInfo.IsActive(LootItemType.DoubleScore))
+        {
+            coreReward = coreReward + coreReward;
+            recollectionScoreReward = recollectionScoreReward + recollectionScoreReward;
+        }
+
+
+        Global.gameApp.GameInfo.Score += coreReward;
+        Global.gameApp.GameInfo.RecollectionScore += (coreReward - recollectionScoreReward);
+
+        MakeItemText(coreReward.ToString(), gameObject.transform.position);
+
+
+        for (int i = 0; i < SpawnProbability; i++)
+        {
+            int random = Random.Range(0, 99);
+
+            if (0 < DropZemProbability && random < DropZemProbability)
+            {
+                DropZem(pos);
+            }
+            else if (0 < DropItemProbability && random < DropItemProbability)
+            {
+                DropItem(pos);
+            }
+            else if (SetupDataInfo.Data.Tutorial == 0)
+            {
+                int randomItem = Random.Range(0, 3);
+
+                if (randomItem < 1)
+                {
+                    GameObject item = Global.Parent.EnemySpawn(Global.Parent.Prefabs.itemPrefabs.transform);
+                    item.GetComponent<ItemBehavior>().id = 1;
+                    item.transform.position = pos;
+                    item.transform.localRotation = Quaternion.identity;
+                }
+            }
+            else
+            {
+                GameObject item = Global.Parent.EnemySpawn(Global.Parent.Prefabs.itemPrefabs.transform);
+                item.GetComponent<ItemBehavior>().id = 1;
+                item.transform.position = pos;
+                item.transform.localRotation = Quaternion.identity;
+            }
+        }
+    }
+
+    void DropZem(Vector3 pos)
+    {
+
+        if (LootZemData == null)
+            return;
+
+        int randomZem = (int)(UnityEngine.Random.value * 100);
+        GameObject obj = null;
+
+        if (randomZem < LootZemData.Zem[0])
+        {
+            obj = Global.Parent.EnemySpawn(Global.Parent.Prefabs.zemPrefabs_S.transform);
+            obj.GetComponent<ItemBehavior>().id = 2;
+        }
+        else if (randomZem < LootZemData.Zem[1])
+        {
+            obj = Global.Parent.EnemySpawn(Global.Parent.Prefabs.zemPrefabs_A.transform);
+            obj.GetComponent<ItemBehavior>().id = 3;
+        }
+        else if (randomZem < LootZemData.Zem[2])
+        {
+            obj = Global.Parent.EnemySpawn(Global.Parent.Prefabs.zemPrefabs_B.transform);
+            obj.GetComponent<ItemBehavior>().id = 4;
+        }
+        else
+        {
+            obj = Global.Parent.EnemySpawn(Global.Parent.Prefabs.zemPrefabs_C.transform);
+            obj.GetComponent<ItemBehavior>().id = 5;
+        }
+
+        obj.transform.position = pos;
+        obj.transform.localRotation = Quaternion.identity;
+
+
+    }
+
+
+
+    class IngameItemData
+    {
+        public GameObject itemPrefabs;
+        public INGAME_ITEM_ID id;
+    }
+
+    static private IngameItemData FindIngameItemData(INGAME_ITEM_ID id)
+    {
+        IngameItemData[] datas = new IngameItemData[]
+        {
+            new IngameItemData{itemPrefabs= Global.Parent.Prefabs.itemPrefabs, id=INGAME_ITEM_ID.life},
+            new IngameItemData{itemPrefabs= Global.Parent.Prefabs.itemPrefabs_scoreUp, id=INGAME_ITEM_ID.scoreup},
+            new IngameItemData{itemPrefabs= Global.Parent.Prefabs.itemPrefabs_coreUp, id=INGAME_ITEM_ID.coreup},
+            new IngameItemData{itemPrefabs= Global.Parent.Prefabs.itemPrefabs_shield, id=INGAME_ITEM_ID.shield},
+            new IngameItemData{itemPrefabs= Global.Parent.Prefabs.itemPrefabs_Tp, id=INGAME_ITEM_ID.tp},
+            new IngameItemData{itemPrefabs= Global.Parent.Prefabs.itemPrefabs_mine, id=INGAME_ITEM_ID.mine},
+            new IngameItemData{itemPrefabs= Global.Parent.Prefabs.itemPrefabs_tShot, id=INGAME_ITEM_ID.tshot},
+            new IngameItemData{itemPrefabs= Global.Parent.Prefabs.itemPrefabs_powerUp, id=INGAME_ITEM_ID.powerup},
+            new IngameItemData{itemPrefabs= Global.Parent.Prefabs.itemPrefabs_magnet, id=INGAME_ITEM_ID.magnet},
+            new IngameItemData{itemPrefabs= Global.Parent.Prefabs.itemPrefabs_medal, id=INGAME_ITEM_ID.medal},
+            new IngameItemData{itemPrefabs= Global.Parent.Prefabs.itemPrefabs_trophy, id=INGAME_ITEM_ID.trophy},
+            new IngameItemData{itemPrefabs= Global.Parent.Prefabs.itemPrefabs_pointUp, id=INGAME_ITEM_ID.pointup},
+        };
+
+        foreach (IngameItemData data in datas)
+        {
+            if (data.id == id)
+                return data;
+        }
+        
+        return null;
+    }
+
+    class DropItemData
+    {
+        public LootItemType dropType;
+        public IngameItemData ingameItemData;
+    }
+    void DropItem(Vector3 pos)
+    {
+        if (LootItemData == null)
+            return;
+
+        DropItemData[] items = new DropItemData[]
+        {
+            new DropItemData{ ingameItemData= FindIngameItemData(INGAME_ITEM_ID.scoreup)},
+            new DropItemData{ dropType= LootItemType.DoubleCore, ingameItemData= FindIngameItemData(INGAME_ITEM_ID.coreup)},
+            new DropItemData{ dropType= LootItemType.DoubleScore, ingameItemData= FindIngameItemData(INGAME_ITEM_ID.shield)},
+            new DropItemData{ dropType= LootItemType.Shield, ingameItemData= FindIngameItemData(INGAME_ITEM_ID.tp)},
+            new DropItemData{ dropType= LootItemType.BPCharger, ingameItemData= FindIngameItemData(INGAME_ITEM_ID.mine)},
+            new DropItemData{ dropType= LootItemType.CallBombard, ingameItemData= FindIngameItemData(INGAME_ITEM_ID.tshot)},
+            new DropItemData{ dropType= LootItemType.LifeUp, ingameItemData= FindIngameItemData(INGAME_ITEM_ID.powerup)},
+            new DropItemData{ dropType= LootItemType.PowerUp, ingameItemData= FindIngameItemData(INGAME_ITEM_ID.magnet)},
+        };
+
+        int percent = Random.Range(0, 99);
+        QDataLootItem lootItemData = LootItemData;
+
+        foreach (DropItemData item in items)
+        {
+            int ratePercent = lootItemData.LootData[(int)item.dropType].rate;
+            if (ratePercent == 0)
+                continue;
+            
+            if (percent <= ratePercent)
+            {
+                GameObject obj= CreateItem(pos, item.ingameItemData);
+                break;
+            }
+        }
+    }
+
+    private static GameObject CreateItem(Vector3 pos, IngameItemData itemData)
+    {
+        if (itemData == null || itemData.itemPrefabs == null)
+            return null;
+
+        GameObject obj = Global.Parent.Spawn(itemData.itemPrefabs.transform);
+        obj.GetComponent<ItemBehavior>().id = (int)(itemData.id);
+        obj.transform.position = pos;
+        obj.transform.localRotation = Quaternion.identity;
+
+        return obj;
+    }
+    public static GameObject CreateItem(Vector3 pos, INGAME_ITEM_ID itemId)
+	{
+        IngameItemData itemData= FindIngameItemData(itemId);
+        return CreateItem(pos, itemData);
+	}
+}

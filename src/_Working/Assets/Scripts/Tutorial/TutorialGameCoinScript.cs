@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class TutorialGameCoinScript : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

@@ -1,0 +1,77 @@
+using   UnityEngine;
+
+public class  MoveTopBeeLine  :  MoveBeeLine
+{
+	public  MoveTopBeeLine(   EnemyBaseBehavior   Behavior   )   :  base(   Behavior   )
+	{
+	}
+
+	public  override  void  MoveToAppear()
+	{
+		switch(   squadronType   )
+		{
+		case   SQUADRON_TYPE.SQUADRON_TYPE_QUINTUPLE_SHIP      :
+		case   SQUADRON_TYPE.SQUADRON_TYPE_QUINTUPLE_CENTER   :
+		case   SQUADRON_TYPE.SQUADRON_TYPE_CROSS_TYPE_RIGHT      :
+		case   SQUADRON_TYPE.SQUADRON_TYPE_SIXTUPLE_RIGHT   :
+		case   SQUADRON_TYPE.SQUADRON_TYPE_RIGHT_WING      :
+		case   SQUADRON_TYPE.SQUADRON_TYPE_LEFT_WING   :
+			{
+				enemyMoveState   =   ENEMY_MOVESTATE.ENEMY_MOVESTATE_TOOTHERPOINT;
+				behavior.Invoke( "DelayMoveFunc" ,   moveDelayTime   +   0.5f   );
+			}
+			break;
+			
+		   default:
+            {
+				base.MoveToAppear();
+			}
+            break;
+		}
+	}
+	
+	public  override  void  MoveTo(   float   DeltaTime   )
+	{
+		if(   isMoving   ==   true   )
+		{
+			isAppearing    =   false;
+		
+			if(   moveDelayTime   <=   0f   )
+			{
+				MoveToDestPosition( behavior.gameObject   ,   disappearPos   ,   moveSpeed   );
+				RotationSlerpToPos( behavior.gameObject   ,   appearPos   ,   3   ,  180   );
+
+				if(   CheckArrivePosition(   behavior.gameObject.transform.position   ,   disappearPos   ,   10   ))
+				{
+					behavior.DespawnSelf();
+					enemyMoveState   =   ENEMY_MOVESTATE.ENEMY_MOVESTATE_TOOTHERPOINT;
+				}
+			}
+			else
+				moveDelayTime    -=   DeltaTime;
+		}
+		
+		base.MoveTo(   DeltaTime   );
+		
+		UpdateAppearRotation();
+	}
+	
+	public  override  void  SetMovePattern(   SPAWNPOSITION_PATTERN   Pattern   ,  int   SpawnIndex   )
+    {
+		base.SetMovePattern(   Pattern   ,  SpawnIndex   );
+		
+		SetDelayTime( SpawnIndex );
+    }
+	
+	public  override  void  SetDelayTime(   int   SpawnIndex   )
+	{
+		base.SetDelayTime( SpawnIndex );
+		
+		if(   fireStartDelay   >=   0.5f   )
+		{
+			fireStartDelay   =   fireStartDelay - 0.5f;
+		}
+		
+
+	}
+}

@@ -1,0 +1,235 @@
+using UnityEngine;
+
+public class WeaponEquip : MonoBehaviour
+{
+    private SafeBoolean isSuperShotActivated = new SafeBoolean();
+
+    public bool bSuperShoted
+    {
+        get { return isSuperShotActivated.GetSafty() == 1; }
+        set { isSuperShotActivated.Set(value ? 1 : 0); }
+    }
+
+    public GameObject WeaponMesh;
+    int Level;
+    int MaxLevel;
+    GameObject go;
+    GameObject overHeatedEffect = null;
+	
+	public Transform Root;
+	
+    public bool IsRiskMode = false;
+    public bool bGameStarted = false;
+    public QDataUpGradeWeapon UpGradeWeaponInfo;
+    public bool IsPowerMode = false;
+
+    // Use this for initialization
+    void Start()
+    {
+        MaxLevel = Mathf.Min(30, UpGradeWeaponInfo.PartsLevel + 3);
+        if (Global.Player.GameInfo != null)
+        {
+            Global.Player.GameInfo.GameReady += OnPlayerPlay;
+            Global.Player.GameInfo.GameOver += OnPlayerDied;
+        }
+    }
+
+    void CreateWeapon(Weapon.WEAPON_ATTACK_TYPE attackType)
+    {
+        if (Global.Player.GameInfo != null)
+        {
+            if (Application.loadedLevelName == "MainGameScene")
+            {
+                if (Global.Player.GameInfo.InGamePartsInfo != null)
+                {
+                    if (Global.Player.GameInfo.InGamePartsInfo.IsSuperShotMode)
+                    {
+                        BuffInfo buff = BuffInfo.AddBuff(gameObject, BuffInfo.Buff_Type.SuperShot);
+                        buff.m_duration = Mathf.Max(buff.m_duration, 999f);
+                        attackType = Weapon.WEAPON_ATTACK_TYPE.SUPERSHOT;
+                    }
+                }
+            }
+        }
+
+        if (Application.loadedLevelName == "RenewalLobbyScene")
+        {
+            if (Global.Player.ItemData.HasInstalledSuperShotParts())
+            {
+                BuffInfo buff = BuffInfo.AddBuff(gameObject, BuffInfo.Buff_Type.SuperShot);
+                buff.m_duration = Mathf.Max(buff.m_duration, 999f);
+                attackType = Weapon.WEAPON_ATTACK_TYPE.SUPERSHOT;
+            }
+        }
+
+        if (RemoveCurrentWeapon() == false)
+            return;
+
+        QDataUpGradeWeapon UpGradeWeaponTB = UpGradeWeaponInfo;
+
+        go = Global.GameSceneMgrT.Spawn(WeaponMesh.transform);
+        if (null != go)
+        {
+            if (Root != null)
+            {
+                go.transform.parent = this.gameObject.transform;
+                go.transform.position = Root.transform.position;
+                go.transform.localEulerAngles = new Vector3(0, 0, 0);
+
+                Weapon tempWep = go.GetComponent<Weapon>();
+				tempWep.gunID = UpGradeWeaponTB.PartsID;
+                tempWep.attackType = attackType;
+                tempWep.CurrentWeaponInfo = UpGradeWeaponInfo;
+                go.SendMessage("SetWeaponState", Weapon.WEAPON_STATE.ENABLE);
+            }
+        }
+    }
+
+    bool RemoveCurrentWeapon()
+    {
+        if(null != go)
+        {
+            if (IsWeaponType(Weapon.WEAPON_FIRE_TYPE.PERMANENT))
+            {
+                if (go.GetComponent<Weapon>().attackType == Weapon.WEAPON_ATTACK_TYPE.SUPERSHOT)
+                {
+                    if (bSuperShoted)
+                    {
+                        return false;
+                    }
+                }
+				Weapon tempWep = go.GetComponent<Weapon>();
+				tempWep.DeleteDelegate();
+				Global.GameSceneMgrT.Despawn(go);
+            }
+            else
+            {
+                Weapon tempWep = go.GetComponent<Weapon>();
+                tempWep.DeleteDelegate();
+                Global.GameSceneMgrT.Despawn(go);
+            }
+        }
+
+        return true;
+    }
+
+    bool IsWeaponType(Weapon.WEAPON_FIRE_TYPE weaponType)
+    {
+        if (go.GetComponent<Weapon>().fireType == weaponType )
+        {
+            return true;
+        }
+        
+        return false;
+    }
+
+    public GameObject CurrentWeapon
+    {
+        get { return go; }
+    }
+
+    public void OnSupershot(bool enable, bool isAutoDespawn = false)
+    {
+		if( bGameStarted == false )
+			return;
+		
+        if( bSuperShoted == enable)
+            return;
+
+        bSuperShoted = enable;
+        if (isAutoDespawn)
+        {
+            bool bRemove = RemoveCurrentWeapon();
+        }
+        else
+        {
+            CreateWeapon(GetWeaponAttackState());
+            go.SendMessage("SetWeaponState", Weapon.WEAPON_STATE.ENABLE);  
+        }
+    }
+
+    void OnRiskShot(bool enable)
+    {
+		if( bGameStarted == false )
+			return;
+		
+        if (bSuperShoted)
+        {
+            if (enable)
+            {
+                IsRiskMode = enable;
+                return;
+            }
+        }
+
+        IsRiskMode = enable;
+        if (IsRiskMode)
+        {
+            this.overHeatedEffect = Global.GameSceneMgrT.EnemySpawn(Global.GameSceneMgrT.m_PrefabPool.WeaponOverheat.transform);
+            this.overHeatedEffect.transform.parent = this.gameObject.transform;
+            this.overHeatedEffect.transform.localPosition = Vector3.zero;
+        }
+        else
+        {
+            if (this.overHeatedEffect)
+                Global.GameSceneMgrT.EnemyDespawn(this.overHeatedEffect);
+        }
+
+        CreateWeapon(GetWeaponAttackState());
+        if (go != null)
+        {
+            go.SendMessage("SetWeaponState", Weapon.WEAPON_STATE.ENABLE);
+        }
+    }
+
+    Weapon.WEAPON_ATTACK_TYPE GetWeaponAttackState()
+    {
+        return (IsRiskMode ? Weapon.WEAPON_ATTACK_TYPE.RISK : bSuperShoted ? Weapon.WEAPON_ATTACK_TYPE.SUPERSHOT : Weapon.WEAPON_ATTACK_TYPE.BASIC);
+    }
+
+    public bool bPowerUpDropped;
+    void OnPowerUp()
+    {
+		if( bGameStarted == false )
+			return;
+		
+        if (MaxLevel <= Global.Player.GameInfo.CurrentMainShip.MainShipTable.UpGradeWeaponInfo.PartsLevel)
+        {
+            bPowerUpDropped = true;
+            Global.Player.GameInfo.CrystalCount += 1000;
+            RewardInfo.MakeItemText("1000", this.gameObject.transform.position);
+        }
+        else
+        {
+            int currentId = Global.Player.GameInfo.CurrentMainShip.MainShipTable.Id;
+            int powerUpId = Global.Player.GameInfo.PowerUpId;
+
+            if (powerUpId == 0 || currentId == powerUpId) 
+            {
+                Global.Player.GameInfo.CrystalCount += 1000;
+                RewardInfo.MakeItemText("1000", this.gameObject.transform.position);
+            }
+            else
+            {
+                GameObject effect = Global.GameSceneMgrT.ParticleSpawn( Global.GameSceneMgrT.m_PrefabPool.UpgradeEffectParticle.transform, this.gameObject.transform.position, Quaternion.identity);
+                Global.Player.GameInfo.CurrentMainShip.MainShipTable.Id = powerUpId;
+                UpGradeWeaponInfo = Global.Player.GameInfo.CurrentMainShip.MainShipTable.UpGradeWeaponInfo;
+                CreateWeapon(GetWeaponAttackState());
+                go.SendMessage("SetWeaponState", Weapon.WEAPON_STATE.ENABLE); 
+            }
+        }
+    }
+
+    void OnPlayerPlay()
+    {       
+        bGameStarted = true;
+        CreateWeapon(Weapon.WEAPON_ATTACK_TYPE.BASIC);
+    }
+
+    void OnPlayerDied()
+    {
+        bGameStarted = false;
+        Global.Player.GameInfo.GameReady -= OnPlayerPlay;
+        Global.Player.GameInfo.GameOver -= OnPlayerDied;
+    }
+}

@@ -11,6 +11,8 @@ public class BulletBase : MonoBehaviour
 	{
 		get	{	return false;	}
 	}
+
+	public virtual bool IsCollisionWorldEraseArea { get { return false; } }
 	
 	protected virtual void Start()
 	{

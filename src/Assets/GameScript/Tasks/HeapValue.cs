@@ -14,7 +14,7 @@ internal sealed class HeapValueFloat : HeapValue<float>
 		set { BitConverter.GetBytes (value).CopyTo (data, 0); }
 	}
 
-	public byte[] Bytes {
+	public byte[] bytes {
 		get { return data; }
 		set { value.CopyTo (data, 0); }
 	}
@@ -33,7 +33,7 @@ internal sealed class HeapValueByte : HeapValue<byte>
 		set { data = value; }
 	}
 
-	public byte[] Bytes {
+	public byte[] bytes {
 		get { return new byte[] { data }; }
 		set { data = value [0]; }
 	}
@@ -53,7 +53,7 @@ internal sealed class HeapValueInt : HeapValue<int>
 		set { BitConverter.GetBytes (value).CopyTo (data, 0); }
 	}
 
-	public byte[] Bytes {
+	public byte[] bytes {
 		get { return data; }
 		set { value.CopyTo (data, 0); }
 	}
@@ -73,7 +73,7 @@ internal sealed class HeapValueInt64 : HeapValue<long>
 		set { BitConverter.GetBytes (value).CopyTo (data, 0); }
 	}
 
-	public byte[] Bytes {
+	public byte[] bytes {
 		get { return data; }
 		set { value.CopyTo (data, 0); }
 	}

@@ -2,6 +2,6 @@ using UnityEngine;
 
 interface HeapValue<ValueType> where ValueType : struct
 {
-    ValueType key { get; set; }
-    byte[] value { get; set; }
+    ValueType Value { get; set; }
+    byte[] bytes { get; set; }
 }

@@ -67,19 +67,19 @@ public class SpawnEnemyBossSkill {
 		QDataEnemyAppear data = new QDataEnemyAppear();		
 		data = this.BossSkill_SetSpawnEnemyType(SpawnPattern, AppearPattern, DisappearType, EnemyType,MoveType,  Index);
 
-   		SPAWNPOSITION_PATTERN spawnPattern = SpawnEnemyMgr.GetInstance.GetSpawnPositionPattern((SPAWNPOSITION_PATTERN)data.SpawnPosition[Index]);
-		SpawnEnemyMgr.GetInstance.SetRandomIndex(max);
+   		SPAWNPOSITION_PATTERN spawnPattern = SpawnEnemyMgr.Instance.GetSpawnPositionPattern((SPAWNPOSITION_PATTERN)data.SpawnPosition[Index]);
+		SpawnEnemyMgr.Instance.SetRandomIndex(max);
 	
 		for (int i = 0; i < max; i++)
 		{
 			int EnemyIndex =data.Enemy[i];  // 적 기체 식별 번호
 
-			Vector3 spawnpos = SpawnEnemyMgr.GetInstance.spawnLocTable.GetSpawnLocation(spawnPattern , (SQUADRON_TYPE)data.AppearPattern[Index], (int)Random.Range(0, 4));	
-			DisappearPosition =  SpawnEnemyMgr.GetInstance.SetDisAppearPosition(spawnPattern, (DISAPPEAR_TYPE)data.DisappearType[Index],(SQUADRON_TYPE)data.AppearPattern[Index], spawnpos, i, DisappearPosition);
+			Vector3 spawnpos = SpawnEnemyMgr.Instance._YSpawnPositionTable.GetSpawnLocation(spawnPattern , (SQUADRON_TYPE)data.AppearPattern[Index], (int)Random.Range(0, 4));	
+			DisappearPosition =  SpawnEnemyMgr.Instance.SetDisAppearPosition(spawnPattern, (DISAPPEAR_TYPE)data.DisappearType[Index],(SQUADRON_TYPE)data.AppearPattern[Index], spawnpos, i, DisappearPosition);
 			
 			if (EnemyIndex != 0)
 			{				
-				GameObject EnemyObj = SpawnEnemyMgr.GetInstance.Spawn(EnemyIndex, spawnpos, i, (SQUADRON_TYPE)data.AppearPattern[Index], spawnPattern, (MOVE_TYPE)data.MoveType[i+(Index * 5)], (DISAPPEAR_TYPE)data.DisappearType[Index], DisappearPosition, mBezierPosition);
+				GameObject EnemyObj = SpawnEnemyMgr.Instance.Spawn(EnemyIndex, spawnpos, i, (SQUADRON_TYPE)data.AppearPattern[Index], spawnPattern, (MOVE_TYPE)data.MoveType[i+(Index * 5)], (DISAPPEAR_TYPE)data.DisappearType[Index], DisappearPosition, mBezierPosition);
 			}
 		}
 	}
@@ -114,7 +114,7 @@ public class SpawnEnemyBossSkill {
 
 		QDataEnemyAppear data = new QDataEnemyAppear();		
 		data = this.BossSkill_SetSpawnEnemyType(SpawnPattern, AppearPattern, DisappearType, EnemyType,MoveType,  Index);
-   		SPAWNPOSITION_PATTERN spawnPattern = SpawnEnemyMgr.GetInstance.GetSpawnPositionPattern((SPAWNPOSITION_PATTERN)data.SpawnPosition[Index]);
+   		SPAWNPOSITION_PATTERN spawnPattern = SpawnEnemyMgr.Instance.GetSpawnPositionPattern((SPAWNPOSITION_PATTERN)data.SpawnPosition[Index]);
 			
 		for (int i = 0; i < 2; i++)
 		{
@@ -122,19 +122,19 @@ public class SpawnEnemyBossSkill {
 			Vector3 spawnpos = new Vector3 ();				
 			if (i == 0)
 			{
-				spawnpos = SpawnEnemyMgr.GetInstance.spawnLocTable.GetSpawnPosition(10);
+				spawnpos = SpawnEnemyMgr.Instance._YSpawnPositionTable.GetSpawnPosition(10);
 
-				DisappearPosition =  SpawnEnemyMgr.GetInstance.SetDisAppearPosition(spawnPattern, (DISAPPEAR_TYPE)data.DisappearType[Index],(SQUADRON_TYPE)data.AppearPattern[Index], spawnpos, 0, DisappearPosition);
+				DisappearPosition =  SpawnEnemyMgr.Instance.SetDisAppearPosition(spawnPattern, (DISAPPEAR_TYPE)data.DisappearType[Index],(SQUADRON_TYPE)data.AppearPattern[Index], spawnpos, 0, DisappearPosition);
 			}
 			else if (i == 1)
 			{
-				spawnpos = SpawnEnemyMgr.GetInstance.spawnLocTable.GetSpawnPosition(14);
-				DisappearPosition =  SpawnEnemyMgr.GetInstance.SetDisAppearPosition(spawnPattern, (DISAPPEAR_TYPE)data.DisappearType[Index],(SQUADRON_TYPE)data.AppearPattern[Index], spawnpos, 4, DisappearPosition);
+				spawnpos = SpawnEnemyMgr.Instance._YSpawnPositionTable.GetSpawnPosition(14);
+				DisappearPosition =  SpawnEnemyMgr.Instance.SetDisAppearPosition(spawnPattern, (DISAPPEAR_TYPE)data.DisappearType[Index],(SQUADRON_TYPE)data.AppearPattern[Index], spawnpos, 4, DisappearPosition);
 
 			}
 			if (EnemyIndex != 0)
 			{				
-				GameObject EnemyObj = SpawnEnemyMgr.GetInstance.Spawn(EnemyIndex, spawnpos, i, (SQUADRON_TYPE)data.AppearPattern[Index], spawnPattern, (MOVE_TYPE)data.MoveType[i+(Index * 5)], (DISAPPEAR_TYPE)data.DisappearType[Index], DisappearPosition, mBezierPosition);
+				GameObject EnemyObj = SpawnEnemyMgr.Instance.Spawn(EnemyIndex, spawnpos, i, (SQUADRON_TYPE)data.AppearPattern[Index], spawnPattern, (MOVE_TYPE)data.MoveType[i+(Index * 5)], (DISAPPEAR_TYPE)data.DisappearType[Index], DisappearPosition, mBezierPosition);
 			}
 		}
 	}
@@ -186,19 +186,19 @@ public class SpawnEnemyBossSkill {
 		QDataEnemyAppear data = new QDataEnemyAppear();		
 		data = this.BossSkill_SetSpawnEnemyType(SpawnPattern, AppearPattern, DisappearType, EnemyType,MoveType,  Index);
 
-   		SPAWNPOSITION_PATTERN spawnPattern = SpawnEnemyMgr.GetInstance.GetSpawnPositionPattern((SPAWNPOSITION_PATTERN)data.SpawnPosition[Index]);
-		mBezierPosition = SpawnEnemyMgr.GetInstance.SetBezierPosition(spawnPattern);
+   		SPAWNPOSITION_PATTERN spawnPattern = SpawnEnemyMgr.Instance.GetSpawnPositionPattern((SPAWNPOSITION_PATTERN)data.SpawnPosition[Index]);
+		mBezierPosition = SpawnEnemyMgr.Instance.SetBezierPosition(spawnPattern);
 		
 		for (int i = 0; i < max; i++)
 		{
 			int EnemyIndex =data.Enemy[i];  // 적 기체 식별 번호
 			
-			Vector3 spawnpos = SpawnEnemyMgr.GetInstance.spawnLocTable.GetSpawnLocation(spawnPattern , (SQUADRON_TYPE)data.AppearPattern[Index], i);			
-			DisappearPosition =  SpawnEnemyMgr.GetInstance.SetDisAppearPosition(spawnPattern, (DISAPPEAR_TYPE)data.DisappearType[Index],(SQUADRON_TYPE)data.AppearPattern[Index], spawnpos, i, DisappearPosition);
+			Vector3 spawnpos = SpawnEnemyMgr.Instance._YSpawnPositionTable.GetSpawnLocation(spawnPattern , (SQUADRON_TYPE)data.AppearPattern[Index], i);			
+			DisappearPosition =  SpawnEnemyMgr.Instance.SetDisAppearPosition(spawnPattern, (DISAPPEAR_TYPE)data.DisappearType[Index],(SQUADRON_TYPE)data.AppearPattern[Index], spawnpos, i, DisappearPosition);
 
 			if (EnemyIndex != 0)
 			{				
-				GameObject EnemyObj = SpawnEnemyMgr.GetInstance.Spawn(EnemyIndex, spawnpos, i, (SQUADRON_TYPE)data.AppearPattern[Index], spawnPattern, (MOVE_TYPE)data.MoveType[i+(Index * 5)], (DISAPPEAR_TYPE)data.DisappearType[Index], DisappearPosition, mBezierPosition);
+				GameObject EnemyObj = SpawnEnemyMgr.Instance.Spawn(EnemyIndex, spawnpos, i, (SQUADRON_TYPE)data.AppearPattern[Index], spawnPattern, (MOVE_TYPE)data.MoveType[i+(Index * 5)], (DISAPPEAR_TYPE)data.DisappearType[Index], DisappearPosition, mBezierPosition);
 			}
 		}
 	}
@@ -251,20 +251,20 @@ public class SpawnEnemyBossSkill {
 		QDataEnemyAppear data = new QDataEnemyAppear();		
 		data = this.BossSkill_SetSpawnEnemyType(SpawnPattern, AppearPattern, DisappearType, EnemyType,MoveType,  Index);
 
-   		SPAWNPOSITION_PATTERN spawnPattern = SpawnEnemyMgr.GetInstance.GetSpawnPositionPattern((SPAWNPOSITION_PATTERN)data.SpawnPosition[Index]);
-		mBezierPosition = SpawnEnemyMgr.GetInstance.SetBezierPosition(spawnPattern);
+   		SPAWNPOSITION_PATTERN spawnPattern = SpawnEnemyMgr.Instance.GetSpawnPositionPattern((SPAWNPOSITION_PATTERN)data.SpawnPosition[Index]);
+		mBezierPosition = SpawnEnemyMgr.Instance.SetBezierPosition(spawnPattern);
 		
 		for (int i = 0; i < max; i++)
 		{
 			int EnemyIndex =data.Enemy[i];  // 적 기체 식별 번호
 						
-			Vector3 spawnpos = SpawnEnemyMgr.GetInstance.spawnLocTable.GetSpawnLocation(spawnPattern , (SQUADRON_TYPE)data.AppearPattern[Index], i);			
+			Vector3 spawnpos = SpawnEnemyMgr.Instance._YSpawnPositionTable.GetSpawnLocation(spawnPattern , (SQUADRON_TYPE)data.AppearPattern[Index], i);			
 			
-			DisappearPosition =  SpawnEnemyMgr.GetInstance.SetDisAppearPosition(spawnPattern, (DISAPPEAR_TYPE)data.DisappearType[Index],(SQUADRON_TYPE)data.AppearPattern[Index], spawnpos, i, DisappearPosition);
+			DisappearPosition =  SpawnEnemyMgr.Instance.SetDisAppearPosition(spawnPattern, (DISAPPEAR_TYPE)data.DisappearType[Index],(SQUADRON_TYPE)data.AppearPattern[Index], spawnpos, i, DisappearPosition);
 			
 			if (EnemyIndex != 0)
 			{				
-				GameObject EnemyObj = SpawnEnemyMgr.GetInstance.Spawn(EnemyIndex, spawnpos, i, (SQUADRON_TYPE)data.AppearPattern[Index], spawnPattern, (MOVE_TYPE)data.MoveType[i+(Index * 5)], (DISAPPEAR_TYPE)data.DisappearType[Index], DisappearPosition, mBezierPosition);
+				GameObject EnemyObj = SpawnEnemyMgr.Instance.Spawn(EnemyIndex, spawnpos, i, (SQUADRON_TYPE)data.AppearPattern[Index], spawnPattern, (MOVE_TYPE)data.MoveType[i+(Index * 5)], (DISAPPEAR_TYPE)data.DisappearType[Index], DisappearPosition, mBezierPosition);
 			}
 		}
 	}
@@ -315,19 +315,19 @@ public class SpawnEnemyBossSkill {
 		QDataEnemyAppear data = new QDataEnemyAppear();		
 		data = this.BossSkill_SetSpawnEnemyType(SpawnPattern, AppearPattern, DisappearType, EnemyType,MoveType,  Index);
 
-   		SPAWNPOSITION_PATTERN spawnPattern = SpawnEnemyMgr.GetInstance.GetSpawnPositionPattern((SPAWNPOSITION_PATTERN)data.SpawnPosition[Index]);
-		mBezierPosition = SpawnEnemyMgr.GetInstance.SetBezierPosition(spawnPattern);
+   		SPAWNPOSITION_PATTERN spawnPattern = SpawnEnemyMgr.Instance.GetSpawnPositionPattern((SPAWNPOSITION_PATTERN)data.SpawnPosition[Index]);
+		mBezierPosition = SpawnEnemyMgr.Instance.SetBezierPosition(spawnPattern);
 		
 		for (int i = 0; i < max; i++)
 		{
 			int EnemyIndex =data.Enemy[i];  // 적 기체 식별 번호
 							
-			Vector3 spawnpos = SpawnEnemyMgr.GetInstance.spawnLocTable.GetSpawnLocation(spawnPattern , (SQUADRON_TYPE)data.AppearPattern[Index], i);			
-			DisappearPosition =  SpawnEnemyMgr.GetInstance.SetDisAppearPosition(spawnPattern, (DISAPPEAR_TYPE)data.DisappearType[Index],(SQUADRON_TYPE)data.AppearPattern[Index], spawnpos, i, DisappearPosition);
+			Vector3 spawnpos = SpawnEnemyMgr.Instance._YSpawnPositionTable.GetSpawnLocation(spawnPattern , (SQUADRON_TYPE)data.AppearPattern[Index], i);			
+			DisappearPosition =  SpawnEnemyMgr.Instance.SetDisAppearPosition(spawnPattern, (DISAPPEAR_TYPE)data.DisappearType[Index],(SQUADRON_TYPE)data.AppearPattern[Index], spawnpos, i, DisappearPosition);
 			
 			if (EnemyIndex != 0)
 			{				
-				GameObject EnemyObj = SpawnEnemyMgr.GetInstance.Spawn(EnemyIndex, spawnpos, i, (SQUADRON_TYPE)data.AppearPattern[Index], spawnPattern, (MOVE_TYPE)data.MoveType[i+(Index * 5)], (DISAPPEAR_TYPE)data.DisappearType[Index], DisappearPosition, mBezierPosition);
+				GameObject EnemyObj = SpawnEnemyMgr.Instance.Spawn(EnemyIndex, spawnpos, i, (SQUADRON_TYPE)data.AppearPattern[Index], spawnPattern, (MOVE_TYPE)data.MoveType[i+(Index * 5)], (DISAPPEAR_TYPE)data.DisappearType[Index], DisappearPosition, mBezierPosition);
 				if (i == 1)
 				{
 						RiderBehavior rider = (RiderBehavior)EnemyObj.GetComponent("RiderBehavior");

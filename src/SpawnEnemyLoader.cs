@@ -137,7 +137,7 @@ public class SpawnEnemyLoader {
 	
 	void DestroyObject(GameObject obj)
 	{
-			Global.spawnManager.Despawn(obj);
+			Global.PrefabMgr.Despawn(obj);
 	}
 		
 	void SpawnNextStageEnemyObject()
@@ -168,7 +168,7 @@ public class SpawnEnemyLoader {
 	
 		if (EnemyObj != null)
 		{	
-			GameObject Obj = Global.spawnManager.EnemySpawn(EnemyObj.transform);
+			GameObject Obj = Global.PrefabMgr.EnemySpawn(EnemyObj.transform);
 			
 			Obj.transform.position = new Vector3(0,1000,0);
 			Obj.gameObject.SetActiveRecursively(false);
@@ -185,10 +185,10 @@ public class SpawnEnemyLoader {
 		//Broken 3 planes
 		for (int j = 0; j < 3; j++)
 		{
-			GameObject EnemyObj = Global.spawnManager.plmanager.spaceObj[j];
+			GameObject EnemyObj = Global.PrefabMgr.preloader.spaceObj[j];
 			if (EnemyObj != null)
 			{					
-			 	GameObject Obj = Global.spawnManager.EnemySpawn(EnemyObj.transform);
+			 	GameObject Obj = Global.PrefabMgr.EnemySpawn(EnemyObj.transform);
 			
 				Obj.transform.position = new Vector3(0,1000,0);
 				Obj.gameObject.SetActiveRecursively(false);				
@@ -232,7 +232,7 @@ public class SpawnEnemyLoader {
 	
 	QDataEnemyAbility GetEnemyAbility(int EnemyIndex)
 	{
-		QDataEnemyAbility enemyAbilityData = Global.gameDataMgr.FindEnemyAbilityData(EnemyIndex);
+		QDataEnemyAbility enemyAbilityData = Global.GameData.FindEnemyAbilityData(EnemyIndex);
 		if (enemyAbilityData != null)
 		{
 			return enemyAbilityData;
@@ -247,43 +247,43 @@ public class SpawnEnemyLoader {
 		switch (EnemyName)
 		{
 			case "GuardMachine":
-				return SpawnEnemyMgr.GetInstance.pbGuardMachine;
+				return SpawnEnemyMgr.Instance.pbGuardMachine;
 			break;
 			
 			case "BeamChaser":
-				return SpawnEnemyMgr.GetInstance.pbBeamChaser;
+				return SpawnEnemyMgr.Instance.pbBeamChaser;
 			break;
 
 			case "ShorkMissile":
-				return SpawnEnemyMgr.GetInstance.pbShorkMissile;
+				return SpawnEnemyMgr.Instance.pbShorkMissile;
 			break;
 			
 			case "BonusMissile":
-				return SpawnEnemyMgr.GetInstance.pbBonusMissile;
+				return SpawnEnemyMgr.Instance.pbBonusMissile;
 			break;
 
 			case "PowerUpRider":
-				return SpawnEnemyMgr.GetInstance.pbPowerUpRider;
+				return SpawnEnemyMgr.Instance.pbPowerUpRider;
 			break;
 
 			case "Dron":
-				return SpawnEnemyMgr.GetInstance.pbDron;
+				return SpawnEnemyMgr.Instance.pbDron;
 			break;
 
 			case "Turtle":
-				return SpawnEnemyMgr.GetInstance.pbTurtle;
+				return SpawnEnemyMgr.Instance.pbTurtle;
 			break;
 
 			case "SupplyShip":
-				return SpawnEnemyMgr.GetInstance.pbSupplyShip;
+				return SpawnEnemyMgr.Instance.pbSupplyShip;
 			break;
 
 			case "Escort_A":
-				return SpawnEnemyMgr.GetInstance.pbEscort_A;
+				return SpawnEnemyMgr.Instance.pbEscort_A;
 			break;
 
 			case "Escort_B":
-				return SpawnEnemyMgr.GetInstance.pbEscort_B;
+				return SpawnEnemyMgr.Instance.pbEscort_B;
 			break;			
 		}
 		
@@ -300,70 +300,70 @@ public class SpawnEnemyLoader {
 			case 310:
 			case 201:
 			case 211:
-					return Global.spawnManager.plmanager.planeObjects[0];
+					return Global.PrefabMgr.preloader.planeObjects[0];
 			break;
 			
 			case 301:
 			case 311:
-				return  Global.spawnManager.plmanager.spaceObjects[0];
+				return  Global.PrefabMgr.preloader.spaceObjects[0];
 			break;
 			
 			case 302:
 			case 312:
-				return  Global.spawnManager.plmanager.spaceObjects[1];
+				return  Global.PrefabMgr.preloader.spaceObjects[1];
 			break;
 			
 			case 303:
 			case 313:
-				return  Global.spawnManager.plmanager.spaceObjects[2];
+				return  Global.PrefabMgr.preloader.spaceObjects[2];
 			break;
 			
 			case 304:
 			case 314:
-				return  Global.spawnManager.plmanager.spaceObjects[3];
+				return  Global.PrefabMgr.preloader.spaceObjects[3];
 			break;
 				
 			case 305:
 			case 306:
 			case 315:
 			case 316:
-				return  Global.spawnManager.plmanager.spaceObjects[4];
+				return  Global.PrefabMgr.preloader.spaceObjects[4];
 			break;
 				
 			case 307:
 			case 308:
 			case 317:
 			case 318:
-				return Global.spawnManager.plmanager.spaceObjects[5];
+				return Global.PrefabMgr.preloader.spaceObjects[5];
 			break;
 			
 			case 202:
 			case 212:
-					return  Global.spawnManager.plmanager.planeObjects[1];
+					return  Global.PrefabMgr.preloader.planeObjects[1];
 			break;
 			
 			case 203:
 			case 213:
-				return  Global.spawnManager.plmanager.planeObjects[2];
+				return  Global.PrefabMgr.preloader.planeObjects[2];
 			break;
 			
 			case 204:
 			case 214:
-				return Global.spawnManager.plmanager.planeObjects[3];
+				return Global.PrefabMgr.preloader.planeObjects[3];
 			break;
 				
 			case 205:
 			case 206:
 			case 215:
 			case 216:
-				return Global.spawnManager.plmanager.planeObjects[4]; 
+				return Global.PrefabMgr.preloader.planeObjects[4]; 
 			break;
 				
 			case 207:
 			case 208:
 			case 217:
 			case 218:
-				return Global.spawnManager.plmanager.planeObjects[5];
+				return Global.PrefabMgr.preloader.planeObjects[5];
 			break;
 			default:
 			break;	

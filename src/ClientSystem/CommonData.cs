@@ -40,27 +40,27 @@ public class ScoreData
 
     public void UpdatePlayerInfo()
     {
-        this.Id = Global.lko.UserID;
-        this.HighScore = Global.lko.HighScore;
-        this.RecentScore = Global.lko.RecentScore;
+        this.Id = Global.Player.UserID;
+        this.HighScore = Global.Player.HighScore;
+        this.RecentScore = Global.Player.RecentScore;
         this.NextSendSecond = 0;
-        this.LastRecentScore = Global.lko.LastRecentScore;
-        this.CoreKing = Global.lko.CoreKing;
-        this.InviteKing = Global.lko.InviteKing;
-        this.ProudKing = Global.lko.ProudKing;
-        this.GoldCardKing = Global.lko.GoldCardKing;
-        this.GroupKing = Global.lko.GroupKing;
-        this.HighScoreFlightID = Global.lko.HighScoreFlight;
-        this.WeekHighScoreFlightID = Global.lko.WeekHighScoreFlight;
-        this.LastWeekHighScoreFlightID = Global.lko.LastWeekHighScoreFlight;
-        this.SendMgs = Global.lko.AcceptableMsg;
-        this.SendGroup = Global.lko.AcceptableGroup;
+        this.LastRecentScore = Global.Player.LastRecentScore;
+        this.CoreKing = Global.Player.CoreKing;
+        this.InviteKing = Global.Player.InviteKing;
+        this.ProudKing = Global.Player.ProudKing;
+        this.GoldCardKing = Global.Player.GoldCardKing;
+        this.GroupKing = Global.Player.GroupKing;
+        this.HighScoreFlightID = Global.Player.HighScoreFlight;
+        this.WeekHighScoreFlightID = Global.Player.WeekHighScoreFlight;
+        this.LastWeekHighScoreFlightID = Global.Player.LastWeekHighScoreFlight;
+        this.SendMgs = Global.Player.AcceptableMsg;
+        this.SendGroup = Global.Player.AcceptableGroup;
 
-        if (Global.lkp.cqr != null)
+        if (Global.Group.groupData != null)
         {
-            this.GroupName = Global.lkp.cqr.cqt;
-            this.GroupWeekHighScore = Global.lkp.cqr.cra;
-            this.WeekKeepWin = Global.lkp.cqr.cre;
+            this.GroupName = Global.Group.groupData.Name;
+            this.GroupWeekHighScore = Global.Group.groupData.WeekHighScore;
+            this.WeekKeepWin = Global.Group.groupData.WeekKeepWin;
         }
     }
 

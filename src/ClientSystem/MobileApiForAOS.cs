@@ -4,7 +4,7 @@ public class AOSSubSystemManager
 {
     public static AOSSubSystemManager Instance
     {
-        get { return Singleton<AOSSubSystemManager>.lkl; }
+        get { return Singleton<AOSSubSystemManager>.Instance; }
     }
 
     public string GetMacAddress()

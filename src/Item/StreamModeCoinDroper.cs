@@ -28,9 +28,9 @@ public class StreamModeCoinDroper : MonoBehaviour
   // Use this for initialization
   void Start ()
   {
-      dropPositionZ = Global.lkm.worldBound.max.z;
-      dropMinX = Global.lkm.worldBound.min.x;
-      dropMaxX = Global.lkm.worldBound.max.x;
+      dropPositionZ = Global.Bound.worldBound.max.z;
+      dropMinX = Global.Bound.worldBound.min.x;
+      dropMaxX = Global.Bound.worldBound.max.x;
   }
 
   // Update is called once per frame

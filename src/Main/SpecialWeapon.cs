@@ -12,17 +12,17 @@ public class SpecialWeapon : MonoBehaviour {
 	
 	public	void	Warnig()
 	{
-		GameObject effect = Global.instance.ParticleSpawn(setPrefabNear.transform, shotTransform.position, Quaternion.identity);		
+		GameObject effect = Global.PrefabMgr.ParticleSpawn(setPrefabNear.transform, shotTransform.position, Quaternion.identity);		
 	}
 	
 	public	void	PrepareShot()
 	{
-		GameObject effect = Global.instance.ParticleSpawn(setPrefabFar.transform, shotTransform.position, Quaternion.identity);	
+		GameObject effect = Global.PrefabMgr.ParticleSpawn(setPrefabFar.transform, shotTransform.position, Quaternion.identity);	
 	}
 	
 	public	GameObject	Shot()
 	{
-		GameObject laser = Global.instance.ParticleSpawn(shotObject.transform);
+		GameObject laser = Global.PrefabMgr.ParticleSpawn(shotObject.transform);
 		if(null != laser)
 		{
 			laser.transform.position	= shotTransform.position;
@@ -50,8 +50,8 @@ public class SpecialWeapon : MonoBehaviour {
 		for(int i = 0 ; i < Count ; i ++)
 		{		
 			//새게임오브젝트 만들기
-			GameObject addedObject = Global.instance.EnemySpawn(throwObject.transform);
-			GameObject particle = Global.instance.ParticleSpawn(particleObject.transform);
+			GameObject addedObject = Global.PrefabMgr.EnemySpawn(throwObject.transform);
+			GameObject particle = Global.PrefabMgr.ParticleSpawn(particleObject.transform);
 			
 			if(null != particle)
 			{

@@ -22,7 +22,7 @@ public class EnemyInfo : MonoBehaviour
         DamageInfo di = gameObject.GetComponent<DamageInfo>();
         if (di)
         {
-            di.damage       = SpawnEnemyMgr.Instance.lvUpMgr.AddEnemyLevelingHp(m_enemyInfo.HP);
+            di.damage       = SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddEnemyLevelingHp(m_enemyInfo.HP);
             di.bodyDamage   = m_enemyInfo.BodyDamage;
         }
     }

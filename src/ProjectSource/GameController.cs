@@ -24,65 +24,65 @@ public class GameController : MonoBehaviour
         
         Global.FlyDistance      = 0;//거리증가를 위해 0으로 초기화
 
-        if ( Global.Instance.GameInfo == null )
+        if ( Global.Player.GameInfo == null )
         {
-            Global.Instance.GameInfo = GameInfoFactory.Create();
+            Global.Player.GameInfo = GameInfoFactory.Create();
         }
         else if( Application.loadedLevelName == "TutorialGameScene" )    // 스토리 모드 이어서 하기땜에 초기화가 안되여서 추가. PANG-4084 : Bazooka - 게임 플레이 화면, 초기화 문제(웨이브 정보 합산)
         {
-            Global.Instance.GameInfo = GameInfoFactory.Create();
+            Global.Player.GameInfo = GameInfoFactory.Create();
         }
 
-        Global.Instance.GameInfo.lastRecordPlanes.Clear();
+        Global.Player.GameInfo.lastRecordPlanes.Clear();
 
         // Init
-        Global.Instance.GameInfo.IsCmpMemorialExp = 0;
+        Global.Player.GameInfo.IsCmpMemorialExp = 0;
 
-        Global.Instance.GameInfo.EffectBonusRate_Air            = EffectExpCoinBonusRate_Air;
-        Global.Instance.GameInfo.EffectHpItemBonusRate_Air      = EffectHpItemBonusRate_Air;
-        Global.Instance.GameInfo.EffectHpItemBonusRate_Sea      = EffectHpItemBonusRate_Sea;
+        Global.Player.GameInfo.EffectBonusRate_Air            = EffectExpCoinBonusRate_Air;
+        Global.Player.GameInfo.EffectHpItemBonusRate_Air      = EffectHpItemBonusRate_Air;
+        Global.Player.GameInfo.EffectHpItemBonusRate_Sea      = EffectHpItemBonusRate_Sea;
 
-        Global.Instance.GameInfo.EffectBonusDuration_Air        = EffectShieldBonusDuration;
-        Global.Instance.GameInfo.EffectBonusDuration_Sea        = EffectShieldBonusDuration_sea;
+        Global.Player.GameInfo.EffectBonusDuration_Air        = EffectShieldBonusDuration;
+        Global.Player.GameInfo.EffectBonusDuration_Sea        = EffectShieldBonusDuration_sea;
 
-        Global.Instance.GameInfo.OnBossDestroyFunc              = new System.Action<GameObject>( OnBossDestroy );
-        Global.Instance.GameInfo.OnPlayingFunc                  += new System.Action( OnPlayerPlay );
+        Global.Player.GameInfo.OnBossDestroyFunc              = new System.Action<GameObject>( OnBossDestroy );
+        Global.Player.GameInfo.OnPlayingFunc                  += new System.Action( OnPlayerPlay );
 
         //부품 드랍 - Init Data
-        Global.Instance.GameInfo.InGamePartsInfo = new InGamePartsInfo();
-        Global.Instance.GameInfo.PartsDropMgr = new PartsDropMgr();
+        Global.Player.GameInfo.InGamePartsInfo = new InGamePartsInfo();
+        Global.Player.GameInfo.PartsDropMgr = new PartsDropMgr();
 
-        if (Global.Instance.GameInfo.PartsDropMgr != null)
+        if (Global.Player.GameInfo.PartsDropMgr != null)
         {
             if (SetupDataInfo.Instance.setupWorldType == (int)WORLD_TYPE.SEA)
             {
-                Global.Instance.GameInfo.PartsDropMgr.SetDropPartsList(Global.Instance.GameInfo.PartsDropList, Global.Instance.GameInfo.GunnerDropList); //Sea
+                Global.Player.GameInfo.PartsDropMgr.SetDropPartsList(Global.Player.GameInfo.PartsDropList, Global.Player.GameInfo.GunnerDropList); //Sea
             }
             else
             {
-                Global.Instance.GameInfo.PartsDropMgr.SetDropPartsList(Global.Instance.GameInfo.PartsDropList, null);  //Air
+                Global.Player.GameInfo.PartsDropMgr.SetDropPartsList(Global.Player.GameInfo.PartsDropList, null);  //Air
             }            
         }            
                 
         // Debuimg On 상태에서 웨이브 선택하여 직접 참여하는 경우
-        if (Global.Instance.warpMode == true)
+        if (Global.Player.warpMode == true)
         {
-            Global.Instance.GameInfo.MainShipLevel                          = Global.Instance.warpData.mainShipLevel.GetSafty();	// float
+            Global.Player.GameInfo.MainShipLevel                          = Global.Player.m_BestWarpInfo.mainShipLevel.GetSafty();	// float
 
-            Global.Instance.GameInfo.CurrentGameStageIndex.SetWarp          ( Global.Instance.warpData.stageIndex.GetSafty() );
+            Global.Player.GameInfo.CurrentGameStageIndex.SetWarp          ( Global.Player.m_BestWarpInfo.stageIndex.GetSafty() );
 
-            Global.Instance.GameInfo.CurrentHunterScore                     = Global.Instance.warpData.currentHunterScore.GetSafty();
-            Global.Instance.GameInfo.CurrentBossDestroyTotalCount           = Global.Instance.warpData.bossDestroyTotalCount.GetSafty();
-            Global.Instance.GameInfo.CurrentBossDestroyCount                = Global.Instance.warpData.bossDestroyCount.GetSafty();
-            Global.Instance.GameInfo.CurrentEnemyDestroyCount               = Global.Instance.warpData.enemyDestroyCount.GetSafty();
+            Global.Player.GameInfo.CurrentHunterScore                     = Global.Player.m_BestWarpInfo.currentHunterScore.GetSafty();
+            Global.Player.GameInfo.CurrentBossDestroyTotalCount           = Global.Player.m_BestWarpInfo.bossDestroyTotalCount.GetSafty();
+            Global.Player.GameInfo.CurrentBossDestroyCount                = Global.Player.m_BestWarpInfo.bossDestroyCount.GetSafty();
+            Global.Player.GameInfo.CurrentEnemyDestroyCount               = Global.Player.m_BestWarpInfo.enemyDestroyCount.GetSafty();
 
-            SpawnEnemyMgr.Instance.lvUpMgr.SetAllClearStageIndex( Global.Instance.warpData.allClearStageIndex.GetSafty() );
+            SpawnEnemyMgr.Instance._YSpawnStageLeveling.SetAllClearStageIndex( Global.Player.m_BestWarpInfo.allClearStageIndex.GetSafty() );
 
         }
 
         if ( IsPlaneTutorialGamePlay() )
         {
-            Global.Instance.IsGamePlayLobbyTutorial = true;
+            Global.Player.IsGamePlayLobbyTutorial = true;
         }
     }
 
@@ -91,9 +91,9 @@ public class GameController : MonoBehaviour
     {
         if( Application.loadedLevelName == "MainGameScene" ) // 튜토리얼 플레이 중
         {
-            if( Global.Instance.IsLobbyTutorial )
+            if( Global.Player.IsLobbyTutorial )
             {
-                if( !Global.Instance.IsGamePlayLobbyTutorial )
+                if( !Global.Player.IsGamePlayLobbyTutorial )
                 {
                     return true;
                 }
@@ -111,9 +111,9 @@ public class GameController : MonoBehaviour
         Global.Variables<int>()["FastBulletCommander"]  = 0;
         Global.Variables<float>()["FastBullet"]         = 0.0f;
 
-        Global.Instance.GameInfo.pickupDistance = CalculateDefaultPickupShip_Air;
+        Global.Player.GameInfo.pickupDistance = CalculateDefaultPickupShip_Air;
 
-        if( Global.Instance.warpMode )
+        if( Global.Player.warpMode )
         {
             Transform spawnedObj = Global.FindObjectWithTag<Transform>(Global.TAG_SPAWNER, Global.NAME_BOSSSPAWNER);
 
@@ -123,11 +123,11 @@ public class GameController : MonoBehaviour
 
                 if( bo != null )
                 {
-                    bo.set_next_index(Global.Instance.warpData.nextBossIndex.GetSafty());
+                    bo.set_next_index(Global.Player.m_BestWarpInfo.nextBossIndex.GetSafty());
                 }
             }
 
-            SpawnEnemyMgr.Instance.SetAppearDataforIndex(Global.Instance.warpData.appearIndex.GetSafty());
+            SpawnEnemyMgr.Instance.SetAppearDataforIndex(Global.Player.m_BestWarpInfo.appearIndex.GetSafty());
             SpawnEnemyMgr.Instance.CheckStageAppearEnemy();
         }
     }
@@ -135,20 +135,20 @@ public class GameController : MonoBehaviour
     void OnPlayerPlay()
     {
         // B102 21p - 오늘의 웨이브, 시즌 웨이브에 사용하기 위한 코드, 플레이 시에 본인 카운트 추가
-        Global.Instance.GameInfo.lastRecordPlanes.Add(Global.Instance.GameInfo.CurrentMainShip.pureShipInfo.PlaneType);
+        Global.Player.GameInfo.lastRecordPlanes.Add(Global.Player.GameInfo.CurrentMainShip.pureShipInfo.PlaneType);
 
         GameObject player = Global.FindObjectWithTag<Transform>(Global.TAG_PLAYER).gameObject;
 
-        if (Global.Instance.GameInfo.IsActive(STOREITEM_VALUETYPE.SaveShield))
+        if (Global.Player.GameInfo.IsActive(STOREITEM_VALUETYPE.SaveShield))
         { 
             BuffInfo sobj = BuffInfo.AddBuff(player, BuffInfo.Buff_Type.CrisisManagement);
         }
         
         // 경험치 자석
-        if (Global.Instance.GameInfo.IsActive(STOREITEM_VALUETYPE.MagneticRange))
+        if (Global.Player.GameInfo.IsActive(STOREITEM_VALUETYPE.MagneticRange))
         {
             BuffInfo mag = BuffInfo.AddBuff(player, BuffInfo.Buff_Type.Magnetic);
-            Global.Instance.GameInfo.pickupDistance   = CalculateDefaultpickupShip_Sea;
+            Global.Player.GameInfo.pickupDistance   = CalculateDefaultpickupShip_Sea;
         }
     }
 
@@ -159,24 +159,24 @@ public class GameController : MonoBehaviour
         if( bo == null ) return;
         if( bo.bossData == null ) return;
 
-        if (Global.Instance.TodayBoss == bo.bossData.BossName)
+        if (Global.Player.TodayBoss == bo.bossData.BossName)
         {
-            Global.Instance.GameInfo.TodayBossKill++;
+            Global.Player.GameInfo.TodayBossKill++;
         }
 
-        if (Global.Instance.SeasonBoss == bo.bossData.BossName)
+        if (Global.Player.SeasonBoss == bo.bossData.BossName)
         {
-            Global.Instance.GameInfo.SeasonBossKill++;
+            Global.Player.GameInfo.SeasonBossKill++;
         }
 
         if (bo.bossData.IsBoss)
         {
-            Global.Instance.GameInfo.CurrentBossDestroyTotalCount++;
-            Global.Instance.GameInfo.CurrentBossDestroyCount++;
+            Global.Player.GameInfo.CurrentBossDestroyTotalCount++;
+            Global.Player.GameInfo.CurrentBossDestroyCount++;
         }
         else
         {
-            Global.Instance.GameInfo.CurrentEnemyDestroyCount++;
+            Global.Player.GameInfo.CurrentEnemyDestroyCount++;
         }
     }
 }

@@ -8,7 +8,7 @@ public class AttendanceChecker : MonoBehaviour
 
 	void Start ()
 	{
-		PlayerInfo userInfo = Global.Info;
+		PlayerInfo userInfo = Global.Player;
 		if (null == userInfo)
 		{
 			return;

@@ -39,7 +39,7 @@ public class AttendancePanel : MonoBehaviour
 	
 	public void Open(AttendancePanel.EventType type, int giftBoxID = 0)
 	{
-        PlayerInfo userInfo = Global.Info;
+        PlayerInfo userInfo = Global.Player;
 	    if (null == userInfo)
 	    {
 	        return;

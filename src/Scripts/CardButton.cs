@@ -78,7 +78,7 @@ public class CardButton : MonoBehaviour
 	
 	private void SendPacket()
 	{
-        PlayerInfo userInfo = Global.Info;
+        PlayerInfo userInfo = Global.Player;
         if (null == userInfo)
         {
             return;
@@ -102,7 +102,7 @@ public class CardButton : MonoBehaviour
 
 	private void SendPacketCheckIn()
 	{
-		PlayerInfo userInfo = Global.Info;
+		PlayerInfo userInfo = Global.Player;
 	    if (null == userInfo)
 	    {
 	        return;
@@ -113,8 +113,8 @@ public class CardButton : MonoBehaviour
 		{
 			REQ_CHECKIN reqCheckIn = new REQ_CHECKIN();
 			
-			reqCheckIn.accesstoken	= Global.MasterInfo.AccessToken;
-			reqCheckIn.userid			= Global.Info.UserID;
+			reqCheckIn.accesstoken	= Global.Account.AccessToken;
+			reqCheckIn.userid			= Global.Player.UserID;
 			
 			// •패킷 보냄.
 			QUseNetworkHelper.m_Connector.SendCheckIn(reqCheckIn);
@@ -124,8 +124,8 @@ public class CardButton : MonoBehaviour
 	private void SendPacketGiftBox()
 	{
 		REQ_GIFTBOX gift = new REQ_GIFTBOX();
-		gift.accesstoken = Global.MasterInfo.AccessToken;
-		gift.userid = Global.Info.UserID;
+		gift.accesstoken = Global.Account.AccessToken;
+		gift.userid = Global.Player.UserID;
 		
 		QUseNetworkHelper.m_Connector.SendGiftBox(gift);		
 	}

@@ -9,7 +9,7 @@ public class CommonBottomEventHandler : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		GameObject textObj = Global.GetChild(this.gameObject, "ItemName");
+		GameObject textObj = Global.Util.GetChild(this.gameObject, "ItemName");
 		if (null != textObj)
 		{
 			UILabel label = textObj.GetComponent<UILabel>();
@@ -26,10 +26,10 @@ public class CommonBottomEventHandler : MonoBehaviour
 	
 	void OnEnable()
 	{
-		GameObject saleIcon = Global.GetChild(this.gameObject, "EventSprite");
+		GameObject saleIcon = Global.Util.GetChild(this.gameObject, "EventSprite");
 		if (null != saleIcon)
 		{
-			saleIcon.active = Global.Info.Inventory.IsTotalShopSale();
+			saleIcon.active = Global.Player.Inventory.IsTotalShopSale();
 		}
 	}
 

@@ -68,7 +68,7 @@ public class LevelupRankRewardPopup : MonoBehaviour
 		eUIText str = eUIText.LEVELUP_REWARD_GOLD;
 		string sprName = "SHOP_POP_ICO_GOLD2";
 		
-		if(rank.InstantReward_Type == (int)INSTANT_REWARD_TYPE.CRYSTAL)
+		if(rank.InstantReward_Type == (int)GIFTBOX_REWARDTYPE.Crystal)
 		{
 			count = rank.Keep_Crystal;
 			str = eUIText.LEVELUP_REWARD_CRYSTAL;
@@ -96,7 +96,7 @@ public class LevelupRankRewardPopup : MonoBehaviour
 
 	public void OnConfirmation()
 	{
-		Global.Info.IsGradeChange = false;
+		Global.Player.IsGradeChange = false;
 		
 		AllActive(false);
 		

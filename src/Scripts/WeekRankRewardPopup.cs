@@ -67,14 +67,14 @@ public class WeekRankRewardPopup : MonoBehaviour
 	
 	public void ChangeInfo()
 	{
-		QDataPlayerRank rank = GetDataPlayerRank((int)Global.Info.LastRecentScore);
+		QDataPlayerRank rank = GetDataPlayerRank((int)Global.Player.LastRecentScore);
 		if(rank == null)
 			return;
 		
 		SetLabel(Item, eUIText.LEVELUP_REWARD_NAME); // 건물
 		SetLabel(Grade, eUIText.LEVELUP_REWARD_GIFT);// 보상 수령하기
 		
-		if(!Global.Info.IsGradeReward)
+		if(!Global.Player.IsGradeReward)
 		{
 			ItemIco.gameObject.active = false;
 			Keep.gameObject.active = false;
@@ -87,7 +87,7 @@ public class WeekRankRewardPopup : MonoBehaviour
 			string sprName = "SHOP_POP_ICO_GOLD4";
 			int count = rank.Keep_Core;
 			
-			if(rank.KeepReward_Type == (int)INSTANT_REWARD_TYPE.CRYSTAL)
+			if(rank.KeepReward_Type == (int)GIFTBOX_REWARDTYPE.Crystal)
 			{
 				str = eUIText.LEVELUP_REWARD_CRYSTAL;
 				count = rank.Keep_Crystal;

@@ -626,11 +626,8 @@ namespace UnityEngine
 		AnimationState DefaultState()
 		{
 			if (clip == null) return null;
-			var s = this[clip.name];
-			if (s != null && s.clip == clip) return s;
-			s = States.FirstOrDefault(x => x.clip == clip);
-			if (s == null) { AddClip(clip, clip.name); s = this[clip.name]; }
-			return s;
+			if (this[clip.name] == null) AddClip(clip, clip.name);
+			return this[clip.name];
 		}
 
 		public bool Play() { return Play(PlayMode.StopSameLayer); }

@@ -55,6 +55,7 @@ namespace UnityEngine.Internal
 			RunInvokes();
 			RunCoroutines(false);
 			Broadcast("LateUpdate");
+			TickMedia(Time.deltaTime);
 			RunCoroutines(true);
 			RunDestroys();
 			inFrame = false;
@@ -88,6 +89,30 @@ namespace UnityEngine.Internal
 				var m = FindMethod(mb.GetType(), method);
 				if (m != null) Call(mb, m, null);
 			}
+		}
+
+		static void TickMedia(float dt)
+		{
+			foreach (var go in Live())
+			{
+				if (!go.activeInHierarchy) continue;
+				foreach (var c in go.components.ToArray())
+				{
+					if (c is ParticleSystem) ((ParticleSystem)c).Tick(dt);
+					else if (c is Animation) ((Animation)c).Tick(dt);
+					else if (c is AudioSource) ((AudioSource)c).Tick(dt);
+				}
+			}
+		}
+
+		static void PlayOnAwake(Component c)
+		{
+			var particles = c as ParticleSystem;
+			if (particles != null && particles.playOnAwake) particles.Play();
+			var sound = c as AudioSource;
+			if (sound != null && sound.playOnAwake && sound.clip != null) sound.Play();
+			var animation = c as Animation;
+			if (animation != null && animation.playAutomatically && animation.clip != null) animation.Play();
 		}
 
 		static void RunStarts()
@@ -137,6 +162,7 @@ namespace UnityEngine.Internal
 		{
 			var col = c as Collider;
 			if (col != null && !c.go.isAsset) colliders.Add(col);
+			if (!cloning && !c.go.isAsset && c.go.registered && c.go.activeInHierarchy) PlayOnAwake(c);
 			var mb = c as MonoBehaviour;
 			if (mb == null || c.go.isAsset) return;
 			behaviours.Add(mb);
@@ -180,6 +206,7 @@ namespace UnityEngine.Internal
 		static void NodeActivation(GameObject go, bool active)
 		{
 			if (!go.registered || go.destroyed) return;
+			if (active) foreach (var c in go.components.ToArray()) PlayOnAwake(c);
 			foreach (var mb in go.components.OfType<MonoBehaviour>().ToArray())
 			{
 				if (mb.destroyed) continue;
@@ -258,6 +285,7 @@ namespace UnityEngine.Internal
 		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
 			if (ReferenceEquals(original, null)) throw new ArgumentException("The Object you want to instantiate is null.");
+			if (original.destroyed) throw new MissingReferenceException("The object of type '" + original.GetType().Name + "' has been destroyed but you are still trying to access it.");
 			var comp = original as Component;
 			var go = original as GameObject ?? (comp != null ? comp.go : null);
 			if (go == null)

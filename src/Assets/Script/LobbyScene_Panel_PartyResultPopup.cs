@@ -23,21 +23,21 @@ public class PartyResultPopup : MonoBehaviour
 
     private UISprite GetSprite(string name)
     {
-        GameObject obj = Global.gridMain.GetChild(gameObject, name);
+        GameObject obj = Global.Util.GetChild(gameObject, name);
         if (obj == null) return null;
         return obj.GetComponent<UISprite>();
     }
 
     private UILabel GetLabel(string name)
     {
-        GameObject obj = Global.gridMain.GetChild(gameObject, name);
+        GameObject obj = Global.Util.GetChild(gameObject, name);
         if (obj == null) return null;
         return obj.GetComponent<UILabel>();
     }
 
     private CustomGauge GetGauge(string name)
     {
-        GameObject obj = Global.gridMain.GetChild(gameObject, name);
+        GameObject obj = Global.Util.GetChild(gameObject, name);
         if (obj == null) return null;
         return obj.GetComponent<CustomGauge>();
     }
@@ -69,7 +69,7 @@ public class PartyResultPopup : MonoBehaviour
 
         if (uiText != 0)
         {
-            QDataUIText textData = Global.mTable.FindUIText(uiText);
+            QDataUIText textData = Global.GameData.FindUIText(uiText);
             if (textData == null)
             {
                 label.text = string.Empty;
@@ -138,7 +138,7 @@ public class PartyResultPopup : MonoBehaviour
         else
             this.SetLabelText(this.labelInfoPanelPartyBestScore, string.Empty, eUIText.ID_FIND_PARTY_26);
 
-        string userName = Global.MyInfo.GetFriendName(result.AceUserID);
+        string userName = Global.Player.GetFriendName(result.AceUserID);
 
         if (state == GROUP_RESULT_STATE.WIN)
         {

@@ -130,47 +130,47 @@ public class PartyPanel : MonoBehaviour {
     LabelTypeValue.Add(0);//PointPanelRivalKeepWin,
     
     Init();
-    this.InitPanel = Global.gridMain.GetChild(this.gameObject, "PartyInitPanel");
-    this.MainPanel = Global.gridMain.GetChild(this.gameObject, "PartyMainPanel");
-    this.SubPanel = Global.gridMain.GetChild(this.gameObject, "SubPanel");
-    this.Button_Disband = Global.gridMain.GetChild(this.gameObject, "Button_Disband");
-    this.Button_Quit = Global.gridMain.GetChild(this.gameObject, "Button_Quit");
-    this.Button_Edit = Global.gridMain.GetChild(this.gameObject, "Button_Edit");
+    this.InitPanel = Global.Util.GetChild(this.gameObject, "PartyInitPanel");
+    this.MainPanel = Global.Util.GetChild(this.gameObject, "PartyMainPanel");
+    this.SubPanel = Global.Util.GetChild(this.gameObject, "SubPanel");
+    this.Button_Disband = Global.Util.GetChild(this.gameObject, "Button_Disband");
+    this.Button_Quit = Global.Util.GetChild(this.gameObject, "Button_Quit");
+    this.Button_Edit = Global.Util.GetChild(this.gameObject, "Button_Edit");
 
-    this.SubPanelRED = Global.gridMain.GetChild(SubPanel, "SubPanelRed");
-    this.SubPanelBlue = Global.gridMain.GetChild(SubPanel, "SubPanelBlue");
-    this.InfoPanel = Global.gridMain.GetChild(SubPanel, "InfoPanel");
-    this.PointPanel = Global.gridMain.GetChild(SubPanel, "PointPanel");
-    this.Button_FindBattle = Global.gridMain.GetChild(SubPanel, "Button_FindBattle");   
-    this.Button_Invite = Global.gridMain.GetChild(SubPanel, "Button_Invite");
+    this.SubPanelRED = Global.Util.GetChild(SubPanel, "SubPanelRed");
+    this.SubPanelBlue = Global.Util.GetChild(SubPanel, "SubPanelBlue");
+    this.InfoPanel = Global.Util.GetChild(SubPanel, "InfoPanel");
+    this.PointPanel = Global.Util.GetChild(SubPanel, "PointPanel");
+    this.Button_FindBattle = Global.Util.GetChild(SubPanel, "Button_FindBattle");   
+    this.Button_Invite = Global.Util.GetChild(SubPanel, "Button_Invite");
     // 초대중
-    this.CheckPartyInvite_PartyPanel = Global.gridMain.GetChild(this.gameObject, "CheckPartyInvite_PartyPanel");
+    this.CheckPartyInvite_PartyPanel = Global.Util.GetChild(this.gameObject, "CheckPartyInvite_PartyPanel");
 
-    GameObject go = Global.gridMain.GetChild(this.gameObject, "Gauge_Mine");
+    GameObject go = Global.Util.GetChild(this.gameObject, "Gauge_Mine");
     this.MyGauge = go.GetComponent<CustomGauge>();
 
-    go = Global.gridMain.GetChild(this.gameObject, "Gauge_MyParty");
+    go = Global.Util.GetChild(this.gameObject, "Gauge_MyParty");
     this.MyPartyGauge = go.GetComponent<CustomGauge>();
 
     this.MyGroupMemberPlaneList = new List<GameObject>();
-    for (int i = 1; i < Global.MaxRaidMember + 1; i++) {
+    for (int i = 1; i < Global.MAX_GROUP_MEMBER + 1; i++) {
       string planeName = "PartyMemberPlane0" + i.ToString();
-      MyGroupMemberPlaneList.Add(Global.gridMain.GetChild(this.gameObject, planeName));
+      MyGroupMemberPlaneList.Add(Global.Util.GetChild(this.gameObject, planeName));
     }
-    this.topMenu = Global.gridMain.GetChild_AtLobby("CommonTopMenuPrefab");
-    this.commonMessageBox = Global.gridMain.GetChild_AtLobby("CommonMessageBox");
-    this.FindPartyImg = Global.gridMain.GetChild_AtLobby("ImgFindOtherParty");
-    this.RedPanel_BattleImg = Global.gridMain.GetChild_AtLobby("SubRedPanel_BattleImg");
-    this.RedPanel_BattleResult = Global.gridMain.GetChild_AtLobby("Label_RedPanelBattleResult");
-    this.subPanelBlue_InfoString = Global.gridMain.GetChild_AtLobby("SubPanelBlueInfoString");
+    this.topMenu = Global.Util.GetChild_AtLobby("CommonTopMenuPrefab");
+    this.commonMessageBox = Global.Util.GetChild_AtLobby("CommonMessageBox");
+    this.FindPartyImg = Global.Util.GetChild_AtLobby("ImgFindOtherParty");
+    this.RedPanel_BattleImg = Global.Util.GetChild_AtLobby("SubRedPanel_BattleImg");
+    this.RedPanel_BattleResult = Global.Util.GetChild_AtLobby("Label_RedPanelBattleResult");
+    this.subPanelBlue_InfoString = Global.Util.GetChild_AtLobby("SubPanelBlueInfoString");
     InitLabel();
-    m_objRewordICO = Global.gridMain.GetChild_AtLobby("Sprite_Reword_ICO");
+    m_objRewordICO = Global.Util.GetChild_AtLobby("Sprite_Reword_ICO");
   }
 
   void InitLabel() {
     for (PartyLabelType type = PartyLabelType.InfoMessage; type < PartyLabelType.MaxPartyLabel; type++) {
       string childLabelName = "Label_" + type.ToString();
-      this.LabelList[(int)type] = Global.gridMain.GetChild(this.gameObject, childLabelName);
+      this.LabelList[(int)type] = Global.Util.GetChild(this.gameObject, childLabelName);
       UpdateLabel(type);
     }
   }
@@ -204,54 +204,54 @@ public class PartyPanel : MonoBehaviour {
 
     switch (type) {
       case PartyPanel.PartyLabelType.InfoPanelPartyBestScore: {
-          if (Global.GameClient.MyPartyInfo == null) return null;
-          if (Global.GameClient.MyPartyInfo.BestScore > 0) {
-            QDataUIText textData = Global.mTable.FindUIText(eUIText.ID_FIND_PARTY_60);
+          if (Global.Group.groupData == null) return null;
+          if (Global.Group.groupData.HighScore > 0) {
+            QDataUIText textData = Global.GameData.FindUIText(eUIText.ID_FIND_PARTY_60);
             if (textData == null) return null;
-            text = string.Format(textData.Context, Global.GameClient.MyPartyInfo.BestScore.ToString("#,##0"));
+            text = string.Format(textData.Context, Global.Group.groupData.HighScore.ToString("#,##0"));
           } else {
-            QDataUIText textData = Global.mTable.FindUIText(eUIText.ID_FIND_PARTY_26);
+            QDataUIText textData = Global.GameData.FindUIText(eUIText.ID_FIND_PARTY_26);
             if (textData == null) return null;
             text = textData.Context;
           }
         }
         break;
       case PartyPanel.PartyLabelType.InfoPanelPartyWinCount: {
-          if (Global.GameClient.MyPartyInfo == null) return null;
-          if (Global.GameClient.MyPartyInfo.WinCount > 0) {
-            QDataUIText textData = Global.mTable.FindUIText(eUIText.ID_FIND_PARTY_58);
+          if (Global.Group.groupData == null) return null;
+          if (Global.Group.groupData.WinCount > 0) {
+            QDataUIText textData = Global.GameData.FindUIText(eUIText.ID_FIND_PARTY_58);
             if (textData == null) return null;
-            text = string.Format(textData.Context, Global.GameClient.MyPartyInfo.WinCount);
+            text = string.Format(textData.Context, Global.Group.groupData.WinCount);
           } else {
-            QDataUIText textData = Global.mTable.FindUIText(eUIText.ID_FIND_PARTY_41);
+            QDataUIText textData = Global.GameData.FindUIText(eUIText.ID_FIND_PARTY_41);
             if (textData == null) return null;
             text = textData.Context;
           }
         }
         break;
       case PartyPanel.PartyLabelType.InfoPanelPartyWiningCount: {
-          if (Global.GameClient.MyPartyInfo == null) return null;
-          if (Global.GameClient.MyPartyInfo.WeekKeepWin > 0) {
-            QDataUIText textData = Global.mTable.FindUIText(eUIText.ID_FIND_PARTY_59);
+          if (Global.Group.groupData == null) return null;
+          if (Global.Group.groupData.WeekKeepWin > 0) {
+            QDataUIText textData = Global.GameData.FindUIText(eUIText.ID_FIND_PARTY_59);
             if (textData == null) return null;
-            text = string.Format(textData.Context, Global.GameClient.MyPartyInfo.WeekKeepWin);
+            text = string.Format(textData.Context, Global.Group.groupData.WeekKeepWin);
           } else {
-            QDataUIText textData = Global.mTable.FindUIText(eUIText.ID_FIND_PARTY_41);
+            QDataUIText textData = Global.GameData.FindUIText(eUIText.ID_FIND_PARTY_41);
             if (textData == null) return null;
             text = textData.Context;
           }
         }
         break;
       case PartyPanel.PartyLabelType.InfoPanelPartykeepWinNameReq: {
-          if (Global.GameClient.MyPartyInfo == null) return null;
-          QDataUIText textData = Global.mTable.FindUIText(eUIText.ID_FIND_PARTY_52);
+          if (Global.Group.groupData == null) return null;
+          QDataUIText textData = Global.GameData.FindUIText(eUIText.ID_FIND_PARTY_52);
           if (textData == null) return null;
           text = textData.Context;
         }
         break;
       case PartyPanel.PartyLabelType.InfoPanelPartykeepWinReq: {
-          if (Global.GameClient.MyPartyInfo == null) return null;
-          QDataUIText textData = Global.mTable.FindUIText(eUIText.ID_FIND_PARTY_54);
+          if (Global.Group.groupData == null) return null;
+          QDataUIText textData = Global.GameData.FindUIText(eUIText.ID_FIND_PARTY_54);
 
           if (textData == null) return null;
 
@@ -260,18 +260,18 @@ public class PartyPanel : MonoBehaviour {
           int wincount = -1;
 
           foreach (QDataWinCountGift value in wincountGifttable.Values) {
-            if (value.WinCount > Global.GameClient.MyPartyInfo.MaxKeepWin) {
+            if (value.WinCount > Global.Group.groupData.HighKeepWin) {
               wincount = value.WinCount;
               break;
             }
           }
 
           if (wincount == -1) {
-            QDataUIText AlreadyMaxTextData = Global.mTable.FindUIText(eUIText.ID_FIND_PARTY_55);
+            QDataUIText AlreadyMaxTextData = Global.GameData.FindUIText(eUIText.ID_FIND_PARTY_55);
             if (AlreadyMaxTextData == null) return null;
             text = AlreadyMaxTextData.Context;
 
-            GameObject rewordPanel = Global.gridMain.GetChild_AtLobby("RewordPanel");
+            GameObject rewordPanel = Global.Util.GetChild_AtLobby("RewordPanel");
             if (rewordPanel != null) rewordPanel.SetActiveRecursively(false);
           }
           else
@@ -279,11 +279,11 @@ public class PartyPanel : MonoBehaviour {
         }
         break;
       case PartyPanel.PartyLabelType.RewardGold: {
-          if (Global.GameClient.MyPartyInfo == null) return null;
+          if (Global.Group.groupData == null) return null;
           DataTableType wincountGifttable = GaldeVioDataMgr.Get.GetDataTable(GAME_DATA_TYPE.eWinCountGift);
           int point = 0;
           foreach (QDataWinCountGift value in wincountGifttable.Values) {
-            if (value.WinCount > Global.GameClient.MyPartyInfo.MaxKeepWin) {
+            if (value.WinCount > Global.Group.groupData.HighKeepWin) {
               bool isCore = false;
               if (value.CoreReward != 0) {
                 point = value.CoreReward;
@@ -299,68 +299,68 @@ public class PartyPanel : MonoBehaviour {
         }
         break;
       case PartyPanel.PartyLabelType.PointPanelPartyKeepWin: {
-          if (Global.GameClient.MyPartyInfo == null) return null;
-          QDataUIText textData = Global.mTable.FindUIText(eUIText.ID_FIND_PARTY_50);
+          if (Global.Group.groupData == null) return null;
+          QDataUIText textData = Global.GameData.FindUIText(eUIText.ID_FIND_PARTY_50);
           if (textData == null) return null;
-          text = string.Format(textData.Context, Global.GameClient.MyPartyInfo.WeekKeepWin);
+          text = string.Format(textData.Context, Global.Group.groupData.WeekKeepWin);
           text = string.Format("({0})", text);
         }
         break;
       case PartyPanel.PartyLabelType.PointPanelRivalKeepWin: {
-          if (Global.GameClient.MyPartyInfo == null) return null;
-          QDataUIText textData = Global.mTable.FindUIText(eUIText.ID_FIND_PARTY_50);
+          if (Global.Group.groupData == null) return null;
+          QDataUIText textData = Global.GameData.FindUIText(eUIText.ID_FIND_PARTY_50);
           if (textData == null) return null;
-          text = string.Format(textData.Context, Global.GameClient.MyPartyInfo.RivalWeekKeepWin);
+          text = string.Format(textData.Context, Global.Group.groupData.EnemyKeepWin);
           text = string.Format("({0})", text);
         }
         break;
       case PartyPanel.PartyLabelType.InfoMessage: {
-          if (Global.GameClient.MyPartyInfo == null) return null;
-          text = Global.GameClient.MyPartyInfo.Comment;
+          if (Global.Group.groupData == null) return null;
+          text = Global.Group.groupData.Comment;
         }
         break;
       case PartyPanel.PartyLabelType.PartyName: {
-          if (Global.GameClient.MyPartyInfo == null) return null;
-          text = Global.GameClient.MyPartyInfo.Name;
+          if (Global.Group.groupData == null) return null;
+          text = Global.Group.groupData.Name;
         }
         break;
       case PartyPanel.PartyLabelType.PointPanelPartyName: {
-          if (Global.GameClient.MyPartyInfo == null) return null;
-          text = Global.GameClient.MyPartyInfo.Name;
+          if (Global.Group.groupData == null) return null;
+          text = Global.Group.groupData.Name;
         }
         break;
       case PartyPanel.PartyLabelType.PointPanelPartyPoint: {
-          if (Global.GameClient.MyPartyInfo == null) return null;
+          if (Global.Group.groupData == null) return null;
           // point
-          text = Global.gridMain.AddComaString(Global.GameClient.MyPartyInfo.Score);
+          text = Global.Util.AddComaString(Global.Group.groupData.Score);
         }
         break;
       case PartyPanel.PartyLabelType.PointPanelRivalName: {
-          if (Global.GameClient.MyPartyInfo == null) return null;
-          text = Global.GameClient.MyPartyInfo.RivalName;
+          if (Global.Group.groupData == null) return null;
+          text = Global.Group.groupData.EnemyName;
         }
         break;
       case PartyPanel.PartyLabelType.PointPanelRivalPoint: {
-          if (Global.GameClient.MyPartyInfo == null) return null;
+          if (Global.Group.groupData == null) return null;
 
           // point
-          text = Global.gridMain.AddComaString(Global.GameClient.MyPartyInfo.RivalScore);
+          text = Global.Util.AddComaString(Global.Group.groupData.EnemyScore);
         }
         break;
       case PartyPanel.PartyLabelType.RedPanelBattleCount: {
-          if (Global.GameClient.MyPartyInfo == null) return null;
+          if (Global.Group.groupData == null) return null;
 
-          QDataUIText textData = Global.mTable.FindUIText(eUIText.ID_FIND_PARTY_27);
-          text = string.Format(textData.Context, Global.GameClient.MyPartyInfo.PlayCount.ToString());
+          QDataUIText textData = Global.GameData.FindUIText(eUIText.ID_FIND_PARTY_27);
+          text = string.Format(textData.Context, Global.Group.groupData.PlayCount.ToString());
         }
         break;
       case PartyPanel.PartyLabelType.RedPanelTime: {
-          if (Global.GameClient.MyPartyInfo == null || PartyState != PartyStatus.Play)
+          if (Global.Group.groupData == null || PartyState != PartyStatus.Play)
             return "00:00:00";
 
-          TimeSpan leftTime = Global.GameClient.MyPartyInfo.DTBattleEndTime - DateTime.Now;
+          TimeSpan leftTime = Global.Group.groupData.EndTime - DateTime.Now;
 
-          if (Global.GameClient.MyPartyInfo.ResultState == 0 || Global.GameClient.MyPartyInfo.DTBattleEndTime < DateTime.Now) {
+          if (Global.Group.groupData.ResultState == 0 || Global.Group.groupData.EndTime < DateTime.Now) {
             text = "00:00:00";
             PartyState = PartyStatus.Result;
             UpdateLabel(PartyLabelType.PartyStatus);
@@ -375,19 +375,19 @@ public class PartyPanel : MonoBehaviour {
           QDataUIText textData = null;
           switch (PartyState) {
             case PartyStatus.Recruit:
-              textData = Global.mTable.FindUIText(eUIText.ID_FIND_PARTY_29);
+              textData = Global.GameData.FindUIText(eUIText.ID_FIND_PARTY_29);
               break;
             case PartyStatus.Ready:
-              textData = Global.mTable.FindUIText(eUIText.ID_FIND_PARTY_30);
+              textData = Global.GameData.FindUIText(eUIText.ID_FIND_PARTY_30);
               break;
             case PartyStatus.Invite:
-              textData = Global.mTable.FindUIText(eUIText.ID_FIND_PARTY_31);
+              textData = Global.GameData.FindUIText(eUIText.ID_FIND_PARTY_31);
               break;
             case PartyStatus.Play:
-              textData = Global.mTable.FindUIText(eUIText.ID_FIND_PARTY_32);
+              textData = Global.GameData.FindUIText(eUIText.ID_FIND_PARTY_32);
               break;
             case PartyStatus.Result:
-              textData = Global.mTable.FindUIText(eUIText.ID_FIND_PARTY_35);
+              textData = Global.GameData.FindUIText(eUIText.ID_FIND_PARTY_35);
               break;
           }
           if (textData != null)
@@ -395,7 +395,7 @@ public class PartyPanel : MonoBehaviour {
         }
         break;
       default: {
-          QDataUIText textData = Global.mTable.FindUIText(LabelTypeValue[(int)type]);
+          QDataUIText textData = Global.GameData.FindUIText(LabelTypeValue[(int)type]);
           if (textData == null) return null;
           text = textData.Context; // 정적텍스트 표시
         }
@@ -422,7 +422,7 @@ public class PartyPanel : MonoBehaviour {
 
     if (DataSerializeMgr.GetBool("OnPushPartyTab", false) == false)
     {
-      GameObject eventPopup = Global.gridMain.GetChild_AtLobby("PartyEventPopupPanel");
+      GameObject eventPopup = Global.Util.GetChild_AtLobby("PartyEventPopupPanel");
       if (null != eventPopup)
         NGUITools.SetActive(eventPopup, true);
 
@@ -436,7 +436,7 @@ public class PartyPanel : MonoBehaviour {
     bool isBluePanel = false;
     bool isRedPanelBattleImg = false;
 
-    if (Global.GameClient.MyPartyInfo == null) {
+    if (Global.Group.groupData == null) {
       visibleInit = true;
       NGUITools.SetActive(this.InitPanel, visibleInit);
       NGUITools.SetActive(this.MainPanel, visibleMain);
@@ -446,21 +446,21 @@ public class PartyPanel : MonoBehaviour {
       bool isInviting = false;
       PartyState = PartyStatus.Recruit;
 
-      if (Global.GameClient.MyPartyInfo.RivalName.Length > 0) {
+      if (Global.Group.groupData.EnemyName.Length > 0) {
         isRedPanel = true;
         isRedPanelBattleImg = true;
         PartyState = PartyStatus.Play;
-        if (Global.GameClient.MyPartyInfo.ResultState == 0 || Global.GameClient.MyPartyInfo.DTBattleEndTime < DateTime.Now) {
+        if (Global.Group.groupData.ResultState == 0 || Global.Group.groupData.EndTime < DateTime.Now) {
           PartyState = PartyStatus.Result;
         }
 
-      } else if (Global.GameClient.MyPartyInfo.MatchingState == true) {
+      } else if (Global.Group.groupData.MatchingState == true) {
         isBluePanel = true;
         isInviting = true;
         this.PartyState = PartyStatus.Invite;
       } else {
         isBluePanel = true;
-        if (Global.GameClient.MyPartyInfo.IsMax() == true) {
+        if (Global.Group.groupData.IsMax() == true) {
           this.PartyState = PartyStatus.Ready;
         }
       }
@@ -475,7 +475,7 @@ public class PartyPanel : MonoBehaviour {
       NGUITools.SetActive(this.PointPanel, isRedPanelBattleImg);
 
       // invite
-      NGUITools.SetActive(this.Button_Edit, Global.GameClient.MyPartyInfo.IsCaptain());
+      NGUITools.SetActive(this.Button_Edit, Global.Group.groupData.IsCaptain());
 
       if (this.CheckPartyInvite_PartyPanel != null)
       {
@@ -487,11 +487,11 @@ public class PartyPanel : MonoBehaviour {
         bool visibleTopButtonDisband = false;
         bool visibleTopButtonQuit = false;
         bool visibleQuitButton = false;
-        if (Global.GameClient.MyPartyInfo != null) {
-          visibleTopButtonDisband = Global.GameClient.MyPartyInfo.IsCaptain();
+        if (Global.Group.groupData != null) {
+          visibleTopButtonDisband = Global.Group.groupData.IsCaptain();
           visibleTopButtonQuit = visibleTopButtonDisband;
           visibleQuitButton = !visibleTopButtonDisband;
-          if (!string.IsNullOrEmpty(Global.GameClient.MyPartyInfo.RivalName)) {
+          if (!string.IsNullOrEmpty(Global.Group.groupData.EnemyName)) {
             visibleTopButtonQuit = false;
             visibleQuitButton = false;
           }
@@ -505,14 +505,14 @@ public class PartyPanel : MonoBehaviour {
       // 그룹만들기 그룹만들기 하단 정보창
       if (isRedPanel == false) {
         bool isShowBlueInvite = false;
-        if (!Global.GameClient.MyPartyInfo.IsMax()) {
-          if (Global.GameClient.MyPartyInfo.IsCaptain()) {
+        if (!Global.Group.groupData.IsMax()) {
+          if (Global.Group.groupData.IsCaptain()) {
             isShowBlueInvite = true;
           }
         }
         NGUITools.SetActive(this.Button_Invite, isShowBlueInvite);
         bool isViewReqBtn = CheckTime();
-        NGUITools.SetActive(this.Button_FindBattle, (Global.GameClient.MyPartyInfo.IsMax() && !Global.GameClient.MyPartyInfo.MatchingState));
+        NGUITools.SetActive(this.Button_FindBattle, (Global.Group.groupData.IsMax() && !Global.Group.groupData.MatchingState));
         NGUITools.SetActive(this.subPanelBlue_InfoString, false);
         NGUITools.SetActive(this.FindPartyImg, false);
         NGUITools.SetActive(this.FindPartyImg, isInviting); // 더블
@@ -522,22 +522,22 @@ public class PartyPanel : MonoBehaviour {
       }
       // 파티 포인트
       if (isRedPanelBattleImg == true) {
-        float sum = Global.GameClient.MyPartyInfo.Score + Global.GameClient.MyPartyInfo.RivalScore;
+        float sum = Global.Group.groupData.Score + Global.Group.groupData.EnemyScore;
         float ratio = 0.5f;
         float ratioMine = 0.1f; // 최소 표시.
         if (sum > 0) {
-          ratio = (float)Global.GameClient.MyPartyInfo.Score / (float)sum;
-          ratioMine = (float)Global.GameClient.MyPartyInfo.MyScore / (float)sum;
+          ratio = (float)Global.Group.groupData.Score / (float)sum;
+          ratioMine = (float)Global.Group.groupData.Score / (float)sum;
         }
         MyPartyGauge.SetValue(ratio);
         MyGauge.SetValue(ratioMine);
       }
 
-      int myIndex = Global.GameClient.MyPartyInfo.GetMyIndex();
+      int myIndex = Global.Group.groupData.GetMyIndex();
       SetPartyMemberPlaneIndex(0, myIndex);
 
       int index = 1;
-      for (int i = 0; i < Global.MaxRaidMember; i++) {
+      for (int i = 0; i < Global.MAX_GROUP_MEMBER; i++) {
         if (i == myIndex)
           continue;
         SetPartyMemberPlaneIndex(index, i);
@@ -564,16 +564,16 @@ public class PartyPanel : MonoBehaviour {
   }
 
   void Update() {
-    if (Global.GameClient.MyPartyInfo == null)
+    if (Global.Group.groupData == null)
       return;
 
-    if (Global.GameClient.MyPartyInfo.DTBattleEndTime > DateTime.Now)
+    if (Global.Group.groupData.EndTime > DateTime.Now)
       UpdateLabel(PartyLabelType.RedPanelTime);
   }
 
   void OnTabActive() {
-    if (Global.GameClient.MyPartyInfo == null ||
-        string.IsNullOrEmpty(Global.MyInfo.GroupID)) {
+    if (Global.Group.groupData == null ||
+        string.IsNullOrEmpty(Global.Player.GroupID)) {
       VisibleControl();
     } else {
       for (int i = 0; i < this.transform.GetChildCount(); i++) {
@@ -581,8 +581,8 @@ public class PartyPanel : MonoBehaviour {
       }
       // Get infomation
       REQ_GROUP_INFO req = new REQ_GROUP_INFO();
-      req.accesstoken = Global.Instance.AccessToken;
-      req.userid = Global.MyInfo.UserID;
+      req.accesstoken = Global.Account.AccessToken;
+      req.userid = Global.Player.UserID;
       QUseNetworkHelper.service.SendGroupInfo_tapActive(req);
     }
   }
@@ -595,7 +595,7 @@ public class PartyPanel : MonoBehaviour {
   void SetSpriteRewordICO(bool isCore) {
 
     if (m_objRewordICO == null)
-      m_objRewordICO = Global.gridMain.GetChild_AtLobby("Sprite_Reword_ICO");
+      m_objRewordICO = Global.Util.GetChild_AtLobby("Sprite_Reword_ICO");
 
     UISprite sprite = m_objRewordICO.GetComponent<UISprite>();
     if (sprite == null) return;

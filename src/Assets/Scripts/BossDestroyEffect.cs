@@ -90,9 +90,9 @@ public class BossDestroyEffect : MonoBehaviour {
             {
                 if (BossScript.IsLastBoss == true)
                 {
-                    if (SetupDataInfo.Instance.m_iStagePlayType == (int)ePLAYSTAGE_TYPE.ePLAYSTAGE_HELL)
+                    if (SetupDataInfo.Instance.m_iStagePlayType == (int)MODE_LEVEL_TYPE.Hell)
                     {
-                        if (Global.GameManager.IsHellModeBoss(bossBody))
+                        if (Global.Util.IsHellModeBoss(bossBody))
                         {
                             Global.isLastBoss = true;
                         }
@@ -102,9 +102,9 @@ public class BossDestroyEffect : MonoBehaviour {
                 }
 
             }
-            if (SetupDataInfo.Instance.m_iStagePlayType == (int)ePLAYSTAGE_TYPE.ePLAYSTAGE_HELL)
+            if (SetupDataInfo.Instance.m_iStagePlayType == (int)MODE_LEVEL_TYPE.Hell)
             {
-                if (Global.GameManager.IsHellModeBoss(bossBody))
+                if (Global.Util.IsHellModeBoss(bossBody))
                 {
                     Invoke("ShowHuntingEffect", 1);
                 }
@@ -123,7 +123,7 @@ public class BossDestroyEffect : MonoBehaviour {
         for (int i = 0; i < bullets.Length; ++i )
         {
             INGAME_ITEM_ID item_type = INGAME_ITEM_ID.REWARD_BULLET_FILL_20_1;
-            if( UnityEngine.Random.Range(0,100) < Global.GameManager.GameInfo.m_drop_shieldPer )
+            if( UnityEngine.Random.Range(0,100) < Global.Player.GameInfo.m_drop_shieldPer )
             {
                 item_type = INGAME_ITEM_ID.REWARD_BULLET_FILL_20_2;
             }
@@ -183,7 +183,7 @@ public class BossDestroyEffect : MonoBehaviour {
         bossBody.SendMessage("MakeRewards", transform.position, SendMessageOptions.DontRequireReceiver);
 
         GameObject obj = QSoundMgr.Instance.Play("Sound/Sound/BossDie_Obj");
-        if (SetupDataInfo.Instance.m_iStagePlayType != (int)ePLAYSTAGE_TYPE.ePLAYSTAGE_HELL)
+        if (SetupDataInfo.Instance.m_iStagePlayType != (int)MODE_LEVEL_TYPE.Hell)
         {
             BackGroundControlMgr.Instance.FadeIn();
         }
@@ -192,7 +192,7 @@ public class BossDestroyEffect : MonoBehaviour {
         
         float dummy_height = 0;
         Vector3 newScale;
-        if (Global.GameManager.IsHellModeBoss(gameObject.transform.parent.gameObject))
+        if (Global.Util.IsHellModeBoss(gameObject.transform.parent.gameObject))
         {
             reverse = true;
             newScale = new Vector3(0.7f, 0.7f, 0.7f);
@@ -259,7 +259,7 @@ public class BossDestroyEffect : MonoBehaviour {
 		{
 			if (BossScript.IsLastBoss)
 			{
-				GameObject uiBonusObj = Global.GameManager.GetChild_AtMainGame("IngameStageBonus");
+				GameObject uiBonusObj = Global.Util.GetChild_AtMainGame("IngameStageBonus");
                 if (uiBonusObj == null)
                     return;
 
@@ -267,7 +267,7 @@ public class BossDestroyEffect : MonoBehaviour {
 
 				uiBonusObj.BroadcastMessage("StartAnimation", SendMessageOptions.DontRequireReceiver);
                 tk2dTextMesh bonusScore = uiBonusObj.GetComponentInChildren<tk2dTextMesh>();
-                int bonus = SpawnEnemyMgr.Instance.m_gridEnemyMgr.AddLevelingScore(BossScript.stageClearBonusScore * 2);
+                int bonus = SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddLevelingScore(BossScript.stageClearBonusScore * 2);
 
                 if (bonusScore != null)
                 {
@@ -275,12 +275,12 @@ public class BossDestroyEffect : MonoBehaviour {
                     bonusScore.Commit();
                 }
 
-                Global.GameManager.GameInfo.score += bonus;
+                Global.Player.GameInfo.score += bonus;
 				
 				RewardInfo rewardInfo = bossBody.GetComponent<RewardInfo>();
 				if (null!=rewardInfo) 
 				{
-					Global.GameManager.GameInfo.BossClearTempScore+= bonus-(rewardInfo.score*2);
+					Global.Player.GameInfo.BossClearTempScore+= bonus-(rewardInfo.score*2);
 				}
 			}
 		}
@@ -292,9 +292,9 @@ public class BossDestroyEffect : MonoBehaviour {
 		{
 			if (BossScript.IsLastBoss)
 			{
-				if (null != Global.EnemySpawn.huntingcompleeeffObj)
+				if (null != Global.PrefabMgr.preloader.huntingcompleeeffObj)
 				{
-					GameObject effect = Global.EnemySpawn.EnemySpawn(Global.EnemySpawn.huntingcompleeeffObj.transform);
+					GameObject effect = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.huntingcompleeeffObj.transform);
 					effect.transform.position = Vector3.zero;
 					effect.transform.localPosition = Vector3.zero;
 				}
@@ -304,7 +304,7 @@ public class BossDestroyEffect : MonoBehaviour {
 	}
 	public void ClearEffect() {
 		if( null != ClearEffectPrefab ) {
-			GameObject effect = Global.EnemySpawn.ParticleSpawn( ClearEffectPrefab.transform );
+			GameObject effect = Global.PrefabMgr.ParticleSpawn( ClearEffectPrefab.transform );
 			if( null != effect ) {
 				effect.transform.position = bossBody.transform.position;
 			}
@@ -321,7 +321,7 @@ public class BossDestroyEffect : MonoBehaviour {
                 spawner.BroadcastMessage("BossDisappeared", SendMessageOptions.DontRequireReceiver);
             }
 
-            if (SetupDataInfo.Instance.m_iStagePlayType != (int)ePLAYSTAGE_TYPE.ePLAYSTAGE_HELL)
+            if (SetupDataInfo.Instance.m_iStagePlayType != (int)MODE_LEVEL_TYPE.Hell)
             {
                 if (null != playerDataInfo)
                 {
@@ -342,9 +342,9 @@ public class BossDestroyEffect : MonoBehaviour {
             }
             else
             {
-                if (Global.GameManager.IsHellModeBoss(gameObject.transform.parent.gameObject))
+                if (Global.Util.IsHellModeBoss(gameObject.transform.parent.gameObject))
                 {
-                    AllClearHandler allClearPanel = Global.GameManager.GetChild_AtMainGame("IngameAllClearPanel").GetComponent<AllClearHandler>();
+                    AllClearHandler allClearPanel = Global.Util.GetChild_AtMainGame("IngameAllClearPanel").GetComponent<AllClearHandler>();
                     if (allClearPanel != null)
                     {
                         allClearPanel.ReceiveAllClearedEvent = true;
@@ -366,7 +366,7 @@ public class BossDestroyEffect : MonoBehaviour {
     }
     void OnEffect(int index)
     {
-        GameObject effect = Global.EnemySpawn.ParticleSpawn(Effects[index].transform);
+        GameObject effect = Global.PrefabMgr.ParticleSpawn(Effects[index].transform);
         if (null != effect)
         {
             effect.transform.position = GetEffectPos(index);

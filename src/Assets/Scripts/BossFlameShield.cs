@@ -24,7 +24,7 @@ public class BossFlameShield : MonoBehaviour {
         
         deactive_effect();
 
-        GameObject loopEndEffect = Global.GameManager.GetChild(gameObject, "Boss_Shield_Loop");
+        GameObject loopEndEffect = Global.Util.GetChild(gameObject, "Boss_Shield_Loop");
         if (null != loopEndEffect)
         {
             loopEndEffect.active = true;
@@ -55,7 +55,7 @@ public class BossFlameShield : MonoBehaviour {
             if (null == damageInfo)
             {
                 deactive_effect();
-                GameObject effectObj = Global.GameManager.GetChild(gameObject, "Boss_Shield_End");
+                GameObject effectObj = Global.Util.GetChild(gameObject, "Boss_Shield_End");
                 if (null != effectObj)
                 {
                     effectObj.active = true;
@@ -97,7 +97,7 @@ public class BossFlameShield : MonoBehaviour {
         if (damageInfo.HpPercent < 20)
         {
             deactive_effect();
-            GameObject loopEndEffect = Global.GameManager.GetChild(gameObject, "Boss_Shield_20%");
+            GameObject loopEndEffect = Global.Util.GetChild(gameObject, "Boss_Shield_20%");
             if (null != loopEndEffect)
             {
                 loopEndEffect.active = true;
@@ -123,7 +123,7 @@ public class BossFlameShield : MonoBehaviour {
             }
 
             deactive_effect();
-            GameObject endEffect = Global.GameManager.GetChild(gameObject, "Boss_Shield_End");
+            GameObject endEffect = Global.Util.GetChild(gameObject, "Boss_Shield_End");
             if (null != endEffect)
             {
                 endEffect.active = true;
@@ -160,7 +160,7 @@ public class BossFlameShield : MonoBehaviour {
             boss_shield_collider.enabled = false;
         }
 
-        GameObject endEffect = Global.GameManager.GetChild(gameObject, "Boss_Shield_Loop_End");
+        GameObject endEffect = Global.Util.GetChild(gameObject, "Boss_Shield_Loop_End");
         if (null != endEffect)
         {
             endEffect.active = true;
@@ -183,7 +183,7 @@ public class BossFlameShield : MonoBehaviour {
     }
     private void deactive_effect()
     {
-        GameObject loopEndEffect = Global.GameManager.GetChild(gameObject, "Boss_Shield_20%");
+        GameObject loopEndEffect = Global.Util.GetChild(gameObject, "Boss_Shield_20%");
         if (null != loopEndEffect)
         {
             ParticleSystem particle = loopEndEffect.GetComponent<ParticleSystem>();
@@ -194,7 +194,7 @@ public class BossFlameShield : MonoBehaviour {
             loopEndEffect.active = false;
         }
         
-        loopEndEffect = Global.GameManager.GetChild(gameObject, "Boss_Shield_Loop");
+        loopEndEffect = Global.Util.GetChild(gameObject, "Boss_Shield_Loop");
         if (null != loopEndEffect)
         {
             ParticleSystem particle = loopEndEffect.GetComponent<ParticleSystem>();
@@ -205,7 +205,7 @@ public class BossFlameShield : MonoBehaviour {
             loopEndEffect.active = false;
         }
         
-        loopEndEffect = Global.GameManager.GetChild(gameObject, "Boss_Shield_End" );
+        loopEndEffect = Global.Util.GetChild(gameObject, "Boss_Shield_End" );
         if (null != loopEndEffect)
         {
             ParticleSystem particle = loopEndEffect.GetComponent<ParticleSystem>();
@@ -215,7 +215,7 @@ public class BossFlameShield : MonoBehaviour {
             }
             loopEndEffect.active = false;
         }
-        loopEndEffect = Global.GameManager.GetChild(gameObject, "Boss_Shield_Loop_End");
+        loopEndEffect = Global.Util.GetChild(gameObject, "Boss_Shield_Loop_End");
         if (null != loopEndEffect)
         {
             ParticleSystem particle = loopEndEffect.GetComponent<ParticleSystem>();

@@ -63,7 +63,7 @@ public class GameInfo
 			IsGodMode = !StreamMode ;// 웜홀 모드일때는 무적 아님 
 			
 			//어쩔수 없이 여기서 체크 당
-			SpawnStreamEnemyMgr.lnd.ReadyStreamMode() ;
+			SpawnStreamEnemyMgr.Get.ReadyStreamMode() ;
             
 			//착착 충돌 제어 ㅠㅠ 코드는 코드 대로 구조는 구조대로 망가지고 있잖아..
 			GameObject player = GameObject.FindWithTag("Player");
@@ -187,7 +187,7 @@ public class GameInfo
     {
 		set{  
 			mCurrentMainShipIndex = value;
-			var owned = Global.lko.Inventory.FindMainShip( mCurrentMainShipIndex );
+			var owned = Global.Player.Inventory.FindMainShip( mCurrentMainShipIndex );
 			if(owned != null) {
 				CurrentMainShip = new MainShipInfo(owned);
 			}
@@ -224,7 +224,7 @@ public class GameInfo
 		get{ return mCurrentSubShipIndex; }
 		
 		//head UI와 Ingame head 설정 ~-> 다음 SubShip으로 넘어가게 될 경우 예전에 Label들 Off되는 버그 수정위해서 Set으로 구현함.0709
-		set{mCurrentSubShipIndex = value;  CurrentSubShip = Global.lko.Inventory.FindSubShip(mCurrentSubShipIndex); } 
+		set{mCurrentSubShipIndex = value;  CurrentSubShip = Global.Player.Inventory.FindSubShip(mCurrentSubShipIndex); } 
 	}
 	public float MagneticRange {
 		get{ 
@@ -253,7 +253,7 @@ public class GameInfo
             QDataStoreItem item = GaldeVioDataMgr.Get.FindStoreItemData(STORE_RETURN_TYPE.StorageItem, STOREITEM_VALUETYPE.BossStunner);
             if (item == null) return 0;
 
-            ItemInfo itemInfo = Global.lko.Inventory.FindStoreItem(item.ItemID);
+            ItemInfo itemInfo = Global.Player.Inventory.FindStoreItem(item.ItemID);
             if (itemInfo == null) return 0;
 
             return itemInfo.Quantity - BombCount ;
@@ -279,7 +279,7 @@ public class GameInfo
     {
 		get
         {
-			int max = Global.lko.Inventory.lma - 1;
+			int max = Global.Player.Inventory.lma - 1;
 			return Mathf.Min( max , mMaxComebackCount );
 		}
 		set{mMaxComebackCount = value;}
@@ -309,7 +309,7 @@ public class GameInfo
             QDataStoreItem item = GaldeVioDataMgr.Get.FindStoreItemData(STORE_RETURN_TYPE.StorageItem, STOREITEM_VALUETYPE.BombOn);
             if (item == null) return 0;
             
-            ItemInfo itemInfo = Global.lko.Inventory.FindStoreItem(item.ItemID);
+            ItemInfo itemInfo = Global.Player.Inventory.FindStoreItem(item.ItemID);
             if (itemInfo == null) return 0;
 
             return itemInfo.Quantity - UseBombCount ;
@@ -327,7 +327,7 @@ public class GameInfo
            QDataStoreItem item = GaldeVioDataMgr.Get.FindStoreItemData( STORE_RETURN_TYPE.StorageItem , STOREITEM_VALUETYPE.SlowTime );
             if( item == null )return 0;
             
-            ItemInfo itemInfo = Global.lko.Inventory.FindStoreItem( item.ItemID );
+            ItemInfo itemInfo = Global.Player.Inventory.FindStoreItem( item.ItemID );
             if( itemInfo == null ) return 0;
             return itemInfo.Quantity -SlowTimeUseCount;
 		}
@@ -391,7 +391,7 @@ public class GameInfo
 		if( IsActive(STOREITEM_VALUETYPE.ScoreBonus) )
 			ret += (long)((float)BaseScore * bonusPer * 0.01f);
 
-		ret += (long)(BaseScore * (((float)BonusScorePercent * 0.01) + (float)Global.lko.GameInfo.InGamePartsInfo.BonusScorePercent * 0.01f)) + (int)DailyRewardScore;  //파츠 100%  //오늘의 보상 퍼센트
+		ret += (long)(BaseScore * (((float)BonusScorePercent * 0.01) + (float)Global.Player.GameInfo.InGamePartsInfo.BonusScorePercent * 0.01f)) + (int)DailyRewardScore;  //파츠 100%  //오늘의 보상 퍼센트
 		
 		
 		Debug.Log("CalculateTotalScore total: " + ret );   
@@ -401,7 +401,7 @@ public class GameInfo
 	public int CalculateTotalCore()
     {
 		int ret = BaseCore ;
-		ret += (int)((float)BaseCore * (((float)BonusCorePercent * 0.01) + (float)Global.lko.GameInfo.InGamePartsInfo.BonusGoldPercent * 0.01f)) + (int)DailyRewardCore ;
+		ret += (int)((float)BaseCore * (((float)BonusCorePercent * 0.01) + (float)Global.Player.GameInfo.InGamePartsInfo.BonusGoldPercent * 0.01f)) + (int)DailyRewardCore ;
 		return ret;
 	}
 
@@ -460,18 +460,18 @@ public class GameInfo
 	public REQ_FINISH_V31 MakeFinishWarpRequest()
 	{
 		REQ_FINISH_V31 request = new REQ_FINISH_V31();
-		request.accesstoken = Global.lkr.AccessToken;
+		request.accesstoken = Global.Account.AccessToken;
 		request.core        = CalculateTotalCore() ;
 		
-		if( Global.lko.GameInfo.PartsDropMgr  != null )
+		if( Global.Player.GameInfo.PartsDropMgr  != null )
 		{
 			if(SetupDataInfo.lrv.lrx == (int)MODE_LEVEL_TYPE.Extreme)
 			{
-				request.end_stage   = Global.lko.HellModeCurrentLevel; 
+				request.end_stage   = Global.Player.HellModeCurrentLevel; 
 			}
 			else
 			{
-				request.end_stage   = Global.lko.GameInfo.PartsDropMgr.GetCurrentStage();
+				request.end_stage   = Global.Player.GameInfo.PartsDropMgr.GetCurrentStage();
 			}
 		}
 		
@@ -482,7 +482,7 @@ public class GameInfo
 		request.kill        = safeValue_CurCombo.GetSafty() ;
 		if(SetupDataInfo.lrv.lrx == (int)MODE_LEVEL_TYPE.Extreme)
 		{
-			if(Global.lko.IsHellStageClear || Global.lko.GameInfo.IsHellModeLevelUpdate)
+			if(Global.Player.IsHellStageClear || Global.Player.GameInfo.IsHellModeLevelUpdate)
 			{
 				request.boss_kill   = 1;
 			}
@@ -504,11 +504,11 @@ public class GameInfo
 		
 		
 		//실서퍼 전용
-		request.userid = Global.lko.UserID ;
+		request.userid = Global.Player.UserID ;
 		request.starthash = StartCode ;
 		request.gigabooster = UseGigaBooster ? 1 : 0 ;    //비드폰 정산형 플랜 용
 		request.mode = SetupDataInfo.lrv.lrx;	//비드폰 자정 용
-		request.playerkey = Global.llb.PlayerKey();	//비드폰 맞지키 용
+		request.playerkey = Global.PlatformHandler.PlayerKey();	//비드폰 맞지키 용
 		
 		//이번 스테이지 클리어 여부 판정 기준은 각 모드마다 다르다 
 
@@ -516,7 +516,7 @@ public class GameInfo
 		switch( (MODE_LEVEL_TYPE) SetupDataInfo.lrv.lrx )
 		{
 			case MODE_LEVEL_TYPE.Easy : {
-                 request.mode_clear = Global.lko.IsEasyModeClear;
+                 request.mode_clear = Global.Player.IsEasyModeClear;
                 break;
             }
 			case MODE_LEVEL_TYPE.Hard : {
@@ -530,14 +530,14 @@ public class GameInfo
 		}
 		
 		//지금 날아가고 있는 곳 
-		GameObject info = Global.lky.GetChild_AtMainGame("StageInfoPanel") ;
+		GameObject info = Global.Util.GetChild_AtMainGame("StageInfoPanel") ;
 		if( info != null )
 		{
 			HUDStageInfoHandler hsh = info.GetComponent<HUDStageInfoHandler>() ;
 			if( hsh != null )
             {
 				// 워프 기본이 1 이다 
-				request.stage_level = SpawnEnemyMgr.lnc.gbv.GetSaveStageforBossIndex(
+				request.stage_level = SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetSaveStageforBossIndex(
 					hsh.GetWarpBossIndex(), hsh.GetOriginStageLevel()
 				) ;
 			}
@@ -549,7 +549,7 @@ public class GameInfo
 			{
 				BossSpawner bossSpawn = bossspawnerObj.GetComponent<BossSpawner>() ;
 				if( bossSpawn != null )
-					request.stage_level = SpawnEnemyMgr.lnc.gbv.GetSaveStageforBossIndex(
+					request.stage_level = SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetSaveStageforBossIndex(
 						bossSpawn.get_data_index() - 2
 					) ;
 			}
@@ -575,10 +575,10 @@ public class GameInfo
 			request.stage_level = mWarpStageInfos[0].exm.GetSafty()  ;
 		}
 		
-		request.get_parts_list = LitJson.JsonMapper.ToJson( Global.lko.GameInfo.GetTakePartsList() );
+		request.get_parts_list = LitJson.JsonMapper.ToJson( Global.Player.GameInfo.GetTakePartsList() );
 		
-		request.today_boss = Global.lko.GameInfo.TodayBossKill ;
-		request.season_boss = Global.lko.GameInfo.SeasonBossKill ;
+		request.today_boss = Global.Player.GameInfo.TodayBossKill ;
+		request.season_boss = Global.Player.GameInfo.SeasonBossKill ;
         
         return request;
     }
@@ -594,7 +594,7 @@ public class GameInfo
 		mWarpStageInfos[1].exh.Set( safeInt64_MaxScore.GetSafty() );
 		mWarpStageInfos[1].exi.Set( safeInt_MaxCombo_Temp.GetSafty() );
 		mWarpStageInfos[1].exj.Set( safeValue_Boss.GetSafty() );
-		mWarpStageInfos[1].exk.Set( SpawnEnemyMgr.lnc.gca );
+		mWarpStageInfos[1].exk.Set( SpawnEnemyMgr.Instance.m_nCurrentSpawnIndex );
 		
 		GameObject obj = GameObject.Find("BossSpawner");
 		if( null != obj ){
@@ -606,7 +606,7 @@ public class GameInfo
 			}
 		}
 		
-		mWarpStageInfos[1].exm.Set( SpawnEnemyMgr.lnc.gbv.GetSaveStageforBossIndex( mWarpStageInfos[1].exl.Get() ) ) ;
+		mWarpStageInfos[1].exm.Set( SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetSaveStageforBossIndex( mWarpStageInfos[1].exl.Get() ) ) ;
 		//exm = stage level
 	}
 	
@@ -619,8 +619,8 @@ public class GameInfo
 		mWarpStageInfos[0].exh.Set( safeInt64_MaxScore.GetSafty() );
 		mWarpStageInfos[0].exi.Set( safeInt_MaxCombo_Temp.GetSafty() );
 		mWarpStageInfos[0].exj.Set( safeValue_Boss.GetSafty() );
-		mWarpStageInfos[0].exk.Set( SpawnEnemyMgr.lnc.gca );
-		mWarpStageInfos[0].exm.Set( SpawnEnemyMgr.lnc.gbv.GetAllClearStageIndex() ) ;
+		mWarpStageInfos[0].exk.Set( SpawnEnemyMgr.Instance.m_nCurrentSpawnIndex );
+		mWarpStageInfos[0].exm.Set( SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetAllClearStageIndex() ) ;
 		
 		GameObject obj = GameObject.Find("BossSpawner");
 		if( null != obj ){
@@ -766,7 +766,7 @@ public class GameInfoFactory
 		}
 		else
 		{
-			if( string.IsNullOrEmpty( Global.lkr.AccessToken ) ) {
+			if( string.IsNullOrEmpty( Global.Account.AccessToken ) ) {
 				return createGuestGame();
 			}
 			else {
@@ -841,12 +841,13 @@ public class GaugeBar : MonoBehaviour {
 public class GroupInfo
 {
 	public System.DateTime LoadDate;
+	public System.DateTime GroupPenalty;	// 파티 해체/탈퇴 후 재가입 제한 시각
 	public GroupData groupData ;
 	public void SetGroupData(RES_GROUP_INFO res_group_info)
 	{
 		if(null == res_group_info) {
 			groupData = null ;
-			Global.lko.GroupID = string.Empty;
+			Global.Player.GroupID = string.Empty;
 			GroupData.SetLockGhost(true);
 			return ;
 		}else

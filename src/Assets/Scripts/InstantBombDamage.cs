@@ -31,7 +31,7 @@ public class InstantBombDamage : MonoBehaviour {
 				continue;
 			}
 			info.OnDamage(mDamageInfo, obj.transform.position);
-			Global.HUD.ReceiveDamageBossHPBar(mDamageInfo.mDamage, obj);
+			Global.Util.ReceiveDamageBossHPBar(mDamageInfo.mDamage, obj);
 		}
 	}
 	public void ClearBullet() {
@@ -47,7 +47,7 @@ public class InstantBombDamage : MonoBehaviour {
 	private void DropScoreItem(Vector3 bulletPos) {
 
 		INGAME_ITEM_ID id = INGAME_ITEM_ID.SCORE_013;
-		if (UnityEngine.Random.Range(0, 100) < Global.Data.GameInfo.mBulletScoreLvUpProb) {
+		if (UnityEngine.Random.Range(0, 100) < Global.Player.GameInfo.mBulletScoreLvUpProb) {
 			id = INGAME_ITEM_ID.SCORE_048;
 		}
 		GameObject createScore = RewardInfo.CreateItem(bulletPos, id);

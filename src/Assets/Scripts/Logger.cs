@@ -63,7 +63,7 @@ public class Logger : MonoBehaviour
         GameObject let = GameObject.FindGameObjectWithTag("Logger");
         if (let == null)
         {
-            let = Global.GetInstance().EnemySpawn(Global.GetInstance().globalAssetList_.logger.transform);
+            let = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.logger.transform);
             let.transform.parent = GameObject.FindGameObjectWithTag("RootPanel").transform;
         }
 

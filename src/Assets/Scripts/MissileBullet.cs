@@ -62,7 +62,7 @@ public class MissileBullet : BulletBase
 
         if (cachedHit > 0)
         {
-            GameObject particle = Global.GetInstance().ParticleSpawn(Global.GetInstance().globalAssetList_.hit1.transform);
+            GameObject particle = Global.PrefabMgr.ParticleSpawn(Global.PrefabMgr.preloader.hit1.transform);
             if (null != particle)
             {
                 particle.transform.position = this.transform.position;
@@ -74,14 +74,14 @@ public class MissileBullet : BulletBase
             // 폭파.
             if (boom != null)
             {
-                GameObject particle = Global.GetInstance().ParticleSpawn(boom.transform);
+                GameObject particle = Global.PrefabMgr.ParticleSpawn(boom.transform);
                 if (particle != null)
                 {
                     particle.transform.position = this.gameObject.transform.position;
                 }
             }
 			
-			Global.GetInstance().Despawn(this.gameObject);
+			Global.PrefabMgr.Despawn(this.gameObject);
         }
     }
 	
@@ -106,14 +106,14 @@ public class MissileBullet : BulletBase
             // 폭파.
             if (boom != null)
             {
-                GameObject particle = Global.GetInstance().ParticleSpawn(boom.transform);
+                GameObject particle = Global.PrefabMgr.ParticleSpawn(boom.transform);
                 if (particle != null)
                 {
                     particle.transform.position = this.gameObject.transform.position;
                 }
             }
 			
-			Global.GetInstance().Despawn(this.gameObject);
+			Global.PrefabMgr.Despawn(this.gameObject);
         }
 	}
 }

@@ -424,34 +424,34 @@ public class QUseNetworkHelper : MonoBehaviour {
 	// 게임접속 초기화(res_init_success) -> 서버 데이터 요청(res_init_complete)
 	public void res_auth_success(RES_AUTH res_auth) {
 		// 외부 데이터 위치 설정
-		Global.mConnectInfo.WMGuid = res_auth.WMGuid ;
-		Global.mConnectInfo.WMAuth = res_auth.WMAuth ;
-        Global.mConnectInfo.Version = res_auth.Version;
+		Global.Account.WMGuid = res_auth.WMGuid ;
+		Global.Account.WMAuth = res_auth.WMAuth ;
+        Global.Account.Version = res_auth.Version;
 
 		//////////////////////////////	init 보내기
 		REQ_INIT_V31 init = new REQ_INIT_V31();
-        init.accesstoken = Global.mConnectInfo.AccessToken = res_auth.AccessToken;
-		init.userid = Global.PlayerInfo.UserID;
-		init.actionlist = Global.mNoticeRefreshEvent.ActionList();
+        init.accesstoken = Global.Account.AccessToken = res_auth.AccessToken;
+		init.userid = Global.Player.UserID;
+		init.actionlist = Global.PlatformHandler.ActionList();
 
         // 이벤트 팝업 플래그 세팅
-        Global.PlayerInfo.EventNotice = true;
+        Global.Player.EventNotice = true;
 
         // 공지사항 리스트 삭제
-        Global.mConnectInfo.setFormBoard.Clear();
-        Global.mConnectInfo.formColorBoard.Clear();
-        Global.mConnectInfo.formCircleBoard.Clear();
+        Global.Account.NoticeListNormal.Clear();
+        Global.Account.formColorBoard.Clear();
+        Global.Account.formCircleBoard.Clear();
 
-        if(Global.mNoticeRefreshEvent.HasNoticeInfo())
+        if(Global.PlatformHandler.HasNoticeInfo())
         {
             NoticeInfo _noti = new NoticeInfo();
-            _noti.StartTime = Global.mNoticeRefreshEvent.NoticeInfoBeginTime();
-            _noti.EndTime = Global.mNoticeRefreshEvent.NoticeInfoEndTime();
-            _noti.Show = Global.mNoticeRefreshEvent.NoticeInfoShowtype();
-            _noti.ID = Global.mNoticeRefreshEvent.NoticeInfoID();
+            _noti.StartTime = Global.PlatformHandler.NoticeInfoBeginTime();
+            _noti.EndTime = Global.PlatformHandler.NoticeInfoEndTime();
+            _noti.Show = Global.PlatformHandler.NoticeInfoShowtype();
+            _noti.ID = Global.PlatformHandler.NoticeInfoID();
             _noti.Target = NoticeTarget.ALL;
 
-            String strMessages = Global.mNoticeRefreshEvent.NoticeInfoContents();
+            String strMessages = Global.PlatformHandler.NoticeInfoContents();
             String[] StringArray = System.Text.RegularExpressions.Regex.Split(strMessages, "<>");
             if(StringArray.Count() == 2)
             {
@@ -459,12 +459,12 @@ public class QUseNetworkHelper : MonoBehaviour {
                 if(strMessages.StartsWith("1"))
                 {
                     _noti.Type = NoticeType.DEFAULT;
-                    Global.mConnectInfo.setFormBoard.Add(_noti);
+                    Global.Account.NoticeListNormal.Add(_noti);
                 }
                 else
                 {
                     _noti.Type = NoticeType.URL;
-                    Global.mConnectInfo.formCircleBoard.Add(_noti);
+                    Global.Account.formCircleBoard.Add(_noti);
                 }
             }
         }
@@ -477,27 +477,27 @@ public class QUseNetworkHelper : MonoBehaviour {
         _noti2.ID = "1";
         _noti2.Type = NoticeType.BOTTOM;
         _noti2.Target = NoticeTarget.ALL;
-        Global.mConnectInfo.AdvNoticeInfos.Add(_noti2);
+        Global.Account.WebNoticeList.Add(_noti2);
 
         SendInit(init);
-        Global.LobbyManager.InitCompleted = true;
+        Global.ClientRunningTime.IsRuningCheck = true;
 	}
 
 	// Init성공후 보유 파츠 정보 요청
 	public void res_init_success(RES_INIT res_init) {
-		Global.PlayerInfo.OnInit(res_init); 
+		Global.Player.OnInit(res_init); 
         REQ_PARTSLIST data = new REQ_PARTSLIST();
-        data.accesstoken = Global.mConnectInfo.AccessToken;
-		data.userid = Global.PlayerInfo.UserID;
+        data.accesstoken = Global.Account.AccessToken;
+		data.userid = Global.Player.UserID;
         SendPartsList(data);
 	}
 
     // 보유 파츠 정보 응답
     private void res_partslist_success(RES_PARTSLIST data) {
-        Global.PlayerInfo.OnPartsList(data); 
+        Global.Player.OnPartsList(data); 
         REQ_INVITED_LIST invited = new REQ_INVITED_LIST();
-        invited.userid = Global.PlayerInfo.UserID;
-        invited.accesstoken = Global.mConnectInfo.AccessToken;
+        invited.userid = Global.Player.UserID;
+        invited.accesstoken = Global.Account.AccessToken;
         SendInvitedList(invited);
     }
 	
@@ -506,7 +506,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 
 		if (Application.loadedLevelName == "MainGameScene") {
 			
-			GameObject loading = Global.mLobbyPanelManager.GetChild_AtMainGame ("UILoadingView");
+			GameObject loading = Global.Util.GetChild_AtMainGame ("UILoadingView");
 			if(null != loading)
 			{
 				UILoadingView loadingView = loading.GetComponent<UILoadingView>();
@@ -514,7 +514,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 					loadingView.LoadingPop ("");
 			}
 
-			GameObject InGameWarpModePanel = Global.mLobbyPanelManager.GetChild_AtMainGame ("InGameWarpModePanel");
+			GameObject InGameWarpModePanel = Global.Util.GetChild_AtMainGame ("InGameWarpModePanel");
 			if (InGameWarpModePanel != null)
 					NGUITools.SetActive (
 					InGameWarpModePanel
@@ -522,7 +522,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 
 		} else if (Application.loadedLevelName == "RenewalLobbyScene") {
 
-			GameObject loading = Global.mLobbyPanelManager.GetChild_AtLobby ("UILoadingView");
+			GameObject loading = Global.Util.GetChild_AtLobby ("UILoadingView");
 			if(null != loading)
 			{
 				UILoadingView loadingView = loading.GetComponent<UILoadingView>();
@@ -530,7 +530,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 					loadingView.LoadingPop ("");
 			}
 
-			GameObject LobbyWarpModePanel = Global.mLobbyPanelManager.GetChild_AtLobby ("LobbyWarpModePanel");
+			GameObject LobbyWarpModePanel = Global.Util.GetChild_AtLobby ("LobbyWarpModePanel");
 			if (LobbyWarpModePanel != null)
 				NGUITools.SetActive (
 					LobbyWarpModePanel
@@ -542,11 +542,11 @@ public class QUseNetworkHelper : MonoBehaviour {
 	
 	// 비행시작 응답
 	public void res_start_success(RES_START res_start) {
-		PlayerInfo player = Global.PlayerInfo;
+		PlayerInfo player = Global.Player;
 		player.GameInfo = new GameInfo() ;
 		player.GameInfo.StartCode = res_start.HashCode ; // 저장해놓은 다음 비행 종료 시 서버에 보낸다.
-		player.CurrentMainShip = player.Inventory.FindMainShip(res_start.Main);
-		player.CurrentSubShip = player.Inventory.FindSubShip(res_start.Sub);
+		player.mainShipInfo = player.Inventory.FindMainShip(res_start.Main);
+		player.subShipInfo = player.Inventory.FindSubShip(res_start.Sub);
 		player.GameTicket.Star = res_start.Star;
 		player.GameTicket.NextStarTime = DateTime.Now.AddSeconds(res_start.NextStarSec) ;
 		player.GameInfo.MainID = res_start.Main;
@@ -707,18 +707,18 @@ public class QUseNetworkHelper : MonoBehaviour {
         player.GameInfo.ActiveItem(STOREITEM_VALUETYPE.SlowTime, isShopItemActive);
 		player.Inventory.SetStoreItem(STOREITEM_VALUETYPE.SlowTime,res_start.ItemSlowTime);
 		
-        player.m_BestInfo.bestBossIDWarp.Set(res_start.BossID );
-        player.m_BestInfo.bestEnemyIDWarp.Set(res_start.EnemyID );
-        player.m_BestInfo.bestScoreWarp.Set(res_start.GetScore ) ;
-        player.m_BestInfo.bestComboWarp.Set(res_start.GetCombo ) ;
-        player.m_BestInfo.bestBossCntWarp.Set ( res_start.DestroyBossCount ) ;
-        player.m_BestInfo.bestStageLevelWarp.Set ( res_start.StageLevel ) ;
+        player.m_BestWarpInfo.bestBossIDWarp.Set(res_start.BossID );
+        player.m_BestWarpInfo.bestEnemyIDWarp.Set(res_start.EnemyID );
+        player.m_BestWarpInfo.bestScoreWarp.Set(res_start.GetScore ) ;
+        player.m_BestWarpInfo.bestComboWarp.Set(res_start.GetCombo ) ;
+        player.m_BestWarpInfo.bestBossCntWarp.Set ( res_start.DestroyBossCount ) ;
+        player.m_BestWarpInfo.bestStageLevelWarp.Set ( res_start.StageLevel ) ;
 
 		player.warpMode = res_start.Warp == 1;
 
 		QBgmMgr.Instance.Stop(false);
 		
-		GameObject loading = Global.mLobbyPanelManager.GetChild_AtLobby("UILoadingView");
+		GameObject loading = Global.Util.GetChild_AtLobby("UILoadingView");
 		if(null != loading)
 		{
 			UILoadingView loadingView = loading.GetComponent<UILoadingView>();
@@ -733,7 +733,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 
 	// 출석체크 응답
 	public void res_checkIn_success(RES_CHECKIN res_checkIn) {
-        PlayerInfo player = Global.PlayerInfo;
+        PlayerInfo player = Global.Player;
 		if (player == null) {
 			return;
 		}
@@ -762,7 +762,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 
 	// 메인 비행기 잠금 해제
 	public void res_unlock_main_success(RES_UNLOCK_MAIN res_unlock_main) {
-        PlayerInfo player = Global.PlayerInfo;
+        PlayerInfo player = Global.Player;
 		if(null != player) {
 			player.Core = res_unlock_main.Core;
 			player.Crystal = res_unlock_main.Crystal;
@@ -770,7 +770,7 @@ public class QUseNetworkHelper : MonoBehaviour {
             MainShipInfo mainShip = player.Inventory.FindMainShip(res_unlock_main.FlightIDX);
             mainShip.IsLocked = false;
             mainShip.IsBuy = true;
-            player.CurrentMainShip = mainShip;
+            player.mainShipInfo = mainShip;
             HangarUIManager.Instance.m_ePlaneViewType = ePlaneViewType.EuiStatic;
             BottomUIUpdate();
             CommonMessageBox msgbox = CommonMessage.GetComponent<CommonMessageBox>();
@@ -787,21 +787,21 @@ public class QUseNetworkHelper : MonoBehaviour {
 
 	// 서브 비행기 잠금 해제
 	public void res_unlock_sub_success(RES_UNLOCK_SUB res_unlock_sub) {
-        PlayerInfo player = Global.PlayerInfo;
+        PlayerInfo player = Global.Player;
 		if(null != player) {
 				
 			player.Core = res_unlock_sub.Core;
 			player.Crystal = res_unlock_sub.Crystal;
             SubShipInfo subShip = player.Inventory.FindSubShip(res_unlock_sub.FlightIDX);
             subShip.IsLocked = false;
-            player.CurrentSubShip = subShip;
+            player.subShipInfo = subShip;
             HangarUIManager.Instance.m_ePlaneViewType = ePlaneViewType.EuiStatic;
             BottomUIUpdate();
             CommonMessageBox msgbox = CommonMessage.GetComponent<CommonMessageBox>();
             if(null != msgbox) {
                 QDataMessage qData = GaldeVioDataMgr.Get.FindMessage(18);
                 if(qData != null) {
-                    msgbox.SendMsg(string.Format(qData.Context, subShip.data.SubName), CommonMessageBox.MessageType.OK);
+                    msgbox.SendMsg(string.Format(qData.Context, subShip.SubData.SubName), CommonMessageBox.MessageType.OK);
                 }
             }
 		}
@@ -810,7 +810,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 
 	// 메인 비행기 강화 
 	public void res_upgrade_main_success(RES_UPGRADE_MAIN res_upgrade_main) {
-        PlayerInfo player = Global.PlayerInfo;
+        PlayerInfo player = Global.Player;
 		if(null != player) {
 			
 			player.Core = res_upgrade_main.Core;
@@ -822,19 +822,19 @@ public class QUseNetworkHelper : MonoBehaviour {
             case ListItem_Upgrade.UI_UPGRADE_PARTS.PARTS_WEAPON:
                 mainShip.weapon.Id = res_upgrade_main.UpgradeID;
                 lvlMsg = 69;
-                curLevel = mainShip.weapon.data.PartsLevel;
+                curLevel = mainShip.weapon.WeaponData.PartsLevel;
                 break;
 
             case ListItem_Upgrade.UI_UPGRADE_PARTS.PARTS_ABILITY:
                 mainShip.ability.Id = res_upgrade_main.UpgradeID;
                 lvlMsg = 70;
-                curLevel = mainShip.ability.data.PartsLevel;
+                curLevel = mainShip.ability.AbilityData.PartsLevel;
                 break;
 
             case ListItem_Upgrade.UI_UPGRADE_PARTS.PARTS_BOMB:
                 mainShip.bomb.Id = res_upgrade_main.UpgradeID;
                 lvlMsg = 71;
-                curLevel = mainShip.bomb.data.PartsLevel;
+                curLevel = mainShip.bomb.BombData.PartsLevel;
                 break;
             }
             CommonMessageBox msgbox = CommonMessage.GetComponent<CommonMessageBox>();
@@ -868,7 +868,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 
 	// 서브 비행기 강화
 	public void res_upgrade_sub_success(RES_UPGRADE_SUB res_upgrade_sub) {
-        PlayerInfo player = Global.PlayerInfo;
+        PlayerInfo player = Global.Player;
 		if(null != player) {
 			player.Core = res_upgrade_sub.Core;
 			SubShipInfo subShip = player.Inventory.FindSubShip(res_upgrade_sub.FlightIDX);
@@ -884,7 +884,7 @@ public class QUseNetworkHelper : MonoBehaviour {
             }
 
             if(subShip.IsMaxLevel) {
-                if(subShip.data.StepUPType != 0) {
+                if(subShip.SubData.StepUPType != 0) {
                     QDataMessage qMsg = GaldeVioDataMgr.Get.FindMessage(64);
                     msgbox.SendMsg(qMsg.Context , CommonMessageBox.MessageType.CONFIRM);
                     HangarUIManager.Instance.UpdateUI();
@@ -906,7 +906,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 
 	// 메인 비행기 변경
 	public void res_change_main_success(RES_CHANGE_MAIN res_change_main) {
-        PlayerInfo player = Global.PlayerInfo;
+        PlayerInfo player = Global.Player;
 		if (player == null) {
 			return;
 		}
@@ -963,7 +963,7 @@ public class QUseNetworkHelper : MonoBehaviour {
                 PartsAbilityInfo pAbilityInfo = new PartsAbilityInfo(newFlight.rightparts);
                 newShip.SetInstalledParts(1, pAbilityInfo);
             }
-			player.CurrentMainShip = newShip;
+			player.mainShipInfo = newShip;
 		}
 
 		BottomUIUpdate();
@@ -983,7 +983,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 
 	// 서브 비행기 변경 
 	public void res_change_sub_success(RES_CHANGE_SUB res_change_sub) {
-        PlayerInfo player = Global.PlayerInfo;
+        PlayerInfo player = Global.Player;
 		if (player == null) {
 			return;
 		}
@@ -997,7 +997,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 		SubShipInfo LockData = player.Inventory.FindSubShip(res_change_sub.LockIDX);
 		if (LockData != null) {
             LockData.IsLocked = true;
-            LockData.LevelId = LockData.data.UpgradeBase;
+            LockData.LevelId = LockData.SubData.UpgradeBase;
 			setData = LockData;
 		}
 
@@ -1011,7 +1011,7 @@ public class QUseNetworkHelper : MonoBehaviour {
         // 초기화.
         SubShipInfo ResetData = player.Inventory.FindSubShip(res_change_sub.ResetIDX);
         if(ResetData != null) {
-            ResetData.LevelId = ResetData.data.UpgradeBase;
+            ResetData.LevelId = ResetData.SubData.UpgradeBase;
             setData = ResetData;
         }
 
@@ -1026,7 +1026,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 			newShip.LevelId = newFlight.LevelID ;
 			
 			player.Inventory.Add(newShip);
-			player.CurrentSubShip = newShip;
+			player.subShipInfo = newShip;
 		}
 		BottomUIUpdate();
 
@@ -1037,7 +1037,7 @@ public class QUseNetworkHelper : MonoBehaviour {
         if( null != msgbox ) {
             QDataMessage qData = GaldeVioDataMgr.Get.FindMessage(16);
             if(qData != null) {
-                msgbox.SendMsg(string.Format(qData.Context, setData.data.SubName), CommonMessageBox.MessageType.OK);
+                msgbox.SendMsg(string.Format(qData.Context, setData.SubData.SubName), CommonMessageBox.MessageType.OK);
             }
         }
 		HangarUIManager.Instance.UpdateUI();
@@ -1046,7 +1046,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 
 	// 코어구입 응답
 	public void res_buy_core_item_success(RES_BUY_CORE_ITEM res_buy_item) {
-        PlayerInfo player = Global.PlayerInfo;
+        PlayerInfo player = Global.Player;
 		if(null != player) {
 			int addCore = res_buy_item.Core - player.Core;
 			player.Core = res_buy_item.Core;
@@ -1068,20 +1068,20 @@ public class QUseNetworkHelper : MonoBehaviour {
 	// 스토어 아이템 구입 응답
 	public void res_buy_store_item_success(RES_BUY_STORE_ITEM res_buy_item) {
         WaitNetworkMgr.Instance.Hide("StoreBuy");
-        PlayerInfo player = Global.PlayerInfo;
+        PlayerInfo player = Global.Player;
 		if(null != player) {
 			player.Core = res_buy_item.Core;
 			player.Crystal = res_buy_item.Crystal;
             BottomUIUpdate();
             QDataStore store = GaldeVioDataMgr.Get.FindStoreData(res_buy_item.StoreItem);
             if(null != store) {
-                player.Inventory.SetStoreItem((STOREITEM_VALUETYPE)store.ValueType, res_buy_item.Count);
+                player.Inventory.SetStoreItem((STOREITEM_VALUETYPE)store.m_ItemGroup, res_buy_item.Count);
                 if(CommonMessage != null) {
                     CommonMessageBox msgbox = CommonMessage.GetComponent<CommonMessageBox>();
                     if(null != msgbox) {
                         QDataMessage qData = GaldeVioDataMgr.Get.FindMessage(18);
                         if(qData != null) {
-                            msgbox.SendMsg(string.Format(qData.Context, store.ItemName), CommonMessageBox.MessageType.OK);
+                            msgbox.SendMsg(string.Format(qData.Context, store.m_GoodsName), CommonMessageBox.MessageType.OK);
                         }
                     }
                 }
@@ -1098,7 +1098,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 
 	// 별 아이템 구입 응답
 	public void res_buy_star_item_success(RES_BUY_STAR_ITEM res_buy_item) {
-        PlayerInfo player = Global.PlayerInfo;
+        PlayerInfo player = Global.Player;
 		if(null != player) {
 			int addStar = res_buy_item.Star - player.GameTicket.Star;
 			player.GameTicket.Star = res_buy_item.Star;
@@ -1119,7 +1119,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 
 	// 기간제 아이템 구입 응답
 	public void res_buy_period_item_success(RES_BUY_PERIOD_ITEM res_buy_item) {
-        PlayerInfo player = Global.PlayerInfo;
+        PlayerInfo player = Global.Player;
 		if(null != player) {
 
             player.Core = res_buy_item.Core;
@@ -1152,14 +1152,14 @@ public class QUseNetworkHelper : MonoBehaviour {
 
 	// 초대하기 응답
 	public void res_invite_success(RES_INVITE res_invite) {
-        PlayerInfo player = Global.PlayerInfo;
+        PlayerInfo player = Global.Player;
 		
 		int addStar = res_invite.Star - player.GameTicket.Star;
 		
 		if(addStar > 0){
 			CommonMessageBox msgbox = CommonMessage.GetComponent<CommonMessageBox>();
 			if(null != msgbox) {
-				string Msg = Global.mQDataMsg.FindMessage(101).Context ;
+				string Msg = Global.GameData.FindMessage(101).Context ;
 				Msg = string.Format(Msg,addStar.ToString());
 				msgbox.SendMsg(Msg,CommonMessageBox.MessageType.OK);
 			}
@@ -1229,7 +1229,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 		}
 		
 		// When refresh, invite count is not updated because you can't see.
-		GameObject panelObj = Global.mLobbyPanelManager.GetChild_AtLobby("CommunityPanelPrefab");
+		GameObject panelObj = Global.Util.GetChild_AtLobby("CommunityPanelPrefab");
 		
 		if(null == panelObj) return;
 		
@@ -1245,9 +1245,9 @@ public class QUseNetworkHelper : MonoBehaviour {
 		if(isShowInfo) {
 
 			REQ_LIST_MSG_V31 data = new REQ_LIST_MSG_V31();
-            data.accesstoken = Global.mConnectInfo.AccessToken;
+            data.accesstoken = Global.Account.AccessToken;
 			data.userid = player.UserID;
-			data.playerkey = Global.mNoticeRefreshEvent.PlayerKey();
+			data.playerkey = Global.PlatformHandler.PlayerKey();
 			SendListMsg_Invite(data);
 
 		} else {
@@ -1257,11 +1257,11 @@ public class QUseNetworkHelper : MonoBehaviour {
 
 	// 우편함 요청 응답 - 인비테이션
 	public void res_list_msg_invite_success(RES_LIST_MSG res_list_msg) {
-        PlayerInfo player = Global.PlayerInfo;
+        PlayerInfo player = Global.Player;
 		player.MsgList = res_list_msg.MsgList;
 		UpdateMsgCount ();
 
-		GameObject panelObj = Global.mLobbyPanelManager.GetChild_AtLobby("CommunityPanelPrefab");
+		GameObject panelObj = Global.Util.GetChild_AtLobby("CommunityPanelPrefab");
 		if(null != panelObj) {
             GameObject obj = GameObject.Find ("CommonTopMenuPrefab");
             TopMenuEvent region = obj.GetComponent<TopMenuEvent>();
@@ -1276,12 +1276,12 @@ public class QUseNetworkHelper : MonoBehaviour {
 
     // 우편함 요청 응답
     public void res_list_msg_success(RES_LIST_MSG res_list_msg) {
-        PlayerInfo player = Global.PlayerInfo;
+        PlayerInfo player = Global.Player;
 		player.MsgList = res_list_msg.MsgList;
 
 		List<MsgData> undefinedMsgType = new List<MsgData>() ;
 		foreach (MsgData data in player.MsgList) {
-			if ( Global.mLobbyPanelManager.IsUndefinedMsgType( (eMessageType)data.MsgType ) ) {
+			if ( Global.Util.IsUndefinedMsgType( (eMessageType)data.MsgType ) ) {
 				undefinedMsgType.Add ( data ) ;
 			}
 		}
@@ -1293,7 +1293,7 @@ public class QUseNetworkHelper : MonoBehaviour {
         // 메세지 갯수 그룹/개인 분리
         UpdateMsgCount ();
         // 해딩 팝업이 떳으면 갱신을 시켜준다. 
-        GameObject panelObj = Global.mLobbyPanelManager.GetChild_AtLobby("CommunityPanelPrefab");
+        GameObject panelObj = Global.Util.GetChild_AtLobby("CommunityPanelPrefab");
         if(null != panelObj) {
             GameObject obj = GameObject.Find ("CommonTopMenuPrefab");
             TopMenuEvent region = obj.GetComponent<TopMenuEvent>();
@@ -1308,11 +1308,11 @@ public class QUseNetworkHelper : MonoBehaviour {
 
     // 우편함 요청 응답 - 로그인용, 친구 점수 요청을 나중에 해주자.
     public void res_list_msg_login_success(RES_LIST_MSG res_list_msg) {
-        PlayerInfo player = Global.PlayerInfo;
+        PlayerInfo player = Global.Player;
         player.MsgList = res_list_msg.MsgList;
 		List<MsgData> undefinedMsgType = new List<MsgData>() ;
 		foreach (MsgData data in player.MsgList) {
-			if ( Global.mLobbyPanelManager.IsUndefinedMsgType( (eMessageType)data.MsgType ) ) {
+			if ( Global.Util.IsUndefinedMsgType( (eMessageType)data.MsgType ) ) {
 				undefinedMsgType.Add ( data ) ;
 			}
 		}
@@ -1325,13 +1325,13 @@ public class QUseNetworkHelper : MonoBehaviour {
         {
             REQ_GROUP_INFO data = new REQ_GROUP_INFO();
 
-            data.accesstoken = Global.mConnectInfo.AccessToken;
-            data.userid = Global.PlayerInfo.UserID;
+            data.accesstoken = Global.Account.AccessToken;
+            data.userid = Global.Player.UserID;
             SendGroupInfo_Login(data);
         } else {
 			REQ_LIST_FRIEND_SCORE_V31 req_score = new REQ_LIST_FRIEND_SCORE_V31();
-			req_score.userid = Global.PlayerInfo.UserID ;
-            req_score.accesstoken = Global.mConnectInfo.AccessToken;
+			req_score.userid = Global.Player.UserID ;
+            req_score.accesstoken = Global.Account.AccessToken;
             NetPlayManager.getInstance().RequestListFriendScore(req_score, res_list_friend_score_success, netfail) ;
         }
 	}
@@ -1339,7 +1339,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 	// 되감기 응답 data 
 	public void res_GoldContinue(RES_RELAYGAME data) {
 		WaitNetworkMgr.Instance.Hide("GOLDCONTINUE");
-		GameObject continuepanel = Global.mLobbyPanelManager.GetChild_AtMainGame ("ContinuePanel");
+		GameObject continuepanel = Global.Util.GetChild_AtMainGame ("ContinuePanel");
 		if(continuepanel != null)
 		{
 			continuepanel.SetActiveRecursively(true);
@@ -1347,7 +1347,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 			continuepanel.GetComponent<ContinueGameDialog>().OnRequestContinue();
 		}
 
-        Global.PlayerInfo.Core = data.Core;
+        Global.Player.Core = data.Core;
 
 
 	}
@@ -1363,7 +1363,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 	}
 
 	void OpenMainShipOfInventory(MainFlightInfo flightInfo) {
-		Inventory inv = Global.PlayerInfo.Inventory;
+		Inventory inv = Global.Player.Inventory;
 		MainShipInfo mainShip = inv.FindMainShip(flightInfo.IDX);
 		mainShip.IsLocked = flightInfo.IsLocked;
 		mainShip.weapon.Id		= flightInfo.WeaponLevelID;
@@ -1373,9 +1373,9 @@ public class QUseNetworkHelper : MonoBehaviour {
 
     void RefreshMailingList() {
         REQ_LIST_MSG_V31 data = new REQ_LIST_MSG_V31();
-        data.accesstoken = Global.mConnectInfo.AccessToken;
-        data.userid = Global.PlayerInfo.UserID;
-        data.playerkey = Global.mNoticeRefreshEvent.PlayerKey();
+        data.accesstoken = Global.Account.AccessToken;
+        data.userid = Global.Player.UserID;
+        data.playerkey = Global.PlatformHandler.PlayerKey();
         SendListMsg(data);
     }
 
@@ -1385,7 +1385,7 @@ public class QUseNetworkHelper : MonoBehaviour {
         RefreshMailingList();
     }
     public void res_accept_msg_success(RES_ACCEPT_MSG res_accept_msg) {
-        PlayerInfo player = Global.PlayerInfo;
+        PlayerInfo player = Global.Player;
         player.GameTicket.Star = res_accept_msg.Star;
 		player.Crystal = res_accept_msg.Crystal;
 		player.Core = res_accept_msg.Core;
@@ -1403,7 +1403,7 @@ public class QUseNetworkHelper : MonoBehaviour {
         }
         BottomUIUpdate();
 
-        GameObject obj = Global.mLobbyPanelManager.GetChild_AtLobby("AttendancePanel");
+        GameObject obj = Global.Util.GetChild_AtLobby("AttendancePanel");
         bool StartGroupDenObj = false;
         MsgData msg = player.GetMessage(res_accept_msg.MsgID);
         if(null != msg) {
@@ -1413,7 +1413,7 @@ public class QUseNetworkHelper : MonoBehaviour {
                msg.MsgType == 7 ) {
                 CommonMessageBox Cmsg = CommonMessage.GetComponent<CommonMessageBox>();
                 if(null != Cmsg) {
-                    QDataMessage qData = Global.mQDataMsg.FindMessage(172);
+                    QDataMessage qData = Global.GameData.FindMessage(172);
                     if(qData != null) {
                         Cmsg.SendMsg(qData.Context, CommonMessageBox.MessageType.OK);
                     }
@@ -1465,7 +1465,7 @@ public class QUseNetworkHelper : MonoBehaviour {
                     data.capsuletype = msg.MsgType;
                     data.consecutive = 1;
                     data.continuecapsule = false;
-                    data.accesstoken = Global.mConnectInfo.AccessToken;
+                    data.accesstoken = Global.Account.AccessToken;
                     SendGachaRandomCapsule(data);
                     break;
             }
@@ -1474,18 +1474,18 @@ public class QUseNetworkHelper : MonoBehaviour {
         // 삭제
         player.DeleteMessage(res_accept_msg.MsgID);
         UpdateMsgCount();
-        GameObject panelObj = Global.mLobbyPanelManager.GetChild_AtLobby("CommunityPanelPrefab");
+        GameObject panelObj = Global.Util.GetChild_AtLobby("CommunityPanelPrefab");
         if(null == panelObj) {
             WaitNetworkMgr.Instance.Hide("REQ_ACCEPT_MSG");
             if(StartGroupDenObj) {
-                GameObject TopObj = Global.mLobbyPanelManager.GetChild_AtLobby("CommonTopMenuPrefab");
+                GameObject TopObj = Global.Util.GetChild_AtLobby("CommonTopMenuPrefab");
                 if(null != TopObj) {
                     TopObj.SendMessage("OnTabChangeRequest", TopMenuEvent.TopMenuPanelType.TPMain , SendMessageOptions.DontRequireReceiver );
                 }
 
                 REQ_GROUP_INFO data = new REQ_GROUP_INFO();
-                data.userid = Global.PlayerInfo.UserID;
-                data.accesstoken = Global.mConnectInfo.AccessToken;
+                data.userid = Global.Player.UserID;
+                data.accesstoken = Global.Account.AccessToken;
                 SendGroupInfo_acceptmsg(data);
             }
             return;
@@ -1497,23 +1497,23 @@ public class QUseNetworkHelper : MonoBehaviour {
 
         WaitNetworkMgr.Instance.Hide("REQ_ACCEPT_MSG");
         if(StartGroupDenObj) {
-            GameObject TopObj = Global.mLobbyPanelManager.GetChild_AtLobby("CommonTopMenuPrefab");
+            GameObject TopObj = Global.Util.GetChild_AtLobby("CommonTopMenuPrefab");
             if(null != TopObj) {
                 TopObj.SendMessage("OnTabChangeRequest", TopMenuEvent.TopMenuPanelType.TPMain , SendMessageOptions.DontRequireReceiver );
             }
             REQ_GROUP_INFO data = new REQ_GROUP_INFO();
-            data.userid = Global.PlayerInfo.UserID;
-            data.accesstoken = Global.mConnectInfo.AccessToken;
+            data.userid = Global.Player.UserID;
+            data.accesstoken = Global.Account.AccessToken;
             SendGroupInfo_acceptmsg(data);
         }
     }
 
     public void UpdateMsgCount() {
-        GameObject GiftCountPanel = Global.mLobbyPanelManager.GetChild_AtLobby("GiftCountPanel");
+        GameObject GiftCountPanel = Global.Util.GetChild_AtLobby("GiftCountPanel");
         if(null != GiftCountPanel) {
             GiftCountPanel.SendMessage ("UpdateString", SendMessageOptions.DontRequireReceiver);
         }
-        GameObject InviteCountPanel = Global.mLobbyPanelManager.GetChild_AtLobby("InviteCountPanel");
+        GameObject InviteCountPanel = Global.Util.GetChild_AtLobby("InviteCountPanel");
         if(null != InviteCountPanel) {
             InviteCountPanel.SendMessage ("UpdateString", SendMessageOptions.DontRequireReceiver);
         }
@@ -1523,7 +1523,7 @@ public class QUseNetworkHelper : MonoBehaviour {
     public void res_payment_success(RES_PAYMENT res_payment) {
         WaitNetworkMgr.Instance.Hide("Payment");
         Debug.Log("Payment Success Log Receive");
-        Global.PlayerInfo.Crystal = res_payment.crystal;
+        Global.Player.Crystal = res_payment.crystal;
         GameObject CommonBottomMenuPrefab = GameObject.FindWithTag("UI_CommonBottomMenu");
 
         if(null != CommonBottomMenuPrefab) {
@@ -1557,15 +1557,15 @@ public class QUseNetworkHelper : MonoBehaviour {
     // 별 보내기
     public void res_send_star_success(RES_SEND_STAR res_send_star) {
         WaitNetworkMgr.Instance.Hide("REQ_SEND_STAR");
-        Global.PlayerInfo.ProudKing = res_send_star.ProudKing;
-        Global.PlayerInfo.FriendInfo.FriendlyPoint = res_send_star.FriendlyPoint;
-		Global.PlayerInfo.SetScoreData(res_send_star.FriendID, res_send_star.NextStarSec );
+        Global.Player.ProudKing = res_send_star.ProudKing;
+        Global.Player.FriendInfo.FriendlyPoint = res_send_star.FriendlyPoint;
+		Global.Player.SetScoreData(res_send_star.FriendID, res_send_star.NextStarSec );
 
         // 별 보낼 때 친구 점수 정보 갱신.
         RankUiUpdateMgr.Get.UpdateThisweekInfo(res_send_star.FriendID);
 
-        for(int i = 0; i < Global.PlayerInfo.FriendInfo.FriendDataList.Count; i++) {
-            if(String.Compare(Global.PlayerInfo.FriendInfo.FriendDataList[i].strPlatformID, res_send_star.FriendID) == 0) {
+        for(int i = 0; i < Global.Player.FriendInfo.FriendDataList.Count; i++) {
+            if(String.Compare(Global.Player.FriendInfo.FriendDataList[i].strPlatformID, res_send_star.FriendID) == 0) {
                 KakaoManager.Instance.SendMessage(res_send_star.FriendID, res_send_star.KakaoMsg);
                 break;
             }
@@ -1578,15 +1578,15 @@ public class QUseNetworkHelper : MonoBehaviour {
 
     // 계정 탈퇴 후 진행해야할 초기화들. (아직 로그인 해 보지 않았을 때)
     public void InitLoginScene() {
-        if(Global.PlayerInfo != null) {
-			if(Global.PlayerInfo.FriendInfo != null)
+        if(Global.Player != null) {
+			if(Global.Player.FriendInfo != null)
 			{
-				Global.PlayerInfo.FriendInfo.InviteFriendDataList.Clear ();
-				Global.PlayerInfo.FriendInfo.FriendDataList.Clear();
+				Global.Player.FriendInfo.InviteFriendDataList.Clear ();
+				Global.Player.FriendInfo.FriendDataList.Clear();
 			}
-            Global.PlayerInfo.MsgList.Clear();
-			Global.PlayerInfo.Reset();
-            Global.mPartyDataManager.SetGroupData(null);
+            Global.Player.MsgList.Clear();
+			Global.Player.Reset();
+            Global.Group.SetGroupData(null);
         }
 		
 		// 계정 삭제시 점수 정보 초기화.
@@ -1606,7 +1606,7 @@ public class QUseNetworkHelper : MonoBehaviour {
         WaitNetworkMgr.Instance.Hide("REQ_LEAVE");
         DataSerializeMgr.SetBool("TermsAndConditions", false);
 		// 방에 속한 인원들에게 내보내기
-        GroupData data = Global.mPartyDataManager.GroupData;
+        GroupData data = Global.Group.groupData;
         if(null != data) {
 			if(data.IsCaptain()) {
                 int Index = data.GetMyIndex();
@@ -1614,13 +1614,13 @@ public class QUseNetworkHelper : MonoBehaviour {
 	            {
 	                if (i == Index)     continue;
 	                string platformId = data.GetMemberID(i);
-					KakaoManager.Instance.SendMessage(platformId, Global.PlayerInfo.GetFriendName(platformId) , KAKAO_SEND_MESSAGE.PARTY_QUIT_OTHER);
+					KakaoManager.Instance.SendMessage(platformId, Global.Player.GetFriendName(platformId) , KAKAO_SEND_MESSAGE.PARTY_QUIT_OTHER);
 	            }
             }
             else
             {
                 string platformId = data.GetMemberID(0);
-                KakaoManager.Instance.SendMessage(platformId, Global.PlayerInfo.GetFriendName(platformId), KAKAO_SEND_MESSAGE.PARTY_QUIT_DATA);
+                KakaoManager.Instance.SendMessage(platformId, Global.Player.GetFriendName(platformId), KAKAO_SEND_MESSAGE.PARTY_QUIT_DATA);
             }
         }
 
@@ -1633,7 +1633,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 	}
 
     public void res_giftbox_success(RES_GIFTBOX res_gifbox) {
-		PlayerInfo player = Global.PlayerInfo;
+		PlayerInfo player = Global.Player;
 		if(player == null) {
 			return;
 		}
@@ -1666,16 +1666,16 @@ public class QUseNetworkHelper : MonoBehaviour {
 
     public void res_invited_list_success(RES_INVITED_LIST res_invited_list) {
         foreach(string s in res_invited_list.InvitedList) {
-            FriendData data = Global.PlayerInfo.GetFriendData(s);
+            FriendData data = Global.Player.GetFriendData(s);
             if(null != data) {
                 data.isInvite = true;
             }
         }
 
         REQ_LIST_MSG_V31 data1 = new REQ_LIST_MSG_V31();
-        data1.accesstoken = Global.mConnectInfo.AccessToken;
-        data1.userid = Global.PlayerInfo.UserID;
-        data1.playerkey = Global.mNoticeRefreshEvent.PlayerKey();
+        data1.accesstoken = Global.Account.AccessToken;
+        data1.userid = Global.Player.UserID;
+        data1.playerkey = Global.PlatformHandler.PlayerKey();
         SendListMsg_Login(data1);
     }
 
@@ -1683,11 +1683,11 @@ public class QUseNetworkHelper : MonoBehaviour {
     // 친구 점수 요청 & 응답  
     public void res_list_friend_score_success(RES_LIST_FRIEND_SCORE res_list_friend_score) {
 
-        Global.PlayerInfo.ScoreDataList = res_list_friend_score.FriendScore ;		
+        Global.Player.ScoreDataList = res_list_friend_score.FriendScore ;		
 
 		REQ_FRIENDSTATUSCHECK req = new REQ_FRIENDSTATUSCHECK() ;
-		req.userid = Global.PlayerInfo.UserID ;
-		req.accesstoken = Global.mConnectInfo.AccessToken ;
+		req.userid = Global.Player.UserID ;
+		req.accesstoken = Global.Account.AccessToken ;
 
 		Get.SendFriendStatusCheck(req) ;
     }
@@ -1695,10 +1695,10 @@ public class QUseNetworkHelper : MonoBehaviour {
     // 친구상태체크 
     void res_FriendStatusCheck(RES_FRIENDSTATUSCHECK data) {
 
-        Global.PlayerInfo.FriendStatusList = data.FriendStatusList;
-        Global.PlayerInfo.UpdateFriendData(Global.PlayerInfo.ScoreDataList, Global.PlayerInfo.FriendStatusList);
+        Global.Player.FriendStatusList = data.FriendStatusList;
+        Global.Player.UpdateFriendData(Global.Player.ScoreDataList, Global.Player.FriendStatusList);
 
-        if(Global.mConnectInfo.AdvNoticeInfos.Count > 0) {
+        if(Global.Account.WebNoticeList.Count > 0) {
             if(null != CommonWebNotice) {
                 WebNoticeHelper helper = CommonWebNotice.GetComponent<WebNoticeHelper>();
                 if(null != helper) {
@@ -1717,17 +1717,17 @@ public class QUseNetworkHelper : MonoBehaviour {
     // 옵션설정
     public void res_option_success(RES_OPTION res_option) {
         WaitNetworkMgr.Instance.Hide("REQ_OPTION");
-        Global.PlayerInfo.AcceptableMsg = res_option.AcceptableMsg;
-        Global.PlayerInfo.AcceptableGroup = res_option.AcceptableGroup;
-        RankUiUpdateMgr.Get.UpdateThisweekInfo(Global.PlayerInfo.UserID);
+        Global.Player.AcceptableMsg = res_option.AcceptableMsg;
+        Global.Player.AcceptableGroup = res_option.AcceptableGroup;
+        RankUiUpdateMgr.Get.UpdateThisweekInfo(Global.Player.UserID);
     }
 
     // 편대 생성
     public void res_group_create(RES_GROUP_CREATE res_group_create) {
         if(!String.IsNullOrEmpty(res_group_create.GroupID)) {
 			REQ_GROUP_INFO data = new REQ_GROUP_INFO();
-            data.accesstoken = Global.mConnectInfo.AccessToken;
-			data.userid = Global.PlayerInfo.UserID ;
+            data.accesstoken = Global.Account.AccessToken;
+			data.userid = Global.Player.UserID ;
 			SendGroupInfo_create(data);
         } else {
 			WaitNetworkMgr.Instance.Hide("REQ_GROUP_CREATE");
@@ -1736,15 +1736,15 @@ public class QUseNetworkHelper : MonoBehaviour {
 
     // 편대 초대
     public void res_group_invite(RES_GROUP_INVITE res_group_invite) {
-        FriendData data = Global.PlayerInfo.GetFriendData(res_group_invite.FriendID);
+        FriendData data = Global.Player.GetFriendData(res_group_invite.FriendID);
         
-        KakaoManager.Instance.SendMessage(res_group_invite.FriendID, Global.PlayerInfo.GetFriendName(res_group_invite.FriendID),KAKAO_SEND_MESSAGE.PARTY_INVITE);
+        KakaoManager.Instance.SendMessage(res_group_invite.FriendID, Global.Player.GetFriendName(res_group_invite.FriendID),KAKAO_SEND_MESSAGE.PARTY_INVITE);
         
         CommonMessageBox msgbox = CommonMessage.GetComponent<CommonMessageBox>();
         if(null != msgbox) {
             
-            string Msg = Global.mQDataMsg.FindMessage(30).Context ;
-            Msg = string.Format(Msg,Global.PlayerInfo.GetFriendName(res_group_invite.FriendID));
+            string Msg = Global.GameData.FindMessage(30).Context ;
+            Msg = string.Format(Msg,Global.Player.GetFriendName(res_group_invite.FriendID));
             msgbox.SendMsg(Msg,CommonMessageBox.MessageType.OK);
         }
         WaitNetworkMgr.Instance.Hide("REQ_GROUP_INVITE");
@@ -1753,10 +1753,10 @@ public class QUseNetworkHelper : MonoBehaviour {
 
     // 편대 정보
 	public void res_group_info_login(RES_GROUP_INFO res_group_info) {
-		Global.mPartyDataManager.SetGroupData (res_group_info);
+		Global.Group.SetGroupData (res_group_info);
 		REQ_LIST_FRIEND_SCORE_V31 req_score = new REQ_LIST_FRIEND_SCORE_V31();
-        req_score.userid = Global.PlayerInfo.UserID ;
-        req_score.accesstoken = Global.mConnectInfo.AccessToken;
+        req_score.userid = Global.Player.UserID ;
+        req_score.accesstoken = Global.Account.AccessToken;
 		NetPlayManager.getInstance().RequestListFriendScore(req_score, res_list_friend_score_success, netfail) ;
 	}
 
@@ -1778,24 +1778,24 @@ public class QUseNetworkHelper : MonoBehaviour {
 		GroupInfoRefresh(res_group_info);
 
         REQ_GROUP_RESULT data = new REQ_GROUP_RESULT();
-		data.accesstoken = Global.mConnectInfo.AccessToken;
-        data.userid = Global.PlayerInfo.UserID;
+		data.accesstoken = Global.Account.AccessToken;
+        data.userid = Global.Player.UserID;
         SendGroupResult(data);
 	}
 	
     // 편대 정보
     public void res_group_info_tapactive_fail(string code, string error) {
-        Global.mPartyDataManager.SetGroupData(null);   
+        Global.Group.SetGroupData(null);   
 
         REQ_GROUP_RESULT data = new REQ_GROUP_RESULT();
-		data.accesstoken = Global.mConnectInfo.AccessToken;
-        data.userid = Global.PlayerInfo.UserID;
+		data.accesstoken = Global.Account.AccessToken;
+        data.userid = Global.Player.UserID;
         SendGroupResult(data);
     }
 
     // 편대 정보
 	public void res_group_info_game(RES_GROUP_INFO res_group_info) {
-		Global.mPartyDataManager.SetGroupData (res_group_info);
+		Global.Group.SetGroupData (res_group_info);
         WaitNetworkMgr.Instance.Hide("REQ_GROUP_INFO_GAME");
 	}
 
@@ -1807,10 +1807,10 @@ public class QUseNetworkHelper : MonoBehaviour {
 
     public void GroupInfoRefresh(RES_GROUP_INFO res_group_info) {
 		
-        GameObject curPanel = Global.mLobbyPanelManager.GetChild_AtLobby("PartyPanelPrefab");
-		bool bPrevWarpGroup = (Global.mPartyDataManager.GroupData != null);
+        GameObject curPanel = Global.Util.GetChild_AtLobby("PartyPanelPrefab");
+		bool bPrevWarpGroup = (Global.Group.groupData != null);
 
-		Global.mPartyDataManager.SetGroupData (res_group_info);
+		Global.Group.SetGroupData (res_group_info);
         if(null != curPanel) {
             if(curPanel.active) {
                 PartyPanel panel = curPanel.GetComponent<PartyPanel>();
@@ -1821,11 +1821,11 @@ public class QUseNetworkHelper : MonoBehaviour {
 		
 		if (CreateWarpGroup && !bPrevWarpGroup)
 		{
-			if (Global.mPartyDataManager.GroupData != null)
+			if (Global.Group.groupData != null)
 			{
-				if (Global.mPartyDataManager.GroupData.IsCaptain ())
+				if (Global.Group.groupData.IsCaptain ())
 				{
-					GameObject party_invite_popup = Global.mLobbyPanelManager.GetChild_AtLobby("PartyInvitePopupPanel");
+					GameObject party_invite_popup = Global.Util.GetChild_AtLobby("PartyInvitePopupPanel");
 					if(null != party_invite_popup)
 					{
 						NGUITools.SetActive(party_invite_popup, true);
@@ -1852,11 +1852,11 @@ public class QUseNetworkHelper : MonoBehaviour {
 						CommonMessageBox kCommonMessage = CommonMessage.GetComponent<CommonMessageBox>();
 						if (null != kCommonMessage)
 						{
-							QDataMessage kData = Global.mQDataMsg.FindMessage(29);
+							QDataMessage kData = Global.GameData.FindMessage(29);
 							if (null != kData)
 							{
 								string Msg = kData.Context; 
-								Msg = string.Format(Msg, Global.mPartyDataManager.GroupData.GroupName);
+								Msg = string.Format(Msg, Global.Group.groupData.Name);
 								kCommonMessage.SendMsg(Msg, CommonMessageBox.MessageType.CONFIRM);
 							}
 						}
@@ -1867,20 +1867,20 @@ public class QUseNetworkHelper : MonoBehaviour {
     }
 
     public void res_group_info_login_fail(string code, string error) {
-        Global.mPartyDataManager.SetGroupData(null);
+        Global.Group.SetGroupData(null);
         REQ_LIST_FRIEND_SCORE_V31 req_score = new REQ_LIST_FRIEND_SCORE_V31();
-        req_score.userid = Global.PlayerInfo.UserID ;
-        req_score.accesstoken = Global.mConnectInfo.AccessToken;
+        req_score.userid = Global.Player.UserID ;
+        req_score.accesstoken = Global.Account.AccessToken;
         NetPlayManager.getInstance().RequestListFriendScore(req_score, res_list_friend_score_success, netfail) ;
     }
     
     // 편대 정보
     public void res_group_info_fail(string code, string error) {
         GroupInfoProcessing = false;
-        Global.mPartyDataManager.SetGroupData(null);
+        Global.Group.SetGroupData(null);
 
 
-        GameObject curPanel = Global.mLobbyPanelManager.GetChild_AtLobby("PartyPanelPrefab");
+        GameObject curPanel = Global.Util.GetChild_AtLobby("PartyPanelPrefab");
         if(null != curPanel) {
             PartyPanel panel = curPanel.GetComponent<PartyPanel>();
             panel.UpdatePartyState();
@@ -1896,15 +1896,15 @@ public class QUseNetworkHelper : MonoBehaviour {
 	// 편대 정보
 	public void res_group_info_game_fail(string code, string error) {
 
-		Global.mPartyDataManager.SetGroupData(null);
+		Global.Group.SetGroupData(null);
 
 		WaitNetworkMgr.Instance.Hide("REQ_GROUP_INFO_GAME");
 	}
 
     // 편대 요청
     public void res_group_request(RES_GROUP_REQUEST res_group_request) {
-        Global.mPartyDataManager.GroupData.Applied = res_group_request.Applied;
-        GameObject curPanel = Global.mLobbyPanelManager.GetChild_AtLobby("PartyPanelPrefab");
+        Global.Group.groupData.Applied = res_group_request.Applied;
+        GameObject curPanel = Global.Util.GetChild_AtLobby("PartyPanelPrefab");
         if(null != curPanel) {
             PartyPanel panel = curPanel.GetComponent<PartyPanel>();
             panel.UpdatePartyState();
@@ -1912,7 +1912,7 @@ public class QUseNetworkHelper : MonoBehaviour {
         CommonMessageBox msgbox = CommonMessage.GetComponent<CommonMessageBox>();
         if(null != msgbox ) {
             
-            QDataMessage qData = Global.mQDataMsg.FindMessage(98);
+            QDataMessage qData = Global.GameData.FindMessage(98);
             if(qData != null) {
                 msgbox.SendMsg(qData.Context, CommonMessageBox.MessageType.CONFIRM);
             }
@@ -1926,8 +1926,8 @@ public class QUseNetworkHelper : MonoBehaviour {
         // 편대를 찾을 수 없거나 만석일 때 편대 정보 다시 갱신해 주자.
         if(code == "909") {
         	REQ_GROUP_INFO data = new REQ_GROUP_INFO();
-            data.userid = Global.PlayerInfo.UserID;
-            data.accesstoken = Global.mConnectInfo.AccessToken;
+            data.userid = Global.Player.UserID;
+            data.accesstoken = Global.Account.AccessToken;
 			SendGroupInfo(data);
 
         }
@@ -1935,7 +1935,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 
     // 편대 방 폭파 
     public void res_group_destroy(RES_GROUP_DESTROY res_group_destroy) {
-		GroupData GroupData = Global.mPartyDataManager.GroupData;
+		GroupData GroupData = Global.Group.groupData;
 		if (GroupData != null)
 		{
 			if (GroupData.IsCaptain ())
@@ -1946,15 +1946,15 @@ public class QUseNetworkHelper : MonoBehaviour {
 	                if (i == Index)     continue;
 	                string platformId = GroupData.GetMemberID(i);
 	                if (String.IsNullOrEmpty(platformId))    continue;
-					KakaoManager.Instance.SendMessage(platformId, Global.PlayerInfo.GetFriendName(platformId) , KAKAO_SEND_MESSAGE.PARTY_QUIT_OTHER);
+					KakaoManager.Instance.SendMessage(platformId, Global.Player.GetFriendName(platformId) , KAKAO_SEND_MESSAGE.PARTY_QUIT_OTHER);
 	            }
 			}
 		}
 
-        Global.mPartyDataManager.SetGroupData(null);
-        Global.mPartyDataManager.GroupPenalty = res_group_destroy.GroupPenalty;
-        Global.PlayerInfo.GroupID = String.Empty;
-        GameObject curPanel = Global.mLobbyPanelManager.GetChild_AtLobby("PartyPanelPrefab");
+        Global.Group.SetGroupData(null);
+        Global.Group.GroupPenalty = res_group_destroy.GroupPenalty;
+        Global.Player.GroupID = String.Empty;
+        GameObject curPanel = Global.Util.GetChild_AtLobby("PartyPanelPrefab");
         if(null != curPanel) {
             PartyPanel panel = curPanel.GetComponent<PartyPanel>();
             panel.UpdatePartyState();
@@ -1965,18 +1965,18 @@ public class QUseNetworkHelper : MonoBehaviour {
     // 편대 탈퇴하기 
     public void res_group_leave(RES_GROUP_LEAVE res_group_leave) {
 
-        GroupData GroupData = Global.mPartyDataManager.GroupData;
+        GroupData GroupData = Global.Group.groupData;
         if(null != GroupData) {
             String platformId = GroupData.GetMemberID(0);
             if(!String.IsNullOrEmpty(platformId)) {
-                KakaoManager.Instance.SendMessage(platformId, Global.PlayerInfo.GetFriendName(platformId),KAKAO_SEND_MESSAGE.PARTY_QUIT_DATA);
+                KakaoManager.Instance.SendMessage(platformId, Global.Player.GetFriendName(platformId),KAKAO_SEND_MESSAGE.PARTY_QUIT_DATA);
             }
         }
 
-        Global.mPartyDataManager.SetGroupData(null);
-        Global.mPartyDataManager.GroupPenalty = res_group_leave.GroupPenalty;
-        Global.PlayerInfo.GroupID = String.Empty;
-        GameObject curPanel = Global.mLobbyPanelManager.GetChild_AtLobby("PartyPanelPrefab");
+        Global.Group.SetGroupData(null);
+        Global.Group.GroupPenalty = res_group_leave.GroupPenalty;
+        Global.Player.GroupID = String.Empty;
+        GameObject curPanel = Global.Util.GetChild_AtLobby("PartyPanelPrefab");
         if(null != curPanel) {
             PartyPanel panel = curPanel.GetComponent<PartyPanel>();
             panel.UpdatePartyState();
@@ -1987,9 +1987,9 @@ public class QUseNetworkHelper : MonoBehaviour {
     // 편대 코멘트 
     public void res_group_comment(RES_GROUP_COMMENT res_group_comment) {
         if(res_group_comment.Result) {
-            Global.mPartyDataManager.GroupData.GroupComment = mGroupComment;
+            Global.Group.groupData.Comment = mGroupComment;
         }
-        GameObject curPanel = Global.mLobbyPanelManager.GetChild_AtLobby("PartyPanelPrefab");
+        GameObject curPanel = Global.Util.GetChild_AtLobby("PartyPanelPrefab");
         if(null != curPanel) {
             PartyPanel panel = curPanel.GetComponent<PartyPanel>();
             panel.UpdateComment();
@@ -2003,7 +2003,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 
         if(String.IsNullOrEmpty(res_group_result.Name)) return;
 
-        GameObject obj = Global.mLobbyPanelManager.GetChild_AtLobby("PartyResultPopupPanel");
+        GameObject obj = Global.Util.GetChild_AtLobby("PartyResultPopupPanel");
         if( null == obj ) return;
 
         PartyResultPopup panel = obj.GetComponent<PartyResultPopup>();
@@ -2025,7 +2025,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 
     // 쿠폰 등록하기 
     public void res_coupon(RES_COUPON res_coupon) {
-        PlayerInfo player = Global.PlayerInfo;
+        PlayerInfo player = Global.Player;
         if(player != null) {
             player.Crystal = res_coupon.Crystal;
             BottomUIUpdate();
@@ -2034,7 +2034,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 
     // 별 충전 시간
     public void res_startick(RES_STARTICK res_startick) {
-        PlayerInfo player = Global.PlayerInfo;
+        PlayerInfo player = Global.Player;
         if(null != player) {
             player.GameTicket.Star = res_startick.Star;
             player.GameTicket.NextStarTime = DateTime.Now.AddSeconds(res_startick.StarNextSecond);
@@ -2044,16 +2044,16 @@ public class QUseNetworkHelper : MonoBehaviour {
     
     // 앱 평가 및 친구 초대 보상
 	public void res_review(RES_REVIEW review) {
-		Global.PlayerInfo.Core = review.Core;
-		Global.PlayerInfo.Crystal = review.Crystal;
+		Global.Player.Core = review.Core;
+		Global.Player.Crystal = review.Crystal;
 		BottomUIUpdate();
         WaitNetworkMgr.Instance.Hide("REQ_REVIEW");
 	}
     
     // 칭찬하기 응답
     public void res_proud(RES_PROUD res_proud) {
-        Global.PlayerInfo.ProudKing = res_proud.ProudKing;
-        if(Global.PlayerInfo.FriendInfo.FriendDataList.Exists(d => d.strPlatformID == res_proud.FriendID)) {
+        Global.Player.ProudKing = res_proud.ProudKing;
+        if(Global.Player.FriendInfo.FriendDataList.Exists(d => d.strPlatformID == res_proud.FriendID)) {
             KakaoManager.Instance.SendMessage(res_proud.FriendID, res_proud.KakaoMsg);
         }
     }
@@ -2064,10 +2064,10 @@ public class QUseNetworkHelper : MonoBehaviour {
             if(null != info) {
                 switch(info.Type) {
                     case 2:
-                        Global.PlayerInfo.Inventory.coupon_enable = info.Value;
+                        Global.Player.Inventory.coupon_enable = info.Value;
                         break;
                     case 4:
-                        Global.PlayerInfo.Inventory.direct_billing_enable = info.Value;
+                        Global.Player.Inventory.direct_billing_enable = info.Value;
                         break;
                 }
             }
@@ -2075,17 +2075,17 @@ public class QUseNetworkHelper : MonoBehaviour {
         
         foreach(ShopInfo info in res_config.Shop) {
             if(null != info) {
-                Global.PlayerInfo.Inventory.AddConfigInfo(info);
+                Global.Player.Inventory.AddConfigInfo(info);
             }
         }
     }
     
     // 이벤트 줌 응답 
     public void res_eventcheck_success(RES_EVENTCHECK res_eventcheck) {
-        Global.PlayerInfo.EventInfo = res_eventcheck.EventList;
+        Global.Player.EventInfo = res_eventcheck.EventList;
         int tag = 0;
         if(res_eventcheck.IsEvent) {
-            foreach( EventInfo e in Global.PlayerInfo.EventInfo) {
+            foreach( EventInfo e in Global.Player.EventInfo) {
                 
                 string prefabpath = "Prefabs/UI/Event/CrossMarketingEvent";
                 
@@ -2114,12 +2114,12 @@ public class QUseNetworkHelper : MonoBehaviour {
     // 이벤트 줌 이동
     public void res_eventconfirm_success(RES_EVENTCONFIRM res_eventconfirm) {
         
-        if(null == Global.PlayerInfo.EventInfo) return;
+        if(null == Global.Player.EventInfo) return;
         
         bool ret = false;
         string aosurl = string.Empty;
         string weburl = string.Empty;
-        foreach(EventInfo info in Global.PlayerInfo.EventInfo) {
+        foreach(EventInfo info in Global.Player.EventInfo) {
             if(info.EventID == res_eventconfirm.EventID) {
                 ret = true;
                 aosurl = info.AosMarketURL;
@@ -2141,11 +2141,11 @@ public class QUseNetworkHelper : MonoBehaviour {
     {
         if( 0 == res_giveflight.event_type )
         {
-            Global.PlayerInfo.GiveFlightReward = 1;
+            Global.Player.GiveFlightReward = 1;
         }
         else if( 1 == res_giveflight.event_type )
         {
-            Global.PlayerInfo.IsEasyModeReward = res_giveflight.IsEasyModeReward;
+            Global.Player.IsEasyModeReward = res_giveflight.IsEasyModeReward;
         }
 
         if( 0 != res_giveflight.RewardType )
@@ -2155,14 +2155,14 @@ public class QUseNetworkHelper : MonoBehaviour {
                 return;
             }
 
-            MainShipInfo mainShip = Global.PlayerInfo.Inventory.FindMainShip(res_giveflight.MainFlight.IDX);
+            MainShipInfo mainShip = Global.Player.Inventory.FindMainShip(res_giveflight.MainFlight.IDX);
             if( null != mainShip )
             {
                 mainShip.IsLocked = false;
                 mainShip.weapon.Id		= res_giveflight.MainFlight.WeaponLevelID;
                 mainShip.bomb.Id		= res_giveflight.MainFlight.BombLevelID;
                 mainShip.ability.Id		= res_giveflight.MainFlight.AbilityLevelID;
-                Global.PlayerInfo.CurrentMainShip = mainShip;
+                Global.Player.mainShipInfo = mainShip;
             }
         }
 
@@ -2190,13 +2190,13 @@ public class QUseNetworkHelper : MonoBehaviour {
     // 주간대전 등급보상 
     public void res_gradereward_success( RES_GRADEREWARD res_gradereward )
     {
-        Global.PlayerInfo.IsGradeReward = res_gradereward.result;
+        Global.Player.IsGradeReward = res_gradereward.result;
 
         GameObject obj = GameObject.FindWithTag("WeekRankRewardPopup");
         if(null != obj) {
             WeekRankRewardPopup panel = obj.GetComponent<WeekRankRewardPopup>();
             if(null != panel) {
-				Global.PlayerInfo.GradeReward = false;
+				Global.Player.GradeReward = false;
                 panel.AllActive(true);
                 panel.ChangeInfo();
             }
@@ -2209,7 +2209,7 @@ public class QUseNetworkHelper : MonoBehaviour {
         int cnt = data.ConditionList.Count;
         if( cnt <= 0 ) return;
         
-        Global.PlayerInfo.listPackageItemCondition = data.ConditionList;
+        Global.Player.listPackageItemCondition = data.ConditionList;
         
         string prefab = "Prefabs/UI/PackageItem/PackageItemPopupPrefab";
         GameObject PopupObj = (GameObject)GameObject.Instantiate(Resources.Load(prefab,typeof(GameObject)));
@@ -2239,17 +2239,17 @@ public class QUseNetworkHelper : MonoBehaviour {
 
     void res_missioncheck_success( RES_MISSIONCHECK data )
     {
-        Global.PlayerInfo.MissionListCopy();
+        Global.Player.MissionListCopy();
 
-        for(int i = 0, Count = Global.PlayerInfo.MissionList.Count; i < Count; i++)
+        for(int i = 0, Count = Global.Player.MissionList.Count; i < Count; i++)
         {
             foreach(MissionData md in data.MissionList)
             {
-                if(Global.PlayerInfo.MissionList[i].MissionID == md.MissionID)
+                if(Global.Player.MissionList[i].MissionID == md.MissionID)
                 {
-                    if(Global.PlayerInfo.MissionList[i].Status != md.Status || Global.PlayerInfo.MissionList[i].Count != md.Count)
+                    if(Global.Player.MissionList[i].Status != md.Status || Global.Player.MissionList[i].Count != md.Count)
                     {
-                        Global.PlayerInfo.MissionList[i] = md;
+                        Global.Player.MissionList[i] = md;
                     }
                 }
             }
@@ -2267,8 +2267,8 @@ public class QUseNetworkHelper : MonoBehaviour {
             WaitNetworkMgr.Instance.Hide("GACHA");
             return;
         }
-        Global.PlayerInfo.Core = data.Core;
-        Global.PlayerInfo.Crystal = data.Crystal;
+        Global.Player.Core = data.Core;
+        Global.Player.Crystal = data.Crystal;
 		GachaResultBefor GBefor = m_GachaPanel.GetComponent<GachaResultBefor>();
 		if (!m_GachaPanel.active ) {
 			m_GachaPanel.SetActiveRecursively(true);
@@ -2355,7 +2355,7 @@ public class QUseNetworkHelper : MonoBehaviour {
     public void OnMaintence(bool isOk)
     {
         string kAppCode = "7" ;
-        string strCustomURIScheme = string.Format("weme://excute?uri=wemeui%3A//game.home%3FgameCode%3D{0}%26platformCode%3D{1}%26userId%3D{2}", Global.mConnectInfo.mGameCode, kAppCode, 0) ;
+        string strCustomURIScheme = string.Format("weme://excute?uri=wemeui%3A//game.home%3FgameCode%3D{0}%26platformCode%3D{1}%26userId%3D{2}", Global.Account.WMGameCode, kAppCode, 0) ;
         AOSSubSystemManager.Instance.LaunchWemeApp(strCustomURIScheme);
         Application.Quit();
     }
@@ -2425,7 +2425,7 @@ public class QUseNetworkHelper : MonoBehaviour {
     }
 
     void OpenBuyPanel(CommonBottomMenu.EventType type) {
-        GameObject childObj = Global.mLobbyPanelManager.GetChild_AtLobby("CommonBottomMenuPrefab");
+        GameObject childObj = Global.Util.GetChild_AtLobby("CommonBottomMenuPrefab");
         if(null != childObj) {
             CommonBottomMenu BMenu = childObj.GetComponent<CommonBottomMenu>();
             BMenu.OnClickEvent(type);
@@ -2452,14 +2452,14 @@ public class QUseNetworkHelper : MonoBehaviour {
                     KakaoManager.Instance.Logout();
                     QDataMessage qData113 = GaldeVioDataMgr.Get.FindMessage(104);
                     if(qData113 != null) {
-                        string Msg = string.Format(qData113.Context, Global.PlayerInfo.UserID);
+                        string Msg = string.Format(qData113.Context, Global.Player.UserID);
                         CommonMessageBox.Get.SendMsg(Msg, CommonMessageBox.MessageType.CONFIRM, OnRecvJoinFail);
                     }
                     return;
 
                 case 102: // 게임 시간 초과
-                    Global.LobbyManager.Reset();
-                    CommonMessageBox.Get.SendMsg (eMessage.MSG_LongTimeGamePlayOverText, CommonMessageBox.MessageType.CONFIRM, Global.LobbyManager.OnMsgRev);
+                    Global.ClientRunningTime.Reset();
+                    CommonMessageBox.Get.SendMsg (eMessage.MSG_LongTimeGamePlayOverText, CommonMessageBox.MessageType.CONFIRM, Global.ClientRunningTime.OnMsgRev);
                     return;
 
                 case 103: // 결과 처리 실패
@@ -2519,7 +2519,7 @@ public class QUseNetworkHelper : MonoBehaviour {
     }
 
     public void BottomUIUpdate() {
-        PlayerInfo player = Global.PlayerInfo;
+        PlayerInfo player = Global.Player;
         if(player != null) {
 
             GameObject bottomMenu = GameObject.FindWithTag("UI_CommonBottomMenu");
@@ -2541,14 +2541,14 @@ public class QUseNetworkHelper : MonoBehaviour {
 
     // 프로필 이미지 다운로드
     IEnumerator getPlayerPhoto() {
-        Global.PlayerInfo.Photo = null;
-        Global.PlayerInfo.eGetImageState = eImageDownloadState.Downloading;
-        if (Global.PlayerInfo.ProfileImageUrl != null && Global.PlayerInfo.ProfileImageUrl.Length > 0) {
-            var www = new WWW(Global.PlayerInfo.ProfileImageUrl);
+        Global.Player.Photo = null;
+        Global.Player.m_eImageDownloadState = eImageDownloadState.Downloading;
+        if (Global.Player.ProfileImageUrl != null && Global.Player.ProfileImageUrl.Length > 0) {
+            var www = new WWW(Global.Player.ProfileImageUrl);
             yield return www;
             if (string.IsNullOrEmpty(www.error)) {
-                Global.PlayerInfo.Photo = www.texture;
-                Global.PlayerInfo.eGetImageState = eImageDownloadState.Complete;
+                Global.Player.Photo = www.texture;
+                Global.Player.m_eImageDownloadState = eImageDownloadState.Complete;
             }
         }
     }
@@ -2567,7 +2567,7 @@ public class QUseNetworkHelper : MonoBehaviour {
     }
 
     public void LoadPlayerPhoto() {
-        if (Global.PlayerInfo.eGetImageState == eImageDownloadState.NotDownload)
+        if (Global.Player.m_eImageDownloadState == eImageDownloadState.NotDownload)
             StartCoroutine(getPlayerPhoto());
     }
 
@@ -2578,59 +2578,59 @@ public class QUseNetworkHelper : MonoBehaviour {
 
     public void OnResFinishApplyFriend (RES_FINISHWARP res_finish) {
         if (res_finish.FriendScore != null) {
-            Global.PlayerInfo.UpdateScoreData (res_finish.FriendScore);
+            Global.Player.UpdateScoreData (res_finish.FriendScore);
         }
-        Global.PlayerInfo.IsCrossMarketingPlay = true ;
+        Global.Player.IsCrossMarketingPlay = true ;
     }
 
     public void OnResFinishApplyMine (RES_FINISHWARP res_finish) {
-        Debug.Log ("OnResFinishApplyMine >> Global.PlayerInfo.GameInfo.CalculateTotalScore() : " + Global.PlayerInfo.GameInfo.CalculateTotalScore()) ;
-        if (Global.PlayerInfo.GameInfo.GameResult != null) {
-            Debug.Log ("OnResFinishApplyMine >> BasePlaneServerScore : " + Global.PlayerInfo.GameInfo.GameResult.BasePlaneServerScore + ", res_finish.Score : " + res_finish.Score ) ;
+        Debug.Log ("OnResFinishApplyMine >> Global.PlayerInfo.GameInfo.CalculateTotalScore() : " + Global.Player.GameInfo.CalculateTotalScore()) ;
+        if (Global.Player.GameInfo.GameResult != null) {
+            Debug.Log ("OnResFinishApplyMine >> BasePlaneServerScore : " + Global.Player.GameInfo.GameResult.BasePlaneServerScore + ", res_finish.Score : " + res_finish.Score ) ;
         } else {
             Debug.Log ("GameResult is null, res_finish.Score : " + res_finish.Score ) ;
         }
-        GameInfo gameinfo = Global.PlayerInfo.GameInfo;
+        GameInfo gameinfo = Global.Player.GameInfo;
         
         gameinfo.GameResult = new GameInfo.Result();
         
         gameinfo.GameResult.Bouns_Score_Percent = res_finish.ScorePct;
         gameinfo.GameResult.Bouns_Core_Percent = res_finish.CorePct;
         
-        gameinfo.GameResult.BasePlaneClientScore = Global.PlayerInfo.GameInfo.noMainScore;
-        gameinfo.GameResult.SubPlaneClientScore = Global.PlayerInfo.GameInfo.noSubScore;
-        gameinfo.GameResult.BasePlaneClientCore = Global.PlayerInfo.GameInfo.noMainCore;
-        gameinfo.GameResult.SubPlaneClientCore = Global.PlayerInfo.GameInfo.noSubCore;
-        gameinfo.GameResult.TotalClientScore = Global.PlayerInfo.GameInfo.CalculateTotalScore();
-        gameinfo.GameResult.TotalClientCore = Global.PlayerInfo.GameInfo.CalculateTotalCore();
+        gameinfo.GameResult.BasePlaneClientScore = Global.Player.GameInfo.noMainScore;
+        gameinfo.GameResult.SubPlaneClientScore = Global.Player.GameInfo.noSubScore;
+        gameinfo.GameResult.BasePlaneClientCore = Global.Player.GameInfo.noMainCore;
+        gameinfo.GameResult.SubPlaneClientCore = Global.Player.GameInfo.noSubCore;
+        gameinfo.GameResult.TotalClientScore = Global.Player.GameInfo.CalculateTotalScore();
+        gameinfo.GameResult.TotalClientCore = Global.Player.GameInfo.CalculateTotalCore();
 		// 서버의 연산 결과
 		gameinfo.GameResult.BasePlaneServerScore = res_finish.Score;
-		gameinfo.GameResult.BasePlaneServerCore = (int)(res_finish.Core - Global.PlayerInfo.Core);
-		gameinfo.GameResult.BonusScore = Global.PlayerInfo.GameInfo.CalculateBonusScore( (int)res_finish.Score );
+		gameinfo.GameResult.BasePlaneServerCore = (int)(res_finish.Core - Global.Player.Core);
+		gameinfo.GameResult.BonusScore = Global.Player.GameInfo.CalculateBonusScore( (int)res_finish.Score );
 		
-        Global.PlayerInfo.GameFinishUpdate (res_finish);
+        Global.Player.GameFinishUpdate (res_finish);
 
-		Global.PlayerInfo.FirstLoginInWeek = res_finish.RefreshWeekRecord;
-		Global.PlayerInfo.GradeReward = res_finish.GradeReward;
-		Global.PlayerInfo.LastRecentScore = res_finish.LastRecentScore;
+		Global.Player.FirstLoginInWeek = res_finish.RefreshWeekRecord;
+		Global.Player.GradeReward = res_finish.GradeReward;
+		Global.Player.LastRecentScore = res_finish.LastRecentScore;
 
 		// 주간 최고 기록 
 		if(res_finish.RefreshWeekRecord)
 		{
-			Global.PlayerInfo.m_BestInfo.bestBossIDWarp.Set(res_finish.BossID );
-			Global.PlayerInfo.m_BestInfo.bestEnemyIDWarp.Set(res_finish.EnemyID );
-			Global.PlayerInfo.m_BestInfo.bestScoreWarp.Set(res_finish.GetScore) ;
-			Global.PlayerInfo.m_BestInfo.bestComboWarp.Set(res_finish.GetCombo ) ;
-			Global.PlayerInfo.m_BestInfo.bestBossCntWarp.Set ( res_finish.DestroyBossCount ) ;
-			Global.PlayerInfo.m_BestInfo.bestStageLevelWarp.Set ( res_finish.StageLevel ) ;
+			Global.Player.m_BestWarpInfo.bestBossIDWarp.Set(res_finish.BossID );
+			Global.Player.m_BestWarpInfo.bestEnemyIDWarp.Set(res_finish.EnemyID );
+			Global.Player.m_BestWarpInfo.bestScoreWarp.Set(res_finish.GetScore) ;
+			Global.Player.m_BestWarpInfo.bestComboWarp.Set(res_finish.GetCombo ) ;
+			Global.Player.m_BestWarpInfo.bestBossCntWarp.Set ( res_finish.DestroyBossCount ) ;
+			Global.Player.m_BestWarpInfo.bestStageLevelWarp.Set ( res_finish.StageLevel ) ;
 
-            GameObject Object = Global.mLobbyPanelManager.GetChild_AtMainGame("IngameResultPanel");
+            GameObject Object = Global.Util.GetChild_AtMainGame("IngameResultPanel");
             if(null != Object) {
                 ResultPanelHandler handler = Object.GetComponent<ResultPanelHandler>();
                 if(null != handler) {
                     if(res_finish.BossID != 0) handler.m_bNewRecord = true;
                     else handler.m_bNewRecord = false;
-		            Global.PlayerInfo.UpdateBestWarpInfo(res_finish, SetupDataInfo.Get.m_eModeLevelType);
+		            Global.Player.UpdateBestWarpInfo(res_finish, SetupDataInfo.Get.m_eModeLevelType);
 
                     RES_FINISHWARP emptyRecord = new RES_FINISHWARP();
                     emptyRecord.BossID = 0;
@@ -2642,44 +2642,44 @@ public class QUseNetworkHelper : MonoBehaviour {
                     switch((MODE_LEVEL_TYPE)SetupDataInfo.Get.m_eModeLevelType) {
                         case MODE_LEVEL_TYPE.EASY:
                             emptyRecord.StageLevel = 1;
-                            Global.PlayerInfo.UpdateBestWarpInfo(emptyRecord, 1);
+                            Global.Player.UpdateBestWarpInfo(emptyRecord, 1);
                             break;
                         case MODE_LEVEL_TYPE.HARD:
                             emptyRecord.StageLevel = 0;
-                            Global.PlayerInfo.UpdateBestWarpInfo(emptyRecord, 0);
+                            Global.Player.UpdateBestWarpInfo(emptyRecord, 0);
                             break;
                         case MODE_LEVEL_TYPE.HELL:
                             emptyRecord.StageLevel = 0;
-                            Global.PlayerInfo.UpdateBestWarpInfo(emptyRecord, 0);
+                            Global.Player.UpdateBestWarpInfo(emptyRecord, 0);
                             emptyRecord.StageLevel = 1;
-                            Global.PlayerInfo.UpdateBestWarpInfo(emptyRecord, 1);
+                            Global.Player.UpdateBestWarpInfo(emptyRecord, 1);
                             break;
                     }
                 }
             }
 		}
         else
-		if(Global.PlayerInfo.m_BestInfo.bestScoreWarp.GetSafty() < res_finish.GetScore )
+		if(Global.Player.m_BestWarpInfo.bestScoreWarp.GetSafty() < res_finish.GetScore )
 		{
-            Global.PlayerInfo.m_BestInfo.bestBossIDWarp.Set ( res_finish.BossID ) ;
-            Global.PlayerInfo.m_BestInfo.bestEnemyIDWarp.Set ( res_finish.EnemyID ) ;
-            Global.PlayerInfo.m_BestInfo.bestScoreWarp.Set(res_finish.GetScore) ;
-            Global.PlayerInfo.m_BestInfo.bestComboWarp.Set ( res_finish.GetCombo ) ;
-            Global.PlayerInfo.m_BestInfo.bestBossCntWarp.Set ( res_finish.DestroyBossCount ) ;
-	        Global.PlayerInfo.m_BestInfo.bestStageLevelWarp.Set ( res_finish.StageLevel ) ;
+            Global.Player.m_BestWarpInfo.bestBossIDWarp.Set ( res_finish.BossID ) ;
+            Global.Player.m_BestWarpInfo.bestEnemyIDWarp.Set ( res_finish.EnemyID ) ;
+            Global.Player.m_BestWarpInfo.bestScoreWarp.Set(res_finish.GetScore) ;
+            Global.Player.m_BestWarpInfo.bestComboWarp.Set ( res_finish.GetCombo ) ;
+            Global.Player.m_BestWarpInfo.bestBossCntWarp.Set ( res_finish.DestroyBossCount ) ;
+	        Global.Player.m_BestWarpInfo.bestStageLevelWarp.Set ( res_finish.StageLevel ) ;
 
-            GameObject Object = Global.mLobbyPanelManager.GetChild_AtMainGame("IngameResultPanel");
+            GameObject Object = Global.Util.GetChild_AtMainGame("IngameResultPanel");
             if(null != Object) {
                 ResultPanelHandler handler = Object.GetComponent<ResultPanelHandler>();
                 if(null != handler) {
                     handler.m_bNewRecord = true;
-		            Global.PlayerInfo.UpdateBestWarpInfo(res_finish, SetupDataInfo.Get.m_eModeLevelType);
+		            Global.Player.UpdateBestWarpInfo(res_finish, SetupDataInfo.Get.m_eModeLevelType);
                 }
             }
 		}
 	    else 
 	    {	
-			GameObject Object = Global.mLobbyPanelManager.GetChild_AtMainGame("IngameResultPanel");
+			GameObject Object = Global.Util.GetChild_AtMainGame("IngameResultPanel");
 			if(null != Object) {
                 ResultPanelHandler handler = Object.GetComponent<ResultPanelHandler>();
                 if(null != handler) {
@@ -2692,14 +2692,14 @@ public class QUseNetworkHelper : MonoBehaviour {
         Debug.Log ( scoreinfo ) ;
 
 		RankScoreMgr.Get.UpdatePlayerInfo () ;
-        Global.PlayerInfo.IsCrossMarketingPlay = true ;
+        Global.Player.IsCrossMarketingPlay = true ;
 
-		if (Global.PlayerInfo.HellModeMaxLevel < res_finish.HellModeLevel) {
-			Global.PlayerInfo.HellModeMaxLevel = res_finish.HellModeLevel;
-		} else if (Global.PlayerInfo.HellModeMaxLevel == res_finish.HellModeLevel) {
+		if (Global.Player.HellModeMaxLevel < res_finish.HellModeLevel) {
+			Global.Player.HellModeMaxLevel = res_finish.HellModeLevel;
+		} else if (Global.Player.HellModeMaxLevel == res_finish.HellModeLevel) {
 			// 클리어 중이라면 NewLevel은 날아감
-			if (Global.PlayerInfo.IsHellModeNewLevel)
-				Global.PlayerInfo.IsHellModeNewLevel = false;
+			if (Global.Player.IsHellModeNewLevel)
+				Global.Player.IsHellModeNewLevel = false;
 		}
 
     }

@@ -36,7 +36,7 @@ public class PlayerBomb : MonoBehaviour
 		// 비행기 주변에 이펙트를 발생시킨다.
 		if (bombEffectObj)
 		{
-			bombObj = Global.m_PoolManager.GetObject(bombEffectObj, new Vector3(0f, 0f, 0f), Quaternion.identity);
+			bombObj = Global.Pool.GetObject(bombEffectObj, new Vector3(0f, 0f, 0f), Quaternion.identity);
 		}
 		if (null != bombObj)
 		{
@@ -51,7 +51,7 @@ public class PlayerBomb : MonoBehaviour
 		GameObject tempEnemyBullet;
 		if( null != deformedBomb )
 		{
-			tempEnemyBullet = Global.m_Vanish.EnemySpawn(deformedBomb.transform);
+			tempEnemyBullet = Global.PrefabMgr.EnemySpawn(deformedBomb.transform);
 			tempEnemyBullet.transform.position = Vector3.zero;
 		}
 
@@ -60,14 +60,14 @@ public class PlayerBomb : MonoBehaviour
 		DamageInfo dmgInfo;
 		if(null != deformedBomb_Trail)
 		{
-			bomb3 = Global.m_Vanish.EnemySpawn(deformedBomb_Trail.transform);
+			bomb3 = Global.PrefabMgr.EnemySpawn(deformedBomb_Trail.transform);
 			bomb3.transform.position = new Vector3(0f, 0f, 0f);
 			bomb3.transform.localPosition = new Vector3(0f, 0f, 0f);
 			dmgInfo = bomb3.GetComponentInChildren<DamageInfo>();
 
 			if (dmgInfo)
 			{
-				dmgInfo.m_Damage = Global.m_GameDataMgr.GameInfo.CurrentMainShip.mainInfo.BombPower;
+				dmgInfo.m_Damage = Global.Player.GameInfo.CurrentMainShip.mainInfo.BombPower;
 				Debug.Log(dmgInfo.m_Damage.ToString());
 				dmgInfo.m_DestroyDelayTime = 0f;
 			}
@@ -87,12 +87,12 @@ public class PlayerBomb : MonoBehaviour
 		}
 
 		// 일정시간 후에 날렸던 탄알이 돌아온다.
-		Global.m_GameDataMgr.GameInfo.isPlayerShot = false;
+		Global.Player.GameInfo.isPlayerShot = false;
 		Invoke("OnRetrunEnemyShotBullet", magneticDuration);
 
-		if (Global.m_GameDataMgr.GameInfo.OnInGameInfoChanged != null)
+		if (Global.Player.GameInfo.OnInGameInfoChanged != null)
 		{
-			Global.m_GameDataMgr.GameInfo.OnInGameInfoChanged();
+			Global.Player.GameInfo.OnInGameInfoChanged();
 		}
 
 		// 사운드 출력
@@ -128,14 +128,14 @@ public class PlayerBomb : MonoBehaviour
 		}
 
 		playerBombInfo.Reset();
-		Global.m_GameDataMgr.GameInfo.useBombNum += 1;
+		Global.Player.GameInfo.useBombNum += 1;
 
 		// 원폭 폭탄
 		GameObject bombObj = null;
 		// 폭탄 주변에 이펙트를 발생시킨다.
 		if(bombEffectObj)
 		{
-			bombObj = Global.m_PoolManager.GetObject(bombEffectObj, new Vector3(0f, 0f, 0f), Quaternion.identity);
+			bombObj = Global.Pool.GetObject(bombEffectObj, new Vector3(0f, 0f, 0f), Quaternion.identity);
 		}
 		if (null != bombObj)
 		{
@@ -148,23 +148,23 @@ public class PlayerBomb : MonoBehaviour
 		// 폭탄을 발생한다.
 		bool isNewType = true;
 		MAIN_PLANE_GROUP planeGroup;
-		planeGroup = Global.m_GameInfoMgr.GetPlayerGroup(playerBehavior.m_PlaneType);
+		planeGroup = Global.Util.GetPlayerGroup(playerBehavior.m_PlaneType);
 		QDataPlaneAbility evoPlaneData = GaldeVioDataMgr.Get.FindPlaneAbilityData(playerBehavior.m_PlaneType);
 		GameObject bomb = null;
 		if (planeGroup == MAIN_PLANE_GROUP.GROUP_HAGORA_1)
 		{
             if (evoPlaneData != null)
             {
-                if(evoPlaneData.Step >= EVOGRADE.GRADE_R)
+                if(evoPlaneData.Step >= CLASS_UPGRADE_STEP.GRADE_R)
                 {
-                    bomb = Global.m_Vanish.EnemySpawn(Global.m_Vanish.m_lstObject.playerBRBomb.transform);
+                    bomb = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.playerBRBomb.transform);
                 }
                 else
                 {
-                    bomb = Global.m_Vanish.EnemySpawn(bombMtm.transform);
+                    bomb = Global.PrefabMgr.EnemySpawn(bombMtm.transform);
                 }
             }
-			else bomb = Global.m_Vanish.EnemySpawn(bombMtm.transform);
+			else bomb = Global.PrefabMgr.EnemySpawn(bombMtm.transform);
 			if (bomb != null)
 			{
 				bomb.transform.parent = player.transform;
@@ -176,18 +176,18 @@ public class PlayerBomb : MonoBehaviour
 		{
             if (evoPlaneData != null)
             {
-                if(evoPlaneData.Step >= EVOGRADE.GRADE_R)
+                if(evoPlaneData.Step >= CLASS_UPGRADE_STEP.GRADE_R)
                 {
-                    bomb = Global.m_Vanish.EnemySpawn(Global.m_Vanish.m_lstObject.onBRBomb.transform);
+                    bomb = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.onBRBomb.transform);
                 }
                 else
                 {
-                    bomb = Global.m_Vanish.EnemySpawn(bigBomb2.transform);
+                    bomb = Global.PrefabMgr.EnemySpawn(bigBomb2.transform);
                 }
             }
             else
             {
-                bomb = Global.m_Vanish.EnemySpawn(bigBomb2.transform);
+                bomb = Global.PrefabMgr.EnemySpawn(bigBomb2.transform);
             }
 			
 			if (bomb != null)
@@ -202,7 +202,7 @@ public class PlayerBomb : MonoBehaviour
 		{
 			if (playerBehavior.m_PlaneType == MAIN_PLANE_TYPE.DarkSoul1)
 			{
-				bomb = Global.m_Vanish.EnemySpawn(Global.m_Vanish.m_lstObject.darkSoulBRBomb.transform);
+				bomb = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.darkSoulBRBomb.transform);
 				if (bomb != null)
 				{
 					bomb.transform.position = player.transform.position;
@@ -214,23 +214,23 @@ public class PlayerBomb : MonoBehaviour
 			}
 			else if (playerBehavior.m_PlaneType == MAIN_PLANE_TYPE.HolyAvenger1)
 			{
-				bomb = Global.m_Vanish.EnemySpawn(Global.m_Vanish.m_lstObject.holyAvenger.transform);
+				bomb = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.holyAvenger.transform);
 			}
 		}
         else
         {
             if (evoPlaneData != null)
             {
-                if(evoPlaneData.Step >= EVOGRADE.GRADE_R)
+                if(evoPlaneData.Step >= CLASS_UPGRADE_STEP.GRADE_R)
                 {
-                    bomb = Global.m_Vanish.EnemySpawn(Global.m_Vanish.m_lstObject.palBRBomb.transform);
+                    bomb = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.palBRBomb.transform);
                 }
                 else
                 {
-                    bomb = Global.m_Vanish.EnemySpawn(bigBomb.transform);
+                    bomb = Global.PrefabMgr.EnemySpawn(bigBomb.transform);
                 }
             }
-            else bomb = Global.m_Vanish.EnemySpawn(bigBomb.transform);
+            else bomb = Global.PrefabMgr.EnemySpawn(bigBomb.transform);
 			
 			if (bomb != null)
 			{
@@ -239,9 +239,9 @@ public class PlayerBomb : MonoBehaviour
         }
 
 		int bombPower = 0;
-		if (Global.m_GameDataMgr.GameInfo.CurrentMainShip != null)
+		if (Global.Player.GameInfo.CurrentMainShip != null)
 		{
-			bombPower = Global.m_GameDataMgr.GameInfo.CurrentMainShip.mainInfo.BombPower + Global.m_GameDataMgr.GameInfo.CurrentMainShip.subInfo.mainInSubInfo.AddBombPower;
+			bombPower = Global.Player.GameInfo.CurrentMainShip.mainInfo.BombPower + Global.Player.GameInfo.CurrentMainShip.subInfo.mainInSubInfo.AddBombPower;
 		}
 
 		DamageInfo damageInfo;
@@ -252,11 +252,11 @@ public class PlayerBomb : MonoBehaviour
 			{
 				damageInfo.m_DestroyDelayTime = 0f;
 
-				if(Global.m_GameDataMgr.GameInfo != null)
+				if(Global.Player.GameInfo != null)
 				{
-					if(Global.m_GameDataMgr.GameInfo.InGamePartsInfo != null)
+					if(Global.Player.GameInfo.InGamePartsInfo != null)
 					{
-						bombPower += (int)(bombPower * Global.m_GameDataMgr.GameInfo.InGamePartsInfo.BombDamage * 0.01f);
+						bombPower += (int)(bombPower * Global.Player.GameInfo.InGamePartsInfo.BombDamage * 0.01f);
 					}
 				}
 
@@ -265,15 +265,15 @@ public class PlayerBomb : MonoBehaviour
 		}
 
 		// 총알 제거 연출에서 보너스 타임이 지원되지 않아  여기에서 보너스 타임을 계산한다.
-		float shieldTime = Global.m_GameDataMgr.GameInfo.CurrentMainShip.mainInfo.ItemTimeBonus * 0.001f;
-		float duration = Global.m_GameDataMgr.GameInfo.CurrentMainShip.mainInfo.BombSafetyTime * 0.001f;
+		float shieldTime = Global.Player.GameInfo.CurrentMainShip.mainInfo.ItemTimeBonus * 0.001f;
+		float duration = Global.Player.GameInfo.CurrentMainShip.mainInfo.BombSafetyTime * 0.001f;
 		duration += shieldTime;
 		// 파츠 시간 추가
-		if(Global.m_GameDataMgr.GameInfo != null)
+		if(Global.Player.GameInfo != null)
 		{
-			if(Global.m_GameDataMgr.GameInfo.InGamePartsInfo != null)
+			if(Global.Player.GameInfo.InGamePartsInfo != null)
 			{
-				duration += Global.m_GameDataMgr.GameInfo.InGamePartsInfo.BombShieldTime * 0.01f;
+				duration += Global.Player.GameInfo.InGamePartsInfo.BombShieldTime * 0.01f;
 			}
 		}
 
@@ -293,7 +293,7 @@ public class PlayerBomb : MonoBehaviour
 			{
                 if (evoPlaneData != null)
                 {
-                    if (evoPlaneData.Step >= EVOGRADE.GRADE_R)
+                    if (evoPlaneData.Step >= CLASS_UPGRADE_STEP.GRADE_R)
                     {
                         BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.ClaymoreShield_GradeR).duration = duration;
                     }
@@ -327,25 +327,25 @@ public class PlayerBomb : MonoBehaviour
 
 
 		// 폭탄이 남지 않았다면 모드를 꺼준다 
-		if (Global.m_GameDataMgr.GameInfo.bombCount <= 0)
+		if (Global.Player.GameInfo.bombCount <= 0)
 		{
-			Global.m_GameDataMgr.GameInfo.ActiveItem(STOREITEM_VALUETYPE.BombOn, false);
+			Global.Player.GameInfo.ActiveItem(STOREITEM_VALUETYPE.BombOn, false);
 
-			if (Global.m_GameDataMgr.GameInfo.OnInGameInfoChanged2 != null)
+			if (Global.Player.GameInfo.OnInGameInfoChanged2 != null)
 			{
-				Global.m_GameDataMgr.GameInfo.OnInGameInfoChanged2();
+				Global.Player.GameInfo.OnInGameInfoChanged2();
 			}
 		}
 
-        if (Global.m_GameDataMgr.GameInfo.OnInGameInfoChanged != null)
+        if (Global.Player.GameInfo.OnInGameInfoChanged != null)
         {
-            Global.m_GameDataMgr.GameInfo.OnInGameInfoChanged();
+            Global.Player.GameInfo.OnInGameInfoChanged();
         }
 	}
 
 	private void OnRetrunEnemyShotBullet()
 	{
-		Global.m_GameDataMgr.GameInfo.isPlayerShot = true;
+		Global.Player.GameInfo.isPlayerShot = true;
 	}
 
 	private void ClearBullet()
@@ -367,7 +367,7 @@ public class PlayerBomb : MonoBehaviour
 		INGAME_ITEM_ID droppedItemID = INGAME_ITEM_ID.ScoreItem;
 
 		// 스코어 아이템, 골드 아이템을 떨구게 한다.
-		if (Random.Range(0, 100) < Global.m_GameDataMgr.GameInfo.percentGoldItem)
+		if (Random.Range(0, 100) < Global.Player.GameInfo.percentGoldItem)
 		{
 			droppedItemID = INGAME_ITEM_ID.GoldItem;
 		}

@@ -86,10 +86,10 @@ public class PlayerClaymoreBomb : MonoBehaviour
 					{
 						continue;
 					}
-					damage.m_DestroyDelayTime = Global.m_GameDataMgr.GameInfo.BombAttackTime;
+					damage.m_DestroyDelayTime = Global.Player.GameInfo.BombAttackTime;
 					dam.OnDamage(damage, enemy.transform.position);
 
-					Global.m_GameInfoMgr.ReceiveDamageBossHPBar(damage.m_Damage, enemy);
+					Global.Util.ReceiveDamageBossHPBar(damage.m_Damage, enemy);
 				}
 			}
 		}
@@ -100,7 +100,7 @@ public class PlayerClaymoreBomb : MonoBehaviour
 		INGAME_ITEM_ID droppedItemID = INGAME_ITEM_ID.ScoreItem;
 
 		// 스코어 아이템, 골드 아이템을 떨구게 한다.
-		if (Random.Range(0, 100) < Global.m_GameDataMgr.GameInfo.percentGoldItem)
+		if (Random.Range(0, 100) < Global.Player.GameInfo.percentGoldItem)
 		{
 			droppedItemID= INGAME_ITEM_ID.GoldItem;
 		}

@@ -48,7 +48,7 @@ public class RocketMissileBehavior : MonoBehaviour
         if (null != ea)
         {
             if (!ea.isPlaying)
-                Global.m_Vanish.EnemyDespawn(this.gameObject);
+                Global.PrefabMgr.EnemyDespawn(this.gameObject);
         }
     }
 
@@ -56,7 +56,7 @@ public class RocketMissileBehavior : MonoBehaviour
     {
         if (extEffectObj != null)
         {
-            GameObject particleObj = Global.m_Vanish.ParticleSpawn(extEffectObj.transform);
+            GameObject particleObj = Global.PrefabMgr.ParticleSpawn(extEffectObj.transform);
             if (null != particleObj)
             {
                 particleObj.transform.position = transformVenish.position;
@@ -66,7 +66,7 @@ public class RocketMissileBehavior : MonoBehaviour
 
         GameObject missileBoom = QSoundMgr.m_SFXSoundManager.Play("Sound/Sound/MissileBoom_Obj");
 
-        Global.m_Vanish.EnemyDespawn(this.gameObject);
+        Global.PrefabMgr.EnemyDespawn(this.gameObject);
     }
 
     private void AfterSpawned()

@@ -35,7 +35,7 @@ public class RocketRiderMissileBehavior : MonoBehaviour
         if (null != ea)
         {
             if (!ea.isPlaying)
-                Global.m_Vanish.EnemyDespawn(this.gameObject);
+                Global.PrefabMgr.EnemyDespawn(this.gameObject);
         }
     }
 
@@ -43,7 +43,7 @@ public class RocketRiderMissileBehavior : MonoBehaviour
     {
         if (extEffectObj != null)
         {
-            GameObject particleObj = Global.m_Vanish.ParticleSpawn(extEffectObj.transform);
+            GameObject particleObj = Global.PrefabMgr.ParticleSpawn(extEffectObj.transform);
             if (null != particleObj)
             {
                 particleObj.transform.position = transformVenish.position;
@@ -53,7 +53,7 @@ public class RocketRiderMissileBehavior : MonoBehaviour
 
         GameObject missileBoom = QSoundMgr.m_SFXSoundManager.Play("Sound/Sound/MissileBoom_Obj");
 
-        Global.m_Vanish.EnemyDespawn(this.gameObject);
+        Global.PrefabMgr.EnemyDespawn(this.gameObject);
     }
 
     private void AfterSpawned()
@@ -61,6 +61,6 @@ public class RocketRiderMissileBehavior : MonoBehaviour
 
     private void OnClearBullet()
     {
-        Global.m_Vanish.Despawn(this.gameObject);
+        Global.PrefabMgr.Despawn(this.gameObject);
     }
 }

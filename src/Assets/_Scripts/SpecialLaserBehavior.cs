@@ -58,6 +58,6 @@ public class SpecialLaserBehavior : MonoBehaviour
 
     private void OnClearBullet()
     {
-        Global.m_Vanish.Despawn(this.gameObject);
+        Global.PrefabMgr.Despawn(this.gameObject);
     }
 }

@@ -25,9 +25,9 @@ public class EnemyDamageHandler : MonoBehaviour
 	{
 		get
 		{
-			if (HitType == Hit_Particle_Type.USUAL) { return Global.Main.mObjectTables.BaseGameEffect; }
-			else if (HitType == Hit_Particle_Type.PURPLE) { return Global.Main.mObjectTables.ShipHitFieldDamgeFX; }
-			else { return Global.Main.mObjectTables.ShipHitFX; }
+			if (HitType == Hit_Particle_Type.USUAL) { return Global.PrefabMgr.preloader.BaseGameEffect; }
+			else if (HitType == Hit_Particle_Type.PURPLE) { return Global.PrefabMgr.preloader.ShipHitFieldDamgeFX; }
+			else { return Global.PrefabMgr.preloader.ShipHitFX; }
 		}
 	}
 
@@ -68,10 +68,10 @@ public class EnemyDamageHandler : MonoBehaviour
 
 				Vector3 pos = damageResult.Fire;
 				GameObject newHitParticle;
-				newHitParticle = Global.Main.ParticleSpawn(HitParticle.transform);
+				newHitParticle = Global.PrefabMgr.ParticleSpawn(HitParticle.transform);
 				if (null != newHitParticle)
 				{
-					newHitParticle.transform.position = Global.DamageManager.GetHitPositionCheckLaserTypeBullet(damageResult, gameObject, false);
+					newHitParticle.transform.position = Global.Util.GetHitPositionCheckLaserTypeBullet(damageResult, gameObject, false);
 				}
 			}
 		}
@@ -108,23 +108,23 @@ public class EnemyDamageHandler : MonoBehaviour
 
 
 		if (isReward)
-			Global.PlayerInfo.GameInfo.KillCount += 1;
+			Global.Player.GameInfo.KillCount += 1;
 
 		Transform explodeTransform = GetComponent<Transform>();
-		GameObject newParticle = Global.Main.mObjectTables.ShipExplodeFX;
+		GameObject newParticle = Global.PrefabMgr.preloader.ShipExplodeFX;
 		if (HitType == Hit_Particle_Type.RED)
 		{
-			newParticle = Global.Main.mObjectTables.FireExdFx;
+			newParticle = Global.PrefabMgr.preloader.FireExdFx;
 		}
 		else if (HitType == Hit_Particle_Type.AQUA)
 		{
-			newParticle = Global.Main.mObjectTables.BreakExdFx;
+			newParticle = Global.PrefabMgr.preloader.BreakExdFx;
 		}
 		if (null != newParticle)
 		{
 			GameObject newExplodeEffect;
 
-			newExplodeEffect = Global.Main.ParticleSpawn(newParticle.transform);
+			newExplodeEffect = Global.PrefabMgr.ParticleSpawn(newParticle.transform);
 			if (null != newExplodeEffect)
 			{
 				newExplodeEffect.transform.position = explodeTransform.position;
@@ -149,7 +149,7 @@ public class EnemyDamageHandler : MonoBehaviour
 		EnemyBaseBehavior enemyBehavior = this.gameObject.GetComponent<EnemyBaseBehavior>();
 		if (enemyBehavior != null)
 		{
-			if (!Global.PlayerInfo.GameInfo.BossRushMode)
+			if (!Global.Player.GameInfo.BossRushMode)
 			{
 				int enemyHPScore = this.gameObject.GetComponent<EnemyInfo>().mInfo.Score;
 				int spawnID = enemyBehavior.GetEnemySpawnID();
@@ -158,7 +158,7 @@ public class EnemyDamageHandler : MonoBehaviour
 
 
 				// 적 소탕하기 위한 정보
-				SpawnEnemyMgr.Instance.mSweepInfoByLevel.AddEnemySweepItem(spawnID, maxCount, transform.position, enemyHPScore, dropDotMoney);
+				SpawnEnemyMgr.Instance._YEnemySweep.AddEnemySweepItem(spawnID, maxCount, transform.position, enemyHPScore, dropDotMoney);
 
 				float quickShotMinTime = enemyBehavior.GetQuickShotTime();
 				float appearTime = enemyBehavior.GetAppearTime();
@@ -170,12 +170,12 @@ public class EnemyDamageHandler : MonoBehaviour
 			}
 		}
 
-		if (null != Global.PlayerInfo.GameInfo.OnMonsterKill)
+		if (null != Global.Player.GameInfo.OnMonsterKill)
 		{
-			Global.PlayerInfo.GameInfo.OnMonsterKill(this.gameObject);
+			Global.Player.GameInfo.OnMonsterKill(this.gameObject);
 
 		}
 
-		Global.Main.Despawn(this.gameObject);
+		Global.PrefabMgr.Despawn(this.gameObject);
 	}
 }

@@ -31,7 +31,7 @@ public class QFinishPacketUtil
         string cmdText = GetCmdText();
 
         Dictionary<string, string> paramList = QUrlUtil.ParseQueryString(cmdText);
-        paramList["accesstoken"] = Global.LoginInfo.AccessToken;
+        paramList["accesstoken"] = Global.Account.AccessToken;
 
         REQ_FINISH_V31 req = MakeFinishWarpRequestRetry(paramList);
         m_Action = onCompleteFunc;
@@ -49,7 +49,7 @@ public class QFinishPacketUtil
     {
         REQ_FINISH_V31 req = new REQ_FINISH_V31();
 
-        req.accesstoken = Global.LoginInfo.AccessToken;
+        req.accesstoken = Global.Account.AccessToken;
         req.core = GetDataToInt32( paramList, "core");
         req.score = GetDataToInt32( paramList, "score");
         req.boss = GetDataToInt32( paramList, "boss");
@@ -91,29 +91,29 @@ public class QFinishPacketUtil
 
     private void OnResFinshSuccess(RES_FINISHWARP res_finish)
     {
-        Debug.Log("QfinishPacket Global.PlayerInfo.HellModeMaxLevel : " + Global.PlayerInfo.HellModeMaxLevel + " res_finish.HellModeLevel : " + res_finish.HellModeLevel);
+        Debug.Log("QfinishPacket Global.PlayerInfo.HellModeMaxLevel : " + Global.Player.HellModeMaxLevel + " res_finish.HellModeLevel : " + res_finish.HellModeLevel);
 
-        Global.PlayerInfo.GameFinishUpdate(res_finish);
-        if (Global.PlayerInfo.MyPlayerInfo.BossRankRecord.GetSafty() < res_finish.GetScore)
+        Global.Player.GameFinishUpdate(res_finish);
+        if (Global.Player.m_BestWarpInfo.BossRankRecord.GetSafty() < res_finish.GetScore)
         {
-            Global.PlayerInfo.MyPlayerInfo.RecodeDefeatBossID.Set(res_finish.BossID);
-            Global.PlayerInfo.MyPlayerInfo.RecodeDefeatEnemyID.Set(res_finish.EnemyID);
-            Global.PlayerInfo.MyPlayerInfo.BossRankRecord.Set(res_finish.GetScore);
-            Global.PlayerInfo.MyPlayerInfo.BossRankRecord_GetCombo.Set(res_finish.GetCombo);
-            Global.PlayerInfo.MyPlayerInfo.BossRankRecord_DestroyBossCount.Set(res_finish.DestroyBossCount);
-            Global.PlayerInfo.MyPlayerInfo.RecodeReachStageLevel.Set(res_finish.StageLevel);
+            Global.Player.m_BestWarpInfo.RecodeDefeatBossID.Set(res_finish.BossID);
+            Global.Player.m_BestWarpInfo.RecodeDefeatEnemyID.Set(res_finish.EnemyID);
+            Global.Player.m_BestWarpInfo.BossRankRecord.Set(res_finish.GetScore);
+            Global.Player.m_BestWarpInfo.BossRankRecord_GetCombo.Set(res_finish.GetCombo);
+            Global.Player.m_BestWarpInfo.BossRankRecord_DestroyBossCount.Set(res_finish.DestroyBossCount);
+            Global.Player.m_BestWarpInfo.RecodeReachStageLevel.Set(res_finish.StageLevel);
         }
 
         RankScoreMgr.Instance.UpdatePlayerInfo();
         RankScoreMgr.Instance.RefreshData();
 
-        if (Global.PlayerInfo.HellModeMaxLevel < res_finish.HellModeLevel || Global.PlayerInfo.HellModeMaxLevel + 1 == res_finish.HellModeLevel)
-            Global.PlayerInfo.HellModeMaxLevel = res_finish.HellModeLevel;
+        if (Global.Player.HellModeMaxLevel < res_finish.HellModeLevel || Global.Player.HellModeMaxLevel + 1 == res_finish.HellModeLevel)
+            Global.Player.HellModeMaxLevel = res_finish.HellModeLevel;
 
         CommonMessageBox.Instance.SendMsg(eMessage.MSG_SavedScore, CommonMessageBox.MessageType.OK_ONLY, OnMsgBox);
 
         // 크로스 마케팅 플레이
-        Global.PlayerInfo.IsCrossMarketingPlay = true;
+        Global.Player.IsCrossMarketingPlay = true;
     }
 
     private void OnMsgBox(bool isOK)

@@ -24,10 +24,10 @@ public class StreamModeAddBossKill : MonoBehaviour {
 			return;
 		}
 
-		if (Global.PlayerInfo.GameInfo.BossRushMode)
+		if (Global.Player.GameInfo.BossRushMode)
 		{
 			mIsRewarded= true;
-			Global.PlayerInfo.GameInfo.BossKillCountInBossRush += 1;
+			Global.Player.GameInfo.BossKillCountInBossRush += 1;
 		}
 	}
 }

@@ -70,7 +70,7 @@ public class FollowObject : MonoBehaviour
 
 
 	private Bounds worldBound	{
-		get { return Global.CurrentAreaMap.worldBound; }
+		get { return Global.Bound.worldBound; }
     }
 	
 	public eSidePosition GetSidePosition()
@@ -86,8 +86,8 @@ public class FollowObject : MonoBehaviour
 	void Start()
 	{
         // 0.일시정지
-		Global.CurrentSceneControl.GameInfo.pauseEvent += OnPause;
-		Global.CurrentSceneControl.GameInfo.addPauseTime += AddPauseTime;
+		Global.Player.GameInfo.pauseEvent += OnPause;
+		Global.Player.GameInfo.addPauseTime += AddPauseTime;
 
 		m_MainCharacter = transform.parent.gameObject;
 
@@ -107,7 +107,7 @@ public class FollowObject : MonoBehaviour
 		
 		if( null != mainCharacter )
 		{
-			if( Global.CurrentSceneControl.GameInfo.CurrentSubShip != null )
+			if( Global.Player.GameInfo.CurrentSubShip != null )
 			{
 				if(mainCharacter.GetComponent<PlayerBehavior>().MainControl )
 				{
@@ -228,7 +228,7 @@ public class FollowObject : MonoBehaviour
 		if (m_bTrooper)
 		{
 
-			if (Global.CurrentSceneControl.GameInfo.StatusRecall)        // 이전 상태로 돌아감, 세팅
+			if (Global.Player.GameInfo.StatusRecall)        // 이전 상태로 돌아감, 세팅
 			{
 				UpdateFollow();
 				return;
@@ -428,10 +428,10 @@ public class FollowObject : MonoBehaviour
 	public void Init()
 	{	
 
-		if( null == Global.CurrentSceneControl.GameInfo.CurrentSubShip)
+		if( null == Global.Player.GameInfo.CurrentSubShip)
 			return;
 			
-		if( Global.CurrentSceneControl.GameInfo.CurrentSubShip.CurrentData.SubType == SUB_TYPE.Trooper )
+		if( Global.Player.GameInfo.CurrentSubShip.CurrentData.SubType == SUB_TYPE.Trooper )
 		{
 			m_bTrooper = true;
 		}
@@ -508,7 +508,7 @@ public class FollowObject : MonoBehaviour
 		switch(subType)
 		{
 		case SUB_TYPE.Phantom2:
-			return Global.DataTableMgr.AddOnTable.ADD_ON_Kob_Escort_Phantom_2;										
+			return Global.PrefabMgr.preloader.ADD_ON_Kob_Escort_Phantom_2;										
 		}
 		
 		return null;

@@ -27,7 +27,7 @@ public class CommonBottomMenu : MonoBehaviour
         }
         // MoneyLabel, CristalLabel를 Setting함.
 
-        PlayerInfo pi = Global.m_PlayerInfo;
+        PlayerInfo pi = Global.Player;
         if (pi != null)
         {
             UpdateCore(pi.Core);
@@ -49,7 +49,7 @@ public class CommonBottomMenu : MonoBehaviour
     {
         if (m_MoneyLabel != null)
         {
-            m_MoneyLabel.text = Global.GlobalData.AddComaString(core);
+            m_MoneyLabel.text = Global.Util.AddComaString(core);
         }
     }
 
@@ -57,7 +57,7 @@ public class CommonBottomMenu : MonoBehaviour
     {
         if (m_CristalLabel != null)
         {
-            m_CristalLabel.text = Global.GlobalData.AddComaString(crystal);
+            m_CristalLabel.text = Global.Util.AddComaString(crystal);
         }
     }
 
@@ -97,12 +97,12 @@ public class CommonBottomMenu : MonoBehaviour
                 Transform directBill = m_PayMentMenu.transform.FindChild("DirectBillButton");
                 if (null != coupon)
                 {
-                    NGUITools.SetActive(coupon.gameObject, Global.m_PlayerInfo.Inventory.coupon_enable);	
+                    NGUITools.SetActive(coupon.gameObject, Global.Player.Inventory.coupon_enable);	
                 }
 
                 if (null != directBill)
                 {
-                    NGUITools.SetActive(directBill.gameObject, Global.m_PlayerInfo.Inventory.direct_billing_enable);
+                    NGUITools.SetActive(directBill.gameObject, Global.Player.Inventory.direct_billing_enable);
                 }
                 
             }
@@ -118,7 +118,7 @@ public class CommonBottomMenu : MonoBehaviour
                 shopKind = SHOP_KIND.STAR;
             }
             //ShopContainer(Top Menu UIGrid Object)
-            GameObject topGrid = Global.GlobalData.GetChild(m_PayMentMenu, "TopGrid");
+            GameObject topGrid = Global.Util.GetChild(m_PayMentMenu, "TopGrid");
             if (topGrid)
             {
                 ShopTopMenu[] topTab = topGrid.GetComponentsInChildren<ShopTopMenu>();

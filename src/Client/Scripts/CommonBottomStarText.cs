@@ -100,11 +100,11 @@ public class CommonBottomStarText : MonoBehaviour
             m_NextUpdate = System.DateTime.Now.AddSeconds(300);
 
             //add star send server (ask to star count) per call
-            if (Global.m_PlayerInfo.UserID != "0")
+            if (Global.Player.UserID != "0")
             {
                 REQ_STARTICK msg = new REQ_STARTICK();
-                msg.userid = Global.m_PlayerInfo.UserID;
-                msg.accesstoken = Global.m_LoginInfo.AccessToken;
+                msg.userid = Global.Player.UserID;
+                msg.accesstoken = Global.Account.AccessToken;
                 QUseNetworkHelper.m_NetworkHelper.SendStarTick(msg);
             }
         }
@@ -120,7 +120,7 @@ public class CommonBottomStarText : MonoBehaviour
     //다음 업데이트 시간 지정
     public void SetNextUpdate()
     {
-        m_NextUpdate = Global.m_PlayerInfo.GameTicket.m_NextUpdate; //다음 타임 업데이트 정보는 server에서 받아와서 처리합니다.
+        m_NextUpdate = Global.Player.GameTicket.m_NextUpdate; //다음 타임 업데이트 정보는 server에서 받아와서 처리합니다.
     }
 
     //SetStar를 통한 StarState에 대한~_m_StarText 갱신

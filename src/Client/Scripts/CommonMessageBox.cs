@@ -59,7 +59,7 @@ public class CommonMessageBox : MonoBehaviour
                 GameObject commonPanelPrefab = GameObject.FindWithTag("CommonPanel");
                 if (null != commonPanelPrefab)
                 {
-                    GameObject commonMessageObject = Global.GlobalData.GetChild(commonPanelPrefab, "CommonMessageBox");
+                    GameObject commonMessageObject = Global.Util.GetChild(commonPanelPrefab, "CommonMessageBox");
                     m_CommonMessageBox = commonMessageObject.GetComponent<CommonMessageBox>();
                 }
             }
@@ -77,7 +77,7 @@ public class CommonMessageBox : MonoBehaviour
         m_CancleButton = m_MessageBox.transform.FindChild("MBCancleButton").gameObject;
         m_MbOkButton = m_MessageBox.transform.FindChild("OkButton").gameObject;
 
-        m_Input = Global.GlobalData.GetChild(gameObject, "Input");
+        m_Input = Global.Util.GetChild(gameObject, "Input");
         m_UIInput = m_Input.GetComponent<UIInput>();
         m_InputLabel = m_Input.GetComponentInChildren<UILabel>();
     }

@@ -83,7 +83,7 @@ public class SpawnStreamEnemyMgr : MonoBehaviour
     hyperAppearData = GaldeVioDataMgr.Get.FindHyperAppearData(hyperAppearIndex, hyperTableNum);
     hyperAppearCount = dataTableType.Count;
 
-    Global.lko.GameInfo.cnd += OnHyperMode;
+    Global.Player.GameInfo.cnd += OnHyperMode;
   }
 
   /// <summary>
@@ -189,7 +189,7 @@ public class SpawnStreamEnemyMgr : MonoBehaviour
 
   public void ReadyStreamMode()
   {
-    if (Global.lko.GameInfo.lhd)
+    if (Global.Player.GameInfo.lhd)
     {
       if (isStreamReady == false)
       {
@@ -237,12 +237,12 @@ public class SpawnStreamEnemyMgr : MonoBehaviour
     hyperAppearData = GaldeVioDataMgr.Get.FindHyperAppearData(hyperAppearIndex, hyperTableNum);
     
     ///보조석이 시작할때 테이블 넘값과은 다른 넘버로 시작해아함으로 점프시키기
-    SpawnEnemyMgr.lnc.JumpStage(boosterJumpStageCount, JumpIndexCount);
+    SpawnEnemyMgr.Instance.JumpStage(boosterJumpStageCount, JumpIndexCount);
   }
 
   void ShowPerfectEffect()
   {
-    GameObject obj = Global.lks.ParticleSpawn(perfectEffectObject.transform);
+    GameObject obj = Global.PrefabMgr.ParticleSpawn(perfectEffectObject.transform);
 
     if (null != obj)
     {
@@ -428,7 +428,7 @@ public class SpawnStreamEnemyMgr : MonoBehaviour
     gObjEnemy.transform.position = AppearPosition;
     gObjEnemy.transform.rotation = rotation;
 
-    QDataEnemyAbility pEnemyData = Global.lkt.FindEnemyAbilityData(nEnemyType);
+    QDataEnemyAbility pEnemyData = Global.GameData.FindEnemyAbilityData(nEnemyType);
 
     /// 능력치 삽입
     EnemyInfo pEnemyinfo = gObjEnemy.GetComponent<EnemyInfo>();
@@ -471,44 +471,44 @@ public class SpawnStreamEnemyMgr : MonoBehaviour
     {
       default:
       case 2001:
-        pObj = Global.lks.lgz.fkj;
-        return Global.lks.EnemySpawn(pObj.transform);
+        pObj = Global.PrefabMgr.preloader.fkj;
+        return Global.PrefabMgr.EnemySpawn(pObj.transform);
       case 2101:
-        pObj = Global.lks.lgz.fkk;
-        return Global.lks.EnemySpawn(pObj.transform);
+        pObj = Global.PrefabMgr.preloader.fkk;
+        return Global.PrefabMgr.EnemySpawn(pObj.transform);
       case 2201:
-        pObj = Global.lks.lgz.fkl;
-        return Global.lks.EnemySpawn(pObj.transform);
+        pObj = Global.PrefabMgr.preloader.fkl;
+        return Global.PrefabMgr.EnemySpawn(pObj.transform);
       case 2301:
-        pObj = Global.lks.lgz.fkm;
-        return Global.lks.EnemySpawn(pObj.transform);
+        pObj = Global.PrefabMgr.preloader.fkm;
+        return Global.PrefabMgr.EnemySpawn(pObj.transform);
       case 2401:
-        pObj = Global.lks.lgz.fkn;
-        return Global.lks.EnemySpawn(pObj.transform);
+        pObj = Global.PrefabMgr.preloader.fkn;
+        return Global.PrefabMgr.EnemySpawn(pObj.transform);
       case 2501:
-        pObj = Global.lks.lgz.fko;
-        return Global.lks.EnemySpawn(pObj.transform);
+        pObj = Global.PrefabMgr.preloader.fko;
+        return Global.PrefabMgr.EnemySpawn(pObj.transform);
       case 2601:
-        pObj = Global.lks.lgz.fkp;
-        return Global.lks.EnemySpawn(pObj.transform);
+        pObj = Global.PrefabMgr.preloader.fkp;
+        return Global.PrefabMgr.EnemySpawn(pObj.transform);
       case 3001:
-        pObj = Global.lks.lgz.fkq;
-        return Global.lks.EnemySpawn(pObj.transform);
+        pObj = Global.PrefabMgr.preloader.fkq;
+        return Global.PrefabMgr.EnemySpawn(pObj.transform);
       case 3101:
-        pObj = Global.lks.lgz.fkr;
-        return Global.lks.EnemySpawn(pObj.transform);
+        pObj = Global.PrefabMgr.preloader.fkr;
+        return Global.PrefabMgr.EnemySpawn(pObj.transform);
       case 3201:
-        pObj = Global.lks.lgz.fks;
-        return Global.lks.EnemySpawn(pObj.transform);
+        pObj = Global.PrefabMgr.preloader.fks;
+        return Global.PrefabMgr.EnemySpawn(pObj.transform);
       case 3301:
-        pObj = Global.lks.lgz.fkt;
-        return Global.lks.EnemySpawn(pObj.transform);
+        pObj = Global.PrefabMgr.preloader.fkt;
+        return Global.PrefabMgr.EnemySpawn(pObj.transform);
       case 3401:
-        pObj = Global.lks.lgz.fku;
-        return Global.lks.EnemySpawn(pObj.transform);
+        pObj = Global.PrefabMgr.preloader.fku;
+        return Global.PrefabMgr.EnemySpawn(pObj.transform);
       case 3501:
-        pObj = Global.lks.lgz.fkv;
-        return Global.lks.EnemySpawn(pObj.transform);
+        pObj = Global.PrefabMgr.preloader.fkv;
+        return Global.PrefabMgr.EnemySpawn(pObj.transform);
     }
   }
 

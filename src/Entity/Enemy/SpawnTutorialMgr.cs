@@ -79,7 +79,7 @@ public class SpawnTutorialEnemyMgr : MonoBehaviour
     
     if (fSpawnTime < tutorial2Timer)
     {
-      if (Global.lkv.SpawnEnemy(tutorial2AppearData))
+      if (Global.SpawnEnemy.SpawnEnemy(tutorial2AppearData))
       {
         if (tutorial2Count == tutorial2Index)
         {
@@ -111,7 +111,7 @@ public class SpawnTutorialEnemyMgr : MonoBehaviour
     
     if (fSpawnTime < tutorial3Timer)
     {
-      if (Global.lkv.SpawnEnemy(tutorial3AppearData))
+      if (Global.SpawnEnemy.SpawnEnemy(tutorial3AppearData))
       {
         if (tutorial3Count == tutorial3Index)
         {
@@ -143,7 +143,7 @@ public class SpawnTutorialEnemyMgr : MonoBehaviour
     
     if (fSpawnTime < tutorial4Timer)
     {
-      if (Global.lkv.SpawnEnemy(tutorial4AppearData))
+      if (Global.SpawnEnemy.SpawnEnemy(tutorial4AppearData))
       {
         if (tutorial4Count == tutorial4Index)
         {
@@ -175,7 +175,7 @@ public class SpawnTutorialEnemyMgr : MonoBehaviour
     
     if (fSpawnTime < tutorial5Timer)
     {
-      if (Global.lkv.SpawnEnemy(tutorial5AppearData))
+      if (Global.SpawnEnemy.SpawnEnemy(tutorial5AppearData))
       {
         if (tutorial5Count == tutorial5Index)
         {
@@ -218,16 +218,16 @@ public class SpawnTutorialEnemyMgr : MonoBehaviour
   ///tutorialid : 6 
   public void SpawnShorkMissile(int SummonCount, int SummonLevel , bool isBoss)
   {
-    SpawnEnemyMgr.lnc.gbt.SpawnShorkMissile(SummonCount, SummonLevel , isBoss);
+    SpawnEnemyMgr.Instance._YSpawnEnemyBossSkill.SpawnShorkMissile(SummonCount, SummonLevel , isBoss);
     Invoke("InvokeShorkMissile", 3.0f);
   }
 
   ///tutorialid : 6 : Shop
   public void InvokeShorkMissile()
   {
-    if (null != Global.lko.GameInfo.cna)
+    if (null != Global.Player.GameInfo.cna)
     {
-      Global.lko.GameInfo.cna();
+      Global.Player.GameInfo.cna();
     }
   }
 

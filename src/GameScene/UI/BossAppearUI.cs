@@ -15,7 +15,7 @@ public class BossAppearUI : MonoBehaviour {
 	
 	public void Init(string Stage, string bossName, int bossLevel)
 	{
-		GameObject StageLabelUI = Global.NGUITools.GetChild(gameObject, "StageLabel");
+		GameObject StageLabelUI = Global.Util.GetChild(gameObject, "StageLabel");
 		if(null != StageLabelUI)
 		{
 			UILabel StageLabel = StageLabelUI.GetComponent<UILabel>();
@@ -25,7 +25,7 @@ public class BossAppearUI : MonoBehaviour {
 			}
 		}
 		
-		GameObject BossLabelUI = Global.NGUITools.GetChild(gameObject, "BossLabel");
+		GameObject BossLabelUI = Global.Util.GetChild(gameObject, "BossLabel");
 		if(null != BossLabelUI)
 		{
 			UILabel BossLabel = BossLabelUI.GetComponent<UILabel>();

@@ -78,8 +78,8 @@ public class BossHPGaugeBar : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		Global.GameImance.GameInfo.OnTogglePlay += OnPause;	
-		Global.GameImance.GameInfo.OnBossDestroyed += HideObject;
+		Global.Player.GameInfo.OnTogglePlay += OnPause;	
+		Global.Player.GameInfo.OnBossDestroyed += HideObject;
 		
 		gameObject.SetActiveRecursively(false);
 		gameObject.active = true;
@@ -122,19 +122,19 @@ public class BossHPGaugeBar : MonoBehaviour {
 		
 		if(SetupDataInfo.Instance.GameDifficulty == 2)
 		{
-			if(Global.NGUITools.IsHellModeBoss(BossDamageInfo.gameObject) == true)
+			if(Global.Util.IsHellModeBoss(BossDamageInfo.gameObject) == true)
 			{
-				BossLineCount = HellModeBossLineCount + (Global.GameImance.HellModeCurrentLevel * HellModeBossLineCountPerLevel);
+				BossLineCount = HellModeBossLineCount + (Global.Player.HellModeCurrentLevel * HellModeBossLineCountPerLevel);
 			}
 			else
 			{
-				BossLineCount = HellModeMiddleBossLineCount + (Global.GameImance.HellModeCurrentLevel * HellModeMiddleBossLineCountPerLevel);
+				BossLineCount = HellModeMiddleBossLineCount + (Global.Player.HellModeCurrentLevel * HellModeMiddleBossLineCountPerLevel);
 			}
 		}
 				
 		if(SetupDataInfo.Instance.GameDifficulty == 2)
 		{
-			BossLevel = Global.GameImance.HellModeCurrentLevel;
+			BossLevel = Global.Player.HellModeCurrentLevel;
 		}
 		
 		InitBossHPInfo(BossLineCount, TotalBossHP, BossName, BossLevel);
@@ -164,14 +164,14 @@ public class BossHPGaugeBar : MonoBehaviour {
 		GaugeSprite[4] = Isboss == true ?
 			"BOSS_PURPLE" : "BOSS_PURPLES";
 		
-		BossHpGaugeBar = Global.NGUITools.GetChild(ui, "BossHpGaugeSlider").GetComponent<UISlider>();
-		GaugeForeground = Global.NGUITools.GetChild(ui, "GaugeForeground").GetComponent<UISlicedSprite>();
-		GaugeBackground = Global.NGUITools.GetChild(ui, "GaugeBackground").GetComponent<UISlicedSprite>();
-		DamageSlider = Global.NGUITools.GetChild(ui, "DamageSlider").GetComponent<UISlider>();
-		VirtualSlider = Global.NGUITools.GetChild(ui, "VirtualSlider").GetComponent<UISlider>();
-		VirtualForeground = Global.NGUITools.GetChild(ui, "VirtualForeground");
-		BossInfoLabel = Global.NGUITools.GetChild(ui, "BossInfoLabel").GetComponent<UILabel>();
-		LineCountLabel = Global.NGUITools.GetChild(ui, "LineCountLabel").GetComponent<UILabel>();
+		BossHpGaugeBar = Global.Util.GetChild(ui, "BossHpGaugeSlider").GetComponent<UISlider>();
+		GaugeForeground = Global.Util.GetChild(ui, "GaugeForeground").GetComponent<UISlicedSprite>();
+		GaugeBackground = Global.Util.GetChild(ui, "GaugeBackground").GetComponent<UISlicedSprite>();
+		DamageSlider = Global.Util.GetChild(ui, "DamageSlider").GetComponent<UISlider>();
+		VirtualSlider = Global.Util.GetChild(ui, "VirtualSlider").GetComponent<UISlider>();
+		VirtualForeground = Global.Util.GetChild(ui, "VirtualForeground");
+		BossInfoLabel = Global.Util.GetChild(ui, "BossInfoLabel").GetComponent<UILabel>();
+		LineCountLabel = Global.Util.GetChild(ui, "LineCountLabel").GetComponent<UILabel>();
 	}
 	
 	void InitBossHPInfo(int BossLineCount, int TotalBossHP, string BossName, int BossLevel)

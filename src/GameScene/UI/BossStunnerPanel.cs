@@ -14,17 +14,17 @@ public class BossStunnerPanel : MonoBehaviour {
 		mBtnFrame.SetActiveRecursively(false);
 		mGaugeFrame.SetActiveRecursively(false);
 		
-		mbUseStunner = Global.GameImance.GameInfo.IsActive(STOREITEM_VALUETYPE.BossStunner);
+		mbUseStunner = Global.Player.GameInfo.IsActive(STOREITEM_VALUETYPE.BossStunner);
 		
 		if(mbUseStunner)
 		{
-			Global.GameImance.GameInfo.OnBossAppeared += OnBossAppeared;
+			Global.Player.GameInfo.OnBossAppeared += OnBossAppeared;
 		}
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		ItemInfo item = Global.GameImance.Inventory.FindStoreItem(
+		ItemInfo item = Global.Player.Inventory.FindStoreItem(
 				GaldeVioDataMgr.Get.FindStoreItemData(STORE_RETURN_TYPE.StorageItem, STOREITEM_VALUETYPE.BossStunner).ItemID);
 		
 		if(null == item){
@@ -33,11 +33,11 @@ public class BossStunnerPanel : MonoBehaviour {
 			return;
 		}
 		
-		if(item.Quantity <= Global.GameImance.GameInfo.BossStunnerUseCount){
+		if(item.Quantity <= Global.Player.GameInfo.BossStunnerUseCount){
 			mBtnFrame.SetActiveRecursively(false);
 			mGaugeFrame.SetActiveRecursively(false);
 			
-			Global.GameImance.GameInfo.OnBossAppeared -= OnBossAppeared;
+			Global.Player.GameInfo.OnBossAppeared -= OnBossAppeared;
 		}
 	}
 	
@@ -45,10 +45,10 @@ public class BossStunnerPanel : MonoBehaviour {
 	{
 		mGaugeFrame.SetActiveRecursively(true);
 		
-		if (Global.GameImance.GameInfo != null) {
-            if (Global.GameImance.GameInfo.OnBossStunnerTimeUp != null) {
+		if (Global.Player.GameInfo != null) {
+            if (Global.Player.GameInfo.OnBossStunnerTimeUp != null) {
 				// BossStunnerTimeUp 기간을 체크한다.
-                Global.GameImance.GameInfo.OnBossStunnerTimeUp();                
+                Global.Player.GameInfo.OnBossStunnerTimeUp();                
             }
         }
 	}

@@ -7,7 +7,7 @@ public class ContinueMarkerHandler : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		int useCont = Global.GameImance.GameInfo.UsedContinueCont;
+		int useCont = Global.Player.GameInfo.UsedContinueCont;
 		
 		for( int i = 0; i < 2 ; ++i )
 		{
@@ -20,7 +20,7 @@ public class ContinueMarkerHandler : MonoBehaviour {
 			}
 		}
 	
-		Global.GameImance.GameInfo.OnContinue += OnContinueGame;
+		Global.Player.GameInfo.OnContinue += OnContinueGame;
 	}
 	
 	

@@ -17,9 +17,9 @@ public class GetPartsPanelHandler : MonoBehaviour {
 	
 	void PlayerStop()
 	{
-	    if (Global.GameImance.GameInfo.OnPlayerStop != null) 
+	    if (Global.Player.GameInfo.OnPlayerStop != null) 
         {
-            Global.GameImance.GameInfo.OnPlayerStop();
+            Global.Player.GameInfo.OnPlayerStop();
         }	
 	}
 	
@@ -40,7 +40,7 @@ public class GetPartsPanelHandler : MonoBehaviour {
 	
 	void AddPartsItems()
 	{
-		Dictionary<string, int> list = Global.GameImance.GameInfo.GetTakePartsList();
+		Dictionary<string, int> list = Global.Player.GameInfo.GetTakePartsList();
 		int takeCount = 0;
 		
 		foreach(KeyValuePair<string, int> kv in list)
@@ -61,11 +61,11 @@ public class GetPartsPanelHandler : MonoBehaviour {
 			newItem.name = partsAbilityItemData.PartsID.ToString();
 			newItem.GetComponent<UIDragPanelContents>().draggablePanel = transform.parent.GetComponent<UIDraggablePanel>();
 			
-			Global.NGUITools.GetChild(newItem, "PartsIcon").GetComponent<UISlicedSprite>().spriteName 		= partsAbilityItemData.IconResource;	
-			Global.NGUITools.GetChild(newItem, "PartsCount").GetComponent<UILabel>().text 					= count.ToString();	
-			Global.NGUITools.GetChild(newItem, "PartsGrade").GetComponent<UILabel>().text 					= partsAbilityItemData.ScriptGrade;	
-			Global.NGUITools.GetChild(newItem, "PartsInstallType").GetComponent<UILabel>().text 			= partsAbilityItemData.ScriptUsablePlane;	
-			Global.NGUITools.GetChild(newItem, "PartsName").GetComponent<UILabel>().text 					= partsAbilityItemData.ScriptName;		
+			Global.Util.GetChild(newItem, "PartsIcon").GetComponent<UISlicedSprite>().spriteName 		= partsAbilityItemData.IconResource;	
+			Global.Util.GetChild(newItem, "PartsCount").GetComponent<UILabel>().text 					= count.ToString();	
+			Global.Util.GetChild(newItem, "PartsGrade").GetComponent<UILabel>().text 					= partsAbilityItemData.ScriptGrade;	
+			Global.Util.GetChild(newItem, "PartsInstallType").GetComponent<UILabel>().text 			= partsAbilityItemData.ScriptUsablePlane;	
+			Global.Util.GetChild(newItem, "PartsName").GetComponent<UILabel>().text 					= partsAbilityItemData.ScriptName;		
 		
 			++takeCount;
 		}

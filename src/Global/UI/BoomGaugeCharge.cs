@@ -52,9 +52,9 @@ public class BoomGaugeCharge : MonoBehaviour {
 			{
 				if(false == BoomGaugePanelLevel2.gameObject.active)
 				{
-					if (Global.GameImance.GameInfo.OnBoomGaugeCharged != null) 
+					if (Global.Player.GameInfo.OnBoomGaugeCharged != null) 
 			        {
-			            Global.GameImance.GameInfo.OnBoomGaugeCharged();
+			            Global.Player.GameInfo.OnBoomGaugeCharged();
 			        }
 				}
 			}

@@ -176,16 +176,16 @@ public class BossBarricadeSkill : MonoBehaviour
     {
         int ShotPoint = BossSkill.ShotPoint;
         string ShotNumber = "ShotPos" + ShotPoint.ToString();
-        GameObject FirePoint = Global.lky.GetChild(parentGameObject, ShotNumber);
+        GameObject FirePoint = Global.Util.GetChild(parentGameObject, ShotNumber);
 
         GameObject obj = null;
         if ( ShotCount == 0)
         {
-            obj = Global.lks.ParticleSpawn(FireParticleObject.transform);
+            obj = Global.PrefabMgr.ParticleSpawn(FireParticleObject.transform);
         }
         else
         {
-            obj = Global.lks.ParticleSpawn(FireParticleObject1.transform);
+            obj = Global.PrefabMgr.ParticleSpawn(FireParticleObject1.transform);
         }
      
         if ( null != obj)
@@ -195,7 +195,7 @@ public class BossBarricadeSkill : MonoBehaviour
 
         for (int i = 0; i < BossSkill.BulletCount; i++)
         {
-            GameObject Projectile = Global.lks.EnemySpawn(EnemyProjectile.transform);
+            GameObject Projectile = Global.PrefabMgr.EnemySpawn(EnemyProjectile.transform);
             if ( null != Projectile)
             {
                 Projectile.transform.position = FirePoint.transform.position;
@@ -230,16 +230,16 @@ public class BossBarricadeSkill : MonoBehaviour
     {
         int ShotPoint = BossSkill.ShotPoint;
         string ShotNumber = "ShotPos" + ShotPoint.ToString();
-        GameObject FirePoint = Global.lky.GetChild(parentGameObject, ShotNumber);
+        GameObject FirePoint = Global.Util.GetChild(parentGameObject, ShotNumber);
 
         GameObject obj = null;
         if (ShotCount == 0)
         {
-            obj = Global.lks.ParticleSpawn(FireParticleObject.transform);
+            obj = Global.PrefabMgr.ParticleSpawn(FireParticleObject.transform);
         }
         else
         {
-            obj = Global.lks.ParticleSpawn(FireParticleObject1.transform);
+            obj = Global.PrefabMgr.ParticleSpawn(FireParticleObject1.transform);
         }
 
         if (null != obj)
@@ -249,7 +249,7 @@ public class BossBarricadeSkill : MonoBehaviour
 
         for (int i = 0; i < BossSkill.BulletCount; i++)
         {
-            GameObject Projectile = Global.lks.EnemySpawn(EnemyProjectile.transform);
+            GameObject Projectile = Global.PrefabMgr.EnemySpawn(EnemyProjectile.transform);
             if (null != Projectile)
             {
                 Projectile.transform.position = FirePoint.transform.position;

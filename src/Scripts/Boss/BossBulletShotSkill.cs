@@ -24,7 +24,7 @@ public class BossBulletShotSkill : MonoBehaviour
 
         if (null != Player)
         {
-            fAngle = Global.lky.ConstAngle(this.gameObject.transform.position, Player.transform.position);
+            fAngle = Global.Util.ConstAngle(this.gameObject.transform.position, Player.transform.position);
             iTween.RotateTo(FireGameObject, new Vector3(-90, 0, fAngle), ThisAttackData.UseDelay / 100f);
             Invoke("FireBullet", ThisAttackData.UseDelay / 100f);
         }
@@ -37,7 +37,7 @@ public class BossBulletShotSkill : MonoBehaviour
         {
             for (int i = 0; i < ThisAttackData.BulletCount; i++)
             {
-                GameObject obj = Global.lks.EnemySpawn(Projecttile.transform);
+                GameObject obj = Global.PrefabMgr.EnemySpawn(Projecttile.transform);
                 obj.transform.position = new Vector3(transform.position.x, 0, transform.position.z);
                 obj.transform.Rotate(new Vector3(0, 1, 0), fAngle);
 

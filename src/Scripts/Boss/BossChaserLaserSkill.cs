@@ -76,7 +76,7 @@ public class BossChaserLaserSkill : MonoBehaviour
         {
             foreach (var info in PartsInfoList)
             {
-                GameObject FirePoint = Global.lky.GetChild(info.mPartsObject, ShotNumber);
+                GameObject FirePoint = Global.Util.GetChild(info.mPartsObject, ShotNumber);
                 if (FirePoint != null)
                 {
                     if (info.mIsDestroyed == false)
@@ -89,7 +89,7 @@ public class BossChaserLaserSkill : MonoBehaviour
         }
         else
         {
-            GameObject FirePoint = Global.lky.GetChild(Obj, ShotNumber);
+            GameObject FirePoint = Global.Util.GetChild(Obj, ShotNumber);
             if (FirePoint != null)
             {
                 ShotPosList.Add(FirePoint);
@@ -130,9 +130,9 @@ public class BossChaserLaserSkill : MonoBehaviour
 
             GameObject WaringSoundObj = QSoundMgr.lnb.Play("Sound/Sound/WarningMissile_Obj");
             GameObject obj;
-            if (null != Global.lks.lgz.frn)
+            if (null != Global.PrefabMgr.preloader.frn)
             {
-                obj = Global.lks.EnemySpawn(Global.lks.lgz.frn.transform);
+                obj = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.frn.transform);
                 obj.transform.position = new Vector3(ShotPosList[ShotCount].transform.position.x, 200, ShotPosList[ShotCount].transform.position.z);
                 if (null != obj.transform.GetChild(0))
                 {
@@ -142,7 +142,7 @@ public class BossChaserLaserSkill : MonoBehaviour
                 Object.Destroy(obj, 1);
             }
             
-            GameObject target = Global.lks.EnemySpawn(StartMarker.transform);
+            GameObject target = Global.PrefabMgr.EnemySpawn(StartMarker.transform);
             if (target != null)
             {
                 target.transform.position = ShotPosList[ShotCount].transform.position;
@@ -162,7 +162,7 @@ public class BossChaserLaserSkill : MonoBehaviour
                 CheckNextShot();
                 return;
             }
-            GameObject laserobj = Global.lks.EnemySpawn(ChaserLaserObject.transform);
+            GameObject laserobj = Global.PrefabMgr.EnemySpawn(ChaserLaserObject.transform);
             if (null != laserobj)
             {
                 if (ShotPosList[ShotCount] != null)

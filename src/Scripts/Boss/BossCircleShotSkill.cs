@@ -50,9 +50,9 @@ public class BossCircleShotSkill : MonoBehaviour
 
     void ShotBullet()
     {
-        GameObject Projectile = Global.lks.EnemySpawn(EnemyProjectile.transform);
+        GameObject Projectile = Global.PrefabMgr.EnemySpawn(EnemyProjectile.transform);
         string ShotNumber = "ShotPos" + BossSkill.ShotPoint;
-        GameObject FirePoint = Global.lky.GetChild(FireGameObject, ShotNumber);
+        GameObject FirePoint = Global.Util.GetChild(FireGameObject, ShotNumber);
         Projectile.transform.position = FirePoint.transform.position;
         Projectile.transform.position = new Vector3(Projectile.transform.position.x, 0, Projectile.transform.position.z);
 

@@ -86,7 +86,7 @@ public class BossConsecutiveLaserSkill : MonoBehaviour
         {
             foreach ( BossSkillManager.sBossPartsInfo info in PartsInfoList)
             {
-                GameObject FirePoint = Global.lky.GetChild(info.mPartsObject, ShotNumber);
+                GameObject FirePoint = Global.Util.GetChild(info.mPartsObject, ShotNumber);
                 if (FirePoint != null)
                 {
                     if ( info.mIsDestroyed == false)
@@ -99,7 +99,7 @@ public class BossConsecutiveLaserSkill : MonoBehaviour
         }
         else
         {
-            GameObject FirePoint = Global.lky.GetChild(Obj, ShotNumber);
+            GameObject FirePoint = Global.Util.GetChild(Obj, ShotNumber);
             if (FirePoint != null)
             {
                 ShotPosList.Add(FirePoint);
@@ -150,9 +150,9 @@ public class BossConsecutiveLaserSkill : MonoBehaviour
         if (ShotPosList[ShotIndex] != null)
         {
             Vector3 up = new Vector3(ShotPosList[ShotIndex].transform.position.x, 200, 0);
-            GameObject FlashObj = Global.lks.ParticleSpawn(FireFlash.transform, up, Quaternion.identity);
+            GameObject FlashObj = Global.PrefabMgr.ParticleSpawn(FireFlash.transform, up, Quaternion.identity);
             
-            GameObject target = Global.lks.EnemySpawn(StartMarker.transform);
+            GameObject target = Global.PrefabMgr.EnemySpawn(StartMarker.transform);
             if ( target != null)
             {
                 target.transform.position = ShotPosList[ShotIndex].transform.position;
@@ -167,7 +167,7 @@ public class BossConsecutiveLaserSkill : MonoBehaviour
 
     void LaserShot()
     {
-        GameObject laserobj = Global.lks.EnemySpawn(ConsecutiveLaserObject.transform);
+        GameObject laserobj = Global.PrefabMgr.EnemySpawn(ConsecutiveLaserObject.transform);
         if (null != laserobj)
         {
             if (ShotPosList[readyIndex] != null)

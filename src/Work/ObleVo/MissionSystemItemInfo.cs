@@ -105,11 +105,11 @@ public class MissionSystemItemInfo : MonoBehaviour
            {
 				if (string.Compare("OneDay", m_Mission.MissionType) == 0)
 				{
-					m_MissionContextTitle.text = string.Format(value, Global.Instance.TodayBoss);
+					m_MissionContextTitle.text = string.Format(value, Global.Player.TodayBoss);
 				}
 				else
 				{
-					m_MissionContextTitle.text = string.Format(value, Global.Instance.SeasonBoss);
+					m_MissionContextTitle.text = string.Format(value, Global.Player.SeasonBoss);
 				}
            }
            else
@@ -126,11 +126,11 @@ public class MissionSystemItemInfo : MonoBehaviour
 			{
 				if (string.Compare("OneDay", m_Mission.MissionType) == 0)
 				{
-					m_MissionContextScript.text = string.Format(value, Global.Instance.TodayBoss);
+					m_MissionContextScript.text = string.Format(value, Global.Player.TodayBoss);
 				}
 				else
 				{
-					m_MissionContextScript.text = string.Format(value, Global.Instance.SeasonBoss);
+					m_MissionContextScript.text = string.Format(value, Global.Player.SeasonBoss);
 				}
 			}
 			else
@@ -216,7 +216,7 @@ public class MissionSystemItemInfo : MonoBehaviour
 	{
 		if (string.Compare(m_Mission.PlanType, "Core") == 0)
 		{
-			MissionContextRewardItem = StringMgr.Instance.AddComaString(m_Mission.PlanTypeQuantity);
+			MissionContextRewardItem = Global.Util.AddComaString(m_Mission.PlanTypeQuantity);
 		}
 		else
 		{
@@ -252,8 +252,8 @@ public class MissionSystemItemInfo : MonoBehaviour
 		WaitNetworkMgr.Instance.Show("MISSIONCONFIRM", false);
 		
 		REQ_MISSIONCONFIRM_V31 req = new REQ_MISSIONCONFIRM_V31();
-		req.accesstoken = Global.Instance.AccessToken;
-		req.userid      = Global.Instance.UserID;
+		req.accesstoken = Global.Account.AccessToken;
+		req.userid      = Global.Player.UserID;
 		req.missionid   = m_MissionData.MissionID;
 		req.mode        = "One";
 		req.type        = m_Mission.MissionType;
@@ -265,15 +265,15 @@ public class MissionSystemItemInfo : MonoBehaviour
 	{
 		int sum = 0;
 		
-		int Balance = data.Core - Global.Instance.Core;
+		int Balance = data.Core - Global.Player.Core;
 		if (0 < Balance)
 			sum++;
 		
-		Balance = data.Crystal - Global.Instance.Crystal;
+		Balance = data.Crystal - Global.Player.Crystal;
 		if (0 < Balance)
 			sum++;
 		
-		Balance = data.Star - Global.Instance.GameTicket.m_nTotalCount;
+		Balance = data.Star - Global.Player.GameTicket.m_nTotalCount;
 		if (0 < Balance)
 			sum++;
 		
@@ -282,30 +282,30 @@ public class MissionSystemItemInfo : MonoBehaviour
 	
 	private void UpdateData(RES_MISSIONCONFIRM data)
 	{
-		Global.Instance.Core = data.Core;
-		Global.Instance.Crystal = data.Crystal;
-		Global.Instance.GameTicket.m_nTotalCount = data.Star; 		
+		Global.Player.Core = data.Core;
+		Global.Player.Crystal = data.Crystal;
+		Global.Player.GameTicket.m_nTotalCount = data.Star; 		
 		
 		foreach(MissionItemData mid in data.MissionItemList)
 		{
 			QDataStoreItem storeData = GaldeVioDataMgr.Get.FindStoreItemData(mid.ItemNumber);
 			if (storeData != null)
 			{
-				Global.Instance.Inventory.SetStoreItem(storeData.ValueType, mid.Count);
+				Global.Player.Inventory.SetStoreItem(storeData.ValueType, mid.Count);
 			}
 		}	
 		
-		int size = Global.Instance.MissionList.Count;
+		int size = Global.Player.MissionList.Count;
 		
 		for (int i = 0; i < size; i++)
 		{
 			foreach(MissionData md in data.RewardedMissionList)
 			{
-				if (Global.Instance.MissionList[i].MissionID == md.MissionID)
+				if (Global.Player.MissionList[i].MissionID == md.MissionID)
 				{
-					if ((Global.Instance.MissionList[i].Status != md.Status) || (Global.Instance.MissionList[i].Count != md.Count))
+					if ((Global.Player.MissionList[i].Status != md.Status) || (Global.Player.MissionList[i].Count != md.Count))
 					{
-						Global.Instance.MissionList[i] = md;
+						Global.Player.MissionList[i] = md;
 					}
 				}
 			}

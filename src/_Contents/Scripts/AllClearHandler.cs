@@ -47,7 +47,7 @@ public class AllClearHandler : MonoBehaviour
 		isPlayerFinish = true;
 		// 게임오버 이벤트 추가
 		// 이벤트 트리거가 불려지면, 다른 판정이 나도 상태를 유지 하도록 콜백에 이벤트 추가
-		Global.userData.GameInfo.onGameOverEvent += GameOverPlayer;
+		Global.Player.GameInfo.onGameOverEvent += GameOverPlayer;
 	}
 
 	private bool CheckPlayerArrive()
@@ -80,23 +80,23 @@ public class AllClearHandler : MonoBehaviour
 			{
 				ShowAllClearInfoDelay();
 				
-				if(null != Global.userData.GameInfo.onBossDestroyEvent)
-					Global.userData.GameInfo.onBossDestroyEvent(false);
+				if(null != Global.Player.GameInfo.onBossDestroyEvent)
+					Global.Player.GameInfo.onBossDestroyEvent(false);
 								
 			}break;
 			case MODE_LEVEL_TYPE.MODE_LEVEL_TYPE_HELL:
 			{
-				if(Global.userData.HellModeMaxLevel == Global.userData.HellModeCurrentLevel)
+				if(Global.Player.HellModeMaxLevel == Global.Player.HellModeCurrentLevel)
 				{
-					Global.userData.GameInfo.IsHellModeLevelUpdate = true;
-					Global.userData.IsHellModeNewLevel = true;
+					Global.Player.GameInfo.IsHellModeLevelUpdate = true;
+					Global.Player.IsHellModeNewLevel = true;
 				}
 				else
 				{
-					Global.userData.IsHellStageClear = true;
+					Global.Player.IsHellStageClear = true;
 				}
-				if(null != Global.userData.GameInfo.onBossDestroyEvent)
-					Global.userData.GameInfo.onBossDestroyEvent(false);
+				if(null != Global.Player.GameInfo.onBossDestroyEvent)
+					Global.Player.GameInfo.onBossDestroyEvent(false);
 				ShowAllClearInfoDelay();
 			}break;
 			case MODE_LEVEL_TYPE.MODE_LEVEL_TYPE_NORMAL:
@@ -104,7 +104,7 @@ public class AllClearHandler : MonoBehaviour
 			{
 				// 전부 클리어한 횟수를 알기 위해 그냥 여기서 처리
 				if(SpawnEnemyMgr.Instance != null)
-					SpawnEnemyMgr.Instance.currMap.AddAllClearStageIndex();
+					SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddAllClearStageIndex();
 
 				ShowAllClearInfoDelay();
 			}break;
@@ -115,7 +115,7 @@ public class AllClearHandler : MonoBehaviour
 	// 문자열 가지고 오는 부분
 	string GetUItextForIndex(eUIText index)
 	{
-		QDataUIText uiData = Global.gameDataMgr.FindUIText(index);
+		QDataUIText uiData = Global.GameData.FindUIText(index);
 		if(null != uiData)
 			return uiData.Context;
 		return null;
@@ -124,7 +124,7 @@ public class AllClearHandler : MonoBehaviour
 	// 클리어된 스태이지에 표시될 문자열 반환 함수
 	string GetAllClearStageString()
 	{
-		switch(SpawnEnemyMgr.Instance.currMap.GetAllClearStageIndex()-1)
+		switch(SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetAllClearStageIndex()-1)
 		{
 			case 1:	return GetUItextForIndex(eUIText.STAGE_CLEAR_PLAIN_STAGE);		// 초원!
 			case 2:	return GetUItextForIndex(eUIText.STAGE_CLEAR_DESERT_STAGE);		// 고원!
@@ -138,7 +138,7 @@ public class AllClearHandler : MonoBehaviour
 	// 다음 스테이지 태그 문자열
 	string GetNextStageString()
 	{
-		switch(SpawnEnemyMgr.Instance.currMap.GetAllClearStageIndex())
+		switch(SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetAllClearStageIndex())
 		{
 		case 2: return GetUItextForIndex(eUIText.STAGE_CLEAR_DESERT_MESSSAGE);
 		case 3: return GetUItextForIndex(eUIText.STAGE_CLEAR_OCEAN_MESSSAGE);
@@ -150,25 +150,25 @@ public class AllClearHandler : MonoBehaviour
 	void SetAllClearInfo()
 	{
 		// 클리어 한 스테이지의 인덱스 설정
-		m_PrevStageNum.text = string.Format("{0}{1}", SpawnEnemyMgr.Instance.currMap.GetAllClearStageIndex()-1, GetAllClearStageString());
+		m_PrevStageNum.text = string.Format("{0}{1}", SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetAllClearStageIndex()-1, GetAllClearStageString());
 		int startStage = 0;
-		GameObject stageInfoPanel = Global.uiHelper.GetChild_AtMainGame("StageInfoPanel");		
+		GameObject stageInfoPanel = Global.Util.GetChild_AtMainGame("StageInfoPanel");		
 		HUDStageInfoHandler stageInfoHandler = stageInfoPanel.GetComponent<HUDStageInfoHandler>();
 
 		if(null != stageInfoHandler)
 			startStage = stageInfoHandler.GetWarpStartStage();
 	
 		m_ClearScore.text = string.Format("{0}", startStage);
-		m_PrevStageTimeBonus.text = string.Format("{0}", Global.uiHelper.AddComaString(Global.userData.GameInfo.currScoring_bonus));
-		m_PrevStageScore.text = string.Format("{0}", Global.uiHelper.AddComaString(Global.userData.GameInfo.currScoring_score));
-		m_PrevStageCoreRes.text = string.Format("{0}", Global.uiHelper.AddComaString(Global.userData.GameInfo.onCoreScoreData));
+		m_PrevStageTimeBonus.text = string.Format("{0}", Global.Util.AddComaString(Global.Player.GameInfo.currScoring_bonus));
+		m_PrevStageScore.text = string.Format("{0}", Global.Util.AddComaString(Global.Player.GameInfo.currScoring_score));
+		m_PrevStageCoreRes.text = string.Format("{0}", Global.Util.AddComaString(Global.Player.GameInfo.onCoreScoreData));
 		
 		// 다음 스테이지 인덱스 설정
-		m_NextStageNum.text = string.Format("{0}{1}", SpawnEnemyMgr.Instance.currMap.GetAllClearStageIndex(), GetNextStageString());
+		m_NextStageNum.text = string.Format("{0}{1}", SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetAllClearStageIndex(), GetNextStageString());
 
 		//**** 경험치 증가량 수정 *******
-		m_NextStagePlayerScoreRate.text 	= string.Format(GetUItextForIndex(eUIText.STAGE_CLEAR_RATE),SpawnEnemyMgr.Instance.currMap.GetStageLevelingData().PlayerScore_Rate);
-		m_NextStagePlayerCrashRate.text 	= string.Format(GetUItextForIndex(eUIText.STAGE_CLEAR_RATE),SpawnEnemyMgr.Instance.currMap.GetStageLevelingData().PlayerCore_Rate); 
+		m_NextStagePlayerScoreRate.text 	= string.Format(GetUItextForIndex(eUIText.STAGE_CLEAR_RATE),SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetStageLevelingData().PlayerScore_Rate);
+		m_NextStagePlayerCrashRate.text 	= string.Format(GetUItextForIndex(eUIText.STAGE_CLEAR_RATE),SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetStageLevelingData().PlayerCore_Rate); 
 
 
 	}
@@ -194,10 +194,10 @@ public class AllClearHandler : MonoBehaviour
 	// EASY
 	public void SetEasyClearInfo()
 	{
-		helEasyScore.text = string.Format("{0}", Global.uiHelper.AddComaString(Global.userData.GameInfo.currScoring_bonus));
-		helEasyCoreRes.text = string.Format("{0}", Global.uiHelper.AddComaString(Global.userData.GameInfo.currScoring_score));
+		helEasyScore.text = string.Format("{0}", Global.Util.AddComaString(Global.Player.GameInfo.currScoring_bonus));
+		helEasyCoreRes.text = string.Format("{0}", Global.Util.AddComaString(Global.Player.GameInfo.currScoring_score));
 		
-		if (Global.userData.IsEasyModeReward) 
+		if (Global.Player.IsEasyModeReward) 
 		{
 			helEasyReward.text = GetUItextForIndex(eUIText.EASY_MODE_CLEAR_REWARD);
 		}
@@ -304,13 +304,13 @@ public class AllClearHandler : MonoBehaviour
 		pnlHellStageClear.SetActiveRecursively(true);
 		
 		// 다음 레벨이 있으면
-		if(Global.userData.IsHellModeNewLevel == true)
+		if(Global.Player.IsHellModeNewLevel == true)
 		{
 			Invoke("ShowHellNextStage", 6.0f);
 		}
 		else
 		{
-			if(Global.userData.GameInfo.GetTakePartsList().Count > 0)
+			if(Global.Player.GameInfo.GetTakePartsList().Count > 0)
 			{
 				// 패널 출력
 				Invoke("ShowGetPartsList", 3.0f);
@@ -342,7 +342,7 @@ public class AllClearHandler : MonoBehaviour
 			resetDatas[11].active = false;
 		}
 
-		if(Global.userData.GameInfo.GetTakePartsList().Count > 0)
+		if(Global.Player.GameInfo.GetTakePartsList().Count > 0)
 		{
 			// 패널 출력
 			Invoke("ShowGetPartsList", 3.0f);
@@ -355,7 +355,7 @@ public class AllClearHandler : MonoBehaviour
 	
 	void ShowGetPartsList()
 	{
-		GameObject obj = Global.uiHelper.GetChild_AtMainGame("IngameResultPanel");
+		GameObject obj = Global.Util.GetChild_AtMainGame("IngameResultPanel");
 		
 		ResultPanelHandler resultPanel = obj.GetComponent<ResultPanelHandler>();
 		if (resultPanel != null) {
@@ -381,11 +381,11 @@ public class AllClearHandler : MonoBehaviour
 			case MODE_LEVEL_TYPE.MODE_LEVEL_TYPE_EASY:
 			{
 				// 이지모드 클리어
-				Global.userData.IsEasyModeClear = true;
-				Global.userData.IsNormalModeClear = true;
+				Global.Player.IsEasyModeClear = true;
+				Global.Player.IsNormalModeClear = true;
 
 				// 이지모드 이면
-				GameObject obj = Global.uiHelper.GetChild_AtMainGame("ContinuePanel");
+				GameObject obj = Global.Util.GetChild_AtMainGame("ContinuePanel");
 				
 				if (obj != null) 
 				{
@@ -399,7 +399,7 @@ public class AllClearHandler : MonoBehaviour
 
 			case MODE_LEVEL_TYPE.MODE_LEVEL_TYPE_HELL:
 			{
-				GameObject obj = Global.uiHelper.GetChild_AtMainGame("ContinuePanel");
+				GameObject obj = Global.Util.GetChild_AtMainGame("ContinuePanel");
 				
 				if (obj != null) 
 				{

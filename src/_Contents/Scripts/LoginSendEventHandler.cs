@@ -50,15 +50,15 @@ public class LoginSendEventHandler : MonoBehaviour {
 				strTemp = labelIDValue.text;
 				LocalUserID.Get.m_szUserID = strTemp;
 				LocalUserID.Get.SaveInfo();
-				Global.userData.UserID = strTemp;
+				Global.Player.UserID = strTemp;
 				req.userid = strTemp;
-				req.kakaotoken = Global.userData.KakaoToken;
-				req.clientversion = Global.appConfig.ClientVersion;
+				req.kakaotoken = Global.Player.KakaoToken;
+				req.clientversion = Global.Client.ClientVersion;
 
 				QKakaoDummyMgr.Instance.SendFriendInfo();
 				StringBuilder friends = new StringBuilder();
-				string userID = Global.userData.UserID;
-				foreach(FriendData friendData in Global.userData.FriendInfo.FriendDataList)
+				string userID = Global.Player.UserID;
+				foreach(FriendData friendData in Global.Player.FriendInfo.FriendDataList)
 				{
 					if(string.Compare(userID, friendData.FriendID) == 0)
 						continue;
@@ -66,7 +66,7 @@ public class LoginSendEventHandler : MonoBehaviour {
 					friends.AppendFormat("{0},", friendData.FriendID);
 				}
 				
-				foreach(FriendData friendData in Global.userData.FriendInfo.InviteFriendDataList)
+				foreach(FriendData friendData in Global.Player.FriendInfo.InviteFriendDataList)
 				{
 					if(string.Compare(userID, friendData.FriendID) == 0)
 						continue;

@@ -9,7 +9,7 @@ public class WebNotification : MonoBehaviour
 
     public void ActivateWebView()
     {
-        Global.llb.WmShowPlatformView(WemeManager.WmPlatformViewType.Notice, OnWmShowPlatformView);
+        Global.PlatformHandler.WmShowPlatformView(WemeManager.WmPlatformViewType.Notice, OnWmShowPlatformView);
     }
 
     private void OnWmShowPlatformView()

@@ -5,7 +5,7 @@ public class WebWeme : MonoBehaviour
     public void ActivateWebView()
     {
 
-        Global.llb.WmShowPlatformView(WemeManager.WmPlatformViewType.Community, null);
+        Global.PlatformHandler.WmShowPlatformView(WemeManager.WmPlatformViewType.Community, null);
     }
 
     public void DeactivateWebView()

@@ -31,7 +31,7 @@ public class RiskArea : MonoBehaviour {
 
     void Start()
     {
-        float size = Global.gameApp.GameInfo.CurrentMainShip.Data.RiskColliderSize;
+        float size = Global.Player.GameInfo.CurrentMainShip.Data.RiskColliderSize;
 
         SphereCollider col = GetComponent<SphereCollider>() as SphereCollider;
         if (col != null)
@@ -65,8 +65,8 @@ public class RiskArea : MonoBehaviour {
 
             if (IsIn)
             {
-                if (Global.gameApp.GameInfo.OnShowMedalRisk != null)
-                    Global.gameApp.GameInfo.OnShowMedalRisk();
+                if (Global.Player.GameInfo.OnShowMedalRisk != null)
+                    Global.Player.GameInfo.OnShowMedalRisk();
             }
         }
 
@@ -104,11 +104,11 @@ public class RiskArea : MonoBehaviour {
         if (col == null)
             return;
 
-        float size = Global.gameApp.GameInfo.CurrentMainShip.Data.RiskColliderSize;
+        float size = Global.Player.GameInfo.CurrentMainShip.Data.RiskColliderSize;
 
         if (currentHp == 1)
         {
-            if (Global.gameApp.GameInfo.IsActive(STOREITEM_VALUETYPE.RiskSensor))
+            if (Global.Player.GameInfo.IsActive(STOREITEM_VALUETYPE.RiskSensor))
             {
                 QDataStoreItem itemData = GaldeVioDataMgr.Get.FindStoreItemData(STORE_RETURN_TYPE.StorageItem, STOREITEM_VALUETYPE.RiskSensor);
                 size += itemData.Value / 10f;

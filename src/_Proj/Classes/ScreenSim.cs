@@ -19,7 +19,7 @@ public class ScreenSim : MonoBehaviour {
     {
         Gizmos.color = new Color(Color.black.r, Color.black.g, Color.black.b, 0.2f);
 
-        Bounds worldBound = Global.worldApp.GetBound();
+        Bounds worldBound = Global.Bound.GetBound();
 
         Gizmos.DrawLine(new Vector3(worldBound.min.x, -0.1f, worldBound.min.z), new Vector3(worldBound.min.x, -0.1f, worldBound.max.z));
         Gizmos.DrawLine(new Vector3(worldBound.max.x, -0.1f, worldBound.min.z), new Vector3(worldBound.max.x, -0.1f, worldBound.max.z));

@@ -5,24 +5,24 @@ public class ServiceCheck : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-        if (Global.gWMConnector.serverNetManager == null)
+        if (Global.PlatformHandler.serverNetManager == null)
         {
-            Global.gWMConnector.wmLoadComplete = ShowMaintenance;
-            Coroutine init = StartCoroutine(Global.gWMConnector.Init());
+            Global.PlatformHandler.callbackGotAgreement = ShowMaintenance;
+            Coroutine init = StartCoroutine(Global.PlatformHandler.Init());
         }
         else
         {
-            Global.gWMConnector.DidCheckClientStatus();
+            Global.PlatformHandler.DidCheckClientStatus();
         }
 	}
 
     public void ShowMaintenance()
     {
-        if(Global.gWMConnector.HasMaintenanceInfo())
+        if(Global.PlatformHandler.HasMaintenanceInfo())
         {
-            System.DateTime beginTime = Global.gWMConnector.MaintenanceBeginTime();
-            System.DateTime endTime = Global.gWMConnector.MaintenanceEndTime();
-            string reason = Global.gWMConnector.MaintenanceReason();
+            System.DateTime beginTime = Global.PlatformHandler.MaintenanceBeginTime();
+            System.DateTime endTime = Global.PlatformHandler.MaintenanceEndTime();
+            string reason = Global.PlatformHandler.MaintenanceReason();
 
             System.DateTime nowTime = System.DateTime.Now;
 
@@ -30,7 +30,7 @@ public class ServiceCheck : MonoBehaviour {
             {
                 if (nowTime <= endTime)
                 {
-                    GameObject msgObj = Global.loginApp.GetChild_AtLogin("CommonMessageBox");
+                    GameObject msgObj = Global.Util.GetChild_AtLogin("CommonMessageBox");
                     if (null != msgObj)
                     {
                         CommonMessageBox msgBox = msgObj.GetComponent<CommonMessageBox>();
@@ -51,8 +51,8 @@ public class ServiceCheck : MonoBehaviour {
         }
         else
         {
-            Global.gWMConnector.wmAgreement = OnWmAgreement;
-            Global.gWMConnector.WmAgreement();
+            Global.PlatformHandler.callbackAddApplication = OnWmAgreement;
+            Global.PlatformHandler.WmAgreement();
         }
     }
 

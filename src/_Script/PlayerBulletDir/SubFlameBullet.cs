@@ -44,7 +44,7 @@ public class SubFlameBullet : MonoBehaviour {
 
     void OnDestroy()
     {
-        Global.m_Instance.EnemyDespawn(gameObject);
+        Global.PrefabMgr.EnemyDespawn(gameObject);
     }
 
 }

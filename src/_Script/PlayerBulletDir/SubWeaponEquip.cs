@@ -71,15 +71,15 @@ public class SubWeaponEquip : MonoBehaviour {
 		// 게임씬일 경우에만 실행 : 맨처음 부파트 정보를 Parts에게서 가져옴 
 		if(Application.loadedLevelName == "MainGameScene")
 		{
-            m_AllClear = Global.m_ObjectPanel.GetChild_AtMainGame("IngameAllClearPanel").GetComponent<AllClearHandler>();
+            m_AllClear = Global.Util.GetChild_AtMainGame("IngameAllClearPanel").GetComponent<AllClearHandler>();
 
-            m_CurPartsLevel = Global.m_Instance.GameInfo.CurrentMainShip.MainShipData.BonusData.PartsLevel;
+            m_CurPartsLevel = Global.Player.GameInfo.CurrentMainShip.MainShipData.BonusData.PartsLevel;
 
-            addShotData = GaldeVioDataMgr.Get.FindWeaponAddShotData(Global.m_Instance.GameInfo.CurrentMainShip.Id, m_CurPartsLevel);
+            addShotData = GaldeVioDataMgr.Get.FindWeaponAddShotData(Global.Player.GameInfo.CurrentMainShip.Id, m_CurPartsLevel);
 
             if (IsAddChanged_Huntress == true)
             {
-                QDataWeaponAddShot dummyData = GaldeVioDataMgr.Get.FindWeaponAddShotData(Global.m_Instance.GameInfo.CurrentMainShip.Id, m_CurPartsLevel);
+                QDataWeaponAddShot dummyData = GaldeVioDataMgr.Get.FindWeaponAddShotData(Global.Player.GameInfo.CurrentMainShip.Id, m_CurPartsLevel);
                 addShotData = GaldeVioDataMgr.Get.FindWeaponAddShotData(dummyData.SupportShotID, addShotData.SupportShotLevel);
             }
 		} // end if
@@ -105,7 +105,7 @@ public class SubWeaponEquip : MonoBehaviour {
 
     public void SetAddShotData(int PlaneID, GameObject mBullet)
     {
-        m_CurPartsLevel = Global.m_Instance.GameInfo.CurrentMainShip.MainShipData.BonusData.PartsLevel;
+        m_CurPartsLevel = Global.Player.GameInfo.CurrentMainShip.MainShipData.BonusData.PartsLevel;
 
         addShotData = GaldeVioDataMgr.Get.FindWeaponAddShotData(PlaneID, m_CurPartsLevel);
 
@@ -144,12 +144,12 @@ public class SubWeaponEquip : MonoBehaviour {
         m_ShotCoolTime = addShotData.ShotCooltime / 100f;
 
         // 추가 데이터 설정
-        if (Global.m_Instance.GameInfo != null)
+        if (Global.Player.GameInfo != null)
         {
-            if (Global.m_Instance.GameInfo.InGamePartsInfo != null)
+            if (Global.Player.GameInfo.InGamePartsInfo != null)
             {
                 // 쿨타임 증감
-                float dummy = (Global.m_Instance.GameInfo.InGamePartsInfo.AddShotCoolTimeIncrease * 0.01f);
+                float dummy = (Global.Player.GameInfo.InGamePartsInfo.AddShotCoolTimeIncrease * 0.01f);
                 result = (m_ShotCoolTime * dummy);
                 m_ShotCoolTime = m_ShotCoolTime + result;
             }
@@ -163,12 +163,12 @@ public class SubWeaponEquip : MonoBehaviour {
         m_shotDamage = addShotData.ShotDamage;
 
         // 추가 데이터 설정
-        if (Global.m_Instance.GameInfo != null)
+        if (Global.Player.GameInfo != null)
         {
-            if (Global.m_Instance.GameInfo.InGamePartsInfo != null)
+            if (Global.Player.GameInfo.InGamePartsInfo != null)
             {
                 // 공격력 증감
-                float dummy = (Global.m_Instance.GameInfo.InGamePartsInfo.AddShotDamage * 0.01f);
+                float dummy = (Global.Player.GameInfo.InGamePartsInfo.AddShotDamage * 0.01f);
                 m_shotDamage = m_shotDamage + (int)(m_shotDamage * dummy);
             }
         }
@@ -178,21 +178,21 @@ public class SubWeaponEquip : MonoBehaviour {
 	{
 		if(Application.loadedLevelName == "MainGameScene")
 		{
-            m_CurPartsLevel = Global.m_Instance.GameInfo.CurrentMainShip.MainShipData.BonusData.PartsLevel;
+            m_CurPartsLevel = Global.Player.GameInfo.CurrentMainShip.MainShipData.BonusData.PartsLevel;
 
-            int huntressShotId = Global.m_Instance.GameInfo.CurrentMainShip.HasInstalledAddShotChangeTo_HuntressParts();
+            int huntressShotId = Global.Player.GameInfo.CurrentMainShip.HasInstalledAddShotChangeTo_HuntressParts();
             if (huntressShotId != 0)
             {
                 addShotData = GaldeVioDataMgr.Get.FindWeaponAddShotData(huntressShotId, m_CurPartsLevel);
             }
             else
             {
-                addShotData = GaldeVioDataMgr.Get.FindWeaponAddShotData(Global.m_Instance.GameInfo.CurrentMainShip.Id, m_CurPartsLevel);
+                addShotData = GaldeVioDataMgr.Get.FindWeaponAddShotData(Global.Player.GameInfo.CurrentMainShip.Id, m_CurPartsLevel);
             }
 
             if (IsAddChanged_Huntress == true)
             {
-                QDataWeaponAddShot dummyData = GaldeVioDataMgr.Get.FindWeaponAddShotData(Global.m_Instance.GameInfo.CurrentMainShip.Id, m_CurPartsLevel);
+                QDataWeaponAddShot dummyData = GaldeVioDataMgr.Get.FindWeaponAddShotData(Global.Player.GameInfo.CurrentMainShip.Id, m_CurPartsLevel);
                 addShotData = GaldeVioDataMgr.Get.FindWeaponAddShotData(dummyData.SupportShotID, addShotData.SupportShotLevel);
             }
 		}
@@ -259,7 +259,7 @@ public class SubWeaponEquip : MonoBehaviour {
             }
         }
 
-        GameObject go = Global.m_Instance.EnemySpawn(m_Bullet.GetComponent<PlayerSubBullet>().m_VisualEffectContainer[lvValue - 1].transform);
+        GameObject go = Global.PrefabMgr.EnemySpawn(m_Bullet.GetComponent<PlayerSubBullet>().m_VisualEffectContainer[lvValue - 1].transform);
 		go.transform.position = new Vector3(0, 0, 0);
         go.transform.parent = m_InstanceBullet.transform;
         go.transform.localPosition = new Vector3(0, -1f, 0);
@@ -293,7 +293,7 @@ public class SubWeaponEquip : MonoBehaviour {
 		// 게임씬 일경우에만 파츠의 변경시 서브전투기의 정보를 변경한다.. 이전에 만들어진 총알도 추후에 바뀌게 하지는 않을 예정..
 		if(Application.loadedLevelName == "MainGameScene")
 		{	
-            if (m_CurPartsLevel != Global.m_Instance.GameInfo.CurrentMainShip.MainShipData.BonusData.PartsLevel)
+            if (m_CurPartsLevel != Global.Player.GameInfo.CurrentMainShip.MainShipData.BonusData.PartsLevel)
 			{
                 ChangeSubBulletLevel();
 			}
@@ -301,9 +301,9 @@ public class SubWeaponEquip : MonoBehaviour {
 
 		if(Application.loadedLevelName == "MainGameScene")
 		{				
-			if(Global.m_Instance.GameInfo != null)
+			if(Global.Player.GameInfo != null)
 			{				
-    			if(Global.m_Instance.GameInfo.IsDemoData)
+    			if(Global.Player.GameInfo.IsDemoData)
 				    return;
 			}
 
@@ -316,7 +316,7 @@ public class SubWeaponEquip : MonoBehaviour {
 			{
                 if (Application.loadedLevelName == "MainGameScene")
                 {
-                    m_AllClear = Global.m_ObjectPanel.GetChild_AtMainGame("IngameAllClearPanel").GetComponent<AllClearHandler>();
+                    m_AllClear = Global.Util.GetChild_AtMainGame("IngameAllClearPanel").GetComponent<AllClearHandler>();
                 }
 
 				if(m_AllClear != null)
@@ -398,7 +398,7 @@ public class SubWeaponEquip : MonoBehaviour {
 			}
 			
             initpos.y = 0;
-            m_InstanceBullet = Global.m_Instance.Spawn(m_oldInstaBullet.gameObject, initpos, rotation);
+            m_InstanceBullet = Global.PrefabMgr.Spawn(m_oldInstaBullet.gameObject, initpos, rotation);
             PlayerSubBullet script = m_InstanceBullet.GetComponent<PlayerSubBullet>();
 			script.m_vecDir = m_ShotvecDir[(isSide == true) ? index : 0];
 			script.m_Count = m_shotCount;
@@ -422,7 +422,7 @@ public class SubWeaponEquip : MonoBehaviour {
         {
 			Quaternion rotation = Quaternion.LookRotation(m_ShotvecDir[(isSide == true) ? index : 0]);
 			// instantiate를 시켜주기 전에 이쪽을 바꿔줌.
-			m_InstanceBullet = Global.m_Instance.EnemySpawn(m_oldInstaBullet.transform);
+			m_InstanceBullet = Global.PrefabMgr.EnemySpawn(m_oldInstaBullet.transform);
 
 			// 공통사항 부분.
 			VisualChange();
@@ -532,7 +532,7 @@ public class SubWeaponEquip : MonoBehaviour {
             Quaternion rotation = Quaternion.LookRotation(TargetList[(i - 1)]);
 
             // instantiate를 시켜주기 전에 이쪽을 바꿔줌.
-            m_InstanceBullet = Global.m_Instance.EnemySpawn(m_oldInstaBullet.transform);
+            m_InstanceBullet = Global.PrefabMgr.EnemySpawn(m_oldInstaBullet.transform);
 
             if (is3dVisual)
                 VisualChange();
@@ -642,7 +642,7 @@ public class SubWeaponEquip : MonoBehaviour {
         {
             Quaternion rotation = Quaternion.LookRotation(Shotvecdir[(index - 1)]);
 			// instantiate를 시켜주기 전에 이쪽을 바꿔줌.
-			m_InstanceBullet = Global.m_Instance.EnemySpawn(m_oldInstaBullet.transform);
+			m_InstanceBullet = Global.PrefabMgr.EnemySpawn(m_oldInstaBullet.transform);
 			// 공통사항 부분.
 			VisualChange();
             
@@ -684,7 +684,7 @@ public class SubWeaponEquip : MonoBehaviour {
 		{
             Quaternion rotation = Quaternion.LookRotation(Shotvecdir[(i - 1)]);
 			// instantiate를 시켜주기 전에 이쪽을 바꿔줌.
-			m_InstanceBullet = Global.m_Instance.EnemySpawn(m_oldInstaBullet.transform);
+			m_InstanceBullet = Global.PrefabMgr.EnemySpawn(m_oldInstaBullet.transform);
 			// 공통사항 부분.
 			VisualChange();
 
@@ -726,7 +726,7 @@ public class SubWeaponEquip : MonoBehaviour {
 
 	void JanusShot()
 	{
-		m_InstanceBullet = Global.m_Instance.EnemySpawn(m_oldInstaBullet.transform);
+		m_InstanceBullet = Global.PrefabMgr.EnemySpawn(m_oldInstaBullet.transform);
 		VisualChange();
 
 		Quaternion rotation = Quaternion.LookRotation(new Vector3(0, 0, 1));
@@ -802,7 +802,7 @@ public class SubWeaponEquip : MonoBehaviour {
 		{
             Quaternion rotation = Quaternion.LookRotation(Shotvecdir[(i - 1)]);
 			// instantiate를 시켜주기 전에 이쪽을 바꿔줌.
-			m_InstanceBullet = Global.m_Instance.EnemySpawn(m_oldInstaBullet.transform);
+			m_InstanceBullet = Global.PrefabMgr.EnemySpawn(m_oldInstaBullet.transform);
 			// 공통사항 부분.
 			VisualChange();
 			if(Shotvecdir.Length == 1)

@@ -90,7 +90,7 @@ public class WiperLaserPlayerSubBullet : PlayerSubBullet {
                 }
                 break;
 			case WIPERLASERBULLET_STATE.Destroy:
-                Global.m_Instance.EnemyDespawn(gameObject);
+                Global.PrefabMgr.EnemyDespawn(gameObject);
                 break;
         }
     }

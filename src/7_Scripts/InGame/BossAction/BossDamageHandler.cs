@@ -7,7 +7,7 @@ public class BossDamageHandler : UnityEngine.MonoBehaviour {
     
     UnityEngine.GameObject SpawnEnemyHitEffect {
         get {
-            return Global.m_ResourceMgr.m_InGame_CommonSettingObject.m_GoSpawnEnemyHitGlovalEffect;
+            return Global.PrefabMgr.preloader.m_GoSpawnEnemyHitGlovalEffect;
         }
     }
     
@@ -40,9 +40,9 @@ public class BossDamageHandler : UnityEngine.MonoBehaviour {
 
                 DamageInfo.DamageResult p_damageResult = damageResult;
                 UnityEngine.Vector3 _hitPos = p_damageResult.hitpoint;
-                UnityEngine.GameObject spawned = Global.m_ResourceMgr.ParticleSpawn( SpawnEnemyHitEffect.transform );
+                UnityEngine.GameObject spawned = Global.PrefabMgr.ParticleSpawn( SpawnEnemyHitEffect.transform );
                 if( null != spawned ) {
-                    spawned.transform.position = Global.m_InGameController.GetHitPositionCheckLaserTypeBullet( damageResult, gameObject, true );
+                    spawned.transform.position = Global.Util.GetHitPositionCheckLaserTypeBullet( damageResult, gameObject, true );
                 }
             }
         }
@@ -53,7 +53,7 @@ public class BossDamageHandler : UnityEngine.MonoBehaviour {
         if( ( damageResult.attacker.tag == "Player" ) || 
             ( damageResult.attacker.tag == "Missile" ) ) {
             
-            int _criticalHit = Global.m_Info.GameInfo.CurrentMainShip.m_ship.BossAddDamage;
+            int _criticalHit = Global.Player.GameInfo.CurrentMainShip.m_ship.BossAddDamage;
             if( 0 < _criticalHit ) {
                 DamageInfo.DamageResult _newDamageResult = new DamageInfo.DamageResult();
                 _newDamageResult.attacker = damageResult.attacker;
@@ -118,11 +118,11 @@ public class BossDamageHandler : UnityEngine.MonoBehaviour {
         BroadcastMessage("ShowEffect");
         
         // [디펜드] [이벤트] 서버에 보내는 인게임 데이터 - 보스 출현/처치 정보 처리.
-        if (null != Global.m_Info.GameInfo.HandlerBossBreakUp) {
-            Global.m_Info.GameInfo.HandlerBossBreakUp(this.gameObject);    
+        if (null != Global.Player.GameInfo.HandlerBossBreakUp) {
+            Global.Player.GameInfo.HandlerBossBreakUp(this.gameObject);    
         }
-        if (null != Global.m_Info.GameInfo.HandlerBossBreakUpForAchievement) {
-            Global.m_Info.GameInfo.HandlerBossBreakUpForAchievement();
+        if (null != Global.Player.GameInfo.HandlerBossBreakUpForAchievement) {
+            Global.Player.GameInfo.HandlerBossBreakUpForAchievement();
         }
 
         

@@ -36,7 +36,7 @@ public class BossPartDamageHandler : UnityEngine.MonoBehaviour {
     
     UnityEngine.GameObject SpawnEnemyHitEffect {
         get {
-            return Global.m_ResourceMgr.m_InGame_CommonSettingObject.m_GoSpawnEnemyHitGlovalEffect;
+            return Global.PrefabMgr.preloader.m_GoSpawnEnemyHitGlovalEffect;
         }
     }
     private void OnDamaged( DamageInfo.DamageResult damageResult ) {
@@ -50,9 +50,9 @@ public class BossPartDamageHandler : UnityEngine.MonoBehaviour {
                 m_damagedMarkRemainTime = 0.1f;
                 DamageInfo.DamageResult p_damageResult = damageResult;
                 UnityEngine.Vector3 _hitPos = p_damageResult.hitpoint;
-                UnityEngine.GameObject spawned = Global.m_ResourceMgr.ParticleSpawn( SpawnEnemyHitEffect.transform );
+                UnityEngine.GameObject spawned = Global.PrefabMgr.ParticleSpawn( SpawnEnemyHitEffect.transform );
                 if( null != spawned ) {
-                    spawned.transform.position =  Global.m_InGameController.GetHitPositionCheckLaserTypeBullet( damageResult, gameObject, false );
+                    spawned.transform.position =  Global.Util.GetHitPositionCheckLaserTypeBullet( damageResult, gameObject, false );
                 }
             }
         }
@@ -63,7 +63,7 @@ public class BossPartDamageHandler : UnityEngine.MonoBehaviour {
         if( (damageResult.attacker.tag == "Player") ||
             (damageResult.attacker.tag == "Missile") ) {
             
-            int _criticalHit = Global.m_Info.GameInfo.CurrentMainShip.m_ship.BossAddDamage;
+            int _criticalHit = Global.Player.GameInfo.CurrentMainShip.m_ship.BossAddDamage;
             if( 0 < _criticalHit ) {
             DamageInfo.DamageResult _newDamageResult = new DamageInfo.DamageResult();
             _newDamageResult.attacker = damageResult.attacker;
@@ -97,10 +97,10 @@ public class BossPartDamageHandler : UnityEngine.MonoBehaviour {
         // 파괴 파티클 생성
         UnityEngine.Transform _transform = gameObject.GetComponent<UnityEngine.Transform>();
 
-        UnityEngine.GameObject _enemyDestroyedBoss1 = Global.m_ResourceMgr.m_InGame_CommonSettingObject.m_GoEnemyDestroyedBoss1;
+        UnityEngine.GameObject _enemyDestroyedBoss1 = Global.PrefabMgr.preloader.m_GoEnemyDestroyedBoss1;
         if( null != _enemyDestroyedBoss1 ) {
             // 파티클 생성
-            UnityEngine.GameObject objParticle = Global.m_ResourceMgr.ParticleSpawn( _enemyDestroyedBoss1.transform );
+            UnityEngine.GameObject objParticle = Global.PrefabMgr.ParticleSpawn( _enemyDestroyedBoss1.transform );
             if( null != objParticle ) {
                 if( null == m_pDestructEffectPoint ) {
                     objParticle.transform.position = _transform.position;
@@ -113,9 +113,9 @@ public class BossPartDamageHandler : UnityEngine.MonoBehaviour {
             }
         }
 
-        UnityEngine.GameObject _preEffectPartsDestroy = Global.m_ResourceMgr.m_InGame_CommonSettingObject.m_GoPreEffectPartsDestroy;
+        UnityEngine.GameObject _preEffectPartsDestroy = Global.PrefabMgr.preloader.m_GoPreEffectPartsDestroy;
         if( null != _preEffectPartsDestroy ) {
-            m_partsDummy = Global.m_ResourceMgr.Spawn( _preEffectPartsDestroy.transform );
+            m_partsDummy = Global.PrefabMgr.Spawn( _preEffectPartsDestroy.transform );
                 m_partsDummy.transform.parent   = gameObject.transform;
                 m_partsDummy.transform.position = _transform.position;
                 m_partsDummy.transform.rotation = UnityEngine.Quaternion.identity;
@@ -158,7 +158,7 @@ public class BossPartDamageHandler : UnityEngine.MonoBehaviour {
                 DamageInfo _pBossDamageInfo = _partbhv.go_boss.GetComponent<DamageInfo>();
                 if( _pBossDamageInfo != null ) {
                     if( _partbhv.m_PartsAblilty != null ) {
-                        int _damage = SpawnEnemyMgr.m_Instance.m_DestructLevelInfo.AddBossPartsDestructLevelingDamage( _partbhv.m_PartsAblilty.DestructDamage );
+                        int _damage = SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddBossPartsDestructLevelingDamage( _partbhv.m_PartsAblilty.DestructDamage );
                         _pBossDamageInfo.OnDamage( _damage, _partbhv.go_boss );
                     }
                 }
@@ -176,13 +176,13 @@ public class BossPartDamageHandler : UnityEngine.MonoBehaviour {
         UnityEngine.Vector3 _currentPosition    = m_partsDummy.transform.position;
         UnityEngine.Quaternion _currentRotation = m_partsDummy.transform.rotation;
         
-        Global.m_ResourceMgr.EnemyDespawn( m_partsDummy );
+        Global.PrefabMgr.EnemyDespawn( m_partsDummy );
         
         if( null == m_DestructGlovalEffect ) {
             return ;
         }
             
-        UnityEngine.GameObject spawned = Global.m_ResourceMgr.ParticleSpawn( m_DestructGlovalEffect.transform );
+        UnityEngine.GameObject spawned = Global.PrefabMgr.ParticleSpawn( m_DestructGlovalEffect.transform );
         if( null == spawned ) {
             return ;
         }

@@ -10,8 +10,8 @@ public class BossStunGauge : UnityEngine.MonoBehaviour {
         this.SetBossStunnerCoolTime();
         
         // 보스 스턴 쿨타임은 인게임 중 프로그레스 바를 쐈을경우 공격력이 강해질수 있기 떄문에 이벤트로 잡는다.
-        if( Global.m_Info.GameInfo != null ) {      
-            Global.m_Info.GameInfo.ProgressValueChangeHandler += this.SetBossStunnerCoolTime;
+        if( Global.Player.GameInfo != null ) {      
+            Global.Player.GameInfo.ProgressValueChangeHandler += this.SetBossStunnerCoolTime;
         }
     }
     
@@ -19,14 +19,14 @@ public class BossStunGauge : UnityEngine.MonoBehaviour {
         QDataStoreItem _bossStunnerData = GaldeVioDataMgr.Get.FindStoreItemData( STORE_RETURN_TYPE.StorageItem, STOREITEM_VALUETYPE.BossStunner );
 
         m_stunCoolTime = _bossStunnerData.Cooltime * 0.001f;
-        if( null != Global.m_Info.GameInfo ) {
-            if( null != Global.m_Info.GameInfo.InGamePartsInfo ) {
-                float _adjustLevel = Global.m_Info.GameInfo.InGamePartsInfo.BossStunnerCoolTime * 0.01f;
+        if( null != Global.Player.GameInfo ) {
+            if( null != Global.Player.GameInfo.InGamePartsInfo ) {
+                float _adjustLevel = Global.Player.GameInfo.InGamePartsInfo.BossStunnerCoolTime * 0.01f;
                 m_stunCoolTime -= m_stunCoolTime * _adjustLevel;
                 fCoolTime = m_stunCoolTime;
 
                 // 처음에 금지고있으면 묻고 시작하자.
-                if( 0 < Global.m_Info.GameInfo.BossStunnerItemCount ) {
+                if( 0 < Global.Player.GameInfo.BossStunnerItemCount ) {
                     if( !transform.parent.gameObject.active ) {
                         // 현재 스폰된 보스를 찾아서 보스상태가 WarPhase  일경우에만
                         if( IsAppearBoss() ) {
@@ -51,7 +51,7 @@ public class BossStunGauge : UnityEngine.MonoBehaviour {
                     _bIsBossSpawned = _pBossBehaviorScript.m_spawned;
                     if( _bIsBossSpawned ) {
                         _bIsBossSpawned = _pBossBehaviorScript.IsBossWarState();
-                        if( Global.m_InGameController.IsHellModeBoss(_pBossBehaviorScript.gameObject) ) {
+                        if( Global.Util.IsHellModeBoss(_pBossBehaviorScript.gameObject) ) {
                             _bIsBossSpawned = false;
                         }
                     }

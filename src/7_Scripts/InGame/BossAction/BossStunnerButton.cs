@@ -30,12 +30,12 @@ public class BossStunnerButton : UnityEngine.MonoBehaviour {
         pBossStunGauge.fCoolTime = 0.0f;
 
         // 보스 스턴 횟수 증가
-        Global.m_Info.GameInfo.BossStunnerUsedCount += 1;
-        if( Global.m_Info.GameInfo.BossStunnerItemCount <= 0 ) {
-            Global.m_Info.GameInfo.ActiveItem( STOREITEM_VALUETYPE.BossStunner, false );
+        Global.Player.GameInfo.BossStunnerUsedCount += 1;
+        if( Global.Player.GameInfo.BossStunnerItemCount <= 0 ) {
+            Global.Player.GameInfo.ActiveItem( STOREITEM_VALUETYPE.BossStunner, false );
         }
-        if( null != Global.m_Info.GameInfo.ActiveBossStunEvnet ) {
-            Global.m_Info.GameInfo.ActiveBossStunEvnet();
+        if( null != Global.Player.GameInfo.ActiveBossStunEvnet ) {
+            Global.Player.GameInfo.ActiveBossStunEvnet();
         }
 
         UnityEngine.Debug.Log( "BossStunnerButton" );

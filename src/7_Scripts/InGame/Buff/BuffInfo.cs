@@ -110,19 +110,19 @@ public class BuffInfo : UnityEngine.MonoBehaviour {
         UnityEngine.GameObject _spawned = null;
         
 		if( type == Buff_Type.ClaymoreShield ) {
-			_spawned = Global.m_ResourceMgr.Spawn( Global.m_ResourceMgr.m_InGame_CommonSettingObject.m_GoInGameShieldEffect1.gameObject.transform );
+			_spawned = Global.PrefabMgr.Spawn( Global.PrefabMgr.preloader.m_GoInGameShieldEffect1.gameObject.transform );
 			
-			m_pShieldEffectChangeParticle = Global.m_ResourceMgr.m_InGame_CommonSettingObject.m_GoInGameShieldEffectEffect1;
+			m_pShieldEffectChangeParticle = Global.PrefabMgr.preloader.m_GoInGameShieldEffectEffect1;
 			
 			
 		} else if( type == Buff_Type.ClaymoreShield_GradeR ) {
-			_spawned = Global.m_ResourceMgr.Spawn( Global.m_ResourceMgr.m_InGame_CommonSettingObject.m_GoInGameShieldEffect3.gameObject.transform );
+			_spawned = Global.PrefabMgr.Spawn( Global.PrefabMgr.preloader.m_GoInGameShieldEffect3.gameObject.transform );
 			
-			m_pShieldEffectChangeParticle = Global.m_ResourceMgr.m_InGame_CommonSettingObject.m_GoInGameShieldEffectEffect3;
+			m_pShieldEffectChangeParticle = Global.PrefabMgr.preloader.m_GoInGameShieldEffectEffect3;
 			
 		} else {
-			_spawned = Global.m_ResourceMgr.Spawn( Global.m_ResourceMgr.m_InGame_CommonSettingObject.m_GoInGameShieldEffect.gameObject.transform );
-			m_pShieldEffectChangeParticle = Global.m_ResourceMgr.m_InGame_CommonSettingObject.m_GoInGameShieldEffect2Effect;
+			_spawned = Global.PrefabMgr.Spawn( Global.PrefabMgr.preloader.m_GoInGameShieldEffect.gameObject.transform );
+			m_pShieldEffectChangeParticle = Global.PrefabMgr.preloader.m_GoInGameShieldEffect2Effect;
 		}
 
 
@@ -147,7 +147,7 @@ public class BuffInfo : UnityEngine.MonoBehaviour {
         }
 
         if( IsMagnetic ) {
-            UnityEngine.GameObject _spawned = Global.m_ResourceMgr.Spawn( Global.m_ResourceMgr.m_InGame_CommonSettingObject.m_GoInGamePickEffect.gameObject.transform );
+            UnityEngine.GameObject _spawned = Global.PrefabMgr.Spawn( Global.PrefabMgr.preloader.m_GoInGamePickEffect.gameObject.transform );
             _spawned.transform.parent         = ShipTransform;
             _spawned.transform.localPosition  = UnityEngine.Vector3.zero;
             
@@ -157,7 +157,7 @@ public class BuffInfo : UnityEngine.MonoBehaviour {
         }
 
         if( IsDoubleScore ) {
-            Global.m_Info.GameInfo.ActiveItem( LootItemType.DoubleScore, true );
+            Global.Player.GameInfo.ActiveItem( LootItemType.DoubleScore, true );
         }
         if( IsStunning ) {
             this.gameObject.SendMessage( "EnableStun" );
@@ -186,7 +186,7 @@ public class BuffInfo : UnityEngine.MonoBehaviour {
                 if(fValue <  m_remainShieldEffectChange && m_bIsShieldEffectChangeType1 == false) {
                     m_bIsShieldEffectChangeType1 = true;
                     if(m_pShieldEffectChangeParticle != null) {
-                        m_pShieldEffectChangeEffect = Global.m_ResourceMgr.ParticleSpawn( m_pShieldEffectChangeParticle.transform );
+                        m_pShieldEffectChangeEffect = Global.PrefabMgr.ParticleSpawn( m_pShieldEffectChangeParticle.transform );
                         if( null != m_pShieldEffectChangeEffect ) {
                             m_pShieldEffectChangeEffect.transform.position = transform.position;
                             m_pShieldEffectChangeEffect.transform.parent = transform;
@@ -198,7 +198,7 @@ public class BuffInfo : UnityEngine.MonoBehaviour {
             if(type >= Buff_Type.ItemShield) {
                 if(fValue <  m_remainShieldEffectChangeType2) {
                     if(pShieldEffect != null) {
-                        Global.m_ResourceMgr.Despawn( pShieldEffect );
+                        Global.PrefabMgr.Despawn( pShieldEffect );
                     }
                 }
             }
@@ -228,16 +228,16 @@ public class BuffInfo : UnityEngine.MonoBehaviour {
 
         if( type == Buff_Type.BombMagnetic ) {
             if( null != m_pBombMagneticEffect ) {
-                Global.m_ResourceMgr.Despawn( m_pBombMagneticEffect );
+                Global.PrefabMgr.Despawn( m_pBombMagneticEffect );
             }
         }
 
         if( IsDoubleScore ) {
-            Global.m_Info.GameInfo.ActiveItem( LootItemType.DoubleScore, false );
+            Global.Player.GameInfo.ActiveItem( LootItemType.DoubleScore, false );
         }
         
         if( pShieldEffect != null ) {
-            Global.m_ResourceMgr.Despawn( pShieldEffect );
+            Global.PrefabMgr.Despawn( pShieldEffect );
         }
 
         if( IsStunning ) {

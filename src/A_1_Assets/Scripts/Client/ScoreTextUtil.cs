@@ -34,11 +34,11 @@ public class ScoreTextUtil
 			if( uitextData != null )
 				str = uitextData.Context;
 			else
-				str = Global.mInstance.AddComaString(number);
+				str = Global.Util.AddComaString(number);
 		}
 		else
 		{
-			str = Global.mInstance.AddComaString(number);
+			str = Global.Util.AddComaString(number);
 		}
 		
 		return str;

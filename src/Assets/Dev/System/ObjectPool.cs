@@ -25,6 +25,12 @@ public class Global
 	public static System.Action bossReadyAction;
 	public static System.Action<int> resourceStatusEnd;
 	public static System.Action bossBeginAction;
+	public static System.Action OnEventReceive;
+	public static System.Action opNoti;
+	public static System.Action OnDisableMessageBoxForGifta;
+	public static System.Action<int> mBillingSuccessEvent;
+	public static System.Action mUpdateDailyMissionEvent;
+	public static System.Action m_TutorialButtonEvent;
 
 	// 변수산정
 	public static bool isTestGame = false;
@@ -33,6 +39,9 @@ public class Global
 	public static readonly float persentAngle = 0.8f;
 	public static readonly int defaultZOrder = 3;
 	public static float OutOfAreaLimitY = 20.0f;
+	public static int BossLevel = 0;
+	public static bool isLastBoss = false;
+	public const int MAX_GROUP_MEMBER = 3;		// 파티 인원 (GroupData.Member01~03)
 	#region for test
 	public static Color complateColor = new Color(255/255.0f, 70/255.0f, 70/255.0f);
 	#endregion
@@ -52,13 +61,33 @@ public class Global
 	}
 	
 	
+	// 태그로 찾기
+	public const string TAG_PLAYER = "Player";
+	public const string TAG_SPAWNER = "BossSpawner";
+	public const string NAME_BOSSSPAWNER = "BossSpawner";
+	
+	public static T FindObjectWithTag<T>(string tag, string name = null) where T : Component
+	{
+		GameObject[] objs = GameObject.FindGameObjectsWithTag(tag);
+		foreach (GameObject obj in objs)
+		{
+			if (null != name && obj.name != name)
+				continue;
+			
+			T comp = obj.GetComponent<T>();
+			if (null != comp)
+				return comp;
+		}
+		return null;
+	}
+	
 	public static WorldBound Bound
 	{
 		get
 		{
-			if (UnityEngine.Camera.mainCamera != Singleton<WorldBound>.Instance.MainCamera)
+			if (UnityEngine.Camera.mainCamera != Singleton<WorldBound>.Instance.camera)
 			{
-				Singleton<WorldBound>.Instance.MainCamera = UnityEngine.Camera.mainCamera;
+				Singleton<WorldBound>.Instance.camera = UnityEngine.Camera.mainCamera;
 			}
 			return Singleton<WorldBound>.Instance;
 		}
@@ -162,7 +191,7 @@ public class Global
 	{
 		get
 		{
-			return SpawnStreamEnemyMgr.Instance;
+			return SpawnStreamEnemyMgr.Get;
 		}
 	}
 	
@@ -171,7 +200,7 @@ public class Global
 	{
 		get
 		{
-			return SpawnTutorialEnemyMgr.Instance;
+			return SpawnTutorialEnemyMgr.Get;
 		}
 	}
 
@@ -213,7 +242,7 @@ public class Global
 	{
 		get
 		{
-			return ObleVoRuningTime.IOInstance;
+			return ObleVoRuningTime.Get;
 		}
 	}
 	
@@ -271,7 +300,7 @@ public class Global
 		get
 		{
 			string osID = "20";
-			string MACAddress = AOSSubSystemManager.IOInstance.GetMacAddress();
+			string MACAddress = AOSSubSystemManager.Instance.GetMacAddress();
 			string url = string.Empty;
 			string requestType = "1"; // 게임 인증 : 1
 			string platformCode = "7"; // 게임 코드 : 7
@@ -322,6 +351,35 @@ public class Global
 		}
 	}
 	
+	
+	// 게임 서버 : 주소는 설정(환경 변수 GAME_SERVER_URL)에서 읽는다
+	static string GameServerUrl()
+	{
+		string url = System.Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+		if (string.IsNullOrEmpty(url))
+			url = "http://127.0.0.1:8080/";
+		if (!url.EndsWith("/"))
+			url += "/";
+		return url;
+	}
+	
+	// 인증
+	public static string BaseUrl
+	{
+		get
+		{
+			return GameServerUrl() + "raiders/auth.aspx";
+		}
+	}
+	
+	// 게임
+	public static string HashUrl
+	{
+		get
+		{
+			return GameServerUrl() + "raiders/game.aspx";
+		}
+	}
 	
 	#endregion
 	

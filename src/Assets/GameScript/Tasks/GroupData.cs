@@ -47,13 +47,13 @@ public class GroupData
     //対戦中
     public bool IsBattle()
     {
-        return string.IsNullOrEmpty(Global.lkp.cqr.EnemyName ) == false;
+        return string.IsNullOrEmpty(Global.Group.groupData.EnemyName ) == false;
     }
 
     // 隊長?
     public bool IsCaptain()
     {
-        if( Global.lko.UserID == Member01 )
+        if( Global.Player.UserID == Member01 )
         {
             return true;
         }
@@ -91,7 +91,7 @@ public class GroupData
     // パーティメンバーか
     public bool IsPartyMember( string id )
     {
-        for( int i = 0; i < Global.enu; i++ )
+        for( int i = 0; i < Global.MAX_GROUP_MEMBER; i++ )
         {
             if( GetMemberID( i ) == id )
             {
@@ -112,13 +112,13 @@ public class GroupData
             return null;
         }
 
-        FriendData friendData = Global.lko.GetFriendData( id );
+        FriendData friendData = Global.Player.GetFriendData( id );
 
         if( friendData == null )
         {
-            if( id == Global.lko.UserID )
+            if( id == Global.Player.UserID )
             {
-                return Global.lko.UserName;
+                return Global.Player.UserName;
             }
             else
             {
@@ -133,7 +133,7 @@ public class GroupData
     {
         int count = 0;
 
-        for( int i = 0; i < Global.enu; i++ )
+        for( int i = 0; i < Global.MAX_GROUP_MEMBER; i++ )
         {
             string memberID = GetMemberID( i );
             if( string.IsNullOrEmpty(memberID) == false )
@@ -147,9 +147,9 @@ public class GroupData
 
     public int GetMyIndex()
     {
-        for( int i = 0; i < Global.enu; i++ )
+        for( int i = 0; i < Global.MAX_GROUP_MEMBER; i++ )
         {
-            if( Global.lko.UserID == GetMemberID( i ) )
+            if( Global.Player.UserID == GetMemberID( i ) )
             {
                 return i;
             }
@@ -162,7 +162,7 @@ public class GroupData
     public bool IsMax()
     {
         int count = 0;
-        for( int i = 0; i < Global.enu; ++i )
+        for( int i = 0; i < Global.MAX_GROUP_MEMBER; ++i )
         {
             if( null != GetMemberID(i) )
             {
@@ -173,7 +173,7 @@ public class GroupData
             }
         }
 
-        if( count == Global.enu )
+        if( count == Global.MAX_GROUP_MEMBER )
         {
             return true;
         }
@@ -234,7 +234,7 @@ public class GroupData
     {
         Int64 lastScore = GetMemberScore( 0 );
 
-        for( int i = 1; i < Global.enu; i++ )
+        for( int i = 1; i < Global.MAX_GROUP_MEMBER; i++ )
         {
             if( lastScore != GetMemberScore( i ) )
             {
@@ -251,7 +251,7 @@ public class GroupData
         Int64 topScore = GetMemberScore( 0 );
         int index = 0;
 
-        for( int i = 1; i < Global.enu; i++ )
+        for( int i = 1; i < Global.MAX_GROUP_MEMBER; i++ )
         {
             if( topScore < GetMemberScore( i ) )
             {
@@ -279,7 +279,7 @@ public class GroupData
 	
     public void SetGroupInfo(RES_GROUP_INFO res_group_info)
     {
-        Global.lko.GroupID  = res_group_info.GroupID;
+        Global.Player.GroupID  = res_group_info.GroupID;
         GroupID				= res_group_info.GroupID;
         Name				= res_group_info.Name;
         Comment				= res_group_info.Comment;
@@ -319,25 +319,25 @@ public class GroupData
     
     public static void SetLockGhost( bool isLock )
     {
-        MainShipInfo bangoChan1 = Global.lko.Inventory.FindMainShipByType( MAIN_PLANE_TYPE.Ghost1 );
+        MainShipInfo bangoChan1 = Global.Player.Inventory.FindMainShipByType( MAIN_PLANE_TYPE.Ghost1 );
         if( bangoChan1 != null )
         {
             bangoChan1.IsLocked = isLock;
-            MainShipInfo bangoChan2 = Global.lko.Inventory.FindMainShipByType( MAIN_PLANE_TYPE.Ghost2 );
+            MainShipInfo bangoChan2 = Global.Player.Inventory.FindMainShipByType( MAIN_PLANE_TYPE.Ghost2 );
             
             if( bangoChan2 != null )
             {
                 bangoChan2.IsLocked = ! bangoChan2.IsBuy;
             }
             
-            bangoChan1 = Global.lko.Inventory.FindMainShipByType( MAIN_PLANE_TYPE.Ghost3 );
+            bangoChan1 = Global.Player.Inventory.FindMainShipByType( MAIN_PLANE_TYPE.Ghost3 );
             
             if( bangoChan1 != null )
             {
                 bangoChan1.IsLocked = ! bangoChan1.IsBuy;
             }
             
-		   bangoChan1 = Global.lko.Inventory.FindMainShipByType( MAIN_PLANE_TYPE.Ghost4 );		
+		   bangoChan1 = Global.Player.Inventory.FindMainShipByType( MAIN_PLANE_TYPE.Ghost4 );		
 
             if( bangoChan1 != null )
             {			

@@ -106,17 +106,17 @@ public class Weapon : MonoBehaviour
         _mainShip = null;
         if (Application.loadedLevelName == "MainGameScene")
         {
-            _mainShip = Global.ushGame.GameInfo.CurrentMainShip;
+            _mainShip = Global.Player.GameInfo.CurrentMainShip;
             m_FireType = weaponFireType();
 
             m_AllClearHandler = Global.Util.GetChild_AtMainGame("IngameAllClearPanel").GetComponent<AllClearHandler>();
 
-            Global.ushGame.GameInfo.EventBossAppeared += new System.Action<int>(OnBossAppeared);
-            Global.ushGame.GameInfo.EventBossDisappeared += new System.Action(OnBossDisappeared);
+            Global.Player.GameInfo.EventBossAppeared += new System.Action<int>(OnBossAppeared);
+            Global.Player.GameInfo.EventBossDisappeared += new System.Action(OnBossDisappeared);
         }
         else if(Application.loadedLevelName == "RenewalLobbyScene")
         {
-            _mainShip = Global.ushGame.CurMainShipForNewLobbyScene;
+            _mainShip = Global.Player.mainShipInfo;
 
 			// avoid null reference error.
 			if( _mainShip != null )
@@ -124,7 +124,7 @@ public class Weapon : MonoBehaviour
         }
         else if(Application.loadedLevelName == "TutorialGameScene")
         {
-            _mainShip = Global.ushGame.GameInfo.CurrentMainShip;
+            _mainShip = Global.Player.GameInfo.CurrentMainShip;
         }
 
         if(_mainShip == null || CurrentWeaponInfo == null)
@@ -149,8 +149,8 @@ public class Weapon : MonoBehaviour
 
 	public void DeleteDelegate()
 	{
-		Global.ushGame.GameInfo.EventBossAppeared -= new System.Action<int>(OnBossAppeared);
-    	Global.ushGame.GameInfo.EventBossDisappeared -= new System.Action(OnBossDisappeared);
+		Global.Player.GameInfo.EventBossAppeared -= new System.Action<int>(OnBossAppeared);
+    	Global.Player.GameInfo.EventBossDisappeared -= new System.Action(OnBossDisappeared);
 	}
 	
     void OnBossAppeared(int bossID)
@@ -186,14 +186,14 @@ public class Weapon : MonoBehaviour
     void CreateLaserBullet()
     {
         if(m_AttackType != WEAPON_ATTACK_TYPE.Super)
-            MainShot = Global.Inst.m_Resource.weaponNLaser;
+            MainShot = Global.PrefabMgr.preloader.weaponNLaser;
         else
-            MainShot = Global.Inst.m_Resource.weaponSLaser;
+            MainShot = Global.PrefabMgr.preloader.weaponSLaser;
 
         if (MainShot == null)
             Debug.Log("Laser MainBullet is Null");
 
-        m_LaserBullet = Global.Inst.EnemySpawn(MainShot.transform);
+        m_LaserBullet = Global.PrefabMgr.EnemySpawn(MainShot.transform);
 
 		if(m_LaserBullet != null)
 		{
@@ -262,8 +262,8 @@ public class Weapon : MonoBehaviour
 			return;
 		}
 	
-		if(Global.ushGame.GameInfo != null)
-			if(Global.ushGame.GameInfo.shown_boss_intro)
+		if(Global.Player.GameInfo != null)
+			if(Global.Player.GameInfo.shown_boss_intro)
 			{
 				EnableLaserBullet(false);
 				return;
@@ -301,7 +301,7 @@ public class Weapon : MonoBehaviour
                 {
                     if (damageInfo.health <= 0)
                     {
-                        if(0.0f >= Global.ushGame.GameInfo.CurrentMainShip.CurrentPlaneData.GhostModeTime)
+                        if(0.0f >= Global.Player.GameInfo.CurrentMainShip.CurrentPlaneData.GhostModeTime)
     				    {
                             Debug.Log(m_WeaponState + ", WeaponState -> <DEAD>");
                             m_WeaponState = WEAPON_STATE.TOUCH_WAIT;
@@ -372,18 +372,18 @@ public class Weapon : MonoBehaviour
                 bulletDamage = CurrentWeaponInfo.BulletDamage - (int)(CurrentWeaponInfo.BulletDamage * _DamageDecreaseRate * 0.01f);
 
 
-            if (Global.ushGame.GameInfo != null)
+            if (Global.Player.GameInfo != null)
             {
-                if (Global.ushGame.GameInfo.InGamePartsInfo != null)
+                if (Global.Player.GameInfo.InGamePartsInfo != null)
                 {
                     if (m_AttackType == WEAPON_ATTACK_TYPE.Super)
                     {
-                        float super_val = Global.ushGame.GameInfo.InGamePartsInfo.SuperShotDamage * 0.01f;
+                        float super_val = Global.Player.GameInfo.InGamePartsInfo.SuperShotDamage * 0.01f;
                         bulletDamage = bulletDamage + (int)(bulletDamage * super_val);
                     }
                     else
                     {
-                        float ms_val = Global.ushGame.GameInfo.InGamePartsInfo.MainShotDamage * 0.01f;
+                        float ms_val = Global.Player.GameInfo.InGamePartsInfo.MainShotDamage * 0.01f;
                         bulletDamage = bulletDamage + (int)(bulletDamage * ms_val);
                     }
                 }
@@ -393,11 +393,11 @@ public class Weapon : MonoBehaviour
 
             float bombChargePoint = CurrentWeaponInfo.BombChargeMain;
 
-            if (Global.ushGame.GameInfo != null)
+            if (Global.Player.GameInfo != null)
             {
-                if (Global.ushGame.GameInfo.InGamePartsInfo != null)
+                if (Global.Player.GameInfo.InGamePartsInfo != null)
                 {
-                    bombChargePoint = bombChargePoint + (bombChargePoint * (Global.ushGame.GameInfo.InGamePartsInfo.MainShotBPChargeRate * 0.01f));
+                    bombChargePoint = bombChargePoint + (bombChargePoint * (Global.Player.GameInfo.InGamePartsInfo.MainShotBPChargeRate * 0.01f));
                 }
             }
 
@@ -429,7 +429,7 @@ public class Weapon : MonoBehaviour
                     try
                     {
                         GameObject particle = null;
-                        particle = Global.Inst.ParticleSpawn(MainShotParticle.transform);
+                        particle = Global.PrefabMgr.ParticleSpawn(MainShotParticle.transform);
                         if (null != particle)
                         {
                             particle.transform.parent = transform.parent;
@@ -447,7 +447,7 @@ public class Weapon : MonoBehaviour
         }
     }
 
-    GameObject MainShotParticle { get { return Global.Inst.m_Resource.weaponShotParticle; } }
+    GameObject MainShotParticle { get { return Global.PrefabMgr.preloader.weaponShotParticle; } }
 
     void OnDestroy()
     {
@@ -455,7 +455,7 @@ public class Weapon : MonoBehaviour
         {
             if (null != go)
             {
-                Global.Inst.Despawn(go);
+                Global.PrefabMgr.Despawn(go);
             }
         }
 
@@ -473,7 +473,7 @@ public class Weapon : MonoBehaviour
 
         if (m_AttackType == WEAPON_ATTACK_TYPE.Super)
         {
-            instance = Global.Inst.Spawn(Global.Inst.m_Resource.superbulletparticle.transform);
+            instance = Global.PrefabMgr.Spawn(Global.PrefabMgr.preloader.superbulletparticle.transform);
             tk2dSprite bulletGraphic = instance.GetComponentInChildren<tk2dSprite>();
             if (bulletGraphic)
             {
@@ -485,7 +485,7 @@ public class Weapon : MonoBehaviour
         }
         else
         {
-            instance = Global.Inst.Spawn(Global.Inst.m_Resource.weaponShot.transform);
+            instance = Global.PrefabMgr.Spawn(Global.PrefabMgr.preloader.weaponShot.transform);
             ChangeTexture(instance);
         }
 
@@ -530,9 +530,9 @@ public class Weapon : MonoBehaviour
                 }
                 else
                 {
-                    if (Global.Inst.m_Resource.riskShotSound != null)
+                    if (Global.PrefabMgr.preloader.riskShotSound != null)
                     {
-                        GameObject sound = QSoundMgr.Instance.Play(Global.Inst.m_Resource.riskShotSound, false);
+                        GameObject sound = QSoundMgr.Instance.Play(Global.PrefabMgr.preloader.riskShotSound, false);
                     }
                 }
             }
@@ -554,9 +554,9 @@ public class Weapon : MonoBehaviour
                 }
                 else
                 {
-                    if (Global.Inst.m_Resource.superShotSound != null)
+                    if (Global.PrefabMgr.preloader.superShotSound != null)
                     {
-                        GameObject sound = QSoundMgr.Instance.Play(Global.Inst.m_Resource.superShotSound, false);
+                        GameObject sound = QSoundMgr.Instance.Play(Global.PrefabMgr.preloader.superShotSound, false);
                     }
                 }
             }

@@ -52,14 +52,14 @@ public class BusterBullet : BulletBase
 
 			if(pos.z < ZLimitPoint)
 			{
-				Global.SpawnMgr.EnemyDespawn(gameObject);
+				Global.PrefabMgr.EnemyDespawn(gameObject);
 			}
 		}
 		else
 		{
 			if(pos.z > ZLimitPoint)
 			{
-				Global.SpawnMgr.EnemyDespawn(gameObject);
+				Global.PrefabMgr.EnemyDespawn(gameObject);
 			}
 		}
 	}
@@ -84,7 +84,7 @@ public class BusterBullet : BulletBase
 	{
 		if(null != ExplosionObject)
 		{
-			GameObject newObj = Global.SpawnMgr.EnemySpawn(ExplosionObject.transform);
+			GameObject newObj = Global.PrefabMgr.EnemySpawn(ExplosionObject.transform);
 			newObj.transform.position = transform.position;
 			
 			SplashDamageOnce sdo = newObj.GetComponent<SplashDamageOnce>();
@@ -96,6 +96,6 @@ public class BusterBullet : BulletBase
 			}
 		}
 		
-		Global.SpawnMgr.EnemyDespawn(gameObject);
+		Global.PrefabMgr.EnemyDespawn(gameObject);
 	}
 }

@@ -8,5 +8,8 @@ public enum KAKAO_SEND_MESSAGE
     StarRequest,
     LegionInvite,
     PartyInvite,
+    PARTY_INVITE = PartyInvite,
     WakeUp,
+    PARTY_QUIT_OTHER,
+    PARTY_QUIT_DATA,
 }

@@ -2,8 +2,11 @@ using UnityEngine;
 
 public enum MOVE_TYPE
 {
+	None,
     Straight,
+	BeeLine = Straight,
 	Curve,
+	Bezier = Curve,
 	Follow,
 	Stop
 }

@@ -1,6 +1,7 @@
 public enum NoticeTarget
 {
     All,
+    ALL = All,
     Android,
     IOS,
 }

@@ -1,7 +1,10 @@
 public enum NoticeType
 {
     Text,
+    DEFAULT = Text,
     Image,
     Event,
     Update,
+    URL,
+    BOTTOM,
 }

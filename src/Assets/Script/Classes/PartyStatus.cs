@@ -7,4 +7,9 @@ public enum PartyStatus
     MemberInviteList,
     CaptainLoby,
     MemberLoby,
+    Recruit,
+    Ready,
+    Invite,
+    Play,
+    Result,
 }

@@ -3,6 +3,7 @@ using UnityEngine;
 public enum STORE_UITYPE
 {
     StoreItem,
+    FUNC_SHOP = StoreItem,
     CoreBuy,
     StarBuy,
     CrystalBuy,

@@ -2,12 +2,12 @@ using UnityEngine;
 
 public enum SUBJECT_TYPE
 {
-	Subject0,
-	Subject1,
-	Subject2,
-	Subject3,
-	Subject4,
-	Subject5,
-	Subject6,
-	Subject7,
+	SUBJECT_NONE,
+	SUBJECT_SCORE_LIMIT,
+	SUBJECT_TYPE_WIN_PVP,
+	SUBJECT_TYPE_USE_ABILITY,
+	SUBJECT_TYPE_USE_ITEM,
+	SUBJECT_TYPE_KILL_ENEMY_COUNT,
+	SUBJECT_TYPE_COIN_ACQUIRE,
+	SUBJECT_TYPE_BOSS_KILL,
 }

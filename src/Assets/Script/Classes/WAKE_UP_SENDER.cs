@@ -1,6 +1,7 @@
 public enum WAKE_UP_SENDER
 {
     None,
+    UNKNOWN = None,
     GoldCubeTicket,
     AllCubeTicket,
     Cubes

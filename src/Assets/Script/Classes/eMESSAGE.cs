@@ -190,6 +190,8 @@ public enum eMessage
     MSG_WAKEUP_REWARDS_LV3_2,
     MSG_WAKEUP_SEND_OK,
     MSG_WAKEUP_SEND_NO,
+    MSG_Confirm,
+    MSG_ConfirmStorePurchase,
 
 
 

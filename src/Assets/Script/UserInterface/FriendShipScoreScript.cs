@@ -27,7 +27,7 @@ public class FriendShipScoreScript : MonoBehaviour {
 	{
 		if( m_PartyFriendShipScore )
 		{
-			m_PartyFriendShipScore.sliderValue = (float)(Global.PacketData.FriendInfo.FriendlyPoint / 100f);	
+			m_PartyFriendShipScore.sliderValue = (float)(Global.Player.FriendInfo.FriendlyPoint / 100f);	
 		}
 	}
 
@@ -45,7 +45,7 @@ public class FriendShipScoreScript : MonoBehaviour {
 			return;
 		}
 
-		string szFormat = string.Format( uiText.Context, Global.PacketData.FriendInfo.FriendlyPoint );
+		string szFormat = string.Format( uiText.Context, Global.Player.FriendInfo.FriendlyPoint );
 		m_PartyFriendShipScoreLabel.text = szFormat;
 	}
 }

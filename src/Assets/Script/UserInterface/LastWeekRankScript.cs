@@ -67,7 +67,7 @@ public class LastWeekRankScript : MonoBehaviour {
 					m_helperGrid.Init(m_objLastWeekRankList, m_objLastWeekRankObjectGrid, m_objLastWeekRankItem, OnItemUpdateByLastweek);
 					m_vecPrevPosGridRoot = m_objLastWeekRankList.transform.localPosition;
 					m_helperGrid.Clear();
-					int nMyRank = RankScoreMgr.Instance.GetRankByLastweek(Global.PacketData.UserID);
+					int nMyRank = RankScoreMgr.Instance.GetRankByLastweek(Global.Player.UserID);
 					m_helperGrid.ChangePos( nMyRank, RankScoreMgr.Instance.GetCountByLastweek() );
 				}
 			}

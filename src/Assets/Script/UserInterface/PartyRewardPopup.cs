@@ -141,7 +141,7 @@ public class PartyRewardPopup : MonoBehaviour {
 			if( !string.IsNullOrEmpty(formatLabelGold) && item.CoreReward>0  ) { 
 				UILabel label = this.FindLabelWinCountGold(count);
 				if( null != label ) {
-					label.text = string.Format(formatLabelGold, Global.GameInstance.AddComaString(item.CoreReward));
+					label.text = string.Format(formatLabelGold, Global.Util.AddComaString(item.CoreReward));
 				}
 				if( null != m_crystalSprite ) {
 					m_crystalSprite.alpha = 0;

@@ -13,7 +13,7 @@ public class PopupMessageBoxContinueEvent : MonoBehaviour {
 	
 	void OnClick() {
 		if( m_PopupName != null ) {
-			UnityEngine.GameObject popup = Global.GameInstance.GetChild_AtLobby( m_PopupName );
+			UnityEngine.GameObject popup = Global.Util.GetChild_AtLobby( m_PopupName );
 			if( null != popup ) {
 				NGUITools.SetActive( popup, true );
 			}

@@ -36,12 +36,12 @@ public class PopupPartyInviteItem : MonoBehaviour
 			m_FriendImg.material = null;
 			m_FriendImg.mainTexture = m_NoneImageTexture as Texture;
 		} else {
-			UnityEngine.GameObject objectName = Global.GameInstance.GetChild(gameObject,"Label_String");
+			UnityEngine.GameObject objectName = Global.Util.GetChild(gameObject,"Label_String");
 			if( objectName != null ) {
 				m_FriendNameObj = objectName.GetComponent<UILabel>();
 			}
 			
-			UnityEngine.GameObject objectInvite = Global.GameInstance.GetChild(gameObject,"Label_Invite");
+			UnityEngine.GameObject objectInvite = Global.Util.GetChild(gameObject,"Label_Invite");
 			if( objectInvite != null ) {
 				m_InviteObj = objectInvite.GetComponent<UILabel>();
 			}
@@ -53,13 +53,13 @@ public class PopupPartyInviteItem : MonoBehaviour
 				}
 			}
 		
-			UnityEngine.GameObject objectPartyName = Global.GameInstance.GetChild(gameObject,"Label_PartyName");
+			UnityEngine.GameObject objectPartyName = Global.Util.GetChild(gameObject,"Label_PartyName");
 			if( objectPartyName != null ) {
 				m_PartyNameObj = objectPartyName.GetComponent<UILabel>();
 			}
 
 			m_FriendImg = GetComponentInChildren<UITexture>();
-			m_InviteButtonObj = Global.GameInstance.GetChild(gameObject,"Button_Invite");
+			m_InviteButtonObj = Global.Util.GetChild(gameObject,"Button_Invite");
 	
 			if( null != m_InviteButtonObj ) {
 				m_inviteSprite = m_InviteButtonObj.GetComponentInChildren<UISprite>();
@@ -164,7 +164,7 @@ public class PopupPartyInviteItem : MonoBehaviour
 			// 현재 그룹원이 아니여야한다, 시간이 완료되면 된다.
 
 			// 버튼 활성화 상태 보정.
-		m_Button.isEnabled = ( false == Global.NetClient.cnc_packet_data.IsPartyMember( m_Data.userID  ) && m_Data.mHillValueDelayTime < System.DateTime.Now );
+		m_Button.isEnabled = ( false == Global.Group.groupData.IsPartyMember( m_Data.userID  ) && m_Data.mHillValueDelayTime < System.DateTime.Now );
 		bool isDisableOrg = !m_Button.isEnabled;
 
 		if( null != m_ScoreData )

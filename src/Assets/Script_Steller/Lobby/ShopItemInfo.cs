@@ -38,7 +38,7 @@ public class ShopItemInfo : MonoBehaviour
         BUY_TYPE eBuyType;
 
         //할인 정보 찾기
-        Inventory inven = Global.PlayerInfo.Inventory;
+        Inventory inven = Global.Player.Inventory;
         SaleInfo sale_info = null;
         if (buy_type == STORE_UITYPE.CrystalBuy)
             sale_info = inven.Find_Sale_Info(Inventory.SALE_CATEGORY.CRYSTAL, item_index);
@@ -73,39 +73,39 @@ public class ShopItemInfo : MonoBehaviour
                 return;
             }
 
-            iCount = storeData.Count;
+            iCount = storeData.m_TotalCount;
 
             if (sale_info != null)
             {
-                iCount = storeData.sale_price[sale_info.index];
-                iOrginCount = storeData.Count;
+                iCount = storeData.m_SaleTotalCount[sale_info.index];
+                iOrginCount = storeData.m_TotalCount;
             }
 
-            fPrice = storeData.Price;
-            eBuyType = storeData.Buy_type;
+            fPrice = storeData.m_Price;
+            eBuyType = storeData.m_PriceType;
         }
 
-        GameObject m_Count = Global.Ins.GetChild(this.gameObject, "CountLabel");
+        GameObject m_Count = Global.Util.GetChild(this.gameObject, "CountLabel");
         if (null != m_Count)
         {
             UILabel lb = m_Count.GetComponent<UILabel>();
             if (null != lb)
             {
-                lb.text = Global.Ins.AddComaString(iCount);
+                lb.text = Global.Util.AddComaString(iCount);
             }
         }
 
-        GameObject m_Price = Global.Ins.GetChild(this.gameObject, "PriceLabel");
+        GameObject m_Price = Global.Util.GetChild(this.gameObject, "PriceLabel");
         if (null != m_Price)
         {
             UILabel lb = m_Price.GetComponent<UILabel>();
             if (null != lb)
             {
-                lb.text = Global.Ins.AddComaString(fPrice);
+                lb.text = Global.Util.AddComaString(fPrice);
             }
         }
 
-        GameObject m_PriceSprite = Global.Ins.GetChild(this.gameObject, "PriceSprite");
+        GameObject m_PriceSprite = Global.Util.GetChild(this.gameObject, "PriceSprite");
         if (null != m_PriceSprite)
         {
             UISlicedSprite lb = m_PriceSprite.GetComponent<UISlicedSprite>();
@@ -130,7 +130,7 @@ public class ShopItemInfo : MonoBehaviour
             }
         }
 
-        GameObject m_Item = Global.Ins.GetChild(this.gameObject, "ItemsSprite");
+        GameObject m_Item = Global.Util.GetChild(this.gameObject, "ItemsSprite");
         if (null != m_Item)
         {
             UISlicedSprite lb = m_Item.GetComponent<UISlicedSprite>();
@@ -155,10 +155,10 @@ public class ShopItemInfo : MonoBehaviour
             }
         }
 
-        GameObject m_OriginCount = Global.Ins.GetChild(this.gameObject, "OrginCount");
-        GameObject m_SaleRateLabel = Global.Ins.GetChild(this.gameObject, "SaleRateLabel");
-        GameObject m_CancelLine = Global.Ins.GetChild(this.gameObject, "CancelLine");
-        GameObject m_Marking = Global.Ins.GetChild(this.gameObject, "SaleRate");
+        GameObject m_OriginCount = Global.Util.GetChild(this.gameObject, "OrginCount");
+        GameObject m_SaleRateLabel = Global.Util.GetChild(this.gameObject, "SaleRateLabel");
+        GameObject m_CancelLine = Global.Util.GetChild(this.gameObject, "CancelLine");
+        GameObject m_Marking = Global.Util.GetChild(this.gameObject, "SaleRate");
 
         if (sale_info != null)
         {

@@ -51,7 +51,7 @@ public class ShopTopMenu : MonoBehaviour
             QDataUIText uiText = GaldeVioDataMgr.Get.FindUIText(caption);
             if (null != uiText)
             {
-                GameObject obj = Global.Ins.GetChild(this.gameObject, "title");
+                GameObject obj = Global.Util.GetChild(this.gameObject, "title");
                 if (null != obj)
                 {
                     UILabel texBox = obj.GetComponent<UILabel>();

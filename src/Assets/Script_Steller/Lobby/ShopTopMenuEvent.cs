@@ -29,7 +29,7 @@ public class ShopTopMenuEvent : MonoBehaviour
             {
                 if (uiCheckbox.isChecked)
                 {
-                    enable_sale_mark(Global.PlayerInfo.Inventory.IsEnableSale(rec_page.shop_kind), rec_page.shop_kind);
+                    enable_sale_mark(Global.Player.Inventory.IsEnableSale(rec_page.shop_kind), rec_page.shop_kind);
                 }
             }
         }
@@ -48,7 +48,7 @@ public class ShopTopMenuEvent : MonoBehaviour
                 UILabel lb = m_Rate.GetComponent<UILabel>();
                 if (null != lb)
                 {
-                    lb.text = Global.PlayerInfo.Inventory.SaleRate(eKind).ToString();
+                    lb.text = Global.Player.Inventory.SaleRate(eKind).ToString();
                 }
             }
         }

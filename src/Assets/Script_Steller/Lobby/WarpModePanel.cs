@@ -6,7 +6,7 @@ public class WarpModePanel : MonoBehaviour
     //라벨에 텍스트 넣기
     void SetLabelText(string labelName, string labelText)
     {
-        GameObject m_Name = Global.Ins.GetChild(this.gameObject, labelName);
+        GameObject m_Name = Global.Util.GetChild(this.gameObject, labelName);
         if(m_Name != (GameObject)null)
         {
             UILabel uiLabel = m_Name.GetComponent<UILabel>();
@@ -31,20 +31,20 @@ public class WarpModePanel : MonoBehaviour
             int iStage = 0;
             
             // 최고기록을 넘으면 다음 보스 스테이지 출력
-            QDataBossApper bossAppearData = Global.GameData.FindBossAppearData(Global.PlayerInfo.BestScore.BossScore.GetSafty());
+            QDataBossApper bossAppearData = Global.GameData.FindBossAppearData(Global.Player.m_BestWarpInfo.BossScore.GetSafty());
             if( bossAppearData != (QDataBossApper)null )
             {
                 int iAreaOffset = 0;
                 if (SetupDataInfo.Ins.m_eState != SystemSetupInfo.eResourceState.ResourceState_zero)
                 {
-                    iAreaOffset = (Global.PlayerInfo.BestScore.AreaScore.GetSafty() - 1) * 20;
+                    iAreaOffset = (Global.Player.m_BestWarpInfo.AreaScore.GetSafty() - 1) * 20;
                 }
                 iStage = iAreaOffset + bossAppearData.Stage;
             }
 
             string stageName = string.Format(orgStageDesc.Context, iStage.ToString());
             SetLabelText("Label_Stage", stageName);
-            SetLabelText("Label_Point", Global.PlayerInfo.BestScore.ScoreInfo.GetSafty().ToString("#,##0"));
+            SetLabelText("Label_Point", Global.Player.m_BestWarpInfo.ScoreInfo.GetSafty().ToString("#,##0"));
         }
     }
 }

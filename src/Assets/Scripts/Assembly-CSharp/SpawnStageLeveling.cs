@@ -21,7 +21,7 @@ public class SpawnStageLeveling
         int maxindex = 20;
 
         int stageLevel = 0;
-        QDataBossApper d = Global.lkt.FindBossAppearData(index);
+        QDataBossApper d = Global.GameData.FindBossAppearData(index);
 
         QDataStageLeveling stageLeveling = GaldeVioDataMgr.Get.FindStageLeveling(originStageLevel);
 
@@ -60,7 +60,7 @@ public class SpawnStageLeveling
         int maxindex = 20;
 
         int stageLevel = 0;
-        QDataBossApper d = Global.lkt.FindBossAppearData(index);
+        QDataBossApper d = Global.GameData.FindBossAppearData(index);
 
         if (d != null)
         {
@@ -111,7 +111,7 @@ public class SpawnStageLeveling
 
     public int GetStageforWarpData(int bossindex, int stagelevel)
     {
-        QDataBossApper d = Global.lkt.FindBossAppearData(bossindex);
+        QDataBossApper d = Global.GameData.FindBossAppearData(bossindex);
         QDataStageLeveling stageLeveling = GaldeVioDataMgr.Get.FindStageLeveling(stagelevel);
         if (d != null)
         {
@@ -180,7 +180,7 @@ public class SpawnStageLeveling
         switch (modeLevelType)
         {
             case MODE_LEVEL_TYPE.HELL:
-                return GaldeVioDataMgr.Get.FindStageLeveling(Global.lko.HellModeCurrentLevel);
+                return GaldeVioDataMgr.Get.FindStageLeveling(Global.Player.HellModeCurrentLevel);
         }
 
         return GaldeVioDataMgr.Get.FindStageLeveling(allClearStageIndex);
@@ -248,11 +248,11 @@ public class SpawnStageLeveling
         newdata.ShotSpeed = data.ShotSpeed + currentStageLeveling.EnemyShotSpeed_Add + (data.ShotSpeed * currentStageLeveling.EnemyShotSpeed_Rate * 0.01f);
 
         //적 무기 스피드 파츠에 영향을 받을경우
-        if (Global.lko.GameInfo != null)
+        if (Global.Player.GameInfo != null)
         {
-            if (Global.lko.GameInfo.InGamePartsInfo != null)
+            if (Global.Player.GameInfo.InGamePartsInfo != null)
             {
-                newdata.ShotSpeed = newdata.ShotSpeed - (newdata.ShotSpeed * (Global.lko.GameInfo.InGamePartsInfo.EnemyBulletSpeed * 0.01f));
+                newdata.ShotSpeed = newdata.ShotSpeed - (newdata.ShotSpeed * (Global.Player.GameInfo.InGamePartsInfo.EnemyBulletSpeed * 0.01f));
             }
         }
         return newdata;

@@ -44,7 +44,7 @@ public class BossMoveGatlingShotSkill : MonoBehaviour {
 		tParts = new BossSkillManager.sBossPartsInfo[parentObjList.Count];
 		damageInfo = this.parentObj.GetComponent<DamageInfo>();
 		
-		boundPossible = Global.Stage.GetBound();
+		boundPossible = Global.Bound.GetBound();
 		boundPossible.max = new Vector3(boundPossible.max.x - 40f,boundPossible.max.y,boundPossible.max.z);
 		boundPossible.min = new Vector3(boundPossible.min.x + 40f,boundPossible.min.y,boundPossible.min.z);
 		originPosX = new float[parentObjList.Count];
@@ -182,7 +182,7 @@ public class BossMoveGatlingShotSkill : MonoBehaviour {
 				if(null != prefabParticle)
 				{
 					GameObject particle;
-					particle = Global.Spawn.Spawn( prefabParticle.transform );
+					particle = Global.PrefabMgr.Spawn( prefabParticle.transform );
 					particle.transform.position = new Vector3(tParts[i].bObject.transform.position.x, 100, tParts[i].bObject.transform.position.z);	
 					particle.transform.parent = tParts[i].bObject.transform;
 					
@@ -203,7 +203,7 @@ public class BossMoveGatlingShotSkill : MonoBehaviour {
 		{
 			if(null != spawnParticle[i])
 			{
-				Global.Spawn.Despawn(spawnParticle[i]);
+				Global.PrefabMgr.Despawn(spawnParticle[i]);
 				
 				spawnParticle[i] = null;
 			}
@@ -220,12 +220,12 @@ public class BossMoveGatlingShotSkill : MonoBehaviour {
 		{
 			if(tParts[i].bObject.active && false == tParts[i].isBreaked)
 			{
-				MissileBullet bullet = Global.Spawn.EnemySpawn(prefabBullet.transform).GetComponent<MissileBullet>();
+				MissileBullet bullet = Global.PrefabMgr.EnemySpawn(prefabBullet.transform).GetComponent<MissileBullet>();
 				bullet.lfSpeed = tData.BulletSpeed;
 				bullet.vReverse = new Vector3(0, 0, -1);
 				int shotPos = i + tData.ShotPoint;
 				string strShotPos = "ShotPos" + shotPos.ToString();
-				GameObject shotObject = Global.obj.GetChild(tParts[i].bObject,strShotPos);
+				GameObject shotObject = Global.Util.GetChild(tParts[i].bObject,strShotPos);
 				bullet.transform.position = new Vector3(shotObject.transform.position.x, 0, shotObject.transform.position.z);
 
 				DamageInfo _damageInfo = bullet.GetComponent<DamageInfo>();
@@ -299,7 +299,7 @@ public class BossMoveGatlingShotSkill : MonoBehaviour {
 	{
 		if(false == tParts[0].isBreaked)
 		{		
-			if(true == Global.obj.OutOfBound(boundPossible,tParts[0].bObject.transform.position))
+			if(true == Global.Util.OutOfBound(boundPossible,tParts[0].bObject.transform.position))
 			{
 				tParts[0].bObject.transform.position = new Vector3(tParts[0].bObject.transform.position.x + 5.0f,0,
 														   tParts[0].bObject.transform.position.z);
@@ -309,7 +309,7 @@ public class BossMoveGatlingShotSkill : MonoBehaviour {
 		}
 		if(false == tParts[1].isBreaked)
 		{	
-			if(true == Global.obj.OutOfBound(boundPossible,tParts[1].bObject.transform.position))
+			if(true == Global.Util.OutOfBound(boundPossible,tParts[1].bObject.transform.position))
 			{
 
 				tParts[1].bObject.transform.position = new Vector3(tParts[1].bObject.transform.position.x - 5.0f,0,

@@ -44,11 +44,11 @@ public class BossMultiCrescendoShotSkill : MonoBehaviour {
 		{
 			int iAngle = UnityEngine.Random.Range(1,10);		
 			
-			GameObject subBullet = Global.Spawn.EnemySpawn(prefabCrescendoBullet.transform);
+			GameObject subBullet = Global.PrefabMgr.EnemySpawn(prefabCrescendoBullet.transform);
 			
 			int _shotPoints = UnityEngine.Random.Range(0,3) * 2 + shotPoint;
 			string strShotPos = "ShotPos" + _shotPoints.ToString();
-			GameObject shotObj = Global.obj.GetChild(parentObj,strShotPos);
+			GameObject shotObj = Global.Util.GetChild(parentObj,strShotPos);
 			if(null != shotObj)
 			{
 				shotObj.transform.position = new Vector3(shotObj.transform.position.x, 0 , shotObj.transform.position.z);

@@ -33,10 +33,10 @@ public class BossMultiwayshotSkill : MonoBehaviour {
 	
 	private void PrepareShot()
 	{
-		GameObject nowShot = Global.obj.GetChild(parentObj,"ShotPos" + tData.ShotPoint.ToString());
+		GameObject nowShot = Global.Util.GetChild(parentObj,"ShotPos" + tData.ShotPoint.ToString());
 		if(null != nowShot)
 		{
-			GameObject eft = Global.Spawn.Spawn(prefabParticle.transform);
+			GameObject eft = Global.PrefabMgr.Spawn(prefabParticle.transform);
 			if(null != eft)
 			{
 				eft.transform.position = new Vector3(nowShot.transform.position.x,0,nowShot.transform.position.z);
@@ -52,10 +52,10 @@ public class BossMultiwayshotSkill : MonoBehaviour {
 		float nowAngle = (-0.3f + fireCount % 3 * 0.3f);
 		for(int i = 0; i < tData.PointCount ; i ++)
 		{
-			GameObject nowShot = Global.obj.GetChild(parentObj,"ShotPos" + (tData.ShotPoint + i).ToString());
+			GameObject nowShot = Global.Util.GetChild(parentObj,"ShotPos" + (tData.ShotPoint + i).ToString());
 			if(null != nowShot)
 			{
-				GameObject pos = Global.Spawn.Spawn(prefabBulletZero.transform);
+				GameObject pos = Global.PrefabMgr.Spawn(prefabBulletZero.transform);
 				if(null != pos)
 				{
 					pos.transform.position = nowShot.transform.position;
@@ -63,7 +63,7 @@ public class BossMultiwayshotSkill : MonoBehaviour {
 					refs.Add(pos);
 				}
 				
-				GameObject subobj = Global.Spawn.EnemySpawn(prefabBullet.transform);
+				GameObject subobj = Global.PrefabMgr.EnemySpawn(prefabBullet.transform);
 				
 				if(null != subobj)
 				{
@@ -114,7 +114,7 @@ public class BossMultiwayshotSkill : MonoBehaviour {
 		{
 			if(null != obj)
 			{
-				Global.Spawn.Despawn(obj);
+				Global.PrefabMgr.Despawn(obj);
 			}
 		}
 	}

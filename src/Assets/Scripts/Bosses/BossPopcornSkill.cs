@@ -31,7 +31,7 @@ public class BossPopcornSkill : MonoBehaviour
 		}
 		for(int i = 1; i < 5; i ++)
 		{
-			phantom[i - 1] = Global.obj.GetChild(parentObj, "Object0" + i.ToString());
+			phantom[i - 1] = Global.Util.GetChild(parentObj, "Object0" + i.ToString());
 		}
 		
 		GameObject act = QSoundMgr.Get.Play("Sound/Sound/PopconShot_Obj", false);
@@ -54,10 +54,10 @@ public class BossPopcornSkill : MonoBehaviour
 			{	
 				if(false == bsm.GetPartsInfo(i).isBreaked )
 				{
-					GameObject nowShot = Global.obj.GetChild(phantom[i], "ShotPos" );
+					GameObject nowShot = Global.Util.GetChild(phantom[i], "ShotPos" );
 					if(null != nowShot)
 					{
-						GameObject subobj = Global.Spawn.EnemySpawn(prefabPopcorn_02.transform);
+						GameObject subobj = Global.PrefabMgr.EnemySpawn(prefabPopcorn_02.transform);
 						if(null != subobj)
 						{
 							
@@ -81,10 +81,10 @@ public class BossPopcornSkill : MonoBehaviour
 		
 		for(int j = 1; j < 5; j ++)
 		{
-			GameObject nowShot = Global.obj.GetChild(parentObj,"ShotPos" + j.ToString());
+			GameObject nowShot = Global.Util.GetChild(parentObj,"ShotPos" + j.ToString());
 			if(null != nowShot)
 			{
-				GameObject subobj = Global.Spawn.EnemySpawn( prefabPopcorn_04.transform);
+				GameObject subobj = Global.PrefabMgr.EnemySpawn( prefabPopcorn_04.transform);
 				if(null != subobj)
 				{
                     subobj.transform.position = new Vector3(nowShot.transform.position.x, 0, nowShot.transform.position.z);

@@ -45,7 +45,7 @@ public class BossRearMultipleShotSkill : MonoBehaviour {
 			startRotation = false;
 		}
 		
-		gatling = Global.obj.GetChild(parentObj,"Gatling");
+		gatling = Global.Util.GetChild(parentObj,"Gatling");
 		
 		startFire = false;
 		
@@ -111,10 +111,10 @@ public class BossRearMultipleShotSkill : MonoBehaviour {
 		}
 		
 		string strShotPos = "ShotPos" + tData.ShotPoint.ToString();
-		GameObject shotObj = Global.obj.GetChild(parentObj, strShotPos);
+		GameObject shotObj = Global.Util.GetChild(parentObj, strShotPos);
 		if(null != shotObj)
 		{
-			GameObject subBullet = Global.Spawn.EnemySpawn(prefabBullet01.transform);
+			GameObject subBullet = Global.PrefabMgr.EnemySpawn(prefabBullet01.transform);
 			if(null != subBullet)
 			{
 				subBullet.transform.position = shotObj.transform.position;

@@ -29,10 +29,10 @@ public class BossReflectShotSkill : MonoBehaviour {
 		
 		for(int i = 0 ; i < tData.PointCount ; i ++)
 		{
-			GameObject subBullet = Global.Spawn.EnemySpawn(prefabReflectBullet.transform);
+			GameObject subBullet = Global.PrefabMgr.EnemySpawn(prefabReflectBullet.transform);
 			
 			string strShotPos = "ShotPos" + (tData.ShotPoint + i).ToString();
-			GameObject shotObj = Global.obj.GetChild(parentObj, strShotPos);
+			GameObject shotObj = Global.Util.GetChild(parentObj, strShotPos);
 			if(null != shotObj)
 			{
 				subBullet.transform.position = shotObj.transform.position;

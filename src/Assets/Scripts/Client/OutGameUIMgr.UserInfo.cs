@@ -99,8 +99,8 @@ public class UserDetailInfoScript : MonoBehaviour {
         m_currentInfo = userScoreInfo;
 
         m_nameLabel.text = userScoreInfo.PlayerFriendInfo.nickName;
-        m_highscore_thisweek_LabelValue.text = Global.mInstance.AddComaString(userScoreInfo.highScoreInfo.RecentScore);
-        m_highscore_LabelValue.text = Global.mInstance.AddComaString(userScoreInfo.highScoreInfo.HighScore);
+        m_highscore_thisweek_LabelValue.text = Global.Util.AddComaString(userScoreInfo.highScoreInfo.RecentScore);
+        m_highscore_LabelValue.text = Global.Util.AddComaString(userScoreInfo.highScoreInfo.HighScore);
 
         m_medal_goldcard.text = userScoreInfo.highScoreInfo.GoldCardKing.ToString();
         m_medal_party.text = userScoreInfo.highScoreInfo.GroupKing.ToString();
@@ -195,10 +195,10 @@ public class KakaoImageUtil
 
         if (m_info.IsPlayer())
         {
-            if (Global.mInstance.MyKakaoInfo.isImageDownloadComplete())
-                ChangeKakaoImage(Global.mInstance.MyKakaoInfo.Photo, true);
+            if (Global.Player.isImageDownloadComplete())
+                ChangeKakaoImage(Global.Player.Photo, true);
             else
-                ChangeKakaoImage(Global.mInstance.MyKakaoInfo.Photo, false);
+                ChangeKakaoImage(Global.Player.Photo, false);
         }
         else
         {
@@ -220,8 +220,8 @@ public class KakaoImageUtil
         {
             if (m_info.IsPlayer() == true)
             {
-                if (Global.mInstance.MyKakaoInfo.isImageDownloadComplete()== true)
-                    ChangeKakaoImage(Global.mInstance.MyKakaoInfo.Photo, true);
+                if (Global.Player.isImageDownloadComplete()== true)
+                    ChangeKakaoImage(Global.Player.Photo, true);
             }
             else
             {

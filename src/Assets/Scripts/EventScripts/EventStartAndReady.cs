@@ -141,7 +141,7 @@ public class EventStartAndReady : MonoBehaviour {
         }
 
         // 본기 잠금 체크
-        if (playerhinfo.SelectedMainShip.IsLocked == true)
+        if (playerhinfo.mainShipInfo.IsLocked == true)
         {
             message = GaldeVioDataMgr.Get.FindMessage(42);
             if(null != message)
@@ -152,13 +152,13 @@ public class EventStartAndReady : MonoBehaviour {
         }
 
         REQ_START_V31 data = new REQ_START_V31();
-        data.accesstoken = Global.NetworkData.AccessToken;
+        data.accesstoken = Global.Account.AccessToken;
         data.userid = Global.Player.UserID;
-        data.main = Global.Player.SelectedMainShip.Idx;
+        data.main = Global.Player.mainShipInfo.Idx;
         data.sub = 0;
-        if (null != Global.Player.SelectedSubShip)
+        if (null != Global.Player.subShipInfo)
         {
-            if (Global.Player.SelectedSubShip.IsLocked == true)
+            if (Global.Player.subShipInfo.IsLocked == true)
             {
                 message = GaldeVioDataMgr.Get.FindMessage(42);
                 if (null != message)
@@ -168,7 +168,7 @@ public class EventStartAndReady : MonoBehaviour {
                 return;
             }
 
-            data.sub = Global.Player.SelectedSubShip.Idx;
+            data.sub = Global.Player.subShipInfo.Idx;
         }
 
         ChooseGameModeLevel(data);
@@ -176,7 +176,7 @@ public class EventStartAndReady : MonoBehaviour {
 
     void ChooseGameModeLevel(REQ_START_V31 data)
     {
-        GameObject gameObj = Global.LobyUI.GetChild_AtLobby("SelectModeLevelPanel");
+        GameObject gameObj = Global.Util.GetChild_AtLobby("SelectModeLevelPanel");
         if (null != gameObj)
         {
             SelectModeLevel modeLevel = gameObj.GetComponent<SelectModeLevel>();
@@ -262,9 +262,9 @@ public class EventStartAndReady : MonoBehaviour {
         if (Global.Player.GameTicket.NowTime >= 2)
         {
             // 금고에 돈이 있다면....
-            if (Global.Player.InventoryMoneyInfo.Safty > 0)
+            if (Global.Player.m_BestWarpInfo.Safty > 0)
             {
-                GameObject gameObj = Global.LobyUI.GetChild_AtLobby("LobbyWarpModePanel");
+                GameObject gameObj = Global.Util.GetChild_AtLobby("LobbyWarpModePanel");
                 if (null != gameObj)
                 {
                     WarpModePanel   warpModePanel = gameObj.GetComponent<WarpModePanel>();
@@ -303,7 +303,7 @@ public class EventStartAndReady : MonoBehaviour {
 
     void ShowLoadingUI()
     {
-        GameObject gameObj = Global.LobyUI.GetChild_AtLobby("UILoadingView");
+        GameObject gameObj = Global.Util.GetChild_AtLobby("UILoadingView");
         if (null != gameObj)
         {
             UILoadingView loadingView = gameObj.GetComponent<UILoadingView>();

@@ -47,7 +47,7 @@ public class GaldeVioDataMgr : MonoBehaviour
             if (m_cryptData[i].IsSafe() == false)
                 continue;
 
-            AddTable( (GAME_DATA_TYPE)i, QCameraUtil.Get.VolumnDataExtract(m_cryptData[i].GetData()));
+            AddTable( (GAME_DATA_TYPE)i, QCameraUtil.Instance.VolumnDataExtract(m_cryptData[i].GetData()));
 
         }
         CreatePartsBaseGroupList();
@@ -168,7 +168,7 @@ public class GaldeVioDataMgr : MonoBehaviour
     public DataTableType GetDataTable(GAME_DATA_TYPE eType)
     {
         GaldeVioDataTable dataTable = (GaldeVioDataTable)m_tableGameData[eType];
-        return dataTable.m_dataTable;
+        return dataTable.dicData;
     }
 
     public object FindData(GAME_DATA_TYPE eType, int key)
@@ -179,7 +179,7 @@ public class GaldeVioDataMgr : MonoBehaviour
 
     public QDataBossAbility FindBossAbilityData(int index)
     {
-		if ( SetupDataInfo.Get.m_modeLevel == MODE_LEVEL_TYPE.HELL)
+		if ( SetupDataInfo.Get.m_eModeLevelType == MODE_LEVEL_TYPE.HELL)
 		{
 			return (QDataBossAbility)FindData(GAME_DATA_TYPE.eHellBossAbility, index);
 		}
@@ -191,7 +191,7 @@ public class GaldeVioDataMgr : MonoBehaviour
 
     public QDataBossSkill FindBossSkillData(int index)
     {
-		if (SetupDataInfo.Get.m_modeLevel == MODE_LEVEL_TYPE.HELL)
+		if (SetupDataInfo.Get.m_eModeLevelType == MODE_LEVEL_TYPE.HELL)
         {
 			// 지옥!!보스 LevelData 값 조정
 			QDataStageLeveling stageleveling = GaldeVioDataMgr.Get.FindHellStageLeveling ( Global.HellModeCurrentLevel);
@@ -215,9 +215,9 @@ public class GaldeVioDataMgr : MonoBehaviour
 		{
 			if (SpawnEnemyMgr.Instance != null)
 			{
-				if (SpawnEnemyMgr.Instance.m_pkPlayerProfile != null)
+				if (SpawnEnemyMgr.Instance._YSpawnStageLeveling != null)
 				{
-					int AllclearStageIndex = SpawnEnemyMgr.Instance.m_pkPlayerProfile.GetAllClearStageIndex();
+					int AllclearStageIndex = SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetAllClearStageIndex();
 					
 					if(AllclearStageIndex > 1)
 					{
@@ -240,7 +240,7 @@ public class GaldeVioDataMgr : MonoBehaviour
 
 	public QDataEnemyAbility FindEnemyAbilityData(int index)
 	{
-		if ( SetupDataInfo.Get.m_modeLevel == MODE_LEVEL_TYPE.HELL)
+		if ( SetupDataInfo.Get.m_eModeLevelType == MODE_LEVEL_TYPE.HELL)
 		{
 			return (QDataEnemyAbility)FindData(GAME_DATA_TYPE.eHellEnemyAbility, index);
 		}
@@ -254,14 +254,14 @@ public class GaldeVioDataMgr : MonoBehaviour
     {
         switch (mAppearTableType)
         {
-            case ENEMY_APPEAR_TABLE_TYPE._4_DEFALUT_TABLE: return (QDataEnemyAppear)FindData(GAME_DATA_TYPE.eEnemyAppear, index);
-            case ENEMY_APPEAR_TABLE_TYPE._4_TABLE_1: return (QDataEnemyAppear)FindData(GAME_DATA_TYPE.eEnemyAppear1, index);
-            case ENEMY_APPEAR_TABLE_TYPE._4_TABLE_2: return (QDataEnemyAppear)FindData(GAME_DATA_TYPE.eEnemyAppear2, index);
-            case ENEMY_APPEAR_TABLE_TYPE._4_TABLE_3: return (QDataEnemyAppear)FindData(GAME_DATA_TYPE.eEnemyAppear3, index);
-            case ENEMY_APPEAR_TABLE_TYPE._4_TABLE_4: return (QDataEnemyAppear)FindData(GAME_DATA_TYPE.eEnemyAppear4, index);
+            case ENEMY_APPEAR_TABLE_TYPE.NORMAL: return (QDataEnemyAppear)FindData(GAME_DATA_TYPE.eEnemyAppear, index);
+            case ENEMY_APPEAR_TABLE_TYPE.ICEFIELD: return (QDataEnemyAppear)FindData(GAME_DATA_TYPE.eEnemyAppear1, index);
+            case ENEMY_APPEAR_TABLE_TYPE.HARD: return (QDataEnemyAppear)FindData(GAME_DATA_TYPE.eEnemyAppear2, index);
+            case ENEMY_APPEAR_TABLE_TYPE.HARD2: return (QDataEnemyAppear)FindData(GAME_DATA_TYPE.eEnemyAppear3, index);
+            case ENEMY_APPEAR_TABLE_TYPE.HARD3: return (QDataEnemyAppear)FindData(GAME_DATA_TYPE.eEnemyAppear4, index);
 			
-			case ENEMY_APPEAR_TABLE_TYPE._4_EASY_TABLE: return (QDataEnemyAppear)FindData(GAME_DATA_TYPE.eEnemyAppearEasy, index);
-			case ENEMY_APPEAR_TABLE_TYPE._4_HELL_TABLE: return (QDataEnemyAppear)FindData(GAME_DATA_TYPE.eEnemyAppearHell, index);
+			case ENEMY_APPEAR_TABLE_TYPE.EASY: return (QDataEnemyAppear)FindData(GAME_DATA_TYPE.eEnemyAppearEasy, index);
+			case ENEMY_APPEAR_TABLE_TYPE.HERO: return (QDataEnemyAppear)FindData(GAME_DATA_TYPE.eEnemyAppearHell, index);
 
             default: return (QDataEnemyAppear)FindData(GAME_DATA_TYPE.eEnemyAppear, index);
         }
@@ -286,13 +286,13 @@ public class GaldeVioDataMgr : MonoBehaviour
 
 	public QDataBossApper FindBossAppearData(int index)
 	{
-		switch((MODE_LEVEL_TYPE)SetupDataInfo.Get.m_modeLevel)
+		switch((MODE_LEVEL_TYPE)SetupDataInfo.Get.m_eModeLevelType)
 		{
 		case MODE_LEVEL_TYPE.EASY:
 			return (QDataBossApper)FindData(GAME_DATA_TYPE.eBossAppearEasy, index);
 		case MODE_LEVEL_TYPE.HELL:
 			return (QDataBossApper)FindData(GAME_DATA_TYPE.eBossAppearHell, 1);
-		case MODE_LEVEL_TYPE.NOMAL:
+		case MODE_LEVEL_TYPE.NORMAL:
 		default:
 			return (QDataBossApper)FindData(GAME_DATA_TYPE.eBossAppear, index);
 		}
@@ -529,6 +529,11 @@ public class GaldeVioDataMgr : MonoBehaviour
         return (QDataUIText)FindData(GAME_DATA_TYPE.eUItext, (int)enumValue);
     }
 
+    public QDataUIText FindUIText(int index)
+    {
+        return (QDataUIText)FindData(GAME_DATA_TYPE.eUItext, index);
+    }
+
 
     public QDataSNSMessage FindSNSMessage(int index)
     {
@@ -568,7 +573,7 @@ public class GaldeVioDataMgr : MonoBehaviour
 
     public QDataStageLeveling FindStageLeveling(int index)
     {
-		if ( SetupDataInfo.Get.m_modeLevel == MODE_LEVEL_TYPE.HELL)
+		if ( SetupDataInfo.Get.m_eModeLevelType == MODE_LEVEL_TYPE.HELL)
 		{
 			return (QDataStageLeveling)FindData(GAME_DATA_TYPE.eHellStageLeveling, index);
 		}

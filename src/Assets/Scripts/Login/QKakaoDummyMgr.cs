@@ -78,7 +78,7 @@ public class QKakaoDummyMgr : MonoBehaviour
 		isLogin = true;
 		
 		// 用於 dummy 接收登入成功通知，因dummy無 kakao token 所以給個值
-		Global.lko.KakaoToken = "1";
+		Global.Player.KakaoToken = "1";
 		SendLocalUser();
 	}
 	
@@ -93,15 +93,15 @@ public class QKakaoDummyMgr : MonoBehaviour
 	
 	private void eventFriendInfo()
 	{
-		Global.lko.Photo = KakaoManager.lsh.GetKakaoNoneImage();
-		Global.lko.DownloadPhoto = true;			
+		Global.Player.Photo = KakaoManager.lsh.GetKakaoNoneImage();
+		Global.Player.DownloadPhoto = true;			
 		DataTableType aSourceDT = GaldeVioDataMgr.Get.GetDataTable(GAME_DATA_TYPE.eFriendList);
 
 		foreach( QDataFriendList aFriendData in aSourceDT.Values )
 		{
-			if ( 0 == string.Compare(aFriendData.AccountID, Global.lko.UserID) )
+			if ( 0 == string.Compare(aFriendData.AccountID, Global.Player.UserID) )
 			{
-				Global.lko.UserName = aFriendData.FriendProfile;
+				Global.Player.UserName = aFriendData.FriendProfile;
 			}
 			else
 			{
@@ -117,11 +117,11 @@ public class QKakaoDummyMgr : MonoBehaviour
 				// 친구 데이터 처리
 				if ( 1 == aFriendData.IsFriend )
 				{
-					Global.lko.FriendInfo.FriendDataList.Add( aNewFriendData );
+					Global.Player.FriendInfo.FriendDataList.Add( aNewFriendData );
 				}
 				else
 				{
-					Global.lko.FriendInfo.InviteFriendDataList.Add( aNewFriendData );
+					Global.Player.FriendInfo.InviteFriendDataList.Add( aNewFriendData );
 				}
 			}
 		}

@@ -43,6 +43,6 @@ public class ParticleObject : MonoBehaviour
 			}
 		}
 		
-		Global.instance_pool_manager.EnemyDespawn(gameObject);
+		Global.PrefabMgr.EnemyDespawn(gameObject);
 	}
 }

@@ -47,7 +47,7 @@ public class PlayerBombExplosion : MonoBehaviour
         life_time -= Time.smoothDeltaTime;
         if(life_time < 0)
         {
-            Global.instance_pool_manager.Despawn(gameObject);
+            Global.PrefabMgr.Despawn(gameObject);
             return;
         }
 
@@ -60,7 +60,7 @@ public class PlayerBombExplosion : MonoBehaviour
         if(timer < 0.0f)
         {
             //값 보정
-            damageInfo.damageAmount = Global.player_info.GameInfo.CurrentMainShip.PlaneSpec.BombTicDamage + Global.player_info.GameInfo.CurrentMainShip.PartsInfo.CmdPartsAbility.AddBombTickDamage;
+            damageInfo.damageAmount = Global.Player.GameInfo.CurrentMainShip.PlaneSpec.BombTicDamage + Global.Player.GameInfo.CurrentMainShip.PartsInfo.CmdPartsAbility.AddBombTickDamage;
             instantBombDamage.Clear();
             timer = deleteTime;
             damageInfo.CountProjectileDamage = 0;

@@ -83,11 +83,11 @@ public class PlayerBombInfo : MonoBehaviour
     void Start()
     {
         _is_bomb_charge = true;
-        if (!Global.player_info.GameInfo.IsActive(STOREITEM_VALUETYPE.BombOn))
+        if (!Global.Player.GameInfo.IsActive(STOREITEM_VALUETYPE.BombOn))
         {
-            if (Global.player_info.GameInfo.OnBombChargeToStart != null)
+            if (Global.Player.GameInfo.OnBombChargeToStart != null)
             {
-                Global.player_info.GameInfo.OnBombChargeToStart();
+                Global.Player.GameInfo.OnBombChargeToStart();
             }
             return;
         }
@@ -95,16 +95,16 @@ public class PlayerBombInfo : MonoBehaviour
         initProperties();
         applyAbilities();
 
-        if(Global.player_info.GameInfo != null)
+        if(Global.Player.GameInfo != null)
         {
-            Global.player_info.GameInfo.OnDied += OnPlayerDied;
-            Global.player_info.GameInfo.OnGameBegin += OnPlayerPlay;
+            Global.Player.GameInfo.OnDied += OnPlayerDied;
+            Global.Player.GameInfo.OnGameBegin += OnPlayerPlay;
         }
     }
 
     void initProperties()
     {
-        _player_Info = Global.player_info;
+        _player_Info = Global.Player;
         _mainShip_Info = _player_Info.GameInfo.CurrentMainShip;
         _player_Behavior = GetComponent<PlayerBehavior>();
     }
@@ -120,7 +120,7 @@ public class PlayerBombInfo : MonoBehaviour
             Bp = _max_bp;
         }
 
-        GameObject _gauge_gameObject = Global.GameMgr.GetChild_AtMainGame("Bomb Gauge Charge");
+        GameObject _gauge_gameObject = Global.Util.GetChild_AtMainGame("Bomb Gauge Charge");
         if (_gauge_gameObject != null)
         {
             BoomGaugeCharge _boom_gauge_charge = _gauge_gameObject.GetComponent<BoomGaugeCharge>();
@@ -133,7 +133,7 @@ public class PlayerBombInfo : MonoBehaviour
 
     public void AddBpPenalty()
     {
-        if (!Global.player_info.GameInfo.IsActive(STOREITEM_VALUETYPE.BombOn))
+        if (!Global.Player.GameInfo.IsActive(STOREITEM_VALUETYPE.BombOn))
         {
             return;
         }
@@ -142,26 +142,26 @@ public class PlayerBombInfo : MonoBehaviour
 
 		float add_rate;
 
-		if (Global.player_info.GameInfo != null) {
-			if (Global.player_info.GameInfo.InGamePartsInfo != null) {
-				add_rate = (Global.player_info.GameInfo.InGamePartsInfo.AddBombBpChargePenalty * 0.01f);
+		if (Global.Player.GameInfo != null) {
+			if (Global.Player.GameInfo.InGamePartsInfo != null) {
+				add_rate = (Global.Player.GameInfo.InGamePartsInfo.AddBombBpChargePenalty * 0.01f);
 				_max_bp += (int)(_max_bp * add_rate);
-				Debug.Log("Add Penalty Parts % :" + Global.player_info.GameInfo.InGamePartsInfo.AddBombBpChargePenalty + " = " + _max_bp);
+				Debug.Log("Add Penalty Parts % :" + Global.Player.GameInfo.InGamePartsInfo.AddBombBpChargePenalty + " = " + _max_bp);
 			}
 		}
 
-		if (SpawnEnemyMgr.instanceSpawnEnemyMgr == null)
+		if (SpawnEnemyMgr.Instance == null)
 		{
 			return;
 		}
-		QDataStageLeveling _stage_leveling = SpawnEnemyMgr.instanceSpawnEnemyMgr.StageInfo.GetStageLevelingData();
+		QDataStageLeveling _stage_leveling = SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetStageLevelingData();
 		if (_stage_leveling == null) return;
 		_max_bp = _max_bp + (int)(_max_bp * (_stage_leveling.PlayerBPCharge_Rate * 0.01f)) + _stage_leveling.PlayerBPCharge_Add;
 		Bp = _max_bp;
 
-        if(Global.player_info.GameInfo.OnBpMaxChanged != null)
+        if(Global.Player.GameInfo.OnBpMaxChanged != null)
         {
-            Global.player_info.GameInfo.OnBpMaxChanged();
+            Global.Player.GameInfo.OnBpMaxChanged();
         }
     }
 
@@ -189,7 +189,7 @@ public class PlayerBombInfo : MonoBehaviour
         {
             if (_is_bomb_charge)
             {
-                return _is_player_playing && Global.player_info.GameInfo.Life > 0;
+                return _is_player_playing && Global.Player.GameInfo.Life > 0;
             }
             return _is_bomb_charge;
         }
@@ -216,9 +216,9 @@ public class PlayerBombInfo : MonoBehaviour
 			{
 				QSoundMgr.instance_sound_mgr.Play("Sound/Sound/PlayerBoomReady_Obj", false);
 
-                if(Global.player_info.GameInfo.OnBombFull != null)
+                if(Global.Player.GameInfo.OnBombFull != null)
                 {
-                    Global.player_info.GameInfo.OnBombFull();
+                    Global.Player.GameInfo.OnBombFull();
                 }
 			}
 		}
@@ -233,9 +233,9 @@ public class PlayerBombInfo : MonoBehaviour
     {
         _bpCount = 0;
 
-        if(Global.player_info.GameInfo.OnBombChargeReleased != null)
+        if(Global.Player.GameInfo.OnBombChargeReleased != null)
         {
-            Global.player_info.GameInfo.OnBombChargeReleased();
+            Global.Player.GameInfo.OnBombChargeReleased();
         }
     }
 
@@ -247,9 +247,9 @@ public class PlayerBombInfo : MonoBehaviour
 
             QSoundMgr.instance_sound_mgr.Play("Sound/Sound/PlayerBoomReady_Obj", false);
 
-            if(Global.player_info.GameInfo.OnBombFull != null)
+            if(Global.Player.GameInfo.OnBombFull != null)
             {
-                Global.player_info.GameInfo.OnBombFull();
+                Global.Player.GameInfo.OnBombFull();
             }
         }
         else

@@ -34,7 +34,7 @@ public class PlayerDarkSoulBomb : MonoBehaviour
 
         if(_damageInfo != null)
         {
-            _damageInfo.damageAmount = Global.player_info.GameInfo.CurrentMainShip.PlaneSpec.BombTicDamage + Global.player_info.GameInfo.CurrentMainShip.PartsInfo.CmdPartsAbility.AddBombTickDamage;
+            _damageInfo.damageAmount = Global.Player.GameInfo.CurrentMainShip.PlaneSpec.BombTicDamage + Global.Player.GameInfo.CurrentMainShip.PartsInfo.CmdPartsAbility.AddBombTickDamage;
         }
 
         InvokeRepeating("ClearBullet", 0.5f, 0.5f);

@@ -301,7 +301,7 @@ public class PlaneTutorialMission_PlaneUpgrade : PlaneTutorialMissionBase
             }
         }
 
-        Global.getInstance().IsTutorialPlay = false;
+        Global.Player.IsTutorialPlay = false;
         ChangeState(eState.UpgradeWeaponBtn3);
     }
 

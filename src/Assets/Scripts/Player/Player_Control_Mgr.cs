@@ -26,16 +26,16 @@ public class PlayerControlMgr : MonoBehaviour
         GameObject go = CreateMainShip();
 		Debug.Log ("passed");
 
-        Global.player_info.GameInfo.OnContinue += ContinueGame;
+        Global.Player.GameInfo.OnContinue += ContinueGame;
     }
 
     GameObject CreateMainShip()
     {
         GameObject _player_ship_prefab;
-		Debug.Log(string.Format("PlayerInfo:{0}", Global.player_info));
-		Debug.Log(string.Format("GameInfo:{0}", Global.player_info.GameInfo));
-		Debug.Log(string.Format("CurrentMainShip:{0}", Global.player_info.GameInfo.CurrentMainShip));
-        MainShipInfo mainShipInfo = Global.player_info.GameInfo.CurrentMainShip;
+		Debug.Log(string.Format("PlayerInfo:{0}", Global.Player));
+		Debug.Log(string.Format("GameInfo:{0}", Global.Player.GameInfo));
+		Debug.Log(string.Format("CurrentMainShip:{0}", Global.Player.GameInfo.CurrentMainShip));
+        MainShipInfo mainShipInfo = Global.Player.GameInfo.CurrentMainShip;
         _player_ship_prefab = AllPlayerShip.Find(go => go.GetComponent<PlayerBehavior>().PlaneColor == mainShipInfo.PlaneSpec.PlaneType);
 
 		Debug.Log(string.Format("playerShipPrefab:{0}", _player_ship_prefab));
@@ -44,20 +44,20 @@ public class PlayerControlMgr : MonoBehaviour
 		Debug.Log(string.Format("PlayerSpawnPos:{0}",GameObject.Find("PlayerSpawnPos")));
         PlayerShip.transform.position = GameObject.Find ("PlayerSpawnPos").transform.position;
 
-		Debug.Log(string.Format("CurrentMainShip.Weapon:{0}", Global.player_info.GameInfo.CurrentMainShip.Weapon));
-		Debug.Log(string.Format("CurrentMainShip.Weapon.Id:{0}", Global.player_info.GameInfo.CurrentMainShip.Weapon.Id));
+		Debug.Log(string.Format("CurrentMainShip.Weapon:{0}", Global.Player.GameInfo.CurrentMainShip.Weapon));
+		Debug.Log(string.Format("CurrentMainShip.Weapon.Id:{0}", Global.Player.GameInfo.CurrentMainShip.Weapon.Id));
 		Debug.Log(PlayerShip.GetComponent<WeaponEquip>());
-        PlayerShip.GetComponent<WeaponEquip>().SelectedWeaponData = Global.player_info.GameInfo.CurrentMainShip.Weapon.Data;
+        PlayerShip.GetComponent<WeaponEquip>().SelectedWeaponData = Global.Player.GameInfo.CurrentMainShip.Weapon.Data;
 
 		Debug.Log(string.Format("SubWeaponEquip:{0}", PlayerShip.GetComponent<SubWeaponEquip>()));
-        PlayerShip.GetComponent<SubWeaponEquip>().SelectedWeaponData = Global.player_info.GameInfo.CurrentMainShip.Weapon.SubData;
+        PlayerShip.GetComponent<SubWeaponEquip>().SelectedWeaponData = Global.Player.GameInfo.CurrentMainShip.Weapon.SubData;
 
         return PlayerShip;
     }
 
     void ContinueGame()
     {
-        Global.player_info.GameInfo.RemainLifeCount = 0;
+        Global.Player.GameInfo.RemainLifeCount = 0;
 
         GameObject _go = CreateMainShip();
         BuffInfo avoidItemBuff = BuffInfo.AddBuff(_go, BuffInfo.Buff_Type.ItemShield);

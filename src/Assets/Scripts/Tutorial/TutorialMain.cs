@@ -39,12 +39,12 @@ public class TutorialMain : MonoBehaviour
         ChangeMission(m_listMission[0]);
 
         // 등록
-        Global.getInstance().GameInfo.m_GetItemAction           += OnGetItem;
-        Global.getInstance().GameInfo.m_DestroyEnemyAction      += OnEnemyDestroy;
-        Global.getInstance().GameInfo.m_DestroyBossAction       += OnBossDestroy;
-        Global.getInstance().GameInfo.m_UseBoomAction           += OnUseBoom;
-        Global.getInstance().GameInfo.m_RiskShotStartAction     += OnBeginRiskShot;
-        Global.getInstance().GameInfo.m_TutorialDelayAction     += OnDelayTime;
+        Global.Player.GameInfo.m_GetItemAction           += OnGetItem;
+        Global.Player.GameInfo.m_DestroyEnemyAction      += OnEnemyDestroy;
+        Global.Player.GameInfo.m_DestroyBossAction       += OnBossDestroy;
+        Global.Player.GameInfo.m_UseBoomAction           += OnUseBoom;
+        Global.Player.GameInfo.m_RiskShotStartAction     += OnBeginRiskShot;
+        Global.Player.GameInfo.m_TutorialDelayAction     += OnDelayTime;
     }
 
     // 리스트에 추가

@@ -25,7 +25,7 @@ public class GameOverDialog : MonoBehaviour
 	/// </summary>
 	private void OnShowDialog ()
 	{
-		if (string.IsNullOrEmpty(Global.m_AuthenticationInfo.AccessToken))
+		if (string.IsNullOrEmpty(Global.Account.AccessToken))
 		{
 			//메인으로 돌린다.
 			Application.LoadLevel("LoadingScene");
@@ -36,6 +36,6 @@ public class GameOverDialog : MonoBehaviour
 		m_Panel.gameObject.SetActiveRecursively(true);
 		m_Panel.enabled = true;
 
-		Global.m_PlayerInfo.GameInfo.GiveUpUsePlane.Add(Global.m_PlayerInfo.GameInfo.CurrentMainShip.PlaneInfo.PlaneType);
+		Global.Player.GameInfo.GiveUpUsePlane.Add(Global.Player.GameInfo.CurrentMainShip.PlaneInfo.PlaneType);
 	}
 }

@@ -12,8 +12,8 @@ public class GuestLoginEventHandler : MonoBehaviour
 
 	void OnClick ()
 	{
-		Global.m_AuthenticationInfo.AccessToken = null;
-		Global.m_PlayerInfo.GameInfo = null;
+		Global.Account.AccessToken = null;
+		Global.Player.GameInfo = null;
 
 		GuestGameData data;
 

@@ -41,7 +41,7 @@ public class WemeInfo
 	{
 		get
 		{
-			if (Global.ServerStatus == "REAL_SERVER" || Global.ServerStatus == "APPLE_SERVER")
+			if (Global.ServerTag == "REAL_SERVER" || Global.ServerTag == "APPLE_SERVER")
 			{
 				return "kr_real";
 			}
@@ -70,8 +70,8 @@ public class WemeInfo
 	{
 		JSONObject authObject = new JSONObject ();
 		authObject.Add ("authProvider", this.authProvider);
-		authObject.Add ("accessToken", Global._Player.KakaoToken);
-		authObject.Add ("kakaoUserId", Global._Player.UserID);
+		authObject.Add ("accessToken", Global.Player.KakaoToken);
+		authObject.Add ("kakaoUserId", Global.Player.UserID);
 		authObject.Add ("kakaoClientId", this.kakaoClientId);
 		authObject.Add ("kakaoSdkVer", this.kakaoSdkVer);
 		return authObject.ToString ();

@@ -306,8 +306,8 @@ public class GachaResultBefor : MonoBehaviour {
 		{
 			m_iGachaRestartCount++;
 			REQ_GACHA req = new REQ_GACHA();
-			req.accesstoken = Global.m_AuthenticationInfo.AccessToken;
-			req.userid = Global.m_PlayerInfo.UserID;
+			req.accesstoken = Global.Account.AccessToken;
+			req.userid = Global.Player.UserID;
 			req.capsuletype = m_iNowGachaType;
 			req.consecutive = m_iNowGachaCount;
 			req.continuecapsule = true;

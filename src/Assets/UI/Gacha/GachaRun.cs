@@ -51,8 +51,8 @@ public class GachaRun : MonoBehaviour {
 			if (m_GachaResultBeforeData.m_bReStart == false)
 			{
 				REQ_GACHA req = new REQ_GACHA();
-				req.accesstoken = Global.m_AuthenticationInfo.AccessToken;
-				req.userid = Global.m_PlayerInfo.UserID;
+				req.accesstoken = Global.Account.AccessToken;
+				req.userid = Global.Player.UserID;
 				req.capsuletype = m_iGachaCapsuleType;
 				req.consecutive = m_iGachaCount;
 				req.continuecapsule = false;

@@ -30,10 +30,10 @@ public class MissionSystemMain : MonoBehaviour
 		SetLabel(m_DayMon, eUIText.MISSIONSYSTEM_DAY);
 		SetLabel(m_WeekMon, eUIText.MISSIONSYSTEM_WEEK);
 		
-		if (null == Global.Instance.MissionList)
+		if (null == Global.Player.MissionList)
 			return;
 		
-		foreach (MissionData item in Global.Instance.MissionList)
+		foreach (MissionData item in Global.Player.MissionList)
 		{
 			AddItem(item);
 		}
@@ -133,8 +133,8 @@ public class MissionSystemMain : MonoBehaviour
 		WaitNetworkMgr.Instance.Show("MISSIONCONFIRM", false);
 		
 		REQ_MISSIONCONFIRM_V31 req = new REQ_MISSIONCONFIRM_V31();
-		req.accesstoken = Global.Instance.AccessToken;
-		req.userid      = Global.Instance.UserID;
+		req.accesstoken = Global.Account.AccessToken;
+		req.userid      = Global.Player.UserID;
 		req.missionid   = 0;
 		req.mode		= "All";
 		req.type        = Type.ToString();
@@ -147,15 +147,15 @@ public class MissionSystemMain : MonoBehaviour
 	{
 		int sum = 0;
 		
-		int Balance = data.Core - Global.Instance.Core;
+		int Balance = data.Core - Global.Player.Core;
 		if (0 < Balance)
 			sum++;
 		
-		Balance = data.Crystal - Global.Instance.Crystal;
+		Balance = data.Crystal - Global.Player.Crystal;
 		if (0 < Balance)
 			sum++;
 		
-		Balance = data.Star - Global.Instance.GameTicket.m_nTotalCount;
+		Balance = data.Star - Global.Player.GameTicket.m_nTotalCount;
 		if (0 < Balance)
 			sum++;
 		
@@ -208,9 +208,9 @@ public class MissionSystemMain : MonoBehaviour
 	
 	private void UpdateData(RES_MISSIONCONFIRM data)
 	{
-		Global.Instance.Core = data.Core;
-		Global.Instance.Crystal = data.Crystal;
-		Global.Instance.GameTicket.m_nTotalCount = data.Star; 
+		Global.Player.Core = data.Core;
+		Global.Player.Crystal = data.Crystal;
+		Global.Player.GameTicket.m_nTotalCount = data.Star; 
 		
 		
 		foreach(MissionItemData mid in data.MissionItemList)
@@ -218,21 +218,21 @@ public class MissionSystemMain : MonoBehaviour
 			QDataStoreItem storeData = GaldeVioDataMgr.Get.FindStoreItemData(mid.ItemNumber);
 			if (storeData != null)
 			{
-				Global.Instance.Inventory.SetStoreItem(storeData.ValueType, mid.Count);
+				Global.Player.Inventory.SetStoreItem(storeData.ValueType, mid.Count);
 			}
 		}
 		
-		int size = Global.Instance.MissionList.Count;
+		int size = Global.Player.MissionList.Count;
 		
 		for (int i = 0; i < size; i++)
 		{
 			foreach(MissionData md in data.RewardedMissionList)
 			{
-				if (Global.Instance.MissionList[i].MissionID == md.MissionID)
+				if (Global.Player.MissionList[i].MissionID == md.MissionID)
 				{
-					if ((Global.Instance.MissionList[i].Status != md.Status) || (Global.Instance.MissionList[i].Count != md.Count))
+					if ((Global.Player.MissionList[i].Status != md.Status) || (Global.Player.MissionList[i].Count != md.Count))
 					{
-						Global.Instance.MissionList[i] = md;
+						Global.Player.MissionList[i] = md;
 					}
 				}
 			}
@@ -300,7 +300,7 @@ public class MissionSystemMain : MonoBehaviour
 			Destroy(m_Grid.transform.GetChild(i).gameObject);
 		}
 		
-		foreach (MissionData item in Global.Instance.MissionList)
+		foreach (MissionData item in Global.Player.MissionList)
 		{
 			AddItem(item);
 		}

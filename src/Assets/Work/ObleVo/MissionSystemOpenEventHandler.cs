@@ -39,7 +39,7 @@ public class MissionSystemOpenEventHandler : MonoBehaviour
 
 	bool IsNewMark()
 	{
-		foreach (MissionData item in Global.Instance.MissionList)
+		foreach (MissionData item in Global.Player.MissionList)
 		{
 			if(item.Status == 1)
 				return true;

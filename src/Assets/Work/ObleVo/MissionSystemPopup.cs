@@ -25,15 +25,15 @@ public class MissionSystemPopup : MonoBehaviour
 	{
 		int nTypeCount = 0;
 		
-		int Balance = data.Core - Global.Instance.Core;
+		int Balance = data.Core - Global.Player.Core;
 		if (0 < Balance)
 			nTypeCount++;
 		
-		Balance = data.Crystal - Global.Instance.Crystal;
+		Balance = data.Crystal - Global.Player.Crystal;
 		if (0 < Balance)
 			nTypeCount++;
 		
-		Balance = data.Star - Global.Instance.GameTicket.m_nTotalCount;
+		Balance = data.Star - Global.Player.GameTicket.m_nTotalCount;
 		if (0 < Balance)
 			nTypeCount++;
 		

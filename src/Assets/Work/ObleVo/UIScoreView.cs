@@ -16,18 +16,18 @@ public class UIScoreView : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (m_CurScore == Global.Instance.GameInfo.Score)
+        if (m_CurScore == Global.Player.GameInfo.Score)
         {
             return;
         }
 
         if (m_lable)
         {
-            m_lable.text = string.Format("{0}", StringMgr.Instance.AddComaString(Global.Instance.GameInfo.Score));
+            m_lable.text = string.Format("{0}", Global.Util.AddComaString(Global.Player.GameInfo.Score));
 
             m_lable.Commit();
 
-            m_CurScore = Global.Instance.GameInfo.Score;
+            m_CurScore = Global.Player.GameInfo.Score;
         }
     }
 }

@@ -18,6 +18,8 @@ public class QDataStore
 	public bool m_OverlapBuyAvailable;
 	public string m_Resource_Icon;
 	public int []m_SaleTotalCount = new int[5];	// 5, 10, 20, 30, 50 개 인 경우... 할인된 가격
+	public int BuyType;		// 판매되는 곳 (Define.BuyMenu)
+	public int BuyTerms;	// 기간제 아이템의 기간 (1 보다 크면 기간제)
 
 	public static QDataStore Create( GaldeVioDataTable dataTable, ArrayList arrayData )
 	{
@@ -43,6 +45,9 @@ public class QDataStore
 		pData.m_SaleTotalCount[2]	= dataTable.GetDataByInt( arrayData, "TotalCount_20" );
 		pData.m_SaleTotalCount[3]	= dataTable.GetDataByInt( arrayData, "TotalCount_30" );
 		pData.m_SaleTotalCount[4]	= dataTable.GetDataByInt( arrayData, "TotalCount_50" );
+
+		pData.BuyType	= dataTable.GetDataByInt( arrayData, "BuyType" );
+		pData.BuyTerms	= dataTable.GetDataByInt( arrayData, "BuyTerms" );
 
 		return pData;
 	}

@@ -129,8 +129,8 @@ public class BossAttackBehavior : MonoBehaviour
 			damageInfo.m_NoDamage = true;
 		}
 
-		_GO_Bone001 = Global.GetPacker.GetChild(gameObject, "Bone001");
-		_GO_Boss_Flame_MainBody = Global.GetPacker.GetChild(gameObject, "Boss_Flame_MainBody");
+		_GO_Bone001 = Global.Util.GetChild(gameObject, "Bone001");
+		_GO_Boss_Flame_MainBody = Global.Util.GetChild(gameObject, "Boss_Flame_MainBody");
 
 		add_rotSpeed = 0.0f;
 		m_flameLoad_body_stop_roation = false;
@@ -189,7 +189,7 @@ public class BossAttackBehavior : MonoBehaviour
 			BossSkillManager.sBossPartsInfo SkillObject = (BossSkillManager.sBossPartsInfo)partList[n];
 			if (SkillObject.PartObject != null)
 			{
-				GameObject go = Global.PoolManager.ParticleSpawn(Global.PoolManager.poolObject.Explosion01.transform);
+				GameObject go = Global.PrefabMgr.ParticleSpawn(Global.PrefabMgr.preloader.Explosion01.transform);
 				if(null != go)
 				{
 					go.transform.position = new Vector3(SkillObject.PartObject.transform.position.x, 5, SkillObject.PartObject.transform.position.z);
@@ -275,7 +275,7 @@ public class BossAttackBehavior : MonoBehaviour
 	{
 		int hpLineCount = 1;
 		
-		HUDStageInfoHandler stageInfo = Global.GetPacker.GetChild_AtMainGame("StageInfoPanel").GetComponent<HUDStageInfoHandler>();
+		HUDStageInfoHandler stageInfo = Global.Util.GetChild_AtMainGame("StageInfoPanel").GetComponent<HUDStageInfoHandler>();
 		if(null != stageInfo)
 		{
 			int stage = stageInfo.GetCurrentStage();
@@ -316,7 +316,7 @@ public class BossAttackBehavior : MonoBehaviour
 			}
 		}
 		
-		GameObject go = Global.GetPacker.GetChild_AtMainGame("BossHP");
+		GameObject go = Global.Util.GetChild_AtMainGame("BossHP");
 		
 		if(null != go)
 		{
@@ -365,7 +365,7 @@ public class BossAttackBehavior : MonoBehaviour
 	
 	void DespawnSelf()
 	{
-		Global.PoolManager.EnemyDespawn(this.gameObject);
+		Global.PrefabMgr.EnemyDespawn(this.gameObject);
 	}
 
 	void OnDisappeared()
@@ -395,7 +395,7 @@ public class BossAttackBehavior : MonoBehaviour
 			return;
 		}
 		
-		if (Global.gameData.GameInfo.m_bPlaying == true)
+		if (Global.Player.GameInfo.m_bPlaying == true)
 		{
 			if (m_BehaviorType == eBOSS_BEHAVIOR.APPEAR)
 			{
@@ -430,7 +430,7 @@ public class BossAttackBehavior : MonoBehaviour
 			
 			gameObject.transform.position = newMoveVec;
 			
-			Bounds sectionBound = Global.pPlayerMan.GetBound();
+			Bounds sectionBound = Global.Bound.GetBound();
 			float length = 0;
 			
 			BoxCollider bc = gameObject.GetComponent<BoxCollider>();
@@ -452,7 +452,7 @@ public class BossAttackBehavior : MonoBehaviour
 			length *= m_MoveDirection.x;
 			
 			Vector3 final = new Vector3(newMoveVec.x + length, newMoveVec.y, newMoveVec.z);
-			if(Global.GetPacker.OutOfBound(sectionBound, final))
+			if(Global.Util.OutOfBound(sectionBound, final))
 			{
 				change_move_direction();
 			}
@@ -575,7 +575,7 @@ public class BossAttackBehavior : MonoBehaviour
 			return;
 		
 		_bStun = true;
-		_EffectWarning = Global.PoolManager.Spawn(Global.PoolManager.poolObject.BossWarning.transform);
+		_EffectWarning = Global.PrefabMgr.Spawn(Global.PrefabMgr.preloader.BossWarning.transform);
 		
 		if(null != _EffectWarning)
 		{
@@ -589,11 +589,11 @@ public class BossAttackBehavior : MonoBehaviour
 		_bStun = false;
 		if(null != _EffectWarning)
 		{
-			Global.PoolManager.Despawn(_EffectWarning);
+			Global.PrefabMgr.Despawn(_EffectWarning);
 			_EffectWarning = null;	
 		}
-		if(Global.gameData.GameInfo.timeEndedBossDestroy != null)
-			Global.gameData.GameInfo.timeEndedBossDestroy();
+		if(Global.Player.GameInfo.timeEndedBossDestroy != null)
+			Global.Player.GameInfo.timeEndedBossDestroy();
 	}
 
 	void OnDestroy()

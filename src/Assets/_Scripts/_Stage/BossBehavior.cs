@@ -92,6 +92,6 @@ public class BossBehavior : MonoBehaviour
 	}
 	
 	void DespawnSelf() {
-		Global.PoolManager.EnemyDespawn(this.gameObject);
+		Global.PrefabMgr.EnemyDespawn(this.gameObject);
 	}
 }

@@ -94,11 +94,11 @@ public class BossCrescendoBullet : BulletBase {
         transform.position = movePos;
         if (movePos.z > m_fLmit.y + Camera.mainCamera.transform.position.z)
         {
-            Global.PoolManager.EnemyDespawn(this.gameObject);
+            Global.PrefabMgr.EnemyDespawn(this.gameObject);
         }
         else if (movePos.x > m_fLmit.x + Camera.mainCamera.transform.position.x || movePos.x < -m_fLmit.x + Camera.mainCamera.transform.position.x)
         {
-            Global.PoolManager.EnemyDespawn(this.gameObject);
+            Global.PrefabMgr.EnemyDespawn(this.gameObject);
         }
         if (startTime + colTime < Time.time)
         {

@@ -51,8 +51,8 @@ public class ComunityPanel : MonoBehaviour
 			{
 				if(null != InviteNumLabel)
 				{
-					QDataUIText uitext = Global.GResTbl.FindUIText((eUIText)49);
-					InviteNumLabel.text = string.Format(uitext.Context, Global.gUserInfo.InviteCount);
+					QDataUIText uitext = Global.GameData.FindUIText((eUIText)49);
+					InviteNumLabel.text = string.Format(uitext.Context, Global.Player.InviteCount);
 				}
 			}
 			else
@@ -69,40 +69,40 @@ public class ComunityPanel : MonoBehaviour
 	
 	void FindControl()
 	{
-		GameObject obj = Global.gUtil.GetChild(gameObject, "Label_Info");
+		GameObject obj = Global.Util.GetChild(gameObject, "Label_Info");
 		InfoLabel = (UILabel)obj.GetComponent(typeof(UILabel));
 
-		obj = Global.gUtil.GetChild(gameObject, "Label_InviteNum");
+		obj = Global.Util.GetChild(gameObject, "Label_InviteNum");
 		InviteNumLabel = (UILabel)obj.GetComponent(typeof(UILabel));
 
-		obj = Global.gUtil.GetChild(gameObject, "Label_AllGet");
+		obj = Global.Util.GetChild(gameObject, "Label_AllGet");
 		AllGetLabel = (UILabel)obj.GetComponent(typeof(UILabel));
 
-		InviteGridObj = Global.gUtil.GetChild(gameObject, "InviteGrid");
-		InviteObj = Global.gUtil.GetChild(gameObject, "InvitePanel");
+		InviteGridObj = Global.Util.GetChild(gameObject, "InviteGrid");
+		InviteObj = Global.Util.GetChild(gameObject, "InvitePanel");
 
-        PartyInviteGridObj = Global.gUtil.GetChild(gameObject, "PartyInviteGrid");
-        PartyInviteObj = Global.gUtil.GetChild(gameObject, "PartyInvitePanel");
+        PartyInviteGridObj = Global.Util.GetChild(gameObject, "PartyInviteGrid");
+        PartyInviteObj = Global.Util.GetChild(gameObject, "PartyInvitePanel");
 
-        GiftGridObj = Global.gUtil.GetChild(gameObject, "GiftGrid");
-        GiftObj = Global.gUtil.GetChild(gameObject, "GiftPanel");
+        GiftGridObj = Global.Util.GetChild(gameObject, "GiftGrid");
+        GiftObj = Global.Util.GetChild(gameObject, "GiftPanel");
 
-		BtnAllGetObj = Global.gUtil.GetChild(gameObject, "BtnAllGet");
-		BtnSortObj = Global.gUtil.GetChild(gameObject, "CheckPartyInvite");
-		TabObj = Global.gUtil.GetChild(gameObject, "TabPanel");
-		EventPopupBgObj = Global.gUtil.GetChild(gameObject, "EventPopupBg"); 
-		StringPanelObj = Global.gUtil.GetChild(gameObject, "StringPanel");
-		GiftCountPanelObj = Global.gUtil.GetChild(gameObject, "GiftCountPanel");
-		InviteCountPanelObj = Global.gUtil.GetChild(gameObject, "InviteCountPanel");
-		BackGroundObj	= Global.gUtil.GetChild(gameObject, "BackGroundPanel");
-		CommonMsgBoxObj = Global.gUtil.GetChild_AtLobby("CommonMessageBox");
-        CommunityEventBoardObj = Global.gUtil.GetChild(gameObject, "CommunityEventPopup");
+		BtnAllGetObj = Global.Util.GetChild(gameObject, "BtnAllGet");
+		BtnSortObj = Global.Util.GetChild(gameObject, "CheckPartyInvite");
+		TabObj = Global.Util.GetChild(gameObject, "TabPanel");
+		EventPopupBgObj = Global.Util.GetChild(gameObject, "EventPopupBg"); 
+		StringPanelObj = Global.Util.GetChild(gameObject, "StringPanel");
+		GiftCountPanelObj = Global.Util.GetChild(gameObject, "GiftCountPanel");
+		InviteCountPanelObj = Global.Util.GetChild(gameObject, "InviteCountPanel");
+		BackGroundObj	= Global.Util.GetChild(gameObject, "BackGroundPanel");
+		CommonMsgBoxObj = Global.Util.GetChild_AtLobby("CommonMessageBox");
+        CommunityEventBoardObj = Global.Util.GetChild(gameObject, "CommunityEventPopup");
         EmptyMsgList = new List<GameObject>();
 
-        EmptyMsgList.Add(Global.gUtil.GetChild(gameObject, "Label_InviteEmpty")); 
-        EmptyMsgList.Add(Global.gUtil.GetChild(gameObject, "Label_GiftEmpty")); 
-        EmptyMsgList.Add(Global.gUtil.GetChild(gameObject, "Label_PartyInviteEmpty"));
-		EmptyImgObj = Global.gUtil.GetChild (gameObject, "EmptyImg");
+        EmptyMsgList.Add(Global.Util.GetChild(gameObject, "Label_InviteEmpty")); 
+        EmptyMsgList.Add(Global.Util.GetChild(gameObject, "Label_GiftEmpty")); 
+        EmptyMsgList.Add(Global.Util.GetChild(gameObject, "Label_PartyInviteEmpty"));
+		EmptyImgObj = Global.Util.GetChild (gameObject, "EmptyImg");
 	}
 
 	void OnTabActive()
@@ -119,9 +119,9 @@ public class ComunityPanel : MonoBehaviour
             NGUITools.SetActive(transform.GetChild(i).gameObject, false); 
 
 		REQ_LIST_MSG_V31 request = new REQ_LIST_MSG_V31();
-		request.accesstoken = Global.gLoginInfo.AccessToken;
-		request.userid = Global.gUserInfo.UserID;	
-		request.playerkey = Global.gGoods.PlayerKey();
+		request.accesstoken = Global.Account.AccessToken;
+		request.userid = Global.Player.UserID;	
+		request.playerkey = Global.PlatformHandler.PlayerKey();
 		QUseNetworkHelper.NetworkHandler.SendListMsg(request);
 
         if (null != CommunityEventBoardObj)
@@ -146,7 +146,7 @@ public class ComunityPanel : MonoBehaviour
 
 	void OnEventClick(GameObject sendObj)
 	{		
-		GameObject obj = Global.gUtil.GetChild_AtLobby("CommonTopMenuPrefab");
+		GameObject obj = Global.Util.GetChild_AtLobby("CommonTopMenuPrefab");
 		obj.SendMessage("OnTabChangeRequest", TopMenuEvent.TopMenuPanelType.Event);
 	}
 
@@ -164,14 +164,14 @@ public class ComunityPanel : MonoBehaviour
 	{
 		if( null != InviteNumLabel)
 		{
-			if(InviteNum != Global.gUserInfo.InviteCount)
+			if(InviteNum != Global.Player.InviteCount)
 			{
-				QDataUIText uitext = Global.GResTbl.FindUIText((eUIText)49);
+				QDataUIText uitext = Global.GameData.FindUIText((eUIText)49);
 				if(uitext == null)
 					return;
 
-				InviteNumLabel.text = string.Format(uitext.Context, Global.gUserInfo.InviteCount);
-				InviteNum = Global.gUserInfo.InviteCount;
+				InviteNumLabel.text = string.Format(uitext.Context, Global.Player.InviteCount);
+				InviteNum = Global.Player.InviteCount;
 			}
 		}
 	}
@@ -257,19 +257,19 @@ public class ComunityPanel : MonoBehaviour
         switch (type)
         {
 		case CommunityItemType.Gift:
-			if(Global.gUserInfo.GetGiftCount() > 0)
+			if(Global.Player.GetGiftCount() > 0)
 			{
 				bEmpty = false;
 			}
             break;
 		case CommunityItemType.Invite:
-			if (Global.gUserInfo.FriendInfo.InviteFriendDataList.Count > 0)
+			if (Global.Player.FriendInfo.InviteFriendDataList.Count > 0)
 			{
 				bEmpty = false;
 			}
 		break;
         case CommunityItemType.PartyInvite:
-            if (Global.gUserInfo.GetPartyInviteCount() > 0)
+            if (Global.Player.GetPartyInviteCount() > 0)
             {
                 bEmpty = false;
             }
@@ -430,13 +430,13 @@ public class ComunityPanel : MonoBehaviour
         switch (type)
         {
 		case CommunityItemType.Invite:
-            uitext = Global.GResTbl.FindUIText((eUIText)47);
+            uitext = Global.GameData.FindUIText((eUIText)47);
             break;
         case CommunityItemType.Gift:
-            uitext = Global.GResTbl.FindUIText((eUIText)46);
+            uitext = Global.GameData.FindUIText((eUIText)46);
             break;
         case CommunityItemType.PartyInvite:
-            uitext = Global.GResTbl.FindUIText((eUIText)48);
+            uitext = Global.GameData.FindUIText((eUIText)48);
             break;
         }
         if (uitext != null)
@@ -520,13 +520,13 @@ public class ComunityPanel : MonoBehaviour
         
 		if (null != InviteNumLabel)
 		{
-			QDataUIText uitext = Global.GResTbl.FindUIText((eUIText)49);
-			InviteNumLabel.text = string.Format (uitext.Context, Global.gUserInfo.InviteCount);
+			QDataUIText uitext = Global.GameData.FindUIText((eUIText)49);
+			InviteNumLabel.text = string.Format (uitext.Context, Global.Player.InviteCount);
 		}
 		
 		if (null != AllGetLabel)
 		{
-			QDataUIText uitext = Global.GResTbl.FindUIText((eUIText)171);
+			QDataUIText uitext = Global.GameData.FindUIText((eUIText)171);
 			AllGetLabel.text = uitext.Context;
 		}
     }

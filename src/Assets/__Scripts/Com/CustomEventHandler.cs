@@ -33,7 +33,7 @@ public class CustomEventHandler : MonoBehaviour
 
     void Start()
     {
-        Value = Global.gUserInfo.AcceptableGroup;
+        Value = Global.Player.AcceptableGroup;
     }
 
     void Update()
@@ -42,20 +42,20 @@ public class CustomEventHandler : MonoBehaviour
 
     void OnAwake()
     {
-        Value = Global.gUserInfo.AcceptableGroup;
+        Value = Global.Player.AcceptableGroup;
     }
 
     void OnClick()
     {
         Value = !Value;
 
-        Global.gUserInfo.AcceptableGroup = Value;
+        Global.Player.AcceptableGroup = Value;
         // 업데이트 정보 저장하기
         REQ_OPTION order = new REQ_OPTION();
-        order.userid = Global.gUserInfo.UserID;
-        order.accesstoken = Global.gLoginInfo.AccessToken;
-        order.acceptmsg = Global.gUserInfo.AcceptableMsg;
-        order.acceptgroup = Global.gUserInfo.AcceptableGroup;
+        order.userid = Global.Player.UserID;
+        order.accesstoken = Global.Account.AccessToken;
+        order.acceptmsg = Global.Player.AcceptableMsg;
+        order.acceptgroup = Global.Player.AcceptableGroup;
         QUseNetworkHelper.NetworkHandler.SendOption(order);
     }
 }

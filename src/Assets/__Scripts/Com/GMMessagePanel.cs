@@ -21,11 +21,11 @@ public class GMMessagePanel : MonoBehaviour
 
 		bInit = true;
 
-		GameObject obj = Global.gUtil.GetChild(gameObject, "Label_Title");
+		GameObject obj = Global.Util.GetChild(gameObject, "Label_Title");
 		if(obj != null)
 		{
 			TitleLabel = (UILabel)obj.GetComponent(typeof(UILabel));
-			QDataUIText uitext = Global.GResTbl.FindUIText((eUIText)182);
+			QDataUIText uitext = Global.GameData.FindUIText((eUIText)182);
 			if(uitext != null)
 			{
 				if(null != TitleLabel)
@@ -36,11 +36,11 @@ public class GMMessagePanel : MonoBehaviour
 		}
 
 
-		obj = Global.gUtil.GetChild(gameObject, "Label_Accept");
+		obj = Global.Util.GetChild(gameObject, "Label_Accept");
 		if(obj != null)
 		{
 			AcceptLabel = (UILabel)obj.GetComponent(typeof(UILabel));
-			QDataUIText uitext = Global.GResTbl.FindUIText((eUIText)124);
+			QDataUIText uitext = Global.GameData.FindUIText((eUIText)124);
 			if(uitext != null)
 			{
 				if(null != AcceptLabel)
@@ -50,11 +50,11 @@ public class GMMessagePanel : MonoBehaviour
 			}
 		}
 		
-		obj = Global.gUtil.GetChild(gameObject, "Label_Delete");
+		obj = Global.Util.GetChild(gameObject, "Label_Delete");
 		if(obj != null)
 		{
 			DeleteLabel = (UILabel)obj.GetComponent(typeof(UILabel));
-			QDataUIText uitext = Global.GResTbl.FindUIText((eUIText)168);
+			QDataUIText uitext = Global.GameData.FindUIText((eUIText)168);
 			if(uitext != null)
 			{
 				if(null != DeleteLabel)
@@ -64,7 +64,7 @@ public class GMMessagePanel : MonoBehaviour
 			}
 		}
 		
-		obj = Global.gUtil.GetChild(gameObject, "Label_Info");
+		obj = Global.Util.GetChild(gameObject, "Label_Info");
 		if(obj != null)
 		{
 			MsgLabel = (UILabel)obj.GetComponent(typeof(UILabel));
@@ -77,26 +77,26 @@ public class GMMessagePanel : MonoBehaviour
 	
 	void FindControl()
 	{
-		GameObject obj = Global.gUtil.GetChild(gameObject, "Label_Title");
+		GameObject obj = Global.Util.GetChild(gameObject, "Label_Title");
 		if(obj != null)
 		{
 			TitleLabel = (UILabel)obj.GetComponent(typeof(UILabel));
 		}
 		
 		
-		obj = Global.gUtil.GetChild(gameObject, "Label_Accept");
+		obj = Global.Util.GetChild(gameObject, "Label_Accept");
 		if(obj != null)
 		{
 			AcceptLabel = (UILabel)obj.GetComponent(typeof(UILabel));
 		}
 		
-		obj = Global.gUtil.GetChild(gameObject, "Label_Delete");
+		obj = Global.Util.GetChild(gameObject, "Label_Delete");
 		if(obj != null)
 		{
 			DeleteLabel = (UILabel)obj.GetComponent(typeof(UILabel));
 		}
 		
-		obj = Global.gUtil.GetChild(gameObject, "Label_Info");
+		obj = Global.Util.GetChild(gameObject, "Label_Info");
 		if(obj != null)
 		{
 			MsgLabel = (UILabel)obj.GetComponent(typeof(UILabel));

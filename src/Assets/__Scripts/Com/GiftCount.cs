@@ -13,7 +13,7 @@ public class GiftCount : MonoBehaviour
 
     void Init()
     {
-        BackGround = Global.gUtil.GetChild(gameObject, "BackGround");
+        BackGround = Global.Util.GetChild(gameObject, "BackGround");
         CountLabel = (UILabel)GetComponentInChildren(typeof(UILabel));
     }
 
@@ -27,7 +27,7 @@ public class GiftCount : MonoBehaviour
         if (null != CountLabel)
         {
             NGUITools.SetActive(gameObject, true);
-            if (Global.gUserInfo.GetGiftCount() == 0)
+            if (Global.Player.GetGiftCount() == 0)
             {
                 if (BackGround != null)
                 {
@@ -41,7 +41,7 @@ public class GiftCount : MonoBehaviour
                 {
                     NGUITools.SetActive(BackGround, true);
                 }
-				CountLabel.text = string.Format("{0:D2}", Global.gUserInfo.GetGiftCount());
+				CountLabel.text = string.Format("{0:D2}", Global.Player.GetGiftCount());
             }
         }
     }
@@ -49,10 +49,10 @@ public class GiftCount : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
     {
-        if (Count != Global.gUserInfo.GetGiftCount())
+        if (Count != Global.Player.GetGiftCount())
         {
             UpdateString();
-            Count = Global.gUserInfo.GetGiftCount();
+            Count = Global.Player.GetGiftCount();
         }
 	}
 }

@@ -15,7 +15,7 @@ public class GiftGrid : MonoBehaviour
 		GameObject itemObj = GiftItemObj;
 		
 		ScrollViewMng svm = gameObject.GetComponent<ScrollViewMng>();
-		List<MsgData> msgDataList = Global.gUserInfo.MsgList;
+		List<MsgData> msgDataList = Global.Player.MsgList;
 		svm.ResetScrollView();
 		svm.ResetPosition();
 		if (msgDataList == null || msgDataList.Count == 0)
@@ -34,7 +34,7 @@ public class GiftGrid : MonoBehaviour
 		foreach (MsgData msgData in msgDataList)
 		{
 			if( msgData.MsgType == (int)eMessageType.Chat 
-			    || Global.gUtil.IsUndefinedMsgType((eMessageType)msgData.MsgType) )
+			    || Global.Util.IsUndefinedMsgType((eMessageType)msgData.MsgType) )
 			    continue;
 
 			GameObject giftObj = svm.AddPrefab(itemObj);

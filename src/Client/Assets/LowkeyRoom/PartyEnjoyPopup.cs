@@ -51,7 +51,7 @@ public class PartyEnjoyPopup : MonoBehaviour
 		for( PartyEnjoyLabelType labelType = PartyEnjoyLabelType.PartyEnjoy_1_1; labelType < PartyEnjoyLabelType.MaxPartyEnjoyLabel; ++labelType ) 
 		{
 			string name = "Label_" + labelType;
-			m_ListLabel[ (int)labelType ] = Global.lky.GetChild( this.gameObject, name );
+			m_ListLabel[ (int)labelType ] = Global.Util.GetChild( this.gameObject, name );
 			
 			UpdateLabel( labelType );
 		}
@@ -88,7 +88,7 @@ public class PartyEnjoyPopup : MonoBehaviour
 		
 		eUIText textType = m_ListText[ (int)type ];
 		
-		QDataUIText uiText = Global.lkt.FindUIText( textType );
+		QDataUIText uiText = Global.GameData.FindUIText( textType );
 		if( uiText != null ) {
 			context = uiText.Context;
 		}

@@ -15,12 +15,12 @@ public class PartyEventHandler : MonoBehaviour {
 
 	void Init ()
 	{
-		m_MessageBox = Global.lky.GetChild_AtLobby( "CommonMessageBox" );
+		m_MessageBox = Global.Util.GetChild_AtLobby( "CommonMessageBox" );
 	}
 
 	void Update () {
 		if( null == m_MessageBox ) {
-			m_MessageBox = Global.lky.GetChild_AtLobby( "CommonMessageBox" );
+			m_MessageBox = Global.Util.GetChild_AtLobby( "CommonMessageBox" );
 		}
 	}
 	
@@ -39,7 +39,7 @@ public class PartyEventHandler : MonoBehaviour {
 		
 		Action<bool>			OnPartyAccept = OnPartyCreateAccept;
 		CommonMessageBox messageBox = m_MessageBox.GetComponent< CommonMessageBox >( );
-		QDataMessage message = Global.lkt.FindMessage( 28 );
+		QDataMessage message = Global.GameData.FindMessage( 28 );
 		messageBox.SendMsg( message.Context, CommonMessageBox.MessageType.Confirm, OnPartyAccept );
 	}
 	
@@ -57,14 +57,14 @@ public class PartyEventHandler : MonoBehaviour {
 		
 		Action<bool>			OnPartyinput = OnCreateParty;
 		CommonMessageBox messageBox = m_MessageBox.GetComponent< CommonMessageBox >( );
-		QDataMessage message = Global.lkt.FindMessage( 82 );	//파티의 이름
+		QDataMessage message = Global.GameData.FindMessage( 82 );	//파티의 이름
 		messageBox.SetInputString( string.Empty );
 		messageBox.SetInputMaxChar( 16 );
 		messageBox.SendMsg( message.Context, CommonMessageBox.MessageType.InputName, OnPartyinput );
 	}
 	void OnOpenIvitePopup()
 	{
-		GameObject popup = Global.lky.GetChild_AtLobby( "PartyInvitePopupPanel" );
+		GameObject popup = Global.Util.GetChild_AtLobby( "PartyInvitePopupPanel" );
 
 		NGUITools.SetActive( popup, true );
 		PartyInvitePopup partyInvitePopup = popup.GetComponent<PartyInvitePopup>();
@@ -93,7 +93,7 @@ public class PartyEventHandler : MonoBehaviour {
 		NGUITools.SetActive( m_MessageBox, true );
 		Action<bool>			OnInvite = OnPartyInvite;
 		CommonMessageBox messageBox = m_MessageBox.GetComponent< CommonMessageBox >( );
-		QDataMessage message = Global.lkt.FindMessage( 96 );		//~님을 초대하시겠습니까?
+		QDataMessage message = Global.GameData.FindMessage( 96 );		//~님을 초대하시겠습니까?
 		string context = string.Format( message.Context, m_FriendData.user_name );
 		messageBox.SendMsg( context, CommonMessageBox.MessageType.Confirm, OnInvite );
 	}
@@ -104,7 +104,7 @@ public class PartyEventHandler : MonoBehaviour {
 		
 		Action<bool>			OnCancle = OnPartyDisband;
 		CommonMessageBox messageBox = m_MessageBox.GetComponent< CommonMessageBox >( );
-		QDataMessage message = Global.lkt.FindMessage( 65 );	// 편대를 해산하시겠습니까?
+		QDataMessage message = Global.GameData.FindMessage( 65 );	// 편대를 해산하시겠습니까?
 		messageBox.SendMsg( message.Context, CommonMessageBox.MessageType.Confirm, OnCancle );
 	}
 	
@@ -114,7 +114,7 @@ public class PartyEventHandler : MonoBehaviour {
 
 		Action<bool>			OnPartyInput = OnPartyQuit;
 		CommonMessageBox messageBox = m_MessageBox.GetComponent< CommonMessageBox >( );
-		QDataMessage message = Global.lkt.FindMessage( 31 );
+		QDataMessage message = Global.GameData.FindMessage( 31 );
 		messageBox.SetInputString( string.Empty );
 		messageBox.SendMsg( message.Context, CommonMessageBox.MessageType.Confirm, OnPartyInput );
 	}
@@ -123,8 +123,8 @@ public class PartyEventHandler : MonoBehaviour {
 	void OnPartyGameStart( )
 	{
 		REQ_GROUP_REQUEST reqMsg = new REQ_GROUP_REQUEST( );
-		reqMsg.accesstoken = Global.lkr.AccessToken;
-		reqMsg.userid = Global.lko.UserID;
+		reqMsg.accesstoken = Global.Account.AccessToken;
+		reqMsg.userid = Global.Player.UserID;
 
 		QUseNetworkHelper.lmw.SendGroupRequest( reqMsg );
 	}
@@ -132,8 +132,8 @@ public class PartyEventHandler : MonoBehaviour {
 	void OnRefresh()
 	{
 		REQ_GROUP_INFO reqMsg = new REQ_GROUP_INFO( );
-		reqMsg.accesstoken = Global.lkr.AccessToken;
-		reqMsg.userid = Global.lko.UserID;
+		reqMsg.accesstoken = Global.Account.AccessToken;
+		reqMsg.userid = Global.Player.UserID;
 		
 		QUseNetworkHelper.lmw.SendGroupInfo( reqMsg );
 	}
@@ -150,8 +150,8 @@ public class PartyEventHandler : MonoBehaviour {
 			
 			REQ_GROUP_INVITE reqMsg = new REQ_GROUP_INVITE( );
 			reqMsg.friendid = m_FriendData.friend_id;
-			reqMsg.accesstoken = Global.lkr.AccessToken;
-			reqMsg.userid = Global.lko.UserID;
+			reqMsg.accesstoken = Global.Account.AccessToken;
+			reqMsg.userid = Global.Player.UserID;
 
 			QUseNetworkHelper.lmw.SendGroupInvite( reqMsg );
 		}
@@ -178,8 +178,8 @@ public class PartyEventHandler : MonoBehaviour {
 			CommonMessageBox messageBox = m_MessageBox.GetComponent< CommonMessageBox >( );
 			REQ_GROUP_CREATE reqMsg = new REQ_GROUP_CREATE( );
 			
-			reqMsg.accesstoken = Global.lkr.AccessToken;
-			reqMsg.userid = Global.lko.UserID;
+			reqMsg.accesstoken = Global.Account.AccessToken;
+			reqMsg.userid = Global.Player.UserID;
 			reqMsg.groupname = messageBox.GetInputString( );
 			
 			// 문자열 처리
@@ -188,19 +188,19 @@ public class PartyEventHandler : MonoBehaviour {
 			// 엔터 사용 불가.
 			if( strCheckEnter != reqMsg.groupname ) {
 				NGUITools.SetActive( m_MessageBox, true );
-				QDataMessage msgData = Global.lkt.FindMessage( 106 );
+				QDataMessage msgData = Global.GameData.FindMessage( 106 );
 				if( msgData != null ) {
 					messageBox.SendMsg( msgData.Context, CommonMessageBox.MessageType.Regular, null );
 				}
 				return;
 			}
 			
-			QDataUIText toNULL = Global.lkt.FindUIText( eUIText.UI_TEXT_55 );			// 아래와 같은 문구로 편대 코멘트를 설정해 주세요.
+			QDataUIText toNULL = Global.GameData.FindUIText( eUIText.UI_TEXT_55 );			// 아래와 같은 문구로 편대 코멘트를 설정해 주세요.
 			reqMsg.comment = toNULL.Context;
 
 			if( CheckSpaceString( reqMsg.groupname ) == true ) {
 				NGUITools.SetActive( m_MessageBox, true );
-				QDataMessage msgData = Global.lkt.FindMessage( 100 );
+				QDataMessage msgData = Global.GameData.FindMessage( 100 );
 				if( msgData != null ) {
 					messageBox.SendMsg( msgData.Context, CommonMessageBox.MessageType.Regular, null );
 				}
@@ -219,8 +219,8 @@ public class PartyEventHandler : MonoBehaviour {
 		
 		Action<bool>			OnPartyinput = OnChageComment;
 		CommonMessageBox messageBox = m_MessageBox.GetComponent< CommonMessageBox >( );
-		QDataMessage message = Global.lkt.FindMessage( 74 );
-		messageBox.SetInputString( Global.lkp.cqr.m_PartyContent );
+		QDataMessage message = Global.GameData.FindMessage( 74 );
+		messageBox.SetInputString( Global.Group.groupData.Comment );
 		messageBox.SetInputMaxChar( 16 );
 		messageBox.SendMsg( message.Context, CommonMessageBox.MessageType.InputName, OnPartyinput );
 	}
@@ -230,8 +230,8 @@ public class PartyEventHandler : MonoBehaviour {
 			return;
 		}
 		REQ_GROUP_COMMENT reqMsg = new REQ_GROUP_COMMENT( ); 
-		reqMsg.userid = Global.lko.UserID;
-		reqMsg.accesstoken = Global.lkr.AccessToken;
+		reqMsg.userid = Global.Player.UserID;
+		reqMsg.accesstoken = Global.Account.AccessToken;
 		
 		CommonMessageBox messageBox = m_MessageBox.GetComponent< CommonMessageBox >( );
 		reqMsg.comment = messageBox.GetInputString( );
@@ -242,7 +242,7 @@ public class PartyEventHandler : MonoBehaviour {
 		// 엔터 사용 불가.
 		if( strCheckEnter != reqMsg.comment ) {
 			NGUITools.SetActive( m_MessageBox, true );
-			QDataMessage msgData = Global.lkt.FindMessage( 106 );
+			QDataMessage msgData = Global.GameData.FindMessage( 106 );
 			if( msgData != null ) {
 				messageBox.SendMsg( msgData.Context, CommonMessageBox.MessageType.Regular, null );
 			}
@@ -261,8 +261,8 @@ public class PartyEventHandler : MonoBehaviour {
 
 		REQ_GROUP_DESTROY reqMsg = new REQ_GROUP_DESTROY( );
 		
-		reqMsg.accesstoken = Global.lkr.AccessToken;
-		reqMsg.userid = Global.lko.UserID;
+		reqMsg.accesstoken = Global.Account.AccessToken;
+		reqMsg.userid = Global.Player.UserID;
 
 		QUseNetworkHelper.lmw.SendGroupDestroy( reqMsg );
 	}
@@ -274,8 +274,8 @@ public class PartyEventHandler : MonoBehaviour {
 
 		REQ_GROUP_LEAVE reqMsg = new REQ_GROUP_LEAVE( );
 		
-		reqMsg.accesstoken = Global.lkr.AccessToken;
-		reqMsg.userid = Global.lko.UserID;
+		reqMsg.accesstoken = Global.Account.AccessToken;
+		reqMsg.userid = Global.Player.UserID;
 
 		QUseNetworkHelper.lmw.SendGroupLeave( reqMsg );
 	}

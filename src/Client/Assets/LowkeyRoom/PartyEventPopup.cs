@@ -6,8 +6,8 @@ public class PartyEventPopup : MonoBehaviour {
 
 	void Start () 
 	{
-		m_Lable_PartyEventInfo = Global.lky.GetChild_AtLobby( "Label_PartyEventInfo" ).GetComponent<UILabel>();
-		QDataUIText text = Global.lkt.FindUIText( eUIText.UI_TEXT_76 );
+		m_Lable_PartyEventInfo = Global.Util.GetChild_AtLobby( "Label_PartyEventInfo" ).GetComponent<UILabel>();
+		QDataUIText text = Global.GameData.FindUIText( eUIText.UI_TEXT_76 );
 		m_Lable_PartyEventInfo.text = text.Context;
 		
 		SetLabelText( "Label_PartyEventTitle", eUIText.UI_TEXT_185 );
@@ -19,7 +19,7 @@ public class PartyEventPopup : MonoBehaviour {
 	private void SetLabelText( string labelName, eUIText text )
 	{
 		//lable 가져옴
-		GameObject childObj = Global.lky.GetChild( this.gameObject, labelName );
+		GameObject childObj = Global.Util.GetChild( this.gameObject, labelName );
 		if( null == childObj ) {
 			return;
 		}
@@ -29,7 +29,7 @@ public class PartyEventPopup : MonoBehaviour {
 			return;
 		}
 		
-		QDataUIText uiText = Global.lkt.FindUIText( text );
+		QDataUIText uiText = Global.GameData.FindUIText( text );
 		if( null == uiText ) {
 			uiLabel.text = string.Empty;
 		} else {

@@ -41,7 +41,7 @@ public class PartyInfoPopup : MonoBehaviour
 		{
 			string name = "Label_" + labelType;
 
-			m_ListLabel[ (int)labelType ] = Global.lky.GetChild( this.gameObject, name );
+			m_ListLabel[ (int)labelType ] = Global.Util.GetChild( this.gameObject, name );
 		}
 	}
 	
@@ -76,7 +76,7 @@ public class PartyInfoPopup : MonoBehaviour
 		
 		eUIText textType = m_ListText[ (int)type ];
 		
-		QDataUIText uiText = Global.lkt.FindUIText( textType );
+		QDataUIText uiText = Global.GameData.FindUIText( textType );
 		if( uiText != null ) {
 			context = uiText.Context;
 		}

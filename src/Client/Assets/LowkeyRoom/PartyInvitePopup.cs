@@ -24,26 +24,26 @@ public class PartyInvitePopup : MonoBehaviour
 		if( m_download == false ) {
 			
 			//현재 초대인원
-			m_Label_InviteMem = Global.lky.GetChild_AtLobby( "Label_PartyInfo_InviteMsg" ).GetComponent< UILabel >( );
+			m_Label_InviteMem = Global.Util.GetChild_AtLobby( "Label_PartyInfo_InviteMsg" ).GetComponent< UILabel >( );
 			
-			if( Global.lkp.cqr != null ) {
-				QDataUIText uiText57 = Global.lkt.FindUIText( eUIText.UI_TEXT_57 );					// 현재	# / 5
-				m_Label_InviteMem.text = string.Format( uiText57.Context, Global.lkp.cqr.GetMemberCount( ) );
+			if( Global.Group.groupData != null ) {
+				QDataUIText uiText57 = Global.GameData.FindUIText( eUIText.UI_TEXT_57 );					// 현재	# / 5
+				m_Label_InviteMem.text = string.Format( uiText57.Context, Global.Group.groupData.GetMemberCount( ) );
 			}
 			
-			m_InviteGrid = Global.lky.GetChild( this.gameObject, "PupupInviteGrid" );
+			m_InviteGrid = Global.Util.GetChild( this.gameObject, "PupupInviteGrid" );
 			
-			m_MessageBox = Global.lky.GetChild_AtLobby( "CommonMessageBox" );
+			m_MessageBox = Global.Util.GetChild_AtLobby( "CommonMessageBox" );
 		}
 	
 		CreateInviteList( true ); 
 	}
 	
 	public void UpdateInfo() {
-		if( Global.lkp.cqr != null ) {
+		if( Global.Group.groupData != null ) {
 			if( null != m_Label_InviteMem ) {
-				QDataUIText uiText57 = Global.lkt.FindUIText( eUIText.UI_TEXT_57 );					// 현재	# / 5
-				m_Label_InviteMem.text = string.Format( uiText57.Context, Global.lkp.cqr.GetMemberCount( ) );
+				QDataUIText uiText57 = Global.GameData.FindUIText( eUIText.UI_TEXT_57 );					// 현재	# / 5
+				m_Label_InviteMem.text = string.Format( uiText57.Context, Global.Group.groupData.GetMemberCount( ) );
 			}
 		}
 	}
@@ -67,7 +67,7 @@ public class PartyInvitePopup : MonoBehaviour
 		
 		InviteScrollMng scrollMng = this.GetComponentInChildren<InviteScrollMng>();
 		
-		List< FriendData > friendDatas = Global.lko.FriendInfo.FriendDataList;
+		List< FriendData > friendDatas = Global.Player.FriendInfo.FriendDataList;
 		if( friendDatas == null || friendDatas.Count == 0 ) {
 			return;
 		}
@@ -154,7 +154,7 @@ public class PartyInvitePopup : MonoBehaviour
 	private void OnMaxDraged( )
 	{
 		InviteScrollMng scrollMng = m_InviteGrid.GetComponentInChildren< InviteScrollMng >( );
-		List< FriendData > friendDatas = Global.lko.FriendInfo.FriendDataList;
+		List< FriendData > friendDatas = Global.Player.FriendInfo.FriendDataList;
 
 		if( m_InviteGrid.transform.GetChildCount( ) == 0 ) {
 			return;
@@ -220,7 +220,7 @@ public class PartyInvitePopup : MonoBehaviour
 	private void OnFirstDraged( )
 	{
 		InviteScrollMng scrollMng = m_InviteGrid.GetComponentInChildren< InviteScrollMng >( );
-		List< FriendData > friendDatas = Global.lko.FriendInfo.FriendDataList;
+		List< FriendData > friendDatas = Global.Player.FriendInfo.FriendDataList;
 
 		if( m_InviteGrid.transform.GetChildCount( ) == 0 ) {
 			return;

@@ -24,15 +24,15 @@ public class PartyMemberSlot : MonoBehaviour
 			m_bInit = true;
 			
 			//UI
-			m_EmptySlot = Global.lky.GetChild( this.gameObject, "EmptySlot" );
-			m_Ace = Global.lky.GetChild( this.gameObject, "ImgAce" );
-			m_Leader = Global.lky.GetChild( this.gameObject, "ImgLeader" );
+			m_EmptySlot = Global.Util.GetChild( this.gameObject, "EmptySlot" );
+			m_Ace = Global.Util.GetChild( this.gameObject, "ImgAce" );
+			m_Leader = Global.Util.GetChild( this.gameObject, "ImgLeader" );
 			
 			m_User_Name = this.gameObject.GetComponentInChildren< UILabel >( );
-			GameObject planeObject = Global.lky.GetChild( this.gameObject, "Plane" );
+			GameObject planeObject = Global.Util.GetChild( this.gameObject, "Plane" );
 			m_Plane = planeObject.GetComponent< UISprite >( );
 			
-			m_BGObject = Global.lky.GetChild( this.gameObject, "NameBG" );
+			m_BGObject = Global.Util.GetChild( this.gameObject, "NameBG" );
 		}
 		
 		NGUITools.SetActive( m_EmptySlot, true );
@@ -51,14 +51,14 @@ public class PartyMemberSlot : MonoBehaviour
 			return;
 		}
 		
-		if( Global.lkp.cqr == null || string.IsNullOrEmpty( Global.lkp.cqr.GetMemberID( index ) ) ) {
+		if( Global.Group.groupData == null || string.IsNullOrEmpty( Global.Group.groupData.GetMemberID( index ) ) ) {
 			return;
 		}
 		Init ();
 		
-		string friendName = Global.lko.GetFriendName(Global.lkp.cqr.GetMemberID( index ));
+		string friendName = Global.Player.GetFriendName(Global.Group.groupData.GetMemberID( index ));
 		if( string.IsNullOrEmpty( friendName ) == true ) {
-			QDataUIText uiText = Global.lkt.FindUIText( eUIText.UI_TEXT_119 ); // NONAME
+			QDataUIText uiText = Global.GameData.FindUIText( eUIText.UI_TEXT_119 ); // NONAME
 			m_User_Name.text = uiText.Context;
 		}
 		else {
@@ -67,8 +67,8 @@ public class PartyMemberSlot : MonoBehaviour
 		
 		
 		bool bAce = false;
-		if( Global.lkp.cqr.IsHaveAce( ) ) {
-			if( Global.lkp.cqr.IsAce( index ) ) {
+		if( Global.Group.groupData.IsHaveAce( ) ) {
+			if( Global.Group.groupData.IsAce( index ) ) {
 				bAce = true;
 			}
 		}
@@ -76,10 +76,10 @@ public class PartyMemberSlot : MonoBehaviour
 		bool bPlaneSprite = false;
 		bool enb = true;
 		
-		int flightID = Global.lkp.cqr.GetFlightID( index );
-		QDataPlaneAbility plane = Global.lkt.FindPlaneAbilityData( flightID );
+		int flightID = Global.Group.groupData.GetFlightID( index );
+		QDataPlaneAbility plane = Global.GameData.FindPlaneAbilityData( flightID );
 		if( null == plane ) {
-			plane = Global.lkt.FindPlaneAbilityData( 1001 );
+			plane = Global.GameData.FindPlaneAbilityData( 1001 );
 		}
 		
 		if( null != plane ) {
@@ -92,7 +92,7 @@ public class PartyMemberSlot : MonoBehaviour
 		
 		NGUITools.SetActive( m_BGObject, true );
 		NGUITools.SetActive( m_EmptySlot, enb );
-		NGUITools.SetActive( m_Leader, Global.lkp.cqr.IsCaptain( index ) );
+		NGUITools.SetActive( m_Leader, Global.Group.groupData.IsCaptain( index ) );
 		NGUITools.SetActive( m_Ace, bAce );
 		NGUITools.SetActive( m_Plane.gameObject, bPlaneSprite );
 		NGUITools.SetActive( m_User_Name.gameObject, true );

@@ -150,9 +150,9 @@ public partial class InGamePartsInfo
         partsList = new ArrayList();
         InitValueInfo();
         InitRemainValueInfo();
-        Global.lko.GameInfo.cnd	+= SetPartsInfoAbility;
-        Global.lko.GameInfo.cnh	+= OnBossAppeared;
-        Global.lko.GameInfo.cni	+= OnBossDisappeared;
+        Global.Player.GameInfo.cnd	+= SetPartsInfoAbility;
+        Global.Player.GameInfo.cnh	+= OnBossAppeared;
+        Global.Player.GameInfo.cni	+= OnBossDisappeared;
     }
     
     private void InitValueInfo()
@@ -269,9 +269,9 @@ public partial class InGamePartsInfo
                 IsSuperShotMode = true;
                 AddBombBpChargePenalty += partsAbility.PartsEffectValue1;
                 
-                if ( SpawnEnemyMgr.lnc.gbv != null )
+                if ( SpawnEnemyMgr.Instance._YSpawnStageLeveling != null )
                 {
-                    SpawnEnemyMgr.lnc.gbv.AddLevelingMaxBP();
+                    SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddLevelingMaxBP();
                 }
                 break;
             case PARTS_EFFECT.SuperDamageIncrease:
@@ -310,7 +310,7 @@ public partial class InGamePartsInfo
                         {
                             if (!subWeaponEquip.fie)
                             {
-                                subWeaponEquip.SetAddShotData(ChangeAddShotPlaneID, Global.lks.lgz.flm);
+                                subWeaponEquip.SetAddShotData(ChangeAddShotPlaneID, Global.PrefabMgr.preloader.flm);
                             }
                         }
                     }
@@ -384,10 +384,10 @@ public partial class InGamePartsInfo
     private void RiskShotSensor(QDataPartsAbility partsAbility)
     {
         RiskShotRange += partsAbility.PartsEffectValue1;
-        float colliderSize = Global.lko.GameInfo.CurrentMainShip.liw.RiskColliderSize;
+        float colliderSize = Global.Player.GameInfo.CurrentMainShip.liw.RiskColliderSize;
         colliderSize += colliderSize * RiskShotRange * 0.01f;
 
-        GameObject riskCollider = Global.lky.GetChild(GameObject.FindWithTag("Player"), "RiskCollider");
+        GameObject riskCollider = Global.Util.GetChild(GameObject.FindWithTag("Player"), "RiskCollider");
         if (riskCollider != null)
         {
             SphereCollider sc = riskCollider.GetComponent<SphereCollider>();

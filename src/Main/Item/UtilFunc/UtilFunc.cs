@@ -153,7 +153,7 @@ public class	UtilFunc {
 	//-------------------------------
 	public	string	GetSNSString(string ori, string friendname)
 	{
-		string  buf  = ori.Replace("[MyName]",  Global.instance.UserName);
+		string  buf  = ori.Replace("[MyName]",  Global.Player.UserName);
 		        buf  = buf.Replace("[FriendName]", friendname);
 
 		return	buf;
@@ -167,7 +167,7 @@ public class	UtilFunc {
 		{
 			return true;
 		}
-		ScoreData	scoreInfo	= Global.instance.GetScoreData(friend_id);
+		ScoreData	scoreInfo	= Global.Player.GetScoreData(friend_id);
 		if(scoreInfo.SendMgs == false)
 		{
 			return true;
@@ -363,13 +363,13 @@ public class	UtilFunc {
 	public	int		GetBestWarpStage()
 	{
 		int	best_Stage	= 0;
-		QDataBossApper	bossData	= Global.instance.FindBossAppearData(Global.instance.PlayerInfo.Crystal.GetSafty());
+		QDataBossApper	bossData	= Global.GameData.FindBossAppearData(Global.Player.m_BestWarpInfo.Crystal.GetSafty());
 		if(bossData != null)
 		{
 			int		stagePlus	= 0;
 			if(SetupDataInfo.Instance.World == 1)
 			{
-				stagePlus	= (Global.instance.PlayerInfo.Star.GetSafty() - 1) * 20;
+				stagePlus	= (Global.Player.m_BestWarpInfo.Star.GetSafty() - 1) * 20;
 			}
 			
 			return	best_Stage	= stagePlus + bossData.Stage;
@@ -384,11 +384,11 @@ public class	UtilFunc {
 		MainShipInfo	info;
 		if(Application.loadedLevelName	==	"MainGameScene")
 		{
-			info	= Global.instance.GameInfo.CurrentMainShip;
+			info	= Global.Player.GameInfo.CurrentMainShip;
 		}
 		else
 		{
-			info	= Global.instance.selectedMainShip;
+			info	= Global.Player.mainShipInfo;
 		}
 		SpawnPartsEffect(PlayerShip, info.LeftPartsEffectResource(),		true);
 		SpawnPartsEffect(PlayerShip, info.RightPartsEffectResource(),	false);
@@ -406,10 +406,10 @@ public class	UtilFunc {
 		switch(resourceName)
 		{
 		case PARTS_EFFECT_RESOURCE.Parts_Rare_effect_Blue:
-			loadEffect	= Global.instance.m_StaticResource.particle_Resource_HighRare_Blue;
+			loadEffect	= Global.PrefabMgr.preloader.particle_Resource_HighRare_Blue;
 			break;
 		case PARTS_EFFECT_RESOURCE.Parts_Rare_effect_Orange:
-			loadEffect	= Global.instance.m_StaticResource.particle_Resource_HighRare_Orange;
+			loadEffect	= Global.PrefabMgr.preloader.particle_Resource_HighRare_Orange;
 			break;
 		}
 		
@@ -423,7 +423,7 @@ public class	UtilFunc {
 		if(isLeft)
 			dist *= -1;			
 				
-		returnObject = Global.instance.EnemySpawn(loadEffect.transform);
+		returnObject = Global.PrefabMgr.EnemySpawn(loadEffect.transform);
 		Vector3	pos		= target.transform.position;
 		returnObject.transform.position	= new Vector3(pos.x + dist, 0, pos.z);
 		returnObject.transform.parent		= target.transform;

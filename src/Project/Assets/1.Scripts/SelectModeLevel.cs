@@ -84,7 +84,7 @@ public partial class SelectModeLevel : MonoBehaviour
         {	
        		if(ps.startLifetime <= ps.time)
 			{
-				Global.Resource.Despawn(m_goHellClearEffect);
+				Global.PrefabMgr.Despawn(m_goHellClearEffect);
 				
 				m_goHellClearEffect = null;		
 			}
@@ -136,7 +136,7 @@ public partial class SelectModeLevel : MonoBehaviour
 			break;
 		}
 		
-		if(true == Global.GameData.IsNormalModeClear)
+		if(true == Global.Player.IsNormalModeClear)
 		{
 			mChkEasy.enabled = true;
 			mChkNormal.enabled = true;
@@ -144,13 +144,13 @@ public partial class SelectModeLevel : MonoBehaviour
 			mChkEasy.GetComponent<UIButtonScale>().enabled = true;
 			mChkNormal.GetComponent<UIButtonScale>().enabled = true;
 
-			for(int i = 0; i < Global.GameData.Inventory.mList.Count; ++i)
+			for(int i = 0; i < Global.Player.Inventory.mList.Count; ++i)
 			{
-                if (Global.GameData.Inventory.mList[i].IsLocked == true)
+                if (Global.Player.Inventory.mList[i].IsLocked == true)
                     continue;
                 
 				//하이퍼 달성 여부 체크
-				if((int)Global.GameData.Inventory.mList[i].m_kShipInfo.Step >= 3)
+				if((int)Global.Player.Inventory.mList[i].m_kShipInfo.Step >= 3)
 				{
 					m_bShow_HellShip = true;
 					break;
@@ -195,11 +195,11 @@ public partial class SelectModeLevel : MonoBehaviour
 	{	
 		SetModeInfo();
 		
-		if((Global.GameData.GameTicket.LastdayCheck >= 2) && (Global.GameData.m_CubeImPortantData.t_Safty.GetSafty() > 0))
+		if((Global.Player.GameTicket.LastdayCheck >= 2) && (Global.Player.m_BestWarpInfo.t_Safty.GetSafty() > 0))
 		{
 			SetWarpInfo(true,true);
 		}
-		else if((Global.GameData.GameTicket.LastdayCheck < 2) && (Global.GameData.m_CubeImPortantData.t_Safty.GetSafty() > 0))
+		else if((Global.Player.GameTicket.LastdayCheck < 2) && (Global.Player.m_BestWarpInfo.t_Safty.GetSafty() > 0))
 		{
 			SetWarpInfo(true,false);
 		}
@@ -294,7 +294,7 @@ public partial class SelectModeLevel : MonoBehaviour
 		if(data != null)
 		{
 			long val = 0; 
-			QDataBossApper bossappear = Global.GameData.FindBossAppearData(Global.GameData.m_CubeImPortantData.t_warplevel.GetSafty());
+			QDataBossApper bossappear = Global.GameData.FindBossAppearData(Global.Player.m_BestWarpInfo.t_warplevel.GetSafty());
 			
 			if(bossappear != null)
 			{
@@ -302,7 +302,7 @@ public partial class SelectModeLevel : MonoBehaviour
 				
 				if(m_iSelectModeLevel == 1)
 				{
-					val = (Global.GameData.m_CubeImPortantData.t_hard.GetSafty() - 1) * 20;
+					val = (Global.Player.m_BestWarpInfo.t_hard.GetSafty() - 1) * 20;
 				}
 										
 				val = val + bossappear.Stage;
@@ -311,7 +311,7 @@ public partial class SelectModeLevel : MonoBehaviour
 			string strstage = string.Format(data.Context,val.ToString());
 			
 			mWarpBtText.text = strstage;
-			mWarpSaftyText.text = Global.GameData.m_CubeImPortantData.t_Safty.GetSafty().ToString("#,##0");
+			mWarpSaftyText.text = Global.Player.m_BestWarpInfo.t_Safty.GetSafty().ToString("#,##0");
 		}
 	}
 
@@ -322,7 +322,7 @@ public partial class SelectModeLevel : MonoBehaviour
 		bool ret = SetupDataInfo.Get.SaveInfo();
 		
 		//베스트 워프 셋팅
-		Global.GameData.SetBestWarpInfo((MODE_LEVEL_TYPE)SetupDataInfo.Get.i_ModeLevel);		
+		Global.Player.SetBestWarpInfo((MODE_LEVEL_TYPE)SetupDataInfo.Get.i_ModeLevel);		
 	}
 	
 	private void OnActivate(bool isCheck)
@@ -396,7 +396,7 @@ public partial class SelectModeLevel : MonoBehaviour
 		if(CheckModeLevel == true)
 			return;
 		
-		for( int i = 0; i < Global.GameData.HellModeMaxLevel; i++)
+		for( int i = 0; i < Global.Player.HellModeMaxLevel; i++)
 		{
 			GameObject obj = NGUITools.AddChild(m_StageInfoRoot,  m_goStageInfoPref);
 			if(obj == null)
@@ -416,23 +416,23 @@ public partial class SelectModeLevel : MonoBehaviour
 		UIGrid uigrid = m_StageInfoRoot.GetComponent<UIGrid>();
 		uigrid.Reposition();
 		
-		if(Global.GameData.IsHellModeNewLevel == true)
+		if(Global.Player.IsHellModeNewLevel == true)
 		{
-			Global.GameData.IsHellModeNewLevel = false;
+			Global.Player.IsHellModeNewLevel = false;
 			m_bInitHellModeLevel = false;
 			Invoke("CreateNextlevelEffect",HELLMODE_CLEAR_EFFECT_DELAY);
 		}		
 		
 		if(m_bInitHellModeLevel == false)
 		{			
-			MoveCenter(Global.GameData.HellModeMaxLevel);
+			MoveCenter(Global.Player.HellModeMaxLevel);
 			m_bInitHellModeLevel = true;
 		}
 	}
 	
 	private void CreateNextlevelEffect()
 	{
-		GameObject obj = (GameObject)Instantiate(Global.Resource.m_goHellClearEffect);
+		GameObject obj = (GameObject)Instantiate(Global.PrefabMgr.preloader.m_goHellClearEffect);
 		
 		Vector3 temppos = obj.transform.localPosition;
 		temppos.Set(0,HELLMODE_CLEAR_EFFECT_DELTA_Y,-2);
@@ -449,7 +449,7 @@ public partial class SelectModeLevel : MonoBehaviour
 	
 	private void NormalModeBlockMsg()
 	{
-		if(Global.GameData.IsNormalModeClear == false)
+		if(Global.Player.IsNormalModeClear == false)
 		{
 			//일반 모드 클리어 미달성 
 			CommonMessageBox.Get.SendMsg(eMessage.MSG_Mode_Normal_Lock, CommonMessageBox.MessageType.MT_OK, null);
@@ -458,7 +458,7 @@ public partial class SelectModeLevel : MonoBehaviour
 	
 	private void HellModeBlockMsg()
 	{
-		if((Global.GameData.IsNormalModeClear == false) || (m_bShow_HellShip == false))
+		if((Global.Player.IsNormalModeClear == false) || (m_bShow_HellShip == false))
 		{
 			//일반 모드 클리어 미달성 
 			CommonMessageBox.Get.SendMsg(eMessage.MSG_Mode_Hard_Lock, CommonMessageBox.MessageType.MT_OK, null);
@@ -507,12 +507,12 @@ public partial class SelectModeLevel : MonoBehaviour
 		bool ret = SetupDataInfo.Get.SaveInfo();
 		
 		//베스트 워프 셋팅
-		Global.GameData.SetBestWarpInfo((MODE_LEVEL_TYPE)SetupDataInfo.Get.i_ModeLevel);
+		Global.Player.SetBestWarpInfo((MODE_LEVEL_TYPE)SetupDataInfo.Get.i_ModeLevel);
 		
 		if(Application.loadedLevelName == "RenewalLobbyScene")
 		{
 			if(start_object == null)
-				start_object = Global.Resource.GetChild_AtLobby("Button_StartAndHangar");
+				start_object = Global.Util.GetChild_AtLobby("Button_StartAndHangar");
 			
 			if(start_object != null)
 			{
@@ -554,16 +554,16 @@ public partial class SelectModeLevel : MonoBehaviour
 				HellStageLevelInfo  kHellStageLevel = goSelectHell.GetComponent<HellStageLevelInfo>();
 				if(kHellStageLevel != null)
 				{
-					Global.GameData.HellModeCurrentLevel = kHellStageLevel.m_iHellStageLevel;
+					Global.Player.HellModeCurrentLevel = kHellStageLevel.m_iHellStageLevel;
 				}
 			}
 			
-			m_CurReqStart.modelevel = Global.GameData.HellModeCurrentLevel;
+			m_CurReqStart.modelevel = Global.Player.HellModeCurrentLevel;
 		}
 		
 		QUseNetworkHelper.Get.SendStart(m_CurReqStart);
 		
-		GameObject obj = Global.Resource.GetChild_AtLobby("UILoadingView");
+		GameObject obj = Global.Util.GetChild_AtLobby("UILoadingView");
 		if(null != obj)
 		{
 			UILoadingView loadingview = obj.GetComponent<UILoadingView>();
@@ -580,7 +580,7 @@ public partial class SelectModeLevel : MonoBehaviour
 		if(mWarpBtControl.enabled == false)
 			return;
 			
-		if((Global.GameData.GameTicket.LastdayCheck < 2) || (Global.GameData.m_CubeImPortantData.t_Safty.GetSafty() < 0) )
+		if((Global.Player.GameTicket.LastdayCheck < 2) || (Global.Player.m_BestWarpInfo.t_Safty.GetSafty() < 0) )
 		{
 			//워프 0회
 			return; 
@@ -588,7 +588,7 @@ public partial class SelectModeLevel : MonoBehaviour
 		
 		m_CurReqStart.mode = SetupDataInfo.Get.i_ModeLevel;
 								
-		if(Global.Resource.IsWarpRestTime() == true)
+		if(Global.Util.IsWarpRestTime() == true)
 		{
 			CommonMessageBox.Get.SendMsg(eMessage.MSG_WarpDisable, CommonMessageBox.MessageType.MT_OK, null);
 			return;
@@ -596,7 +596,7 @@ public partial class SelectModeLevel : MonoBehaviour
 		else
 		{
 			m_CurReqStart.warp = 1;
-			m_CurReqStart.warpstage = Global.Resource.GetBestWarpStage();
+			m_CurReqStart.warpstage = Global.Util.GetBestWarpStage();
 			
 			Debug.Log("WarpStage : " + m_CurReqStart.warpstage);
 			QUseNetworkHelper.Get.SendWarpCheckStart(m_CurReqStart);
@@ -622,7 +622,7 @@ public partial class SelectModeLevel : MonoBehaviour
 		{
 			kHellStageLevel.IsSelect = true;
 			
-			Global.GameData.HellModeCurrentLevel = kHellStageLevel.m_iHellStageLevel;
+			Global.Player.HellModeCurrentLevel = kHellStageLevel.m_iHellStageLevel;
 		}
 	}
 	
@@ -671,7 +671,7 @@ public partial class SelectModeLevel : MonoBehaviour
 		tween.method = UITweener.Method.EaseInOut;
 		tween.onFinished = MoveEnd;
 		
-		Global.GameData.HellModeCurrentLevel = select;
+		Global.Player.HellModeCurrentLevel = select;
 	}
 	
 	//center on child
@@ -687,7 +687,7 @@ public partial class SelectModeLevel : MonoBehaviour
 			HellStageLevelInfo  kHellStageLevel = goSelect.GetComponent<HellStageLevelInfo>();
 			if(kHellStageLevel != null)
 			{
-				Global.GameData.HellModeCurrentLevel = kHellStageLevel.m_iHellStageLevel;
+				Global.Player.HellModeCurrentLevel = kHellStageLevel.m_iHellStageLevel;
 			}
 		}
 	}

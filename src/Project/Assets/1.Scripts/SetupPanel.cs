@@ -112,12 +112,20 @@ public class SetupDataInfo
 			
 			if(Global.GameData != null)
 			{
-				Global.GameData.SetBestWarpInfo((MODE_LEVEL_TYPE)m_iModeLevel);
+				Global.Player.SetBestWarpInfo((MODE_LEVEL_TYPE)m_iModeLevel);
 			}
 		}
 		get
 		{			
 			return m_iModeLevel;
+		}
+	}
+
+	public MODE_LEVEL_TYPE m_eModeLevelType
+	{
+		get
+		{
+			return (MODE_LEVEL_TYPE)m_iModeLevel;
 		}
 	}
 }
@@ -176,7 +184,7 @@ public class SetupPanel : MonoBehaviour
 		LabelTextApply(eUIText.UT_SETUP_BONUS_RIGHT,mBtChkRight);		
 		LabelTextApply(eUIText.UT_SETUP_BONUS,mBtBonus);
 		
-		mBtUserId.text= Global.GameData.UserID;
+		mBtUserId.text= Global.Player.UserID;
 		mTxtVersion.text = QGlobal.GAME_VERSION;
 	}
 	
@@ -353,9 +361,9 @@ public class SetupPanel : MonoBehaviour
 	
 	private void OnGUI()
 	{
-		if(Global.SERVER == "REAL_SERVER" || Global.SERVER == "APPLE_SERVER")
+		if(Global.ServerTag == "REAL_SERVER" || Global.ServerTag == "APPLE_SERVER")
 			return;
 		
-		GUI.Label(new Rect(0,0,700,50),string.Format("{0}",Global.SERVER));
+		GUI.Label(new Rect(0,0,700,50),string.Format("{0}",Global.ServerTag));
 	}
 }

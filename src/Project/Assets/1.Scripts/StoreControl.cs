@@ -4,7 +4,7 @@ public class StoreControl : MonoBehaviour
 {
 	void Start()
 	{
-		GameObject title = Global.Resource.GetChild(gameObject,"Title");
+		GameObject title = Global.Util.GetChild(gameObject,"Title");
 		
 		if(null != title)
 		{

@@ -60,8 +60,8 @@ public class GachaTestCode : MonoBehaviour
             }
 
             REQ_GACHA Gacha = new REQ_GACHA();
-            Gacha.accesstoken = Global.lkr.AccessToken;
-            Gacha.userid = Global.lko.UserID;
+            Gacha.accesstoken = Global.Account.AccessToken;
+            Gacha.userid = Global.Player.UserID;
             Gacha.capsuletype = (int)gachaType;
             Gacha.consecutive = (int)gachaCount;
 
@@ -129,8 +129,8 @@ public class GachaTestCode : MonoBehaviour
             return;
         }
 
-        Global.lko.Core = data.Core;
-        Global.lko.Crystal = data.Crystal;
+        Global.Player.Core = data.Core;
+        Global.Player.Crystal = data.Crystal;
 
         bool bContinue = false;
 
@@ -150,8 +150,8 @@ public class GachaTestCode : MonoBehaviour
         if (bContinue == true)
         {
             REQ_GACHA Gacha = new REQ_GACHA();
-            Gacha.accesstoken = Global.lkr.AccessToken;
-            Gacha.userid = Global.lko.UserID;
+            Gacha.accesstoken = Global.Account.AccessToken;
+            Gacha.userid = Global.Player.UserID;
             Gacha.capsuletype = (int)gachaType;
             Gacha.consecutive = (int)gachaCount;
             

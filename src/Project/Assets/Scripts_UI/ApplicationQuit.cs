@@ -42,9 +42,9 @@ public class ApplicationQuit : MonoBehaviour
                         Time.timeScale = 1f;
                     }
 
-                    if(Global.lko.GameInfo.cno != null)
+                    if(Global.Player.GameInfo.cno != null)
                     {
-                        Global.lko.GameInfo.cno.Invoke(quitgui);
+                        Global.Player.GameInfo.cno.Invoke(quitgui);
                     }
 
                     if (quitgui == true)
@@ -110,7 +110,7 @@ public class ApplicationQuit : MonoBehaviour
 
     private bool IsVisibleTermsNotice()
     {
-        GameObject obj = Global.lky.GetChild_AtLobby("TermsNoticePopup");
+        GameObject obj = Global.Util.GetChild_AtLobby("TermsNoticePopup");
 
         if (obj != null)
         {
@@ -127,7 +127,7 @@ public class ApplicationQuit : MonoBehaviour
 
     private void TermsAllActive(bool active)
     {
-        GameObject obj = Global.lky.GetChild_AtLobby("TermsNoticePopup");
+        GameObject obj = Global.Util.GetChild_AtLobby("TermsNoticePopup");
 
         if (obj != null)
         {

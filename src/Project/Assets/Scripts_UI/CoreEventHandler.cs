@@ -14,7 +14,7 @@ public class CoreEventHandler : MonoBehaviour
 
     void Update()
     {
-        if (Global.lko.Core != currentCoreValue)
+        if (Global.Player.Core != currentCoreValue)
         {
             UpdateCoreLabel();
         }
@@ -25,9 +25,9 @@ public class CoreEventHandler : MonoBehaviour
         Transform trans = gameObject.transform.FindChild("Label");
         UILabel labelClass = trans.GetComponent<UILabel>();
 
-        labelClass.text = Global.lko.Core.ToString();
+        labelClass.text = Global.Player.Core.ToString();
 
-        currentCoreValue = Global.lko.Core;
+        currentCoreValue = Global.Player.Core;
     }
 
     void OnClick()

@@ -14,7 +14,7 @@ public class CrystalEventHandler : MonoBehaviour
 
     void Update()
     {
-        if (Global.lko.Crystal != m_CurrentCrystalValue)
+        if (Global.Player.Crystal != m_CurrentCrystalValue)
         {
             UpdateCrystalLabel();
         }
@@ -25,9 +25,9 @@ public class CrystalEventHandler : MonoBehaviour
         Transform trans = gameObject.transform.FindChild("Label");
         UILabel labelClass = trans.GetComponent<UILabel>();
 
-        labelClass.text = Global.lko.Crystal.ToString();
+        labelClass.text = Global.Player.Crystal.ToString();
 
-        m_CurrentCrystalValue = Global.lko.Crystal;
+        m_CurrentCrystalValue = Global.Player.Crystal;
     }
 
     void OnClick()

@@ -6,7 +6,7 @@ public class UITextBehavior : MonoBehaviour
 
 	void Start ()
     {
-        QDataUIText text = Global.lkt.FindUIText((eUIText)textIndex);
+        QDataUIText text = Global.GameData.FindUIText((eUIText)textIndex);
 
         if(text != null)
         {

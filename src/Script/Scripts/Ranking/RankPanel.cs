@@ -117,7 +117,7 @@ public class RankPanel : MonoBehaviour
 			case "Checkbox_ThisweekRank":
 				{
 					// 이번주 랭킹 탭에 들어온 경우 내 위치로 포커스를 옮겨줍니다.
-					int rank = RankScoreMgr.Instance.GetRankByThisweek(Global.Instance.UserID);
+					int rank = RankScoreMgr.Instance.GetRankByThisweek(Global.Player.UserID);
 					m_currentTab.ChangeItemPos(rank, RankScoreMgr.Instance.GetCountByThisweek());
 				}
 				break;

@@ -76,8 +76,8 @@ public class RankScoreMgr
 	// 새로운 데이터로 갱신해야 할 때 사용.
 	public void RefreshData()
 	{
-		List<ScoreData> score = Global.Instance.ScoreDataList;
-		List<FriendData> friendInfo = Global.Instance.FriendInfo.FriendDataList;
+		List<ScoreData> score = Global.Player.ScoreDataList;
+		List<FriendData> friendInfo = Global.Player.FriendInfo.FriendDataList;
 		
 		Clear();
 		
@@ -108,8 +108,8 @@ public class RankScoreMgr
 		playerScoreInfo.score = new ScoreData();
 		playerScoreInfo.friend = new FriendData();
 		
-		playerScoreInfo.score.Id = Global.Instance.UserID;
-		playerScoreInfo.friend.userID = Global.Instance.UserID;
+		playerScoreInfo.score.Id = Global.Player.UserID;
+		playerScoreInfo.friend.userID = Global.Player.UserID;
 		
 		m_thisweekRankData.Add(playerScoreInfo);
 		m_lastweekRankData.Add(playerScoreInfo);
@@ -133,7 +133,7 @@ public class RankScoreMgr
 	public void UpdatePlayerInfo()
 	{
 		// 컨테이너에 플레이어가 있는지 확인.
-		UserScoreInfo info = Find(Global.Instance.UserID);
+		UserScoreInfo info = Find(Global.Player.UserID);
 		if(null == info)
 		{
 			return;
@@ -143,14 +143,14 @@ public class RankScoreMgr
 		info.score.UpdatePlayerInfo();
 		
 		// 친구 목록 갱신.
-		info.friend.userID = Global.Instance.UserID;
-		info.friend.name = Global.Instance.UserName;
+		info.friend.userID = Global.Player.UserID;
+		info.friend.name = Global.Player.UserName;
 		
-		info.friend.photoURL = Global.Instance.Photo;
+		info.friend.photoURL = Global.Player.Photo;
 		
-		info.friend.weekIconID = Global.Instance.GetRankIconRes((int)Global.Instance.RecentScore);
-		info.friend.lastweekIconID = Global.Instance.GetRankIconRes((int)Global.Instance.LastRecentScore);
-		info.friend.highIconID = Global.Instance.GetRankIconRes((int)Global.Instance.HighScore);
+		info.friend.weekIconID = Global.Player.GetRankIconRes((int)Global.Player.RecentScore);
+		info.friend.lastweekIconID = Global.Player.GetRankIconRes((int)Global.Player.LastRecentScore);
+		info.friend.highIconID = Global.Player.GetRankIconRes((int)Global.Player.HighScore);
 	}
 	
 	private FriendData _FindFriend(string userID, List<FriendData> containerFriend/*in*/)
@@ -269,11 +269,11 @@ public class CompareByThisweek : IComparer<UserScoreInfo>
 			return 0;
 		
 		// 나를 앞으로.
-		if(Global.Instance.UserID == a.score.Id)
+		if(Global.Player.UserID == a.score.Id)
 		{
 			return -1;
 		}
-		else if(Global.Instance.UserID == b.score.Id)
+		else if(Global.Player.UserID == b.score.Id)
 		{
 			return 1;
 		}
@@ -303,11 +303,11 @@ public class CompareByLastweek : IComparer<UserScoreInfo>
 		}
 		
 		// 나를 항상 앞으로.
-		if(Global.Instance.UserID == a.score.Id)
+		if(Global.Player.UserID == a.score.Id)
 		{
 			return -1;
 		}
-		else if(Global.Instance.UserID == b.score.Id)
+		else if(Global.Player.UserID == b.score.Id)
 		{
 			return 1;
 		}
@@ -348,11 +348,11 @@ public class CompareByPartyRank : IComparer<UserScoreInfo>
 		}
 		
 		// 나를 항상 앞으로.
-		if(Global.Instance.UserID == a.score.Id)
+		if(Global.Player.UserID == a.score.Id)
 		{
 			return -1;
 		}
-		else if(Global.Instance.UserID == b.score.Id)
+		else if(Global.Player.UserID == b.score.Id)
 		{
 			return 1;
 		}

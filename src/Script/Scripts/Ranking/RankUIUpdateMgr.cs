@@ -21,7 +21,7 @@ public class RankUiUpdateMgr
 	
 	public void UpdateThisweekInfo(string friendID)
 	{
-		if(Global.Instance.UserID == friendID)
+		if(Global.Player.UserID == friendID)
 		{
 			RankScoreMgr.Instance.UpdatePlayerInfo();
 		}

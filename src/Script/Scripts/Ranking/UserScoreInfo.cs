@@ -10,6 +10,6 @@ public class UserScoreInfo
 	
 	public bool IsPlayer()
 	{
-		return GetUserID() == Global.Instance.UserID;
+		return GetUserID() == Global.Player.UserID;
 	}
 }

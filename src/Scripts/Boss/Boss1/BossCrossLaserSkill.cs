@@ -61,11 +61,11 @@ public class BossCrossLaserSkill : MonoBehaviour
 		{
 			string shotPos = "ShotPos" + i.ToString();
 			
-			GameObject sP = Global.mNonZeroObjSearch.GetChild(mWiperObj, shotPos);
+			GameObject sP = Global.Util.GetChild(mWiperObj, shotPos);
 			
 			if(null != sP)
 			{
-				GameObject prtObj = Global.mResourceManager.Spawn(Prefab_Particle, sP.transform.position, Quaternion.identity);
+				GameObject prtObj = Global.PrefabMgr.Spawn(Prefab_Particle, sP.transform.position, Quaternion.identity);
 				prtObj.transform.parent = sP.transform;
 				mParticleList.Add(prtObj);
 			}
@@ -96,11 +96,11 @@ public class BossCrossLaserSkill : MonoBehaviour
 		{
 			string shotPos = "ShotPos" + i.ToString();
 			
-			GameObject sP = Global.mNonZeroObjSearch.GetChild(mWiperObj, shotPos);
+			GameObject sP = Global.Util.GetChild(mWiperObj, shotPos);
 			
 			if(null != sP)
 			{
-				mLaser[nIndex] = Global.mResourceManager.Spawn(Prefab_Laser.transform);
+				mLaser[nIndex] = Global.PrefabMgr.Spawn(Prefab_Laser.transform);
 				mLaser[nIndex].transform.position = new Vector3(sP.transform.position.x, 0f, sP.transform.position.z);
 				mLaser[nIndex].transform.parent = sP.transform;
 				mLaser[nIndex].transform.Rotate(new Vector3(0f, 1f, 0f) * fAngle);
@@ -157,14 +157,14 @@ public class BossCrossLaserSkill : MonoBehaviour
 		CancelInvoke();
 		for(int i=0; i<2; i++)
 		{
-			Global.mResourceManager.Despawn(mLaser[i]);
+			Global.PrefabMgr.Despawn(mLaser[i]);
 		}
 
 		foreach(GameObject go in mParticleList)
 		{
 			if(null != go)
 			{
-				Global.mResourceManager.Despawn(go);
+				Global.PrefabMgr.Despawn(go);
 			}
 		}
 	}

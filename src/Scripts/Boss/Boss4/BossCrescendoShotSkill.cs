@@ -65,11 +65,11 @@ public class BossCrescendoShotSkill : MonoBehaviour
 			bSign = (i % 2 == 0) ? true : false;
 			
 			string shotPos = "ShotPos" + i.ToString();
-			GameObject sP = Global.mNonZeroObjSearch.GetChild(mShotPos, shotPos);
+			GameObject sP = Global.Util.GetChild(mShotPos, shotPos);
 			sP.transform.position = new Vector3(sP.transform.position.x, 0f, sP.transform.position.z);
 			for(int j=-nBulletCountHalf; j<=nBulletCountHalf; ++j )
 			{
-				GameObject bullet = Global.mResourceManager.EnemySpawn(Prefab_CrescendoBullet.transform);
+				GameObject bullet = Global.PrefabMgr.EnemySpawn(Prefab_CrescendoBullet.transform);
 				
 				if(null != sP)
 				{
@@ -122,11 +122,11 @@ public class BossCrescendoShotSkill : MonoBehaviour
 			bSign = (i % 2 == 0) ? true : false;
 
 			string shotPos = "ShotPos" + i.ToString();
-			GameObject sP = Global.mNonZeroObjSearch.GetChild(mShotPos, shotPos);
+			GameObject sP = Global.Util.GetChild(mShotPos, shotPos);
 			sP.transform.position = new Vector3(sP.transform.position.x, 0f, sP.transform.position.z);
 			for(int j=-nBulletCountHalf; j<=nBulletCountHalf; ++j )
 			{
-				GameObject bullet = Global.mResourceManager.EnemySpawn(Prefab_CrescendoBullet.transform);
+				GameObject bullet = Global.PrefabMgr.EnemySpawn(Prefab_CrescendoBullet.transform);
 				
 				if(null != sP)
 				{

@@ -65,11 +65,11 @@ public class BossDashSkill : MonoBehaviour
 			iTween.MoveTo(mDashObj, args);
 			
 			
-			ShotParticle[0] = Global.mResourceManager.Spawn(Prefab_DashParticle.transform);
+			ShotParticle[0] = Global.PrefabMgr.Spawn(Prefab_DashParticle.transform);
 			ShotParticle[0].transform.position = mDashObj.transform.position;
 			ShotParticle[0].transform.parent = mDashObj.transform;
 			
-			ShotParticle[1] = Global.mResourceManager.Spawn(Prefab_DashParticle2.transform);
+			ShotParticle[1] = Global.PrefabMgr.Spawn(Prefab_DashParticle2.transform);
 			ShotParticle[1].transform.position = new Vector3(mDashObj.transform.position.x, mDashObj.transform.position.y, mDashObj.transform.position.z - 150f);
 			ShotParticle[1].transform.parent = mDashObj.transform;
 
@@ -85,7 +85,7 @@ public class BossDashSkill : MonoBehaviour
 			{
 				if(null != ShotParticle[i])
 				{
-					Global.mResourceManager.Despawn (ShotParticle[i]);
+					Global.PrefabMgr.Despawn (ShotParticle[i]);
 				}
 			}
 			
@@ -125,7 +125,7 @@ public class BossDashSkill : MonoBehaviour
 		{
 			if(null != ShotParticle[i])
 			{
-				Global.mResourceManager.Despawn (ShotParticle[i]);
+				Global.PrefabMgr.Despawn (ShotParticle[i]);
 			}
 		}
 		CancelInvoke();

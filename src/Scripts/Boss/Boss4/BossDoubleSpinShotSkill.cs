@@ -99,7 +99,7 @@ public class BossDoubleSpinShotSkill : MonoBehaviour
 			{
 				if(null != Prefab_SpinGatlingParticle)
 				{
-					GameObject instantObj = Global.mResourceManager.Spawn(Prefab_SpinGatlingParticle.transform);
+					GameObject instantObj = Global.PrefabMgr.Spawn(Prefab_SpinGatlingParticle.transform);
 					instantObj.transform.position = new Vector3(mParent[i].mPartsRenderObject.transform.position.x, 100f, mParent[i].mPartsRenderObject.transform.position.z);
 					instantObj.transform.parent = mParent[i].mPartsRenderObject.transform;
 					mParticleObj[i] = instantObj;
@@ -118,7 +118,7 @@ public class BossDoubleSpinShotSkill : MonoBehaviour
 		{
 			if(null != mParticleObj[i])
 			{
-				Global.mResourceManager.Despawn(mParticleObj[i]);
+				Global.PrefabMgr.Despawn(mParticleObj[i]);
 				mParticleObj[i] = null;
 			}
 		}
@@ -202,12 +202,12 @@ public class BossDoubleSpinShotSkill : MonoBehaviour
 		{
 			if(true == mParent[i].mPartsRenderObject.active && false == mParent[i].mPartDestroy)
 			{
-				GameObject bullet = Global.mResourceManager.EnemySpawn(Prefab_MissileBullet.transform);
+				GameObject bullet = Global.PrefabMgr.EnemySpawn(Prefab_MissileBullet.transform);
 				
 				int shotNumber = i + mSkill.ShotPoint;
 				
 				string shotPos = "ShotPos" + shotNumber;
-				GameObject sP = Global.mNonZeroObjSearch.GetChild(mParent[i].mPartsRenderObject, shotPos);
+				GameObject sP = Global.Util.GetChild(mParent[i].mPartsRenderObject, shotPos);
 				
 				bullet.transform.position = sP.transform.position;
 				bullet.transform.position = new Vector3(bullet.transform.position.x, 0f, bullet.transform.position.z);
@@ -220,7 +220,7 @@ public class BossDoubleSpinShotSkill : MonoBehaviour
 				MissileBullet missileBullet = bullet.GetComponent<MissileBullet>();
 				if(null != missileBullet)
 				{
-					GameObject sMissileDir = Global.mNonZeroObjSearch.GetChild(mParent[i].mPartsRenderObject, "Boss_Trinity_sub_cannon");
+					GameObject sMissileDir = Global.Util.GetChild(mParent[i].mPartsRenderObject, "Boss_Trinity_sub_cannon");
 					
 					missileBullet.AccVector = -sMissileDir.transform.forward;
 					missileBullet.Speed = mSkill.BulletSpeed;

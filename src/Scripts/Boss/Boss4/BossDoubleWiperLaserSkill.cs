@@ -82,9 +82,9 @@ public class BossDoubleWiperLaserSkill : MonoBehaviour
 		{
 			iTween.RotateTo(mLtWiperShotPosList[i].transform.parent.gameObject, new Vector3(-90f, 0f, fAngle), 1f);
 			
-			if(null != Global.mResourceManager.mEffectPrefabs.thunder)
+			if(null != Global.PrefabMgr.preloader.thunder)
 			{
-				GameObject thunder = Global.mResourceManager.EnemySpawn(Global.mResourceManager.mEffectPrefabs.thunder.transform);
+				GameObject thunder = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.thunder.transform);
 				thunder.transform.position = new Vector3(mLtWiperShotPosList[i].transform.position.x, 200f, mLtWiperShotPosList[i].transform.position.z);
 				thunder.transform.parent = mLtWiperShotPosList[i].transform;
 				thunder.transform.eulerAngles = new Vector3(0f, mLtWiperShotPosList[i].transform.eulerAngles.y, 0f);
@@ -112,7 +112,7 @@ public class BossDoubleWiperLaserSkill : MonoBehaviour
 				continue;
 			}
 			
-			GameObject particle = Global.mResourceManager.EnemySpawn(Prefab_ShotParticle.transform);
+			GameObject particle = Global.PrefabMgr.EnemySpawn(Prefab_ShotParticle.transform);
 			if(null != particle)
 			{
 				particle.transform.position = mLtWiperShotPosList[i].transform.position;
@@ -145,7 +145,7 @@ public class BossDoubleWiperLaserSkill : MonoBehaviour
 
 			}
 			
-			GameObject laser = Global.mResourceManager.EnemySpawn(Prefab_Laser.transform);
+			GameObject laser = Global.PrefabMgr.EnemySpawn(Prefab_Laser.transform);
 			
 			if(null != laser)
 			{
@@ -199,7 +199,7 @@ public class BossDoubleWiperLaserSkill : MonoBehaviour
 			// for문으로 파츠 갯수만큼 돌린다.
 			for(int i=0; i<mTurretObjList.Length; ++i)
 			{
-				GameObject goShotPos = Global.mNonZeroObjSearch.GetChild(mTurretObjList[i].mPartsRenderObject, ShotNumber);
+				GameObject goShotPos = Global.Util.GetChild(mTurretObjList[i].mPartsRenderObject, ShotNumber);
 				
 				if(null != goShotPos)
 				{
@@ -213,7 +213,7 @@ public class BossDoubleWiperLaserSkill : MonoBehaviour
 		}
 		else
 		{
-			GameObject goShotPos = Global.mNonZeroObjSearch.GetChild(Obj, ShotNumber);
+			GameObject goShotPos = Global.Util.GetChild(Obj, ShotNumber);
 			
 			if(null != goShotPos)
 			{

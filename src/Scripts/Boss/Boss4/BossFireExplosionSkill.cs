@@ -48,9 +48,9 @@ public class BossFireExplosionSkill : MonoBehaviour
 	{
 		string shotPos = "ShotPos" + mSkill.ShotPoint.ToString();
 		
-		GameObject sP = Global.mNonZeroObjSearch.GetChild(mParentObj, shotPos);
+		GameObject sP = Global.Util.GetChild(mParentObj, shotPos);
 		
-		GameObject bullet = Global.mResourceManager.EnemySpawn(Prefab_ExplosionBullet.transform);
+		GameObject bullet = Global.PrefabMgr.EnemySpawn(Prefab_ExplosionBullet.transform);
 		
 		if(null != bullet)
 		{

@@ -48,7 +48,7 @@ public class ContinueGameDialog : MonoBehaviour {
 	public void ShowDialog()
 	{
 		//Failed(3.5초뒤에 플레이가 일시정지되기때문에 일단 이코드추가해봄)
-		if(string.IsNullOrEmpty(Global.mAccessToken))
+		if(string.IsNullOrEmpty(Global.Account.AccessToken))
 		{
             QBgmMgr.Instance.Stop();
 			Invoke("GotoLoginScene",3.5f);
@@ -62,12 +62,12 @@ public class ContinueGameDialog : MonoBehaviour {
 			return;
 		}
 
-		int iContinueCoreMax    = Global.mPlayerInfo.GameInfo.ContinueCoreMax;
+		int iContinueCoreMax    = Global.Player.GameInfo.ContinueCoreMax;
 		if( iContinueCoreMax <= 0 && continueCount <= 0)
 		{
-			if (null != Global.mPlayerInfo.GameInfo.RequestGoldContinueAction)
+			if (null != Global.Player.GameInfo.RequestGoldContinueAction)
 			{
-				Global.mPlayerInfo.GameInfo.RequestGoldContinueAction();
+				Global.Player.GameInfo.RequestGoldContinueAction();
 			}
 			
 			Invoke("RequestFinish", 2.5f);
@@ -110,11 +110,11 @@ public class ContinueGameDialog : MonoBehaviour {
 			panel.enabled = true;
 		}
 		
-		GoldLabel.text = Global.mStringTable.FindUIText(eUIText.UITEXT_YOURGOLD).Context; 
+		GoldLabel.text = Global.GameData.FindUIText(eUIText.UITEXT_YOURGOLD).Context; 
 		
-		if(0 >=  Global.mPlayerInfo.GameInfo.ContinueCoreMax)
+		if(0 >=  Global.Player.GameInfo.ContinueCoreMax)
 		{
-			HaveCoreTitleLabel.text = Global.mStringTable.FindUIText(eUIText.UITEXT_GAME_CONTINUE_GET_TITLE).Context;
+			HaveCoreTitleLabel.text = Global.GameData.FindUIText(eUIText.UITEXT_GAME_CONTINUE_GET_TITLE).Context;
 			LeftContinueCountTitle.text = GaldeVioDataMgr.Get.FindUIText(eUIText.UITEXT_LEFTCONTINUECOUNT).Context;
 			GoldLabel.text = GaldeVioDataMgr.Get.FindUIText(eUIText.UITEXT_SHOW_FINISH_CONTINUE).Context; ;
 
@@ -135,7 +135,7 @@ public class ContinueGameDialog : MonoBehaviour {
 			}
 
 			int iContinueCore = GetContinuePrice();
-			if(Global.mPlayerInfo.Core < iContinueCore)
+			if(Global.Player.Core < iContinueCore)
 			{
 				BackGroudSprite.gameObject.SetActiveRecursively(true);
 				CancleButton.gameObject.SetActiveRecursively(false);
@@ -162,11 +162,11 @@ public class ContinueGameDialog : MonoBehaviour {
 		}
 		else //무료 코어
 		{
-			HaveCoreTitleLabel.text = Global.mStringTable.FindUIText(eUIText.UITEXT_GAME_CONTINUE_TITLE).Context;
+			HaveCoreTitleLabel.text = Global.GameData.FindUIText(eUIText.UITEXT_GAME_CONTINUE_TITLE).Context;
 			
-			LeftContinueCountTitle.text = Global.mStringTable.FindUIText(eUIText.UITEXT_LEFTCONTINUECOUNT).Context;
+			LeftContinueCountTitle.text = Global.GameData.FindUIText(eUIText.UITEXT_LEFTCONTINUECOUNT).Context;
 
-            LeftContinueCount_Label.text = Global.mPlayerInfo.GameInfo.ContinueCoreMax.ToString();
+            LeftContinueCount_Label.text = Global.Player.GameInfo.ContinueCoreMax.ToString();
 			
 			//무한대기능 추가
 			if(SetupDataInfo.Instance.GameModeType == (int)MODE_LEVEL_TYPE.HELL)
@@ -198,14 +198,14 @@ public class ContinueGameDialog : MonoBehaviour {
 	
 	public void ContinueTurningPoint()
 	{
-		if(0 >= Global.mPlayerInfo.GameInfo.ContinueCoreMax)
+		if(0 >= Global.Player.GameInfo.ContinueCoreMax)
 		{
 			if(false == SLevelPlaneCheck())
 			{
 				return;
 			}
 			int iContinueCore = GetContinuePrice();
-			if(Global.mPlayerInfo.Core < iContinueCore)
+			if(Global.Player.Core < iContinueCore)
 			{
 				return;
 			}
@@ -227,12 +227,12 @@ public class ContinueGameDialog : MonoBehaviour {
 
         if(SetupDataInfo.Instance.GameModeType == (int)MODE_LEVEL_TYPE.HELL)
         {
-            level = Global.mPlayerInfo.HellModeCurrentLevel;
+            level = Global.Player.HellModeCurrentLevel;
         }
         else
         {
             
-            GameObject StageInfoPanel = Global.mGameContents.GetChild_AtMainGame("StageInfoPanel");
+            GameObject StageInfoPanel = Global.Util.GetChild_AtMainGame("StageInfoPanel");
             HUDStageInfoHandler StageInfoHandle = null;
             if(null != StageInfoPanel)
             {
@@ -313,7 +313,7 @@ public class ContinueGameDialog : MonoBehaviour {
 	
 	public void OnRequestContinue()
 	{
-		if(0 >= Global.mPlayerInfo.GameInfo.ContinueCoreMax)
+		if(0 >= Global.Player.GameInfo.ContinueCoreMax)
 		{
 			if(0 >= currentTimer)
 			{
@@ -340,22 +340,22 @@ public class ContinueGameDialog : MonoBehaviour {
 		
 		MAIN_PLANE_TYPE	planeType	= centeredObject.GetComponent<ContinueGridPlaneItem>().m_MainPlanType;
 		QDataPlaneAbility	NextTurningPointPlane = GaldeVioDataMgr.Get.FindPlaneAbilityData(planeType);
-		MainShipInfo mainShipInfo = Global.mPlayerInfo.Inventory.FindMainShipByDataId(NextTurningPointPlane.PlaneID);
+		MainShipInfo mainShipInfo = Global.Player.Inventory.FindMainShipByDataId(NextTurningPointPlane.PlaneID);
 		if( mainShipInfo.IsLocked )
 			return;
 
-		if(Global.mPlayerInfo.GameInfo.Prev_TurningPoint.Contains(mainShipInfo.m_DataPlane.PlaneType))
+		if(Global.Player.GameInfo.Prev_TurningPoint.Contains(mainShipInfo.m_DataPlane.PlaneType))
 				return;
 
-		Global.mPlayerInfo.GameInfo.CurrentUsePlaneIdx = mainShipInfo.Idx;
+		Global.Player.GameInfo.CurrentUsePlaneIdx = mainShipInfo.Idx;
 		OnContinueSuccess();
 	}
 	
 	public void OnRequestResult()
 	{
-		if (null != Global.mPlayerInfo.GameInfo.RequestGoldContinueAction)
+		if (null != Global.Player.GameInfo.RequestGoldContinueAction)
 		{
-			Global.mPlayerInfo.GameInfo.RequestGoldContinueAction();
+			Global.Player.GameInfo.RequestGoldContinueAction();
 		}
 		GameObject playerObject = GameObject.FindGameObjectWithTag("Player");
 		if (null != playerObject)
@@ -368,9 +368,9 @@ public class ContinueGameDialog : MonoBehaviour {
 	
 	void OnContinueSuccess()
 	{
-		if (null != Global.mPlayerInfo.GameInfo.ContinueSuccessAction)
+		if (null != Global.Player.GameInfo.ContinueSuccessAction)
 		{
-			Global.mPlayerInfo.GameInfo.ContinueSuccessAction();
+			Global.Player.GameInfo.ContinueSuccessAction();
 		}
 		
 		CloseDialog();
@@ -447,9 +447,9 @@ public class ContinueGameDialog : MonoBehaviour {
 	{	
 
 		REQ_RELAYGAME mRequest = new REQ_RELAYGAME();
-		mRequest.accesstoken		= Global.mAccessToken;
+		mRequest.accesstoken		= Global.Account.AccessToken;
 		mRequest.Core				= GetContinuePrice();
-		mRequest.userid				= Global.mPlayerInfo.UserID;
+		mRequest.userid				= Global.Player.UserID;
 		mRequest.mode				= SetupDataInfo.Instance.GameModeType;
 
 		QUseNetworkHelper.Instance.SendGoldContinue(mRequest);	
@@ -457,7 +457,7 @@ public class ContinueGameDialog : MonoBehaviour {
 	
 	public void RequestHellModeFinish()
 	{
-		REQ_FINISH_V31 mRequest = Global.mPlayerInfo.GameInfo.MakeFinishWarpRequest();
+		REQ_FINISH_V31 mRequest = Global.Player.GameInfo.MakeFinishWarpRequest();
 			
 
 		WaitNetworkMgr.Instance.Show ("REQ_FINISH");
@@ -466,7 +466,7 @@ public class ContinueGameDialog : MonoBehaviour {
 	
 	public void RequestEasyModeFinish()
 	{
-		REQ_FINISH_V31 mRequest = Global.mPlayerInfo.GameInfo.MakeFinishWarpRequest();
+		REQ_FINISH_V31 mRequest = Global.Player.GameInfo.MakeFinishWarpRequest();
 			
 
 		WaitNetworkMgr.Instance.Show ("REQ_FINISH");
@@ -475,7 +475,7 @@ public class ContinueGameDialog : MonoBehaviour {
 	
 	void RequestFinish()
 	{
-		REQ_FINISH_V31 mRequest = Global.mPlayerInfo.GameInfo.MakeFinishWarpRequest();
+		REQ_FINISH_V31 mRequest = Global.Player.GameInfo.MakeFinishWarpRequest();
 		
 		WaitNetworkMgr.Instance.Show ("REQ_FINISH");
 		NetPlayManager.Instance.RequestFinishWarp(mRequest, OnResFinshSuccess, OnResFinishFailed);
@@ -498,8 +498,8 @@ public class ContinueGameDialog : MonoBehaviour {
 		}
 		else if(code == "102")
 		{
-			Global.mUIAppSetting.Reset();
-			CommonMessageBox.Instance.SendMsg(eMessage.MSG_LongTimeGamePlayOverText, CommonMessageBox.MessageType.MT_OK, Global.mUIAppSetting.OnMsgRev);
+			Global.ClientRunningTime.Reset();
+			CommonMessageBox.Instance.SendMsg(eMessage.MSG_LongTimeGamePlayOverText, CommonMessageBox.MessageType.MT_OK, Global.ClientRunningTime.OnMsgRev);
 		}
 		else
 		{
@@ -544,7 +544,7 @@ public class ContinueGameDialog : MonoBehaviour {
 	
 	bool CheckModeClear()
 	{
-		GameObject EndingLoadingPanel = Global.mGameContents.GetChild_AtMainGame("IngameAllClearPanel");
+		GameObject EndingLoadingPanel = Global.Util.GetChild_AtMainGame("IngameAllClearPanel");
 		AllClearHandler mAllClearHandler = EndingLoadingPanel.GetComponent<AllClearHandler>();
 		if(null != mAllClearHandler)
 		{
@@ -562,7 +562,7 @@ public class ContinueGameDialog : MonoBehaviour {
 	
 	void OnResFinshModeSuccess(RES_FINISHWARP res_finish)
 	{
-		Global.mPlayerInfo.IsHellStageClear = false;
+		Global.Player.IsHellStageClear = false;
 		
 		QFinishPacketUtil.Instance.ClearInfo();
 		WaitNetworkMgr.Instance.Hide ("REQ_FINISH");
@@ -578,7 +578,7 @@ public class ContinueGameDialog : MonoBehaviour {
 		{
 			RankInfoObj1.SendMessage("UpdateMyNewRankInfo");
 		}
-		Global.mPlayerInfo.IsCrossMarketingPlay = true;
+		Global.Player.IsCrossMarketingPlay = true;
 
 		
 		if( CheckModeClear() )
@@ -597,7 +597,7 @@ public class ContinueGameDialog : MonoBehaviour {
 	
 	void OnResFinshSuccess(RES_FINISHWARP res_finish)
 	{
-		Global.mPlayerInfo.IsHellStageClear = false;
+		Global.Player.IsHellStageClear = false;
 		
 		QFinishPacketUtil.Instance.ClearInfo();
 		WaitNetworkMgr.Instance.Hide ("REQ_FINISH");
@@ -614,26 +614,26 @@ public class ContinueGameDialog : MonoBehaviour {
 			RankInfoObj1.SendMessage("UpdateMyNewRankInfo");
 		}
 		
-		Global.mPlayerInfo.IsCrossMarketingPlay = true;
+		Global.Player.IsCrossMarketingPlay = true;
 		
 		if(null != ResultMessageObj)
 		{
 			ResultMessageObj.SendMessage("ShowGameOverText");
-			GameObject	itemGrid	= Global.mGameContents.GetChild(ResultMessageObj, "ItemGrid");
+			GameObject	itemGrid	= Global.Util.GetChild(ResultMessageObj, "ItemGrid");
 			if(null != itemGrid)
 			{
 				for(int i = 0; i < itemGrid.transform.GetChildCount(); ++ i)
 				{
-					GameObject	checkboxObid	= Global.mGameContents.GetChild(itemGrid, "Checkbox" + (i + 1).ToString());
+					GameObject	checkboxObid	= Global.Util.GetChild(itemGrid, "Checkbox" + (i + 1).ToString());
 					
 					if(null != checkboxObid)
 					{
-						GameObject		label		= Global.mGameContents.GetChild(checkboxObid, "ItemCountLabel");
+						GameObject		label		= Global.Util.GetChild(checkboxObid, "ItemCountLabel");
 						if(null != label)
 						{
 							label.SetActiveRecursively(false);
 						}
-						GameObject		sprite		= Global.mGameContents.GetChild(checkboxObid, "ItemCountSprite");
+						GameObject		sprite		= Global.Util.GetChild(checkboxObid, "ItemCountSprite");
 						if(null != sprite)
 						{
 							sprite.SetActiveRecursively(false);
@@ -646,7 +646,7 @@ public class ContinueGameDialog : MonoBehaviour {
 	
 	public void ContinueDataInit()
 	{
-		Global.mPlayerInfo.GameInfo.ContinueAction		+= ShowDialog;
+		Global.Player.GameInfo.ContinueAction		+= ShowDialog;
 		
 		int level = 0;
 		
@@ -654,15 +654,15 @@ public class ContinueGameDialog : MonoBehaviour {
         {
             case MODE_LEVEL_TYPE.HELL:
             {
-                level   = Global.mPlayerInfo.HellModeCurrentLevel;
+                level   = Global.Player.HellModeCurrentLevel;
                 
 				continueCount			= GaldeVioDataMgr.Get.FindContinueData(level).Hell_Final;
-				Global.mPlayerInfo.GameInfo.ContinueCount = GaldeVioDataMgr.Get.FindContinueData(level).Hell;
+				Global.Player.GameInfo.ContinueCount = GaldeVioDataMgr.Get.FindContinueData(level).Hell;
             }
             break;
             case MODE_LEVEL_TYPE.EASY:
             {
-                GameObject StageInfoPanel = Global.mGameContents.GetChild_AtMainGame("StageInfoPanel");
+                GameObject StageInfoPanel = Global.Util.GetChild_AtMainGame("StageInfoPanel");
                 HUDStageInfoHandler StageInfoHandle = null;
                 if(null != StageInfoPanel)
                 {
@@ -675,12 +675,12 @@ public class ContinueGameDialog : MonoBehaviour {
                 }
                 
                 continueCount			= GaldeVioDataMgr.Get.FindContinueData(level + 1).Easy_Final;
-				Global.mPlayerInfo.GameInfo.ContinueCount = GaldeVioDataMgr.Get.FindContinueData(level).Easy;
+				Global.Player.GameInfo.ContinueCount = GaldeVioDataMgr.Get.FindContinueData(level).Easy;
             }
             break;
             case MODE_LEVEL_TYPE.NORMAL:
             {
-                GameObject StageInfoPanel = Global.mGameContents.GetChild_AtMainGame("StageInfoPanel");
+                GameObject StageInfoPanel = Global.Util.GetChild_AtMainGame("StageInfoPanel");
                 HUDStageInfoHandler StageInfoHandle = null;
                 if(null != StageInfoPanel)
                 {
@@ -693,7 +693,7 @@ public class ContinueGameDialog : MonoBehaviour {
                 }
                 
                 continueCount			= GaldeVioDataMgr.Get.FindContinueData(level + 1).Normal_Final;
-				Global.mPlayerInfo.GameInfo.ContinueCount = GaldeVioDataMgr.Get.FindContinueData(level).Normal;
+				Global.Player.GameInfo.ContinueCount = GaldeVioDataMgr.Get.FindContinueData(level).Normal;
             }
             break;
         }

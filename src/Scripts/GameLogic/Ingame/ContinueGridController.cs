@@ -23,7 +23,7 @@ public class ContinueGridController : MonoBehaviour
 	void FavorListPlaneSort()
 	{
 		m_mainShipList = new List<MainShipInfo>();
-		PlayerInfo player = Global.mPlayerInfo;
+		PlayerInfo player = Global.Player;
 		if(null != player)
 		{
 			m_mainShipList = player.Inventory.ListMainShip;
@@ -67,7 +67,7 @@ public class ContinueGridController : MonoBehaviour
 				continue;
 
 
-			if(Global.mPlayerInfo.GameInfo.Prev_TurningPoint.Contains(shipInfo.m_DataPlane.PlaneType))
+			if(Global.Player.GameInfo.Prev_TurningPoint.Contains(shipInfo.m_DataPlane.PlaneType))
 				continue;
 
 			//2단계 방지

@@ -41,11 +41,11 @@ public class ContinuePlaneSelector : MonoBehaviour
 		MAIN_PLANE_TYPE	planeType	= centeredObject.GetComponent<ContinueGridPlaneItem>().m_MainPlanType;
 		QDataPlaneAbility	NextTurningPointPlane = GaldeVioDataMgr.Get.FindPlaneAbilityData(planeType);
 		
-		MainShipInfo	mainShipInfo	= Global.mPlayerInfo.Inventory.FindMainShipByDataId(NextTurningPointPlane.PlaneID);
+		MainShipInfo	mainShipInfo	= Global.Player.Inventory.FindMainShipByDataId(NextTurningPointPlane.PlaneID);
 		
 		m_lbPlaneName.text	= mainShipInfo.m_DataPlane.PlaneName;
 		
-		QDataUIText level	= Global.mStringTable.FindUIText(eUIText.UITEXT_CONTINUE_LEVEL);
+		QDataUIText level	= Global.GameData.FindUIText(eUIText.UITEXT_CONTINUE_LEVEL);
 		m_lbLevel.text		= string.Format(level.Context, mainShipInfo.m_EquipBody.m_DataParts.PartsLevel, mainShipInfo.m_EquipWing.m_DataParts.PartsLevel, mainShipInfo.m_EquipEngine.m_DataParts.PartsLevel);
 
 	}

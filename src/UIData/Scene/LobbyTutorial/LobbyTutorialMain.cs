@@ -19,7 +19,7 @@ public class LobbyTutorialMain : MonoBehaviour {
 
     ChangeMission(listMissionBase[0]);
 
-    Global.eny = OnButtonEvent;
+    Global.m_TutorialButtonEvent = OnButtonEvent;
 	}
 
   void AddMission(LobbyTutorialMissionBase missionObj)

@@ -8,6 +8,8 @@ public class WeaponInfo {
     public WeaponInfo(WeaponInfo lWeaponInfo)
     {
         Id = lWeaponInfo.Id;
+        bSupportLv1 = lWeaponInfo.bSupportLv1;
+        bSupportLv2 = lWeaponInfo.bSupportLv2;
 
     }
 
@@ -48,6 +50,10 @@ public class WeaponInfo {
             return WeaponData.PartsLevel == 1 ? false : true;
         }
     }
+
+    public bool bSupportLv1;
+
+    public bool bSupportLv2;
 
     public QDataWeaponAddShot WeaponAddData
     {

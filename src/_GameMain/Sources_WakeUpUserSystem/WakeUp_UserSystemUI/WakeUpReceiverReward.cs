@@ -30,7 +30,7 @@ public class WakeUpReceiverReward : MonoBehaviour {
 
     public void ShowContents()
     {
-        lbMessage.text = Global._TextTable.FindMessageString(eMessage.MSG_WAKEUP_RECEIVE_GET);
+        lbMessage.text = Global.GameData.FindMessageString(eMessage.MSG_WAKEUP_RECEIVE_GET);
         spProduct.spriteName = "WAKEUP_RECEIVE_REWARDS_BOX";
 
         NGUITools.SetActive(this.gameObject, true);

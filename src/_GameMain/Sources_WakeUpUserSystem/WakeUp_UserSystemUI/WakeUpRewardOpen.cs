@@ -42,7 +42,7 @@ public class WakeUpRewardOpen : MonoBehaviour {
 
     public void ShowContents()
     {
-        lbMessage.text = Global._TextTable.FindMessageString(eMessage.MSG_WAKEUP_RECEIVE_REWARDS_OPEN);
+        lbMessage.text = Global.GameData.FindMessageString(eMessage.MSG_WAKEUP_RECEIVE_REWARDS_OPEN);
 
         spProduct.spriteName = "WAKEUP_RECEIVE_REWARDS_BOX";
         spProduct.gameObject.transform.localPosition = new Vector3(0.0f, 3.0f, -1.0f);

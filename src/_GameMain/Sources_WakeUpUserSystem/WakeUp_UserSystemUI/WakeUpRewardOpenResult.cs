@@ -155,19 +155,19 @@ public class WakeUpRewardOpenResult : MonoBehaviour {
         switch (reward)
         {
             case REWARDS_LEVEL.ONE:
-                lbMessage.text = Global._TextTable.FindMessageString(eMessage.MSG_WAKEUP_REWARDS_LV1_1);
+                lbMessage.text = Global.GameData.FindMessageString(eMessage.MSG_WAKEUP_REWARDS_LV1_1);
                 break;
             case REWARDS_LEVEL.LEVEL2_1:
-                lbMessage.text = Global._TextTable.FindMessageString(eMessage.MSG_WAKEUP_REWARDS_LV2_1);
+                lbMessage.text = Global.GameData.FindMessageString(eMessage.MSG_WAKEUP_REWARDS_LV2_1);
                 break;
             case REWARDS_LEVEL.LEVEL2_2:
-                lbMessage.text = Global._TextTable.FindMessageString(eMessage.MSG_WAKEUP_REWARDS_LV2_2);
+                lbMessage.text = Global.GameData.FindMessageString(eMessage.MSG_WAKEUP_REWARDS_LV2_2);
                 break;
             case REWARDS_LEVEL.LEVEL3_1:
-                lbMessage.text = Global._TextTable.FindMessageString(eMessage.MSG_WAKEUP_REWARDS_LV3_1);
+                lbMessage.text = Global.GameData.FindMessageString(eMessage.MSG_WAKEUP_REWARDS_LV3_1);
                 break;
             case REWARDS_LEVEL.LEVEL3_2:
-                lbMessage.text = Global._TextTable.FindMessageString(eMessage.MSG_WAKEUP_REWARDS_LV3_2);
+                lbMessage.text = Global.GameData.FindMessageString(eMessage.MSG_WAKEUP_REWARDS_LV3_2);
                 break;
         }
        
@@ -294,8 +294,8 @@ public class WakeUpRewardOpenResult : MonoBehaviour {
     {
         REQ_ACCEPT_MSG kReq = new REQ_ACCEPT_MSG();
         kReq.msgid = messageID;
-        kReq.userid = Global.m_kLoginInfo.UserID;
-        kReq.accesstoken = Global.m_kAuthInfo.AccessToken;
+        kReq.userid = Global.Player.UserID;
+        kReq.accesstoken = Global.Account.AccessToken;
 
         QUseNetworkHelper.Get.SendAcceptMsgWithWakeupPackage(kReq);
     }

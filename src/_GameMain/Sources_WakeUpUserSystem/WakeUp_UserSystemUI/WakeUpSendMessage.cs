@@ -40,7 +40,7 @@ public class WakeUpSendMessage : MonoBehaviour {
             getItemName = GaldeVioDataMgr.Get.FindUIText(eUIText.MENU_CLEAR_CUBE_TICKET).Context;
         }
 
-        var Message = string.Format(Global._TextTable.FindMessageString(eMessage.MSG_WAKEUP_SEND), friendName, getItemName, getItemCount);
+        var Message = string.Format(Global.GameData.FindMessageString(eMessage.MSG_WAKEUP_SEND), friendName, getItemName, getItemCount);
         lbMessage.text = Message;
 
         NGUITools.SetActive(this.gameObject, true);
@@ -56,9 +56,9 @@ public class WakeUpSendMessage : MonoBehaviour {
         WaitNetworkMgr.Get.Show("REQ_WAKEUP", false);
 
         REQ_WAKEUP req = new REQ_WAKEUP();
-        req.userid = Global.m_kLoginInfo.UserID;
+        req.userid = Global.Player.UserID;
         req.friendid = userScoreInfo.GetUserID();
-        req.accesstoken = Global.m_kAuthInfo.AccessToken;
+        req.accesstoken = Global.Account.AccessToken;
 
         QUseNetworkHelper.Get.SendWakeUp(req,res_WakeUp);
     }

@@ -30,10 +30,10 @@ public class WakeUpSenderReward : MonoBehaviour
     }
     public void ShowContents(WAKE_UP_SENDER senderRewardType)
     {
-        if (WAKE_UP_SENDER.NONE == senderRewardType)
+        if (WAKE_UP_SENDER.None == senderRewardType)
             return;
 
-        lbMessage.text = Global._TextTable.FindMessageString(eMessage.MSG_WAKEUP_SEND_REWARDS);
+        lbMessage.text = Global.GameData.FindMessageString(eMessage.MSG_WAKEUP_SEND_REWARDS);
         
   
         switch (senderRewardType)

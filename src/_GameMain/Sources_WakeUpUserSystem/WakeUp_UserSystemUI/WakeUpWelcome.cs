@@ -19,7 +19,7 @@ public class WakeUpWelcome : MonoBehaviour {
     }
     public void ShowContents()
     {
-        lbMessage.text = Global._TextTable.FindMessageString(eMessage.MSG_WAKEUP_RECEIVE_WELCOME);
+        lbMessage.text = Global.GameData.FindMessageString(eMessage.MSG_WAKEUP_RECEIVE_WELCOME);
         NGUITools.SetActive(this.gameObject, true);
     }
 

@@ -27,10 +27,10 @@ public class RewardInfo : MonoBehaviour
     }
     public static void MakeItemText(string text, Vector3 pos)
     {
-        if(Global.Parent.Prefabs.FontSpawnPos == null)
+        if(Global.PrefabMgr.preloader.FontSpawnPos == null)
             return;
 
-        GameObject scoreObj =  Global.Parent.EnemySpawn(Global.Parent.Prefabs.FontSpawnPos.transform);
+        GameObject scoreObj =  Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.FontSpawnPos.transform);
 
         pos.y = 100;
         scoreObj.transform.position = pos;
@@ -48,15 +48,15 @@ public class RewardInfo : MonoBehaviour
         int coreReward = CoreReward;
         int recollectionScoreReward = RecollectionScoreReward;
 
-        if(Global.gameApp.GameInfo.IsActive(LootItemType.DoubleScore))
+        if(Global.Player.GameInfo.IsActive(LootItemType.DoubleScore))
         {
             coreReward = coreReward + coreReward;
             recollectionScoreReward = recollectionScoreReward + recollectionScoreReward;
         }
 
 
-        Global.gameApp.GameInfo.Score += coreReward;
-        Global.gameApp.GameInfo.RecollectionScore += (coreReward - recollectionScoreReward);
+        Global.Player.GameInfo.Score += coreReward;
+        Global.Player.GameInfo.RecollectionScore += (coreReward - recollectionScoreReward);
 
         MakeItemText(coreReward.ToString(), gameObject.transform.position);
 
@@ -79,7 +79,7 @@ public class RewardInfo : MonoBehaviour
 
                 if (randomItem < 1)
                 {
-                    GameObject item = Global.Parent.EnemySpawn(Global.Parent.Prefabs.itemPrefabs.transform);
+                    GameObject item = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.itemPrefabs.transform);
                     item.GetComponent<ItemBehavior>().id = 1;
                     item.transform.position = pos;
                     item.transform.localRotation = Quaternion.identity;
@@ -87,7 +87,7 @@ public class RewardInfo : MonoBehaviour
             }
             else
             {
-                GameObject item = Global.Parent.EnemySpawn(Global.Parent.Prefabs.itemPrefabs.transform);
+                GameObject item = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.itemPrefabs.transform);
                 item.GetComponent<ItemBehavior>().id = 1;
                 item.transform.position = pos;
                 item.transform.localRotation = Quaternion.identity;
@@ -106,22 +106,22 @@ public class RewardInfo : MonoBehaviour
 
         if (randomZem < LootZemData.Zem[0])
         {
-            obj = Global.Parent.EnemySpawn(Global.Parent.Prefabs.zemPrefabs_S.transform);
+            obj = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.zemPrefabs_S.transform);
             obj.GetComponent<ItemBehavior>().id = 2;
         }
         else if (randomZem < LootZemData.Zem[1])
         {
-            obj = Global.Parent.EnemySpawn(Global.Parent.Prefabs.zemPrefabs_A.transform);
+            obj = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.zemPrefabs_A.transform);
             obj.GetComponent<ItemBehavior>().id = 3;
         }
         else if (randomZem < LootZemData.Zem[2])
         {
-            obj = Global.Parent.EnemySpawn(Global.Parent.Prefabs.zemPrefabs_B.transform);
+            obj = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.zemPrefabs_B.transform);
             obj.GetComponent<ItemBehavior>().id = 4;
         }
         else
         {
-            obj = Global.Parent.EnemySpawn(Global.Parent.Prefabs.zemPrefabs_C.transform);
+            obj = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.zemPrefabs_C.transform);
             obj.GetComponent<ItemBehavior>().id = 5;
         }
 
@@ -143,18 +143,18 @@ public class RewardInfo : MonoBehaviour
     {
         IngameItemData[] datas = new IngameItemData[]
         {
-            new IngameItemData{itemPrefabs= Global.Parent.Prefabs.itemPrefabs, id=INGAME_ITEM_ID.life},
-            new IngameItemData{itemPrefabs= Global.Parent.Prefabs.itemPrefabs_scoreUp, id=INGAME_ITEM_ID.scoreup},
-            new IngameItemData{itemPrefabs= Global.Parent.Prefabs.itemPrefabs_coreUp, id=INGAME_ITEM_ID.coreup},
-            new IngameItemData{itemPrefabs= Global.Parent.Prefabs.itemPrefabs_shield, id=INGAME_ITEM_ID.shield},
-            new IngameItemData{itemPrefabs= Global.Parent.Prefabs.itemPrefabs_Tp, id=INGAME_ITEM_ID.tp},
-            new IngameItemData{itemPrefabs= Global.Parent.Prefabs.itemPrefabs_mine, id=INGAME_ITEM_ID.mine},
-            new IngameItemData{itemPrefabs= Global.Parent.Prefabs.itemPrefabs_tShot, id=INGAME_ITEM_ID.tshot},
-            new IngameItemData{itemPrefabs= Global.Parent.Prefabs.itemPrefabs_powerUp, id=INGAME_ITEM_ID.powerup},
-            new IngameItemData{itemPrefabs= Global.Parent.Prefabs.itemPrefabs_magnet, id=INGAME_ITEM_ID.magnet},
-            new IngameItemData{itemPrefabs= Global.Parent.Prefabs.itemPrefabs_medal, id=INGAME_ITEM_ID.medal},
-            new IngameItemData{itemPrefabs= Global.Parent.Prefabs.itemPrefabs_trophy, id=INGAME_ITEM_ID.trophy},
-            new IngameItemData{itemPrefabs= Global.Parent.Prefabs.itemPrefabs_pointUp, id=INGAME_ITEM_ID.pointup},
+            new IngameItemData{itemPrefabs= Global.PrefabMgr.preloader.itemPrefabs, id=INGAME_ITEM_ID.life},
+            new IngameItemData{itemPrefabs= Global.PrefabMgr.preloader.itemPrefabs_scoreUp, id=INGAME_ITEM_ID.scoreup},
+            new IngameItemData{itemPrefabs= Global.PrefabMgr.preloader.itemPrefabs_coreUp, id=INGAME_ITEM_ID.coreup},
+            new IngameItemData{itemPrefabs= Global.PrefabMgr.preloader.itemPrefabs_shield, id=INGAME_ITEM_ID.shield},
+            new IngameItemData{itemPrefabs= Global.PrefabMgr.preloader.itemPrefabs_Tp, id=INGAME_ITEM_ID.tp},
+            new IngameItemData{itemPrefabs= Global.PrefabMgr.preloader.itemPrefabs_mine, id=INGAME_ITEM_ID.mine},
+            new IngameItemData{itemPrefabs= Global.PrefabMgr.preloader.itemPrefabs_tShot, id=INGAME_ITEM_ID.tshot},
+            new IngameItemData{itemPrefabs= Global.PrefabMgr.preloader.itemPrefabs_powerUp, id=INGAME_ITEM_ID.powerup},
+            new IngameItemData{itemPrefabs= Global.PrefabMgr.preloader.itemPrefabs_magnet, id=INGAME_ITEM_ID.magnet},
+            new IngameItemData{itemPrefabs= Global.PrefabMgr.preloader.itemPrefabs_medal, id=INGAME_ITEM_ID.medal},
+            new IngameItemData{itemPrefabs= Global.PrefabMgr.preloader.itemPrefabs_trophy, id=INGAME_ITEM_ID.trophy},
+            new IngameItemData{itemPrefabs= Global.PrefabMgr.preloader.itemPrefabs_pointUp, id=INGAME_ITEM_ID.pointup},
         };
 
         foreach (IngameItemData data in datas)
@@ -193,7 +193,7 @@ public class RewardInfo : MonoBehaviour
 
         foreach (DropItemData item in items)
         {
-            int ratePercent = lootItemData.LootData[(int)item.dropType].rate;
+            int ratePercent = lootItemData.LootData[(int)item.dropType].Rate;
             if (ratePercent == 0)
                 continue;
             
@@ -210,7 +210,7 @@ public class RewardInfo : MonoBehaviour
         if (itemData == null || itemData.itemPrefabs == null)
             return null;
 
-        GameObject obj = Global.Parent.Spawn(itemData.itemPrefabs.transform);
+        GameObject obj = Global.PrefabMgr.Spawn(itemData.itemPrefabs.transform);
         obj.GetComponent<ItemBehavior>().id = (int)(itemData.id);
         obj.transform.position = pos;
         obj.transform.localRotation = Quaternion.identity;

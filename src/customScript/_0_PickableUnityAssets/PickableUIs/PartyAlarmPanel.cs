@@ -95,7 +95,7 @@ public class PartyAlarmPanel : MonoBehaviour {
 		}
 
 		
-		GroupData data = Global.GroupMgr.Data;
+		GroupData data = Global.Group.groupData;
 		
 		if(data != null && data.IsBattle() && !data.IsBattleResult())
 		{
@@ -110,11 +110,11 @@ public class PartyAlarmPanel : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		GroupData data = Global.GroupMgr.Data;
+		GroupData data = Global.Group.groupData;
 		
 		if(data != null && data.IsBattle() && !data.IsBattleResult())
 		{
-			TimeSpan span = Global.GroupMgr.Data.EndTime - DateTime.Now;
+			TimeSpan span = Global.Group.groupData.EndTime - DateTime.Now;
 			
 			if(span.Hours <0 || span.Minutes <0 || span.Seconds <0)
 			{

@@ -58,12 +58,12 @@ public class Plane3D : MonoBehaviour {
 	void Start () {
 		
 		// get plane type
-		MainShipInfo mainShipInfo = Global.PlayerInfo.MainShipInfo;
+		MainShipInfo mainShipInfo = Global.Player.mainShipInfo;
 		if( mainShipInfo != null )
 			oldPlaneType = mainShipInfo.MainShipData.PlaneType;
 		
 		// get sub plane type
-		SubShipInfo subShipInfo = Global.PlayerInfo.SubShipInfo;
+		SubShipInfo subShipInfo = Global.Player.subShipInfo;
 		if( subShipInfo != null )
 			oldSubType = subShipInfo.SubData.SubType;			
 
@@ -76,64 +76,64 @@ public class Plane3D : MonoBehaviour {
 
 	void InitAddShot() // 전체 기체의 추가 탄환 shot.
 	{
-		shotDic.Add(MAIN_PLANE_TYPE.Saver1, Global.ResourceMgr.Container.addShotSaver1);
-		shotDic.Add(MAIN_PLANE_TYPE.Saver2, Global.ResourceMgr.Container.addShotSaver2);
-		shotDic.Add(MAIN_PLANE_TYPE.Saver3, Global.ResourceMgr.Container.addShotSaver3);
-		shotDic.Add(MAIN_PLANE_TYPE.Saver4, Global.ResourceMgr.Container.addShotSaver4);
-		shotDic.Add(MAIN_PLANE_TYPE.Saver5, Global.ResourceMgr.Container.addShotSaver5);
+		shotDic.Add(MAIN_PLANE_TYPE.Saver1, Global.PrefabMgr.preloader.addShotSaver1);
+		shotDic.Add(MAIN_PLANE_TYPE.Saver2, Global.PrefabMgr.preloader.addShotSaver2);
+		shotDic.Add(MAIN_PLANE_TYPE.Saver3, Global.PrefabMgr.preloader.addShotSaver3);
+		shotDic.Add(MAIN_PLANE_TYPE.Saver4, Global.PrefabMgr.preloader.addShotSaver4);
+		shotDic.Add(MAIN_PLANE_TYPE.Saver5, Global.PrefabMgr.preloader.addShotSaver5);
 		
-		shotDic.Add(MAIN_PLANE_TYPE.Shooter1, Global.ResourceMgr.Container.addShotShooter1);
-		shotDic.Add(MAIN_PLANE_TYPE.Shooter2, Global.ResourceMgr.Container.addShotShooter2);
-		shotDic.Add(MAIN_PLANE_TYPE.Shooter3, Global.ResourceMgr.Container.addShotShooter3);
-		shotDic.Add(MAIN_PLANE_TYPE.Shooter4, Global.ResourceMgr.Container.addShotShooter4);
+		shotDic.Add(MAIN_PLANE_TYPE.Shooter1, Global.PrefabMgr.preloader.addShotShooter1);
+		shotDic.Add(MAIN_PLANE_TYPE.Shooter2, Global.PrefabMgr.preloader.addShotShooter2);
+		shotDic.Add(MAIN_PLANE_TYPE.Shooter3, Global.PrefabMgr.preloader.addShotShooter3);
+		shotDic.Add(MAIN_PLANE_TYPE.Shooter4, Global.PrefabMgr.preloader.addShotShooter4);
 		
-		shotDic.Add(MAIN_PLANE_TYPE.SkyWing1, Global.ResourceMgr.Container.addShotSkyWing1);
-		shotDic.Add(MAIN_PLANE_TYPE.SkyWing2, Global.ResourceMgr.Container.addShotSkyWing2);
-		shotDic.Add(MAIN_PLANE_TYPE.SkyWing3, Global.ResourceMgr.Container.addShotSkyWing3);
-		shotDic.Add(MAIN_PLANE_TYPE.SkyWing4, Global.ResourceMgr.Container.addShotSkyWing4);
-		shotDic.Add(MAIN_PLANE_TYPE.SkyWing5, Global.ResourceMgr.Container.addShotSkyWing5);
+		shotDic.Add(MAIN_PLANE_TYPE.SkyWing1, Global.PrefabMgr.preloader.addShotSkyWing1);
+		shotDic.Add(MAIN_PLANE_TYPE.SkyWing2, Global.PrefabMgr.preloader.addShotSkyWing2);
+		shotDic.Add(MAIN_PLANE_TYPE.SkyWing3, Global.PrefabMgr.preloader.addShotSkyWing3);
+		shotDic.Add(MAIN_PLANE_TYPE.SkyWing4, Global.PrefabMgr.preloader.addShotSkyWing4);
+		shotDic.Add(MAIN_PLANE_TYPE.SkyWing5, Global.PrefabMgr.preloader.addShotSkyWing5);
 		
-		shotDic.Add(MAIN_PLANE_TYPE.Huntress1, Global.ResourceMgr.Container.addShotHuntress1);
-		shotDic.Add(MAIN_PLANE_TYPE.Huntress2, Global.ResourceMgr.Container.addShotHuntress2);
-		shotDic.Add(MAIN_PLANE_TYPE.Huntress3, Global.ResourceMgr.Container.addShotHuntress3);
-		shotDic.Add(MAIN_PLANE_TYPE.Huntress4, Global.ResourceMgr.Container.addShotHuntress4);
+		shotDic.Add(MAIN_PLANE_TYPE.Huntress1, Global.PrefabMgr.preloader.addShotHuntress1);
+		shotDic.Add(MAIN_PLANE_TYPE.Huntress2, Global.PrefabMgr.preloader.addShotHuntress2);
+		shotDic.Add(MAIN_PLANE_TYPE.Huntress3, Global.PrefabMgr.preloader.addShotHuntress3);
+		shotDic.Add(MAIN_PLANE_TYPE.Huntress4, Global.PrefabMgr.preloader.addShotHuntress4);
 		
-		shotDic.Add(MAIN_PLANE_TYPE.Claymore1, Global.ResourceMgr.Container.addShotClaymore1);
-		shotDic.Add(MAIN_PLANE_TYPE.Claymore2, Global.ResourceMgr.Container.addShotClaymore2);
-		shotDic.Add(MAIN_PLANE_TYPE.Claymore3, Global.ResourceMgr.Container.addShotClaymore3);
-		shotDic.Add(MAIN_PLANE_TYPE.Claymore4, Global.ResourceMgr.Container.addShotClaymore4);
-		shotDic.Add(MAIN_PLANE_TYPE.Claymore5, Global.ResourceMgr.Container.addShotClaymore5);
+		shotDic.Add(MAIN_PLANE_TYPE.Claymore1, Global.PrefabMgr.preloader.addShotClaymore1);
+		shotDic.Add(MAIN_PLANE_TYPE.Claymore2, Global.PrefabMgr.preloader.addShotClaymore2);
+		shotDic.Add(MAIN_PLANE_TYPE.Claymore3, Global.PrefabMgr.preloader.addShotClaymore3);
+		shotDic.Add(MAIN_PLANE_TYPE.Claymore4, Global.PrefabMgr.preloader.addShotClaymore4);
+		shotDic.Add(MAIN_PLANE_TYPE.Claymore5, Global.PrefabMgr.preloader.addShotClaymore5);
 
-		shotDic.Add(MAIN_PLANE_TYPE.Volcano1, Global.ResourceMgr.Container.addShotVolcano1);
-		shotDic.Add(MAIN_PLANE_TYPE.Volcano2, Global.ResourceMgr.Container.addShotVolcano2);
-		shotDic.Add(MAIN_PLANE_TYPE.Volcano3, Global.ResourceMgr.Container.addShotVolcano3);
-		shotDic.Add(MAIN_PLANE_TYPE.Volcano4, Global.ResourceMgr.Container.addShotVolcano4);
+		shotDic.Add(MAIN_PLANE_TYPE.Volcano1, Global.PrefabMgr.preloader.addShotVolcano1);
+		shotDic.Add(MAIN_PLANE_TYPE.Volcano2, Global.PrefabMgr.preloader.addShotVolcano2);
+		shotDic.Add(MAIN_PLANE_TYPE.Volcano3, Global.PrefabMgr.preloader.addShotVolcano3);
+		shotDic.Add(MAIN_PLANE_TYPE.Volcano4, Global.PrefabMgr.preloader.addShotVolcano4);
 
-		shotDic.Add(MAIN_PLANE_TYPE.SilverHawk1, Global.ResourceMgr.Container.addShotSilverHawk1);
-		shotDic.Add(MAIN_PLANE_TYPE.SilverHawk2, Global.ResourceMgr.Container.addShotSilverHawk2);
-		shotDic.Add(MAIN_PLANE_TYPE.SilverHawk3, Global.ResourceMgr.Container.addShotSilverHawk3);
-		shotDic.Add(MAIN_PLANE_TYPE.SilverHawk4, Global.ResourceMgr.Container.addShotSilverHawk4);
-		shotDic.Add(MAIN_PLANE_TYPE.SilverHawk5, Global.ResourceMgr.Container.addShotSilverHawk5);
+		shotDic.Add(MAIN_PLANE_TYPE.SilverHawk1, Global.PrefabMgr.preloader.addShotSilverHawk1);
+		shotDic.Add(MAIN_PLANE_TYPE.SilverHawk2, Global.PrefabMgr.preloader.addShotSilverHawk2);
+		shotDic.Add(MAIN_PLANE_TYPE.SilverHawk3, Global.PrefabMgr.preloader.addShotSilverHawk3);
+		shotDic.Add(MAIN_PLANE_TYPE.SilverHawk4, Global.PrefabMgr.preloader.addShotSilverHawk4);
+		shotDic.Add(MAIN_PLANE_TYPE.SilverHawk5, Global.PrefabMgr.preloader.addShotSilverHawk5);
 
-		shotDic.Add(MAIN_PLANE_TYPE.TopGun1, Global.ResourceMgr.Container.addShotTopGun1);
-		shotDic.Add(MAIN_PLANE_TYPE.TopGun2, Global.ResourceMgr.Container.addShotTopGun2);
-		shotDic.Add(MAIN_PLANE_TYPE.TopGun3, Global.ResourceMgr.Container.addShotTopGun3);
-		shotDic.Add(MAIN_PLANE_TYPE.TopGun4, Global.ResourceMgr.Container.addShotTopGun4);
+		shotDic.Add(MAIN_PLANE_TYPE.TopGun1, Global.PrefabMgr.preloader.addShotTopGun1);
+		shotDic.Add(MAIN_PLANE_TYPE.TopGun2, Global.PrefabMgr.preloader.addShotTopGun2);
+		shotDic.Add(MAIN_PLANE_TYPE.TopGun3, Global.PrefabMgr.preloader.addShotTopGun3);
+		shotDic.Add(MAIN_PLANE_TYPE.TopGun4, Global.PrefabMgr.preloader.addShotTopGun4);
 
-		shotDic.Add(MAIN_PLANE_TYPE.Angel1, Global.ResourceMgr.Container.addShotAngel1);
-		shotDic.Add(MAIN_PLANE_TYPE.Angel2, Global.ResourceMgr.Container.addShotAngel2);
-		shotDic.Add(MAIN_PLANE_TYPE.Angel3, Global.ResourceMgr.Container.addShotAngel3);
-		shotDic.Add(MAIN_PLANE_TYPE.Angel4, Global.ResourceMgr.Container.addShotAngel4);
-		shotDic.Add(MAIN_PLANE_TYPE.Angel5, Global.ResourceMgr.Container.addShotAngel5);
+		shotDic.Add(MAIN_PLANE_TYPE.Angel1, Global.PrefabMgr.preloader.addShotAngel1);
+		shotDic.Add(MAIN_PLANE_TYPE.Angel2, Global.PrefabMgr.preloader.addShotAngel2);
+		shotDic.Add(MAIN_PLANE_TYPE.Angel3, Global.PrefabMgr.preloader.addShotAngel3);
+		shotDic.Add(MAIN_PLANE_TYPE.Angel4, Global.PrefabMgr.preloader.addShotAngel4);
+		shotDic.Add(MAIN_PLANE_TYPE.Angel5, Global.PrefabMgr.preloader.addShotAngel5);
 
-		shotDic.Add(MAIN_PLANE_TYPE.Ghost1, Global.ResourceMgr.Container.addShotGhost1);
-		shotDic.Add(MAIN_PLANE_TYPE.Ghost2, Global.ResourceMgr.Container.addShotGhost2);
-		shotDic.Add(MAIN_PLANE_TYPE.Ghost3, Global.ResourceMgr.Container.addShotGhost3);
-		shotDic.Add(MAIN_PLANE_TYPE.Ghost4, Global.ResourceMgr.Container.addShotGhost4);
+		shotDic.Add(MAIN_PLANE_TYPE.Ghost1, Global.PrefabMgr.preloader.addShotGhost1);
+		shotDic.Add(MAIN_PLANE_TYPE.Ghost2, Global.PrefabMgr.preloader.addShotGhost2);
+		shotDic.Add(MAIN_PLANE_TYPE.Ghost3, Global.PrefabMgr.preloader.addShotGhost3);
+		shotDic.Add(MAIN_PLANE_TYPE.Ghost4, Global.PrefabMgr.preloader.addShotGhost4);
 
-		shotDic.Add(MAIN_PLANE_TYPE.DarkSoul1, Global.ResourceMgr.Container.addShotDarkSoul1);
+		shotDic.Add(MAIN_PLANE_TYPE.DarkSoul1, Global.PrefabMgr.preloader.addShotDarkSoul1);
 
-		shotDic.Add(MAIN_PLANE_TYPE.HolyAvenger1, Global.ResourceMgr.Container.addShotHolyAvenger1);
+		shotDic.Add(MAIN_PLANE_TYPE.HolyAvenger1, Global.PrefabMgr.preloader.addShotHolyAvenger1);
 
 
 
@@ -274,7 +274,7 @@ public class Plane3D : MonoBehaviour {
 
 	private void UpdateMainPlane()
 	{
-		MainShipInfo mainShipInfo = Global.PlayerInfo.MainShipInfo;
+		MainShipInfo mainShipInfo = Global.Player.mainShipInfo;
 		if( mainShipInfo == null ) return;
 		
 		if( mainShipInfo.MainShipData.PlaneType != oldPlaneType)
@@ -308,14 +308,14 @@ public class Plane3D : MonoBehaviour {
 		}
 		
 		if( newMainPlane)
-			Global.EffectMgr.AddPartsEffect(newMainPlane);
+			Global.Util.AddPartsEffect(newMainPlane);
 	}
 	
 	private void AddMainPlaneScript( GameObject PlayerShip, Weapon.WEAPON_STATE state )
 	{
 		
 		
-		MainShipInfo mainShipInfo = Global.PlayerInfo.MainShipInfo;
+		MainShipInfo mainShipInfo = Global.Player.mainShipInfo;
 		if( mainShipInfo == null ) return;
 
 
@@ -328,7 +328,7 @@ public class Plane3D : MonoBehaviour {
 			rigidbody.useGravity = false;
 			PlayerShip.AddComponent<BoxCollider>().isTrigger = true;
 			weaponEquip = PlayerShip.AddComponent<WeaponEquip>();
-			weaponEquip.shotSound = Global.ResourceMgr.Container.MainShotSound;
+			weaponEquip.shotSound = Global.PrefabMgr.preloader.MainShotSound;
 			weaponEquip.objGun = PlayerShip.transform.FindChild("Gun");
 			weaponEquip.upgradeWeaponData = 
 				GaldeVioDataMgr.Get.FindUpgradeWeaponData( mainShipInfo.MainShipData.PlaneID, mainShipInfo.MainShipData.MaxUpgradeWeapon);
@@ -342,7 +342,7 @@ public class Plane3D : MonoBehaviour {
 		SubWeaponEquip subWeaponEquip = PlayerShip.GetComponent<SubWeaponEquip>();
 		if( null == subWeaponEquip )
 		{
-			int installPartsID = Global.PlayerInfo.MainShipInfo.HasInstalledAddShotChangeTo_HuntressParts();
+			int installPartsID = Global.Player.mainShipInfo.HasInstalledAddShotChangeTo_HuntressParts();
 			if( string.Equals( addShot, "None" ) == false || installPartsID != 0 )
 			{
 				subWeaponEquip = PlayerShip.AddComponent<SubWeaponEquip>();
@@ -407,7 +407,7 @@ public class Plane3D : MonoBehaviour {
 							PlayerShip.transform.FindChild("SubPosRight2"),
 						};
 
-						if (Global.EffectMgr.GetPlayerGroup(subWeaponEquip2.planeAddShotData.PlaneType) == MAIN_PLANE_GROUP.ENEMY)
+						if (Global.Util.GetPlayerGroup(subWeaponEquip2.planeAddShotData.PlaneType) == MAIN_PLANE_GROUP.ENEMY)
 						{
 							DisplayEnemy(true);
 						}
@@ -430,7 +430,7 @@ public class Plane3D : MonoBehaviour {
 		}
 		
 		
-		if( Global.EffectMgr.GetPlayerGroup(mainShipInfo.MainShipData.PlaneType) == MAIN_PLANE_GROUP.ENEMY )
+		if( Global.Util.GetPlayerGroup(mainShipInfo.MainShipData.PlaneType) == MAIN_PLANE_GROUP.ENEMY )
 		{
 			DisplayEnemy(true);
 		}
@@ -440,14 +440,14 @@ public class Plane3D : MonoBehaviour {
 	private void AddSubPlaneScript(Weapon.WEAPON_STATE state)
 	{
 		
-		SubShipInfo subShipInfo = Global.PlayerInfo.SubShipInfo;
+		SubShipInfo subShipInfo = Global.Player.subShipInfo;
 		if( subShipInfo == null ) return;
 		
 		WeaponChild childLeft = subLeftShip.GetComponentInChildren<WeaponChild>();
 
 		if (null == childLeft)
 		{
-			GameObject weaponChild = Instantiate(Global.ResourceMgr.Container.weaponChildPrefabLeft) as GameObject;
+			GameObject weaponChild = Instantiate(Global.PrefabMgr.preloader.weaponChildPrefabLeft) as GameObject;
 			weaponChild.transform.parent = subLeftShip.transform;
 			weaponChild.transform.localPosition = Vector3.zero;
 			weaponChild.transform.localRotation = Quaternion.identity;
@@ -459,7 +459,7 @@ public class Plane3D : MonoBehaviour {
 		WeaponChild childRight = subRightShip.GetComponentInChildren<WeaponChild>();
 		if (null == childRight)
 		{
-			GameObject weaponChild = Instantiate(Global.ResourceMgr.Container.weaponChildPrefabRight) as GameObject;
+			GameObject weaponChild = Instantiate(Global.PrefabMgr.preloader.weaponChildPrefabRight) as GameObject;
 			weaponChild.transform.parent = subRightShip.transform;
 			weaponChild.transform.localPosition = Vector3.zero;
 			weaponChild.transform.localRotation = Quaternion.identity;
@@ -494,10 +494,10 @@ public class Plane3D : MonoBehaviour {
 	
 	private void UpdateSubPlane()
 	{
-		SubShipInfo subShipInfo = Global.PlayerInfo.SubShipInfo;
+		SubShipInfo subShipInfo = Global.Player.subShipInfo;
 		if( subShipInfo == null ) return;
 		
-		if ( subShipInfo.SubData.SubType != oldSubType && oldSubType != SUB_TYPE.NONE ) 
+		if ( subShipInfo.SubData.SubType != oldSubType && oldSubType != SUB_TYPE.None ) 
 		{
 			QSoundMgr.Instance.Play( @"Sound/Sound/ViewTouch_Obj", false );
 		}

@@ -37,7 +37,7 @@ public class WeaponChild : MonoBehaviour
     {
         if (Application.loadedLevelName == "MainGameScene")
         {
-            m_AllClearHandler = Global.GameMgr.GetChild_AtMainGame("IngameAllClearPanel").GetComponent<AllClearHandler>();
+            m_AllClearHandler = Global.Util.GetChild_AtMainGame("IngameAllClearPanel").GetComponent<AllClearHandler>();
         }
 
         PlayerInfo player = Global.Player;
@@ -61,14 +61,14 @@ public class WeaponChild : MonoBehaviour
         {
             if (null != playerbehavior.LeftWeapon)
             {
-                m_parent = Global.GameMgr.GetChild(playerbehavior.LeftWeapon, "Gun");
+                m_parent = Global.Util.GetChild(playerbehavior.LeftWeapon, "Gun");
             }
         }
         else
         {
             if (null != playerbehavior.RightWeapon)
             {
-                m_parent = Global.GameMgr.GetChild(playerbehavior.RightWeapon, "Gun");
+                m_parent = Global.Util.GetChild(playerbehavior.RightWeapon, "Gun");
             }
         }
     }
@@ -93,7 +93,7 @@ public class WeaponChild : MonoBehaviour
             }
             else
             {
-                m_AllClearHandler = Global.GameMgr.GetChild_AtMainGame("IngameAllClearPanel").GetComponent<AllClearHandler>();
+                m_AllClearHandler = Global.Util.GetChild_AtMainGame("IngameAllClearPanel").GetComponent<AllClearHandler>();
                 if (m_AllClearHandler != null && !m_AllClearHandler.IsReady)
                     return;
             }
@@ -166,7 +166,7 @@ public class WeaponChild : MonoBehaviour
     public void InstantiateLaser()
     {
         GameObject go = null;
-		go = Global.GameSceneMgrT.EnemySpawn(RaserNormalGo.transform);
+		go = Global.PrefabMgr.EnemySpawn(RaserNormalGo.transform);
 
         int count = 0;
         while (count < go.transform.GetChildCount())
@@ -204,7 +204,7 @@ public class WeaponChild : MonoBehaviour
     public void InstantiateFrame()
     {
         GameObject go = null;
-		go = Global.GameSceneMgrT.EnemySpawn(FrameBulletGo.transform);
+		go = Global.PrefabMgr.EnemySpawn(FrameBulletGo.transform);
         int count = 0;
         while (count < go.transform.GetChildCount())
         {
@@ -266,7 +266,7 @@ public class WeaponChild : MonoBehaviour
             tf = VulcanBullet.transform;
         }
         GameObject go = null;
-        go = Global.GameSceneMgrT.EnemySpawn(tf);
+        go = Global.PrefabMgr.EnemySpawn(tf);
         go.transform.rotation = bulletRot;
         go.transform.position = FirePos;
         DamageInfo Dmgcollider = go.GetComponent<DamageInfo>();
@@ -296,7 +296,7 @@ public class WeaponChild : MonoBehaviour
         }
 
         GameObject go = null;
-		go = Global.GameSceneMgrT.EnemySpawn(tf);
+		go = Global.PrefabMgr.EnemySpawn(tf);
         go.transform.position = this.transform.position;
 
         if (null != m_parent)
@@ -321,7 +321,7 @@ public class WeaponChild : MonoBehaviour
             return;
 
         GameObject go = null;
-		go = Global.GameSceneMgrT.EnemySpawn(DrillerBulletGo.transform);
+		go = Global.PrefabMgr.EnemySpawn(DrillerBulletGo.transform);
         int count = 0;
         while (count < go.transform.GetChildCount())
         {
@@ -363,14 +363,14 @@ public class WeaponChild : MonoBehaviour
         {
             if (null != BusterBullet)
             {
-				BusterBulletGo = Global.GameSceneMgrT.EnemySpawn(BusterBullet.transform);
+				BusterBulletGo = Global.PrefabMgr.EnemySpawn(BusterBullet.transform);
             }
         }
         else if (this.m_SubData.SubType == SUB_TYPE.Buster2)
         {
             if (null != BusterBullet_2)
             {
-				BusterBulletGo = Global.GameSceneMgrT.EnemySpawn(BusterBullet_2.transform);
+				BusterBulletGo = Global.PrefabMgr.EnemySpawn(BusterBullet_2.transform);
             }
         }
         else
@@ -400,7 +400,7 @@ public class WeaponChild : MonoBehaviour
     public void InstantiatePhantom()
     {
         GameObject go = null;
-		go = Global.GameSceneMgrT.EnemySpawn(LongRangeBullet.transform);
+		go = Global.PrefabMgr.EnemySpawn(LongRangeBullet.transform);
         go.transform.position = this.transform.position;
         if (null != m_parent)
         {
@@ -410,7 +410,7 @@ public class WeaponChild : MonoBehaviour
         GameObject ParticleGo = null;
         if (null != LongRangeBullet_2 && m_SubData.SubType == SUB_TYPE.Phantom2)
         {
-            ParticleGo = Global.GameSceneMgrT.ParticleSpawn(LongRangeBullet_2.transform);
+            ParticleGo = Global.PrefabMgr.ParticleSpawn(LongRangeBullet_2.transform);
             if (null != ParticleGo)
             {
                 if (null != m_parent)
@@ -446,7 +446,7 @@ public class WeaponChild : MonoBehaviour
 
         if (ShotEffectGo != null)
         {
-            GameObject effect = Global.GameSceneMgrT.EnemySpawn(ShotEffectGo.transform);
+            GameObject effect = Global.PrefabMgr.EnemySpawn(ShotEffectGo.transform);
             if (null != effect)
             {
                 if (null != m_parent)
@@ -470,7 +470,7 @@ public class WeaponChild : MonoBehaviour
         }
 
         GameObject go = null;
-		go = Global.GameSceneMgrT.EnemySpawn(tf);
+		go = Global.PrefabMgr.EnemySpawn(tf);
         go.transform.position = this.transform.position;
         if (null != m_parent)
         {
@@ -510,7 +510,7 @@ public class WeaponChild : MonoBehaviour
         Transform tf = CrecendoBulletGo.transform;
 
         GameObject go = null;
-		go = Global.GameSceneMgrT.EnemySpawn(tf);
+		go = Global.PrefabMgr.EnemySpawn(tf);
 
         go.transform.position = this.transform.position;
         if (null != m_parent)

@@ -13,7 +13,7 @@ public class WeaponChildEquip : MonoBehaviour
     {
         PlayerInfo player = Global.Player;
 
-        GameObject go = Global.GameSceneMgrT.Spawn(WeaponMesh.transform);
+        GameObject go = Global.PrefabMgr.Spawn(WeaponMesh.transform);
         go.transform.parent = this.gameObject.transform;
         go.transform.position = Root.transform.position;
 

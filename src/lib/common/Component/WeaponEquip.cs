@@ -54,7 +54,7 @@ public class WeaponEquip : MonoBehaviour
 
         if (Application.loadedLevelName == "RenewalLobbyScene")
         {
-            if (Global.Player.ItemData.HasInstalledSuperShotParts())
+            if (Global.Player.mainShipInfo.HasInstalledSuperShotParts())
             {
                 BuffInfo buff = BuffInfo.AddBuff(gameObject, BuffInfo.Buff_Type.SuperShot);
                 buff.m_duration = Mathf.Max(buff.m_duration, 999f);
@@ -67,7 +67,7 @@ public class WeaponEquip : MonoBehaviour
 
         QDataUpGradeWeapon UpGradeWeaponTB = UpGradeWeaponInfo;
 
-        go = Global.GameSceneMgrT.Spawn(WeaponMesh.transform);
+        go = Global.PrefabMgr.Spawn(WeaponMesh.transform);
         if (null != go)
         {
             if (Root != null)
@@ -100,13 +100,13 @@ public class WeaponEquip : MonoBehaviour
                 }
 				Weapon tempWep = go.GetComponent<Weapon>();
 				tempWep.DeleteDelegate();
-				Global.GameSceneMgrT.Despawn(go);
+				Global.PrefabMgr.Despawn(go);
             }
             else
             {
                 Weapon tempWep = go.GetComponent<Weapon>();
                 tempWep.DeleteDelegate();
-                Global.GameSceneMgrT.Despawn(go);
+                Global.PrefabMgr.Despawn(go);
             }
         }
 
@@ -165,14 +165,14 @@ public class WeaponEquip : MonoBehaviour
         IsRiskMode = enable;
         if (IsRiskMode)
         {
-            this.overHeatedEffect = Global.GameSceneMgrT.EnemySpawn(Global.GameSceneMgrT.m_PrefabPool.WeaponOverheat.transform);
+            this.overHeatedEffect = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.WeaponOverheat.transform);
             this.overHeatedEffect.transform.parent = this.gameObject.transform;
             this.overHeatedEffect.transform.localPosition = Vector3.zero;
         }
         else
         {
             if (this.overHeatedEffect)
-                Global.GameSceneMgrT.EnemyDespawn(this.overHeatedEffect);
+                Global.PrefabMgr.EnemyDespawn(this.overHeatedEffect);
         }
 
         CreateWeapon(GetWeaponAttackState());
@@ -211,7 +211,7 @@ public class WeaponEquip : MonoBehaviour
             }
             else
             {
-                GameObject effect = Global.GameSceneMgrT.ParticleSpawn( Global.GameSceneMgrT.m_PrefabPool.UpgradeEffectParticle.transform, this.gameObject.transform.position, Quaternion.identity);
+                GameObject effect = Global.PrefabMgr.ParticleSpawn( Global.PrefabMgr.preloader.UpgradeEffectParticle.transform, this.gameObject.transform.position, Quaternion.identity);
                 Global.Player.GameInfo.CurrentMainShip.MainShipTable.Id = powerUpId;
                 UpGradeWeaponInfo = Global.Player.GameInfo.CurrentMainShip.MainShipTable.UpGradeWeaponInfo;
                 CreateWeapon(GetWeaponAttackState());

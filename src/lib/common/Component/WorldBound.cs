@@ -60,7 +60,7 @@ public class WorldBound
 		center.y = 0.0f;
 		return new Bounds
 			(
-				center, new Vector3( Global.GameMgr.WindowFrame.width, 0, Global.GameMgr.WindowFrame.height)	
+				center, new Vector3( Global.Util.CameraBounds.width, 0, Global.Util.CameraBounds.height)	
 			);
 	}
 

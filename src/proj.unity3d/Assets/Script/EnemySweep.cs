@@ -143,7 +143,7 @@ public class EnemySweep : MonoBehaviour {
 		
 		if(player != null)
 		{
-				GameObject particleObj = Global.spawnMgr.ParticleSpawn(Global.spawnMgr.sceneRefs._bombParticles.transform);
+				GameObject particleObj = Global.PrefabMgr.ParticleSpawn(Global.PrefabMgr.preloader._bombParticles.transform);
 				
 				enemyPos.z += 50.0f;
 			
@@ -171,8 +171,8 @@ public class EnemySweep : MonoBehaviour {
 				
 				totalSweepScore += sweepScore;
 				
-				Global.gameMgr.GameInfo._bombScore += (sweepScore);
-				Global.gameMgr.GameInfo._realScore += sweepScore - (originScore*3);
+				Global.Player.GameInfo._bombScore += (sweepScore);
+				Global.Player.GameInfo._realScore += sweepScore - (originScore*3);
 			
 				enemyPos.x += 65.0f;
 			
@@ -186,12 +186,12 @@ public class EnemySweep : MonoBehaviour {
 	
 	private void ShowScoreText()
 	{
-		if(Global.spawnMgr.sceneRefs._uiBombLabelRoot == null)
+		if(Global.PrefabMgr.preloader._uiBombLabelRoot == null)
 		{
 			return;
 		}
 		
-		GameObject particleObj = Global.spawnMgr.EnemySpawn(Global.spawnMgr.sceneRefs._uiBombLabelRoot.transform);
+		GameObject particleObj = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader._uiBombLabelRoot.transform);
 		
 		particleObj.transform.position = scoreTextPos;
 		

@@ -53,7 +53,7 @@ public class LaserSpawner : MonoBehaviour {
 		int se = this.spawningQueue[0];
 		this.spawningQueue.RemoveAt(0);
 		Transform tran = this.spawnPoints[se];
-		GameObject enemy = Global.spawnMgr.EnemySpawn( laserShooterPrefab.transform );
+		GameObject enemy = Global.PrefabMgr.EnemySpawn( laserShooterPrefab.transform );
 		enemy.transform.position = tran.position;
 		LaserShooterBehavior bh = enemy.GetComponent<LaserShooterBehavior>();
 		if (bh)
@@ -68,7 +68,7 @@ public class LaserSpawner : MonoBehaviour {
 			int se = this.spawningQueue[0];
 			this.spawningQueue.RemoveAt(0);
 			Transform tran = this.spawnPoints[se];
-			GameObject enemy =  Global.spawnMgr.EnemySpawn( laserShooterPrefab.transform );
+			GameObject enemy =  Global.PrefabMgr.EnemySpawn( laserShooterPrefab.transform );
 			enemy.transform.position = tran.position;
 			LaserShooterBehavior bh = enemy.GetComponent<LaserShooterBehavior>();
 			if (bh)

@@ -9,7 +9,7 @@ public class RecuseResourceBehavior : MonoBehaviour {
 	void Start () {
 		if (null != this.dropItemEffectPrefab)
 		{
-			this.dropItemEffect = Global.spawnMgr.EnemySpawn( dropItemEffectPrefab.transform );
+			this.dropItemEffect = Global.PrefabMgr.EnemySpawn( dropItemEffectPrefab.transform );
 			this.dropItemEffect.transform.parent = this.transform;
 		}
 	}
@@ -18,7 +18,7 @@ public class RecuseResourceBehavior : MonoBehaviour {
 	{
 		if (null != this.dropItemEffect)
 		{
-			Global.spawnMgr.EnemyDespawn(this.dropItemEffect);
+			Global.PrefabMgr.EnemyDespawn(this.dropItemEffect);
 		}
 	}
 }

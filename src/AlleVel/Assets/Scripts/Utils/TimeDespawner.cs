@@ -15,6 +15,6 @@ public class TimeDespawner : MonoBehaviour
 	{
 		LifeTimeDelay -= Time.deltaTime;
 		if(LifeTimeDelay <= 0)
-			Global.Show.Despawn(gameObject);
+			Global.PrefabMgr.Despawn(gameObject);
 	}
 }

@@ -35,7 +35,7 @@ public class StoreItemInfo
 	{
 		if (storeItem == null)
 		{
-			storeItem = Global.QDataMgr.FindStoreItemData((int)lmt);
+			storeItem = Global.GameData.FindStoreItemData((int)lmt);
 		}
 	}
 

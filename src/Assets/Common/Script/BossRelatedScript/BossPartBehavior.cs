@@ -36,7 +36,7 @@ public class BossPartBehavior : EnemyBehavior
 	
 	public void InitAbility(int PastsID)
 	{
-		m_PartsAblilty = Global.DataMgr.FindBossPartsAbilityData(PastsID);
+		m_PartsAblilty = Global.GameData.FindBossPartsAbilityData(PastsID);
 		if(null != m_PartsAblilty)
 		{
 			DamageInfo di = this.gameObject.GetComponent<DamageInfo>();
@@ -44,11 +44,11 @@ public class BossPartBehavior : EnemyBehavior
 			{
 				if ( Global.BossLevel < 2 )
 				{
-					di.mHP = SpawnEnemyMgr.Instance.Leveling.AddBossPartsLevelingHp(m_PartsAblilty.HP);
+					di.mHP = SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddBossPartsLevelingHp(m_PartsAblilty.HP);
 				}
 				else
 				{
-					di.mHP = SpawnEnemyMgr.Instance.Leveling.AddBossPartsLevelingHpforEditMode(m_PartsAblilty.HP, Global.BossLevel);
+					di.mHP = SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddBossPartsLevelingHpforEditMode(m_PartsAblilty.HP, Global.BossLevel);
 				}
 				di.mTotalHP = di.mHP;
 				di.mDamagePower = 1;
@@ -69,7 +69,7 @@ public class BossPartBehavior : EnemyBehavior
 		// Failsafe for parts going outside the border.
 		
 		// Player Boundary
-		Bounds mPlayBoundary = Global.PlayArea.GetBound();
+		Bounds mPlayBoundary = Global.Bound.GetBound();
 		
 		SphereCollider sphereCollider = this.gameObject.GetComponent<SphereCollider> () as SphereCollider;
 		if (null != sphereCollider) {
@@ -257,7 +257,7 @@ public class BossPartBehavior : EnemyBehavior
 		if(data == null) return;
 		
 		// 발사지점위치 계산
-		GameObject newPos = Global.SpawnMgr.EnemySpawn(eShotPos[index].transform);
+		GameObject newPos = Global.PrefabMgr.EnemySpawn(eShotPos[index].transform);
 		
 		if(null == newPos)
 		{

@@ -38,8 +38,8 @@ public class BossSpawner : MonoBehaviour {
 		
 		NextAppearData();
 		
-		Global.GameMgr.GameInfo.OnPlayerPlay += OnPlayerPlays;					// 이벤트 - 플레이어가 라운드 시작
-		Global.GameMgr.GameInfo.OnPlayerDie += OnPlayerDied;					// 이벤트 - 플레이어 죽음
+		Global.Player.GameInfo.OnPlayerPlay += OnPlayerPlays;					// 이벤트 - 플레이어가 라운드 시작
+		Global.Player.GameInfo.OnPlayerDie += OnPlayerDied;					// 이벤트 - 플레이어 죽음
 		
 		mPrevAppearBossName = new string[4];
 	}
@@ -75,7 +75,7 @@ public class BossSpawner : MonoBehaviour {
 	
 	private void NextAppearData()
 	{
-		mNextAppearData = Global.DataMgr.FindBossAppearData(mNextBossPos);
+		mNextAppearData = Global.GameData.FindBossAppearData(mNextBossPos);
 	}
 	
 	public void PassBoss(int JumpCount)
@@ -135,7 +135,7 @@ public class BossSpawner : MonoBehaviour {
 		bool retValue = true;
 		
 		QDataBossAbility mBossAbility;
-		mBossAbility = Global.DataMgr.FindBossAbilityData(bossid);
+		mBossAbility = Global.GameData.FindBossAbilityData(bossid);
 		
 		if(null == mBossAbility)
 		{
@@ -157,7 +157,7 @@ public class BossSpawner : MonoBehaviour {
 	private void InsertPrevAppearBossName(int bossid, bool isChamp)
 	{
 		QDataBossAbility mBossAbility;
-		mBossAbility = Global.DataMgr.FindBossAbilityData(bossid);
+		mBossAbility = Global.GameData.FindBossAbilityData(bossid);
 		
 		if(null == mBossAbility)
 		{
@@ -184,7 +184,7 @@ public class BossSpawner : MonoBehaviour {
 		// Hell Mode
 		if ( SetupDataInfo.Instance.ModeLevel == (int)MODE_LEVEL_TYPE.HELL_LEVEL )
 		{
-			mNextAppearData = Global.DataMgr.FindBossAppearData(1);
+			mNextAppearData = Global.GameData.FindBossAppearData(1);
 		}
 		
 		bool isChamp = false;
@@ -275,9 +275,9 @@ public class BossSpawner : MonoBehaviour {
 			ShowWarning();
 			mPrevAppearData = mNextAppearData;
 			
-			if(null != Global.GameMgr.GameInfo.OnBossAppear)
+			if(null != Global.Player.GameInfo.OnBossAppear)
 			{
-				Global.GameMgr.GameInfo.OnBossAppear(appearbossid);
+				Global.Player.GameInfo.OnBossAppear(appearbossid);
 			}
 			
 			ShowBossAppearUI(appearbossid);
@@ -288,7 +288,7 @@ public class BossSpawner : MonoBehaviour {
 
 	private void ShowWarning()
 	{
-		GameObject warningObj = Global.SpawnMgr.ParticleSpawn(mWarning.transform, mAppearBossPos.position, mAppearBossPos.rotation);
+		GameObject warningObj = Global.PrefabMgr.ParticleSpawn(mWarning.transform, mAppearBossPos.position, mAppearBossPos.rotation);
 	}
 	
 	public GameObject AppearBoss(BossAppearInfo mData)
@@ -312,7 +312,7 @@ public class BossSpawner : MonoBehaviour {
 		
 		if(null != target)
 		{
-			GameObject mNewBoss = Global.SpawnMgr.EnemySpawn(target.transform);
+			GameObject mNewBoss = Global.PrefabMgr.EnemySpawn(target.transform);
 			mNewBoss.transform.parent = this.gameObject.transform;
 			mNewBoss.transform.localPosition = Vector3.zero;
 			
@@ -328,11 +328,11 @@ public class BossSpawner : MonoBehaviour {
 				{
 					if ( mData.level > 1 )
 					{
-						di.mHP = SpawnEnemyMgr.Instance.Leveling.AddBossLevelingHPforEditMode(mBossAbility.HP, mData.level);
+						di.mHP = SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddBossLevelingHPforEditMode(mBossAbility.HP, mData.level);
 					}
 					else
 					{
-						di.mHP = SpawnEnemyMgr.Instance.Leveling.AddBossLevelingHp(mBossAbility.HP);
+						di.mHP = SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddBossLevelingHp(mBossAbility.HP);
 					}
 				}
 
@@ -348,7 +348,7 @@ public class BossSpawner : MonoBehaviour {
 				
 				ri.mSkillLootPreItemGauge 	=	mBossAbility.BossID;
 				
-				ri.mDefaultLootKillScore	=	SpawnEnemyMgr.Instance.Leveling.AddLevelingScore(mBossAbility.Score);
+				ri.mDefaultLootKillScore	=	SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddLevelingScore(mBossAbility.Score);
 				ri.mDefaultLootKillScoreOP	=	mBossAbility.Score;
 				
 				// editor에선 zempoint만 
@@ -396,7 +396,7 @@ public class BossSpawner : MonoBehaviour {
 						int level = 0;
 						if( SetupDataInfo.Instance.ModeLevel == 2 )
 						{
-							level = Global.GameMgr.HellModeCurrentLevel;
+							level = Global.Player.HellModeCurrentLevel;
 						}
 						else
 						{
@@ -411,9 +411,9 @@ public class BossSpawner : MonoBehaviour {
 	
 	public void StartHellMode()
 	{
-		if ( null != Global.GameMgr.GameInfo.OnBossAppear )
+		if ( null != Global.Player.GameInfo.OnBossAppear )
 		{
-			Global.GameMgr.GameInfo.OnBossAppear(100610);	// BOSS 멸망전 보스ID
+			Global.Player.GameInfo.OnBossAppear(100610);	// BOSS 멸망전 보스ID
 		}
 		m_bossAppearing = true;
 		Invoke("SpawnHeavyGunner", 3f);		
@@ -421,9 +421,9 @@ public class BossSpawner : MonoBehaviour {
 	
 	public void HellModeBossAppear()
 	{
-		if ( null != Global.GameMgr.GameInfo.OnBossAppear )
+		if ( null != Global.Player.GameInfo.OnBossAppear )
 		{
-			Global.GameMgr.GameInfo.OnBossAppear(100610);	// BOSS 멸망전 보스ID
+			Global.Player.GameInfo.OnBossAppear(100610);	// BOSS 멸망전 보스ID
 		}
 		m_bossAppearing = true;
 		Invoke("CallHeavyGunner", 3f);
@@ -467,12 +467,12 @@ public class BossSpawner : MonoBehaviour {
 			Debug.LogError("BossSpawner.cs SpawnHeavyGunner(): HeavyGunner Doesn't have BossHeavyGunnerBehavior.cs");
 		}
 		
-		if ( null != Global.GameMgr.GameInfo.OnBossAppear )
+		if ( null != Global.Player.GameInfo.OnBossAppear )
 		{
-			Global.GameMgr.GameInfo.OnBossAppear(BossSpawnID);
+			Global.Player.GameInfo.OnBossAppear(BossSpawnID);
 		}
 
-		GameObject appearEffect = Global.SpawnMgr.ParticleSpawn(Global.SpawnMgr.Effects.HellBossAppear.transform, mAppearBossPos.position, mAppearBossPos.rotation);
+		GameObject appearEffect = Global.PrefabMgr.ParticleSpawn(Global.PrefabMgr.preloader.HellBossAppear.transform, mAppearBossPos.position, mAppearBossPos.rotation);
 		GameObject appearSnd = QSoundMgr.Instance.Play("Sound/Sound/Hell_Boss_Appear_effect_Obj", false);
 	}
 }

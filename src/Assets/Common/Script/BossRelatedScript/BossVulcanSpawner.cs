@@ -31,7 +31,7 @@ public class BossVulcanSpawner : MonoBehaviour
 	
 	public void SetBossSkill(int skillID)
 	{
-		mCurBossSkill = Global.DataMgr.FindBossSkillData( skillID );
+		mCurBossSkill = Global.GameData.FindBossSkillData( skillID );
 		
 		mCurSkillDamage = mCurBossSkill.Damage;
 		Init();
@@ -108,7 +108,7 @@ public class BossVulcanSpawner : MonoBehaviour
 			return;
 		}
 		
-		GameObject bullet = Global.SpawnMgr.EnemySpawn(eBullet.transform);
+		GameObject bullet = Global.PrefabMgr.EnemySpawn(eBullet.transform);
 		
 		if(null != bullet)
 		{	

@@ -75,11 +75,11 @@ public class CrecendoBullet : BulletBase
 		
 		if(pos.z > (ZPositionLimit + Camera.mainCamera.transform.position.z))
 		{
-			Global.SpawnMgr.EnemyDespawn(gameObject);
+			Global.PrefabMgr.EnemyDespawn(gameObject);
 		}
 		else if(pos.x > (XPositionLimit + Camera.mainCamera.transform.position.x) || pos.x < (-XPositionLimit + Camera.mainCamera.transform.position.x))
 		{
-			Global.SpawnMgr.EnemyDespawn(gameObject);
+			Global.PrefabMgr.EnemyDespawn(gameObject);
 		}
 
 		
@@ -133,7 +133,7 @@ public class CrecendoBullet : BulletBase
 		
 		if(mCurDamageCount >= mDamageCount)
 		{
-			Global.SpawnMgr.EnemyDespawn(gameObject);
+			Global.PrefabMgr.EnemyDespawn(gameObject);
 		}
 	}
 }

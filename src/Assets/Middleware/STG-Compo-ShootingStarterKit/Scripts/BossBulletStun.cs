@@ -17,7 +17,7 @@ public class BossBulletStun : BulletBase
 	{
 		Init();
 		
-		GameObject particleObj = Global.m_Vanish.ParticleSpawn(effectObj.transform);
+		GameObject particleObj = Global.PrefabMgr.ParticleSpawn(effectObj.transform);
 		if (null != particleObj)
 		{
 			particleObj.transform.position = transform.position;
@@ -52,13 +52,13 @@ public class BossBulletStun : BulletBase
 		{
 			if (other.gameObject.CompareTag(tag))
 			{
-				Global.m_Vanish.EnemyDespawn(this.gameObject);
+				Global.PrefabMgr.EnemyDespawn(this.gameObject);
 				// 히트 이벤트...
 				other.gameObject.SendMessage("OnPlayerStun", m_stunDuration);
 
                 if (null != EffectObj_OnPlayer)
                 {
-                    GameObject particleObj = Global.m_PoolManager.GetObject(EffectObj_OnPlayer, new Vector3(0f, 0f, 0f), Quaternion.identity);
+                    GameObject particleObj = Global.Pool.GetObject(EffectObj_OnPlayer, new Vector3(0f, 0f, 0f), Quaternion.identity);
                     particleObj.transform.localPosition = new Vector3(0f, 0f, 0f);
                     particleObj.transform.position = other.gameObject.transform.position;
                     particleObj.transform.parent = other.gameObject.transform;

@@ -6,7 +6,7 @@ using LitJson;
 using System;
 using System.Globalization;
 
-public partial class WemeHandler : MonoBehaviour 
+public partial class CyronexHandler : MonoBehaviour 
 {
 	private WemeInfo wemeInfo;
 	private WemeManager wNetws;
@@ -90,7 +90,7 @@ public partial class WemeHandler : MonoBehaviour
 		callbackPlatformView = callBack;
 
 		JSONObject nickname = new JSONObject ();
-		byte[] bytes 	= System.Text.Encoding.UTF8.GetBytes( Global._Player.UserID );
+		byte[] bytes 	= System.Text.Encoding.UTF8.GetBytes( Global.Player.UserID );
 		string encText	= Convert.ToBase64String( bytes );
 		nickname.Add ("nickname", encText);	
 		WemeManager.Instance.showPlatformView (viewType, nickname.ToString (), WmShowPlatformViewHandler);
@@ -141,7 +141,7 @@ public partial class WemeHandler : MonoBehaviour
 	public void CheckAuthorized()
 	{
 		if (WemeManager.getBoolean ("authorized", wNetws.isAuthorized ())) {
-			if( PlayerKey().Contains( Global._Player.UserID ) )
+			if( PlayerKey().Contains( Global.Player.UserID ) )
 			{
 				wemeInfo.AuthData = WemeManager.getObject ("authData", wNetws.authData ()).ToString ();
 				DidLoginWeme(); 
@@ -253,8 +253,8 @@ public partial class WemeHandler : MonoBehaviour
 		}
 		
 		REQ_LEAVE kReqQuartzLeave = new REQ_LEAVE();
-        kReqQuartzLeave.userid = Global._Player.UserID;
-        kReqQuartzLeave.accesstoken = Global._NetClient.AccessToken;
+        kReqQuartzLeave.userid = Global.Player.UserID;
+        kReqQuartzLeave.accesstoken = Global.Account.AccessToken;
 		QUseNetworkHelper.Instance.SendLeave( kReqQuartzLeave );
 	}
 	

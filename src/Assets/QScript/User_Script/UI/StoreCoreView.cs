@@ -30,8 +30,8 @@ public class StoreCoreView : MonoBehaviour
 		if( null == label )
 			return;
 
-		if( null != Global.UserInfo ) {
-			label.text = Global.Util.AddComaString( Global.UserInfo.Core );
+		if( null != Global.Player ) {
+			label.text = Global.Util.AddComaString( Global.Player.Core );
 		}
 	}
 }

@@ -13,11 +13,11 @@ public class UICoreView : MonoBehaviour
 
 	private void Update()
 	{
-		if (this.lastCore == Global.UserInfo.GameInfo.CurrentCore)
+		if (this.lastCore == Global.Player.GameInfo.CurrentCore)
 		{
 			return;
 		}
-		this.coreText.text = string.Format("{0}", Global.Util.AddComaString(Global.UserInfo.GameInfo.CurrentCore));
+		this.coreText.text = string.Format("{0}", Global.Util.AddComaString(Global.Player.GameInfo.CurrentCore));
 		this.coreText.Commit();
 	}
 }

@@ -67,10 +67,10 @@ public class HangarUIManager : MonoBehaviour {
 			SubShipInfo info;
 			switch(planetype) {
 			case UI_PLANETYPE.PLANE_MAIN:
-				info = Global.PlayerInfo.SelectSubPlane;
+				info = Global.Player.subShipInfo;
 				if(info != null) {
 					if(info.IsLocked) {
-						Global.PlayerInfo.SelectSubPlane = null;
+						Global.Player.subShipInfo = null;
 					}
 				}
 
@@ -204,7 +204,7 @@ public class HangarUIManager : MonoBehaviour {
 	/// </summary>
 	public void UpdateUI() {
 
-		PlayerInfo info = Global.PlayerInfo;
+		PlayerInfo info = Global.Player;
 
 		if(null == info) {
 			return;
@@ -233,7 +233,7 @@ public class HangarUIManager : MonoBehaviour {
 		Event_BuyAndUpgrade.BuyAndUpgrade ModelType = Event_BuyAndUpgrade.BuyAndUpgrade.BUNDLE;
 		switch(ui._PlaneType) {
 		case UI_PLANETYPE.PLANE_MAIN:
-			MainShipInfo main = info.SelectMainPlane;
+			MainShipInfo main = info.mainShipInfo;
 			if(null == main) { return; }
 			QDataPlaneAbility plane = GaldeVioDataMgr.Get.FindPlaneAbilityData(main.Id);
 			if(null == plane) { return; }
@@ -275,7 +275,7 @@ public class HangarUIManager : MonoBehaviour {
 								bycore = info.Inventory.FindSaleMoney(Inventory.SALE_CATEGORY.PLANE_BASIC_SKIP,target.Id);
 							}
 							_PriceAndLevel.SetPanelState(MainPriceAndLevelPanel.ePanelState.BUTTON_SHOW,
-							                             Global.Get.AddComaString(bycore),BUY_TYPE.Core);
+							                             Global.Util.AddComaString(bycore),BUY_TYPE.Core);
 						}
 					}
 					else {
@@ -287,7 +287,7 @@ public class HangarUIManager : MonoBehaviour {
 					// 購入金額取得
 					int bycore = info.Inventory.FindSaleMoney(Inventory.SALE_CATEGORY.PLANE_MAIN, main.Id);
 					_PriceAndLevel.SetPanelState(MainPriceAndLevelPanel.ePanelState.BUTTON_SHOW,
-					                             Global.Get.AddComaString(bycore),main.PlaneData.BuyType);
+					                             Global.Util.AddComaString(bycore),main.PlaneData.BuyType);
 				}
 			}
 			else {
@@ -305,7 +305,7 @@ public class HangarUIManager : MonoBehaviour {
 
 			break;
 		case UI_PLANETYPE.PLANE_SUB:
-			SubShipInfo sub = info.SelectSubPlane;
+			SubShipInfo sub = info.subShipInfo;
 			if(null == sub) {
 				ModelType = Event_BuyAndUpgrade.BuyAndUpgrade.NONE;
 				_PriceAndLevel.SetPanelState(MainPriceAndLevelPanel.ePanelState.NONE,string.Empty,BUY_TYPE.None);
@@ -330,13 +330,13 @@ public class HangarUIManager : MonoBehaviour {
 				if(ui.IsMyItem) {
 					int bycore = info.Inventory.FindSaleMoney(Inventory.SALE_CATEGORY.PLANE_SUB, sub.Id);
 					_PriceAndLevel.SetPanelState(MainPriceAndLevelPanel.ePanelState.BUTTON_SHOW,
-					                             Global.Get.AddComaString(bycore), sub.SubData.BuyType);
+					                             Global.Util.AddComaString(bycore), sub.SubData.BuyType);
 				}
 				else {
 					bool check = (sub.IsMaxLevel && sub.SubData.StepUPType == STEPUP_TYPE.None);
 					ModelType = (check) ? Event_BuyAndUpgrade.BuyAndUpgrade.CLASS_UP_READY : Event_BuyAndUpgrade.BuyAndUpgrade.UPGRADE;
 					QDataUIText ui122 = GaldeVioDataMgr.Get.FindUIText(eUIText.SUB_PLANE_LOCK_INFO);
-					string str = string.Format(ui122.Context,sub.Status.Level);
+					string str = string.Format(ui122.Context,sub.LevelData.Level);
 					_PriceAndLevel.SetPanelState(MainPriceAndLevelPanel.ePanelState.BUTTON_HIDE,str,BUY_TYPE.None);
 				}
 			}
@@ -431,7 +431,7 @@ public class HangarUIManager : MonoBehaviour {
 	}
 
 	public bool IsNextMainPlane(MainShipInfo ship) {
-		PlayerInfo info = Global.PlayerInfo;
+		PlayerInfo info = Global.Player;
 		if(null == info) { return false; }
 
 		bool isNotFind = false;
@@ -457,7 +457,7 @@ public class HangarUIManager : MonoBehaviour {
 	}
 	
 	private bool IsFindMainPlane(int nextPlaneID) {
-		PlayerInfo info = Global.PlayerInfo;
+		PlayerInfo info = Global.Player;
 		if(info != null) {
 			MainShipInfo nextShip = info.Inventory.FindMainShipByDataId(nextPlaneID);
 			QDataPlaneAbility nextPlaneData = GaldeVioDataMgr.Get.FindPlaneAbilityData(nextPlaneID);
@@ -478,12 +478,12 @@ public class HangarUIManager : MonoBehaviour {
 	private void BuyPlane() {
 		GameObject target = GetCenterItem();
 		if(null == target) { return; }
-		PlayerInfo info = Global.PlayerInfo;
+		PlayerInfo info = Global.Player;
 		if(null == info) { return; }
 
 		PlaneItemUI ui = target.GetComponent<PlaneItemUI>();
 		if(ui._PlaneType == UI_PLANETYPE.PLANE_MAIN) {
-			MainShipInfo main = info.SelectMainPlane;
+			MainShipInfo main = info.mainShipInfo;
 			if(null == main) { return; }
 			QDataMessage ByMsg = null;
 			if(main.PlaneData.BuyType == BUY_TYPE.Core) {
@@ -495,12 +495,12 @@ public class HangarUIManager : MonoBehaviour {
 
 			if(ByMsg != null) {
 				int bycore = info.Inventory.FindSaleMoney(Inventory.SALE_CATEGORY.PLANE_MAIN, main.Id);
-				string m = string.Format(ByMsg.Context,main.PlaneData.PlaneName,Global.Get.AddComaString(bycore));
+				string m = string.Format(ByMsg.Context,main.PlaneData.PlaneName,Global.Util.AddComaString(bycore));
 				_CommonMsgBox.SendMsg(m, CommonMessageBox.MessageType.TWO_CHOICE, ReveMainPlane);
 			}
 		}
 		else if(ui._PlaneType == UI_PLANETYPE.PLANE_SUB) {
-			SubShipInfo sub = info.SelectSubPlane;
+			SubShipInfo sub = info.subShipInfo;
 			if(null == sub) { return; }
 			QDataMessage ByMsg = null;
 			if(sub.SubData.BuyType == BUY_TYPE.Core) {
@@ -512,7 +512,7 @@ public class HangarUIManager : MonoBehaviour {
 			
 			if(ByMsg != null) {
 				int bycore = info.Inventory.FindSaleMoney(Inventory.SALE_CATEGORY.PLANE_SUB, sub.Id);
-				string m = string.Format(ByMsg.Context, sub.SubData.SubName, Global.Get.AddComaString(bycore));
+				string m = string.Format(ByMsg.Context, sub.SubData.SubName, Global.Util.AddComaString(bycore));
 				_CommonMsgBox.SendMsg(m, CommonMessageBox.MessageType.TWO_CHOICE, ReveSubPlane);
 			}
 		}
@@ -526,15 +526,15 @@ public class HangarUIManager : MonoBehaviour {
 
 		if(isOk == false) { return; }
 		
-		PlayerInfo info = Global.PlayerInfo;
+		PlayerInfo info = Global.Player;
 		if(null == info) { return; }
 
-		MainShipInfo main = info.SelectMainPlane;
+		MainShipInfo main = info.mainShipInfo;
 		if(null == main) { return; }
 
 		REQ_UNLOCK_MAIN req = new REQ_UNLOCK_MAIN();
 		req.userid     = info.UserID;
-		req.accesstoken= Global.LoginInfo.AccessToken;
+		req.accesstoken= Global.Account.AccessToken;
 		req.flight_idx = main.Idx;
 		QUseNetworkHelper.NetWork.SendUnlockMain(req);
 	}
@@ -547,15 +547,15 @@ public class HangarUIManager : MonoBehaviour {
 
 		if(isOk == false) { return; }
 		
-		PlayerInfo info = Global.PlayerInfo;
+		PlayerInfo info = Global.Player;
 		if(null == info) { return; }
 		
-		SubShipInfo sub = info.SelectSubPlane;
+		SubShipInfo sub = info.subShipInfo;
 		if(null == sub) { return; }
 
 		REQ_UNLOCK_SUB req = new REQ_UNLOCK_SUB();
 		req.userid     = info.UserID;
-		req.accesstoken= Global.LoginInfo.AccessToken;
+		req.accesstoken= Global.Account.AccessToken;
 		req.flight_idx = sub.Idx;
 		QUseNetworkHelper.NetWork.SendUnlockSub(req);
 	}
@@ -577,7 +577,7 @@ public class HangarUIManager : MonoBehaviour {
 	/// </summary>
 	/// <param name="type"></param>
 	private void OpenBuyPanel(CommonBottomMenu.EventType type) {
-		GameObject obj = Global.Get.GetChild_AtLobby("CommonBottomMenuPrefab");
+		GameObject obj = Global.Util.GetChild_AtLobby("CommonBottomMenuPrefab");
 		if(null != obj) {
 			obj.GetComponent<CommonBottomMenu>().OnClickEvent(type);
 		}
@@ -712,9 +712,9 @@ public class HangarUIManager : MonoBehaviour {
 	private void ClassUpgradeEvent() {
 
 		QDataMessage msg = null;
-		PlayerInfo info = Global.PlayerInfo;
+		PlayerInfo info = Global.Player;
 		if(null == info) { return; }
-		MainShipInfo ship = info.SelectMainPlane;
+		MainShipInfo ship = info.mainShipInfo;
 		if(null == ship) { return; }
 		QDataPlaneAbility plane = GaldeVioDataMgr.Get.FindPlaneAbilityData(ship.PlaneData.BasePlaneID);
 		if (null == plane) { return; }
@@ -729,7 +729,7 @@ public class HangarUIManager : MonoBehaviour {
 
 		if (null != msg) {
 			_CommonMsgBox.SendMsg(string.Format(msg.Context,
-			                                    Global.Get.AddComaString(saleMoney)),
+			                                    Global.Util.AddComaString(saleMoney)),
 			                      CommonMessageBox.MessageType.TWO_CHOICE,
 			                      RecvMsgBox_Core);
 		}
@@ -741,14 +741,14 @@ public class HangarUIManager : MonoBehaviour {
 	/// <param name="isOk">If set to <c>true</c> is ok.</param>
 	private void RecvMsgBox_Core(bool isOk) {	
 		if(isOk == false) { return; }
-		PlayerInfo info = Global.PlayerInfo;
+		PlayerInfo info = Global.Player;
 		if(null == info) { return; }
-		MainShipInfo ship = info.SelectMainPlane;
+		MainShipInfo ship = info.mainShipInfo;
 		if(null == ship) { return; }
 		MainShipInfo target = info.Inventory.FindMainShipByDataId(ship.PlaneData.BasePlaneID);
 		if(null == target) { return; }
 		REQ_CHANGE_MAIN req = new REQ_CHANGE_MAIN();
-		req.accesstoken = Global.LoginInfo.AccessToken;
+		req.accesstoken = Global.Account.AccessToken;
 		req.userid      = info.UserID;
 		req.flight_idx  = target.Idx;
 		req.change_id   = ship.Id;
@@ -785,12 +785,12 @@ public class HangarUIManager : MonoBehaviour {
 	/// </summary>
 	/// <returns><c>true</c> if this instance is main sale; otherwise, <c>false</c>.</returns>
 	private bool IsMainSale() {
-		Inventory inventory = Global.PlayerInfo.Inventory;
+		Inventory inventory = Global.Player.Inventory;
 		if(null == inventory) { return false; }
 		return inventory.IsEnableSale(Inventory.SALE_CATEGORY.PLANE_MAIN);
 	}
 	private bool IsSubSale() {
-		Inventory inventory = Global.PlayerInfo.Inventory;
+		Inventory inventory = Global.Player.Inventory;
 		if(null == inventory) { return false; }
 		return inventory.IsEnableSale(Inventory.SALE_CATEGORY.PLANE_SUB);
 	}
@@ -811,7 +811,7 @@ public class HangarUIManager : MonoBehaviour {
 			}
 			else if(ship.PlaneData.BasePlaneID != ship.Id){
 				// クラスアップ条件を満たしていない
-				MainShipInfo baseShip = Global.PlayerInfo.Inventory.FindMainShipByDataId(ship.PlaneData.BasePlaneID);
+				MainShipInfo baseShip = Global.Player.Inventory.FindMainShipByDataId(ship.PlaneData.BasePlaneID);
 				if(null == baseShip) { return false; }
 				return (baseShip.IsMaxLevel) ? true : false;
 			}
@@ -822,7 +822,7 @@ public class HangarUIManager : MonoBehaviour {
 		return false;
 	}
 	private bool IsMainPlaneBuy() {
-		List<MainShipInfo> mainplanes = Global.PlayerInfo.Inventory.MainShips;
+		List<MainShipInfo> mainplanes = Global.Player.Inventory.MainShips;
 		for(int i=0; i<mainplanes.Count; i++) {
 			MainShipInfo ship = mainplanes[i];
 			if(IsMainShipBuyState(ship)) {
@@ -849,7 +849,7 @@ public class HangarUIManager : MonoBehaviour {
 		return false;
 	}
 	private bool IsSubPlaneBuy() {
-		List<SubShipInfo> subplanes = Global.PlayerInfo.Inventory.SubShips;
+		List<SubShipInfo> subplanes = Global.Player.Inventory.SubShips;
 		for(int i=0; i<subplanes.Count; i++) {
 			SubShipInfo ship = subplanes[i];
 			if(IsSubShipBuyState(ship)) {

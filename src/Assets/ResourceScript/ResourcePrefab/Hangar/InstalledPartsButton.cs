@@ -18,8 +18,8 @@ public class InstalledPartsButton : MonoBehaviour {
 		UIButton btn = gameObject.GetComponent<UIButton>();
 		btn.isEnabled = true;
 		GameObject icon = btn.mChild;
-		int parts_slot_num = Global.PlayerInfo.SelectMainPlane.PlaneData.MaxParts;
-		ArrayList   PartsInstalled = Global.PlayerInfo.SelectMainPlane.Parts;
+		int parts_slot_num = Global.Player.mainShipInfo.PlaneData.MaxParts;
+		ArrayList   PartsInstalled = Global.Player.mainShipInfo.Parts;
 
 		if (parts_slot_num < _Index + 1) {
 			icon.GetComponent<UISprite>().spriteName = "PARTS_SLOT_DISABLE";

@@ -90,7 +90,7 @@ public class SubPlaneItemGrid : MonoBehaviour {
 			sub._ItemListCount = i++;
 			sub._Index = subship.Idx;
 			sub._ItemID = subship.Id;
-			sub.m_Icon = subship.m_Data.Icon_Resource;
+			sub.m_Icon = subship.SubData.Icon_Resource;
 			sub.m_Lock = subship.IsLocked;
 			sub.m_Use = false;
 			bool isUpgrade = !(0 == player.Inventory.SubPlaneMaxUpgradeAndClass(subship));
@@ -104,17 +104,17 @@ public class SubPlaneItemGrid : MonoBehaviour {
 		RefreshRootGrid();
 
 		if(selectID!=0){
-			if(player.SelectSubShip!=null) {
+			if(player.subShipInfo!=null) {
 				if(HangarUIManager.Instance.eViewType==ePlaneViewType.TYP_FIT ||
 				   HangarUIManager.Instance.eViewType==ePlaneViewType.TYP_SALE ||
-				   HangarUIManager.Instance.eViewType==ePlaneViewType.TYP_ALL && player.SelectSubShip.IsLocked) {
-					player.SelectSubShip=player.Inventory.FindSubShipByDataId(selectID);
+				   HangarUIManager.Instance.eViewType==ePlaneViewType.TYP_ALL && player.subShipInfo.IsLocked) {
+					player.subShipInfo=player.Inventory.FindSubShipByDataId(selectID);
 				}
 			}
 		}
 		// 선택
-		if(player.SelectSubShip!=null) {
-			SetSelect(player.SelectSubShip.Id);
+		if(player.subShipInfo!=null) {
+			SetSelect(player.subShipInfo.Id);
 		} else {
 			SetSelect(emptySlot._ItemID);
 		}
@@ -134,7 +134,7 @@ public class SubPlaneItemGrid : MonoBehaviour {
 		// 해금되어있고 판매중
 		if(!ship.IsLocked && ship.IsSubStepUp) {
 			// 스탭업 플레인이 없으면 구입 가능 플레인이 아님
-			if(0 != ship.m_Data.StepUpSub) {
+			if(0 != ship.SubData.StepUpSub) {
 				return true;
 			}
 		}
@@ -199,7 +199,7 @@ public class SubPlaneItemGrid : MonoBehaviour {
 		sub.m_Use = true;
 		PlayerInfo player = Global.Player;
 		if(player!=null) {
-			player.SelectSubShip = player.Inventory.FindSubShip(sub._Index);
+			player.subShipInfo = player.Inventory.FindSubShip(sub._Index);
 		}
 		HangarUIManager.Instance.UpdateUI();
 	}
@@ -217,7 +217,7 @@ public class SubPlaneItemGrid : MonoBehaviour {
 		item.m_Use = true;
 		PlayerInfo player = Global.Player;
 		if(player!=null) {
-			player.SelectSubShip = player.Inventory.FindSubShip(item._Index);
+			player.subShipInfo = player.Inventory.FindSubShip(item._Index);
 		}
 		isMoving = true;
 	}

@@ -57,7 +57,7 @@ public class ClassUpgradePanel : MonoBehaviour {
 		string textureName = string.Empty;
 		switch(item._PlaneType) {
 		case HangarUIManager.UI_PLANETYPE.MAIN: {
-				MainShipInfo mShip = player.SelectMainShip;
+				MainShipInfo mShip = player.mainShipInfo;
 				if(null == mShip) {
 					return;
 				}
@@ -72,11 +72,11 @@ public class ClassUpgradePanel : MonoBehaviour {
 				// 강화 플레인 확인.
 				STEPUP_TYPE stepType = mShip.m_Data.StepUPType[0];
 				STEPUP_TYPE transformType = mShip.m_Data.StepUPType[1];
-				if(stepType == STEPUP_TYPE.NONE && transformType == STEPUP_TYPE.NONE) {
+				if(stepType == STEPUP_TYPE.None && transformType == STEPUP_TYPE.None) {
 					break;
 				}
 				
-				if(stepType != STEPUP_TYPE.NONE && transformType != STEPUP_TYPE.NONE){
+				if(stepType != STEPUP_TYPE.None && transformType != STEPUP_TYPE.None){
 					// 파워업 아이템 추가
 					ListItem_PlaneClassUpgrade stepItem = CreateMainPlaneItem(mShip, STEPUP_TYPE.PowerUp);
 					if(null != stepItem)
@@ -94,7 +94,7 @@ public class ClassUpgradePanel : MonoBehaviour {
 						upgradeItems.Add(transformItem);
 					}
 				} else {
-					STEPUP_TYPE type = stepType == STEPUP_TYPE.NONE ? transformType : stepType;
+					STEPUP_TYPE type = stepType == STEPUP_TYPE.None ? transformType : stepType;
 					ListItem_PlaneClassUpgrade item1 = CreateMainPlaneItem(mShip, type);
 					if(null != item1)
 					{
@@ -106,7 +106,7 @@ public class ClassUpgradePanel : MonoBehaviour {
 			}
 			break;
 		case HangarUIManager.UI_PLANETYPE.SUB: {
-				SubShipInfo subShip = player.SelectSubShip;
+				SubShipInfo subShip = player.subShipInfo;
 				if(null == subShip) {
 					return;
 				}
@@ -118,7 +118,7 @@ public class ClassUpgradePanel : MonoBehaviour {
 				}
 				
 				// 아이콘 텍스쳐 설정.
-				textureName = subShip.m_Data.Icon_Resource;
+				textureName = subShip.SubData.Icon_Resource;
 				ListItem_PlaneClassUpgrade item1 = CreateSubItem(subShip);
 				if(null != item1)
 				{
@@ -237,7 +237,7 @@ public class ClassUpgradePanel : MonoBehaviour {
 	
 	private ListItem_PlaneClassUpgrade CreateSubItem(SubShipInfo ship) {
 		// 플레인능력치 확인.
-		QDataSubAbility data = GaldeVioDataMgr.Get.FindSubAbilityData(ship.m_Data.StepUpSub);
+		QDataSubAbility data = GaldeVioDataMgr.Get.FindSubAbilityData(ship.SubData.StepUpSub);
 		// 업그레이드 가능한 플레인이 없으면 미생성.
 		if(null == data) {
 			return null;

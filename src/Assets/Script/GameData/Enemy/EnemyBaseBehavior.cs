@@ -183,7 +183,7 @@ public class EnemyBaseBehavior : MonoBehaviour {
 		{
 			return;
 		}
-		if( Global.Instance.GameInfo.IsStreamEvent )
+		if( Global.Player.GameInfo.IsStreamEvent )
 		{
 			TransformAttackReady();	
 		}
@@ -196,7 +196,7 @@ public class EnemyBaseBehavior : MonoBehaviour {
 		if( moveHandler != null)
 		{
 			moveHandler.SetAppearState( true);
-			moveHandler.MoveState = ENEMY_MOVESTATE.MOVE_APPEAR;
+			moveHandler.MoveState = ENEMY_MOVESTATE.ENEMY_MOVESTATE_BEEMOVETOAPPEAR;
 			transform.rotation = Quaternion.Euler ( new Vector3( 0.0f, 180.0f, 0.0f ) );
 			moveHandler.deltaTime = moveHandler.currentDelayTime;
 			moveHandler.MoveToAppear();
@@ -254,8 +254,8 @@ public class EnemyBaseBehavior : MonoBehaviour {
 	}
 	
 	public void DespawnSelf() {
-		SpawnEnemyMgr.Instance.enemyManager.DeleteEnemySweepItem( enemySpawnID);
-		Global.Instance.EnemyDespawn(gameObject);
+		SpawnEnemyMgr.Instance._YEnemySweep.DeleteEnemySweepItem( enemySpawnID);
+		Global.PrefabMgr.EnemyDespawn(gameObject);
 	}
 	
 	public void PlayAnim( AnimationSet Seq )
@@ -430,7 +430,7 @@ public class EnemyBaseBehavior : MonoBehaviour {
 		int i;
 		for ( i=0; i<missileCount; i++)
 		{
-			GameObject missileInstance = Global.Instance.EnemySpawn(enemyMissileArray[0].transform);
+			GameObject missileInstance = Global.PrefabMgr.EnemySpawn(enemyMissileArray[0].transform);
 			missileInstance.transform.position = enemyMissileFiringPosition.transform.position;
 			missileInstance.transform.rotation = Quaternion.AngleAxis( 180, Vector3.up);
 			missileInstance.GetComponent<DamageInfo>().damageType = 1;
@@ -451,7 +451,7 @@ public class EnemyBaseBehavior : MonoBehaviour {
 	{
 		if (missileCount == 1)
 		{
-			GameObject missileInstance = Global.Instance.EnemySpawn(enemyMissileArray[1].transform);
+			GameObject missileInstance = Global.PrefabMgr.EnemySpawn(enemyMissileArray[1].transform);
 			missileInstance.transform.position = new Vector3 ( enemyMissileFiringPosition.transform.position.x, 0.0f, enemyMissileFiringPosition.transform.position.z);
 			missileInstance.transform.rotation = Quaternion.AngleAxis( 180, Vector3.up);
 			missileInstance.GetComponent<DamageInfo>().damageType = 1;
@@ -463,7 +463,7 @@ public class EnemyBaseBehavior : MonoBehaviour {
 		{
 			for ( int i=-1; i<2; i+=2)
 			{
-				GameObject missileInstance = Global.Instance.EnemySpawn(enemyMissileArray[1].transform);
+				GameObject missileInstance = Global.PrefabMgr.EnemySpawn(enemyMissileArray[1].transform);
 				missileInstance.transform.position = new Vector3 ( enemyMissileFiringPosition.transform.position.x, 0.0f, enemyMissileFiringPosition.transform.position.z);
 				missileInstance.transform.rotation = Quaternion.AngleAxis( 180, Vector3.up);
 				missileInstance.GetComponent<DamageInfo>().damageType = 1;
@@ -477,7 +477,7 @@ public class EnemyBaseBehavior : MonoBehaviour {
 		{
 			for ( int i=-1; i<2; i++)
 			{
-				GameObject missileInstance = Global.Instance.EnemySpawn(enemyMissileArray[1].transform);
+				GameObject missileInstance = Global.PrefabMgr.EnemySpawn(enemyMissileArray[1].transform);
 				missileInstance.transform.position = new Vector3 ( enemyMissileFiringPosition.transform.position.x, 0.0f, enemyMissileFiringPosition.transform.position.z);
 				missileInstance.transform.rotation = Quaternion.AngleAxis( 180, Vector3.up);
 				missileInstance.GetComponent<DamageInfo>().damageType = 1;
@@ -491,7 +491,7 @@ public class EnemyBaseBehavior : MonoBehaviour {
 		{
 			for ( int i=-2; i<=2; i++)
 			{
-				GameObject missileInstance = Global.Instance.EnemySpawn(enemyMissileArray[1].transform);
+				GameObject missileInstance = Global.PrefabMgr.EnemySpawn(enemyMissileArray[1].transform);
 				missileInstance.transform.position = new Vector3 ( enemyMissileFiringPosition.transform.position.x, 0.0f, enemyMissileFiringPosition.transform.position.z);
 				missileInstance.transform.rotation = Quaternion.AngleAxis( 180, Vector3.up);
 				missileInstance.GetComponent<DamageInfo>().damageType = 1;

@@ -42,7 +42,7 @@ public class EscortABehavior : EnemyBaseBehavior {
 	{
 		for ( int i=0; i<missileCount; i++)
 		{
-			GameObject missileInstance = Global.Instance.EnemySpawn(enemyMissileArray[0].transform);
+			GameObject missileInstance = Global.PrefabMgr.EnemySpawn(enemyMissileArray[0].transform);
 			missileInstance.transform.position = new Vector3 ( enemyMissileFiringPosition.transform.position.x, 0.0f, enemyMissileFiringPosition.transform.position.z);
 			
 			Vector3 posToTarget;

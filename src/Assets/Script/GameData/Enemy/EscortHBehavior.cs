@@ -54,7 +54,7 @@ public class EscortHBehavior : EnemyBaseBehavior {
 	{
 		for ( int i=0; i<missileCount; i++)
 		{
-			GameObject missileInstance = Global.Instance.EnemySpawn(enemyMissileArray[0].transform);
+			GameObject missileInstance = Global.PrefabMgr.EnemySpawn(enemyMissileArray[0].transform);
 			missileInstance.transform.position = new Vector3 ( enemyMissileFiringPosition.transform.position.x, 0.0f, enemyMissileFiringPosition.transform.position.z);
 			
 			Vector3 posToTarget;

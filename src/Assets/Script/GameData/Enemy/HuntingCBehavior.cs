@@ -66,7 +66,7 @@ public class HuntingCBehavior : EnemyBaseBehavior {
 	public void HuntingShotMissile()
 	{
 		shootingState = HuntingCState.HUNTINGC_SHOOT;
-		GameObject missileInstance = Global.Instance.EnemySpawn(enemyMissileArray[0].transform);
+		GameObject missileInstance = Global.PrefabMgr.EnemySpawn(enemyMissileArray[0].transform);
 		missileInstance.transform.position = new Vector3 ( enemyMissileFiringPosition.transform.position.x, 0.0f, enemyMissileFiringPosition.transform.position.z);
 		missileInstance.transform.rotation = Quaternion.AngleAxis( 180, Vector3.up);
 		

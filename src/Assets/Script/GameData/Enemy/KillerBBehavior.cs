@@ -60,7 +60,7 @@ public class KillerBBehavior : EnemyBaseBehavior {
 	
 	public void KillerMissileTargetToPlayer()
 	{
-		GameObject missileInstance = Global.Instance.EnemySpawn(enemyMissileArray[0].transform);
+		GameObject missileInstance = Global.PrefabMgr.EnemySpawn(enemyMissileArray[0].transform);
 		missileInstance.transform.position = new Vector3 ( enemyMissileFiringPosition.transform.position.x, 0.0f, enemyMissileFiringPosition.transform.position.z);
 		missileInstance.transform.rotation = Quaternion.AngleAxis( 180, Vector3.up);
 		

@@ -12,7 +12,7 @@ public class RiderBehavior : EnemyBaseBehavior {
 			DamageInfo damageInfo = gameObject.GetComponent<DamageInfo>();
 			damageInfo.weakShield = true;
 			
-			GameObject shieldHolder = Global.Instance.EnemySpawn(Global.Instance.m_GameRule.enemySpawnObj[(int)ETCEnemy.BossB_Shell].transform);
+			GameObject shieldHolder = Global.PrefabMgr.EnemySpawn(Global.Instance.m_GameRule.enemySpawnObj[(int)ETCEnemy.BossB_Shell].transform);
 			
 			shieldHolder.transform.parent = gameObject.gameObject.transform;
 			shieldHolder.transform.localPosition = Vector3.zero;

@@ -80,7 +80,7 @@ public class RoketRiderBehavior : EnemyBaseBehavior {
 	{
 		HideMissile(true);
 		
-		GameObject enemyMissile = Global.Instance.EnemySpawn(enemyMissileArray[0].transform);
+		GameObject enemyMissile = Global.PrefabMgr.EnemySpawn(enemyMissileArray[0].transform);
 		enemyMissile.transform.position = new Vector3 ( enemyMissileFiringPosition.transform.position.x, 0.0f, enemyMissileFiringPosition.transform.position.z);
 		enemyMissile.transform.rotation = Quaternion.AngleAxis( 180, Vector3.up);
 		

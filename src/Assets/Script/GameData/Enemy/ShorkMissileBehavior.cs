@@ -63,7 +63,7 @@ public class ShorkMissileBehavior : EnemyBaseBehavior {
 		
 		//Notice Warnning Missile
 		
-		GameObject warnningLane = Global.Instance.EnemySpawn(soundShortMissileWarning.transform);
+		GameObject warnningLane = Global.PrefabMgr.EnemySpawn(soundShortMissileWarning.transform);
 		warnningLane.transform.position = new Vector3 ( transform.position.x, 200.0f, 0.0f);
 		Destroy( warnningLane, 1.0f);
 		
@@ -112,18 +112,18 @@ public class ShorkMissileBehavior : EnemyBaseBehavior {
 		
 		if ( explode != null)
 		{
-			GameObject temp = Global.Instance.ParticleSpawn(explode.transform);
+			GameObject temp = Global.PrefabMgr.ParticleSpawn(explode.transform);
 			if( null != temp) {
 				temp.transform.position = autoTransform.position;
 				temp.transform.rotation = autoTransform.rotation;
 			}
 		}
 		
-		Global.Instance.Despawn(gameObject);
+		Global.PrefabMgr.Despawn(gameObject);
 	}
 	
 	void OnClearBullet() {
-		Global.Instance.Despawn(gameObject);
+		Global.PrefabMgr.Despawn(gameObject);
 	}
 	
 	

@@ -13,14 +13,14 @@ public class ShopItemBuy : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        GameObject obj = Global.Ins.GetChild_AtLobby("CommonMessageBox");
+        GameObject obj = Global.Util.GetChild_AtLobby("CommonMessageBox");
         if (null != obj)
         {
             m_MegBox = obj.GetComponent<CommonMessageBox>();
         }
 
         //캡션
-        GameObject label = Global.Ins.GetChild(this.gameObject, "Label");
+        GameObject label = Global.Util.GetChild(this.gameObject, "Label");
         if (null != label)
         {
             UILabel _Label = label.GetComponent<UILabel>();
@@ -60,7 +60,7 @@ public class ShopItemBuy : MonoBehaviour
             return;
         }        
 
-        PlayerInfo m_Player = Global.PlayerInfo;
+        PlayerInfo m_Player = Global.Player;
         QDataMessage recMessage = null;
 
         //크리스탈로 하는 구매
@@ -80,7 +80,7 @@ public class ShopItemBuy : MonoBehaviour
                 int iCash = rec_billing.Cash;
 
                 //세일중이면
-                SaleInfo info = Global.PlayerInfo.Inventory.Find_Sale_Info(Inventory.SALE_CATEGORY.CRYSTAL, m_SelectItemInfo.item_index);
+                SaleInfo info = Global.Player.Inventory.Find_Sale_Info(Inventory.SALE_CATEGORY.CRYSTAL, m_SelectItemInfo.item_index);
                 if (info != null)
                 {
                     iCash = rec_billing.sale_count[info.index];
@@ -97,7 +97,7 @@ public class ShopItemBuy : MonoBehaviour
             if (storeData != null)
             {
                 REQ_BUY_ITEM req_buy_item = new REQ_BUY_ITEM();
-                req_buy_item.accesstoken = Global.LoginInfo.AccessToken;
+                req_buy_item.accesstoken = Global.Account.AccessToken;
                 req_buy_item.userid = m_Player.UserID;
                 req_buy_item.store_item = m_SelectItemInfo.item_index.ToString();
 
@@ -137,11 +137,11 @@ public class ShopItemBuy : MonoBehaviour
                     CommonBottomMenu menu = obj.GetComponent<CommonBottomMenu>();
                     if (menu != (CommonBottomMenu)null)
                     {
-                        if (storeData.Buy_type == BUY_TYPE.Core)
+                        if (storeData.m_PriceType == BUY_TYPE.Core)
                         {
                             menu.OnClickEvent(CommonBottomMenu.EventType.Back);
                         }
-                        else if (storeData.Buy_type == BUY_TYPE.Crystal)
+                        else if (storeData.m_PriceType == BUY_TYPE.Crystal)
                         {
                             menu.OnClickEvent(CommonBottomMenu.EventType.Buy);
                         }
@@ -161,7 +161,7 @@ public class ShopItemBuy : MonoBehaviour
             }
 
             //결제한 아이템
-            Global.ShopInfo.BuyItemIndex = m_SelectItemInfo.item_index;
+            Global.ShopBuy.BuyItemIndex = m_SelectItemInfo.item_index;
 
             QDataBilling rec_billing = GaldeVioDataMgr.Get.FindBilling(m_SelectItemInfo.item_index);
             if (rec_billing != null)

@@ -27,7 +27,7 @@ public class QDataSubAbility
 	public BUY_TYPE BuyType;
 
 	public int Price;
-	public int[] PriceSale = new int[QDataPlaneAbility.REGION_HAT_LIST.Length];
+	public int[] PriceSale = new int[QDataPlaneAbility.saleStepRate.Length];
 
 	public bool IsLock;
 
@@ -38,7 +38,7 @@ public class QDataSubAbility
 	public int StepUpSub;
 
 	public int StepUpPrice;
-	public int[] StepUpPriceSale = new int[QDataPlaneAbility.REGION_HAT_LIST.Length];
+	public int[] StepUpPriceSale = new int[QDataPlaneAbility.saleStepRate.Length];
 
 	public int FreeStepUpPrice;
 
@@ -69,8 +69,8 @@ public class QDataSubAbility
 
 		data.BuyType = (BUY_TYPE)System.Enum.Parse(typeof(BUY_TYPE), dataTable.GetDataByString(arrayData, "BuyType"));
 		data.Price = dataTable.GetDataByInt(arrayData, "UnLockPrice");
-        for( int i = 0; i < QDataPlaneAbility.REGION_HAT_LIST.Length; i++ ) {
-            data.PriceSale[i] = dataTable.GetDataByInt( arrayData, string.Format( "UnLockPrice_{0}", QDataPlaneAbility.REGION_HAT_LIST [i] ) );
+        for( int i = 0; i < QDataPlaneAbility.saleStepRate.Length; i++ ) {
+            data.PriceSale[i] = dataTable.GetDataByInt( arrayData, string.Format( "UnLockPrice_{0}", QDataPlaneAbility.saleStepRate [i] ) );
         }
 
 
@@ -80,8 +80,8 @@ public class QDataSubAbility
 		data.StepUPType = (STEPUP_TYPE)System.Enum.Parse(typeof(STEPUP_TYPE), dataTable.GetDataByString(arrayData, "StepUpType"));
 		data.StepUpSub = dataTable.GetDataByInt(arrayData, "StepUpSub");
 		data.StepUpPrice = dataTable.GetDataByInt(arrayData, "StepUpPrice");
-        for( int i = 0; i < QDataPlaneAbility.REGION_HAT_LIST.Length; i++ ) {
-            data.StepUpPriceSale [i] = dataTable.GetDataByInt( arrayData, string.Format( "StepUpPrice_{0}", QDataPlaneAbility.REGION_HAT_LIST [i] ) );
+        for( int i = 0; i < QDataPlaneAbility.saleStepRate.Length; i++ ) {
+            data.StepUpPriceSale [i] = dataTable.GetDataByInt( arrayData, string.Format( "StepUpPrice_{0}", QDataPlaneAbility.saleStepRate [i] ) );
         }
 		data.FreeStepUpPrice = dataTable.GetDataByInt(arrayData, "FreeStepUpPrice");
 		data.StepUpResult = (STEPUP_RESULT_TYPE)System.Enum.Parse(typeof(STEPUP_RESULT_TYPE), dataTable.GetDataByString(arrayData, "StepUpResult"));
@@ -133,7 +133,7 @@ public class QPartsData
 	public int PartsLevel;
 
 	public int RequireCore;
-	public int[] RequireCoreSale = new int[QDataPlaneAbility.REGION_HAT_LIST.Length];
+	public int[] RequireCoreSale = new int[QDataPlaneAbility.saleStepRate.Length];
 
 	public string UpgardeScript;
 
@@ -172,8 +172,8 @@ public class QDataUpGradeWeapon : QPartsData
 		data.ColliderSize = dataTable.GetDataByFloat(arrayData, "ColliderSize");
 		data.BombChargeMain = dataTable.GetDataByFloat(arrayData, "BombChargeMain");
 		data.RequireCore = dataTable.GetDataByInt(arrayData, "RequireCore");
-        for( int i = 0; i < QDataPlaneAbility.REGION_HAT_LIST.Length; i++ ) {
-            data.RequireCoreSale [i] = dataTable.GetDataByInt( arrayData, string.Format( "RequireCore_{0}", QDataPlaneAbility.REGION_HAT_LIST [i] ) );
+        for( int i = 0; i < QDataPlaneAbility.saleStepRate.Length; i++ ) {
+            data.RequireCoreSale [i] = dataTable.GetDataByInt( arrayData, string.Format( "RequireCore_{0}", QDataPlaneAbility.saleStepRate [i] ) );
         }
 		data.UpgardeScript = dataTable.GetDataByString(arrayData, "Script");
 	
@@ -211,8 +211,8 @@ public class QDataUpGradeBomb : QPartsData
 		data.AddBombTickDamage = dataTable.GetDataByInt(arrayData, "AddBombTicDam");
 		data.ReduceBP = dataTable.GetDataByInt (arrayData, "ReduceBP");
 		data.RequireCore = dataTable.GetDataByInt(arrayData, "RequireCore");
-        for( int i = 0; i < QDataPlaneAbility.REGION_HAT_LIST.Length; i++ ) {
-            data.RequireCoreSale [i] = dataTable.GetDataByInt( arrayData, string.Format( "RequireCore_{0}", QDataPlaneAbility.REGION_HAT_LIST [i] ) );
+        for( int i = 0; i < QDataPlaneAbility.saleStepRate.Length; i++ ) {
+            data.RequireCoreSale [i] = dataTable.GetDataByInt( arrayData, string.Format( "RequireCore_{0}", QDataPlaneAbility.saleStepRate [i] ) );
         }
 		data.UpgardeScript = dataTable.GetDataByString(arrayData, "Script");
 
@@ -256,8 +256,8 @@ public class QDataUpGradeAbility : QPartsData
 		data.AddRiskDamage = dataTable.GetDataByInt(arrayData, "AddRiskDamage");
 		data.AddStream = dataTable.GetDataByInt(arrayData, "AddStream");
 		data.RequireCore = dataTable.GetDataByInt(arrayData, "RequireCore");
-        for( int i = 0; i < QDataPlaneAbility.REGION_HAT_LIST.Length; i++ ) {
-            data.RequireCoreSale [i] = dataTable.GetDataByInt( arrayData, string.Format( "RequireCore_{0}", QDataPlaneAbility.REGION_HAT_LIST [i] ) );
+        for( int i = 0; i < QDataPlaneAbility.saleStepRate.Length; i++ ) {
+            data.RequireCoreSale [i] = dataTable.GetDataByInt( arrayData, string.Format( "RequireCore_{0}", QDataPlaneAbility.saleStepRate [i] ) );
         }
 		data.UpgardeScript = dataTable.GetDataByString(arrayData, "Script");
 		
@@ -360,7 +360,7 @@ public class QDataUpGradeSub
 	public int ShotSpeed;
 
 	public int RequireCore;
-	public int[] RequireCoreSale = new int[QDataPlaneAbility.REGION_HAT_LIST.Length];
+	public int[] RequireCoreSale = new int[QDataPlaneAbility.saleStepRate.Length];
 
 	public string UpgardeScript;
 
@@ -391,8 +391,8 @@ public class QDataUpGradeSub
 		data.ShotSpeed = dataTable.GetDataByInt(arrayData, "ShotSpeed1");
 
 		data.RequireCore = dataTable.GetDataByInt(arrayData, "RequireCore");
-        for( int i = 0; i < QDataPlaneAbility.REGION_HAT_LIST.Length; i++ ) {
-            data.RequireCoreSale [i] = dataTable.GetDataByInt( arrayData, string.Format( "RequireCore_{0}", QDataPlaneAbility.REGION_HAT_LIST [i] ) );
+        for( int i = 0; i < QDataPlaneAbility.saleStepRate.Length; i++ ) {
+            data.RequireCoreSale [i] = dataTable.GetDataByInt( arrayData, string.Format( "RequireCore_{0}", QDataPlaneAbility.saleStepRate [i] ) );
         }
 		data.UpgardeScript = dataTable.GetDataByString(arrayData, "Script");
 
@@ -764,6 +764,23 @@ public class QDataLootItem
 
 	public List<ItemRate> LootData = new List<ItemRate>();
 
+	// LootItemType 순서대로 한 칼럼씩(칼럼 이름 = LootItemType 이름) 드랍 확률을 읽는다.
+	public static QDataLootItem Create(GaldeVioDataTable dataTable, ArrayList arrayData)
+	{
+		QDataLootItem data = new QDataLootItem();
+
+		data.LootItemID = dataTable.GetDataByInt(arrayData, "LootItemID");
+
+		foreach (LootItemType type in System.Enum.GetValues(typeof(LootItemType)))
+		{
+			ItemRate rate = new ItemRate();
+			rate.Type = type;
+			rate.Rate = dataTable.GetDataByInt(arrayData, type.ToString());
+			data.LootData.Add(rate);
+		}
+
+		return data;
+	}
 }
 #endregion
 

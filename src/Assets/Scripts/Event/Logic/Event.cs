@@ -50,14 +50,14 @@ public class CommunityEventHandler : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        CommunityPrefab = Global.GlobalData.GetChild_AtLobby("ComunityPanelPrefab");
+        CommunityPrefab = Global.Util.GetChild_AtLobby("ComunityPanelPrefab");
     }
     // Update is called once per frame
     void Update()
     {
         if (null == CommonMessageBox)
         {
-            CommonMessageBox = Global.GlobalData.GetChild_AtLobby("CommonMessageBox");
+            CommonMessageBox = Global.Util.GetChild_AtLobby("CommonMessageBox");
         }
     }
     void OnClick()
@@ -69,11 +69,11 @@ public class CommunityEventHandler : MonoBehaviour
     {
         if (null != CommonMessageBox)
         {
-            QDataMessage data = Global.m_GameData.FindMessage(27);
+            QDataMessage data = Global.GameData.FindMessage(27);
             CommonMessageBox.SetActiveRecursively(true);
             CommonMessageBox messageBox = CommonMessageBox.GetComponent<CommonMessageBox>();
 
-            GameObject messageObject = Global.GlobalData.GetChild(CommonMessageBox, "Message");
+            GameObject messageObject = Global.Util.GetChild(CommonMessageBox, "Message");
 
             UILabel messageLabel = null;
             if (messageObject != null)
@@ -97,9 +97,9 @@ public class CommunityEventHandler : MonoBehaviour
             if (friendData != null)
             {
                 REQ_INVITE msg = new REQ_INVITE();
-                msg.accesstoken = Global.m_LoginInfo.AccessToken;
+                msg.accesstoken = Global.Account.AccessToken;
                 msg.friendid = friendData.ingameid;
-                msg.userid = Global.m_PlayerInfo.UserID;
+                msg.userid = Global.Player.UserID;
                 
                 
 
@@ -112,7 +112,7 @@ public class CommunityEventHandler : MonoBehaviour
     {
         if (msgData.MsgType == 8)
         {
-            GameObject oMessagePanel    = Global.GlobalData.GetChild_AtLobby("GMMessagePanel");
+            GameObject oMessagePanel    = Global.Util.GetChild_AtLobby("GMMessagePanel");
             if (null != oMessagePanel)
             {
                 GMMessagePanel continer     = oMessagePanel.GetComponent<GMMessagePanel>();
@@ -131,8 +131,8 @@ public class CommunityEventHandler : MonoBehaviour
         }
         REQ_ACCEPT_MSG msg = new REQ_ACCEPT_MSG();
         msg.msgid = msgData.MsgID;
-        msg.userid = Global.m_PlayerInfo.UserID;
-        msg.accesstoken = Global.m_LoginInfo.AccessToken;
+        msg.userid = Global.Player.UserID;
+        msg.accesstoken = Global.Account.AccessToken;
         QUseNetworkHelper.m_NetworkHelper.SendAcceptMsg(msg);
     }
 
@@ -142,19 +142,19 @@ public class CommunityEventHandler : MonoBehaviour
         // 만약 메인 게임화면에서 Party InviteO가 되었을 경우 (메시지 팝업 예외처리)        
         if (null != CommonMessageBox)
         {            
-            if (Global.m_GameInfo.m_PartyInfo != null)//파티정보가 있을 경우. 메시지 대기.
+            if (Global.Group.groupData != null)//파티정보가 있을 경우. 메시지 대기.
             {
                 CommonMessageBox.SetActiveRecursively(true);
                 CommonMessageBox messageBox = CommonMessageBox.GetComponent<CommonMessageBox>();
-                QDataMessage data = Global.m_GameData.FindMessage(75);
+                QDataMessage data = Global.GameData.FindMessage(75);
                 messageBox.SendMsg(data.Context, global::CommonMessageBox.MessageType.OK_MESSAGE_MODE, OnAcceptInvite);
                 return;
             }
         }
         REQ_ACCEPT_MSG msg = new REQ_ACCEPT_MSG();
         msg.msgid = msgData.MsgID;
-        msg.userid = Global.m_PlayerInfo.UserID;
-        msg.accesstoken = Global.m_LoginInfo.AccessToken;
+        msg.userid = Global.Player.UserID;
+        msg.accesstoken = Global.Account.AccessToken;
         msg.accept = true;
         QUseNetworkHelper.m_NetworkHelper.SendAcceptMsg(msg);
     }
@@ -164,15 +164,15 @@ public class CommunityEventHandler : MonoBehaviour
     {
         REQ_ACCEPT_MSG msg = new REQ_ACCEPT_MSG();
         msg.msgid = msgData.MsgID;
-        msg.userid = Global.m_PlayerInfo.UserID;
-        msg.accesstoken = Global.m_LoginInfo.AccessToken;
+        msg.userid = Global.Player.UserID;
+        msg.accesstoken = Global.Account.AccessToken;
         msg.accept = false;
         QUseNetworkHelper.m_NetworkHelper.SendAcceptMsg(msg);
     }
 
     void OnAllGiftGet()
     {
-        if (Global.m_PlayerInfo.GetGiftCount() == 0)
+        if (Global.Player.GetGiftCount() == 0)
         {
             // 선물박스를 다 받으면... 지우는 일은 아이템을 다 쓰면 지우는 것과 같은 일
             if (Global.OnDisableMessageBoxForGifta != null)
@@ -182,7 +182,7 @@ public class CommunityEventHandler : MonoBehaviour
 
         CommonMessageBox.SetActiveRecursively(true);
         CommonMessageBox messageBox = CommonMessageBox.GetComponent<CommonMessageBox>();
-        QDataMessage data = Global.m_GameData.FindMessage(89);
+        QDataMessage data = Global.GameData.FindMessage(89);
         messageBox.SendMsg(data.Context, global::CommonMessageBox.MessageType.CANCLE_MODE, OnAcceptAllGet);
 
     }
@@ -195,8 +195,8 @@ public class CommunityEventHandler : MonoBehaviour
         }
         REQ_ACCEPT_MSG msg = new REQ_ACCEPT_MSG();
         msg.msgid = "ALL";
-        msg.userid = Global.m_PlayerInfo.UserID;
-        msg.accesstoken = Global.m_LoginInfo.AccessToken;
+        msg.userid = Global.Player.UserID;
+        msg.accesstoken = Global.Account.AccessToken;
         QUseNetworkHelper.m_NetworkHelper.SendAcceptMsg(msg);
         // 선물박스를 다 받으면... 지우는 일은 아이템을 다 쓰면 지우는 것과 같은 일
         if (Global.OnDisableMessageBoxForGifta != null)
@@ -212,15 +212,15 @@ public class CommunityEventHandler : MonoBehaviour
     {
         REQ_ACCEPT_MSG msg = new REQ_ACCEPT_MSG();
         msg.msgid = msgData.MsgID;
-        msg.userid = Global.m_PlayerInfo.UserID;
-        msg.accesstoken = Global.m_LoginInfo.AccessToken;
+        msg.userid = Global.Player.UserID;
+        msg.accesstoken = Global.Account.AccessToken;
         QUseNetworkHelper.m_NetworkHelper.SendAcceptMsg(msg);
         OnAcceptGMMsg();
     }
 
     public void OnAcceptGMMsg()
     {
-        GameObject oMessagePanel = Global.GlobalData.GetChild_AtLobby("GMMessagePanel");
+        GameObject oMessagePanel = Global.Util.GetChild_AtLobby("GMMessagePanel");
         if (null != oMessagePanel)
         {
             NGUITools.SetActive(oMessagePanel, false);
@@ -230,7 +230,7 @@ public class CommunityEventHandler : MonoBehaviour
     public void OnAcceptCommunityEvent()
     {
         bool isCheck = false;
-        GameObject CommuninityCheck = Global.GlobalData.GetChild_AtLobby("Checkbox_CommunityPopup_Today");
+        GameObject CommuninityCheck = Global.Util.GetChild_AtLobby("Checkbox_CommunityPopup_Today");
 
         UICheckbox todayPopCheck;
         if (CommuninityCheck != null)
@@ -242,7 +242,7 @@ public class CommunityEventHandler : MonoBehaviour
             }
         }
         
-        GameObject InputGov = Global.GlobalData.GetChild_AtLobby("CommunityEventPopup");
+        GameObject InputGov = Global.Util.GetChild_AtLobby("CommunityEventPopup");
         if (null != InputGov)
         {
             NGUITools.SetActive(InputGov, false);

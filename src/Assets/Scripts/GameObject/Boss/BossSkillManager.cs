@@ -86,7 +86,7 @@ public class BossSkillManager : MonoBehaviour
 			{
 				if(_fire.IsEnd())
 				{
-					QDataBossSkill __skillData = Global.lkt.FindBossSkillData(mBossSkillFire[i].SkillID);
+					QDataBossSkill __skillData = Global.GameData.FindBossSkillData(mBossSkillFire[i].SkillID);
 					if(__skillData.MoveType ==0)
 					{
 						if(null != mBossAttackBehavior)
@@ -124,7 +124,7 @@ public class BossSkillManager : MonoBehaviour
 		{
 			string __objName = "Object0" + (j+1).ToString();
 			
-			GameObject __findObj = Global.lky.GetChild(gameObject, __objName);
+			GameObject __findObj = Global.Util.GetChild(gameObject, __objName);
 			
 			if( null != __findObj)
 			{
@@ -141,7 +141,7 @@ public class BossSkillManager : MonoBehaviour
 		{
 			if(mData.Parts[i] !=0)
 			{
-				QDataBossPartsAbility __partData = Global.lkt.FindBossPartsAbilityData(mData.Parts[i]);
+				QDataBossPartsAbility __partData = Global.GameData.FindBossPartsAbilityData(mData.Parts[i]);
 
 				for(int j = 0 ; j < mPartObjectList.Count ; j++)
 				{
@@ -165,7 +165,7 @@ public class BossSkillManager : MonoBehaviour
 
 	void CategorizeSkill(int SkillID, BOSS_PARTS_TYPE partType)
 	{
-		QDataBossSkill __skillData = Global.lkt.FindBossSkillData(SkillID);
+		QDataBossSkill __skillData = Global.GameData.FindBossSkillData(SkillID);
 		sSkillInfo __info = new sSkillInfo();
 
 		if(__skillData !=null)
@@ -274,7 +274,7 @@ public class BossSkillManager : MonoBehaviour
 					mLastSkillID = __info.mSkillID;
 				}
 
-				QDataBossSkill __skillData = Global.lkt.FindBossSkillData(__info.mSkillID);
+				QDataBossSkill __skillData = Global.GameData.FindBossSkillData(__info.mSkillID);
 
 				if(__skillData.MoveType == 0)
 				{

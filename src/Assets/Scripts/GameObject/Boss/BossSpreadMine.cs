@@ -33,10 +33,10 @@ public class BossSpreadMine : MonoBehaviour {
 
 	void SummonMine()
 	{
-		Bounds __bound = Global.lkm.GetBound();
+		Bounds __bound = Global.Bound.GetBound();
 		float __randX = Random.Range(-300.0f,300.0f);
 		float __randZ = Random.Range(__bound.max.z-200.0f, __bound.max.z);
-		GameObject __spawnedObject = Global.lks.EnemySpawn(m_mine.transform);
+		GameObject __spawnedObject = Global.PrefabMgr.EnemySpawn(m_mine.transform);
 		if(null != __spawnedObject)
 		{
 			__spawnedObject.transform.position = new Vector3(__randX, 0 , __randZ );

@@ -70,8 +70,8 @@ public class BossSpreadMissile : MonoBehaviour
 			
 			
 			string __shotPointName = "ShotPos" + i.ToString();
-			GameObject __shotPoint = Global.lky.GetChild(mParentObj, __shotPointName);
-			GameObject __spawnedObject = Global.lks.EnemySpawn(m_missile.transform);
+			GameObject __shotPoint = Global.Util.GetChild(mParentObj, __shotPointName);
+			GameObject __spawnedObject = Global.PrefabMgr.EnemySpawn(m_missile.transform);
 			
 			if(null != __spawnedObject)
 			{

@@ -36,7 +36,7 @@ public class BossSpreadShotSkill : MonoBehaviour
 		for(int i = mData.ShotPoint ; i < mData.ShotPoint+mData.PointCount ; i ++)
 		{
 			string __shotPointName = "ShotPos"+i.ToString();
-			GameObject shotPoint = Global.lky.GetChild(mParentObj, __shotPointName );
+			GameObject shotPoint = Global.Util.GetChild(mParentObj, __shotPointName );
 			if(null != shotPoint)
 			{
 				shotPoint.transform.position = new Vector3(shotPoint.transform.position.x, 0 ,shotPoint.transform.position.z  );
@@ -45,7 +45,7 @@ public class BossSpreadShotSkill : MonoBehaviour
 			{
 				__moveDir.x = (float)j* 0.2f;
 				
-				GameObject __spawnedObject = Global.lks.EnemySpawn(m_homingMissile.transform);
+				GameObject __spawnedObject = Global.PrefabMgr.EnemySpawn(m_homingMissile.transform);
 				if(null != shotPoint)
 				{
 					__spawnedObject.transform.position = shotPoint.transform.position;

@@ -27,7 +27,7 @@ public class BossStunShotSkill : MonoBehaviour
 		GameObject player = GameObject.FindGameObjectWithTag("Player");
 		if(null != player)
 		{
-			mShotAngle = Global.lky.ConstAngle(mRotObj.transform.position, player.transform.position);
+			mShotAngle = Global.Util.ConstAngle(mRotObj.transform.position, player.transform.position);
 			
 			iTween.RotateTo(mRotObj, new Vector3(-90,0,mShotAngle), 0.1f);
 			
@@ -48,10 +48,10 @@ public class BossStunShotSkill : MonoBehaviour
 
 	void ShotBullet()
 	{
-		GameObject __spawnedObject = Global.lks.EnemySpawn(bullet.transform);
+		GameObject __spawnedObject = Global.PrefabMgr.EnemySpawn(bullet.transform);
 		
 		string __shotPoint = "ShotPos"+mData.ShotPoint;
-		GameObject point = Global.lky.GetChild(mRotObj, __shotPoint);
+		GameObject point = Global.Util.GetChild(mRotObj, __shotPoint);
 		if(null != point)
 		{
 			__spawnedObject.transform.position = point.transform.position;

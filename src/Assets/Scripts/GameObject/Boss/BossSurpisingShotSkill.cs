@@ -39,9 +39,9 @@ public class BossSurpisingShotSkill : MonoBehaviour
 	{
 		string __shotPointName = "ShotPos"+mData.ShotPoint.ToString();
 		
-		GameObject __shotPoint = Global.lky.GetChild(mParentObj, __shotPointName );
+		GameObject __shotPoint = Global.Util.GetChild(mParentObj, __shotPointName );
 		
-		GameObject __spawnedObject = Global.lks.EnemySpawn(m_normalMissile.transform);
+		GameObject __spawnedObject = Global.PrefabMgr.EnemySpawn(m_normalMissile.transform);
 		
 		__spawnedObject.transform.position = __shotPoint.transform.position;
 		__spawnedObject.transform.position = new Vector3(__spawnedObject.transform.position.x, 0 , __spawnedObject.transform.position.z);
@@ -76,9 +76,9 @@ public class BossSurpisingShotSkill : MonoBehaviour
 	{
 		string __shotPointName = "ShotPos"+mData.ShotPoint.ToString();
 		
-		GameObject __shotPoint = Global.lky.GetChild(mParentObj, __shotPointName );
+		GameObject __shotPoint = Global.Util.GetChild(mParentObj, __shotPointName );
 		
-		GameObject __spawnedObject = Global.lks.EnemySpawn(m_crackMissile.transform);
+		GameObject __spawnedObject = Global.PrefabMgr.EnemySpawn(m_crackMissile.transform);
 		
 		__spawnedObject.transform.position = __shotPoint.transform.position;
 		__spawnedObject.transform.position = new Vector3(__spawnedObject.transform.position.x, 0 , __spawnedObject.transform.position.z);

@@ -272,11 +272,11 @@ public class BossTripleDashAttackSkill : MonoBehaviour
 		{
 			if(rootDashEffect[i] == null)
 			{		
-				rootDashEffect[i] = Global.Show.ParticleSpawn(m_DashReadyEffect.transform);
+				rootDashEffect[i] = Global.PrefabMgr.ParticleSpawn(m_DashReadyEffect.transform);
 				rootDashEffect[i].transform.position = m_CurDashObj.transform.position;
 				rootDashEffect[i].transform.parent = m_CurDashObj.transform;
 				
-				rootDashEffect[i+1] = Global.Show.ParticleSpawn(m_DashAttackEffect.transform);
+				rootDashEffect[i+1] = Global.PrefabMgr.ParticleSpawn(m_DashAttackEffect.transform);
 				rootDashEffect[i+1].transform.position = new Vector3(m_CurDashObj.transform.position.x, m_CurDashObj.transform.position.y, m_CurDashObj.transform.position.z - 150f);
 				rootDashEffect[i+1].transform.parent = m_CurDashObj.transform;
 
@@ -294,12 +294,12 @@ public class BossTripleDashAttackSkill : MonoBehaviour
 				
 				if(rootDashEffect[i] != null)
 				{
-					Global.Show.Despawn(rootDashEffect[i]);
+					Global.PrefabMgr.Despawn(rootDashEffect[i]);
 					rootDashEffect[i] = null;
 				}
 				if(rootDashEffect[i+1] != null)
 				{
-					Global.Show.Despawn(rootDashEffect[i+1]);
+					Global.PrefabMgr.Despawn(rootDashEffect[i+1]);
 					rootDashEffect[i+1] = null;
 				}
 				break;

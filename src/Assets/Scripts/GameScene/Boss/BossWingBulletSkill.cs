@@ -46,12 +46,12 @@ public class BossWingBulletSkill : MonoBehaviour
 		for( int l_State = ShotPoint; l_State < ShotPoint + ComputeCount; ++l_State)
 		{
 			string SearchStr = "ShotPos" + l_State.ToString();
-			GameObject ParentObj = Global.Utils.GetChild( m_ParentBoss, SearchStr );
+			GameObject ParentObj = Global.Util.GetChild( m_ParentBoss, SearchStr );
 			
 			for( int l_Cnt = 0; l_Cnt < m_QData_BossSkill.BulletCount; ++l_Cnt)
 			{
 				GameObject player = GameObject.FindGameObjectWithTag("Player");
-				GameObject bullet = (GameObject)Global.Show.EnemySpawn( m_BossMissileBullet.transform);
+				GameObject bullet = (GameObject)Global.PrefabMgr.EnemySpawn( m_BossMissileBullet.transform);
 				
 				if( null != bullet )
 				{
@@ -60,7 +60,7 @@ public class BossWingBulletSkill : MonoBehaviour
 								
 					if( null != player )
 					{
-						float forwardAngle = Global.Utils.ConstAngle(bullet.transform.position, player.transform.position);
+						float forwardAngle = Global.Util.ConstAngle(bullet.transform.position, player.transform.position);
 						bullet.transform.Rotate(new Vector3(0,1,0) * forwardAngle);
 						
 						MissileBullet bulletScript = (MissileBullet)bullet.GetComponent<MissileBullet>();

@@ -46,16 +46,16 @@ public class BossWipeshotSkill : MonoBehaviour
 		for(int l_State = m_QData_BossSkill.ShotPoint; l_State < m_QData_BossSkill.ShotPoint + m_QData_BossSkill.PointCount; ++l_State)
 		{
 			string SearchStr = "ShotPos" + l_State.ToString();
-			GameObject ParentObj = Global.Utils.GetChild( m_ParentBoss, SearchStr );
+			GameObject ParentObj = Global.Util.GetChild( m_ParentBoss, SearchStr );
 			
 			GameObject Laser;
 			if( m_nCnt == 0)
 			{
-				Laser = (GameObject)Global.Show.ParticleSpawn( m_LaserReady.transform );
+				Laser = (GameObject)Global.PrefabMgr.ParticleSpawn( m_LaserReady.transform );
 			}
 			else
 			{
-				Laser = (GameObject)Global.Show.ParticleSpawn( m_LaserFire.transform );
+				Laser = (GameObject)Global.PrefabMgr.ParticleSpawn( m_LaserFire.transform );
 			}
 			if( null != Laser )
 			{
@@ -64,7 +64,7 @@ public class BossWipeshotSkill : MonoBehaviour
 
 			for( int l_Cnt = 0; l_Cnt < m_QData_BossSkill.BulletCount; ++l_Cnt)
 			{
-				GameObject bullet = (GameObject)Global.Show.EnemySpawn( m_SpreadBullet.transform);
+				GameObject bullet = (GameObject)Global.PrefabMgr.EnemySpawn( m_SpreadBullet.transform);
 				
 				if( null != bullet )
 				{

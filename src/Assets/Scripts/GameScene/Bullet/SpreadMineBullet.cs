@@ -46,7 +46,7 @@ public class SpreadMineBullet : BulletBase
 		{
 			for(int l_Cnt = 0; l_Cnt < 3; l_Cnt++)
 			{
-				GameObject bullet = (GameObject)Global.Show.EnemySpawn( m_BulletObj.transform );
+				GameObject bullet = (GameObject)Global.PrefabMgr.EnemySpawn( m_BulletObj.transform );
 			
 				if( null != bullet )
 				{
@@ -68,7 +68,7 @@ public class SpreadMineBullet : BulletBase
 				}
 			}
 			
-			GameObject particle2 = (GameObject)Global.Show.Spawn(m_Explosion.transform);
+			GameObject particle2 = (GameObject)Global.PrefabMgr.Spawn(m_Explosion.transform);
 			if(null != particle2)
 			{
 				particle2.transform.position = gameObject.transform.position;

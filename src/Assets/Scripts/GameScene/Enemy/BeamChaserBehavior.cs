@@ -36,7 +36,7 @@ public class BeamChaserBehavior : EnemyBaseBehavior
 	
 	public override void FireRocket()
 	{
-		GameObject missileObj = (GameObject)Global.Show.EnemySpawn( mBulletPrefab.transform );
+		GameObject missileObj = (GameObject)Global.PrefabMgr.EnemySpawn( mBulletPrefab.transform );
 		
 		missileObj.transform.position = new Vector3( mBulletShotPoint.transform.position.x, 0, mBulletShotPoint.transform.position.z );
 		missileObj.transform.rotation = Quaternion.AngleAxis(180f, Vector3.up);

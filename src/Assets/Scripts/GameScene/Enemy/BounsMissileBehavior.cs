@@ -34,7 +34,7 @@ public class BounsMissileBehavior : EnemyBaseBehavior
 	
 	public override void FireRocket ()
 	{
-		GameObject missileObj = (GameObject)Global.Show.EnemySpawn( mBulletPrefab.transform );
+		GameObject missileObj = (GameObject)Global.PrefabMgr.EnemySpawn( mBulletPrefab.transform );
 		
 		missileObj.transform.position = new Vector3( transform.position.x, 0, transform.position.z );
 		missileObj.transform.rotation = Quaternion.AngleAxis(180f, Vector3.up);

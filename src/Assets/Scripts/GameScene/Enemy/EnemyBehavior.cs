@@ -59,7 +59,7 @@ public class EnemyBehavior : MonoBehaviour
 	{
 		Init();
 				
-		bounds = Global.Stage.GetBound();
+		bounds = Global.Bound.GetBound();
 		
 		bounds.max = new Vector3( bounds.max.x + 300, bounds.max.y, bounds.max.z + 300);
 		bounds.min = new Vector3( bounds.min.x - 300, bounds.min.y, bounds.min.z - 300);
@@ -77,7 +77,7 @@ public class EnemyBehavior : MonoBehaviour
 	
 	void Update()
 	{
-		if( Global.Utils.OutOfBound(bounds, transform.position))
+		if( Global.Util.OutOfBound(bounds, transform.position))
 		{
 			Destroy(gameObject);
 		}	
@@ -181,7 +181,7 @@ public class EnemyBehavior : MonoBehaviour
 		Transform ThisGameObjectTransform = (Transform)GetComponent<Transform>();
 		if(myDeathEffect != null)
 		{
-			GameObject Effect = (GameObject)Global.Show.ParticleSpawn( myDeathEffect.transform );
+			GameObject Effect = (GameObject)Global.PrefabMgr.ParticleSpawn( myDeathEffect.transform );
 			
 			if(null != EffectTransform) // transform child로 넣어준 데쓰이펙트를 사용하는 형식 (가장 최신양식)
 			{   

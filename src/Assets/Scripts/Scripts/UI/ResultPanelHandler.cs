@@ -63,7 +63,7 @@ public class ResultPanelHandler : MonoBehaviour
 	{
 		lobbyButton.isEnabled = isEnable;
 		rankButton.isEnabled = isEnable;
-		if(Global.UserInfo.GameTicket.Count > 0)
+		if(Global.Player.GameTicket.Count > 0)
 		{
 			restartButton.isEnabled = isEnable;
 		}
@@ -105,7 +105,7 @@ public class ResultPanelHandler : MonoBehaviour
 			Invoke("PackageItemPop", 3.5f);
 
 		//파츠 - 남은 파츠가 있는가?
-		Dictionary<string, int> pTakePartsList = Global.UserInfo.GameInfo.GetTakePartsList();
+		Dictionary<string, int> pTakePartsList = Global.Player.GameInfo.GetTakePartsList();
 		
 		if (pTakePartsList.Count > 0)
 			Invoke("GetPartsPanelPop", 3.5f);
@@ -116,12 +116,12 @@ public class ResultPanelHandler : MonoBehaviour
 	public void GetPartsPanelPop()
 	{
 		//생존중 획득한 파츠 리스트를 인벤에 저장.
-		Dictionary<string, int> pTakePartsList = Global.UserInfo.GameInfo.GetTakePartsList();
+		Dictionary<string, int> pTakePartsList = Global.Player.GameInfo.GetTakePartsList();
 		foreach( KeyValuePair<string, int> elem in pTakePartsList)
 		{
-			Global.UserInfo.Inventory.AddParts(int.Parse(elem.Key), (int)elem.Value);
+			Global.Player.Inventory.AddParts(int.Parse(elem.Key), (int)elem.Value);
 		}
-		Global.UserInfo.Inventory.SortPartsList();
+		Global.Player.Inventory.SortPartsList();
 
 		GetPartsPanelHandler getPartsPanel = partsPanel.GetComponent<GetPartsPanelHandler>();
 		getPartsPanel.ShowGetPartsList();
@@ -133,7 +133,7 @@ public class ResultPanelHandler : MonoBehaviour
 	{
 		if(SetupDataInfo.Get.StageMode == 2)
 		{
-			if(Global.UserInfo.GameInfo.IsHellModeLevelUpdate == true || Global.UserInfo.IsHellStageClear == true)
+			if(Global.Player.GameInfo.IsHellModeLevelUpdate == true || Global.Player.IsHellStageClear == true)
 			{
 				GameObject continuePanel_obj = Global.Util.GetChild_AtMainGame("ContinuePanel");
 				if(null != continuePanel_obj)
@@ -175,19 +175,19 @@ public void WarpRefreshPop()
 		SetUITextMsg(eUIText.WARP_KEEP_TOTAL, keptTotalTitleLabel); // "유지된 총 점수!"
 		
 		// 웜홀 돌파 점수
-		warpScoreLabel.text = string.Format("{0}", Global.Util.AddComaString(Global.UserInfo.GameInfo.ResultScore.WarpScore));
+		warpScoreLabel.text = string.Format("{0}", Global.Util.AddComaString(Global.Player.GameInfo.ResultScore.WarpScore));
 		
 		// 유지 보상
-		keepRewardLabel.text = string.Format("{0}",  Global.Util.AddComaString(Global.UserInfo.WarpInfo.KeepScore.GetSafty()));
+		keepRewardLabel.text = string.Format("{0}",  Global.Util.AddComaString(Global.Player.m_BestWarpInfo.KeepScore.GetSafty()));
 		
-		QDataBossApper pData = Global.GameData.FindBossAppearData(Global.UserInfo.WarpInfo.BossStage.GetSafty());
+		QDataBossApper pData = Global.GameData.FindBossAppearData(Global.Player.m_BestWarpInfo.BossStage.GetSafty());
 		
 		int iCount = 0;
 
 		if(pData != null)
 		{
 			int WarpStage = pData.Stage;
-			iCount = SpawnEnemyMgr.Get.StageInfo.GetUpdateWarpStage(WarpStage);
+			iCount = SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetUpdateWarpStage(WarpStage);
 		}
 
 		QDataUIText pUIText = GaldeVioDataMgr.Get.FindUIText(eUIText.WARP_BOSS_APPEAR); // "{0}들이 출몰합니다"
@@ -207,10 +207,10 @@ public void WarpRefreshPop()
 
 	private bool IsPackageItem()
 	{
-		if(null == Global.UserInfo.listPackageItemCondition)
+		if(null == Global.Player.listPackageItemCondition)
 			return false;
 		
-		if (Global.UserInfo.listPackageItemCondition.Count > 0)
+		if (Global.Player.listPackageItemCondition.Count > 0)
 			return true;
 
 		return false;
@@ -246,7 +246,7 @@ public void WarpRefreshPop()
 		gameOverTextObj.SetActiveRecursively(false);
 		
 		// 파츠가 없으면 Parts Panel도 닫아줌.
-		Dictionary<string, int> pTakePartsList = Global.UserInfo.GameInfo.GetTakePartsList();
+		Dictionary<string, int> pTakePartsList = Global.Player.GameInfo.GetTakePartsList();
 		if(pTakePartsList.Count <= 0)
 		{
 			partsPanel.SetActiveRecursively(false);
@@ -309,21 +309,21 @@ public void WarpRefreshPop()
 		actionReleaseLabel.text = string.Format(FindUIText(eUIText.RESULT_VALUE_FORMAT), actionReleaseLabel.text);
 		baseScoreLabel.text = string.Format(FindUIText(eUIText.RESULT_VALUE_FORMAT), baseScoreLabel.text);
 		
-		scoreText.text = string.Format("{0}", Global.Util.AddComaString(Global.UserInfo.RecentScore));
+		scoreText.text = string.Format("{0}", Global.Util.AddComaString(Global.Player.RecentScore));
 		scoreText.Commit();
 		
-		comboScoreLabel.text = string.Format(FindUIText(eUIText.RESULT_VALUE_FORMAT), Global.Util.AddComaString(Global.UserInfo.GameInfo.ResultScore.ComboScore));
-		bossKillScoreLabel.text = string.Format(FindUIText(eUIText.RESULT_VALUE_FORMAT), Global.Util.AddComaString(Global.UserInfo.GameInfo.BossKillCount * 5000));
+		comboScoreLabel.text = string.Format(FindUIText(eUIText.RESULT_VALUE_FORMAT), Global.Util.AddComaString(Global.Player.GameInfo.ResultScore.ComboScore));
+		bossKillScoreLabel.text = string.Format(FindUIText(eUIText.RESULT_VALUE_FORMAT), Global.Util.AddComaString(Global.Player.GameInfo.BossKillCount * 5000));
 		
-		killScoreLabel.text = string.Format(FindUIText(eUIText.RESULT_VALUE_FORMAT), Global.Util.AddComaString(Global.UserInfo.GameInfo.KillCount * 100));
+		killScoreLabel.text = string.Format(FindUIText(eUIText.RESULT_VALUE_FORMAT), Global.Util.AddComaString(Global.Player.GameInfo.KillCount * 100));
 		baseScoreLabel.text = string.Format(FindUIText(eUIText.RESULT_VALUE_FORMAT), baseScoreLabel.text);
 		
-		warpScoreText.text = string.Format("{0}", Global.Util.AddComaString(Global.UserInfo.GameInfo.ResultScore.WarpScore));
+		warpScoreText.text = string.Format("{0}", Global.Util.AddComaString(Global.Player.GameInfo.ResultScore.WarpScore));
 		warpScoreText.Commit();
 		
-		totalScoreLabel.text = string.Format("{0}",  Global.Util.AddComaString(Global.UserInfo.GameInfo.ResultScore.TotalScore));
+		totalScoreLabel.text = string.Format("{0}",  Global.Util.AddComaString(Global.Player.GameInfo.ResultScore.TotalScore));
 		
-		long ResultRankEffect = Global.UserInfo.GameInfo.ResultScore.RankScore;
+		long ResultRankEffect = Global.Player.GameInfo.ResultScore.RankScore;
 		rankEffectLabel.text = string.Format(FindUIText(eUIText.RESULT_COUNT_FORMAT), "+" + Global.Util.AddComaString(ResultRankEffect));
 		if(ResultRankEffect <= 0)
 		{
@@ -333,7 +333,7 @@ public void WarpRefreshPop()
 		
 		
 		// 순수 점수
-		long totalScore = Global.UserInfo.GameInfo.ResultScore.TotalScore - Global.UserInfo.GameInfo.ResultScore.BonusScore - (int)Global.UserInfo.GameInfo.FireCount;
+		long totalScore = Global.Player.GameInfo.ResultScore.TotalScore - Global.Player.GameInfo.ResultScore.BonusScore - (int)Global.Player.GameInfo.FireCount;
 		pureScoreLabel.text = string.Format(FindUIText(eUIText.RESULT_SCORE_FORMAT), "+" + Global.Util.AddComaString(totalScore));
 		if(totalScore <= 0)
 		{
@@ -341,11 +341,11 @@ public void WarpRefreshPop()
 			pureScoreSprite.enabled = false;
 		}
 		
-		long CoreCount = Global.UserInfo.GameInfo.CoreCount;
+		long CoreCount = Global.Player.GameInfo.CoreCount;
 		coreLabel.text = string.Format(FindUIText(eUIText.RESULT_COUNT_FORMAT), "+" + Global.Util.AddComaString(CoreCount));
 		
 		// 스테이지가 진행이 되었다는 것은 보상이 발생하였다는 것.
-		bool isProgStage = (SpawnEnemyMgr.Get.StageInfo.GetAllClearStageIndex() > 1) ? true : false;
+		bool isProgStage = (SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetAllClearStageIndex() > 1) ? true : false;
 		
 		// 코어 없으면 anchor를 off 시킴.
 		if(CoreCount <= 0 && false == isProgStage)
@@ -354,7 +354,7 @@ public void WarpRefreshPop()
 			coreSprite.enabled = false;
 		}
 		
-		float FireCount = Global.UserInfo.GameInfo.FireCount;
+		float FireCount = Global.Player.GameInfo.FireCount;
 		fireLabel.text = string.Format(FindUIText(eUIText.RESULT_SCORE_FORMAT), "+" + Global.Util.AddComaString((int)FireCount));
 		if(FireCount <= 0 && false == isProgStage)
 		{
@@ -363,7 +363,7 @@ public void WarpRefreshPop()
 		}
 		
 		// 재게임 입장권
-		ticketLabel.text = string.Format(FindUIText(eUIText.RESULT_TICKET_FORMAT), Global.UserInfo.GameTicket.Count);
+		ticketLabel.text = string.Format(FindUIText(eUIText.RESULT_TICKET_FORMAT), Global.Player.GameTicket.Count);
 		
 		// 홈 로비
 		SetUITextMsg(eUIText.RESULT_HOME_LOBBY, lobbyLabel);
@@ -375,8 +375,8 @@ public void WarpRefreshPop()
 
 	public void UpdateStarCount()
 	{
-		ticketLabel.text = string.Format(FindUIText(eUIText.RESULT_TICKET_FORMAT), Global.UserInfo.GameTicket.Count);
-		if(Global.UserInfo.GameTicket.Count > 0)
+		ticketLabel.text = string.Format(FindUIText(eUIText.RESULT_TICKET_FORMAT), Global.Player.GameTicket.Count);
+		if(Global.Player.GameTicket.Count > 0)
 		{
 			restartButton.isEnabled = true;
 		}
@@ -394,12 +394,12 @@ public void WarpRefreshPop()
 		{
 			loadingPanel.LoadingPop("RenewalLobbyScene");
 			
-			if(null != Global.GroupInfo.GroupID)
+			if(null != Global.Player.GroupID)
 			{
 				
 				REQ_GROUP_INFO req_groupInfo = new REQ_GROUP_INFO();
-				req_groupInfo.accesstoken = Global.LoginInfo.AccessToken;
-				req_groupInfo.userid = Global.UserInfo.UserID;
+				req_groupInfo.accesstoken = Global.Account.AccessToken;
+				req_groupInfo.userid = Global.Player.UserID;
 
 				QUseNetworkHelper.Get.SendGroupInfo_Game(req_groupInfo);
 			}
@@ -423,12 +423,12 @@ public void WarpRefreshPop()
 		{
 			loadingPanel.LoadingPop("RenewalLobbyScene");
 			
-			if(null != Global.GroupInfo.GroupID)
+			if(null != Global.Player.GroupID)
 			{
 				
 				REQ_GROUP_INFO req_groupInfo = new REQ_GROUP_INFO();
-				req_groupInfo.accesstoken = Global.LoginInfo.AccessToken;
-				req_groupInfo.userid = Global.UserInfo.UserID;
+				req_groupInfo.accesstoken = Global.Account.AccessToken;
+				req_groupInfo.userid = Global.Player.UserID;
 				
 				QUseNetworkHelper.Get.SendGroupInfo_Game(req_groupInfo);
 			}
@@ -447,7 +447,7 @@ public void WarpRefreshPop()
 		ResultButtonEnable(false);
 
 		//start 패킷을 보내야 한다. 
-		if (Global.UserInfo.WarpInfo.KeepScore.GetSafty() == 0 || Global.UserInfo.GameTicket.Count == 1)
+		if (Global.Player.m_BestWarpInfo.KeepScore.GetSafty() == 0 || Global.Player.GameTicket.Count == 1)
 		{
 			SendStartPacket(false);
 		}
@@ -470,9 +470,9 @@ public void WarpRefreshPop()
 	{
 		REQ_START_V31 pStartPacket = new REQ_START_V31();
 		
-		pStartPacket.accesstoken	= Global.LoginInfo.AccessToken;
-		pStartPacket.userid 		= Global.UserInfo.UserID;
-		pStartPacket.main 			= Global.UserInfo.MainCharacter.Idx;
+		pStartPacket.accesstoken	= Global.Account.AccessToken;
+		pStartPacket.userid 		= Global.Player.UserID;
+		pStartPacket.main 			= Global.Player.mainShipInfo.Idx;
 		pStartPacket.sub 			= 0;
 		int iWarpValue = 0;
 
@@ -489,14 +489,14 @@ public void WarpRefreshPop()
 
 		if( pStartPacket.mode == 2)
 		{
-			pStartPacket.modelevel		= Global.UserInfo.HellModeCurrentLevel;
+			pStartPacket.modelevel		= Global.Player.HellModeCurrentLevel;
 		}
 		
-		if(null != Global.UserInfo.SubCharacter)
+		if(null != Global.Player.subShipInfo)
 		{
-			if (!Global.UserInfo.SubCharacter.IsLocked)
+			if (!Global.Player.subShipInfo.IsLocked)
 			{
-				pStartPacket.sub = Global.UserInfo.SubCharacter.Idx;
+				pStartPacket.sub = Global.Player.subShipInfo.Idx;
 			}
 		}
 		

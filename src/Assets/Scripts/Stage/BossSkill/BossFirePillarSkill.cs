@@ -34,7 +34,7 @@ public class BossFirePillarSkill : MonoBehaviour {
         if( Spawner ) {
             int Num = Random.Range( 1 , 6 );
             // 스포너의 특정 위치가져오기
-            GameObject SpawnPos = Global.lky.GetChild( Spawner , "Spawn" + Num.ToString() );
+            GameObject SpawnPos = Global.Util.GetChild( Spawner , "Spawn" + Num.ToString() );
             float PosX = ParentObj.transform.position.x;
             if( null != SpawnPos ) {
                 PosX = SpawnPos.transform.position.x;
@@ -49,7 +49,7 @@ public class BossFirePillarSkill : MonoBehaviour {
         StartPos = new Vector3( x_pos , 0 , 795 );
         EndPos = new Vector3( x_pos , 0 , -100 );
 
-        Pillar = Global.lks.EnemySpawn( Prefab.transform );
+        Pillar = Global.PrefabMgr.EnemySpawn( Prefab.transform );
         if( null != Pillar ) {
             Pillar.transform.position = StartPos;
 	        col = Pillar.GetComponent<CapsuleCollider>();
@@ -66,7 +66,7 @@ public class BossFirePillarSkill : MonoBehaviour {
         GameObject.Destroy( this.gameObject );
     }
     void OnDestroy() {        
-        Global.lks.EnemyDespawn( Pillar );
+        Global.PrefabMgr.EnemyDespawn( Pillar );
     }
     void Update () {
         if( MoveCol ) {

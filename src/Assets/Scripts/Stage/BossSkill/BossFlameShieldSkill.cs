@@ -27,7 +27,7 @@ public class BossFlameShieldSkill : MonoBehaviour {
         if( shieldCheck != null ) {
             shieldCheck.isShield = true;
         }
-        shieldObj = Global.lks.EnemySpawn( shield.transform );
+        shieldObj = Global.PrefabMgr.EnemySpawn( shield.transform );
         BossFlameShield bossFlameShield = shieldObj.GetComponent<BossFlameShield>();
         if( null != bossFlameShield )
         {
@@ -72,7 +72,7 @@ public class BossFlameShieldSkill : MonoBehaviour {
         if( shieldCheck != null ) {
             shieldCheck.isShield = false;
         }
-        Global.lks.EnemyDespawn( shieldObj );
+        Global.PrefabMgr.EnemyDespawn( shieldObj );
     }
 
 }

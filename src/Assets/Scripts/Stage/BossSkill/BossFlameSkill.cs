@@ -24,9 +24,9 @@ public class BossFlameSkill : MonoBehaviour {
 
     void Fire()
     {
-        ShotPoint = Global.lky.GetChild( ParentObj , "ShotPos" );
+        ShotPoint = Global.Util.GetChild( ParentObj , "ShotPos" );
         if( null != ShotPoint ) {
-            PreFire = Global.lks.EnemySpawn( fire.transform );
+            PreFire = Global.PrefabMgr.EnemySpawn( fire.transform );
             if( null != PreFire ) {
                 PreFire.transform.position= ShotPoint.transform.position;
                 PreFire.transform.rotation= ShotPoint.transform.rotation;
@@ -49,9 +49,9 @@ public class BossFlameSkill : MonoBehaviour {
 
     void EndSkill()
     {
-        Global.lks.EnemyDespawn( PreFire );
+        Global.PrefabMgr.EnemyDespawn( PreFire );
         PreFire = null;
-        NewFire = Global.lks.EnemySpawn( fire_off.transform );
+        NewFire = Global.PrefabMgr.EnemySpawn( fire_off.transform );
         if( null != NewFire ) {
             NewFire.transform.position= ShotPoint.transform.position;
             NewFire.transform.rotation= ShotPoint.transform.rotation;
@@ -61,7 +61,7 @@ public class BossFlameSkill : MonoBehaviour {
     }
     
     void Delete_off_effect() {
-        Global.lks.EnemyDespawn( NewFire );
+        Global.PrefabMgr.EnemyDespawn( NewFire );
         NewFire = null;
         
         ++FireOnOffCount;
@@ -80,11 +80,11 @@ public class BossFlameSkill : MonoBehaviour {
     {
         CancelInvoke();        
         if( PreFire ) {
-            Global.lks.EnemyDespawn( PreFire );
+            Global.PrefabMgr.EnemyDespawn( PreFire );
             PreFire = null;
         }
         if( NewFire ) {
-            Global.lks.EnemyDespawn( NewFire );
+            Global.PrefabMgr.EnemyDespawn( NewFire );
             NewFire = null;
         }
     }

@@ -38,10 +38,10 @@ public class BossFourWayShotSkill : MonoBehaviour {
         for( int Point = data.ShotPoint; Point < data.ShotPoint + data.PointCount; ++Point )
         {
             string shotPointName = "ShotPos" + Point.ToString();
-            GameObject ShotPoint = Global.lky.GetChild(ParentObj, shotPointName);
+            GameObject ShotPoint = Global.Util.GetChild(ParentObj, shotPointName);
             if (null != ShotPoint)
             {
-                GameObject NewBullet = Global.lks.EnemySpawn(Bullet.transform);
+                GameObject NewBullet = Global.PrefabMgr.EnemySpawn(Bullet.transform);
                 if (null != NewBullet)
                 {
                     NewBullet.transform.position = ShotPoint.transform.position;

@@ -53,10 +53,10 @@ public class BossGatlingSkill : MonoBehaviour {
         for( int i = Point; i < Point + BulletCount; ++i )
         {
             string shotPointName = "ShotPos" + i.ToString();
-            GameObject ShotPoint = Global.lky.GetChild(ParentObj, shotPointName);
+            GameObject ShotPoint = Global.Util.GetChild(ParentObj, shotPointName);
             if (null != ShotPoint)
             {
-                GameObject NewBullet = Global.lks.EnemySpawn(Bullet.transform);
+                GameObject NewBullet = Global.PrefabMgr.EnemySpawn(Bullet.transform);
                 if (null != NewBullet)
                 {
                     NewBullet.transform.position = ShotPoint.transform.position;

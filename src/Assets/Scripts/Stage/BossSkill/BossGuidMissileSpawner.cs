@@ -17,7 +17,7 @@ public class BossGuidMissileSpawner : MonoBehaviour
             for(int i = data.ShotPoint; i < data.PointCount + data.ShotPoint ; ++i)
             {
                 string shotPointName = "ShotPos" + i.ToString();
-                GameObject ShotPoint = Global.lky.GetChild( ParentObj , shotPointName );
+                GameObject ShotPoint = Global.Util.GetChild( ParentObj , shotPointName );
                 if( null != ShotPoint ) {
                     for (int j = 0; j < data.SummonCount; ++j)
                     {
@@ -42,7 +42,7 @@ public class BossGuidMissileSpawner : MonoBehaviour
     // 가이드 미사일 발사
     void Shot(float angle, Vector3 Pos)
     {
-        GameObject NewMissile = Global.lks.EnemySpawn( Missile.transform );
+        GameObject NewMissile = Global.PrefabMgr.EnemySpawn( Missile.transform );
         NewMissile.transform.position = Pos;
         BossGuidedBullet missile = NewMissile.GetComponent<BossGuidedBullet>();
 

@@ -57,7 +57,7 @@ public class BossHoldLaserSkill : MonoBehaviour
 			if (!holdLaserPos[i].transform.parent.gameObject.active)
 				continue;
 
-			GameObject laserWarningClone = Global.lks.EnemySpawn(laserWarningTest.transform);
+			GameObject laserWarningClone = Global.PrefabMgr.EnemySpawn(laserWarningTest.transform);
 			if (laserWarningClone != null)
 			{
 				laserWarningClone.transform.position = holdLaserPos[i].transform.position;
@@ -78,7 +78,7 @@ public class BossHoldLaserSkill : MonoBehaviour
 			if (!holdLaserPos[i].transform.parent.gameObject.active)
 				continue;
 
-			NewLaser = Global.lks.EnemySpawn(laserShot.transform);
+			NewLaser = Global.PrefabMgr.EnemySpawn(laserShot.transform);
 			if (NewLaser != null)
 			{
 				// 위치정렬 ( 부모와 같은 위치에 스폰되게끔 )
@@ -116,7 +116,7 @@ public class BossHoldLaserSkill : MonoBehaviour
 		if( null == Obj ) {
 			foreach (BossSkillManager.sBossPartsInfo part in PartInfoTemp)
 			{
-				GameObject FindParent = Global.lky.GetChild(part.Parent, ShotNumber);
+				GameObject FindParent = Global.Util.GetChild(part.Parent, ShotNumber);
 				if (FindParent != null)
 				{
 					if (part.IsBreak == false)
@@ -127,7 +127,7 @@ public class BossHoldLaserSkill : MonoBehaviour
 				}
 			}
 		} else {
-			GameObject laserParent = Global.lky.GetChild( Obj , ShotNumber );
+			GameObject laserParent = Global.Util.GetChild( Obj , ShotNumber );
 			if( null != laserParent ) {
 				holdLaserPos.Add( laserParent );
 				return;

@@ -254,12 +254,12 @@ public partial class Gacharesult : MonoBehaviour {
                             case 107: gcType = STOREITEM_VALUETYPE.BombOn; break;
                             case 108: gcType = STOREITEM_VALUETYPE.GigaBooster; break;
                             case 116: gcType = STOREITEM_VALUETYPE.SlowTime; break;
-                            case 1: Global.m_PlayerInfo.GameTicket.GoldCapsule = info.TotalCount; break;
+                            case 1: Global.Player.GameTicket.GoldCapsule = info.TotalCount; break;
 						}
 
 						if (gcType != STOREITEM_VALUETYPE.ScoreBonus)
 						{
-							Global.m_PlayerInfo.Inventory.SetStoreItem(gcType, info.TotalCount);
+							Global.Player.Inventory.SetStoreItem(gcType, info.TotalCount);
 						}
 
 						if (gachaitem.m_UISprite.atlas.name != gc.Atlas)
@@ -286,8 +286,8 @@ public partial class Gacharesult : MonoBehaviour {
 						if (pa == null)
 							return null;
 
-						Global.m_PlayerInfo.Inventory.AddParts(info.RewardID, 1);
-						Global.m_PlayerInfo.Inventory.SortPartsList();
+						Global.Player.Inventory.AddParts(info.RewardID, 1);
+						Global.Player.Inventory.SortPartsList();
 
 						gachaitem.strItemInfo = pa.ScriptName;
 						gachaitem.strItemInfo2 = string.Empty;
@@ -340,7 +340,7 @@ public partial class Gacharesult : MonoBehaviour {
 
 	void BottomUIdate()
 	{
-		PlayerInfo playerinfo = Global.m_PlayerInfo;
+		PlayerInfo playerinfo = Global.Player;
 		if (playerinfo != null)
 		{
 			GameObject UICommonMenu = GameObject.FindWithTag("UI_CommonBottomMenu");

@@ -14,9 +14,9 @@ public class Iphone5TopMenuItem : MonoBehaviour
 				return;
 			_ItemCount = value;
 			Debug.Log("=================================== ItemType::" + itemType + "/ ItemCount::" + _ItemCount);
-			Debug.Log("-----------------------------------" + Global.m_PlayerInfo.Inventory.FindStoreItem(m_iItemID).Quantity);
+			Debug.Log("-----------------------------------" + Global.Player.Inventory.FindStoreItem(m_iItemID).Quantity);
 			if (null != m_ItemCountLabel)
-				m_ItemCountLabel.text = Global.m_KWUtility.AddComaString (_ItemCount);
+				m_ItemCountLabel.text = Global.Util.AddComaString (_ItemCount);
 		}
 	}
 
@@ -26,7 +26,7 @@ public class Iphone5TopMenuItem : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		PlayerInfo playerInfo = Global.m_PlayerInfo;
+		PlayerInfo playerInfo = Global.Player;
 		if(playerInfo != null)
 		{
 			QDataStoreItem itemData = GaldeVioDataMgr.Get.FindStoreItemData(STORE_RETURN_TYPE.StorageItem, itemType);
@@ -40,15 +40,15 @@ public class Iphone5TopMenuItem : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-		if (Global.m_PlayerInfo == null)
+		if (Global.Player == null)
 			return;
 		if (m_iItemID != 0)
 		{
-			ItemInfo itemInfo = Global.m_PlayerInfo.Inventory.FindStoreItem(m_iItemID);
+			ItemInfo itemInfo = Global.Player.Inventory.FindStoreItem(m_iItemID);
 			if (itemInfo != null)
 			{
 				int nCount = itemInfo.Quantity;
-				if (Global.m_PlayerInfo.GameInfo != null)
+				if (Global.Player.GameInfo != null)
 					nCount -= GetUseItemCountByGameInfo();
 				ItemCount = nCount;
 			}
@@ -61,7 +61,7 @@ public class Iphone5TopMenuItem : MonoBehaviour
 	/// </summary>
 	private int GetUseItemCountByGameInfo()
 	{
-		GameInfo gameInfo = Global.m_PlayerInfo.GameInfo;
+		GameInfo gameInfo = Global.Player.GameInfo;
 		if (gameInfo == null)
 			return -1;
 

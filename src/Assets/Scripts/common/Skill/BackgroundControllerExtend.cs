@@ -56,12 +56,12 @@ public class BackgroundControllerExtend : MonoBehaviour
 		{
 			Init();
 		}
-		Global.TryGetInstance().GameInfo.OnToggleMenu
+		Global.Player.GameInfo.OnToggleMenu
  			+= OnPause;
 	}
 	public void Init()
 	{
-		Bounds wokeBound = Global.TryGetInstance().worldBound;
+		Bounds wokeBound = Global.Bound.worldBound;
 		m_BackGroundWidth = wokeBound.size.x;
 		
 		if(m_BackGroundWidth < Size.x)

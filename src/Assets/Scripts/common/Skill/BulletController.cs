@@ -21,8 +21,8 @@ public class BeamObject : BulletBase {
 
 	protected override void Update () 
 	{
-		Vector3 newpos = this.gameObject.transform.position + Time.smoothDeltaTime * new Vector3(0.0f, 0.0f, beamSpeed * (Global.TryGetInstance().worldBound.size.z / 2));
-		if (Global.TryGetInstance().worldBound.size.z < newpos.z)
+		Vector3 newpos = this.gameObject.transform.position + Time.smoothDeltaTime * new Vector3(0.0f, 0.0f, beamSpeed * (Global.Bound.worldBound.size.z / 2));
+		if (Global.Bound.worldBound.size.z < newpos.z)
 		{
 			return;
 		}

@@ -32,9 +32,9 @@ public class EnemyMissileGuideBehavior : EnemyMissileBehavior
 	private void Update()
 	{
 		MoveGuideMissile();
-		if (!Global.BgLoopControl.ContainsCamera(base.transform.position, 40f))
+		if (!Global.Util.ContainsCamera(base.transform.position, 40f))
 		{
-			Global.GameSystem.Despawn(base.gameObject);
+			Global.PrefabMgr.Despawn(base.gameObject);
 		}
 	}
 
@@ -153,13 +153,13 @@ public class EnemyMissileGuideBehavior : EnemyMissileBehavior
 	{
 		if (ExpPrefab != null)
 		{
-			GameObject gameObject = Global.GameSystem.ParticleSpawn(ExpPrefab.transform);
+			GameObject gameObject = Global.PrefabMgr.ParticleSpawn(ExpPrefab.transform);
 			if (null != gameObject)
 			{
 				gameObject.transform.position = targetTransform.position;
 				gameObject.transform.rotation = targetTransform.rotation;
 			}
 		}
-		Global.GameSystem.Despawn(base.gameObject);
+		Global.PrefabMgr.Despawn(base.gameObject);
 	}
 }

@@ -9,9 +9,9 @@ public class EnemyMissileLevelingBehavior : EnemyMissileBehavior
 	private void Update()
 	{
 		base.transform.position = base.transform.position + dir * speed * Time.smoothDeltaTime;
-		if (!Global.BgLoopControl.ContainsCamera(base.transform.position, 40f))
+		if (!Global.Util.ContainsCamera(base.transform.position, 40f))
 		{
-			Global.GameSystem.Despawn(base.gameObject);
+			Global.PrefabMgr.Despawn(base.gameObject);
 		}
 	}
 
@@ -138,13 +138,13 @@ public class EnemyMissileLevelingBehavior : EnemyMissileBehavior
 	{
 		if (ExpPrefab != null)
 		{
-			GameObject gameObject = Global.GameSystem.ParticleSpawn(ExpPrefab.transform);
+			GameObject gameObject = Global.PrefabMgr.ParticleSpawn(ExpPrefab.transform);
 			if (null != gameObject)
 			{
 				gameObject.transform.position = targetTransform.position;
 				gameObject.transform.rotation = targetTransform.rotation;
 			}
 		}
-		Global.GameSystem.Despawn(base.gameObject);
+		Global.PrefabMgr.Despawn(base.gameObject);
 	}
 }

@@ -39,10 +39,10 @@ public class JanusPlayerSubBullet : PlayerSubBullet
 	//更新
     protected override void Update()
 	{
-		if (Global.gameManager.GameInfo.isNotOnline == true)
+		if (Global.Player.GameInfo.isNotOnline == true)
 		{
-			Global.gameObjectPoolManager.EnemyDespawn(currentParticle.gameObject);
-		    Global.gameObjectPoolManager.EnemyDespawn(this.gameObject);
+			Global.PrefabMgr.EnemyDespawn(currentParticle.gameObject);
+		    Global.PrefabMgr.EnemyDespawn(this.gameObject);
 		}
 		base.Update();
     }
@@ -99,13 +99,13 @@ public class JanusPlayerSubBullet : PlayerSubBullet
 
 	void DeSpawnCurrentParticle()
 	{
-		Global.gameObjectPoolManager.Despawn(currentParticle);
+		Global.PrefabMgr.Despawn(currentParticle);
 		currentParticle = null;
 	}
 
 	void SpawnStateParticle(GameObject obj)
 	{
-		currentParticle = Global.gameObjectPoolManager.EnemySpawn(obj.transform);
+		currentParticle = Global.PrefabMgr.EnemySpawn(obj.transform);
 		Vector3 pos = this.transform.position;
 		pos.y = pos.y + 10;
 		currentParticle.transform.position = pos;
@@ -128,7 +128,7 @@ public class JanusPlayerSubBullet : PlayerSubBullet
 		{
 			if (jState == JanusBulletState.STATE_RED)
 			{
-				Global.gameObjectPoolManager.EnemyDespawn(other.gameObject);
+				Global.PrefabMgr.EnemyDespawn(other.gameObject);
 			}
 		}
 
@@ -136,7 +136,7 @@ public class JanusPlayerSubBullet : PlayerSubBullet
         {
             if (bulletHitParticle != null)
             {
-                var hitP = Global.gameObjectPoolManager.EnemySpawn(bulletHitParticle.transform);
+                var hitP = Global.PrefabMgr.EnemySpawn(bulletHitParticle.transform);
                 hitP.transform.position = this.gameObject.transform.position;
                 // 生成した,0.5秒後消す
                 Destroy(hitP, 0.5f);

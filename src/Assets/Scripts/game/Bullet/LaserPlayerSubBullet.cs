@@ -130,9 +130,9 @@ public class LaserPlayerSubBullet : PlayerSubBullet
 
             //攻撃食らわす
 			vDamageInfo.damage = hitDamage;
-			vDamageInfo.power = Global.gameManager.GameInfo.power;
+			vDamageInfo.power = Global.Player.GameInfo.power;
             enemyDamageInfo.OnDamage(vDamageInfo, enemy.transform.position);
-            Global.gameUI.ReceiveDamageBossHPBar(vDamageInfo.damage, enemy);
+            Global.Util.ReceiveDamageBossHPBar(vDamageInfo.damage, enemy);
         }
     }
 
@@ -172,6 +172,6 @@ public class LaserPlayerSubBullet : PlayerSubBullet
     //消す
     private void Despawn()
     {
-       Global.gameObjectPoolManager.EnemyDespawn(gameObject);
+       Global.PrefabMgr.EnemyDespawn(gameObject);
     }
 }

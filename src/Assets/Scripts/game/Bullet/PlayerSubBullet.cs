@@ -38,9 +38,9 @@ public class PlayerSubBullet : BulletBase
 		if (dmgInfo != null)
 		{
 			dmgInfo.damage = attackDamage;
-			if (Global.gameManager.GameInfo != null)
+			if (Global.Player.GameInfo != null)
 			{
-				dmgInfo.power = Global.gameManager.GameInfo.power;
+				dmgInfo.power = Global.Player.GameInfo.power;
 				gameObject.GetComponent<DamageInfo>().damage = attackDamage;
 			}
 		}
@@ -78,13 +78,13 @@ public class PlayerSubBullet : BulletBase
         {
             if (bulletHitParticle != null)
             {
-                var hitP = Global.gameObjectPoolManager.EnemySpawn(bulletHitParticle.transform);
+                var hitP = Global.PrefabMgr.EnemySpawn(bulletHitParticle.transform);
                 hitP.transform.position = this.gameObject.transform.position;
                 // 生成した,0.5秒後消す
                 Destroy(hitP, 0.5f);
             }
 
-			Global.gameObjectPoolManager.EnemyDespawn(gameObject);
+			Global.PrefabMgr.EnemyDespawn(gameObject);
         }
     }
 }

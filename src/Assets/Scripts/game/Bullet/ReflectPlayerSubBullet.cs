@@ -27,7 +27,7 @@ public class ReflectPlayerSubBullet : PlayerSubBullet
 	{
 		get
 		{
-			return Global.fieldManager.worldBound;
+			return Global.Bound.worldBound;
 		}
 	}
 
@@ -144,11 +144,11 @@ public class ReflectPlayerSubBullet : PlayerSubBullet
 			//攻撃食らわす
 			vDamageInfo.damage = hitDamage;
 			enemyDamageInfo.OnDamage(vDamageInfo);
-			Global.gameUI.ReceiveDamageBossHPBar(vDamageInfo.damage, enemy);
+			Global.Util.ReceiveDamageBossHPBar(vDamageInfo.damage, enemy);
 
 			if (bulletHitParticle != null)
 			{
-				var hit = Global.gameObjectPoolManager.EnemySpawn(bulletHitParticle.transform);
+				var hit = Global.PrefabMgr.EnemySpawn(bulletHitParticle.transform);
 				hit.transform.position = this.gameObject.transform.position;
 				// 生成した,0.5秒後に消す
 				Object.Destroy(hit, 0.5f);

@@ -54,8 +54,8 @@ public class ReturnPlayerSubBullet : PlayerSubBullet
 		}
 
 		//ビックリマークと爆発エフェクト
-		GameObject bomb = Global.gameObjectPoolManager.EnemySpawn(Global.gameObjectPoolManager.particleExclamation.prefab.transform);
-		Global.gameObjectPoolManager.EnemyDespawn(this.gameObject);
+		GameObject bomb = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.particleExclamation.prefab.transform);
+		Global.PrefabMgr.EnemyDespawn(this.gameObject);
 	}
 
 	//更新
@@ -91,7 +91,7 @@ public class ReturnPlayerSubBullet : PlayerSubBullet
                 //どれだけ近づいたかをはかる
                 if (Vector3.Distance(damagedTarget.transform.position, this.transform.position) < 30) 
                 {
-                   Global.gameObjectPoolManager.EnemyDespawn(this.gameObject);
+                   Global.PrefabMgr.EnemyDespawn(this.gameObject);
                 }
             }
         }
@@ -153,9 +153,9 @@ public class ReturnPlayerSubBullet : PlayerSubBullet
     protected override void OnTriggerEnter(Collider other)
 	{
 	    if (Application.loadedLevelName == "MainGameScene") {
-            if (Global.gameManager.GameInfo.isNotOnline) {
+            if (Global.Player.GameInfo.isNotOnline) {
                 if (other.gameObject.tag == "RiskArea" && vState == RETURNBULLET_STATE.STATE_ESCAPE) {
-                    Global.gameObjectPoolManager.EnemyDespawn(this.gameObject);
+                    Global.PrefabMgr.EnemyDespawn(this.gameObject);
                 }
             }
 		}
@@ -165,7 +165,7 @@ public class ReturnPlayerSubBullet : PlayerSubBullet
             if (vState == RETURNBULLET_STATE.STATE_ESCAPE)
             {
                 //プレイヤーに戻ったら消す
-                Global.gameObjectPoolManager.EnemyDespawn(this.gameObject);
+                Global.PrefabMgr.EnemyDespawn(this.gameObject);
             }
 		    return;
 	    }
@@ -204,11 +204,11 @@ public class ReturnPlayerSubBullet : PlayerSubBullet
             //攻撃食らわす
             vDamageInfo.damage = hitDamage;
             enemyDamageInfo.OnDamage(vDamageInfo);
-            Global.gameUI.ReceiveDamageBossHPBar(vDamageInfo.damage, enemy);
+            Global.Util.ReceiveDamageBossHPBar(vDamageInfo.damage, enemy);
 
             if (bulletHitParticle != null)
             {
-                var hit = Global.gameObjectPoolManager.EnemySpawn(bulletHitParticle.transform);
+                var hit = Global.PrefabMgr.EnemySpawn(bulletHitParticle.transform);
                 hit.transform.position = this.gameObject.transform.position;
                 // 生成した,0.5秒後に消す
                 Object.Destroy(hit, 0.5f);

@@ -195,11 +195,11 @@ public class ShiningPlayerSubBullet : PlayerSubBullet
                 {
                     if (Vector3.Distance(this.transform.position, other.transform.position) < 100)
                     {
-                        var btlExplosion = Global.gameObjectPoolManager.ParticleSpawn(expolsion.transform, other.transform.position, Quaternion.identity);
+                        var btlExplosion = Global.PrefabMgr.ParticleSpawn(expolsion.transform, other.transform.position, Quaternion.identity);
                     }
                     else
                     {
-                        var btlExplosion = Global.gameObjectPoolManager.ParticleSpawn(expolsion.transform, this.transform.position, Quaternion.identity);
+                        var btlExplosion = Global.PrefabMgr.ParticleSpawn(expolsion.transform, this.transform.position, Quaternion.identity);
                     }
 
                 }
@@ -228,11 +228,11 @@ public class ShiningPlayerSubBullet : PlayerSubBullet
                     {
                         if (Vector3.Distance(this.transform.position, other.transform.position) < 100)
                         {
-                            var btlExplosion = Global.gameObjectPoolManager.ParticleSpawn(expolsion.transform, other.transform.position, Quaternion.identity);
+                            var btlExplosion = Global.PrefabMgr.ParticleSpawn(expolsion.transform, other.transform.position, Quaternion.identity);
                         }
                         else
                         {
-                            var btlExplosion = Global.gameObjectPoolManager.ParticleSpawn(expolsion.transform, this.transform.position, Quaternion.identity);
+                            var btlExplosion = Global.PrefabMgr.ParticleSpawn(expolsion.transform, this.transform.position, Quaternion.identity);
                         }
                     }
                     Destroy(other.gameObject);
@@ -244,7 +244,7 @@ public class ShiningPlayerSubBullet : PlayerSubBullet
     //ステート用パーティクルの生成。
     void SpawnStateParticle(GameObject obj)
     {
-        shiningObj = Global.gameObjectPoolManager.EnemySpawn(obj.transform);
+        shiningObj = Global.PrefabMgr.EnemySpawn(obj.transform);
         Vector3 pos = this.transform.position;
         shiningObj.transform.position = pos;
         shiningObj.transform.parent = this.gameObject.transform;
@@ -280,7 +280,7 @@ public class ShiningPlayerSubBullet : PlayerSubBullet
     {
         if (null != bulletHitParticle)
         {
-            var hitP = Global.gameObjectPoolManager.EnemySpawn(bulletHitParticle.transform);
+            var hitP = Global.PrefabMgr.EnemySpawn(bulletHitParticle.transform);
             hitP.transform.position = this.gameObject.transform.position;
             // 生成した,0.5秒後消す
             Destroy(hitP, 0.5f);

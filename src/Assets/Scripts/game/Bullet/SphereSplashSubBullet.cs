@@ -47,7 +47,7 @@ public class SphereSplashSubBullet : MonoBehaviour
 
             //攻撃食らわす
             vDamageInfo.damage = hitDamage;
-            vDamageInfo.power = Global.gameManager.GameInfo.subPower;
+            vDamageInfo.power = Global.Player.GameInfo.subPower;
             enemyDamageInfo.OnDamage(vDamageInfo);
         }
     }
@@ -80,6 +80,6 @@ public class SphereSplashSubBullet : MonoBehaviour
 
     private void Despawn()
     {
-        Global.gameObjectPoolManager.EnemyDespawn(gameObject);
+        Global.PrefabMgr.EnemyDespawn(gameObject);
     }
 }

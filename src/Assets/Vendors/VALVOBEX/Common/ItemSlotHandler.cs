@@ -22,20 +22,20 @@ public class ItemSlotHandler : MonoBehaviour
         _dicGo[STOREITEM_VALUETYPE.GigaBooster] = transform.FindChild("Slot GigaBooster").gameObject;
         _dicGo[STOREITEM_VALUETYPE.SlowTime] = transform.FindChild("Slot SlowTime").gameObject;
 
-        if (Global.Instance.GameInfo.IsActive(STOREITEM_VALUETYPE.BossStunner))
+        if (Global.Player.GameInfo.IsActive(STOREITEM_VALUETYPE.BossStunner))
         {
-            Global.Instance.GameInfo.OnEndBossStun += OnEndBossStun;
+            Global.Player.GameInfo.OnEndBossStun += OnEndBossStun;
         }
     }
 
     void OnEndBossStun()
     {
         QDataStoreItem bossStunnerData = GaldeVioDataMgr.Get.FindStoreItemData(STORE_RETURN_TYPE.StorageItem, STOREITEM_VALUETYPE.BossStunner);
-        ItemInfo bossStunnerItem = Global.Instance.Inventory.FindStoreItem(bossStunnerData.ItemID);
+        ItemInfo bossStunnerItem = Global.Player.Inventory.FindStoreItem(bossStunnerData.ItemID);
 
-        if (bossStunnerItem.Quantity <= Global.Instance.GameInfo.BossStunner_Cooltime_Value)
+        if (bossStunnerItem.Quantity <= Global.Player.GameInfo.BossStunner_Cooltime_Value)
         {
-            Global.Instance.GameInfo.ActiveItem(STOREITEM_VALUETYPE.BossStunner, false);
+            Global.Player.GameInfo.ActiveItem(STOREITEM_VALUETYPE.BossStunner, false);
         }
     }
 }

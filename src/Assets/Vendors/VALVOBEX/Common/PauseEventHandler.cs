@@ -7,8 +7,8 @@ public class PauseEventHandler : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-        Global.Instance.GameInfo.OnPauseActive += OnActivePauseButton;
-        Global.Instance.GameInfo.OnPauseDeactive += OnDeactivePauseButton;
+        Global.Player.GameInfo.OnPauseActive += OnActivePauseButton;
+        Global.Player.GameInfo.OnPauseDeactive += OnDeactivePauseButton;
         gameObject.SetActiveRecursively(false);
 	}
 
@@ -17,9 +17,9 @@ public class PauseEventHandler : MonoBehaviour
         /* 게임을 멈추고 Dim 처리 */
         _pauseDialog.gameObject.SetActiveRecursively(true);
 
-        if (Global.Instance.GameInfo.OnBGDim != null)
+        if (Global.Player.GameInfo.OnBGDim != null)
         {
-            Global.Instance.GameInfo.OnBGDim(true);
+            Global.Player.GameInfo.OnBGDim(true);
         }
 
         Time.timeScale = 0;

@@ -24,13 +24,13 @@ public class PerfectClearHandler : MonoBehaviour
     #region 구현 함수들
     public void PerfectClearScorePop()
     {
-        int BonusScoreValue = SpawnEnemyMgr.Instance.PlayerLevel.AddLevelingScore(BonusScore);
-        Global.Instance.GameInfo.Score += BonusScoreValue;
+        int BonusScoreValue = SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddLevelingScore(BonusScore);
+        Global.Player.GameInfo.Score += BonusScoreValue;
         BonusScoreText.text = string.Format("{0}\n", BonusScoreValue.ToString());
         BonusScoreText.Commit();
 
         //오버 보스 롤백
-        Global.Instance.GameInfo.Promotion_Boss += (BonusScoreValue - BonusScore);
+        Global.Player.GameInfo.Promotion_Boss += (BonusScoreValue - BonusScore);
 
         gameObject.SetActiveRecursively(true);
         BroadcastMessage("StartAnimation", SendMessageOptions.DontRequireReceiver);

@@ -75,11 +75,11 @@ public class RankChangeHandler : MonoBehaviour
     #region 상속 함수들
     public RankChangeHandler()
     {
-        myID = Global.Instance.UserID;
-        myName = Global.Instance.UserName;
-        myScore = Global.Instance.RecentScore;
-        myOldRank = Global.Instance.Rank;
-        myTexture = Global.Instance.Photo;
+        myID = Global.Player.UserID;
+        myName = Global.Player.UserName;
+        myScore = Global.Player.RecentScore;
+        myOldRank = Global.Player.Rank;
+        myTexture = Global.Player.Photo;
 
         tgID = string.Empty;
         tgName = string.Empty;
@@ -168,7 +168,7 @@ public class RankChangeHandler : MonoBehaviour
 
     string FindUIText(eUIText uiTextID)
     {
-        QDataUIText data = Global.Instance.FindUIText(uiTextID);
+        QDataUIText data = Global.GameData.FindUIText(uiTextID);
 
         if (data != null)
             return data.Context;
@@ -178,7 +178,7 @@ public class RankChangeHandler : MonoBehaviour
 
     void CheckFriendMsgBlock()
     {
-        if(Global.Instance.IsMsgBlock(tgID)== true)
+        if(Global.Util.IsMsgBlock(tgID)== true)
         {
             boastButtonMessage.text = string.Format(FindUIText(eUIText.uiblockmsg_label), boastButtonMessage.text);
             boastButtonMessage.enabled = false;
@@ -242,14 +242,14 @@ public class RankChangeHandler : MonoBehaviour
         value1.text = string.Format("{0}", myName);
         value1.text = RankTextUtil.TextSliceByWidth(value1, value1.text, 225);
 
-        value2.text = string.Format("{0}", Global.Instance.AddComaString(myScore));
+        value2.text = string.Format("{0}", Global.Util.AddComaString(myScore));
         value3.text = RankTextUtil.ConvertRankText(myOldRank);
 
         //타인 정보
         value5.text = string.Format("{0}", tgName);
         value5.text = RankTextUtil.TextSliceByWidth(value5, value5.text, 225);
 
-        value6.text = string.Format("{0}", Global.Instance.AddComaString(tgScore));
+        value6.text = string.Format("{0}", Global.Util.AddComaString(tgScore));
         value7.text = RankTextUtil.ConvertRankText(tgRank);
 
         SetUITextMsg(eUIText.uilabel_boast, boastButtonMessage);
@@ -321,8 +321,8 @@ public class RankChangeHandler : MonoBehaviour
 
         REQ_PROUD req = new REQ_PROUD();
 
-        req.userid = Global.Instance.UserID;
-        req.accesstoken = Global.Instance.AccessToken;
+        req.userid = Global.Player.UserID;
+        req.accesstoken = Global.Account.AccessToken;
         req.friendid = tgID;
 
         // 서버 패킷 프라우드 던지기

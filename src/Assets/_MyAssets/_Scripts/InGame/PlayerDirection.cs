@@ -35,9 +35,9 @@ public class PlayerDirection : MonoBehaviour
 		}
 		if (Application.loadedLevelName == "MainGameScene")
 		{
-			SingletonMonoBehaviour<MainGameInfo>.Instance.GameInfo.actionOutPlayer += SuccessTagPlayer;
-			SingletonMonoBehaviour<MainGameInfo>.Instance.GameInfo.OnDamageBoss += DamagedPlayer;
-			SingletonMonoBehaviour<MainGameInfo>.Instance.GameInfo.OnBossWarning += TagPlayer;
+			Global.Player.GameInfo.actionOutPlayer += SuccessTagPlayer;
+			Global.Player.GameInfo.OnDamageBoss += DamagedPlayer;
+			Global.Player.GameInfo.OnBossWarning += TagPlayer;
 		}
 		m_BoundsField = SingletonMonoBehaviour<BattleField>.Instance.GetBound();
 		m_BoundsField.max = new Vector3(m_BoundsField.max.x + 100f, m_BoundsField.max.y, m_BoundsField.max.z + 100f);
@@ -95,9 +95,9 @@ public class PlayerDirection : MonoBehaviour
 			ExitBattleFieldPlayer();
 			break;
 		case PlayerDirectionState.DESTROY:
-			if (SingletonMonoBehaviour<MainGameInfo>.Instance.GameInfo.OnSendSetBGMAction != null)
+			if (Global.Player.GameInfo.OnSendSetBGMAction != null)
 			{
-				SingletonMonoBehaviour<MainGameInfo>.Instance.GameInfo.OnSendSetBGMAction(false);
+				Global.Player.GameInfo.OnSendSetBGMAction(false);
 			}
 			ChangePlayerStage(1.2f, PlayerDirectionState.GAME_OVER);
 			break;
@@ -165,7 +165,7 @@ public class PlayerDirection : MonoBehaviour
 
 	private void WarpStart()
 	{
-		if (SingletonMonoBehaviour<MainGameInfo>.Instance.warpMode)
+		if (Global.Player.warpMode)
 		{
 			WarpStartPanelHandler component = GameObject.Find("IngameWarpStartPanel").GetComponent<WarpStartPanelHandler>();
 			if (component != null)
@@ -191,7 +191,7 @@ public class PlayerDirection : MonoBehaviour
 	public void TagPlayer()
 	{
 		Debug.Log(base.gameObject.name);
-		if (SingletonMonoBehaviour<MainGameInfo>.Instance.GameInfo.remainPlane <= 0 || RemainPlane())
+		if (Global.Player.GameInfo.remainPlane <= 0 || RemainPlane())
 		{
 			Invoke("DestroyPlayer", 1f);
 			SetRiderAnimation(BulletDataManager.Instance.playerDirectionObjectCache.hittedRider, WrapMode.Once);
@@ -315,9 +315,9 @@ public class PlayerDirection : MonoBehaviour
 		base.gameObject.GetComponent<PlayerBombInfo>().enabled = false;
 		base.gameObject.GetComponent<DamageInfo>().enabled = false;
 		base.gameObject.GetComponent<PlayerDamageHandler>().enabled = false;
-		SingletonMonoBehaviour<MainGameInfo>.Instance.GameInfo.actionOutPlayer -= SuccessTagPlayer;
-		SingletonMonoBehaviour<MainGameInfo>.Instance.GameInfo.OnDamageBoss -= DamagedPlayer;
-		SingletonMonoBehaviour<MainGameInfo>.Instance.GameInfo.OnBossWarning -= TagPlayer;
+		Global.Player.GameInfo.actionOutPlayer -= SuccessTagPlayer;
+		Global.Player.GameInfo.OnDamageBoss -= DamagedPlayer;
+		Global.Player.GameInfo.OnBossWarning -= TagPlayer;
 		m_eState = PlayerDirectionState.TAG;
 		if (base.transform.position.x > 0f)
 		{
@@ -362,9 +362,9 @@ public class PlayerDirection : MonoBehaviour
 		base.gameObject.GetComponent<PlayerBombInfo>().enabled = false;
 		base.gameObject.GetComponent<DamageInfo>().enabled = false;
 		base.gameObject.GetComponent<PlayerDamageHandler>().enabled = false;
-		SingletonMonoBehaviour<MainGameInfo>.Instance.GameInfo.actionOutPlayer -= SuccessTagPlayer;
-		SingletonMonoBehaviour<MainGameInfo>.Instance.GameInfo.OnDamageBoss -= DamagedPlayer;
-		SingletonMonoBehaviour<MainGameInfo>.Instance.GameInfo.OnBossWarning -= TagPlayer;
+		Global.Player.GameInfo.actionOutPlayer -= SuccessTagPlayer;
+		Global.Player.GameInfo.OnDamageBoss -= DamagedPlayer;
+		Global.Player.GameInfo.OnBossWarning -= TagPlayer;
 		UnityEngine.Object.Destroy(base.gameObject);
 	}
 

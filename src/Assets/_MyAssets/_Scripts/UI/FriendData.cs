@@ -100,7 +100,7 @@ public class FriendData
 	{
 		get
 		{
-			return SingletonMonoBehaviour<MainGameInfo>.Instance.GetScoreData(m_Key);
+			return Global.Player.GetScoreData(m_Key);
 		}
 	}
 

@@ -19,9 +19,9 @@ public class CommunityEventReceiver : MonoBehaviour
     {
         {
             REQ_LIST_MSG_V31 msg = new REQ_LIST_MSG_V31();
-            msg.accesstoken = Global.m_LoginInfo.AccessToken;
-            msg.userid = Global.m_PlayerInfo.UserID;
-            msg.playerkey = Global.m_Platform.PlayerKey();
+            msg.accesstoken = Global.Account.AccessToken;
+            msg.userid = Global.Player.UserID;
+            msg.playerkey = Global.PlatformHandler.PlayerKey();
             QUseNetworkHelper.m_NetworkHelper.SendListMsg(msg);
         }
     }

@@ -106,7 +106,7 @@ public class ListItem_PlaneClassUpgrade : MonoBehaviour
 		{
 			m_CorePrice = value;
 			if( m_Core != null )
-				m_Core.text = Global.GameInstance.AddComaString(m_CorePrice);
+				m_Core.text = Global.Util.AddComaString(m_CorePrice);
 		}
 	}
 
@@ -203,7 +203,7 @@ public class ListItem_PlaneClassUpgrade : MonoBehaviour
 	/// ListItem button state update
 	public void UpdateButton()
 	{
-		PlayerInfo player = Global.GameInstance.PlayerInfo;
+		PlayerInfo player = Global.Player;
 		if(null == player){
 			return;
 		}
@@ -239,7 +239,7 @@ public class ListItem_PlaneClassUpgrade : MonoBehaviour
 
 	private void UpdatePanel(bool isFindShip)
 	{
-		PlayerInfo player = Global.GameInstance.PlayerInfo;
+		PlayerInfo player = Global.Player;
 		if(null == player){
 			return;
 		}
@@ -306,7 +306,7 @@ public class ListItem_PlaneClassUpgrade : MonoBehaviour
 		QDataMessage data = null;
 		data = GaldeVioDataMgr.Get.FindMessage(79);
 		if( null != data ){
-			m_Popup.SendMsg( string.Format(data.Context, Global.GameInstance.AddComaString(m_CorePrice)),
+			m_Popup.SendMsg( string.Format(data.Context, Global.Util.AddComaString(m_CorePrice)),
 							CommonMessageBox.MessageType.OKCANCEL, 
 							RecvMsgBox_Core
 							);
@@ -318,7 +318,7 @@ public class ListItem_PlaneClassUpgrade : MonoBehaviour
 		if(!isOk )
 			return;
 			
-		PlayerInfo player = Global.GameInstance.PlayerInfo;
+		PlayerInfo player = Global.Player;
 		if(null == player){
 			return;
 		}
@@ -328,7 +328,7 @@ public class ListItem_PlaneClassUpgrade : MonoBehaviour
 			case HangarUIManager.UI_PLANETYPE.MAIN:
 			{
 				REQ_CHANGE_MAIN	changeMainData		= new REQ_CHANGE_MAIN();
-				changeMainData.accesstoken	= Global.AccessToken.AccessToken;
+				changeMainData.accesstoken	= Global.Account.AccessToken;
 				changeMainData.userid		= player.UserID;
 				changeMainData.flight_idx	= this._Index;
 				changeMainData.change_id	= this._Id;
@@ -337,7 +337,7 @@ public class ListItem_PlaneClassUpgrade : MonoBehaviour
 			case HangarUIManager.UI_PLANETYPE.SUB:
 			{
 				REQ_CHANGE_SUB changeSubData	= new REQ_CHANGE_SUB();
-				changeSubData.accesstoken	= Global.AccessToken.AccessToken;
+				changeSubData.accesstoken	= Global.Account.AccessToken;
 				changeSubData.userid		= player.UserID;
 				changeSubData.flight_idx	= this._Index;
 				changeSubData.change_id 	= this._Id;
@@ -356,7 +356,7 @@ public class ListItem_PlaneClassUpgrade : MonoBehaviour
 	/// Open Buy panel, gold or core
 	void OpenBuyPanel(CommonBottomMenu.EventType type)
 	{
-		GameObject child = Global.GameInstance.GetChild_AtLobby("CommonBottomMenuPrefab");
+		GameObject child = Global.Util.GetChild_AtLobby("CommonBottomMenuPrefab");
 		if( null != child ){
 			child.GetComponent<CommonBottomMenu>().OnClickEvent(type);
 		}

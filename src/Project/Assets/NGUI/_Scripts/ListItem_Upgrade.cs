@@ -65,7 +65,7 @@ public class ListItem_Upgrade : MonoBehaviour {
 		set {
 			m_UpgradePrice = value;
 			if( m_Cost != null )
-				m_Cost.text = Global.GameInstance.AddComaString(m_UpgradePrice);
+				m_Cost.text = Global.Util.AddComaString(m_UpgradePrice);
 			}
 	}
 	public int _MaxLevel
@@ -172,19 +172,19 @@ public class ListItem_Upgrade : MonoBehaviour {
 		if(this._Level == this._MaxLevel)
 			return;
 
-		PlayerInfo player = Global.GameInstance.PlayerInfo;
+		PlayerInfo player = Global.Player;
 		if( player != null )
 		{
 			if( this.m_Parts == UI_UPGRADE_PARTS.UPGRADE_SUB )
 			{
-				SubShipInfo info = player.SubShip;
+				SubShipInfo info = player.subShipInfo;
 				if( info != null )
 				{
 					// REQ_UPGRADE_SUB UpgradeSub
 					REQ_UPGRADE_SUB data	= new REQ_UPGRADE_SUB();
 					data.userid		= player.UserID;
-					data.accesstoken	= Global.AccessToken.AccessToken;
-					data.flight_idx	= player.SubShip.Idx;
+					data.accesstoken	= Global.Account.AccessToken;
+					data.flight_idx	= player.subShipInfo.Idx;
 					data.upgrade_id	= info.LevelId + 1;
 	
 					QUseNetworkHelper.get.SendUpgradeSub(data);
@@ -196,7 +196,7 @@ public class ListItem_Upgrade : MonoBehaviour {
 				
 	
 				// Main ship information
-				MainShipInfo mainShip = player.MainShip;
+				MainShipInfo mainShip = player.mainShipInfo;
 				if( null == mainShip )
 					return;
 				
@@ -216,8 +216,8 @@ public class ListItem_Upgrade : MonoBehaviour {
 				// REQ_UPGRADE_MAIN UpgradeMain
 				REQ_UPGRADE_MAIN data	= new REQ_UPGRADE_MAIN();
 				data.userid		= player.UserID;
-				data.accesstoken	= Global.AccessToken.AccessToken;
-				data.flight_idx	= player.MainShip.Idx;
+				data.accesstoken	= Global.Account.AccessToken;
+				data.flight_idx	= player.mainShipInfo.Idx;
 				data.upgrade_type	= (int)m_Parts;
 				data.upgrade_id	= upgradeID;
 			
@@ -231,7 +231,7 @@ public class ListItem_Upgrade : MonoBehaviour {
 	#region Core
 	bool CheckCore()
 	{
-		PlayerInfo player = Global.GameInstance.PlayerInfo;
+		PlayerInfo player = Global.Player;
 		if( player != null )
 		{
 			if( player.Core < m_UpgradePrice )
@@ -239,7 +239,7 @@ public class ListItem_Upgrade : MonoBehaviour {
 				QDataMessage data = GaldeVioDataMgr.Get.FindMessage(12);
 				if( data != null )
 				{
-					GameObject child = Global.GameInstance.GetChild_AtLobby("CommonMessageBox");
+					GameObject child = Global.Util.GetChild_AtLobby("CommonMessageBox");
 					child.GetComponent<CommonMessageBox>().SendMsg( data.Context, CommonMessageBox.MessageType.OKCANCEL, recvMoveCorePanel );
 				}
 				return false;
@@ -259,7 +259,7 @@ public class ListItem_Upgrade : MonoBehaviour {
 	/// Open Buy panel, gold or core
 	void OpenBuyPanel(CommonBottomMenu.EventType type)
 	{
-		GameObject child = Global.GameInstance.GetChild_AtLobby("CommonBottomMenuPrefab");
+		GameObject child = Global.Util.GetChild_AtLobby("CommonBottomMenuPrefab");
 		if( null != child ){
 			child.GetComponent<CommonBottomMenu>().OnClickEvent(type);
 		}

@@ -79,7 +79,7 @@ public class PartsUpgradePanel : MonoBehaviour
 	public void CreateMainItem()
 	{
 		// check player
-		PlayerInfo player = Global.GameInstance.PlayerInfo;
+		PlayerInfo player = Global.Player;
 		if(null == player){
 			return;
 		}
@@ -92,11 +92,11 @@ public class PartsUpgradePanel : MonoBehaviour
 		GameObject abilityItem = CreateNextLevelListItem( ListItem_Upgrade.UI_UPGRADE_PARTS.UPGRADE_ABILITY );
 		
 		// check mainship
-		MainShipInfo mainship = player.MainShip;
+		MainShipInfo mainship = player.mainShipInfo;
 		if( null == mainship ) {
 			return;
 		}else{
-			int sum = mainship.Ability.AbilityInfo.PartsLevel + mainship.Bomb.BombInfo.PartsLevel + mainship.Weapon.WeaponInfo.PartsLevel;
+			int sum = mainship.Ability.AbilityData.PartsLevel + mainship.Bomb.BombData.PartsLevel + mainship.Weapon.WeaponData.PartsLevel;
 			int max = mainship.Data.MaxUpgradeAbility + mainship.Data.MaxUpgradeBomb + mainship.Data.MaxUpgradeWeapon;
 
 			UpdateProgressBar( sum, max );
@@ -105,7 +105,7 @@ public class PartsUpgradePanel : MonoBehaviour
 	
 	GameObject CreateNextLevelListItem(ListItem_Upgrade.UI_UPGRADE_PARTS partsType)
 	{
-		PlayerInfo player = Global.GameInstance.PlayerInfo;
+		PlayerInfo player = Global.Player;
 		if(null == player){
 			return null;
 		}
@@ -120,7 +120,7 @@ public class PartsUpgradePanel : MonoBehaviour
 			return null;
 		}
 
-		MainShipInfo mainShipInfo = player.MainShip;
+		MainShipInfo mainShipInfo = player.mainShipInfo;
 		if( null == mainShipInfo ){
 			return null;
 		}
@@ -149,7 +149,7 @@ public class PartsUpgradePanel : MonoBehaviour
 				QDataUpGradeWeapon nextLevel = GaldeVioDataMgr.Get.FindUpgradeWeaponData(currentLevel.NextUpgrade);
 				if( null != nextLevel )
 				{
-					if(mainShipInfo.Data.MaxUpgradeWeapon > mainShipInfo.Weapon.WeaponInfo.PartsLevel)
+					if(mainShipInfo.Data.MaxUpgradeWeapon > mainShipInfo.Weapon.WeaponData.PartsLevel)
 					{
 						upGradeItem._LevelValue	= nextLevel.PartsLevel;
 						upGradeItem._Cost		= player.Inventory.FindSaleMoney(Inventory.SALE_CATEGORY.WEAPON, currentLevel.NextUpgrade);

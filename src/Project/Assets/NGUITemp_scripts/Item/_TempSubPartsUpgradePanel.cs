@@ -79,18 +79,18 @@ public class SubPartsUpgradePanel : MonoBehaviour
 		// Create Panel each Item for ship
 		GameObject subItem = CreateNextLevelListItem();
 		
-		PlayerInfo player = Global.GameInstance.PlayerInfo;
+		PlayerInfo player = Global.Player;
 		if(null != player){
-			SubShipInfo subShipInfo = player.SubShip;
+			SubShipInfo subShipInfo = player.subShipInfo;
 			if( null != subShipInfo ){
-				UpdateProgressBar( subShipInfo.Level.Level, subShipInfo.Data.MaxUpgradeSub );
+				UpdateProgressBar( subShipInfo.LevelData.Level, subShipInfo.SubData.MaxUpgradeSub );
 			}
 		}
 	}
 	
 	GameObject CreateNextLevelListItem()
 	{
-		PlayerInfo player = Global.GameInstance.PlayerInfo;
+		PlayerInfo player = Global.Player;
 		if(null == player){
 			return null;
 		}
@@ -102,7 +102,7 @@ public class SubPartsUpgradePanel : MonoBehaviour
 		}
 		ListItem_Upgrade upGradeItem = itemTrans.GetComponent<ListItem_Upgrade>();
 		
-		SubShipInfo subShipInfo = player.SubShip;
+		SubShipInfo subShipInfo = player.subShipInfo;
 		if( null != subShipInfo )
 		{
 			upGradeItem._Index = subShipInfo.Idx;
@@ -112,7 +112,7 @@ public class SubPartsUpgradePanel : MonoBehaviour
 			// Wingman display the current level of initial values
 			QDataUpGradeSub currentLevel = GaldeVioDataMgr.Get.FindUpgradeSubData(subShipInfo.LevelId);
 			if( null != currentLevel ) {
-				upGradeItem._MaxLevel = subShipInfo.Data.MaxUpgradeSub;
+				upGradeItem._MaxLevel = subShipInfo.SubData.MaxUpgradeSub;
         		upGradeItem._Level 	  = currentLevel.Level;
         		upGradeItem._Title	  = FindUIText(eUIText.Wingman).Context;	
         		upGradeItem._Description = currentLevel.UpgardeScript;

@@ -52,7 +52,7 @@ public class TopMenuEvent : MonoBehaviour {
 		bool isEvent = false;
 		for(int tap = 2; tap < 11; ++tap)
 		{
-			if(Global.GameUser.Inventory.IsEnableSale((Inventory.SALE_CATEGORY)tap))
+			if(Global.Player.Inventory.IsEnableSale((Inventory.SALE_CATEGORY)tap))
 			{
 				isEvent = true;
 				break;
@@ -60,7 +60,7 @@ public class TopMenuEvent : MonoBehaviour {
 		}
 
 		ChangeEvent(TopMenuPanelType.MODE_HANGER, isEvent );
-		ChangeEvent(TopMenuPanelType.MODE_STORE, Global.GameUser.Inventory.IsStoreSale());
+		ChangeEvent(TopMenuPanelType.MODE_STORE, Global.Player.Inventory.IsStoreSale());
 	}
 	
 	// Update is called once per frame
@@ -202,12 +202,12 @@ public class TopMenuEvent : MonoBehaviour {
 		
 		if(false == isCheck) return;
 		
-		if(false == Global.GameUser.IsTutorialReward) return;
-		if(true == Global.GameUser.IsTutorialPlay) return;
+		if(false == Global.Player.IsTutorialReward) return;
+		if(true == Global.Player.IsTutorialPlay) return;
 		
 		REQ_WAKEUPCHECK req = new REQ_WAKEUPCHECK();
-		req.userid = Global.GameUser.UserID;
-		req.accesstoken = Global.LoginInfo.AccessToken;
+		req.userid = Global.Player.UserID;
+		req.accesstoken = Global.Account.AccessToken;
 		QUseNetworkHelper.Instance.SendWakeUpCheck(req);
 	}
 	
@@ -225,15 +225,15 @@ public class TopMenuEvent : MonoBehaviour {
 		
 		if(false == isCheck) return;
 		
-		if(false == Global.GameUser.IsTutorialReward) return;
-		if(true == Global.GameUser.IsTutorialPlay) return;
-		if(false == Global.GameUser.GradeReward) return;
+		if(false == Global.Player.IsTutorialReward) return;
+		if(true == Global.Player.IsTutorialPlay) return;
+		if(false == Global.Player.GradeReward) return;
 		
 		REQ_GRADEREWARD req = new REQ_GRADEREWARD();
 		
-		req.accesstoken = Global.LoginInfo.AccessToken;
-		req.userid = Global.GameUser.UserID;
-		req.highscore = (int)Global.GameUser.LastRecentScore;
+		req.accesstoken = Global.Account.AccessToken;
+		req.userid = Global.Player.UserID;
+		req.highscore = (int)Global.Player.LastRecentScore;
 		
 		QUseNetworkHelper.Instance.SendGradeReward(req);
 	}
@@ -252,12 +252,12 @@ public class TopMenuEvent : MonoBehaviour {
 		
 		if(false == isCheck) return;
 		
-		if(false == Global.GameUser.IsTutorialReward) return;
-		if(true == Global.GameUser.IsTutorialPlay) return;
+		if(false == Global.Player.IsTutorialReward) return;
+		if(true == Global.Player.IsTutorialPlay) return;
 		
 		REQ_MISSIONCHECK_V31 req = new REQ_MISSIONCHECK_V31();
-		req.accesstoken = Global.LoginInfo.AccessToken;
-		req.userid = Global.GameUser.UserID;
+		req.accesstoken = Global.Account.AccessToken;
+		req.userid = Global.Player.UserID;
 		
 		QUseNetworkHelper.Instance.SendMissionCheck(req);
 	}
@@ -277,12 +277,12 @@ public class TopMenuEvent : MonoBehaviour {
 		
 		if(false == isCheck) return;
 		
-		if(false == Global.GameUser.IsTutorialReward) return;
-		if(true == Global.GameUser.IsTutorialPlay) return;
+		if(false == Global.Player.IsTutorialReward) return;
+		if(true == Global.Player.IsTutorialPlay) return;
 		
 		REQ_PACKAGEITEM_V31 req = new REQ_PACKAGEITEM_V31();
-		req.accesstoken = Global.LoginInfo.AccessToken;
-		req.userid = Global.GameUser.UserID;
+		req.accesstoken = Global.Account.AccessToken;
+		req.userid = Global.Player.UserID;
 		req.scene_type = GetPackageItemSceneTypeValue();
 		
 		QUseNetworkHelper.Instance.SendPackageItem(req);
@@ -315,8 +315,8 @@ public class TopMenuEvent : MonoBehaviour {
 		
 		if(false == isCheck) return;
 		
-		if(false == Global.GameUser.IsTutorialReward) return;
-		if(true == Global.GameUser.IsTutorialPlay) return;
+		if(false == Global.Player.IsTutorialReward) return;
+		if(true == Global.Player.IsTutorialPlay) return;
 		if(false == IsEasyModeReward()) return;
 
 		GameObject reward = GameObject.FindWithTag("PlaneGift");
@@ -333,11 +333,11 @@ public class TopMenuEvent : MonoBehaviour {
 	
 	private bool IsEasyModeReward()
 	{
-		if(true == Global.GameUser.IsEasyModeClear)
+		if(true == Global.Player.IsEasyModeClear)
 		{
-			if(false == Global.GameUser.IsEasyModeReward)
+			if(false == Global.Player.IsEasyModeReward)
 			{
-				if(false == Global.GameUser.IsTutorialPlay)
+				if(false == Global.Player.IsTutorialPlay)
 				{
 					return true;
 				}
@@ -361,16 +361,16 @@ public class TopMenuEvent : MonoBehaviour {
 		
 		if(false == isCheck) return;
 		
-		if(false == Global.GameUser.IsTutorialReward) return;
-		if(true == Global.GameUser.IsTutorialPlay) return;
+		if(false == Global.Player.IsTutorialReward) return;
+		if(true == Global.Player.IsTutorialPlay) return;
 		
 		KakaoManager.instance.show_DispayAd();		
 		// 팝업이 두번 뜨지 않도록한다. - SendCheckMissionCheck 응답때문에
-		if (true == Global.GameUser.DidShowCyronexPromotion)
+		if (true == Global.Player.DidShowWemePromotion)
 			return;
 		
-		Global.ResourceMgr.ShowPopupPromotion(Ranking);	
-		Global.GameUser.DidShowCyronexPromotion = true;			
+		Global.PlatformHandler.ShowPopupPromotion(Ranking);	
+		Global.Player.DidShowWemePromotion = true;			
 	}
 	
 	private void LobbyTutorialCheck(string name, bool isSelect)
@@ -395,13 +395,13 @@ public class TopMenuEvent : MonoBehaviour {
 	
 	private bool IsPlaneTutorialOpen()
 	{
-		if(false == Global.GameUser.IsLobbyTutorial) 
+		if(false == Global.Player.IsLobbyTutorial) 
 			return false;
 		
-		if(false == Global.GameUser.IsGamePlayLobbyTutorial)
+		if(false == Global.Player.IsGamePlayLobbyTutorial)
 			return false;
 		
-		if( true == Global.GameUser.IsTutorialReward)
+		if( true == Global.Player.IsTutorialReward)
 			return false;
 		
 		return true;
@@ -412,7 +412,7 @@ public class TopMenuEvent : MonoBehaviour {
 		if(res_lobby_tutorial.result)
 		{
 			NGUITools.SetActive(tutorialPopup, true);
-			Global.GameUser.IsTutorialReward = res_lobby_tutorial.result;
+			Global.Player.IsTutorialReward = res_lobby_tutorial.result;
 		}
 	}
 	
@@ -421,8 +421,8 @@ public class TopMenuEvent : MonoBehaviour {
 		if(true == isYes)
 		{
 			REQ_LOBBYTUTORIAL req = new REQ_LOBBYTUTORIAL();
-			req.userid = Global.GameUser.UserID;
-			req.accesstoken = Global.LoginInfo.AccessToken;
+			req.userid = Global.Player.UserID;
+			req.accesstoken = Global.Account.AccessToken;
 			NetPlayManager.Instance.RequestLobbyTutorial(req, res_lobbytutorial_success, QUseNetworkHelper.Instance.res_fail);
 		}
 	}
@@ -444,17 +444,17 @@ public class TopMenuEvent : MonoBehaviour {
 		
 		if(false == isCheck) return;
 		
-		if(false == Global.GameUser.IsTutorialReward) return;
-		if(true == Global.GameUser.IsTutorialPlay) return;
+		if(false == Global.Player.IsTutorialReward) return;
+		if(true == Global.Player.IsTutorialPlay) return;
 		
 		
 		REQ_EVENTCHECK req = new REQ_EVENTCHECK();
-		req.userid = Global.GameUser.UserID;
-		req.accesstoken = Global.LoginInfo.AccessToken;
+		req.userid = Global.Player.UserID;
+		req.accesstoken = Global.Account.AccessToken;
 		
 		QUseNetworkHelper.Instance.SendEventCheck(req);
 		
-		if(Global.GameUser.IsGradeChange)
+		if(Global.Player.IsGradeChange)
 		{
 			ShowGradePopup();
 		}
@@ -516,28 +516,28 @@ public class TopMenuEvent : MonoBehaviour {
 	private void ShowEventPopup()
 	{
 		// 진행 중인 팝업 처리
-		if(null != Global.GameUser.InProgressEvent)
+		if(null != Global.Player.InProgressEvent)
 		{
-			if(Global.GameUser.InProgressEvent.Count > 0)
+			if(Global.Player.InProgressEvent.Count > 0)
 			{
-				CreateEventPopup("Prefabs/UI/Event/CommonEventInfoPopupPrefab", Global.GameUser.InProgressEvent, 5.0f);
+				CreateEventPopup("Prefabs/UI/Event/CommonEventInfoPopupPrefab", Global.Player.InProgressEvent, 5.0f);
 			}
 		}
 		
 		// 진행 완료된 팝업 처리
-		if(null != Global.GameUser.CompleteEvent)
+		if(null != Global.Player.CompleteEvent)
 		{
-			if(Global.GameUser.CompleteEvent.Count > 0)
+			if(Global.Player.CompleteEvent.Count > 0)
 			{
-				CreateEventPopup("Prefabs/UI/Event/CommonEventInfoResultPopupPrefab", Global.GameUser.CompleteEvent, 5.0f);
+				CreateEventPopup("Prefabs/UI/Event/CommonEventInfoResultPopupPrefab", Global.Player.CompleteEvent, 5.0f);
 			}
 		}
 	}
 
 	private void ShowGradePopup()
 	{
-		int newScore = (int)Global.GameUser.HighScore;
-		int oldScore = (int)Global.GameUser.OldHighScore;
+		int newScore = (int)Global.Player.HighScore;
+		int oldScore = (int)Global.Player.OldHighScore;
 		
 		if(newScore <= oldScore)
 		{

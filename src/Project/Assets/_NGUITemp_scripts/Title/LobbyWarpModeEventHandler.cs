@@ -28,14 +28,14 @@ public class LobbyWarpModeEventHandler : MonoBehaviour {
 	private void	OnWarpStart()
 	{
 		m_StartData.mode			= SetupDataInfo.Get.MODE_WARP;
-		if( Global.GameInstance.IsWarpRestTime() )
+		if( Global.Util.IsWarpRestTime() )
 		{
 			CommonMessageBox.Get.SendMsg( eMessage.MSG_WarpDisable, CommonMessageBox.MessageType.OK, null );
 			return;
 		}
 		
 		m_StartData.warp			= 1;
-		m_StartData.warpstage		= Global.GameInstance.GetBestWarpStage();
+		m_StartData.warpstage		= Global.Util.GetBestWarpStage();
 		Debug.Log( "WarpStage : " + m_StartData.warpstage );
 
 		QUseNetworkHelper.get.SendWarpCheckStart( m_StartData );	
@@ -46,7 +46,7 @@ public class LobbyWarpModeEventHandler : MonoBehaviour {
 		m_StartData.warp			= 0;
 		QUseNetworkHelper.get.SendStart( m_StartData );
 		
-		GameObject goLoading = Global.GameInstance.GetChild_AtLobby("UILoadingView");
+		GameObject goLoading = Global.Util.GetChild_AtLobby("UILoadingView");
 		if( null != goLoading ) {
 			UILoadingView view	= goLoading.GetComponent<UILoadingView>();
 			if( null != view ) {
@@ -54,7 +54,7 @@ public class LobbyWarpModeEventHandler : MonoBehaviour {
 			}
 		}
 		
-		GameObject WarpModePanel = Global.GameInstance.GetChild_AtLobby("LobbyWarpModePanel");
+		GameObject WarpModePanel = Global.Util.GetChild_AtLobby("LobbyWarpModePanel");
 		if( null != WarpModePanel )
 		{
 			NGUITools.SetActive(WarpModePanel, false);
@@ -63,7 +63,7 @@ public class LobbyWarpModeEventHandler : MonoBehaviour {
 	
 	private void	OnBack()
 	{
-		GameObject WarpModePanel = Global.GameInstance.GetChild_AtLobby("LobbyWarpModePanel");
+		GameObject WarpModePanel = Global.Util.GetChild_AtLobby("LobbyWarpModePanel");
 		if( null != WarpModePanel )
 		{
 			NGUITools.SetActive(WarpModePanel, false);

@@ -137,7 +137,7 @@ public class PlaneItemGrid : MonoBehaviour {
 			// BuyPlane라서
 			if(shipInfo.PlaneData.PlaneType == MAIN_PLANE_TYPE.Ghost1)
 			{
-				GroupData data = Global.Legion.Group;
+				GroupData data = Global.Group.groupData;
 				bool isLock = null == data ? true : data.IsMax() ? false : true; 
 				planeItem.IsLock = isLock;
 				shipInfo.IsLocked = isLock;
@@ -146,7 +146,7 @@ public class PlaneItemGrid : MonoBehaviour {
 			        shipInfo.PlaneData.PlaneType == MAIN_PLANE_TYPE.Ghost3 ||
 			        shipInfo.PlaneData.PlaneType == MAIN_PLANE_TYPE.Ghost4)
 			{
-				GroupData data = Global.Legion.Group;
+				GroupData data = Global.Group.groupData;
 				bool isLock = null == data ? true : data.IsMax() ? !shipInfo.IsBuy : true;
 				planeItem.IsLock = isLock;
 				shipInfo.IsLocked = isLock;
@@ -169,19 +169,19 @@ public class PlaneItemGrid : MonoBehaviour {
 		// 갱신시에는 유저가 선택한 전투기가 있으면 pass
 		if(0 != first)
 		{
-			if(null == player.SelectedPlane ||
+			if(null == player.mainShipInfo ||
 			   HangarUIManager.Instance.ViewType == ePlaneViewType.Buy ||
 			   HangarUIManager.Instance.ViewType == ePlaneViewType.Sale ||
-			   (HangarUIManager.Instance.ViewType == ePlaneViewType.Basic && player.SelectedPlane.IsLocked)
+			   (HangarUIManager.Instance.ViewType == ePlaneViewType.Basic && player.mainShipInfo.IsLocked)
 			   )
 			{
-				player.SelectedPlane = player.Inventory.FindMainShipByDataId(first);
+				player.mainShipInfo = player.Inventory.FindMainShipByDataId(first);
 			}
 		}
 
-		if(null != player.SelectedPlane)
+		if(null != player.mainShipInfo)
 		{
-			SetSelect(player.SelectedPlane.Id);
+			SetSelect(player.mainShipInfo.Id);
 		}
 	}
 
@@ -299,7 +299,7 @@ public class PlaneItemGrid : MonoBehaviour {
 			PlayerInfo player = Global.Player;
 			if(null != player)
 			{
-				player.SelectedPlane = player.Inventory.FindMainShip(item._Index);
+				player.mainShipInfo = player.Inventory.FindMainShip(item._Index);
 			}
 		HangarUIManager.Instance.UpdateUI();
 	}
@@ -322,7 +322,7 @@ public class PlaneItemGrid : MonoBehaviour {
 		PlayerInfo player = Global.Player;
 		if(null != player)
 		{
-			player.SelectedPlane = player.Inventory.FindMainShip(item._Index);
+			player.mainShipInfo = player.Inventory.FindMainShip(item._Index);
 		}
 
 		_IsMoving = true;

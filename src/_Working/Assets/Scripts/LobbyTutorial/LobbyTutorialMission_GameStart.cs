@@ -26,7 +26,7 @@ public class LobbyTutorialMission_GameStart : LobbyTutorialMissionBase
     public override void Action()
     {
         base.Action();
-        Global.getInstance().IsTutorialPlay = true;
+        Global.Player.IsTutorialPlay = true;
 
         m_StartButtonTransform  = m_UIParerntObj.m_StartLevelButton.transform;
         m_HanggarButtonTransform    = m_UIParerntObj.m_ReturnHangarButton.transform;
@@ -127,7 +127,7 @@ public class LobbyTutorialMission_GameStart : LobbyTutorialMissionBase
 
     void OnMSG_LobbyTutorialHelp1(bool isYes)
     {
-        Global.getInstance().IsLobbyTutorial   = true;
+        Global.Player.IsLobbyTutorial   = true;
 
         ChangeState(eState.eStartButton);
     }

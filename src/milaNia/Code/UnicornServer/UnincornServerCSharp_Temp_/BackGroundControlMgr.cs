@@ -89,7 +89,7 @@ public class BackGroundControlMgr : MonoBehaviour
 		
 		if(false == auto )
 		{
-			var _particle = Global.Get.ParticleSpawn( FXBackObject.gameObject.transform );
+			var _particle = Global.PrefabMgr.ParticleSpawn( FXBackObject.gameObject.transform );
 			if( null != _particle )
 			{
 	            _particle.transform.position = new Vector3( _particle.transform.position.x, 0.0f, 500.0f );
@@ -120,9 +120,9 @@ public class BackGroundControlMgr : MonoBehaviour
 
 	public void EndStreamMode()
 	{
-		if( Global.Get.GameInfo.StreamModeEndEvent != null )
+		if( Global.Player.GameInfo.StreamModeEndEvent != null )
 		{
-			Global.Get.GameInfo.StreamModeEndEvent();
+			Global.Player.GameInfo.StreamModeEndEvent();
 		}
 
 		if( null == StreamPlane )
@@ -159,7 +159,7 @@ public class BackGroundControlMgr : MonoBehaviour
 
 		foreach( var _enemyBullet in _objectlist )
 		{
-			Global.Get.Despawn( _enemyBullet );
+			Global.PrefabMgr.Despawn( _enemyBullet );
 		}
 	}
 
@@ -184,7 +184,7 @@ public class BackGroundControlMgr : MonoBehaviour
 
 	public void ChangeEnemyIndex( int enemyIndex )
 	{
-		SpawnEnemyMgr.Get.SetAppearDataforIndex( (int)enemyIndex );
+		SpawnEnemyMgr.Instance.SetAppearDataforIndex( (int)enemyIndex );
 	}
 
 	public void ChangeBossIndex( int bossIndex )
@@ -302,7 +302,7 @@ public class BackGroundControlMgr : MonoBehaviour
 		QDataEnemyAppear _appearData;
 		while( _cont != _apprData.Stage )
 		{
-			_appearData = GaldeVioDataMgr.Get.FindEnemyAppearData( _index, SpawnEnemyMgr.Get.StartStage );
+			_appearData = GaldeVioDataMgr.Get.FindEnemyAppearData( _index, SpawnEnemyMgr.Instance.StartStage );
 			if( _appearData.AppearPattern[0] == 100 )
 			{
 				_cont++;
@@ -322,12 +322,12 @@ public class BackGroundControlMgr : MonoBehaviour
 			}
 		}
 		
-		SaveClearEnemyCollectionEnforce _saveClear = SpawnEnemyMgr.Get.SaveClearEnemyCollection;
+		SaveClearEnemyCollectionEnforce _saveClear = SpawnEnemyMgr.Instance.SaveClearEnemyCollection;
 		
 		_saveClear.SetAllClearStageIndex( _levelIndex );
 		_saveClear.AddLevelingMaxBP();
 		
-		SpawnEnemyMgr.Get.SetAppearDataforIndex( _index );
+		SpawnEnemyMgr.Instance.SetAppearDataforIndex( _index );
 
 		Get.StartStreamMode( false );
 

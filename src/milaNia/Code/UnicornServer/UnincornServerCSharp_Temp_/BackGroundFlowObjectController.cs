@@ -104,7 +104,7 @@ public class BackGroundFlowObjectController : MonoBehaviour
 
 		for ( int i = 0; i < BackGroundFlowObjectInfo_List.Count; i++ )
 		{
-			Global.Get.Despawn( BackGroundFlowObjectInfo_List[i].SpawnObject );
+			Global.PrefabMgr.Despawn( BackGroundFlowObjectInfo_List[i].SpawnObject );
 		}
 
 		BackGroundFlowObjectInfo_List.Clear();
@@ -152,7 +152,7 @@ public class BackGroundFlowObjectController : MonoBehaviour
 		if( FlowObjectList_TextField[Index].FlowObjects.Length < 1 )
 			return;
 
-		Bounds visibleRect = Global.Get.GetBound();
+		Bounds visibleRect = Global.Bound.GetBound();
 		
 		var xPos = Random.Range( visibleRect.min.x + 20.0f, visibleRect.max.x - 20.0f );
 
@@ -160,7 +160,7 @@ public class BackGroundFlowObjectController : MonoBehaviour
 
 		BackGroundFlowObjectInfo _backinfo = new BackGroundFlowObjectInfo();
 		
-		_backinfo.SpawnObject = Global.Get.EnemySpawn( FlowObjectList_TextField[Index].FlowObjects[FlowObjectRandom].transform );
+		_backinfo.SpawnObject = Global.PrefabMgr.EnemySpawn( FlowObjectList_TextField[Index].FlowObjects[FlowObjectRandom].transform );
 
 		_backinfo.SpawnDepthLevel = FlowObjectList_TextField[Index].depthlevel;
 		_backinfo.MoveSpeed = Random.Range( FlowObjectList_TextField[Index].MoveSpeedMin, FlowObjectList_TextField[Index].MoveSpeedMax );
@@ -210,7 +210,7 @@ public class BackGroundFlowObjectController : MonoBehaviour
 					RefreshOnlyOneInfo( BackGroundFlowObjectInfo_List[i].SpawnDepthLevel );
 				}
 
-				Global.Get.Despawn( BackGroundFlowObjectInfo_List[i].SpawnObject );
+				Global.PrefabMgr.Despawn( BackGroundFlowObjectInfo_List[i].SpawnObject );
 				
 				BackGroundFlowObjectInfo_List.RemoveAt( i );
 			}

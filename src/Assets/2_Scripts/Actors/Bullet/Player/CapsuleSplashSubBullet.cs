@@ -28,7 +28,7 @@ public class CapsuleSplashSubBullet : MonoBehaviour {
 			DamageInfo enemyDamageInfo = foundEnemy.GetComponent<DamageInfo>();
 			if (null == enemyDamageInfo) continue;
 			dmgCheckPatern.damage = dmg;
-			dmgCheckPatern.hitObjWorldClass = Global.m_kGameData.GameInfo.PlayerClass;
+			dmgCheckPatern.hitObjWorldClass = Global.Player.GameInfo.PlayerClass;
 			enemyDamageInfo.OnDamage(dmgCheckPatern);
 		}
 	}
@@ -50,6 +50,6 @@ public class CapsuleSplashSubBullet : MonoBehaviour {
 	}
 	
 	void Despawn(){
-		Global.m_kSpawnPool.EnemyDespawn(gameObject);
+		Global.PrefabMgr.EnemyDespawn(gameObject);
 	}
 }

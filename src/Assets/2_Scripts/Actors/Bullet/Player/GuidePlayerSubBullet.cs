@@ -35,7 +35,7 @@ public class GuidePlayerSubBullet : PlayerSubBullet {
 		deleteTimer += Time.smoothDeltaTime;
 		if(deleteTimer > deleteTime)
 		{
-			Global.m_kSpawnPool.EnemyDespawn(gameObject);
+			Global.PrefabMgr.EnemyDespawn(gameObject);
 		}
 		base.Update();
 

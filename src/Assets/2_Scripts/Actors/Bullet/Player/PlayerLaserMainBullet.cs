@@ -63,7 +63,7 @@ public class PlayerLaserMainBullet : MonoBehaviour {
 		}
 		level = level >= bullet.Length ? bullet.Length - 1: level - 1;
 		if(bullet[level] != null){
-			GameObject laserVisual = Global.m_kSpawnPool.EnemySpawn(bullet[level].transform);
+			GameObject laserVisual = Global.PrefabMgr.EnemySpawn(bullet[level].transform);
 			laserVisual.transform.position = new Vector3(0,0,0);
 			laserVisual.transform.parent = transform;
 			laserVisual.transform.localPosition = new Vector3(0,-1,0);

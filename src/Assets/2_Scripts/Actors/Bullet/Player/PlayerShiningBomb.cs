@@ -86,13 +86,13 @@ public class PlayerShiningBomb : MonoBehaviour {
 			if (null == enemyDamageInfo) continue;
 			enemyDamageInfo.OnDamage(dmgCheckPatern, foundEnemy.transform.position);
 			Debug.Log("shining bombDamage.damage : " + dmgCheckPatern.damage);
-			Global.m_kGlobalObject.ReceiveDamageBossHPBar(dmgCheckPatern.damage, foundEnemy);
+			Global.Util.ReceiveDamageBossHPBar(dmgCheckPatern.damage, foundEnemy);
 		}
 	}
 
 	void SpawnBullet(List<GameObject> enemyObjects, int enemyIndex, bool isLeft){
 		int index = UnityEngine.Random.Range(0, attackEffects.Length);
-		GameObject shiningBombBullet = Global.m_kSpawnPool.EnemySpawn(attackEffects[index].transform);
+		GameObject shiningBombBullet = Global.PrefabMgr.EnemySpawn(attackEffects[index].transform);
 		if(null != shiningBombBullet){
 			Vector3 startPos = new Vector3();
 			Vector3 firstDir = new Vector3();
@@ -108,9 +108,9 @@ public class PlayerShiningBomb : MonoBehaviour {
 			shiningBombBullet.transform.parent = Player.transform;
 			PlayerShiningBombBullet shiningBomb = shiningBombBullet.GetComponent<PlayerShiningBombBullet>();
 			int plusTickDmg = 0;
-			if (Global.m_kGameData.GameInfo.CurrentMainShip != null)
+			if (Global.Player.GameInfo.CurrentMainShip != null)
 			{
-				plusTickDmg = Global.m_kGameData.GameInfo.CurrentMainShip.ShipStatus.BombTicDamage + Global.m_kGameData.GameInfo.CurrentMainShip.m_kShipPassive.m_kModifier.AddBombTickDamage;
+				plusTickDmg = Global.Player.GameInfo.CurrentMainShip.ShipStatus.BombTicDamage + Global.Player.GameInfo.CurrentMainShip.m_kShipPassive.m_kModifier.AddBombTickDamage;
 			}
 			if(enemyObjects.Count == 0){
 				if(null != shiningBomb)
@@ -141,7 +141,7 @@ public class PlayerShiningBomb : MonoBehaviour {
 	void SpawnChargeEffect(){
 		if(Player != null){
 			if(null != readyChargePrefab){
-				GameObject chargeEffect = Global.m_kSpawnPool.EnemySpawn(readyChargePrefab.transform);
+				GameObject chargeEffect = Global.PrefabMgr.EnemySpawn(readyChargePrefab.transform);
 				Vector3 pos = Player.transform.position;
 					chargeEffect.transform.position = new Vector3(pos.x, pos.y + 10, pos.z);
 					chargeEffect.transform.parent = Player.transform;
@@ -153,7 +153,7 @@ public class PlayerShiningBomb : MonoBehaviour {
 	void SpawnWaveEffect(){
 		DamageAllEnemy();
 		if(null == Player) return;
-		GameObject waveEffect = Global.m_kSpawnPool.ParticleSpawn(bombSpreadEffect.transform);
+		GameObject waveEffect = Global.PrefabMgr.ParticleSpawn(bombSpreadEffect.transform);
 		waveEffect.transform.position = Player.transform.position;
 	}
 	

@@ -87,11 +87,11 @@ public class PlayerShiningBombBullet : BulletBase {
 			base.Update();
 			if(null != shiningEffect )
 			{
-				GameObject explod = Global.m_kSpawnPool.EnemySpawn(shiningEffect.transform);
+				GameObject explod = Global.PrefabMgr.EnemySpawn(shiningEffect.transform);
 				explod.transform.position = gameObject.transform.position;
 				Destroy (explod, 0.5f);
 			}
-			Global.m_kSpawnPool.EnemyDespawn(gameObject);
+			Global.PrefabMgr.EnemyDespawn(gameObject);
 			break;
 		}
 	}
@@ -214,11 +214,11 @@ public class PlayerShiningBombBullet : BulletBase {
 		if(other.gameObject.tag == "Enemy"){
 			if(shiningEffect != null)
 			{
-				GameObject explod = Global.m_kSpawnPool.EnemySpawn(shiningEffect.transform);
+				GameObject explod = Global.PrefabMgr.EnemySpawn(shiningEffect.transform);
 				explod.transform.position = gameObject.transform.position;
 				Destroy (explod, 0.5f);
 			}
-			Global.m_kSpawnPool.EnemyDespawn(gameObject);
+			Global.PrefabMgr.EnemyDespawn(gameObject);
 		}
 	}
 	

@@ -43,7 +43,7 @@ public class BombPlayerSubBullet : PlayerSubBullet {
 	void Explosion(){
 		if(BombVisual != null)
 		{
-			GameObject BombV = Global.m_kSpawnPool.EnemySpawn (BombVisual.transform);
+			GameObject BombV = Global.PrefabMgr.EnemySpawn (BombVisual.transform);
 			BombV.transform.position = gameObject.transform.position;
 			SplashDamageBullet splashBomb = BombV.GetComponent<SplashDamageBullet>();
 			if(null != splashBomb){
@@ -86,10 +86,10 @@ public class BombPlayerSubBullet : PlayerSubBullet {
 		}
 		if(destroyEffect != null)
 		{
-			GameObject destroyEffectObj = Global.m_kSpawnPool.EnemySpawn (this.destroyEffect.transform);
+			GameObject destroyEffectObj = Global.PrefabMgr.EnemySpawn (this.destroyEffect.transform);
 			destroyEffectObj.transform.position = gameObject.transform.position;
 			Destroy(destroyEffectObj, 0.5f);
 		}
-		Global.m_kSpawnPool.EnemyDespawn (gameObject);
+		Global.PrefabMgr.EnemyDespawn (gameObject);
 	}
 }

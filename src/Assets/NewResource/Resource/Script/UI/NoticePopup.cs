@@ -60,8 +60,8 @@ public class ClientVersionUpdatePopupCancel : MonoBehaviour
 		NGUITools.SetActive(transform.parent.gameObject, false);
 		// 초대 목록 요청
 		REQ_INVITED_LIST _packet = new REQ_INVITED_LIST ();
-		_packet.userid = Global._Me.UserID;
-		_packet.accesstoken = Global._GameServer.AccessToken;
+		_packet.userid = Global.Player.UserID;
+		_packet.accesstoken = Global.Account.AccessToken;
 		QUseNetworkHelper.Get.SendInvitedList (_packet);
 		WaitNetworkMgr.Get.Show ("LOGIN_PROCESS");
 	}
@@ -119,16 +119,16 @@ public class EventNoticeChecker : MonoBehaviour
 		bool	bShowNotice = false;
 		if( goEventNoticePopup )
 		{
-			if( Global._Me.EventNotice )
+			if( Global.Player.EventNotice )
 			{
-				if(_nShowNoticeIndex < Global._GameServer.NoticeList.Count)
+				if(_nShowNoticeIndex < Global.Account.NoticeList.Count)
 				{
 					ShowNoticePopup();
 					bShowNotice = true;
 				}
 				else
 				{
-					Global._Me.EventNotice = false;
+					Global.Player.EventNotice = false;
 				}
 			}
 		}
@@ -136,17 +136,17 @@ public class EventNoticeChecker : MonoBehaviour
 		// 모든 팝업이 보여진 후 최종 Gift 팝업을 보여준다.
 		if( !bShowNotice )
 		{
-			if (Global._Me.CheckInReward)
+			if (Global.Player.CheckInReward)
 			{				
 				// 출석보상 출력
-				GameObject goAttendance = Global.GetChild_AtLobby ("AttendancePanel");
+				GameObject goAttendance = Global.Util.GetChild_AtLobby ("AttendancePanel");
 				if( null != goAttendance )
 				{				
 					AttendancePanel attendance = goAttendance.GetComponent<AttendancePanel>();
 					
 					CardAnimation.CARD_TYPE	card = CardAnimation.CARD_TYPE.CARD_TYPE_GOLD;
 					
-					if( Global._Me.CheckInCount == 7 )
+					if( Global.Player.CheckInCount == 7 )
 					{
 						card = CardAnimation.CARD_TYPE.CARD_FORMER;
 					}
@@ -159,25 +159,25 @@ public class EventNoticeChecker : MonoBehaviour
 			{
 				// 인게임 튜토리얼 보상을 받았는지 체크(서버)
 				// 인게임 튜토리얼을 진행했는지 체크 (클라이언트)
-				if (!Global._Me.IsInGameTutorial && !Global._Me.IsTutorialReward)
+				if (!Global.Player.IsInGameTutorial && !Global.Player.IsTutorialReward)
 				{
 					CommonMessageBox.Get.SendMsg( eMessage.MSG_TutorialHelp1, CommonMessageBox.MessageType.YES_NO, OnResultMsgBox );
 				}
 				// 로비 튜토리얼 보상을 받았는지(서버) 
 				// 로비 튜토리얼을 진행했는지 체크(클라이언트)
-				else if (!Global._Me.IsLobbyTutorial && !Global._Me.IsTutorialReward)
+				else if (!Global.Player.IsLobbyTutorial && !Global.Player.IsTutorialReward)
 				{
 					NGUITools.SetActive (goTutorialPanel, true);
 				}
 				// 오늘 게임 플레이에 대해 보상을 받았는지 서버로부터 확인
 				// 랭킹 정보 갱신하고 보상이 있으면 출력
-				else if (Global._Me.FirstLoginInWeek)
+				else if (Global.Player.FirstLoginInWeek)
 				{
 					// FirstLoginviewport 랭킹ui 출력 
 					GameObject goCommonPanel = GameObject.FindWithTag("CommonPanel");
 					if( null != goCommonPanel )
 					{
-						Global._Me.FirstLoginInWeek = false;
+						Global.Player.FirstLoginInWeek = false;
 
 						// 랭킹 정보 갱신
 						RankScoreMgr.Get.RefreshData();
@@ -188,7 +188,7 @@ public class EventNoticeChecker : MonoBehaviour
 					}
 				}
 				// 접속 : 클라이언트-서버 사이에 항공기 지급 확인
-				else if (Global._Me.GiveFlightReward == 0)
+				else if (Global.Player.GiveFlightReward == 0)
 				{
 					
 					// 항공기 지급 보상 출력
@@ -204,10 +204,10 @@ public class EventNoticeChecker : MonoBehaviour
 					}
 				}
 				
-				else if (!Global._Me.Review)
+				else if (!Global.Player.Review)
 				{
 					// 보상 요구 조건 3회 이상 플레이 체크
-					if (Global._Me.TotalPlayCount >= 3)
+					if (Global.Player.TotalPlayCount >= 3)
 					{
 						// 1회만 보여주는거 기록
 						if (!DataSerializeMgr.GetBool("ReviewPage", false))
@@ -248,7 +248,7 @@ public class EventNoticeChecker : MonoBehaviour
 	
 	void	OnResultMsgBox( bool isYes )
 	{
-		Global._Me.IsInGameTutorial = true;
+		Global.Player.IsInGameTutorial = true;
 		if( isYes )
 		{			
 			// 인게임 튜토리한테 이동
@@ -283,7 +283,7 @@ public class EventNoticeChecker : MonoBehaviour
 	/// 보여줄 공지팝업
 	public void	ShowNoticePopup()
 	{
-		NoticeInfo info = Global._GameServer.NoticeList[_nShowNoticeIndex];
+		NoticeInfo info = Global.Account.NoticeList[_nShowNoticeIndex];
 		switch( info.Show )
 		{
 		case NoticeShowType.EVERY_TIME:
@@ -390,15 +390,15 @@ public class EventNoticeChecker : MonoBehaviour
 	
 	private void GenLineNotice()
 	{
-		for( int i = 0; i < Global._GameServer.LineNoticeList.Count; ++i )
+		for( int i = 0; i < Global.Account.LineNoticeList.Count; ++i )
 		{
-			NoticeInfo info = Global._GameServer.LineNoticeList[i];
+			NoticeInfo info = Global.Account.LineNoticeList[i];
 			if( IsSpanDay(info) )
 			{
 				_strNotice += info.Message;
-				if( Global._GameServer.LineNoticeList.Count > 1 )
+				if( Global.Account.LineNoticeList.Count > 1 )
 				{
-					if( i != Global._GameServer.LineNoticeList.Count-1 )
+					if( i != Global.Account.LineNoticeList.Count-1 )
 						_strNotice += "     ";//구분자
 				}
 			}
@@ -412,8 +412,8 @@ public class EventNoticeChecker : MonoBehaviour
 		{
 			// 리뷰 보상 요청
 			REQ_REVIEW _packet = new REQ_REVIEW();
-			_packet.accesstoken = Global._GameServer.AccessToken;
-			_packet.userid = Global._Me.UserID;
+			_packet.accesstoken = Global.Account.AccessToken;
+			_packet.userid = Global.Player.UserID;
 			QUseNetworkHelper.Get.SendReview( _packet );
 			
 			// 마켓으로 이동
@@ -446,7 +446,7 @@ public class EventNoticePopup : MonoBehaviour
 	{
 		if (_LabelTitle == null)
 		{
-			GameObject obj = Global.GetChild(this.gameObject,"LabelTitle");
+			GameObject obj = Global.Util.GetChild(this.gameObject,"LabelTitle");
 			if( obj != null )
 			{
 				_LabelTitle = obj.GetComponent<UILabel>();
@@ -456,7 +456,7 @@ public class EventNoticePopup : MonoBehaviour
 		
 		if (_LabelMessage == null)
 		{
-			GameObject obj = Global.GetChild(this.gameObject,"LabelMessage");
+			GameObject obj = Global.Util.GetChild(this.gameObject,"LabelMessage");
 			if( obj != null )
 			{
 				_LabelMessage = obj.GetComponent<UILabel>();
@@ -537,11 +537,11 @@ public class NoticeHelper : MonoBehaviour
 	
 	public void	ShowNoticePopup()
 	{
-		if(Global._GameServer.NoticeListNormal.Count > 0)
+		if(Global.Account.NoticeListNormal.Count > 0)
 		{
-			if(Global._GameServer.NoticeListNormal.Count > _nShowNoticeIndex)
+			if(Global.Account.NoticeListNormal.Count > _nShowNoticeIndex)
 			{
-			NoticeInfo info = Global._GameServer.NoticeListNormal[_nShowNoticeIndex];
+			NoticeInfo info = Global.Account.NoticeListNormal[_nShowNoticeIndex];
 
 			switch( info.Show )
 				{
@@ -709,7 +709,7 @@ public class NoticePopup : MonoBehaviour
 	{
 		if (_LabelTitle == null)
 		{
-			GameObject obj = Global.GetChild(this.gameObject,"LabelTitle");
+			GameObject obj = Global.Util.GetChild(this.gameObject,"LabelTitle");
 			if( obj != null )
 			{
 				_LabelTitle = obj.GetComponent<UILabel>();
@@ -719,7 +719,7 @@ public class NoticePopup : MonoBehaviour
 		
 		if (_LabelMessage == null)
 		{
-			GameObject obj = Global.GetChild(this.gameObject,"LabelMessage");
+			GameObject obj = Global.Util.GetChild(this.gameObject,"LabelMessage");
 			if( obj != null )
 			{
 				_LabelMessage = obj.GetComponent<UILabel>();
@@ -912,7 +912,7 @@ public class TermsNoticePopup : MonoBehaviour
 
 	public void ShowPopup()
 	{
-		Global.processCtrlInUnknownState.WmShowTermsView();
+		Global.PlatformHandler.WmShowTermsView();
 	}
 	
 	public bool DeactivateWebView()
@@ -989,11 +989,11 @@ public class WebNoticeHelper : MonoBehaviour
 	/// 웹 공지는 따로 패킷이 발생하지 않으므로 발생하지 않는다.
 	public void ShowWebNoticePopup()
 	{
-		if(Global._GameServer.WebNoticeList.Count > 0)
+		if(Global.Account.WebNoticeList.Count > 0)
 		{
-			if(Global._GameServer.WebNoticeList.Count > _nShowNoticeIndex)
+			if(Global.Account.WebNoticeList.Count > _nShowNoticeIndex)
 			{
-				NoticeInfo info = Global._GameServer.WebNoticeList[_nShowNoticeIndex];
+				NoticeInfo info = Global.Account.WebNoticeList[_nShowNoticeIndex];
 
 				switch( info.Show )
 				{

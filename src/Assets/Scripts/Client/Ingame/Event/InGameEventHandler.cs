@@ -18,7 +18,7 @@ public class InGameEventHandler : MonoBehaviour
         cancelButton.isEnabled = isEnable;
         warpButton.isEnabled = isEnable;
 
-        if (Global.GameInfo.GameTicket.ticket <= 0)
+        if (Global.Player.GameTicket.ticket <= 0)
         {
             cancelButton.isEnabled = false;
             warpButton.isEnabled = false;
@@ -34,13 +34,13 @@ public class InGameEventHandler : MonoBehaviour
             return;
 
         SetButtonEnabled(false);
-        if (Global._MainGameObject.IsWarpRestTime())
+        if (Global.Util.IsWarpRestTime())
         {
             CommonMessageBox.Instance.SendMsg(eMessage.MSG_WarpDisable, CommonMessageBox.MessageType.OK, null);
             return;
         }
        
-        ResultPanelHandler resultPanel = Global._MainGameObject.GetChild_AtMainGame("IngameResultPanel").GetComponent<ResultPanelHandler>();
+        ResultPanelHandler resultPanel = Global.Util.GetChild_AtMainGame("IngameResultPanel").GetComponent<ResultPanelHandler>();
         if (null != resultPanel)
         {
             resultPanel.SendStartPacket(true);
@@ -53,12 +53,12 @@ public class InGameEventHandler : MonoBehaviour
             return;
 
         SetButtonEnabled(false);
-        ResultPanelHandler resultPanel = Global._MainGameObject.GetChild_AtMainGame("IngameResultPanel").GetComponent<ResultPanelHandler>();
+        ResultPanelHandler resultPanel = Global.Util.GetChild_AtMainGame("IngameResultPanel").GetComponent<ResultPanelHandler>();
         if (null != resultPanel)
         {
             resultPanel.SendStartPacket(false);
         }
-        GameObject loadingObj = Global._MainGameObject.GetChild_AtMainGame("UILoadingView");
+        GameObject loadingObj = Global.Util.GetChild_AtMainGame("UILoadingView");
         if (null != loadingObj)
         {
             UILoadingView loading = loadingObj.GetComponent<UILoadingView>();
@@ -67,7 +67,7 @@ public class InGameEventHandler : MonoBehaviour
                 loading.LoadingPop("");
             }
         }
-        GameObject popupPanel = Global._MainGameObject.GetChild_AtMainGame("InGameWarpModePanel");
+        GameObject popupPanel = Global.Util.GetChild_AtMainGame("InGameWarpModePanel");
         if (null != popupPanel)
         {
             NGUITools.SetActive(popupPanel, false);
@@ -75,12 +75,12 @@ public class InGameEventHandler : MonoBehaviour
     }
     void OnBack()
     {
-        GameObject popupPanel = Global._MainGameObject.GetChild_AtMainGame("InGameWarpModePanel");
+        GameObject popupPanel = Global.Util.GetChild_AtMainGame("InGameWarpModePanel");
         if (null != popupPanel)
         {
             NGUITools.SetActive(popupPanel, false);
         }
-        ResultPanelHandler resultPanel = Global._MainGameObject.GetChild_AtMainGame("IngameResultPanel").GetComponent<ResultPanelHandler>();
+        ResultPanelHandler resultPanel = Global.Util.GetChild_AtMainGame("IngameResultPanel").GetComponent<ResultPanelHandler>();
         if (null != resultPanel)
         {
             resultPanel.gameObject.SetActiveRecursively(true);

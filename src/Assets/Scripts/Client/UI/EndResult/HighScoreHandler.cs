@@ -17,7 +17,7 @@ public class HighScoreHandler : MonoBehaviour
         SetLabelData();
         base.gameObject.SetActiveRecursively(false);
         base.gameObject.active = true;
-        attributeInfo = Global.GameInfo.RecentScore;
+        attributeInfo = Global.Player.RecentScore;
     }
 
     void Update()
@@ -26,12 +26,12 @@ public class HighScoreHandler : MonoBehaviour
     public bool CheckHighScore()
     {
         long recentInfo = attributeInfo;
-        attributeInfo = Global.GameInfo.RecentScore;
+        attributeInfo = Global.Player.RecentScore;
         
         if(attributeInfo != recentInfo)
         {
             //지난 점수보다 낮음
-            if(attributeInfo <= Global.GameInfo.GameInfo.UserInfo.Score)
+            if(attributeInfo <= Global.Player.GameInfo.UserInfo.Score)
             {
                 return bIsHighScore = true;
             }
@@ -43,7 +43,7 @@ public class HighScoreHandler : MonoBehaviour
         else
         {
             //지난 점수보다 높은 하이스코어
-            if(attributeInfo < Global.GameInfo.GameInfo.UserInfo.Score)
+            if(attributeInfo < Global.Player.GameInfo.UserInfo.Score)
             {
                 return bIsHighScore = true;
             }
@@ -75,13 +75,13 @@ public class HighScoreHandler : MonoBehaviour
         SetUITextMsg(eUIText.UITEXT_RESULT_CURRENT, recentScoreLabel);
         recentScoreLabel.color = Color.cyan;
 
-        if (null != Global.GameInfo.GameInfo.UserInfo)
+        if (null != Global.Player.GameInfo.UserInfo)
         {
-            highScoreLabal.text = string.Format("{0}", Global._MainGameObject.AddComaString(Global.GameInfo.GameInfo.UserInfo.Score));
+            highScoreLabal.text = string.Format("{0}", Global.Util.AddComaString(Global.Player.GameInfo.UserInfo.Score));
         }
         else
         {
-            highScoreLabal.text = string.Format("{0}", Global._MainGameObject.AddComaString(Global.GameInfo.RecentScore));
+            highScoreLabal.text = string.Format("{0}", Global.Util.AddComaString(Global.Player.RecentScore));
         }
         SetUITextMsg(eUIText.UITEXT_INGAME_PAUSE_YES, okLabel);
         SetUITextMsg(eUIText.UITEXT_SEARCH_TEXT, updateInfoLabel);

@@ -50,13 +50,13 @@ public class HUDStageInfoHandler : MonoBehaviour
 
     void Start()
     {
-		Global.GameInfo.GameInfo.OnPlayEvent += OnUpdateInfo;
-		Global.GameInfo.GameInfo.OnDiedEvent += OffUpdateInfo;
+		Global.Player.GameInfo.OnPlayEvent += OnUpdateInfo;
+		Global.Player.GameInfo.OnDiedEvent += OffUpdateInfo;
  
         if(SetupDataInfo._Data.eSetupGame == SetupDataInfo.Game.Hell)
         {
             ShowHellPanel(true);
-            hellNowLabel.text = string.Format(GaldeVioDataMgr.Get.FindUIText(eUIText.UITEXT_INGAME_STAGE_FORMAT).Context,Global.GameInfo.HellModeCurrentLevel);
+            hellNowLabel.text = string.Format(GaldeVioDataMgr.Get.FindUIText(eUIText.UITEXT_INGAME_STAGE_FORMAT).Context,Global.Player.HellModeCurrentLevel);
 			hellTextLabel.text = GaldeVioDataMgr.Get.FindUIText(eUIText.UITEXT_INGAME_STAGE_TITLE).Context;
             warningWidth.Set(Time.deltaTime * warningSpeed, 0f, 0f);
 
@@ -68,18 +68,18 @@ public class HUDStageInfoHandler : MonoBehaviour
             hellNowLabel.transform.localScale = bossnamesize;
             
         }
-        else if(!Global.GameInfo.warpMode)
+        else if(!Global.Player.warpMode)
         {
             currentStageLevel = 1;
             warpStartStage = 1;
             viewStartStageLabel.text = string.Format("[FFCD00]{0}", currentStageLevel);
-            int wapindex = Global.GameInfo.WarpInfo.warpStage.GetSafty();
+            int wapindex = Global.Player.m_BestWarpInfo.warpStage.GetSafty();
             if(wapindex > 0)
             {
-                QDataBossApper warpData =  Global.Charts.FindBossAppearData(wapindex);
+                QDataBossApper warpData =  Global.GameData.FindBossAppearData(wapindex);
                 if(warpData != null)
                 {
-                    viewWarpStage = SpawnEnemyMgr._instance.CalculateMgr.GetStageforWarpData(wapindex, Global.GameInfo.WarpInfo.maxWarpStage.GetSafty());
+                    viewWarpStage = SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetStageforWarpData(wapindex, Global.Player.m_BestWarpInfo.maxWarpStage.GetSafty());
                     viewStageNumLabel.text = string.Format("[2DFA62]{0}", viewWarpStage);
                 }
             }
@@ -88,18 +88,18 @@ public class HUDStageInfoHandler : MonoBehaviour
                 viewWarpStage = currentStageLevel;
                 viewStageNumLabel.text = string.Format("[2DFA62]{0}", viewWarpStage);
             }
-            originWarpStart = SpawnEnemyMgr._instance.CalculateMgr.GetAllClearStageIndex();
+            originWarpStart = SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetAllClearStageIndex();
         }
         else
         {
-            int warpLevel = Global.GameInfo.WarpInfo.warpStage.GetSafty();
+            int warpLevel = Global.Player.m_BestWarpInfo.warpStage.GetSafty();
             warpBossIndex = warpLevel;
             if(warpLevel > 0)
             {
-                QDataBossApper warpData =  Global.Charts.FindBossAppearData(warpLevel);
+                QDataBossApper warpData =  Global.GameData.FindBossAppearData(warpLevel);
                 if(warpData != null)
                 {
-                    int viewStage = SpawnEnemyMgr._instance.CalculateMgr.GetCurrentStage(warpData.Stage);
+                    int viewStage = SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetCurrentStage(warpData.Stage);
                     warpStartStage = viewStage;
                     currentStageLevel = viewStage;
                     viewWarpStage = viewStage;
@@ -108,10 +108,10 @@ public class HUDStageInfoHandler : MonoBehaviour
                 }
                 
             }
-            originWarpStart = SpawnEnemyMgr._instance.CalculateMgr.GetAllClearStageIndex();
+            originWarpStart = SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetAllClearStageIndex();
         }
 
-        GameObject ContinuePanel = Global._MainGameObject.GetChild_AtMainGame( "ContinuePanel");
+        GameObject ContinuePanel = Global.Util.GetChild_AtMainGame( "ContinuePanel");
         if(null != ContinuePanel)
         {
             ContinueGameDialog ContinueCountDown = ContinuePanel.GetComponent<ContinueGameDialog>();
@@ -203,23 +203,23 @@ public class HUDStageInfoHandler : MonoBehaviour
 
         if (null != boss)
         {
-            QDataBossApper bossAppearData = Global.Charts.FindBossAppearData(boss.get_data_index());
+            QDataBossApper bossAppearData = Global.GameData.FindBossAppearData(boss.get_data_index());
             if (bossAppearData != null)
             {
-                int viewStage = SpawnEnemyMgr._instance.CalculateMgr.GetCurrentStage(bossAppearData.Stage);
+                int viewStage = SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetCurrentStage(bossAppearData.Stage);
                 viewStartStageLabel.text =string.Format( "[FFCD00]{0}", viewStage);
                 currentStageLevel = viewStage;
             }
 
-            int warpStage = Global.GameInfo.GameInfo.GetCurrentWarpStageInfo();
+            int warpStage = Global.Player.GameInfo.GetCurrentWarpStageInfo();
             if(warpStage > 0)
             {
-                bossAppearData = Global.Charts.FindBossAppearData(warpStage);
+                bossAppearData = Global.GameData.FindBossAppearData(warpStage);
                 if(bossAppearData != null)
                 {
-                    if(viewWarpStage < SpawnEnemyMgr._instance.CalculateMgr.GetUpdateWarpStage(bossAppearData.Stage))
+                    if(viewWarpStage < SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetUpdateWarpStage(bossAppearData.Stage))
                     {
-                        int viewStage = SpawnEnemyMgr._instance.CalculateMgr.GetUpdateWarpStage(bossAppearData.Stage);
+                        int viewStage = SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetUpdateWarpStage(bossAppearData.Stage);
                         viewWarpStage = viewStage;
                         viewStageNumLabel.text = string.Format( "[2DFA62]{0}", viewStage );
                     }
@@ -241,7 +241,7 @@ public class HUDStageInfoHandler : MonoBehaviour
     }
     public void HellStageBossMotionEnd()
     {
-        hellNowLabel.text = string.Format(GaldeVioDataMgr.Get.FindUIText(eUIText.UITEXT_INGAME_STAGE_FORMAT).Context,Global.GameInfo.HellModeCurrentLevel);
+        hellNowLabel.text = string.Format(GaldeVioDataMgr.Get.FindUIText(eUIText.UITEXT_INGAME_STAGE_FORMAT).Context,Global.Player.HellModeCurrentLevel);
         hellTextLabel.gameObject.SetActiveRecursively(false);
         bHellModeWarning = false;
         draggablePanel.panel.cachedClipRegion =startClipRange;

@@ -44,19 +44,19 @@ public class ItemEventHandler : MonoBehaviour
     {
         CheckItemActive(STOREITEM_VALUETYPE.SlowTime, buttonObject);
         SetSlowItem();
-        Global.GameInfo.GameInfo.StopPauseInfo += SetTimeScaleValue;
-        Global.GameInfo.GameInfo.OnPlayEvent += OnPlayerPlay;
-        Global.GameInfo.GameInfo.OnDiedEvent += OnPlayerDied;
+        Global.Player.GameInfo.StopPauseInfo += SetTimeScaleValue;
+        Global.Player.GameInfo.OnPlayEvent += OnPlayerPlay;
+        Global.Player.GameInfo.OnDiedEvent += OnPlayerDied;
 	}
 
     void OnPlayerPlay()
     {
-		if( Global.GameInfo.GameInfo.SlowTimeCount > 0 ){
+		if( Global.Player.GameInfo.SlowTimeCount > 0 ){
 			bCanUseSlowItem = true;
 			SetSlowItem();
 		}
 		else {
-			Global.GameInfo.GameInfo.ActiveItem(STOREITEM_VALUETYPE.SlowTime, false);
+			Global.Player.GameInfo.ActiveItem(STOREITEM_VALUETYPE.SlowTime, false);
 		}
     }
     void OnPlayerDied()
@@ -77,7 +77,7 @@ public class ItemEventHandler : MonoBehaviour
     void CheckItemActive(STOREITEM_VALUETYPE ItemType, GameObject ItemObject)
     {
         //사용상태
-        if (Global.GameInfo.GameInfo.IsActive(ItemType))
+        if (Global.Player.GameInfo.IsActive(ItemType))
         {
             ItemObject.SetActiveRecursively(true);
         }
@@ -98,11 +98,11 @@ public class ItemEventHandler : MonoBehaviour
     {
         savedTimeScale = 0f;
         slowLimitTime = GaldeVioDataMgr.Get.FindStoreItemData(STORE_RETURN_TYPE.StorageItem, STOREITEM_VALUETYPE.SlowTime).Cooltime * 0.001f;
-        if(null != Global.GameInfo.GameInfo)
+        if(null != Global.Player.GameInfo)
         {
-            if(null != Global.GameInfo.GameInfo.InGamePartsInfo)
+            if(null != Global.Player.GameInfo.InGamePartsInfo)
             {
-                slowLimitTime -= slowLimitTime * (Global.GameInfo.GameInfo.InGamePartsInfo.TimeShiftCoolTime * 0.01f);
+                slowLimitTime -= slowLimitTime * (Global.Player.GameInfo.InGamePartsInfo.TimeShiftCoolTime * 0.01f);
             }
         }
         slowDuration = slowLimitTime;
@@ -112,17 +112,17 @@ public class ItemEventHandler : MonoBehaviour
         currentState = UseItemState.eStopItem;
         slowTimeEffect.SetActiveRecursively(false);
         CheckItemActive(STOREITEM_VALUETYPE.SlowTime, buttonObject);
-        if (null != Global.GameInfo.GameInfo.OnUpdateActivityItemList)
+        if (null != Global.Player.GameInfo.OnUpdateActivityItemList)
         {
-            Global.GameInfo.GameInfo.OnUpdateActivityItemList();
+            Global.Player.GameInfo.OnUpdateActivityItemList();
         }
     }
     void SetSlowTimeCountUI()
     {
-        slowTimeCount = Global._MainGameObject.GetChild(slowTimeEffect, "SlowTimeCount").GetComponent<UISlicedSprite>();        
+        slowTimeCount = Global.Util.GetChild(slowTimeEffect, "SlowTimeCount").GetComponent<UISlicedSprite>();        
         slowTimeCount.spriteName = "TIMESLOW_INGAME_GAUGE5";
 
-        slowTimeCountSeconds = Global._MainGameObject.GetChild(slowTimeEffect, "SlowRemainTime").GetComponent<UIFilledSprite>();
+        slowTimeCountSeconds = Global.Util.GetChild(slowTimeEffect, "SlowRemainTime").GetComponent<UIFilledSprite>();
         slowTimeCountSeconds.fillAmount = 1f;
         slowTimeCountSecondEffectIndex = 5;
         slowCountSecondsUnit = 0.2f;
@@ -173,29 +173,29 @@ public class ItemEventHandler : MonoBehaviour
             slowTimeGauge.fillAmount = 1f;
             bIsUseSlowItem = true;
             currentState = UseItemState.eUsingSlowTimeState;
-			Global.GameInfo.GameInfo.UseSlowTimeCount += 1;
-			if( Global.GameInfo.GameInfo.SlowTimeCount <= 0 ){
-            	Global.GameInfo.GameInfo.ActiveItem(STOREITEM_VALUETYPE.SlowTime, false);
+			Global.Player.GameInfo.UseSlowTimeCount += 1;
+			if( Global.Player.GameInfo.SlowTimeCount <= 0 ){
+            	Global.Player.GameInfo.ActiveItem(STOREITEM_VALUETYPE.SlowTime, false);
             	CheckItemActive(STOREITEM_VALUETYPE.SlowTime,buttonObject);
 			}
-            if (null != Global.Sound.Call_BGM.useSlowTimeSource)
+            if (null != Global.PrefabMgr.preloader.useSlowTimeSource)
             {
-                useSlowSoundObject = QSoundMgr.Instance.Play(Global.Sound.Call_BGM.useSlowTimeSource, false);
+                useSlowSoundObject = QSoundMgr.Instance.Play(Global.PrefabMgr.preloader.useSlowTimeSource, false);
             }
-            GameObject slowTimeUIEffect = Global.Sound.ParticleSpawn(Global.Sound.Call_BGM.uiTimeSlowDownSpawnTransform.transform);
+            GameObject slowTimeUIEffect = Global.PrefabMgr.ParticleSpawn(Global.PrefabMgr.preloader.uiTimeSlowDownSpawnTransform.transform);
             if (null != slowTimeUIEffect)
             {
                 slowTimeUIEffect.transform.position = new Vector3(0f,0f, 350f);
             }
             SetSlowTimeCountUI();
-            if (null != Global.GameInfo.GameInfo)
+            if (null != Global.Player.GameInfo)
             {
             	buttonObject.SetActiveRecursively (false);
-            	if( null != Global.GameInfo.GameInfo.OnUseSlowItem ) {
-                    Global.GameInfo.GameInfo.OnUseSlowItem();
+            	if( null != Global.Player.GameInfo.OnUseSlowItem ) {
+                    Global.Player.GameInfo.OnUseSlowItem();
                 }
-				if( null != Global.GameInfo.GameInfo.OnUpdateActivityItemList ) {
-	                Global.GameInfo.GameInfo.OnUpdateActivityItemList();
+				if( null != Global.Player.GameInfo.OnUpdateActivityItemList ) {
+	                Global.Player.GameInfo.OnUpdateActivityItemList();
 				}
             }
         }
@@ -270,18 +270,18 @@ public class ItemEventHandler : MonoBehaviour
             slowTimeGauge.fillAmount = 1f - Mathf.Min(slowDuration, slowLimitTime) / slowLimitTime;
             if(slowDuration == slowLimitTime)
             {
-				if( Global.GameInfo.GameInfo.SlowTimeCount <= 0 ){
-					Global.GameInfo.GameInfo.ActiveItem(STOREITEM_VALUETYPE.SlowTime, false);
+				if( Global.Player.GameInfo.SlowTimeCount <= 0 ){
+					Global.Player.GameInfo.ActiveItem(STOREITEM_VALUETYPE.SlowTime, false);
 				}
                 CheckItemActive(STOREITEM_VALUETYPE.SlowTime,buttonObject);
-                if (null != Global.GameInfo.GameInfo)
+                if (null != Global.Player.GameInfo)
                 {
-                    if( null != Global.GameInfo.GameInfo.OnUseSlowItem ) {
-                        Global.GameInfo.GameInfo.OnUseSlowItem();
+                    if( null != Global.Player.GameInfo.OnUseSlowItem ) {
+                        Global.Player.GameInfo.OnUseSlowItem();
                     }
-                    if (null != Global.GameInfo.GameInfo.OnUpdateActivityItemList)
+                    if (null != Global.Player.GameInfo.OnUpdateActivityItemList)
                     {
-                        Global.GameInfo.GameInfo.OnUpdateActivityItemList();
+                        Global.Player.GameInfo.OnUpdateActivityItemList();
                     }
                 }
             }

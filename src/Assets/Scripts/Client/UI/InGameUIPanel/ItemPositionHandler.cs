@@ -13,8 +13,8 @@ public class ItemPositionHandler : MonoBehaviour
     void Start ()
     {
         InitPositionActiveButton();
-        Global.GameInfo.GameInfo.OnUpdateActivityItemList += UpdateAvailableActiveItemList;
-        Global.GameInfo.GameInfo.OnActivityItemListChange += UseUptateActiveItemList;
+        Global.Player.GameInfo.OnUpdateActivityItemList += UpdateAvailableActiveItemList;
+        Global.Player.GameInfo.OnActivityItemListChange += UseUptateActiveItemList;
 	}
     void InitPositionActiveButton()
     {
@@ -41,15 +41,15 @@ public class ItemPositionHandler : MonoBehaviour
     {
         if (useItem)
         {
-            if (Global.GameInfo.GameInfo.IsActive(STOREITEM_VALUETYPE.BombOn))
+            if (Global.Player.GameInfo.IsActive(STOREITEM_VALUETYPE.BombOn))
             {
                 AvailableActiveItems[0].gameObject.SetActiveRecursively(true);
             }
-            if (Global.GameInfo.GameInfo.IsActive(STOREITEM_VALUETYPE.SlowTime))
+            if (Global.Player.GameInfo.IsActive(STOREITEM_VALUETYPE.SlowTime))
             {
                 AvailableActiveItems[1].gameObject.SetActiveRecursively(true);
             }
-            if (Global.GameInfo.GameInfo.IsActive(STOREITEM_VALUETYPE.BossStunner))
+            if (Global.Player.GameInfo.IsActive(STOREITEM_VALUETYPE.BossStunner))
             {
                 AvailableActiveItems[2].gameObject.SetActiveRecursively(true);
             }

@@ -25,7 +25,7 @@ public class HyperBoosterPanel : MonoBehaviour
     void SetHyperButtonPosition()
     {
         //워프 스테이지 모드
-        if (Global.GameInfo.warpMode)
+        if (Global.Player.warpMode)
         {
             Close();
             if (null != stageStartUI)
@@ -53,10 +53,10 @@ public class HyperBoosterPanel : MonoBehaviour
         }
 
         //아이템 구매 유저
-        if (Global.GameInfo.GameInfo.IsActive(STOREITEM_VALUETYPE.HyperBooster))
+        if (Global.Player.GameInfo.IsActive(STOREITEM_VALUETYPE.HyperBooster))
         {
 
-            if (Global.GameInfo.GameInfo.IsActive(STOREITEM_VALUETYPE.GigaBooster))
+            if (Global.Player.GameInfo.IsActive(STOREITEM_VALUETYPE.GigaBooster))
             {
                 //둘다 표시함
                 SelectEventDestroy = 5f;
@@ -64,14 +64,14 @@ public class HyperBoosterPanel : MonoBehaviour
             }
         }
         
-        if(Global.GameInfo.GameInfo.IsActive(STOREITEM_VALUETYPE.GigaBooster))
+        if(Global.Player.GameInfo.IsActive(STOREITEM_VALUETYPE.GigaBooster))
         {
             //기가 부스터만 표시
             SelectEventDestroy = 5f;
             gigaBoosterButton.gameObject.transform.position = hyperBoosterPos.transform.position;
             hyperBoosterButton.gameObject.SetActiveRecursively(false);
         }
-        else if (Global.GameInfo.GameInfo.IsActive(STOREITEM_VALUETYPE.HyperBooster))
+        else if (Global.Player.GameInfo.IsActive(STOREITEM_VALUETYPE.HyperBooster))
         {
             //하이퍼 부스터만 표시
             SelectEventDestroy = 5f;
@@ -109,12 +109,12 @@ public class HyperBoosterPanel : MonoBehaviour
         if (bIsSelectItem) return;
         bIsSelectItem = true;
         Close();
-        SpawnStreamEnemyMgr._instance.SetBoosterData(GAME_DATA_TYPE.eBoosterAppear, 99, 1);
+        SpawnStreamEnemyMgr.Get.SetBoosterData(GAME_DATA_TYPE.eBoosterAppear, 99, 1);
         BackGroundControlMgr.Instance.StartStreamMode(false);
-        Global.GameInfo.GameInfo.UseBooster = true;
-        SpawnStreamEnemyMgr._instance.ReadyStartBooster();
-        Global.GameInfo.GameInfo.ActiveItem(STOREITEM_VALUETYPE.HyperBooster, false);
-        Global.GameInfo.GameInfo.OnEndItemEvent += OnEndHyperBooster;
+        Global.Player.GameInfo.UseBooster = true;
+        SpawnStreamEnemyMgr.Get.ReadyStartBooster();
+        Global.Player.GameInfo.ActiveItem(STOREITEM_VALUETYPE.HyperBooster, false);
+        Global.Player.GameInfo.OnEndItemEvent += OnEndHyperBooster;
 
     }
     void OnGigaBooster()
@@ -122,12 +122,12 @@ public class HyperBoosterPanel : MonoBehaviour
         if (bIsSelectItem) return;
         bIsSelectItem = true;
         Close();
-        SpawnStreamEnemyMgr._instance.SetBoosterData(GAME_DATA_TYPE.eBoosterAppear1, 100, 3);
+        SpawnStreamEnemyMgr.Get.SetBoosterData(GAME_DATA_TYPE.eBoosterAppear1, 100, 3);
         BackGroundControlMgr.Instance.StartStreamMode(false);
-        Global.GameInfo.GameInfo.UseGigaBooster = true;
-        SpawnStreamEnemyMgr._instance.ReadyStartBooster();
-        Global.GameInfo.GameInfo.ActiveItem(STOREITEM_VALUETYPE.GigaBooster, false);
-        Global.GameInfo.GameInfo.OnEndItemEvent += OnEndHyperBooster;
+        Global.Player.GameInfo.UseGigaBooster = true;
+        SpawnStreamEnemyMgr.Get.ReadyStartBooster();
+        Global.Player.GameInfo.ActiveItem(STOREITEM_VALUETYPE.GigaBooster, false);
+        Global.Player.GameInfo.OnEndItemEvent += OnEndHyperBooster;
 
     }
     void Close()
@@ -137,13 +137,13 @@ public class HyperBoosterPanel : MonoBehaviour
 
     void OnEndHyperBooster()
     {
-        Global.GameInfo.GameInfo.OnEndItemEvent -= OnEndHyperBooster;
+        Global.Player.GameInfo.OnEndItemEvent -= OnEndHyperBooster;
       
     }
 
     void SetStartStageUIHandler()
     {
-        GameObject stageStart= Global._MainGameObject.GetChild_AtMainGame("IngameStageStartPanel");
+        GameObject stageStart= Global.Util.GetChild_AtMainGame("IngameStageStartPanel");
         if (null !=stageStart)
         {
             stageStartUI = stageStart.GetComponent<ShowStageStartHandler>();

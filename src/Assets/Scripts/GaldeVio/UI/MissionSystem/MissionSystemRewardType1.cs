@@ -41,37 +41,37 @@ public class MissionSystemRewardType1 : MonoBehaviour
 
     private string GetSprite(RES_MISSIONCONFIRM data)
     {
-        if (Global.UserInfo.Core != data.Core)
+        if (Global.Player.Core != data.Core)
             return "SHOP_POP_ICO_GOLD4";
-        if (Global.UserInfo.Crystal != data.Crystal)
+        if (Global.Player.Crystal != data.Crystal)
             return "NON_EFFECT_CRYSTAL";
-        if (Global.UserInfo.GameTicket.Count != data.Star)
+        if (Global.Player.GameTicket.Count != data.Star)
             return "SHOP_POP_ICO_STAR2";
         return string.Empty;
     }
 
     private string GetContext(RES_MISSIONCONFIRM data)
     {
-        if (Global.UserInfo.Core != data.Core)
+        if (Global.Player.Core != data.Core)
         {
             QDataUIText dataUIText = GaldeVioDataMgr.Get.FindUIText(eUIText.UI_TEXT_InformationText1);
             if (dataUIText == null)
                 return string.Empty;
-            return string.Format(dataUIText.Context, data.Core - Global.UserInfo.Core);
+            return string.Format(dataUIText.Context, data.Core - Global.Player.Core);
         }
-        if (Global.UserInfo.Crystal != data.Crystal)
+        if (Global.Player.Crystal != data.Crystal)
         {
             QDataUIText dataUIText = GaldeVioDataMgr.Get.FindUIText(eUIText.UI_TEXT_InformationText2);
             if (dataUIText == null)
                 return string.Empty;
-            return string.Format(dataUIText.Context, data.Crystal - Global.UserInfo.Crystal);
+            return string.Format(dataUIText.Context, data.Crystal - Global.Player.Crystal);
         }
-        if (Global.UserInfo.GameTicket.Count != data.Star)
+        if (Global.Player.GameTicket.Count != data.Star)
         {
             QDataUIText dataUIText = GaldeVioDataMgr.Get.FindUIText(eUIText.UI_TEXT_InformationText3);
             if (dataUIText == null)
                 return string.Empty;
-            return string.Format(dataUIText.Context, data.Star - Global.UserInfo.GameTicket.Count);
+            return string.Format(dataUIText.Context, data.Star - Global.Player.GameTicket.Count);
         }
         return string.Empty;
     }

@@ -25,23 +25,23 @@ public class MissionSystemRewardType2 : MonoBehaviour
 
     public void Init(RES_MISSIONCONFIRM data)
     {
-        int core = data.Core - Global.UserInfo.Core;
+        int core = data.Core - Global.Player.Core;
         if (0 < core)
         {
             QDataUIText dataUIText = GaldeVioDataMgr.Get.FindUIText(eUIText.UI_TEXT_InformationText1);
-            AddItem("SHOP_POP_ICO_GOLD4", string.Format(dataUIText.Context, data.Core - Global.UserInfo.Core));
+            AddItem("SHOP_POP_ICO_GOLD4", string.Format(dataUIText.Context, data.Core - Global.Player.Core));
         }
-        int crystal = data.Crystal - Global.UserInfo.Crystal;
+        int crystal = data.Crystal - Global.Player.Crystal;
         if (0 < crystal)
         {
             QDataUIText dataUIText = GaldeVioDataMgr.Get.FindUIText(eUIText.UI_TEXT_InformationText2);
-            AddItem("NON_EFFECT_CRYSTAL", string.Format(dataUIText.Context, data.Crystal - Global.UserInfo.Crystal));
+            AddItem("NON_EFFECT_CRYSTAL", string.Format(dataUIText.Context, data.Crystal - Global.Player.Crystal));
         }
-        int star = data.Star - Global.UserInfo.GameTicket.Count;
+        int star = data.Star - Global.Player.GameTicket.Count;
         if (0 < star)
         {
             QDataUIText dataUIText = GaldeVioDataMgr.Get.FindUIText(eUIText.UI_TEXT_InformationText3);
-            AddItem("SHOP_POP_ICO_STAR2", string.Format(dataUIText.Context, data.Star - Global.UserInfo.GameTicket.Count));
+            AddItem("SHOP_POP_ICO_STAR2", string.Format(dataUIText.Context, data.Star - Global.Player.GameTicket.Count));
         }
         UpdateGrid();
     }
@@ -66,26 +66,26 @@ public class MissionSystemRewardType2 : MonoBehaviour
 
     private string GetContext(RES_MISSIONCONFIRM data)
     {
-        if (Global.UserInfo.Core != data.Core)
+        if (Global.Player.Core != data.Core)
         {
             QDataUIText dataUIText = GaldeVioDataMgr.Get.FindUIText(eUIText.UI_TEXT_InformationText1);
             if (dataUIText == null)
                 return string.Empty;
-            return string.Format(dataUIText.Context, data.Core - Global.UserInfo.Core);
+            return string.Format(dataUIText.Context, data.Core - Global.Player.Core);
         }
-        if (Global.UserInfo.Crystal != data.Crystal)
+        if (Global.Player.Crystal != data.Crystal)
         {
             QDataUIText dataUIText = GaldeVioDataMgr.Get.FindUIText(eUIText.UI_TEXT_InformationText2);
             if (dataUIText == null)
                 return string.Empty;
-            return string.Format(dataUIText.Context, data.Crystal - Global.UserInfo.Crystal);
+            return string.Format(dataUIText.Context, data.Crystal - Global.Player.Crystal);
         }
-        if (Global.UserInfo.GameTicket.Count != data.Star)
+        if (Global.Player.GameTicket.Count != data.Star)
         {
             QDataUIText dataUIText = GaldeVioDataMgr.Get.FindUIText(eUIText.UI_TEXT_InformationText3);
             if (dataUIText == null)
                 return string.Empty;
-            return string.Format(dataUIText.Context, data.Star - Global.UserInfo.GameTicket.Count);
+            return string.Format(dataUIText.Context, data.Star - Global.Player.GameTicket.Count);
         }
         return string.Empty;
     }

@@ -44,7 +44,7 @@ public class SupplyShipBehavior : EnemyBaseBehavior
 		missilegen.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
 		for (int i = -attackCount / 2; i <= attackCount / 2; i++)
 		{
-			GameObject gameObject = Global.GameSystem.EnemySpawn(this.transforms[0].transform);
+			GameObject gameObject = Global.PrefabMgr.EnemySpawn(this.transforms[0].transform);
 			gameObject.transform.position = new Vector3(missilegen.transform.position.x, 0f, missilegen.transform.position.z);
 			if (i != 0)
 			{

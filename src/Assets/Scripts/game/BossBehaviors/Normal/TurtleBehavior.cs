@@ -6,7 +6,7 @@ public class TurtleBehavior : EnemyBaseBehavior
 
 	private void SelfDestroyTurtle()
 	{
-		GameObject gameObject = Global.GameSystem.ParticleSpawn(GetComponent<EnemyBehavior>().OwnerMonster.transform);
+		GameObject gameObject = Global.PrefabMgr.ParticleSpawn(GetComponent<EnemyBehavior>().OwnerMonster.transform);
 		if (null != gameObject)
 		{
 			gameObject.transform.position = base.gameObject.transform.position;
@@ -57,7 +57,7 @@ public class TurtleBehavior : EnemyBaseBehavior
 		float num = 360 / attackCount;
 		for (int i = 1; i <= attackCount; i++)
 		{
-			GameObject gameObject = Global.GameSystem.EnemySpawn(this.transforms[0].transform);
+			GameObject gameObject = Global.PrefabMgr.EnemySpawn(this.transforms[0].transform);
 			gameObject.transform.position = new Vector3(missilegen.transform.position.x, 0f, missilegen.transform.position.z);
 			missilegen.transform.Rotate(new Vector3(0f, 1f, 0f) * num);
 			Vector3 direction = missilegen.transform.forward;

@@ -27,7 +27,7 @@ public class MoveSideBeeLineAppear : MoveBeeLine {
 	
 	public override void DelayBeeMoveToAppear()
 	{
-		m_MoveState = ENEMY_MOVESTATE.ENEMY_APPEAR;
+		m_MoveState = ENEMY_MOVESTATE.ENEMY_MOVESTATE_BEEMOVETOAPPEAR;
 		Quaternion aimLookAt = Quaternion.AngleAxis(180.0f, Vector3.up);
 		m_EnemyBase.gameObject.transform.rotation = aimLookAt;
 		

@@ -34,30 +34,30 @@ public class PlayerBombEventHandler : MonoBehaviour
             bombDisable.SetActiveRecursively(false);
         }
 
-        GameObject bgsprite = Global.Instance.GetChild_AtMainGame("BombBackgroundSprite");
+        GameObject bgsprite = Global.Util.GetChild_AtMainGame("BombBackgroundSprite");
         if (bgsprite != null)
             BombBackgroundSprite = bgsprite;
 
-        GameObject completesprite = Global.Instance.GetChild_AtMainGame("BombCompleteSprite");
+        GameObject completesprite = Global.Util.GetChild_AtMainGame("BombCompleteSprite");
         if (completesprite != null)
             BombCompleteSprite = completesprite;
 
-        GameObject disablesprite = Global.Instance.GetChild_AtMainGame("BombDisableSprite");
+        GameObject disablesprite = Global.Util.GetChild_AtMainGame("BombDisableSprite");
         if (disablesprite != null)
         {
             BombDisableSprite = disablesprite;
             BombDisableSprite.SetActiveRecursively(false);
         }
 
-        GameObject fillsprite = Global.Instance.GetChild_AtMainGame("BombFilledSprite");
+        GameObject fillsprite = Global.Util.GetChild_AtMainGame("BombFilledSprite");
         if (fillsprite != null)
             BombFilledSprite = fillsprite;
 
-        Global.Instance.GameInfo.OnBombFull += OnBombFullCharge;
-        Global.Instance.GameInfo.OnBombEmpty += OnBombEmpty;
-        Global.Instance.GameInfo.OnBombDisable += OnBombDisable;
+        Global.Player.GameInfo.OnBombFull += OnBombFullCharge;
+        Global.Player.GameInfo.OnBombEmpty += OnBombEmpty;
+        Global.Player.GameInfo.OnBombDisable += OnBombDisable;
 
-        Global.Instance.GameInfo.OnBombRecharge += OnBombFullCharge;
+        Global.Player.GameInfo.OnBombRecharge += OnBombFullCharge;
     }
 
     void OnBombFullCharge()
@@ -86,10 +86,10 @@ public class PlayerBombEventHandler : MonoBehaviour
 
         Debug.Log("Charg Bomb Time: " + Time.realtimeSinceStartup + ", ChargeRate : " + (Time.realtimeSinceStartup - bombPressTime).ToString());
 
-        if (Global.Instance.GameInfo != null)
+        if (Global.Player.GameInfo != null)
         {
-            if (Global.Instance.GameInfo.OnChargeBomb != null)
-                Global.Instance.GameInfo.OnChargeBomb();
+            if (Global.Player.GameInfo.OnChargeBomb != null)
+                Global.Player.GameInfo.OnChargeBomb();
         }
     }
 
@@ -109,10 +109,10 @@ public class PlayerBombEventHandler : MonoBehaviour
         bombPressTime = Time.realtimeSinceStartup;
         Debug.Log("Use Bomb Time: " + bombPressTime);
 
-        if (Global.Instance.GameInfo != null)
+        if (Global.Player.GameInfo != null)
         {
-            if (Global.Instance.GameInfo.OnChargeBomb != null)
-                Global.Instance.GameInfo.OnChargeBomb();
+            if (Global.Player.GameInfo.OnChargeBomb != null)
+                Global.Player.GameInfo.OnChargeBomb();
         }
     }
 
@@ -166,8 +166,8 @@ public class PlayerBombEventHandler : MonoBehaviour
         {
             player.OnPlayerBomb();
 
-            if (Global.Instance.GameInfo.OnApplyBomb != null)
-                Global.Instance.GameInfo.OnApplyBomb();
+            if (Global.Player.GameInfo.OnApplyBomb != null)
+                Global.Player.GameInfo.OnApplyBomb();
         }
     }
 }

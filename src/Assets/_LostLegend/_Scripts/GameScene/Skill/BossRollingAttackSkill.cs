@@ -9,7 +9,7 @@ public class BossRollingAttackSkill : MonoBehaviour
 	{	
 		get
 		{
-			return Global.GameDataSettings.worldBound;	
+			return Global.Bound.worldBound;	
 		}
 	}
 
@@ -67,7 +67,7 @@ public class BossRollingAttackSkill : MonoBehaviour
 			Debug.Log("RollingAttack Speed:: " + moveSpeed);
 		}
 				
-		effect = Global.GameResource.Spawn(effectObj.transform);
+		effect = Global.PrefabMgr.Spawn(effectObj.transform);
 		if( null != effect )
 		{
 			effect.transform.position = bossObj.transform.position;
@@ -106,7 +106,7 @@ public class BossRollingAttackSkill : MonoBehaviour
 	
 	void DestroySelf()
 	{
-		Global.GameResource.EnemyDespawn(effect);
+		Global.PrefabMgr.EnemyDespawn(effect);
 		Destroy(gameObject);
 	}
 
@@ -165,6 +165,6 @@ public class BossRollingAttackSkill : MonoBehaviour
 	
 	void OnDestroy()
 	{
-		Global.GameResource.Despawn(effect);
+		Global.PrefabMgr.Despawn(effect);
 	}
 }

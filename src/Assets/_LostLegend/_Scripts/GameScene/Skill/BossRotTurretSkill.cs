@@ -29,7 +29,7 @@ public class BossRotTurretSkill : MonoBehaviour
 	
 	void SummonRoationTurret()
 	{
-		trurrectEffect = Global.GameResource.EnemySpawn(turrectObj.transform);
+		trurrectEffect = Global.PrefabMgr.EnemySpawn(turrectObj.transform);
 		trurrectEffect.SetActiveRecursively(false);
         trurrectEffect.transform.position = new Vector3(this.transform.position.x , 0 , this.transform.position.z);
 		Vector3 goalPos = trurrectEffect.transform.position + new Vector3(0 , 0 , -350);
@@ -55,7 +55,7 @@ public class BossRotTurretSkill : MonoBehaviour
 		
         for (int i = 0; i < bossSkillData.BulletCount; ++i)
         {
-	        GameObject bullet = Global.GameResource.EnemySpawn(bulletObj.transform);
+	        GameObject bullet = Global.PrefabMgr.EnemySpawn(bulletObj.transform);
 		
 	        DamageInfo bulletInfo = bullet.GetComponent<DamageInfo>();
 	        if (null != bulletInfo)

@@ -49,7 +49,7 @@ public class BossRotationLaser : MonoBehaviour
         GameObject playerObj = GameObject.FindGameObjectWithTag("Player");
         if (null != playerObj)
         {
-	        attackAngle = Global.NormalMath.ConstAngle(this.gameObject.transform.position , playerObj.transform.position);
+	        attackAngle = Global.Util.ConstAngle(this.gameObject.transform.position , playerObj.transform.position);
 
 			iTween.RotateTo(turrentObj , new Vector3(-90 , 0 , attackAngle) , UseDelay);
 			
@@ -74,9 +74,9 @@ public class BossRotationLaser : MonoBehaviour
         for (int i = shotNum ; i < (shotNum + pointCount); ++i)
         {
 	        string shotTxt = "ShotPos" + i;
-	        GameObject shotPos = Global.NormalMath.GetChild(turrentObj, shotTxt);
+	        GameObject shotPos = Global.Util.GetChild(turrentObj, shotTxt);
 
-	        laserEffect = Global.GameResource.EnemySpawn(laserObj.transform);
+	        laserEffect = Global.PrefabMgr.EnemySpawn(laserObj.transform);
 	        
 	        if (null != shotPos)
 	        {

@@ -30,10 +30,10 @@ public class BossSectionShotSkill : MonoBehaviour
 		for (int i = bossSkillData.ShotPoint; i < (bossSkillData.ShotPoint + bossSkillData.PointCount); ++i)
 		{
 			string shotTxt = "ShotPos" + i;
-			GameObject shotPos = Global.NormalMath.GetChild(parentObj, shotTxt);
+			GameObject shotPos = Global.Util.GetChild(parentObj, shotTxt);
 			for(int j = 0; j < bossSkillData.BulletCount; ++j)
 			{
-				GameObject bulletClone = Global.GameResource.EnemySpawn(bulletObj.transform);
+				GameObject bulletClone = Global.PrefabMgr.EnemySpawn(bulletObj.transform);
 				
 				DamageInfo bulletInfo = bulletClone.GetComponent<DamageInfo>();
 				if (null != bulletInfo)

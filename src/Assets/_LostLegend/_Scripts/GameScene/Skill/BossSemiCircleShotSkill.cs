@@ -29,11 +29,11 @@ public class BossSemiCircleShotSkill : MonoBehaviour
 		float angleInterval = (bossSkillData.EndAngle - bossSkillData.StartAngle) / (bossSkillData.BulletCount - 1);
 		
 		string shotTxt = "ShotPos" + bossSkillData.ShotPoint;
-		GameObject shotPos = Global.NormalMath.GetChild(parentObj, shotTxt);
+		GameObject shotPos = Global.Util.GetChild(parentObj, shotTxt);
 
 		for(int j = 0; j < bossSkillData.BulletCount; ++j)
 		{
-			GameObject bulletClone = Global.GameResource.EnemySpawn(bulletObj.transform);
+			GameObject bulletClone = Global.PrefabMgr.EnemySpawn(bulletObj.transform);
 			
 			DamageInfo bulletInfo = bulletClone.GetComponent<DamageInfo>();
 			if (null != bulletInfo)

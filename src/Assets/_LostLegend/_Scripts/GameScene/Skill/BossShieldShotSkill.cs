@@ -6,7 +6,7 @@ public class BossShieldShotSkill : MonoBehaviour {
 	public GameObject bulletObj;
 	private GameObject parentObj;
 	
-	private QDataAccess.QDataBossSkill bossSkillData;
+	private QDataBossSkill bossSkillData;
 	
 	void Start () {
 		if(bossSkillData == null)
@@ -25,7 +25,7 @@ public class BossShieldShotSkill : MonoBehaviour {
 	
 	void FireBullet()
 	{
-		GameObject skillEffect = Global.GameResource.ParticleSpawn(shieldObj.transform);
+		GameObject skillEffect = Global.PrefabMgr.ParticleSpawn(shieldObj.transform);
 		
 		if(null != skillEffect)
 		{
@@ -35,10 +35,10 @@ public class BossShieldShotSkill : MonoBehaviour {
 		 GameObject player = GameObject.FindGameObjectWithTag("Player");
 		if(null != player)
 		{
-			GameObject bossBullet = Global.GameResource.EnemySpawn(bulletObj.transform);
+			GameObject bossBullet = Global.PrefabMgr.EnemySpawn(bulletObj.transform);
 			bossBullet.transform.position = this.transform.position;
 			bossBullet.transform.localRotation = Quaternion.identity;
-			float angle = Global.NormalMath.ConstAngle(this.transform.position , player.transform.position);
+			float angle = Global.Util.ConstAngle(this.transform.position , player.transform.position);
 			bossBullet.transform.Rotate(new Vector3(0 , 1 , 0) , angle);
 			
 			MissileBullet missile = bossBullet.GetComponent<MissileBullet>();

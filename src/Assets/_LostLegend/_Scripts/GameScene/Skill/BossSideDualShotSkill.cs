@@ -20,7 +20,7 @@ public class BossSideDualShotSkill : MonoBehaviour
 	
 	BossSkillManager.sBossPartsInfo[] bossPartsInfo;
 	
-	private QDataAccess.QDataBossSkill bossSkillData;
+	private QDataBossSkill bossSkillData;
 	private GameObject parentObj;
 	
 	private Vector3[] PartsStartPos;
@@ -314,7 +314,7 @@ public class BossSideDualShotSkill : MonoBehaviour
 			{
 				if(!bossPartsInfo[i].isDestroy)
 				{
-					GameObject bulletObj = Global.GameResource.EnemySpawn(this.bulletObj.transform);
+					GameObject bulletObj = Global.PrefabMgr.EnemySpawn(this.bulletObj.transform);
 					MissileBullet Missle = bulletObj.GetComponent<MissileBullet>();
 					Missle.Speed = bossSkillData.BulletSpeed;
 					Missle.Direction = new Vector3((-i * 2 + 1) , 0 , 0);
@@ -323,7 +323,7 @@ public class BossSideDualShotSkill : MonoBehaviour
 
 					int shotNum = i + bossSkillData.ShotPoint;
 					string shotTxt = "ShotPos" + shotNum;
-					GameObject laserShot = Global.NormalMath.GetChild(bossPartsInfo[i].partsObj , shotTxt);
+					GameObject laserShot = Global.Util.GetChild(bossPartsInfo[i].partsObj , shotTxt);
 					
 					Missle.transform.position = new Vector3(laserShot.transform.position.x , 0 , laserShot.transform.position.z);
 

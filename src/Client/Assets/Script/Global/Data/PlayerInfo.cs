@@ -743,7 +743,7 @@ public class PlayerInfo
         int count = 0;
         foreach (MsgData data in MsgList)
         {
-            if (Global.GameInstance.IsUndefinedMsgType((eMessageType)data.MsgType))
+            if (Global.Util.IsUndefinedMsgType((eMessageType)data.MsgType))
             {
                 continue;
             }
@@ -770,7 +770,7 @@ public class PlayerInfo
         int count = 0;
         foreach (MsgData data in MsgList)
         {
-            if (Global.GameInstance.IsUndefinedMsgType((eMessageType)data.MsgType))
+            if (Global.Util.IsUndefinedMsgType((eMessageType)data.MsgType))
             {
                 continue;
             }
@@ -1040,7 +1040,7 @@ public class PlayerInfo
             this.Inventory.AddParts(abIdx, item.Value);            
         }
 
-        Global.MyInfo.Inventory.SortPartsList();
+        Global.Player.Inventory.SortPartsList();
     }
 
     public void OnInit(RES_INIT res_init)
@@ -1053,14 +1053,14 @@ public class PlayerInfo
         }
 
         
-        Global.GameSetting.GameOption = res_init.GameOption;
+        Global.Client.GameOption = res_init.GameOption;
         UserID = res_init.UserID;
        
         this.GameTicket.Star = res_init.Star;
         this.GameTicket.NextUseDate = DateTime.Now.AddSeconds(res_init.StarNextSecond);
         JoinDate = res_init.JoinDate;
-        Global.LoginInfo.InitCode = res_init.Code;
-        Global.LoginInfo.LastLogin = res_init.LastLogin;
+        Global.Account.InitCode = res_init.Code;
+        Global.Account.LastLogin = res_init.LastLogin;
 
         Core = res_init.Core;
         Crystal = res_init.Crystal;
@@ -1119,7 +1119,7 @@ public class PlayerInfo
             
             var subShip = sub;
 
-            if (null != subShip.SubShipData)
+            if (null != subShip.SubData)
             {
                 this.Inventory.Add((SubShipInfo)subShip);
             }
@@ -1247,8 +1247,8 @@ public class PlayerInfo
 
         REQ_CONFIG_INFO ccc = new REQ_CONFIG_INFO();
 
-        ccc.userid = Global.MyInfo.UserID;
-        ccc.accesstoken = Global.LoginInfo.AccessToken;
+        ccc.userid = Global.Player.UserID;
+        ccc.accesstoken = Global.Account.AccessToken;
 
         QUseNetworkHelper.Get.SendConfigInfo(ccc);
     }
@@ -1331,18 +1331,18 @@ public class PlayerInfo
         if (GameInfo != null)
         {
             GameInfo.HighScore = res_finish.HighScore;
-            TotalBossKill += Global.MyInfo.GameInfo.BossCount;
-            TotalPlaytime += (int)Global.MyInfo.GameInfo.GameTime;
-            if (Global.MyInfo.GameInfo.GameResult != null)
+            TotalBossKill += Global.Player.GameInfo.BossCount;
+            TotalPlaytime += (int)Global.Player.GameInfo.GameTime;
+            if (Global.Player.GameInfo.GameResult != null)
             {
-                TotalCore += Global.MyInfo.GameInfo.GameResult.CurrentCore;
+                TotalCore += Global.Player.GameInfo.GameResult.CurrentCore;
             }
             else
             {
                 Debug.Log("GameFinishUpdate 837 line GameResult Null>>>>TotalCore : " + TotalCore + " += res_finish.Core" + res_finish.Core + " - oldCore" + oldCore);
                 TotalCore += (res_finish.Core - oldCore); // 서버에서 온 값으로 locally 저장된 core를 대체할 수 없기때문에 원래 updateBuyResult에서는 서버에서 온 core가 전체 획득 코어값이었음. 
             }
-            TotalKill += Global.MyInfo.GameInfo.KillCount;
+            TotalKill += Global.Player.GameInfo.KillCount;
         }
 
         HighScoreFlight = res_finish.HighScoreFlightID; 
@@ -1360,7 +1360,7 @@ public class PlayerInfo
         CoreKing = res_finish.CoreKing;
         GroupKing = res_finish.GroupKing;
 
-        Global.MyInfo.IsCrossMarketingPlay = true;
+        Global.Player.IsCrossMarketingPlay = true;
         
         CompleteEvent = res_finish.CompleteEvent;
 

@@ -35,7 +35,7 @@ public class ItemBehavior : MonoBehaviour
 
     Bounds WorldBound
     {
-        get { return Global.MainStageField.worldBound; }
+        get { return Global.Bound.worldBound; }
     }
 
 
@@ -101,7 +101,7 @@ public class ItemBehavior : MonoBehaviour
 
     private void defaultUpdateLogic()
     {
-        m_fMagnetDist = Global.Instance.GameInfo.CurrentMagnetRange;
+        m_fMagnetDist = Global.Player.GameInfo.CurrentMagnetRange;
 
         if (m_Target == null)
         {
@@ -127,7 +127,7 @@ public class ItemBehavior : MonoBehaviour
             m_Target = GameObject.FindGameObjectWithTag("Player");
         }
 
-        m_fMagnetDist = Global.Instance.GameInfo.CurrentMagnetRange;
+        m_fMagnetDist = Global.Player.GameInfo.CurrentMagnetRange;
 
 
         Vector3 dir = new Vector3(m_Speed.x * m_iBonusType, 0, m_Speed.y);
@@ -166,13 +166,13 @@ public class ItemBehavior : MonoBehaviour
                 }
                 break;
         }
-        if(pos.z < Global.MainStageField.worldBoundAtZ)
+        if(pos.z < Global.Util.CameraOffset_Z)
         {
             DespawnItem();
         }
         else if(m_Target != null)
         {
-            if (!Global.Instance.GameInfo.CanTakeItems)
+            if (!Global.Player.GameInfo.CanTakeItems)
             {
                 return;
             }
@@ -217,7 +217,7 @@ public class ItemBehavior : MonoBehaviour
     {
         m_Target = GameObject.FindGameObjectWithTag("Player");
 
-        m_fMagnetDist = Global.Instance.GameInfo.CurrentMagnetRange;
+        m_fMagnetDist = Global.Player.GameInfo.CurrentMagnetRange;
 
 
 
@@ -265,13 +265,13 @@ public class ItemBehavior : MonoBehaviour
                 }
                 break;
         }
-        if (pos.z < Global.MainStageField.worldBoundAtZ)
+        if (pos.z < Global.Util.CameraOffset_Z)
         {
             DespawnItem();
         }
         else if (m_Target != null)
         {
-            if (!Global.Instance.GameInfo.CanTakeItems)
+            if (!Global.Player.GameInfo.CanTakeItems)
             {
                 return;
             }
@@ -329,9 +329,9 @@ public class ItemBehavior : MonoBehaviour
 
 
 
-        if(Global.Instance.GameInfo.m_OnTakeItem != null)
+        if(Global.Player.GameInfo.m_OnTakeItem != null)
         {
-            Global.Instance.GameInfo.m_OnTakeItem();
+            Global.Player.GameInfo.m_OnTakeItem();
         }
 
         DespawnItem();
@@ -339,11 +339,11 @@ public class ItemBehavior : MonoBehaviour
 
     private void AttachSupershotBuff(GameObject target)
     {
-        float buffTime = InGameItemData.BuffTime + Global.Instance.GameInfo.CurrentMainShip.m_ShipInfo.CSVShipData.SuperShotTime;
+        float buffTime = InGameItemData.BuffTime + Global.Player.GameInfo.CurrentMainShip.m_ShipInfo.CSVShipData.SuperShotTime;
         buffTime *= 0.001f;
 
-        float bonus = Global.Instance.GameInfo.CurrentMainShip.m_BonusTable.ItemTimeBonus * 0.001f;
-        float eBonus = Global.Instance.GameInfo.CurrentMainShip.m_BonusTable.SuperShotTimeBonus * 0.001f;
+        float bonus = Global.Player.GameInfo.CurrentMainShip.m_BonusTable.ItemTimeBonus * 0.001f;
+        float eBonus = Global.Player.GameInfo.CurrentMainShip.m_BonusTable.SuperShotTimeBonus * 0.001f;
 
         buffTime += bonus + eBonus;
 
@@ -351,7 +351,7 @@ public class ItemBehavior : MonoBehaviour
 
         buff.m_BuffDuration = Mathf.Max(buff.m_BuffDuration, buffTime);
 
-        GameObject newFx = Global.Instance.ParticleSpawn(Global.Instance.ResourceMgr.m_BombSuperShotStart.transform, this.gameObject.transform.position, Quaternion.identity);
+        GameObject newFx = Global.PrefabMgr.ParticleSpawn(Global.PrefabMgr.preloader.m_BombSuperShotStart.transform, this.gameObject.transform.position, Quaternion.identity);
 
         PlayTakeFx(transform.position, m_MagnetFx);
     }
@@ -380,7 +380,7 @@ public class ItemBehavior : MonoBehaviour
         bp.Increase(charge);
 
 
-        GameObject newFx = Global.Instance.ParticleSpawn(Global.Instance.ResourceMgr.m_EffectBPCharger.transform, this.gameObject.transform.position, Quaternion.identity);
+        GameObject newFx = Global.PrefabMgr.ParticleSpawn(Global.PrefabMgr.preloader.m_EffectBPCharger.transform, this.gameObject.transform.position, Quaternion.identity);
 
         this.MakeItemText("ChargeBp");
         PlayTakeFx(transform.position, m_MagnetFx);
@@ -389,9 +389,9 @@ public class ItemBehavior : MonoBehaviour
     private void CallBombard(GameObject target)
     {
         target.SendMessage("OnAirBombing", SendMessageOptions.DontRequireReceiver);
-        if(Global.Instance.ResourceMgr.m_InGameItemEffect_CallStrike)
+        if(Global.PrefabMgr.preloader.m_InGameItemEffect_CallStrike)
         {
-            GameObject newFx = Global.Instance.ParticleSpawn(Global.Instance.ResourceMgr.m_InGameItemEffect_CallStrike.transform, gameObject.transform.position, Quaternion.identity);
+            GameObject newFx = Global.PrefabMgr.ParticleSpawn(Global.PrefabMgr.preloader.m_InGameItemEffect_CallStrike.transform, gameObject.transform.position, Quaternion.identity);
         }
         this.MakeItemText("CallBombard");
         PlayTakeFx(transform.position, m_MagnetFx);
@@ -406,14 +406,14 @@ public class ItemBehavior : MonoBehaviour
             hp.CurHP += InGameItemData.IntValue;
         }
 
-        GameObject newFx = Global.Instance.ParticleSpawn(Global.Instance.ResourceMgr.m_EffectRecoveryHp.transform, this.gameObject.transform.position, Quaternion.identity);
+        GameObject newFx = Global.PrefabMgr.ParticleSpawn(Global.PrefabMgr.preloader.m_EffectRecoveryHp.transform, this.gameObject.transform.position, Quaternion.identity);
 
         PlayTakeFx(transform.position, m_MagnetFx);
     }
 
     private void ScoreUp()
     {
-        Global.Instance.GameInfo.Score += InGameItemData.IntValue;
+        Global.Player.GameInfo.Score += InGameItemData.IntValue;
 
         PlayTakeFx(transform.position, m_MagnetFx);
     }
@@ -425,7 +425,7 @@ public class ItemBehavior : MonoBehaviour
         buff.m_BuffDuration = Mathf.Max(buff.m_BuffDuration, InGameItemData.BuffTime * 0.001f);
         buff.m_BuffProbability = System.Math.Max(buff.m_BuffProbability, InGameItemData.PercentValue * 0.01f);
 
-        GameObject newFx = Global.Instance.ParticleSpawn(Global.Instance.ResourceMgr.m_BombDoubleStart.transform, this.gameObject.transform.position, Quaternion.identity);
+        GameObject newFx = Global.PrefabMgr.ParticleSpawn(Global.PrefabMgr.preloader.m_BombDoubleStart.transform, this.gameObject.transform.position, Quaternion.identity);
 
         MakeItemText("Double Core");
         PlayTakeFx(transform.position, m_MagnetFx);
@@ -438,9 +438,9 @@ public class ItemBehavior : MonoBehaviour
         buff.m_BuffDuration = Mathf.Max(buff.m_BuffDuration, InGameItemData.BuffTime * 0.001f);
         buff.m_BuffProbability = System.Math.Max(buff.m_BuffProbability, InGameItemData.PercentValue * 0.01f);
 
-        if(Global.Instance.ResourceMgr.m_BombDoubleScore)
+        if(Global.PrefabMgr.preloader.m_BombDoubleScore)
         {
-            GameObject newFx = Global.Instance.ParticleSpawn(Global.Instance.ResourceMgr.m_BombDoubleScore.transform, this.gameObject.transform.position, Quaternion.identity);
+            GameObject newFx = Global.PrefabMgr.ParticleSpawn(Global.PrefabMgr.preloader.m_BombDoubleScore.transform, this.gameObject.transform.position, Quaternion.identity);
         }
 
         MakeItemText("Double Score");
@@ -451,8 +451,8 @@ public class ItemBehavior : MonoBehaviour
     {
         float buffTime = InGameItemData.BuffTime * 0.001f;
 
-        float bonus = Global.Instance.GameInfo.CurrentMainShip.m_BonusTable.ItemTimeBonus * 0.001f;
-        float sBonus = Global.Instance.GameInfo.CurrentMainShip.m_BonusTable.ShieldTimeBonus * 0.001f;
+        float bonus = Global.Player.GameInfo.CurrentMainShip.m_BonusTable.ItemTimeBonus * 0.001f;
+        float sBonus = Global.Player.GameInfo.CurrentMainShip.m_BonusTable.ShieldTimeBonus * 0.001f;
 
         buffTime += bonus + sBonus;
 
@@ -482,9 +482,9 @@ public class ItemBehavior : MonoBehaviour
             buff.m_BuffDuration = Mathf.Max(buff.m_BuffDuration, buffTime);
         }
 
-        if(Global.Instance.ResourceMgr.m_EffectShield)
+        if(Global.PrefabMgr.preloader.m_EffectShield)
         {
-            GameObject newFx = Global.Instance.ParticleSpawn(Global.Instance.ResourceMgr.m_EffectShield.transform, this.gameObject.transform.position, Quaternion.identity);
+            GameObject newFx = Global.PrefabMgr.ParticleSpawn(Global.PrefabMgr.preloader.m_EffectShield.transform, this.gameObject.transform.position, Quaternion.identity);
         }
         MakeItemText("shield");
         PlayTakeFx(transform.position, m_MagnetFx);
@@ -505,9 +505,9 @@ public class ItemBehavior : MonoBehaviour
         }
 
 
-        Global.Instance.GameInfo.CurrentCore += val;
+        Global.Player.GameInfo.CurrentCore += val;
 
-        Global.Instance.GameInfo.LevelingCore += SpawnEnemyMgr.Instance.m_SpawnEnemyController.AddLevelingBonusCore(val);
+        Global.Player.GameInfo.LevelingCore += SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddLevelingBonusCore(val);
 
         MakeItemText(string.Format("{0} core", val));
         PlayTakeFx(transform.position, m_MagnetFx);
@@ -515,7 +515,7 @@ public class ItemBehavior : MonoBehaviour
     
     private void DespawnItem()
     {
-        Global.Instance.EnemyDespawn(this.gameObject);
+        Global.PrefabMgr.EnemyDespawn(this.gameObject);
     }
 
     void MakeItemText(string text)
@@ -529,11 +529,11 @@ public class ItemBehavior : MonoBehaviour
     
     public static void PlayTakeFx(Vector3 pos, GameObject soundObj)
     {
-        if(Global.Instance.ResourceMgr.m_TakeSoundFx != null)
+        if(Global.PrefabMgr.preloader.m_TakeSoundFx != null)
         {
             if (m_fTakeFxCool + 0.05f < Time.time)
             {
-                GameObject newFx = Global.Instance.ParticleSpawn(Global.Instance.ResourceMgr.m_TakeSoundFx.transform);
+                GameObject newFx = Global.PrefabMgr.ParticleSpawn(Global.PrefabMgr.preloader.m_TakeSoundFx.transform);
                 if(null != newFx)
                 {
                     newFx.transform.position = pos;

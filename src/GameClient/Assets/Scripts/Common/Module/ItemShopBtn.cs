@@ -31,7 +31,7 @@ public class ItemShopBtn : MonoBehaviour {
 			UILabel CountLabel = CountLaber.gameObject.GetComponent<UILabel>();
 			if( null != CountLabel )
 			{
-				CountLabel.text = Global.gTopUILayer.AddComaString(ItemCount);
+				CountLabel.text = Global.Util.AddComaString(ItemCount);
 			}
 		}
 		
@@ -41,7 +41,7 @@ public class ItemShopBtn : MonoBehaviour {
 			UILabel CoreLabel = MoneyLabel.gameObject.GetComponent<UILabel>();
 			if( null != CoreLabel )
 			{
-				CoreLabel.text = Global.gTopUILayer.AddComaString(ItemCore);
+				CoreLabel.text = Global.Util.AddComaString(ItemCore);
 			}
 		}
 		
@@ -55,7 +55,7 @@ public class ItemShopBtn : MonoBehaviour {
 			}
 		}
 		
-		GameObject sprite = Global.gTopUILayer.GetChild( this.gameObject , "ItemSprite" );
+		GameObject sprite = Global.Util.GetChild( this.gameObject , "ItemSprite" );
 		if( null != sprite )
 		{
 			UISlicedSprite icon = sprite.GetComponent<UISlicedSprite>();
@@ -101,7 +101,7 @@ public class ItemShopBtn : MonoBehaviour {
 	{
 		// CountLabel의 숫자 표현 갱신
 
-		PlayerInfo clientinfo = Global.gClientInfo;
+		PlayerInfo clientinfo = Global.Player;
 		
 		bool IsToggle = false;
 		ItemInfo Item = clientinfo.Inventory.FindStoreItem( ItemID );
@@ -110,7 +110,7 @@ public class ItemShopBtn : MonoBehaviour {
 			IsToggle = true;
 		}
 		
-		GameObject CountObj = Global.gTopUILayer.GetChild( this.gameObject , "ItemCountLabel" );
+		GameObject CountObj = Global.Util.GetChild( this.gameObject , "ItemCountLabel" );
 		if( null != CountObj )
 		{
 			CountObj.SetActiveRecursively(IsToggle);
@@ -124,16 +124,16 @@ public class ItemShopBtn : MonoBehaviour {
 			}
 		}
 
-		GameObject plusObj = Global.gTopUILayer.GetChild( this.gameObject , "PlusSprite" );
+		GameObject plusObj = Global.Util.GetChild( this.gameObject , "PlusSprite" );
 		if( null != plusObj )
 		{
 			bool isSale = false;
 			
 			if( IsEnhanced )
 			{
-				isSale = Global.gClientInfo.Inventory.IsItemSale( GetInGameStoreID( ItemID ) , Inventory.SALE_CATEGORY.LIMIT_TODAY );
+				isSale = Global.Player.Inventory.IsItemSale( GetInGameStoreID( ItemID ) , Inventory.SALE_CATEGORY.LIMIT_TODAY );
 			}else{
-				isSale = Global.gClientInfo.Inventory.IsStoreItemSale( ItemID , Inventory.SALE_CATEGORY.LIMIT_TODAY );
+				isSale = Global.Player.Inventory.IsStoreItemSale( ItemID , Inventory.SALE_CATEGORY.LIMIT_TODAY );
 			}
 			plusObj.active = isSale;
 		}
@@ -216,8 +216,8 @@ public class ItemShopBtn : MonoBehaviour {
 		DataTableType dt = GaldeVioDataMgr.Get.GetDataTable( type );
 		foreach( QDataStore data in dt.Values ) 
 		{
-			if( data.StoreItemID == ItemID )
-				return data.Icon;
+			if( data.m_StoreItemID == ItemID )
+				return data.m_Resource_Icon;
 		}
 
 		return string.Empty;
@@ -229,14 +229,14 @@ public class ItemShopBtn : MonoBehaviour {
 		DataTableType dt = GaldeVioDataMgr.Get.GetDataTable( type );
 		foreach( QDataStore data in dt.Values ) 
 		{
-			if( data.StoreItemID == StoreID )
+			if( data.m_StoreItemID == StoreID )
 			{
 				switch( data.BuyType ) 
 				{
 				case (int)Define.BuyMenu.All:
 				case (int)Define.BuyMenu.InGame:
 				case (int)Define.BuyMenu.InGameAndStore:					
-					return data.InGameStoreID;
+					return data.m_StoreID;
 				}	
 				
 			}

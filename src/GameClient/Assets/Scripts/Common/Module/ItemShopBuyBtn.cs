@@ -9,13 +9,13 @@ public class ItemShopBuyBtn : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		GameObject msgbox = Global.gTopUILayer.GetChild_AtLobby( "CommonMessageBox" );
+		GameObject msgbox = Global.Util.GetChild_AtLobby( "CommonMessageBox" );
 		if( null != msgbox )
 		{
 			m_MsgBox = msgbox.GetComponent<CommonMessageBox>();
 		}
 
-		GameObject LabelObj = Global.gTopUILayer.GetChild( this.gameObject , "Label" );
+		GameObject LabelObj = Global.Util.GetChild( this.gameObject , "Label" );
 		if( null != LabelObj )
 		{
 			UILabel BuyLabel = LabelObj.GetComponent<UILabel>();
@@ -67,9 +67,9 @@ public class ItemShopBuyBtn : MonoBehaviour {
 		
 		if( null != store )
 		{
-			PlayerInfo clientinfo = Global.gClientInfo;
+			PlayerInfo clientinfo = Global.Player;
 			REQ_BUY_ITEM reqItem = new REQ_BUY_ITEM();
-			reqItem.accesstoken = Global.gClientToken.AccessToken;
+			reqItem.accesstoken = Global.Account.AccessToken;
 			reqItem.userid = clientinfo.UserID;
 			reqItem.store_item = store.ItemID.ToString();
 			
@@ -104,10 +104,10 @@ public class ItemShopBuyBtn : MonoBehaviour {
 					CommonBottomMenu BottomMenu = BottomMenuObj.GetComponent<CommonBottomMenu>();
 					if( null != BottomMenu )
 					{
-						if( StoreItem.Type == BUY_TYPE.Core )
+						if( StoreItem.m_PriceType == BUY_TYPE.Core )
 						{
 							BottomMenu.OnClickEvent( CommonBottomMenu.EventType.SHOW_CORE_SHOP );
-						}else if( StoreItem.Type == BUY_TYPE.Crystal )
+						}else if( StoreItem.m_PriceType == BUY_TYPE.Crystal )
 						{
 							BottomMenu.OnClickEvent( CommonBottomMenu.EventType.SHOW_CRYSTAL_SHOP );
 						}

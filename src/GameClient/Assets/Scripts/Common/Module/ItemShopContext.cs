@@ -20,14 +20,14 @@ public class ItemShopContext : MonoBehaviour {
 		DataTableType dt = GaldeVioDataMgr.Get.GetDataTable( type );
 		foreach( QDataStore data in dt.Values ) 
 		{
-			if( data.StoreItemID == StoreID )
+			if( data.m_StoreItemID == StoreID )
 			{
 				switch( data.BuyType ) 
 				{
 				case (int)Define.BuyMenu.All:
 				case (int)Define.BuyMenu.InGame:
 				case (int)Define.BuyMenu.InGameAndStore:					
-					return data.InGameStoreID;
+					return data.m_StoreID;
 				}	
 				
 			}
@@ -80,11 +80,11 @@ public class ItemShopContext : MonoBehaviour {
 				}
 				
 				// PreCount
-				GameObject PreCountObj = Global.gTopUILayer.GetChild( this.gameObject , "PreCountLabel" );
-				GameObject SaleObj = Global.gTopUILayer.GetChild( this.gameObject , "SaleArrow" );
+				GameObject PreCountObj = Global.Util.GetChild( this.gameObject , "PreCountLabel" );
+				GameObject SaleObj = Global.Util.GetChild( this.gameObject , "SaleArrow" );
 
-				int count = StoreData.Count;
-				SaleInfo info = Global.gClientInfo.Inventory.Find_Sale_Info( Inventory.SALE_CATEGORY.LIMIT_TODAY , StoreID );
+				int count = StoreData.m_TotalCount;
+				SaleInfo info = Global.Player.Inventory.Find_Sale_Info( Inventory.SALE_CATEGORY.LIMIT_TODAY , StoreID );
 				if( null != info )
 				{
 					if( null != SaleObj )
@@ -101,12 +101,12 @@ public class ItemShopContext : MonoBehaviour {
 							QDataUIText uidata = GaldeVioDataMgr.Get.FindUIText( eUIText.STORE_PANEL_COUNT );
 							if( uidata != null )
 							{
-								PreCount.text = StoreData.Count.ToString() + uidata.Context;
+								PreCount.text = StoreData.m_TotalCount.ToString() + uidata.Context;
 							}
 						}
 					}
 					
-					count = StoreData.Level[info.LevelUseIndex];
+					count = StoreData.m_SaleTotalCount[info.LevelUseIndex];
 				}else{
 					if( null != SaleObj )
 					{

@@ -26,7 +26,7 @@ public class ItemShopPanel : MonoBehaviour
 	// Use this for initialization
 	void Start () {
 	
-		GameObject LabelObj = Global.gTopUILayer.GetChild( this.gameObject , "Label - title" );
+		GameObject LabelObj = Global.Util.GetChild( this.gameObject , "Label - title" );
 		if( null != LabelObj )
 		{
 			UILabel BuyLabel = LabelObj.GetComponent<UILabel>();

@@ -19,7 +19,7 @@ public class ItemeInGameBuyBtn : MonoBehaviour {
 	{
 		StoreID = store_id;
 		
-		GameObject CorePriceObj = Global.gTopUILayer.GetChild( this.gameObject , "CorePrice" );
+		GameObject CorePriceObj = Global.Util.GetChild( this.gameObject , "CorePrice" );
 		if( null != CorePriceObj )
 		{
 			QDataStore StoreData = GaldeVioDataMgr.Get.FindStoreData( StoreID );
@@ -28,7 +28,7 @@ public class ItemeInGameBuyBtn : MonoBehaviour {
 				UILabel CorePrice = CorePriceObj.GetComponent<UILabel>();
 				if( null != CorePrice )
 				{
-					CorePrice.text = Global.gTopUILayer.AddComaString(StoreData.Core);
+					CorePrice.text = Global.Util.AddComaString(StoreData.m_Price);
 				}
 			}
 		}
@@ -46,9 +46,9 @@ public class ItemeInGameBuyBtn : MonoBehaviour {
 
 		WaitNetworkMgr.instance.Show( "StoreBuy" , false );
 		
-		PlayerInfo clientinfo = Global.gClientInfo;
+		PlayerInfo clientinfo = Global.Player;
 		REQ_BUY_ITEM reqItem = new REQ_BUY_ITEM();
-		reqItem.accesstoken = Global.gClientToken.AccessToken;
+		reqItem.accesstoken = Global.Account.AccessToken;
 		reqItem.userid = clientinfo.UserID;
 		reqItem.store_item = StoreID.ToString();
 		

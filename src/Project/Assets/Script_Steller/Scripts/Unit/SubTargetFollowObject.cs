@@ -23,7 +23,7 @@ public class SubTargetFollowObject : MonoBehaviour
 	/// 서브 팔로우 오브젝트가 들어 있을 수 있는 경계
 	private Bounds WorldBound
 	{
-		get { return Global.Boundary.worldBound; }
+		get { return Global.Bound.worldBound; }
 	}
 	
 	// Use this for initialization

@@ -15,7 +15,7 @@ public class InGameTextBehavior : MonoBehaviour
 
         if ( 1f < elapsedTime )
         {
-            Global.lks.Despawn( gameObject );
+            Global.PrefabMgr.Despawn( gameObject );
         }
     }
 }

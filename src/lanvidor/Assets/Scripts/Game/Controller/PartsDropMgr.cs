@@ -28,11 +28,11 @@ PartsDropMgr
     public void SetDropPartsList(List<PartsDropList> partsdroplist, List<int> gunnerdroplist = null)
     {
         // Event Handler RegisterKill
-        if (Global.GameManager.GameInfo != null)
-            Global.GameManager.GameInfo.DestroyBoss += OnBossDestroy;
+        if (Global.Player.GameInfo != null)
+            Global.Player.GameInfo.DestroyBoss += OnBossDestroy;
         
         if (Application.loadedLevelName == "MainGameScene")
-            m_StageInfoPanelObj = Global.GameSceneManager.GetChild_AtMainGame("StageInfoPanel");
+            m_StageInfoPanelObj = Global.Util.GetChild_AtMainGame("StageInfoPanel");
     
         PartsDrop = partsdroplist;
       
@@ -57,27 +57,27 @@ PartsDropMgr
     // Boss이 Kill 되었으면 발행되는 이벤트 핸들러
     private void OnBossDestroy(GameObject targetObj)
     {
-        if (Global.GameSceneManager.IsHellModeBoss(targetObj))
+        if (Global.Util.IsHellModeBoss(targetObj))
         {
-            GaldeVioDataMgr.Get.PartsLootType = GaldeVioDataMgr.PARTS_LOOT_TYPE.TYPE_HEALMODE_HEAVYGUNNER;
+            GaldeVioDataMgr.Get.PartsLootType = GaldeVioDataMgr.PARTS_LOOT_TYPE.HELL_HEAVYGUNNER;
             HeavyGunnerDropParts(targetObj.transform.position);
             return;
         }
 
         if (SetupDataInfo.Get.PlayMode == (int)SetupDataInfo.PLAYMODE.HELL)
         {
-            GaldeVioDataMgr.Get.PartsLootType = GaldeVioDataMgr.PARTS_LOOT_TYPE.TYPE_HELLMODE;
+            GaldeVioDataMgr.Get.PartsLootType = GaldeVioDataMgr.PARTS_LOOT_TYPE.HELL;
 
-            if (Global.GameManager.GameInfo.HellBossCount == 30)
+            if (Global.Player.GameInfo.HellBossCount == 30)
                 return;
 
-            Global.GameManager.GameInfo.HellBossCount++;
+            Global.Player.GameInfo.HellBossCount++;
 
-            HellModeDropParts(Global.GameManager.GameInfo.HellBossCount, targetObj.transform.position);
+            HellModeDropParts(Global.Player.GameInfo.HellBossCount, targetObj.transform.position);
         }
         else
         {
-            GaldeVioDataMgr.Get.PartsLootType = GaldeVioDataMgr.PARTS_LOOT_TYPE.TYPE_NORMAL;
+            GaldeVioDataMgr.Get.PartsLootType = GaldeVioDataMgr.PARTS_LOOT_TYPE.NORMAL;
             // 드롭할 파츠를 찾는다.
             int currentPartsListStep = GetPartsListIndex(targetObj);
 
@@ -97,7 +97,7 @@ PartsDropMgr
         {
             //HACK: OnBossDestroy() 호출 시점이 HUDStageInfoHande.m_StageInfoPanelUIObj 항목이 설정되기 전에 호출됨.
             //				Start() 함수에서 해야 할 처리가 Awake()에서 처리되어 Object 활성 전에 호출 누락된 경우 발생.
-            m_StageInfoPanelObj = Global.GameSceneManager.GetChild_AtMainGame("StageInfoPanel");
+            m_StageInfoPanelObj = Global.Util.GetChild_AtMainGame("StageInfoPanel");
             UiCtrlStageInfoHandler = m_StageInfoPanelObj.GetComponent<HUDStageInfoHandler>();
             if (UiCtrlStageInfoHandler != null)
             {
@@ -143,7 +143,7 @@ PartsDropMgr
             if( GaldeVioDataMgr.Get.FindPartsAbilityItem(GunnerID) == null )
             {
                 // 가진게 없을 경우 최고 파츠로...
-                CheckCountPart( Global.GameManager.HellModeCurrentLevel, DropPosition );
+                CheckCountPart( Global.Player.HellModeCurrentLevel, DropPosition );
             }
             else
             {
@@ -163,7 +163,7 @@ PartsDropMgr
                 if (GaldeVioDataMgr.Get.FindPartsAbilityItem(DropPartsID) == null)
                 {
                     // 가진게 없을 경우 최고 파츠로...
-                    string strMaxPartsID = string.Format("10{0:D2}0{1:D2}", Global.GameManager.HellModeCurrentLevel, Global.GameManager.GameInfo.HellBossCount);
+                    string strMaxPartsID = string.Format("10{0:D2}0{1:D2}", Global.Player.HellModeCurrentLevel, Global.Player.GameInfo.HellBossCount);
                     CheckCountPart(int.Parse(strMaxPartsID), DropPosition);
                 }
                 else
@@ -213,17 +213,17 @@ PartsDropMgr
             switch(partsData.GetPartsGrade())
             {
                 case PARTS_GRADE.COMMON:
-                    return Global.SpawnManager.EnemySpawn(Global.SpawnManager.PrefabOBJ.eItemEquipCommon.transform);
+                    return Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.eItemEquipCommon.transform);
                 case PARTS_GRADE.SPECIAL:
-                    return Global.SpawnManager.EnemySpawn(Global.SpawnManager.PrefabOBJ.eItemEquipSpecial.transform);
+                    return Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.eItemEquipSpecial.transform);
                 case PARTS_GRADE.EXCELLENT:
-                    return Global.SpawnManager.EnemySpawn(Global.SpawnManager.PrefabOBJ.eItemEquipExcellent.transform);
+                    return Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.eItemEquipExcellent.transform);
                 case PARTS_GRADE.ULTIMATE:
-                    return Global.SpawnManager.EnemySpawn(Global.SpawnManager.PrefabOBJ.eItemEquipUltimate.transform);                    
+                    return Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.eItemEquipUltimate.transform);                    
             }
         }
 
-        return Global.SpawnManager.EnemySpawn(Global.SpawnManager.PrefabOBJ.eItemEquipCommon.transform);
+        return Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.eItemEquipCommon.transform);
     }
 
     private void DropParts(int PartsID, Vector3 DropPosition)
@@ -253,7 +253,7 @@ PartsDropMgr
  
     private void DropCoin(Vector3 DropPosition)
     {
-        GameObject CrystalObj = Global.SpawnManager.EnemySpawn(Global.SpawnManager.PrefabOBJ.eItemCrystal1.transform);
+        GameObject CrystalObj = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.eItemCrystal1.transform);
         CrystalObj.GetComponent<ItemBehavior>().ValueType = 1;
         CrystalObj.transform.position = DropPosition;
         CrystalObj.transform.localRotation = Quaternion.identity;

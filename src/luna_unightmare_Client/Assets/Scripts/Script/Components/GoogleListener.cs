@@ -108,12 +108,12 @@ public class GoogleListener : MonoBehaviour {
 		string email = KakaoByAndroid.Get.GetAccountEmail ();
 
 		REQ_PAYMENT req_pay = new REQ_PAYMENT ();
-		req_pay.userid = Global.lko.UserID;							// 유저 아이디
-		req_pay.accesstoken = Global.lkr.AccessToken;				// 엑세스 토큰
+		req_pay.userid = Global.Player.UserID;							// 유저 아이디
+		req_pay.accesstoken = Global.Account.AccessToken;				// 엑세스 토큰
 		req_pay.store_item_id = index.ToString ();					// 구매 인덱스
-		req_pay.client_ver = Global.lkq.lgt;						// 게임 버전
+		req_pay.client_ver = Global.Client.ClientVersion;						// 게임 버전
 		req_pay.email = email;										// 이메일 (구글계정의 이메일)
-		req_pay.signature = Global.lky.StringToHex(signature);		// signature 확인 값
+		req_pay.signature = Global.Util.StringToHex(signature);		// signature 확인 값
 		req_pay.signdata = json;									// 원본 json
 		QUseNetworkHelper.Get.SendPayMent (req_pay);
 	}

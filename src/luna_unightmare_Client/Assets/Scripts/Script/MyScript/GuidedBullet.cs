@@ -222,7 +222,7 @@ public class GuidedBullet : BulletBase
 			}
 		}
 		
-		GameObject effect = Global.lks.EnemySpawn(Global.lks.lgz.fmz.transform);
+		GameObject effect = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.fmz.transform);
 		
 		if (effect != null)
 		{
@@ -230,7 +230,7 @@ public class GuidedBullet : BulletBase
 		}
 		Destroy (effect, 0.5f);
 
-		Global.lks.EnemyDespawn(gameObject);
+		Global.PrefabMgr.EnemyDespawn(gameObject);
 	}
 }
 #endregion

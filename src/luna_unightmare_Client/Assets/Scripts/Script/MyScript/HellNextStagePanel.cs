@@ -11,12 +11,12 @@ public class HellNextStagePanel : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		lblPriceLevel.text = string.Format(GaldeVioDataMgr.Get.FindUIText(487).Context, Global.lko.HellModeCurrentLevel + 1);
+		lblPriceLevel.text = string.Format(GaldeVioDataMgr.Get.FindUIText(487).Context, Global.Player.HellModeCurrentLevel + 1);
 		lblLevelRateTxt.text = GaldeVioDataMgr.Get.FindUIText(475).Context;
 		lblPriceTxtRate.text = GaldeVioDataMgr.Get.FindUIText(474).Context;
 		lblNext.text = GaldeVioDataMgr.Get.FindUIText(347).Context;
 
-		QDataStageLeveling data = GaldeVioDataMgr.Get.FindHellStageLeveling(Global.lko.HellModeCurrentLevel + 1);
+		QDataStageLeveling data = GaldeVioDataMgr.Get.FindHellStageLeveling(Global.Player.HellModeCurrentLevel + 1);
 		if (data == null)
 		{
 			gameObject.SetActiveRecursively(false);

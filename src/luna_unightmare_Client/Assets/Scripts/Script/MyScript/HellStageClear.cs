@@ -40,20 +40,20 @@ public class HellStageClear : MonoBehaviour
 	public void Show ()
 	{
 		if (labHellClearScore != null)
-			labHellClearScore.text = string.Format("{0:n0}", Global.lko.GameInfo.GameTime);
+			labHellClearScore.text = string.Format("{0:n0}", Global.Player.GameInfo.GameTime);
 
 		
 		if (labHellClearResultScore != null)
-			labHellClearResultScore.text = string.Format("{0:n0}", Global.lko.GameInfo.CalculateTotalScore());
+			labHellClearResultScore.text = string.Format("{0:n0}", Global.Player.GameInfo.CalculateTotalScore());
 
 		if (labHellClearCoreCount != null)
-			labHellClearCoreCount.text = string.Format("{0:n0}", Global.lko.GameInfo.CalculateTotalCore());
+			labHellClearCoreCount.text = string.Format("{0:n0}", Global.Player.GameInfo.CalculateTotalCore());
 
 		if (labHellClearStage != null)
-			labHellClearStage.text = GetTime(Global.lko.GameInfo.GameTime);
+			labHellClearStage.text = GetTime(Global.Player.GameInfo.GameTime);
 		
 		if (labHellClearStageLevel != null)
-			labHellClearStageLevel.text = string.Format(GaldeVioDataMgr.Get.FindUIText(482).Context, Global.lko.HellModeCurrentLevel);
+			labHellClearStageLevel.text = string.Format(GaldeVioDataMgr.Get.FindUIText(482).Context, Global.Player.HellModeCurrentLevel);
 	}
 
 	private	string	GetTime(float time)

@@ -41,7 +41,7 @@ public class InputController : MonoBehaviour
 	private Transform	xform;
 	private Bounds		bounds
 	{
-		get { return Global.lkm.worldBound;}
+		get { return Global.Bound.worldBound;}
 	}
 	public InputMethod input;
 	public bool	IsEnableInput
@@ -76,10 +76,10 @@ public class InputController : MonoBehaviour
 		bEnableInput = false;
 		
 		// 실제 게임이 실행 될때 전역에 있는 상태가 변경 됐을 경우의 이벤트를 추가한다.
-		Global.lko.GameInfo.evtPlay		+= OnPlay;
-		Global.lko.GameInfo.evtPause	+= OnPause;
-		Global.lko.GameInfo.evtStop		+= OnStop;
-		Global.lko.GameInfo.evtGameOver += OnStop;
+		Global.Player.GameInfo.evtPlay		+= OnPlay;
+		Global.Player.GameInfo.evtPause	+= OnPause;
+		Global.Player.GameInfo.evtStop		+= OnStop;
+		Global.Player.GameInfo.evtGameOver += OnStop;
 	}
 
 	void OnPlay ()

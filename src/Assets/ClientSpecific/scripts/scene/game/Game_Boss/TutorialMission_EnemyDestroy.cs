@@ -28,7 +28,7 @@ public class TutorialMission_EnemyDestroy : TutorialMissionBase {
 	public override void Update() {
 		switch ( m_eState ) {
 		case eState.SpawnTestEnemy:
-			Global.GameInstance.SpawnTutorialAppear2();
+			Global.SpawnTutorialEnemy.SpawnTutorialAppear2();
 			break;
 		case eState.END:
 			MissionEnd();

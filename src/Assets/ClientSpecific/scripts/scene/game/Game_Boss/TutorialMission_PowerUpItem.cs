@@ -29,7 +29,7 @@ public class TutorialMission_PowerUpItem : TutorialMissionBase {
 	public override void Update() {
 		switch ( m_eState ) {
 		case eState.SpawnTestItem:
-			Global.GameInstance.SpawnTutorialAppear3();
+			Global.SpawnTutorialEnemy.SpawnTutorialAppear3();
 			break;
 		case eState.END:
 			MissionEnd();

@@ -53,13 +53,13 @@ public class TutorialMission_ShieldItem : TutorialMissionBase {
 		case eState.SpawnTestItem:
 			ShowTooptip( eUIText.TUTORIAL_NOTICE_GETITEM_SHIELD, 5f);
 			TutorialCmdHelper.TutorialInstance.PlayerControl(true);
-			Global.GameInstance.SpawnTutorialItem( new Vector3( 0, 0, Random.Range( 400f, 700f )), INGAME_ITEM_ID.TEN_SECOND_INVINCIBLE_SHIELD );
+			Global.SpawnTutorialEnemy.SpawnTutorialItem( new Vector3( 0, 0, Random.Range( 400f, 700f )), INGAME_ITEM_ID.TEN_SECOND_INVINCIBLE_SHIELD );
 			break;
 
 		case eState.WaitForDelay:
 			m_getItemCount = 0;
 			ShowTooptip( eUIText.TUTORIAL_NOTICE_GET_SHIELD, 5f);
-			Global.GameInstance.SpawnShorkMissile(5, 5, false);
+			Global.SpawnTutorialEnemy.SpawnShorkMissile(5, 5, false);
 			TutorialCmdHelper.TutorialInstance.PlayerBullet(true);
 			break;
 

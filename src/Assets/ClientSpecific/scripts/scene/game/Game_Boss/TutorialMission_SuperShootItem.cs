@@ -35,7 +35,7 @@ public class TutorialMission_SuperShootItem: TutorialMissionBase {
 	public override void Update() {
 		switch ( m_eState ) {
 		case eState.WaitForDelay:
-			Global.GameInstance.SpawnTutorialAppear2();
+			Global.SpawnTutorialEnemy.SpawnTutorialAppear2();
 			m_currTime += Time.deltaTime;
 			if ( m_currTime > m_maxTime ) {
 				m_currTime = 0f;
@@ -64,7 +64,7 @@ public class TutorialMission_SuperShootItem: TutorialMissionBase {
 		case eState.SpawnTestItem:
 			TutorialCmdHelper.TutorialInstance.PlayerControl(true);
 			ShowTooptip( eUIText.TUTORIAL_NOTICE_GETITEM_SUPERSHOT, 5f);
-			Global.GameInstance.SpawnTutorialItem( new Vector3( 0, 0, Random.Range( 400f, 700f )), INGAME_ITEM_ID.BULLET_INVINCIBLE );
+			Global.SpawnTutorialEnemy.SpawnTutorialItem( new Vector3( 0, 0, Random.Range( 400f, 700f )), INGAME_ITEM_ID.BULLET_INVINCIBLE );
 			break;
 
 		case eState.WaitForDelay:

@@ -35,7 +35,7 @@ public class TutorialMission_SupportBombingItem: TutorialMissionBase {
 		case eState.SpawnTestItem:
 			TutorialCmdHelper.TutorialInstance.PlayerBullet(false);
 			if ( m_isTestEnemy ) {
-				m_isTestEnemy = Global.GameInstance.SpawnTutorialAppear5();
+				m_isTestEnemy = Global.SpawnTutorialEnemy.SpawnTutorialAppear5();
 			}
 			break;
 		case eState.END:
@@ -49,7 +49,7 @@ public class TutorialMission_SupportBombingItem: TutorialMissionBase {
 		
 		switch ( m_eState ) {
 		case eState.PlayerChangeIdle:
-			Global.GameInstance.SpawnTutorialItem( new Vector3( 0, 0, 350f ), INGAME_ITEM_ID.BOMB_MISSILE);
+			Global.SpawnTutorialEnemy.SpawnTutorialItem( new Vector3( 0, 0, 350f ), INGAME_ITEM_ID.BOMB_MISSILE);
 			TutorialCmdHelper.TutorialInstance.PlayerPosReset();
 			TutorialCmdHelper.TutorialInstance.PlayerControl(false);
 			TutorialCmdHelper.TutorialInstance.PlayerBullet(false);

@@ -21,21 +21,21 @@ public class CouponBrowser : MonoBehaviour {
 	
 	public void ShowPopup()
 	{
-		string url = Global.CouponCodeUrl;
+		string url = Global.CouponUrl;
 		
-        Global.WemInterface.WmShowWebView(url, WmShowWebViewHandler);
+        Global.PlatformHandler.WmShowWebView(url, WmShowWebViewHandler);
 	}
 	
 	private void WmShowWebViewHandler(string resultString)
 	{
 		if (WemeManager.isSuccess(resultString) == false)
 		{
-			long errorCode = Global.WemInterface.GetErrorCode(resultString);
+			long errorCode = Global.PlatformHandler.GetErrorCode(resultString);
 			
 			// if user canceled the dialog, go on
 			if (ERR_CANCELED_BY_USER != errorCode)
 			{
-				Global.WemInterface.ShowLoginErrorMessage(resultString, "WmShowWebView", errorCode);
+				Global.PlatformHandler.ShowLoginErrorMessage(resultString, "WmShowWebView", errorCode);
 				return;
 			}
 		}
@@ -43,9 +43,9 @@ public class CouponBrowser : MonoBehaviour {
 
 
 		REQ_LIST_MSG_V31  req = new REQ_LIST_MSG_V31 ();
-		req.userid = Global.Info.UserID;
-		req.accesstoken = Global.CommInfo.AccessToken;
-		req.playerkey = Global.WemInterface.PlayerKey();
+		req.userid = Global.Player.UserID;
+		req.accesstoken = Global.Account.AccessToken;
+		req.playerkey = Global.PlatformHandler.PlayerKey();
 		QUseNetworkHelper.Instance.SendListMsg(req);
 	}
 	

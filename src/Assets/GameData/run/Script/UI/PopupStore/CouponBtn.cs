@@ -6,7 +6,7 @@ public class CouponBtn : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-        GameObject label_obj = Global.Instance.GetChild(gameObject, "CouponLabel");
+        GameObject label_obj = Global.Util.GetChild(gameObject, "CouponLabel");
         if (null != label_obj)
         {
             UILabel label = label_obj.GetComponent<UILabel>();

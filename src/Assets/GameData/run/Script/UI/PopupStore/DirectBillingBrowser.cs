@@ -62,9 +62,9 @@ public class DirectBillingBrowser : MonoBehaviour {
     private void billing_success()
     {
         REQ_LIST_MSG_V31  req = new REQ_LIST_MSG_V31 ();
-        req.userid = Global.Info.UserID;
-        req.accesstoken = Global.CommInfo.AccessToken;
-        req.playerkey = Global.WemInterface.PlayerKey();
+        req.userid = Global.Player.UserID;
+        req.accesstoken = Global.Account.AccessToken;
+        req.playerkey = Global.PlatformHandler.PlayerKey();
         QUseNetworkHelper.Instance.SendListMsg(req);
 
         DeactivateWebView();

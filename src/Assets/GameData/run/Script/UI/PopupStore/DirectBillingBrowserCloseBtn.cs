@@ -14,7 +14,7 @@ public class DirectBillingBrowserCloseBtn : MonoBehaviour {
 	
 	void OnClick()
 	{
-        GameObject browser_go = Global.Instance.GetChild_AtLobby("DirectBillingBrowser");
+        GameObject browser_go = Global.Util.GetChild_AtLobby("DirectBillingBrowser");
         if (null != browser_go)
         {
             DirectBillingBrowser browser = browser_go.GetComponent<DirectBillingBrowser>();

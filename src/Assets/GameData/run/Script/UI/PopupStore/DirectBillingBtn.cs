@@ -15,7 +15,7 @@ public class DirectBillingBtn : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        GameObject label_obj = Global.Instance.GetChild(gameObject, "DirectLabel");
+        GameObject label_obj = Global.Util.GetChild(gameObject, "DirectLabel");
         if (null != label_obj)
         {
             UILabel label = label_obj.GetComponent<UILabel>();
@@ -29,7 +29,7 @@ public class DirectBillingBtn : MonoBehaviour {
             }
         }
 
-        GameObject discount_obj = Global.Instance.GetChild(gameObject, "DiscountLabel");
+        GameObject discount_obj = Global.Util.GetChild(gameObject, "DiscountLabel");
         if (null != discount_obj)
         {
             UILabel label = discount_obj.GetComponent<UILabel>();
@@ -54,17 +54,17 @@ public class DirectBillingBtn : MonoBehaviour {
         // encode data
         // game code
         tmp = "bk=1";           // 콘텐츠 국가 코드
-        tmp += "&gc=" + Global.CommInfo.GameCode.ToString();        // 게임 코드
+        tmp += "&gc=" + Global.Account.WMGameCode.ToString();        // 게임 코드
 
         // payment code (direct payment)
         tmp += "&pc=7";         // 결재수단 코드 (7 => 다이렉트 결제)
         tmp += "&ci=0";
 
         // game id
-        tmp += "&gi=" + Global.CommInfo.WMGuid;        // 게임내 UID (wemeID)
+        tmp += "&gi=" + Global.Account.WMGuid;        // 게임내 UID (wemeID)
 
         // user id
-        tmp += "&mi=" + Global.Info.UserID;    // 게임내 UserName
+        tmp += "&mi=" + Global.Player.UserID;    // 게임내 UserName
 
         // os
         if (Application.platform == RuntimePlatform.Android)
@@ -120,7 +120,7 @@ public class DirectBillingBtn : MonoBehaviour {
         tmp += "&ti=" + System.DateTime.Now.ToString("yyyyMMddHHmmss");
 
         // message authentication
-        tmp += "&at" + Global.CommInfo.WMAuth;
+        tmp += "&at" + Global.Account.WMAuth;
 
         //////////////////////////////////////////////////////////////////////
 
@@ -135,7 +135,7 @@ public class DirectBillingBtn : MonoBehaviour {
         string escaped = WWW.EscapeURL(tmpBase64);
 		
 		// append to url
-		string url = Global.DirectBillingUrl;
+		string url = Global.PayLoginUrl;
         url += escaped;
 		
 		GameObject browser_go = DirectBillingBrowserAnchor;

@@ -28,7 +28,7 @@ public class ItemContext : MonoBehaviour {
         {
 			GameObject obj = null;
 
-            obj = Global.Instance.GetChild(gameObject, "ItemName");
+            obj = Global.Util.GetChild(gameObject, "ItemName");
 			if(null != obj)
             {
                 UILabel label = obj.GetComponent<UILabel>();
@@ -38,7 +38,7 @@ public class ItemContext : MonoBehaviour {
 				}
 			}
 
-            obj = Global.Instance.GetChild(gameObject, "ItemContext");
+            obj = Global.Util.GetChild(gameObject, "ItemContext");
 			if(null != obj)
 			{
                 UILabel label = obj.GetComponent<UILabel>();
@@ -48,7 +48,7 @@ public class ItemContext : MonoBehaviour {
 				}
 			}
 
-            obj = Global.Instance.GetChild(gameObject, "ItemHelpImage");
+            obj = Global.Util.GetChild(gameObject, "ItemHelpImage");
 			if(null != obj)
 			{
                 UISlicedSprite sprite = obj.GetComponent<UISlicedSprite>();
@@ -61,7 +61,7 @@ public class ItemContext : MonoBehaviour {
 			// 상품 3개
 			for(int i=1; i<4; ++i)
 			{
-                obj = Global.Instance.GetChild(gameObject, "Goods" + i.ToString());
+                obj = Global.Util.GetChild(gameObject, "Goods" + i.ToString());
 				if(null != obj)
 				{
 					ItemGoods item = obj.GetComponent<ItemGoods>();
@@ -84,12 +84,12 @@ public class ItemContext : MonoBehaviour {
 		DataTableType table = GaldeVioDataMgr.Get.GetDataTable(GAME_DATA_TYPE.eStore);
 		foreach(QDataStore data in table.Values)
 		{
-			if(data.ItemID != StoreItemID)
+			if(data.m_StoreItemID != StoreItemID)
 			{
 				continue;
 			}
 			
-			GoodsList.Add(data.Store_Id);
+			GoodsList.Add(data.m_StoreID);
 		}
 	}
 	
@@ -98,12 +98,12 @@ public class ItemContext : MonoBehaviour {
 		DataTableType table = GaldeVioDataMgr.Get.GetDataTable(GAME_DATA_TYPE.eStore);
 		foreach(QDataStore data in table.Values)
 		{
-			if(data.ItemID != StoreItemID)
+			if(data.m_StoreItemID != StoreItemID)
 			{
 				continue;
 			}
 			
-			return data.StoreIcon;
+			return data.m_Resource_Icon;
 		}
 		
 		return string.Empty;

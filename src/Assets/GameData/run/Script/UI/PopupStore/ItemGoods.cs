@@ -18,29 +18,29 @@ public class ItemGoods : MonoBehaviour {
         if (null != data)
         {
 			bool		isOnSale = false;
-			int		    sale_itemCount = data.Count;
+			int		    sale_itemCount = data.m_TotalCount;
             GameObject  obj = null;
 
 			// 이벤트 처리
-            obj = Global.Instance.GetChild(gameObject, "EventPanel");
+            obj = Global.Util.GetChild(gameObject, "EventPanel");
             if (null != obj)
             {
-                obj.active = Global.Info.Inventory.IsItemSale(storeID, Inventory.SALE_CATEGORY.store);
-                SaleInfo sale_info = Global.Info.Inventory.Find_Sale_Info(Inventory.SALE_CATEGORY.store, storeID);
+                obj.active = Global.Player.Inventory.IsItemSale(storeID, Inventory.SALE_CATEGORY.store);
+                SaleInfo sale_info = Global.Player.Inventory.Find_Sale_Info(Inventory.SALE_CATEGORY.store, storeID);
                 if (null != sale_info)
                 {
-                    GameObject label_event_obj = Global.Instance.GetChild(obj, "Label");
+                    GameObject label_event_obj = Global.Util.GetChild(obj, "Label");
                     if (null != label_event_obj)
                     {
                         UILabel label_event = label_event_obj.GetComponent<UILabel>();
                         if (null != label_event)
                         {                         
-                            int add = (data.add_count[sale_info.Option_Index] - data.Count);
+                            int add = (data.m_SaleTotalCount[sale_info.Option_Index] - data.m_TotalCount);
                             label_event.text = "+" + add.ToString();
                         }
                     }
 
-                    GameObject preAmount_obj = Global.Instance.GetChild(obj, "PreCountLabel");
+                    GameObject preAmount_obj = Global.Util.GetChild(obj, "PreCountLabel");
                     if (null != preAmount_obj)
                     {
                         // 이전 수치 : XX <count>
@@ -50,12 +50,12 @@ public class ItemGoods : MonoBehaviour {
                             QDataUIText uiText = GaldeVioDataMgr.Get.FindUIText(eUIText.TX_COUNT);
                             if (uiText != null)
                             {
-                                preLabel.text = data.Count.ToString() + uiText.Context;
+                                preLabel.text = data.m_TotalCount.ToString() + uiText.Context;
                             }
                         }
                     }
 
-                    sale_itemCount = data.add_count[sale_info.Option_Index];
+                    sale_itemCount = data.m_SaleTotalCount[sale_info.Option_Index];
 					isOnSale = true;
                 }
 			}
@@ -63,7 +63,7 @@ public class ItemGoods : MonoBehaviour {
 			// 타이틀
             {
                 // 수량
-                GameObject titleObj = Global.Instance.GetChild(gameObject, "ItemCount");
+                GameObject titleObj = Global.Util.GetChild(gameObject, "ItemCount");
                 if (null != titleObj)
                 {
                     Vector3 pos = titleObj.transform.localPosition;
@@ -88,18 +88,18 @@ public class ItemGoods : MonoBehaviour {
                 }
 
                 // 아이콘
-                GameObject iconObj = Global.Instance.GetChild(gameObject, "ItemIcon");
+                GameObject iconObj = Global.Util.GetChild(gameObject, "ItemIcon");
                 if (null != iconObj)
                 {
                     UISlicedSprite sprite = iconObj.GetComponent<UISlicedSprite>();
                     if (null != sprite)
                     {
-                        sprite.spriteName = data.StoreIcon; // lobby 어틀라스로 통합되었기 때문에 string값만 삽입
+                        sprite.spriteName = data.m_Resource_Icon; // lobby 어틀라스로 통합되었기 때문에 string값만 삽입
                     }
                 }
 
                 // 구매
-                GameObject buyObj = Global.Instance.GetChild(gameObject, "BuyButton");
+                GameObject buyObj = Global.Util.GetChild(gameObject, "BuyButton");
                 if (null != buyObj)
                 {
                     ItemGoodsBuy buy = buyObj.GetComponent<ItemGoodsBuy>();

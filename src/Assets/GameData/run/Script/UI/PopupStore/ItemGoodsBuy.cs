@@ -23,27 +23,27 @@ public class ItemGoodsBuy : MonoBehaviour {
         if (null != data)
         {
             // 구매 가격 세팅
-            GameObject obj = Global.Instance.GetChild(gameObject, "PriceLabel");
+            GameObject obj = Global.Util.GetChild(gameObject, "PriceLabel");
 			if(null != obj)
             {
                 UILabel label = obj.GetComponent<UILabel>();
 				if(null != label)
 				{
-                    label.text = Global.Instance.AddComaString(data.Price);
+                    label.text = Global.Util.AddComaString(data.m_Price);
 				}
 			}
 
-            obj = Global.Instance.GetChild(gameObject, "PriceIcon");
+            obj = Global.Util.GetChild(gameObject, "PriceIcon");
 			if(null != obj)
 			{
                 UISlicedSprite sprite = obj.GetComponent<UISlicedSprite>();
 				if(null != sprite)
 				{
-                    if (data.Buy_CurrencyType == BUY_TYPE.Core)
+                    if (data.m_PriceType == BUY_TYPE.Core)
 					{
 						sprite.spriteName = "COM_ICO_GOLD";
                     }
-                    else if (data.Buy_CurrencyType == BUY_TYPE.Crystal)
+                    else if (data.m_PriceType == BUY_TYPE.Crystal)
 					{
 						sprite.spriteName = "COM_ICO_SOOJUNG";
 					}
@@ -54,14 +54,14 @@ public class ItemGoodsBuy : MonoBehaviour {
 	
 	void OnClick()
 	{
-        PlayerInfo info = Global.Info;
+        PlayerInfo info = Global.Player;
         string contents = string.Empty;
 		
 		QDataMessage        msg_data = null;
 		CommonMessageBox    msgBox = null;
 		
 		// 구매 창 호출
-		GameObject msg_go = Global.Instance.GetChild_AtLobby("CommonMessageBox");
+		GameObject msg_go = Global.Util.GetChild_AtLobby("CommonMessageBox");
 		if(null != msg_go)
 		{
 			msgBox = msg_go.GetComponent<CommonMessageBox>();
@@ -72,14 +72,14 @@ public class ItemGoodsBuy : MonoBehaviour {
         if (null != msg_data)
         {
 			// 세일 중
-            int count = data.Count;
-            SaleInfo sale_info = Global.Info.Inventory.Find_Sale_Info(Inventory.SALE_CATEGORY.store, g_iStoreID);
+            int count = data.m_TotalCount;
+            SaleInfo sale_info = Global.Player.Inventory.Find_Sale_Info(Inventory.SALE_CATEGORY.store, g_iStoreID);
             if (null != sale_info)
 			{
-                count = data.add_count[sale_info.Option_Index];
+                count = data.m_SaleTotalCount[sale_info.Option_Index];
 			}
 
-            contents = string.Format(msg_data.Context, data.Name, count);
+            contents = string.Format(msg_data.Context, data.m_GoodsName, count);
             msgBox.SendMsg(contents, CommonMessageBox.MessageType.OKCANCEL, RecvFuncBuy);
 		}
 	}
@@ -97,11 +97,11 @@ public class ItemGoodsBuy : MonoBehaviour {
                 CommonBottomMenu common_bottom_menu = go.GetComponent<CommonBottomMenu>();
 				if(null != common_bottom_menu)
 				{
-                    if (data.Buy_CurrencyType == BUY_TYPE.Core)
+                    if (data.m_PriceType == BUY_TYPE.Core)
 					{
                         common_bottom_menu.OnClickEvent(CommonBottomMenu.EventType.Core);
                     }
-                    else if (data.Buy_CurrencyType == BUY_TYPE.Crystal)
+                    else if (data.m_PriceType == BUY_TYPE.Crystal)
 					{
                         common_bottom_menu.OnClickEvent(CommonBottomMenu.EventType.Crystal);
 					}
@@ -114,11 +114,11 @@ public class ItemGoodsBuy : MonoBehaviour {
 	{
         if (isOk)
         {
-            PlayerInfo info = Global.Info;
+            PlayerInfo info = Global.Player;
 
             // 상품 구입
             REQ_BUY_ITEM req = new REQ_BUY_ITEM();
-            req.accesstoken = Global.CommInfo.AccessToken;
+            req.accesstoken = Global.Account.AccessToken;
             req.userid = info.UserID;
             req.store_item = g_iStoreID.ToString();
             QUseNetworkHelper.Instance.SendBuyStoreItem(req);

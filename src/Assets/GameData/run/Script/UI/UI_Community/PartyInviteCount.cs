@@ -22,7 +22,7 @@ public class PartyInviteCount : MonoBehaviour {
     /// </summary>
 	void Init() {
 
-        backgroundObj = Global.Instance.GetChild(gameObject, "BackGround");
+        backgroundObj = Global.Util.GetChild(gameObject, "BackGround");
 
         label_inviteCount = GetComponentInChildren<UILabel>();
 	}
@@ -41,7 +41,7 @@ public class PartyInviteCount : MonoBehaviour {
         {
             NGUITools.SetActive(gameObject, true);
 
-            if (Global.Info.GetPartyInviteCount() == 0)
+            if (Global.Player.GetPartyInviteCount() == 0)
             {
                 if (backgroundObj != null) { NGUITools.SetActive(backgroundObj, false); }
                 label_inviteCount.text = string.Empty;
@@ -49,7 +49,7 @@ public class PartyInviteCount : MonoBehaviour {
             else
             {
                 if (backgroundObj != null) { NGUITools.SetActive(backgroundObj, true); }
-                label_inviteCount.text = string.Format("{0:D2}", Global.Info.GetPartyInviteCount());
+                label_inviteCount.text = string.Format("{0:D2}", Global.Player.GetPartyInviteCount());
             }
         }
     }
@@ -57,10 +57,10 @@ public class PartyInviteCount : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
     {        
-        if (oldCount != Global.Info.GetPartyInviteCount())
+        if (oldCount != Global.Player.GetPartyInviteCount())
         {
             UpdateString();
-            oldCount = Global.Info.GetPartyInviteCount();
+            oldCount = Global.Player.GetPartyInviteCount();
         }
 	}
 }

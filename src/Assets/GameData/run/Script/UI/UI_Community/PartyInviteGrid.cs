@@ -15,7 +15,7 @@ public class PartyInviteGrid : MonoBehaviour {
     {
         GameObject itemPrefab = partyInviteItemPrefab;
         ScrollViewMng scrollView = gameObject.GetComponent<ScrollViewMng>();
-        List<MsgData> msgList = Global.Info.MsgList;
+        List<MsgData> msgList = Global.Player.MsgList;
 
         scrollView.ResetScrollView();
         scrollView.ResetPosition();

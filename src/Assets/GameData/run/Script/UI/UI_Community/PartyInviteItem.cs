@@ -22,16 +22,16 @@ public class PartyInviteItem : MonoBehaviour {
 
     private void Init()
     {
-        GameObject obj = Global.Instance.GetChild(gameObject, "Label_String");
+        GameObject obj = Global.Util.GetChild(gameObject, "Label_String");
         if (obj != null) { label_Nickname = obj.GetComponent<UILabel>(); }
 
-        obj = Global.Instance.GetChild(gameObject, "Label_Accept");
+        obj = Global.Util.GetChild(gameObject, "Label_Accept");
         if (obj != null) { label_accept = obj.GetComponent<UILabel>(); }
-        if (label_accept != null) { label_accept.text = Global.TxData.FindUIText((eUIText.TX_ACCEPT)).Context; }
+        if (label_accept != null) { label_accept.text = Global.GameData.FindUIText((eUIText.TX_ACCEPT)).Context; }
 
-        obj = Global.Instance.GetChild(gameObject, "Label_Cancle");
+        obj = Global.Util.GetChild(gameObject, "Label_Cancle");
         if (obj != null) { label_cancel = obj.GetComponent<UILabel>(); }
-        if (label_cancel != null) { label_cancel.text = Global.TxData.FindUIText((eUIText.TX_REJECT)).Context; }
+        if (label_cancel != null) { label_cancel.text = Global.GameData.FindUIText((eUIText.TX_REJECT)).Context; }
 
 
         profileTex = GetComponentInChildren<UITexture>();
@@ -52,7 +52,7 @@ public class PartyInviteItem : MonoBehaviour {
     {
         Init();
         msgInfo = data;
-        friendData = Global.Info.GetFriendData(data.FromUserID);
+        friendData = Global.Player.GetFriendData(data.FromUserID);
 
         if (friendData != null)
         {                       
@@ -74,7 +74,7 @@ public class PartyInviteItem : MonoBehaviour {
         }
 
         // 초대 문구
-        QDataUIText findText = Global.TxData.FindUIText((eUIText.TX_INVITE));
+        QDataUIText findText = Global.GameData.FindUIText((eUIText.TX_INVITE));
         if (findText != null)
         {
             if (null != label_Nickname && friendData != null)

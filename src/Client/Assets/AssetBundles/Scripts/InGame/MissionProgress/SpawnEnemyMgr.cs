@@ -70,8 +70,8 @@ public class SpawnEnemyMgr : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		Global.GameInst.GameInfo.GameResumeEvent += new Action(OnSpawnEnemy);
-		Global.GameInst.GameInfo.GamePauseEvnet += new Action (OffSpawnEnemy);
+		Global.Player.GameInfo.GameResumeEvent += new Action(OnSpawnEnemy);
+		Global.Player.GameInfo.GamePauseEvnet += new Action (OffSpawnEnemy);
 		
 		m_YOCount = 0;
 		m_ReventOCount = UnityEngine.Random.Range(0, 5);
@@ -98,12 +98,12 @@ public class SpawnEnemyMgr : MonoBehaviour
 		
 		InitShorkMissileSystem (); 
 		
-        if (!Global.GameInst.warpMode)
+        if (!Global.Player.warpMode)
             CheckStageAppearEnemy();
 		
 		if(Application.loadedLevelName == "MainGameScene")
 		{
-			m_AllClearHandler = Global.ResolutionMgr.GetChild_AtMainGame("IngameAllClearPanel").GetComponent<AllClearHandler>();
+			m_AllClearHandler = Global.Util.GetChild_AtMainGame("IngameAllClearPanel").GetComponent<AllClearHandler>();
 		}
 	}
 	
@@ -129,7 +129,7 @@ public class SpawnEnemyMgr : MonoBehaviour
 		break;
 		
 		case MODE_LEVEL_TYPE.HERO:
-			_YSpawnStageLeveling.SetAllClearStageIndex(Global.GameInst.HellModeCurrentLevel);
+			_YSpawnStageLeveling.SetAllClearStageIndex(Global.Player.HellModeCurrentLevel);
 			SetSpawnMaxCount(GAME_DATA_TYPE.eEnemyAppearHell);
 			SetAppearTableType(ENEMY_APPEAR_TABLE_TYPE.HERO);
 
@@ -153,7 +153,7 @@ public class SpawnEnemyMgr : MonoBehaviour
 	/// </summary>
 	public void CheckStageAppearEnemy()
 	{
-		if (m_nSpawnCounter != 1 && Global.GameInst.warpMode == false)
+		if (m_nSpawnCounter != 1 && Global.Player.warpMode == false)
 		{
 			SetEnemyLoadIndex();
 		}
@@ -222,7 +222,7 @@ public class SpawnEnemyMgr : MonoBehaviour
 		if ( !m_objBossSpawner.GetComponent<BossSpawner>().IsStoping )
 		{
 			{
-				if (!Global.GameInst.GameInfo.m_bStopSpawn && !m_AllClearHandler.bIsClear)
+				if (!Global.Player.GameInfo.m_bStopSpawn && !m_AllClearHandler.bIsClear)
 				{
 					if (SetupDataInfo.Instance.nSetMode == (int)MODE_LEVEL_TYPE.NORMAL)
 						ShootShorkMissile();
@@ -289,7 +289,7 @@ public class SpawnEnemyMgr : MonoBehaviour
 		if (_AppearData == null) return;
 		if ( m_objBossSpawner.GetComponent<BossSpawner>().IsStoping == true )
 			return;
-		if (Global.GameInst.GameInfo.m_bStopSpawn)
+		if (Global.Player.GameInfo.m_bStopSpawn)
 			return;
 		if ( m_AllClearHandler.bIsClear == true )
 			return;
@@ -354,7 +354,7 @@ public class SpawnEnemyMgr : MonoBehaviour
 		case MODE_LEVEL_TYPE.EASY:
 			if (null == m_AllClearHandler)
 			{
-				m_AllClearHandler = Global.ResolutionMgr.GetChild_AtMainGame("IngameAllClearPanel").GetComponent<AllClearHandler>();
+				m_AllClearHandler = Global.Util.GetChild_AtMainGame("IngameAllClearPanel").GetComponent<AllClearHandler>();
 			}
 			
 			if ( null != m_AllClearHandler )
@@ -378,14 +378,14 @@ public class SpawnEnemyMgr : MonoBehaviour
 		BossSpawner boss = m_objBossSpawner.GetComponent<BossSpawner> ();
 		if (null != boss)
 		{
-			QDataBossApper  Bossdata = Global.GameDataManager.FindBossAppearData(boss.get_data_index());
+			QDataBossApper  Bossdata = Global.GameData.FindBossAppearData(boss.get_data_index());
 			int CurrentStageLevel = Instance._YSpawnStageLeveling.GetCurrentStage(Bossdata.Stage);
 			int AllClearStageLevel = _YSpawnStageLeveling.GetStageLevelingData().LevelAddValue;
 			if (CurrentStageLevel + AllClearStageLevel >= AllClearStageLevel)
 			{
 				if (null == m_AllClearHandler)
 				{
-					m_AllClearHandler = Global.ResolutionMgr.GetChild_AtMainGame("IngameAllClearPanel").GetComponent<AllClearHandler>();
+					m_AllClearHandler = Global.Util.GetChild_AtMainGame("IngameAllClearPanel").GetComponent<AllClearHandler>();
 				}
 				
 				if (null != m_AllClearHandler)
@@ -613,60 +613,60 @@ public class SpawnEnemyMgr : MonoBehaviour
 		case 201:
 		case 211:
 		case 299:
-			return Global.ResourceMgr.m_YEnemyAsset.UnitPrefabEnemy[0];
+			return Global.PrefabMgr.preloader.UnitPrefabEnemy[0];
 		case 202:
 		case 212:
-			return Global.ResourceMgr.m_YEnemyAsset.UnitPrefabEnemy[1];
+			return Global.PrefabMgr.preloader.UnitPrefabEnemy[1];
 		case 203:
 		case 213:
-			return Global.ResourceMgr.m_YEnemyAsset.UnitPrefabEnemy[2];
+			return Global.PrefabMgr.preloader.UnitPrefabEnemy[2];
 		case 204:
 		case 214:
-			return Global.ResourceMgr.m_YEnemyAsset.UnitPrefabEnemy[3];
+			return Global.PrefabMgr.preloader.UnitPrefabEnemy[3];
 		case 205:
 		case 206:
 		case 215:
 		case 216:
-			return Global.ResourceMgr.m_YEnemyAsset.UnitPrefabEnemy[4];
+			return Global.PrefabMgr.preloader.UnitPrefabEnemy[4];
 		case 207:
 		case 208:
 		case 217:
 		case 218:
-			return Global.ResourceMgr.m_YEnemyAsset.UnitPrefabEnemy[5];
+			return Global.PrefabMgr.preloader.UnitPrefabEnemy[5];
 		case 301:
 		case 311:
-			return Global.ResourceMgr.m_YEnemyAsset.NamedPrefabEnemy[0];
+			return Global.PrefabMgr.preloader.NamedPrefabEnemy[0];
 		case 302:
 		case 312:
-			return Global.ResourceMgr.m_YEnemyAsset.NamedPrefabEnemy[1];
+			return Global.PrefabMgr.preloader.NamedPrefabEnemy[1];
 		case 303:
 		case 313:
-			return Global.ResourceMgr.m_YEnemyAsset.NamedPrefabEnemy[2];
+			return Global.PrefabMgr.preloader.NamedPrefabEnemy[2];
 		case 304:
 		case 314:
-			return Global.ResourceMgr.m_YEnemyAsset.NamedPrefabEnemy[3];
+			return Global.PrefabMgr.preloader.NamedPrefabEnemy[3];
 		case 305:
 		case 306:
 		case 315:
 		case 316:
-			return Global.ResourceMgr.m_YEnemyAsset.NamedPrefabEnemy[4];
+			return Global.PrefabMgr.preloader.NamedPrefabEnemy[4];
 		case 307:
 		case 308:
 		case 317:
 		case 318:
-			return Global.ResourceMgr.m_YEnemyAsset.NamedPrefabEnemy[5];
+			return Global.PrefabMgr.preloader.NamedPrefabEnemy[5];
 		case 101:
 		case 102:
 		case 103:
 		case 104:
 		case 105:
 		{
-			GameObject Asset = Global.ResourceMgr.m_YEnemyAsset.ShipPrefabEnemy[UnityEngine.Random.Range(0, 3)];
+			GameObject Asset = Global.PrefabMgr.preloader.ShipPrefabEnemy[UnityEngine.Random.Range(0, 3)];
 			return Asset;
 		}
 		default:
 		{
-			GameObject Asset = Global.ResourceMgr.m_YEnemyAsset.UnitPrefabEnemy[0];
+			GameObject Asset = Global.PrefabMgr.preloader.UnitPrefabEnemy[0];
 			return Asset;
 		}
 		}
@@ -709,84 +709,84 @@ public class SpawnEnemyMgr : MonoBehaviour
 		{
 			Quaternion Rotation = Quaternion.AngleAxis (0.0f, 
 			                                            new Vector3 (0.0f, 0.0f, 0.0f));
-			ObjectType = Global.ResourceMgr.EnemySpawn (GetEnemyPrefabIndex(enemyIndex).transform);
+			ObjectType = Global.PrefabMgr.EnemySpawn (GetEnemyPrefabIndex(enemyIndex).transform);
 		}
 		break;
 		
 		case SPAWN_ENEMY_TYPE.SPAWN_BOSS:
 		{
-			ObjectType = Global.ResourceMgr.EnemySpawn (GetEnemyPrefabIndex(enemyIndex).transform);
+			ObjectType = Global.PrefabMgr.EnemySpawn (GetEnemyPrefabIndex(enemyIndex).transform);
 		}
 		break;
 		
 		case SPAWN_ENEMY_TYPE.SPAWN_AIR:
 		{
-			ObjectType = Global.ResourceMgr.EnemySpawn (GetEnemyPrefabIndex(enemyIndex).transform);
+			ObjectType = Global.PrefabMgr.EnemySpawn (GetEnemyPrefabIndex(enemyIndex).transform);
 		}
 		break;
 		
 		case SPAWN_ENEMY_TYPE.SPAWN_SHIP_BOX:
-			ObjectType = Global.ResourceMgr.EnemySpawn (SpawnEnemy_101_101_CarrierShip.transform);
+			ObjectType = Global.PrefabMgr.EnemySpawn (SpawnEnemy_101_101_CarrierShip.transform);
 			break;
 		
 		case SPAWN_ENEMY_TYPE.SPAWN_SHIP_REPAIR_BOX:
 			
-			ObjectType = Global.ResourceMgr.EnemySpawn (SpawnEnemy_102_102_SaveShip.transform);
+			ObjectType = Global.PrefabMgr.EnemySpawn (SpawnEnemy_102_102_SaveShip.transform);
 			break;
 		
 		case SPAWN_ENEMY_TYPE.SPAWN_SHIP_LOOT:
 			
-			ObjectType = Global.ResourceMgr.EnemySpawn (SpawnEnemy_103_103_RewardShip.transform);
+			ObjectType = Global.PrefabMgr.EnemySpawn (SpawnEnemy_103_103_RewardShip.transform);
 			break;
 		
 		case SPAWN_ENEMY_TYPE.SPAWN_SHIP_LASER:
 			
-			ObjectType = Global.ResourceMgr.EnemySpawn (SpawnEnemy_104_104_ShootShip.transform);
+			ObjectType = Global.PrefabMgr.EnemySpawn (SpawnEnemy_104_104_ShootShip.transform);
 			break;
 		
 		case SPAWN_ENEMY_TYPE.SPAWN_SHIP_BARRIER:
 			
-			ObjectType = Global.ResourceMgr.EnemySpawn (SpawnEnemy_105_105_Barrier.transform);
+			ObjectType = Global.PrefabMgr.EnemySpawn (SpawnEnemy_105_105_Barrier.transform);
 			break;
 
 		case SPAWN_ENEMY_TYPE.SPAWN_SHIP_TIME_ATTACK:
 			
-			ObjectType = Global.ResourceMgr.EnemySpawn (SpawnEnemy_106_106_Leasor.transform);
+			ObjectType = Global.PrefabMgr.EnemySpawn (SpawnEnemy_106_106_Leasor.transform);
 			break;
 
 		case SPAWN_ENEMY_TYPE.SPAWN_SHIP_WARNING:
 			
-			ObjectType = Global.ResourceMgr.EnemySpawn (SpawnEnemy_107_Warning.transform);
+			ObjectType = Global.PrefabMgr.EnemySpawn (SpawnEnemy_107_Warning.transform);
 			break;
 
 		case SPAWN_ENEMY_TYPE.SPAWN_SHIP_CLUSTER:
 			
-			ObjectType = Global.ResourceMgr.EnemySpawn (SpawnEnemy_108_ClusterSupport.transform);
+			ObjectType = Global.PrefabMgr.EnemySpawn (SpawnEnemy_108_ClusterSupport.transform);
 			break;
 
 		case SPAWN_ENEMY_TYPE.SPAWN_SHIP_ENERGY:
 			
-			ObjectType = Global.ResourceMgr.EnemySpawn (SpawnEnemy_109_EnergyTanker.transform);
+			ObjectType = Global.PrefabMgr.EnemySpawn (SpawnEnemy_109_EnergyTanker.transform);
 			break;
 			
 		case SPAWN_ENEMY_TYPE.SPAWN_SHIP_MISSILE:
 			
-			ObjectType = Global.ResourceMgr.EnemySpawn (SpawnEnemy_110_MissileLighter.transform);
+			ObjectType = Global.PrefabMgr.EnemySpawn (SpawnEnemy_110_MissileLighter.transform);
 			break;
 			
 		case SPAWN_ENEMY_TYPE.SPAWN_SHIP_BLACKHOLE:
 			
-			ObjectType = Global.ResourceMgr.EnemySpawn (SpawnEnemy_501_501_BlackHole.transform);
+			ObjectType = Global.PrefabMgr.EnemySpawn (SpawnEnemy_501_501_BlackHole.transform);
 			break;
 
 		case SPAWN_ENEMY_TYPE.SPAWN_SHIP_EXTRA_A:
 			
-			ObjectType = Global.ResourceMgr.EnemySpawn (SpawnEnemy_ExtraShipA.transform);
+			ObjectType = Global.PrefabMgr.EnemySpawn (SpawnEnemy_ExtraShipA.transform);
 			break;
 
 		case SPAWN_ENEMY_TYPE.SPAWN_SHIP_EXTRA_B:
 			
-			ObjectType = Global.ResourceMgr.EnemySpawn (SpawnEnemy_ExtraShipB.transform);
+			ObjectType = Global.PrefabMgr.EnemySpawn (SpawnEnemy_ExtraShipB.transform);
 			break;
 		}
 
@@ -875,7 +875,7 @@ public class SpawnEnemyMgr : MonoBehaviour
 	
 	private QDataEnemyAbility GetEnemyAbility(int EnemyIndex)
 	{
-		QDataEnemyAbility EnemyAbility = Global.GameDataManager.FindEnemyAbilityData(EnemyIndex);
+		QDataEnemyAbility EnemyAbility = Global.GameData.FindEnemyAbilityData(EnemyIndex);
 		if (null != EnemyAbility)
 			return EnemyAbility;
 		

@@ -81,12 +81,12 @@ public class CrossMarketing : MonoBehaviour
 	
 	public void Open()
 	{
-		if (Global.CharacterInfo.WindRunnerReward != 0)
+		if (Global.Player.WindRunnerReward != 0)
 		{
 			return;
 		}
 		
-		if (Global.CharacterInfo.IsCrossMarketingPlay == false)
+		if (Global.Player.IsCrossMarketingPlay == false)
 		{
 			return;
 		}

@@ -38,8 +38,8 @@ public class CrossMarketingButtonEvent : MonoBehaviour
 			}
 			bStateCheck	= true;
 			REQ_EVENTCONFIRM sendPacket = new REQ_EVENTCONFIRM();
-			sendPacket.userid		= Global.CharacterInfo.UserID;
-			sendPacket.accesstoken	= Global.AccountInfo.AccessToken;
+			sendPacket.userid		= Global.Player.UserID;
+			sendPacket.accesstoken	= Global.Account.AccessToken;
 			
 			sendPacket.eventid = pCrossMarketing.EventInfomation.EventID;
 			QUseNetworkHelper.Singleton.SendEventConfirm(sendPacket);

@@ -137,7 +137,7 @@ public class PlaneGift : MonoBehaviour
 		}
 		else
 		{
-			MainShipInfo PlayerShipInfo = Global.CharacterInfo.Inventory.FindMainShipByDataId(PlaneID);
+			MainShipInfo PlayerShipInfo = Global.Player.Inventory.FindMainShipByDataId(PlaneID);
 			
 			if (PlayerShipInfo != null)
 			{
@@ -253,7 +253,7 @@ public class PlaneGift : MonoBehaviour
 		else
 		{
 			bool isFly = true;
-			if (Global.CharacterInfo.GiveFlightReward != 0)
+			if (Global.Player.GiveFlightReward != 0)
 			{
 				isFly = false;
 			}

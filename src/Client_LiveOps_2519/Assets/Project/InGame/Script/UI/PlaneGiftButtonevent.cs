@@ -37,7 +37,7 @@ public class PlaneGiftButtonevent : MonoBehaviour {
 					return;
 				}
 				
-				MainShipInfo maintship = Global.CharacterInfo.Inventory.FindMainShipByDataId(MyPlanetID);
+				MainShipInfo maintship = Global.Player.Inventory.FindMainShipByDataId(MyPlanetID);
 				
 				if (maintship == null)
 				{
@@ -74,8 +74,8 @@ public class PlaneGiftButtonevent : MonoBehaviour {
 			
 			REQ_GIVEFLIGHT sendPacket = new REQ_GIVEFLIGHT();
 			
-			sendPacket.userid		= Global.CharacterInfo.UserID;
-			sendPacket.accesstoken	= Global.AccountInfo.AccessToken;
+			sendPacket.userid		= Global.Player.UserID;
+			sendPacket.accesstoken	= Global.Account.AccessToken;
 
 			sendPacket.reward_type	= (int)plane_gift.AeroPlane;
 

@@ -55,14 +55,14 @@ public class PlayerDamageHandler : MonoBehaviour
 
 		this.nextFxTime = 0.1f;
 
-		if (null != Global.SpawnManager.PrefabOBJ.DamageBoomObj) {
-			GameObject fxObj = Global.SpawnManager.ParticleSpawn (Global.SpawnManager.PrefabOBJ.DamageBoomObj.transform);
+		if (null != Global.PrefabMgr.preloader.DamageBoomObj) {
+			GameObject fxObj = Global.PrefabMgr.ParticleSpawn (Global.PrefabMgr.preloader.DamageBoomObj.transform);
 			if (null != fxObj) {
 				fxObj.transform.position = hitPos;
 			}
 		}
 
-		PlaySound (Global.SpawnManager.PrefabOBJ.soundFXDamageObj);
+		PlaySound (Global.PrefabMgr.preloader.soundFXDamageObj);
 	}
 	
 	public void PlaySound(GameObject soundObj)
@@ -86,7 +86,7 @@ public class PlayerDamageHandler : MonoBehaviour
 	{
 		if( damageResult == null ) return;
 		
-		if(null != Global.SpawnManager.PrefabOBJ.DamageBoomObj) {
+		if(null != Global.PrefabMgr.preloader.DamageBoomObj) {
 			DamageInfo damageInfo = damageResult.ene;
 			if (damageInfo != null) {
 				// 폭파 이펙트를 생성하고, 포지션을 설정하자.
@@ -112,12 +112,12 @@ public class PlayerDamageHandler : MonoBehaviour
 
 		// set RiskShield Buff
 		BuffInfo buff = BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.RiskShield);
-		buff.Duration = Global.GameManager.GameInfo.CurrentMainShip.FlightData.HitSafetyTime * 0.001f;
+		buff.Duration = Global.Player.GameInfo.CurrentMainShip.FlightData.HitSafetyTime * 0.001f;
 		
-		Global.GameManager.GameInfo.RiskCount = 0;
+		Global.Player.GameInfo.RiskCount = 0;
 		
-		if( Global.GameManager.GameInfo.OnHittedByEnemies != null )
-			Global.GameManager.GameInfo.OnHittedByEnemies();
+		if( Global.Player.GameInfo.OnHittedByEnemies != null )
+			Global.Player.GameInfo.OnHittedByEnemies();
 		
 		Handheld.Vibrate();
 	}
@@ -130,9 +130,9 @@ public class PlayerDamageHandler : MonoBehaviour
 	{
 		if(BuffInfo.HasBuff(this.gameObject, BuffInfo.Buff_Type.RiskControlShield) )
 		{
-			if( null != Global.SpawnManager.PrefabOBJ.soundFXInvincibleObj )
+			if( null != Global.PrefabMgr.preloader.soundFXInvincibleObj )
 			{
-				PlaySound(Global.SpawnManager.PrefabOBJ.soundFXInvincibleObj);
+				PlaySound(Global.PrefabMgr.preloader.soundFXInvincibleObj);
 			}
 		}
 	}
@@ -149,9 +149,9 @@ public class PlayerDamageHandler : MonoBehaviour
 		}
 
 		// 폭파 이펙트를 생성하고, 포지션을 설정하자.
-		if(null != Global.SpawnManager.PrefabOBJ.ShipBoomObj)
+		if(null != Global.PrefabMgr.preloader.ShipBoomObj)
 		{
-			GameObject fxObj = Global.SpawnManager.ParticleSpawn(Global.SpawnManager.PrefabOBJ.ShipBoomObj.transform);
+			GameObject fxObj = Global.PrefabMgr.ParticleSpawn(Global.PrefabMgr.preloader.ShipBoomObj.transform);
 			if( null != fxObj)
 			{
 				fxObj.transform.position = this.transform.position;

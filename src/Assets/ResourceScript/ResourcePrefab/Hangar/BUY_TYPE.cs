@@ -1,0 +1,8 @@
+public enum BUY_TYPE
+{
+	None = 0,
+	Core,
+	Crystal,
+	Invite,
+	InLegion,
+}

@@ -1,0 +1,4 @@
+public class ShopBuyMsg
+{
+	public int BuyItemIndex;	// 결제한 아이템
+}

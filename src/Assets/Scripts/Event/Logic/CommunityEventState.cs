@@ -1,0 +1,12 @@
+public enum CommunityEventState
+{
+	OnInvite,
+	OnGift,
+	OnPartyInviteAccept,
+	OnPartyInviteCancle,
+	OnAllGiftGet,
+	OnAllDeleteParteInvite,
+	OnDeleteGMMsg,
+	OnAcceptGMMsg,
+	OnAcceptCommunityEvent,
+}

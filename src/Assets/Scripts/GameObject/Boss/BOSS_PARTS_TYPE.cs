@@ -1,0 +1,5 @@
+public enum BOSS_PARTS_TYPE
+{
+	None = 0,
+	TrinityArms,
+}

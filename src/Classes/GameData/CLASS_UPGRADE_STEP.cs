@@ -1,0 +1,5 @@
+public enum CLASS_UPGRADE_STEP
+{
+	BASIC = 1,
+	GRADE_R = 5,
+}

@@ -1,0 +1,10 @@
+public enum ENEMY_APPEAR_TABLE_TYPE
+{
+	NORMAL = 0,
+	ICEFIELD = 1,
+	HARD = 2,
+	HARD2 = 3,
+	HARD3 = 4,
+	EASY,
+	HERO,
+}

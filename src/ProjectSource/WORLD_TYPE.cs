@@ -1,0 +1,5 @@
+public enum WORLD_TYPE
+{
+	AIR = 0,
+	SEA = 1,
+}

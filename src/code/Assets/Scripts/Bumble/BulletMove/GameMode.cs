@@ -1,0 +1,4 @@
+public enum GameMode
+{
+	GAME_MODE_ARCADE,
+}

@@ -1,0 +1,4 @@
+public enum OperationMode
+{
+	OP_AUTOMATIC,
+}

@@ -1,0 +1,355 @@
+// Stand-in for the NGUI plug-in (Tasharen Entertainment, 2.x), written for this project: widgets
+// (labels, sprites, textures), atlases and fonts. Nothing is drawn; each widget keeps what is set on it
+// in serialized fields (so Instantiate copies it), and its size is its transform's scale times its
+// relative size, as in NGUI 2.
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine;
+
+public class UIWidget : MonoBehaviour
+{
+	[SerializeField] protected Color mColor = Color.white;
+	[SerializeField] protected int mDepth;
+	[SerializeField] protected Material mMat;
+
+	public Color color { get { return mColor; } set { mColor = value; } }
+
+	public float alpha
+	{
+		get { return mColor.a; }
+		set { Color c = mColor; c.a = value; mColor = c; }
+	}
+
+	public int depth { get { return mDepth; } set { mDepth = value; } }
+
+	public virtual Material material { get { return mMat; } set { mMat = value; } }
+
+	public virtual Texture mainTexture
+	{
+		get { return material != null ? material.mainTexture : null; }
+		set { if (material != null) material.mainTexture = value; }
+	}
+
+	// Size of the widget relative to its transform's scale (a sprite fills its scale).
+	public virtual Vector2 relativeSize { get { return Vector2.one; } }
+
+	public virtual void MakePixelPerfect()
+	{
+		Vector3 pos = transform.localPosition;
+		pos.x = Mathf.RoundToInt(pos.x);
+		pos.y = Mathf.RoundToInt(pos.y);
+		transform.localPosition = pos;
+	}
+
+	public virtual void MarkAsChanged() { }
+}
+
+public class UILabel : UIWidget
+{
+	public enum Effect { None, Shadow, Outline }
+
+	[SerializeField] UIFont mFont;
+	[SerializeField] string mText = "";
+	[SerializeField] int mMaxLineWidth;
+	[SerializeField] int mMaxLineCount;
+	[SerializeField] bool mMultiline = true;
+	[SerializeField] bool mEncoding = true;
+	[SerializeField] UIFont.SymbolStyle mSymbols = UIFont.SymbolStyle.Uncolored;
+	[SerializeField] Effect mEffectStyle = Effect.None;
+	[SerializeField] Color mEffectColor = Color.black;
+
+	public string text { get { return mText; } set { mText = value ?? ""; } }
+	public UIFont font { get { return mFont; } set { mFont = value; } }
+	public int lineWidth { get { return mMaxLineWidth; } set { mMaxLineWidth = value; } }
+	public int maxLineCount { get { return mMaxLineCount; } set { mMaxLineCount = value; } }
+	public bool multiLine { get { return mMultiline; } set { mMultiline = value; } }
+	public bool supportEncoding { get { return mEncoding; } set { mEncoding = value; } }
+	public UIFont.SymbolStyle symbolStyle { get { return mSymbols; } set { mSymbols = value; } }
+	public Effect effectStyle { get { return mEffectStyle; } set { mEffectStyle = value; } }
+	public Color effectColor { get { return mEffectColor; } set { mEffectColor = value; } }
+
+	// The label draws with its font's material; without a font it keeps one of its own.
+	public override Material material
+	{
+		get
+		{
+			if (mFont != null && mFont.material != null) return mFont.material;
+			return mMat != null ? mMat : (mMat = new Material { name = "Label Material" });
+		}
+		set { mMat = value; }
+	}
+
+	// The text as it is printed: wrapped to lineWidth (in pixels of the label's scale) and maxLineCount.
+	public string processedText
+	{
+		get
+		{
+			if (mFont == null) return mText;
+			float scale = transform.localScale.x;
+			float width = mMaxLineWidth > 0 && scale > 0f ? mMaxLineWidth / scale : 100000f;
+			int lines = mMultiline ? mMaxLineCount : 1;
+			return mFont.WrapText(mText, width, lines, mEncoding, mSymbols);
+		}
+	}
+
+	public override Vector2 relativeSize
+	{
+		get
+		{
+			if (mFont == null || mFont.size <= 0) return Vector2.one;
+			Vector2 v = mFont.CalculatePrintedSize(processedText, mEncoding, mSymbols);
+			v /= mFont.size;
+			float scale = transform.localScale.x;
+			if (mMaxLineWidth > 1 && scale > 0f) v.x = Mathf.Max(v.x, mMaxLineWidth / scale);
+			return new Vector2(Mathf.Max(v.x, 1f), Mathf.Max(v.y, 1f));
+		}
+	}
+
+	public override void MakePixelPerfect()
+	{
+		if (mFont != null)
+		{
+			Vector3 scale = transform.localScale;
+			scale.x = mFont.size;
+			scale.y = mFont.size;
+			scale.z = 1f;
+			transform.localScale = scale;
+		}
+		base.MakePixelPerfect();
+	}
+}
+
+public class UISprite : UIWidget
+{
+	[SerializeField] UIAtlas mAtlas;
+	[SerializeField] string mSpriteName = "";
+
+	public UIAtlas atlas { get { return mAtlas; } set { mAtlas = value; } }
+	public string spriteName { get { return mSpriteName; } set { mSpriteName = value ?? ""; } }
+
+	public UIAtlas.Sprite sprite { get { return mAtlas != null ? mAtlas.GetSprite(mSpriteName) : null; } }
+
+	public override Material material
+	{
+		get { return mAtlas != null ? mAtlas.spriteMaterial : mMat; }
+		set { mMat = value; }
+	}
+
+	// The sprite's size relative to its atlas texture (NGUIMath.ConvertToPixels turns it into pixels).
+	public override Vector2 relativeSize
+	{
+		get
+		{
+			var s = sprite;
+			var tex = mainTexture;
+			if (s == null) return Vector2.one;
+			if (mAtlas.coordinates == UIAtlas.Coordinates.TexCoords) return new Vector2(s.outer.width, s.outer.height);
+			if (tex == null || tex.width <= 0 || tex.height <= 0) return Vector2.one;
+			return new Vector2(s.outer.width / tex.width, s.outer.height / tex.height);
+		}
+	}
+
+	// Scales the sprite to the pixel size of its sprite in the atlas.
+	public override void MakePixelPerfect()
+	{
+		var s = sprite;
+		if (s != null)
+		{
+			Rect outer = s.outer;
+			var tex = mainTexture;
+			if (mAtlas.coordinates == UIAtlas.Coordinates.TexCoords && tex != null)
+				outer = NGUIMath.ConvertToPixels(outer, tex.width, tex.height, true);
+			Vector3 scale = transform.localScale;
+			scale.x = Mathf.RoundToInt(Mathf.Abs(outer.width) * mAtlas.pixelSize);
+			scale.y = Mathf.RoundToInt(Mathf.Abs(outer.height) * mAtlas.pixelSize);
+			scale.z = 1f;
+			transform.localScale = scale;
+		}
+		base.MakePixelPerfect();
+	}
+}
+
+public class UISlicedSprite : UISprite
+{
+	public bool fillCenter = true;
+}
+
+public class UIFilledSprite : UISprite
+{
+	public enum FillDirection { Horizontal, Vertical, Radial90, Radial180, Radial360 }
+
+	[SerializeField] FillDirection mFillDirection = FillDirection.Radial360;
+	[SerializeField] float mFillAmount = 1f;
+	[SerializeField] bool mInvert;
+
+	public FillDirection fillDirection { get { return mFillDirection; } set { mFillDirection = value; } }
+	public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01(value); } }
+	public bool invert { get { return mInvert; } set { mInvert = value; } }
+}
+
+public class UITexture : UIWidget
+{
+	[SerializeField] Texture mTexture;
+
+	// Like NGUI: a texture set without a material gets a material of its own.
+	public override Texture mainTexture
+	{
+		get { return mTexture != null ? mTexture : base.mainTexture; }
+		set
+		{
+			mTexture = value;
+			if (mMat == null) mMat = new Material(Shader.Find("Unlit/Transparent Colored"));
+			mMat.mainTexture = value;
+		}
+	}
+
+	public override void MakePixelPerfect()
+	{
+		var tex = mainTexture;
+		if (tex != null) transform.localScale = new Vector3(tex.width, tex.height, 1f);
+		base.MakePixelPerfect();
+	}
+}
+
+public class UIAtlas : MonoBehaviour
+{
+	public enum Coordinates { Pixels, TexCoords }
+
+	[System.Serializable]
+	public class Sprite
+	{
+		public string name = "Unity Bug";
+		public Rect outer = new Rect(0f, 0f, 1f, 1f);
+		public Rect inner = new Rect(0f, 0f, 1f, 1f);
+		public bool rotated;
+	}
+
+	[SerializeField] Material material;
+	[SerializeField] List<Sprite> sprites = new List<Sprite>();
+	[SerializeField] Coordinates mCoordinates = Coordinates.Pixels;
+	[SerializeField] float mPixelSize = 1f;
+
+	public Material spriteMaterial { get { return material; } set { material = value; } }
+	public Texture texture { get { return material != null ? material.mainTexture : null; } }
+	public List<Sprite> spriteList { get { return sprites; } set { sprites = value ?? new List<Sprite>(); } }
+	public Coordinates coordinates { get { return mCoordinates; } set { mCoordinates = value; } }
+	public float pixelSize { get { return mPixelSize; } set { mPixelSize = Mathf.Clamp(value, 0.25f, 4f); } }
+
+	public Sprite GetSprite(string name)
+	{
+		if (string.IsNullOrEmpty(name)) return null;
+		foreach (var s in sprites)
+			if (s != null && s.name == name) return s;
+		return null;
+	}
+
+	public List<string> GetListOfSprites()
+	{
+		var list = new List<string>();
+		foreach (var s in sprites)
+			if (s != null && !string.IsNullOrEmpty(s.name)) list.Add(s.name);
+		return list;
+	}
+}
+
+// A bitmap font. Glyph metrics are not loaded: a glyph's advance is the font size for wide (CJK,
+// Hangul, full-width) characters and half of it for the others.
+public class UIFont : MonoBehaviour
+{
+	public enum SymbolStyle { None, Uncolored, Colored }
+
+	[SerializeField] Material mMat;
+	[SerializeField] int mSize = 16;
+	[SerializeField] int mSpacingX;
+	[SerializeField] int mSpacingY;
+
+	public Material material { get { return mMat; } set { mMat = value; } }
+	public Texture2D texture { get { return mMat != null ? mMat.mainTexture as Texture2D : null; } }
+	public int size { get { return mSize; } set { mSize = value; } }
+	public int horizontalSpacing { get { return mSpacingX; } set { mSpacingX = value; } }
+	public int verticalSpacing { get { return mSpacingY; } set { mSpacingY = value; } }
+
+	public float GlyphWidth(char c)
+	{
+		bool wide = c >= 0x1100 && (c <= 0x115F || (c >= 0x2E80 && c <= 0xA4CF) || (c >= 0xAC00 && c <= 0xD7A3)
+			|| (c >= 0xF900 && c <= 0xFAFF) || (c >= 0xFE30 && c <= 0xFE4F) || (c >= 0xFF00 && c <= 0xFF60) || (c >= 0xFFE0 && c <= 0xFFE6));
+		return (wide ? mSize : mSize * 0.5f) + mSpacingX;
+	}
+
+	// Length of an encoded color symbol ([RRGGBB] or [-]) at index i, or 0.
+	public static int SymbolLength(string text, int i)
+	{
+		if (text[i] != '[') return 0;
+		if (i + 2 < text.Length && text[i + 1] == '-' && text[i + 2] == ']') return 3;
+		if (i + 7 < text.Length && text[i + 7] == ']')
+		{
+			for (int k = 1; k < 7; k++)
+				if (!System.Uri.IsHexDigit(text[i + k])) return 0;
+			return 8;
+		}
+		return 0;
+	}
+
+	public Vector2 CalculatePrintedSize(string text, bool encoding, SymbolStyle symbolStyle)
+	{
+		if (string.IsNullOrEmpty(text)) return Vector2.zero;
+		float x = 0f, maxX = 0f;
+		int lines = 1;
+		for (int i = 0; i < text.Length; i++)
+		{
+			char c = text[i];
+			if (c == '\n') { maxX = Mathf.Max(maxX, x); x = 0f; lines++; continue; }
+			int sym = encoding ? SymbolLength(text, i) : 0;
+			if (sym > 0) { i += sym - 1; continue; }
+			x += GlyphWidth(c);
+		}
+		maxX = Mathf.Max(maxX, x);
+		return new Vector2(maxX, lines * mSize + (lines - 1) * mSpacingY);
+	}
+
+	// Wraps the text to lines no wider than maxWidth, breaking at spaces where it can; with
+	// maxLineCount > 0 the text stops after that many lines.
+	public string WrapText(string text, float maxWidth, int maxLineCount, bool encoding, SymbolStyle symbolStyle)
+	{
+		if (string.IsNullOrEmpty(text)) return "";
+		var lines = new List<string>();
+		var line = new StringBuilder();
+		float width = 0f;
+		int lastSpace = -1;
+		for (int i = 0; i < text.Length; i++)
+		{
+			char c = text[i];
+			if (c == '\n')
+			{
+				lines.Add(line.ToString());
+				line.Length = 0; width = 0f; lastSpace = -1;
+				if (maxLineCount > 0 && lines.Count >= maxLineCount) return string.Join("\n", lines.ToArray());
+				continue;
+			}
+			int sym = encoding ? SymbolLength(text, i) : 0;
+			if (sym > 0) { line.Append(text, i, sym); i += sym - 1; continue; }
+			float w = GlyphWidth(c);
+			if (width + w > maxWidth && line.Length > 0)
+			{
+				string rest = "";
+				if (c != ' ' && lastSpace > 0)
+				{
+					rest = line.ToString(lastSpace + 1, line.Length - lastSpace - 1);
+					line.Length = lastSpace;
+				}
+				lines.Add(line.ToString().TrimEnd(' '));
+				if (maxLineCount > 0 && lines.Count >= maxLineCount) return string.Join("\n", lines.ToArray());
+				line.Length = 0;
+				line.Append(rest);
+				width = rest.Length > 0 ? CalculatePrintedSize(rest, encoding, symbolStyle).x : 0f;
+				lastSpace = -1;
+				if (c == ' ') continue;
+			}
+			if (c == ' ') lastSpace = line.Length;
+			line.Append(c);
+			width += w;
+		}
+		if (line.Length > 0) lines.Add(line.ToString());
+		return string.Join("\n", lines.ToArray());
+	}
+}

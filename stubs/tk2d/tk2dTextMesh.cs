@@ -1,0 +1,25 @@
+// Stand-in for 2D Toolkit's tk2dTextMesh (Unikron Software), written for this project.
+// It keeps what is set; Commit() takes the text as it would be drawn (at most maxChars characters).
+using UnityEngine;
+
+public class tk2dTextMesh : MonoBehaviour
+{
+	[SerializeField] string _text = "";
+	[SerializeField] Color _color = Color.white;
+	[SerializeField] Vector3 _scale = Vector3.one;
+	[SerializeField] int _maxChars = 16;
+	internal string committedText = "";
+	internal int commitCount;
+
+	public string text { get { return _text; } set { _text = value; } }
+	public Color color { get { return _color; } set { _color = value; } }
+	public Vector3 scale { get { return _scale; } set { _scale = value; } }
+	public int maxChars { get { return _maxChars; } set { _maxChars = value; } }
+
+	public void Commit()
+	{
+		var t = _text ?? "";
+		committedText = t.Length > _maxChars ? t.Substring(0, System.Math.Max(0, _maxChars)) : t;
+		commitCount++;
+	}
+}

@@ -225,4 +225,186 @@ public class Preloader : MonoBehaviour
     public GameObject Prefab217;
     public GameObject Prefab218;
     public GameObject Prefab219;
+
+    // 이름으로 찾는 prefab 들 (Global.PrefabMgr.preloader.X)
+    [System.Serializable]
+    public class ParticlePrefab
+    {
+        public GameObject prefab;
+    }
+
+    // enemy
+    public GameObject[] UnitPrefabEnemy;
+    public GameObject[] NamedPrefabEnemy;
+    public GameObject[] ShipPrefabEnemy;
+    public GameObject ADD_ON_Kob_Escort_Phantom_2;
+    public GameObject fkj;
+    public GameObject fkk;
+    public GameObject fkl;
+    public GameObject fkm;
+    public GameObject fkn;
+    public GameObject fko;
+    public GameObject fkp;
+    public GameObject fkq;
+    public GameObject fkr;
+    public GameObject fks;
+    public GameObject fkt;
+    public GameObject fku;
+    public GameObject fkv;
+
+    // enemy / boss effect
+    public GameObject BaseGameEffect;
+    public GameObject ShipHitFX;
+    public GameObject ShipHitFieldDamgeFX;
+    public GameObject ShipExplodeFX;
+    public GameObject FireExdFx;
+    public GameObject BreakExdFx;
+    public GameObject Explosion01;
+    public GameObject hit1;
+    public GameObject BossWarning;
+    public GameObject HellBossAppear;
+    public GameObject huntingcompleeeffObj;
+    public GameObject thunder;
+    public GameObject frn;
+    public GameObject fmz;
+    public GameObject m_GoSpawnEnemyHitGlovalEffect;
+    public GameObject m_GoEnemyDestroyedBoss1;
+    public GameObject m_GoPreEffectPartsDestroy;
+    public ParticlePrefab particleExclamation;
+    public GameObject _bombParticles;
+    public GameObject _uiBombLabelRoot;
+
+    // player
+    public GameObject DamageBoomObj;
+    public GameObject ShipBoomObj;
+    public GameObject soundFXDamageObj;
+    public GameObject soundFXInvincibleObj;
+    public GameObject m_GoInGameShieldEffect;
+    public GameObject m_GoInGameShieldEffect1;
+    public GameObject m_GoInGameShieldEffect3;
+    public GameObject m_GoInGameShieldEffectEffect1;
+    public GameObject m_GoInGameShieldEffect2Effect;
+    public GameObject m_GoInGameShieldEffectEffect3;
+    public GameObject m_GoInGamePickEffect;
+
+    // weapon
+    public GameObject MainShotSound;
+    public GameObject riskShotSound;
+    public GameObject superShotSound;
+    public GameObject weaponShot;
+    public GameObject weaponShotParticle;
+    public GameObject superbulletparticle;
+    public GameObject weaponNLaser;
+    public GameObject weaponSLaser;
+    public GameObject weaponChildPrefabLeft;
+    public GameObject weaponChildPrefabRight;
+    public GameObject WeaponOverheat;
+    public GameObject UpgradeEffectParticle;
+    public GameObject flm;
+
+    // 추가 shot (기체별)
+    public GameObject addShotSaver1;
+    public GameObject addShotSaver2;
+    public GameObject addShotSaver3;
+    public GameObject addShotSaver4;
+    public GameObject addShotSaver5;
+    public GameObject addShotShooter1;
+    public GameObject addShotShooter2;
+    public GameObject addShotShooter3;
+    public GameObject addShotShooter4;
+    public GameObject addShotSkyWing1;
+    public GameObject addShotSkyWing2;
+    public GameObject addShotSkyWing3;
+    public GameObject addShotSkyWing4;
+    public GameObject addShotSkyWing5;
+    public GameObject addShotHuntress1;
+    public GameObject addShotHuntress2;
+    public GameObject addShotHuntress3;
+    public GameObject addShotHuntress4;
+    public GameObject addShotClaymore1;
+    public GameObject addShotClaymore2;
+    public GameObject addShotClaymore3;
+    public GameObject addShotClaymore4;
+    public GameObject addShotClaymore5;
+    public GameObject addShotVolcano1;
+    public GameObject addShotVolcano2;
+    public GameObject addShotVolcano3;
+    public GameObject addShotVolcano4;
+    public GameObject addShotSilverHawk1;
+    public GameObject addShotSilverHawk2;
+    public GameObject addShotSilverHawk3;
+    public GameObject addShotSilverHawk4;
+    public GameObject addShotSilverHawk5;
+    public GameObject addShotTopGun1;
+    public GameObject addShotTopGun2;
+    public GameObject addShotTopGun3;
+    public GameObject addShotTopGun4;
+    public GameObject addShotAngel1;
+    public GameObject addShotAngel2;
+    public GameObject addShotAngel3;
+    public GameObject addShotAngel4;
+    public GameObject addShotAngel5;
+    public GameObject addShotGhost1;
+    public GameObject addShotGhost2;
+    public GameObject addShotGhost3;
+    public GameObject addShotGhost4;
+    public GameObject addShotDarkSoul1;
+    public GameObject addShotHolyAvenger1;
+
+    // bomb
+    public GameObject playerBRBomb;
+    public GameObject onBRBomb;
+    public GameObject darkSoulBRBomb;
+    public GameObject holyAvenger;
+    public GameObject palBRBomb;
+
+    // item
+    public GameObject itemPrefabs;
+    public GameObject itemPrefabs_scoreUp;
+    public GameObject itemPrefabs_coreUp;
+    public GameObject itemPrefabs_shield;
+    public GameObject itemPrefabs_Tp;
+    public GameObject itemPrefabs_mine;
+    public GameObject itemPrefabs_tShot;
+    public GameObject itemPrefabs_powerUp;
+    public GameObject itemPrefabs_magnet;
+    public GameObject itemPrefabs_medal;
+    public GameObject itemPrefabs_trophy;
+    public GameObject itemPrefabs_pointUp;
+    public GameObject zemPrefabs_S;
+    public GameObject zemPrefabs_A;
+    public GameObject zemPrefabs_B;
+    public GameObject zemPrefabs_C;
+    public GameObject eItemCrystal1;
+    public GameObject eItemEquipCommon;
+    public GameObject eItemEquipSpecial;
+    public GameObject eItemEquipExcellent;
+    public GameObject eItemEquipUltimate;
+    public GameObject m_TakeSoundFx;
+    public GameObject m_BombSuperShotStart;
+    public GameObject m_EffectBPCharger;
+    public GameObject m_InGameItemEffect_CallStrike;
+    public GameObject m_EffectRecoveryHp;
+    public GameObject m_BombDoubleStart;
+    public GameObject m_BombDoubleScore;
+    public GameObject m_EffectShield;
+    public GameObject useSlowTimeSource;
+    public Transform uiTimeSlowDownSpawnTransform;
+    public Transform FontSpawnPos;
+
+    // lobby / UI
+    public GameObject particle_Resource_HighRare_Blue;
+    public GameObject particle_Resource_HighRare_Orange;
+    public GameObject m_goHellClearEffect;
+    public GameObject logger;
+
+    // player direction (PlayerDirection)
+    public GameObject flightRider;
+    public GameObject hittedRider;
+    public GameObject ghost_Color1;
+    public GameObject ghostModel;
+    public GameObject ghostParticle;
+    public GameObject playerDieEff;
+    public GameObject warningEffect;
+    public GameObject playerHit;
 }

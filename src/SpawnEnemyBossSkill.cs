@@ -20,7 +20,7 @@ public class SpawnEnemyBossSkill {
 	{
 		return new SpawnEnemyData()
 		{
-			EnemyIndex = 0,
+			id = 0,
 		};
 	}
 	
@@ -331,7 +331,7 @@ public class SpawnEnemyBossSkill {
 				if (i == 1)
 				{
 						RiderBehavior rider = (RiderBehavior)EnemyObj.GetComponent("RiderBehavior");
-						rider.mbShieldRider = true;
+						rider.m_bShield = true;
 				}
 			}
 		}

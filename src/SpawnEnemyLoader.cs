@@ -185,7 +185,7 @@ public class SpawnEnemyLoader {
 		//Broken 3 planes
 		for (int j = 0; j < 3; j++)
 		{
-			GameObject EnemyObj = Global.PrefabMgr.preloader.spaceObj[j];
+			GameObject EnemyObj = Global.PrefabMgr.preloader.ShipPrefabEnemy[j];
 			if (EnemyObj != null)
 			{					
 			 	GameObject Obj = Global.PrefabMgr.EnemySpawn(EnemyObj.transform);
@@ -300,70 +300,70 @@ public class SpawnEnemyLoader {
 			case 310:
 			case 201:
 			case 211:
-					return Global.PrefabMgr.preloader.planeObjects[0];
+					return Global.PrefabMgr.preloader.UnitPrefabEnemy[0];
 			break;
 			
 			case 301:
 			case 311:
-				return  Global.PrefabMgr.preloader.spaceObjects[0];
+				return  Global.PrefabMgr.preloader.NamedPrefabEnemy[0];
 			break;
 			
 			case 302:
 			case 312:
-				return  Global.PrefabMgr.preloader.spaceObjects[1];
+				return  Global.PrefabMgr.preloader.NamedPrefabEnemy[1];
 			break;
 			
 			case 303:
 			case 313:
-				return  Global.PrefabMgr.preloader.spaceObjects[2];
+				return  Global.PrefabMgr.preloader.NamedPrefabEnemy[2];
 			break;
 			
 			case 304:
 			case 314:
-				return  Global.PrefabMgr.preloader.spaceObjects[3];
+				return  Global.PrefabMgr.preloader.NamedPrefabEnemy[3];
 			break;
 				
 			case 305:
 			case 306:
 			case 315:
 			case 316:
-				return  Global.PrefabMgr.preloader.spaceObjects[4];
+				return  Global.PrefabMgr.preloader.NamedPrefabEnemy[4];
 			break;
 				
 			case 307:
 			case 308:
 			case 317:
 			case 318:
-				return Global.PrefabMgr.preloader.spaceObjects[5];
+				return Global.PrefabMgr.preloader.NamedPrefabEnemy[5];
 			break;
 			
 			case 202:
 			case 212:
-					return  Global.PrefabMgr.preloader.planeObjects[1];
+					return  Global.PrefabMgr.preloader.UnitPrefabEnemy[1];
 			break;
 			
 			case 203:
 			case 213:
-				return  Global.PrefabMgr.preloader.planeObjects[2];
+				return  Global.PrefabMgr.preloader.UnitPrefabEnemy[2];
 			break;
 			
 			case 204:
 			case 214:
-				return Global.PrefabMgr.preloader.planeObjects[3];
+				return Global.PrefabMgr.preloader.UnitPrefabEnemy[3];
 			break;
 				
 			case 205:
 			case 206:
 			case 215:
 			case 216:
-				return Global.PrefabMgr.preloader.planeObjects[4]; 
+				return Global.PrefabMgr.preloader.UnitPrefabEnemy[4]; 
 			break;
 				
 			case 207:
 			case 208:
 			case 217:
 			case 218:
-				return Global.PrefabMgr.preloader.planeObjects[5];
+				return Global.PrefabMgr.preloader.UnitPrefabEnemy[5];
 			break;
 			default:
 			break;	

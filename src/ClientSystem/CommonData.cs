@@ -652,6 +652,12 @@ public class MsgData
     public string Message;
     public DateTime SendTime;
     public List<ItemData> RewardItem;
+    public DateTime? EndDate;   // 만료 일시 (초대 메시지 등, 없으면 null)
+
+    public DateTime EndDateTime
+    {
+        get { return EndDate.GetValueOrDefault(); }
+    }
 
     public MsgData() { }
 }

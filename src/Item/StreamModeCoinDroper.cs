@@ -51,7 +51,7 @@ public class StreamModeCoinDroper : MonoBehaviour
 
           if (null != itemBhv)
           {
-              itemBhv.ljy = true;
+              itemBhv.IsTakeOrLooseItem = true;
           }
       }
 

@@ -77,16 +77,16 @@ public class SpecialWeapon : MonoBehaviour {
 			if(info)
 			{
 				info.Damage		= damage;
-				info.HPThreshold   = hp;						//체력 쓰레숄드
-				info.m_HudThreshold = hp;						//체력 바 출력용.
+				info.MaxHP   = hp;						//체력 쓰레숄드
+				info.MaxHP = hp;						//체력 바 출력용.
 			}
 			if (speed != 0)
 			{
 				BombObject	bomey	= addedObject.GetComponent<BombObject>();
 				if(bomey != null)
 				{
-					bomey.speed			= speed;
-					bomey.speedPlus		= addspeed;
+					bomey.m_MoveSpeed			= speed;
+					bomey.m_MaxMoveForce		= addspeed;
 				}
 			}
 			 GameObject efx = QSoundMgr.instance.Play("Sound/Sound/FireBoom_Obj", false);

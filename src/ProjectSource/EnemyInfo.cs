@@ -3,6 +3,7 @@ using UnityEngine;
 public class EnemyInfo : MonoBehaviour
 {
     public float            hp;
+    public float            animationSpeed = 1.0f;     // 등장 애니메이션 재생 속도
 
     public QDataEnemyAbility m_enemyInfo
     {
@@ -23,7 +24,7 @@ public class EnemyInfo : MonoBehaviour
         if (di)
         {
             di.damage       = SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddEnemyLevelingHp(m_enemyInfo.HP);
-            di.bodyDamage   = m_enemyInfo.BodyDamage;
+            di.Damage   = m_enemyInfo.BodyDamage;
         }
     }
 	

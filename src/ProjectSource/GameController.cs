@@ -33,7 +33,7 @@ public class GameController : MonoBehaviour
             Global.Player.GameInfo = GameInfoFactory.Create();
         }
 
-        Global.Player.GameInfo.lastRecordPlanes.Clear();
+        Global.Player.GameInfo.LeftPlayerPlanes.Clear();
 
         // Init
         Global.Player.GameInfo.IsCmpMemorialExp = 0;
@@ -45,8 +45,8 @@ public class GameController : MonoBehaviour
         Global.Player.GameInfo.EffectBonusDuration_Air        = EffectShieldBonusDuration;
         Global.Player.GameInfo.EffectBonusDuration_Sea        = EffectShieldBonusDuration_sea;
 
-        Global.Player.GameInfo.OnBossDestroyFunc              = new System.Action<GameObject>( OnBossDestroy );
-        Global.Player.GameInfo.OnPlayingFunc                  += new System.Action( OnPlayerPlay );
+        Global.Player.GameInfo.HandlerBossBreakUp              = new System.Action<GameObject>( OnBossDestroy );
+        Global.Player.GameInfo.OnPlayerPlay                  += new System.Action( OnPlayerPlay );
 
         //부품 드랍 - Init Data
         Global.Player.GameInfo.InGamePartsInfo = new InGamePartsInfo();
@@ -54,7 +54,7 @@ public class GameController : MonoBehaviour
 
         if (Global.Player.GameInfo.PartsDropMgr != null)
         {
-            if (SetupDataInfo.Instance.setupWorldType == (int)WORLD_TYPE.SEA)
+            if (SetupDataInfo.Get.i_ModeLevel == (int)WORLD_TYPE.SEA)
             {
                 Global.Player.GameInfo.PartsDropMgr.SetDropPartsList(Global.Player.GameInfo.PartsDropList, Global.Player.GameInfo.GunnerDropList); //Sea
             }
@@ -69,14 +69,14 @@ public class GameController : MonoBehaviour
         {
             Global.Player.GameInfo.MainShipLevel                          = Global.Player.m_BestWarpInfo.mainShipLevel.GetSafty();	// float
 
-            Global.Player.GameInfo.CurrentGameStageIndex.SetWarp          ( Global.Player.m_BestWarpInfo.stageIndex.GetSafty() );
+            Global.Player.GameInfo.CurrentGameStageIndex.SetWarp          ( Global.Player.m_BestWarpInfo.remainCoupon.GetSafty() );
 
-            Global.Player.GameInfo.CurrentHunterScore                     = Global.Player.m_BestWarpInfo.currentHunterScore.GetSafty();
-            Global.Player.GameInfo.CurrentBossDestroyTotalCount           = Global.Player.m_BestWarpInfo.bossDestroyTotalCount.GetSafty();
-            Global.Player.GameInfo.CurrentBossDestroyCount                = Global.Player.m_BestWarpInfo.bossDestroyCount.GetSafty();
+            Global.Player.GameInfo.CurrentHunterScore                     = Global.Player.m_BestWarpInfo.goldSafeInt.GetSafty();
+            Global.Player.GameInfo.CurrentBossDestroyTotalCount           = Global.Player.m_BestWarpInfo.maxCoupon.GetSafty();
+            Global.Player.GameInfo.BossKill                = Global.Player.m_BestWarpInfo.maxCoupon.GetSafty();
             Global.Player.GameInfo.CurrentEnemyDestroyCount               = Global.Player.m_BestWarpInfo.enemyDestroyCount.GetSafty();
 
-            SpawnEnemyMgr.Instance._YSpawnStageLeveling.SetAllClearStageIndex( Global.Player.m_BestWarpInfo.allClearStageIndex.GetSafty() );
+            SpawnEnemyMgr.Instance._YSpawnStageLeveling.SetAllClearStageIndex( Global.Player.m_BestWarpInfo.remainCoupon.GetSafty() );
 
         }
 
@@ -111,7 +111,7 @@ public class GameController : MonoBehaviour
         Global.Variables<int>()["FastBulletCommander"]  = 0;
         Global.Variables<float>()["FastBullet"]         = 0.0f;
 
-        Global.Player.GameInfo.pickupDistance = CalculateDefaultPickupShip_Air;
+        Global.Player.GameInfo.MagneticRange = CalculateDefaultPickupShip_Air;
 
         if( Global.Player.warpMode )
         {
@@ -123,11 +123,11 @@ public class GameController : MonoBehaviour
 
                 if( bo != null )
                 {
-                    bo.set_next_index(Global.Player.m_BestWarpInfo.nextBossIndex.GetSafty());
+                    bo.set_next_index(Global.Player.m_BestWarpInfo.useCoupon.GetSafty());
                 }
             }
 
-            SpawnEnemyMgr.Instance.SetAppearDataforIndex(Global.Player.m_BestWarpInfo.appearIndex.GetSafty());
+            SpawnEnemyMgr.Instance.SetAppearDataforIndex(Global.Player.m_BestWarpInfo.haveCoupon.GetSafty());
             SpawnEnemyMgr.Instance.CheckStageAppearEnemy();
         }
     }
@@ -135,7 +135,7 @@ public class GameController : MonoBehaviour
     void OnPlayerPlay()
     {
         // B102 21p - 오늘의 웨이브, 시즌 웨이브에 사용하기 위한 코드, 플레이 시에 본인 카운트 추가
-        Global.Player.GameInfo.lastRecordPlanes.Add(Global.Player.GameInfo.CurrentMainShip.pureShipInfo.PlaneType);
+        Global.Player.GameInfo.LeftPlayerPlanes.Add(Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.PlaneType);
 
         GameObject player = Global.FindObjectWithTag<Transform>(Global.TAG_PLAYER).gameObject;
 
@@ -148,7 +148,7 @@ public class GameController : MonoBehaviour
         if (Global.Player.GameInfo.IsActive(STOREITEM_VALUETYPE.MagneticRange))
         {
             BuffInfo mag = BuffInfo.AddBuff(player, BuffInfo.Buff_Type.Magnetic);
-            Global.Player.GameInfo.pickupDistance   = CalculateDefaultpickupShip_Sea;
+            Global.Player.GameInfo.MagneticRange   = CalculateDefaultpickupShip_Sea;
         }
     }
 
@@ -157,22 +157,22 @@ public class GameController : MonoBehaviour
         BossAttackBehavior bo = boss.GetComponent<BossAttackBehavior>();
 
         if( bo == null ) return;
-        if( bo.bossData == null ) return;
+        if( bo.BossData == null ) return;
 
-        if (Global.Player.TodayBoss == bo.bossData.BossName)
+        if (Global.Player.TodayBoss == bo.BossData.BossName)
         {
             Global.Player.GameInfo.TodayBossKill++;
         }
 
-        if (Global.Player.SeasonBoss == bo.bossData.BossName)
+        if (Global.Player.SeasonBoss == bo.BossData.BossName)
         {
             Global.Player.GameInfo.SeasonBossKill++;
         }
 
-        if (bo.bossData.IsBoss)
+        if (bo.BossData.IsBoss)
         {
             Global.Player.GameInfo.CurrentBossDestroyTotalCount++;
-            Global.Player.GameInfo.CurrentBossDestroyCount++;
+            Global.Player.GameInfo.BossKill++;
         }
         else
         {

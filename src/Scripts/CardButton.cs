@@ -117,7 +117,7 @@ public class CardButton : MonoBehaviour
 			reqCheckIn.userid			= Global.Player.UserID;
 			
 			// •패킷 보냄.
-			QUseNetworkHelper.m_Connector.SendCheckIn(reqCheckIn);
+			QUseNetworkHelper.Get.SendCheckIn(reqCheckIn);
 		}
 	}
 
@@ -127,7 +127,7 @@ public class CardButton : MonoBehaviour
 		gift.accesstoken = Global.Account.AccessToken;
 		gift.userid = Global.Player.UserID;
 		
-		QUseNetworkHelper.m_Connector.SendGiftBox(gift);		
+		QUseNetworkHelper.Get.SendGiftBox(gift);		
 	}
 	
 	private void Close()

@@ -9,7 +9,7 @@ public class HitBackBullet : MonoBehaviour
 	void Start ()
 	{
 		thisBullet = gameObject.GetComponent<MissileBullet>();
-		behaviorSpeed = thisBullet.Specifier;
+		behaviorSpeed = thisBullet.speed;
 	}
 
 	void Update ()
@@ -21,16 +21,16 @@ public class HitBackBullet : MonoBehaviour
 		if (null != thisBullet)
 		{
 			// 시간 지날 수록 빨라짐
-			if (thisBullet.Specifier < behaviorSpeed)
+			if (thisBullet.speed < behaviorSpeed)
 			{
-		        thisBullet.Specifier += behaviorSpeed * Time.smoothDeltaTime;
+		        thisBullet.speed += behaviorSpeed * Time.smoothDeltaTime;
 			}
 		}
 	}
 	
 	void OnTriggerEnter(Collider other)
 	{
-		foreach(string tag in thisBullet.hitBackTags)
+		foreach(string tag in thisBullet.ignoreTags)
 		{
 			if (other.gameObject.CompareTag(tag))
 			{
@@ -39,7 +39,7 @@ public class HitBackBullet : MonoBehaviour
 		}
 		if (null != thisBullet)
 		{
-			thisBullet.Specifier /= 10;
+			thisBullet.speed /= 10;
 		}
 		gameObject.transform.position += new Vector3(0, 0, -hitBackLength);
 	}

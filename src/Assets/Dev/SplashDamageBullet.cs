@@ -13,6 +13,11 @@ public class SplashDamageBullet : MonoBehaviour
 	private float repeatCheckTime; 
 	public float repeatTotalTime = 2;
 	public float despawnTime = 2;
+	public int addDamage = 0;
+	public float irregularity;
+	public float minDistance;
+	public float range;
+	public float explosionForce;
 
 	void Start ()
 	{
@@ -51,7 +56,7 @@ public class SplashDamageBullet : MonoBehaviour
 			{
 				continue;
 			}
-			damageInfo.damage = splashDamage;
+			damageInfo.damage = splashDamage + addDamage;
 			damageInfo.physicsPower = Global.Player.GameInfo.SplashCoefficient;
 			oDamageInfo.OnDamage(damageInfo, oEnemy.transform.position); 
 			

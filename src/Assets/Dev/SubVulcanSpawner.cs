@@ -15,6 +15,7 @@ public class SubVulcanSpawner : MonoBehaviour
 	
 	public float Utility_bullet_A;
 	public SUB_TYPE subWeaponType;
+	public float CommandChargeAmount;	// 총알이 적중하면 채워지는 폭탄 게이지 양
 	
 	int totalBulletCount;
 	
@@ -112,7 +113,7 @@ public class SubVulcanSpawner : MonoBehaviour
 			if (null != comp)
 			{
 				comp.forwardVec = transform.forward;
-				comp.Specifier = totalCalcSpeed;	
+				comp.speed = totalCalcSpeed;	
 			}
 			
 			DamageInfo damageInfo;
@@ -121,6 +122,7 @@ public class SubVulcanSpawner : MonoBehaviour
 			{
 				damageInfo.damage = splashDamage;
 				damageInfo.physicsPower = Utility_bullet_A;
+				damageInfo.chargeAmount = CommandChargeAmount;
 			}
 		}
 		

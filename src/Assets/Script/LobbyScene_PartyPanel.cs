@@ -218,10 +218,10 @@ public class PartyPanel : MonoBehaviour {
         break;
       case PartyPanel.PartyLabelType.InfoPanelPartyWinCount: {
           if (Global.Group.groupData == null) return null;
-          if (Global.Group.groupData.WinCount > 0) {
+          if (Global.Group.groupData.WinScore > 0) {
             QDataUIText textData = Global.GameData.FindUIText(eUIText.ID_FIND_PARTY_58);
             if (textData == null) return null;
-            text = string.Format(textData.Context, Global.Group.groupData.WinCount);
+            text = string.Format(textData.Context, Global.Group.groupData.WinScore);
           } else {
             QDataUIText textData = Global.GameData.FindUIText(eUIText.ID_FIND_PARTY_41);
             if (textData == null) return null;
@@ -360,7 +360,7 @@ public class PartyPanel : MonoBehaviour {
 
           TimeSpan leftTime = Global.Group.groupData.EndTime - DateTime.Now;
 
-          if (Global.Group.groupData.ResultState == 0 || Global.Group.groupData.EndTime < DateTime.Now) {
+          if (Global.Group.groupData.EndDate == 0 || Global.Group.groupData.EndTime < DateTime.Now) {
             text = "00:00:00";
             PartyState = PartyStatus.Result;
             UpdateLabel(PartyLabelType.PartyStatus);
@@ -450,11 +450,11 @@ public class PartyPanel : MonoBehaviour {
         isRedPanel = true;
         isRedPanelBattleImg = true;
         PartyState = PartyStatus.Play;
-        if (Global.Group.groupData.ResultState == 0 || Global.Group.groupData.EndTime < DateTime.Now) {
+        if (Global.Group.groupData.EndDate == 0 || Global.Group.groupData.EndTime < DateTime.Now) {
           PartyState = PartyStatus.Result;
         }
 
-      } else if (Global.Group.groupData.MatchingState == true) {
+      } else if (Global.Group.groupData.Applied == true) {
         isBluePanel = true;
         isInviting = true;
         this.PartyState = PartyStatus.Invite;
@@ -512,7 +512,7 @@ public class PartyPanel : MonoBehaviour {
         }
         NGUITools.SetActive(this.Button_Invite, isShowBlueInvite);
         bool isViewReqBtn = CheckTime();
-        NGUITools.SetActive(this.Button_FindBattle, (Global.Group.groupData.IsMax() && !Global.Group.groupData.MatchingState));
+        NGUITools.SetActive(this.Button_FindBattle, (Global.Group.groupData.IsMax() && !Global.Group.groupData.Applied));
         NGUITools.SetActive(this.subPanelBlue_InfoString, false);
         NGUITools.SetActive(this.FindPartyImg, false);
         NGUITools.SetActive(this.FindPartyImg, isInviting); // 더블
@@ -583,13 +583,13 @@ public class PartyPanel : MonoBehaviour {
       REQ_GROUP_INFO req = new REQ_GROUP_INFO();
       req.accesstoken = Global.Account.AccessToken;
       req.userid = Global.Player.UserID;
-      QUseNetworkHelper.service.SendGroupInfo_tapActive(req);
+      QUseNetworkHelper.Get.SendGroupInfo_tapActive(req);
     }
   }
 
   void OnEventClick(GameObject sendObj) {
     if (null != topMenu)
-      topMenu.SendMessage("OnTabChangeRequest", TopMenuEvent.TopMenuPanelType.PvEPanel);
+      topMenu.SendMessage("OnTabChangeRequest", TopMenuEvent.TopMenuPanelType.MODE_FORMATION);
   }
 
   void SetSpriteRewordICO(bool isCore) {

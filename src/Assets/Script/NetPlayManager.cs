@@ -915,6 +915,13 @@ public partial class NetPlayManager : MonoBehaviour
 		return sb.ToString();
 	}
 
+	//Crypt : QCrypt 필드(이름, 값)를 JSON으로 묶어 게임 보안키로 암호화
+	string EnCryptParams(Dictionary<string, string> cryptParams)
+	{
+		string json = JsonMapper.ToJson(cryptParams);
+		return QCameraUtil.Instance.EncryptString(json);
+	}
+
 	//Encode
 	string encode(string source) {
 		Byte[] bytes			= System.Text.Encoding.Default.GetBytes(source);

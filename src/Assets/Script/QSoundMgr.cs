@@ -60,7 +60,7 @@ public class QSoundMgr : MonoBehaviour {
 	
 	public GameObject Play(string strSoundObjName, bool isLoop = false)
 	{
-		if(!SetupDataInfo.instance.IsSoundEffectEnable())
+		if(!SetupDataInfo.Get.IsSoundEffectEnable())
         {
             return null;
         }
@@ -78,7 +78,7 @@ public class QSoundMgr : MonoBehaviour {
 	
 	public GameObject Play(GameObject sourceSoundObj, bool isLoop = false)
 	{
-		if(!SetupDataInfo.instance.IsSoundEffectEnable())
+		if(!SetupDataInfo.Get.IsSoundEffectEnable())
 		{
 			return null;
 		}
@@ -106,7 +106,7 @@ public class QSoundMgr : MonoBehaviour {
 	
 	public bool IsEnable()
 	{
-		return SetupDataInfo.instance.IsSoundEffectEnable();
+		return SetupDataInfo.Get.IsSoundEffectEnable();
 	}
 
 }

@@ -88,9 +88,9 @@ public class BossDestroyEffect : MonoBehaviour {
         {
             if (BossScript != null)
             {
-                if (BossScript.IsLastBoss == true)
+                if (BossScript.m_IsBoss == true)
                 {
-                    if (SetupDataInfo.Instance.m_iStagePlayType == (int)MODE_LEVEL_TYPE.Hell)
+                    if (SetupDataInfo.Get.i_ModeLevel == (int)MODE_LEVEL_TYPE.Hell)
                     {
                         if (Global.Util.IsHellModeBoss(bossBody))
                         {
@@ -102,7 +102,7 @@ public class BossDestroyEffect : MonoBehaviour {
                 }
 
             }
-            if (SetupDataInfo.Instance.m_iStagePlayType == (int)MODE_LEVEL_TYPE.Hell)
+            if (SetupDataInfo.Get.i_ModeLevel == (int)MODE_LEVEL_TYPE.Hell)
             {
                 if (Global.Util.IsHellModeBoss(bossBody))
                 {
@@ -182,10 +182,10 @@ public class BossDestroyEffect : MonoBehaviour {
 
         bossBody.SendMessage("MakeRewards", transform.position, SendMessageOptions.DontRequireReceiver);
 
-        GameObject obj = QSoundMgr.Instance.Play("Sound/Sound/BossDie_Obj");
-        if (SetupDataInfo.Instance.m_iStagePlayType != (int)MODE_LEVEL_TYPE.Hell)
+        GameObject obj = QSoundMgr.instance.Play("Sound/Sound/BossDie_Obj");
+        if (SetupDataInfo.Get.i_ModeLevel != (int)MODE_LEVEL_TYPE.Hell)
         {
-            BackGroundControlMgr.Instance.FadeIn();
+            BackGroundControlMgr.Get.FadeIn();
         }
         if (null != BossScript)
             BossScript.HideBody(true);
@@ -241,7 +241,7 @@ public class BossDestroyEffect : MonoBehaviour {
 
         if (null != BossScript)
         {
-            if (BossScript.IsLastBoss)
+            if (BossScript.m_IsBoss)
             {
                 Invoke("DespawnBoss", ClearDelayTime + 1);
             }
@@ -251,13 +251,13 @@ public class BossDestroyEffect : MonoBehaviour {
         else
             Invoke("DespawnBoss", ClearDelayTime);
 
-        QBgmMgr.Instance.PlayGameBGM();
+        QBgmMgr.Get.PlayGameBGM();
     }
 	public void ShowUI()
 	{
 		if (null != BossScript)
 		{
-			if (BossScript.IsLastBoss)
+			if (BossScript.m_IsBoss)
 			{
 				GameObject uiBonusObj = Global.Util.GetChild_AtMainGame("IngameStageBonus");
                 if (uiBonusObj == null)
@@ -267,7 +267,7 @@ public class BossDestroyEffect : MonoBehaviour {
 
 				uiBonusObj.BroadcastMessage("StartAnimation", SendMessageOptions.DontRequireReceiver);
                 tk2dTextMesh bonusScore = uiBonusObj.GetComponentInChildren<tk2dTextMesh>();
-                int bonus = SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddLevelingScore(BossScript.stageClearBonusScore * 2);
+                int bonus = SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddLevelingScore(BossScript.m_Score * 2);
 
                 if (bonusScore != null)
                 {
@@ -275,12 +275,12 @@ public class BossDestroyEffect : MonoBehaviour {
                     bonusScore.Commit();
                 }
 
-                Global.Player.GameInfo.score += bonus;
+                Global.Player.GameInfo.Score += bonus;
 				
 				RewardInfo rewardInfo = bossBody.GetComponent<RewardInfo>();
 				if (null!=rewardInfo) 
 				{
-					Global.Player.GameInfo.BossClearTempScore+= bonus-(rewardInfo.score*2);
+					Global.Player.GameInfo.BossClearTempScore+= bonus-(rewardInfo.RecollectionScoreReward*2);
 				}
 			}
 		}
@@ -290,7 +290,7 @@ public class BossDestroyEffect : MonoBehaviour {
 	{
 		if (null != BossScript)
 		{
-			if (BossScript.IsLastBoss)
+			if (BossScript.m_IsBoss)
 			{
 				if (null != Global.PrefabMgr.preloader.huntingcompleeeffObj)
 				{
@@ -298,7 +298,7 @@ public class BossDestroyEffect : MonoBehaviour {
 					effect.transform.position = Vector3.zero;
 					effect.transform.localPosition = Vector3.zero;
 				}
-				GameObject sndObj = QSoundMgr.Instance.Play( "Sound/Sound/HuntingComplete_Obj" );
+				GameObject sndObj = QSoundMgr.instance.Play( "Sound/Sound/HuntingComplete_Obj" );
 			}
 		}
 	}
@@ -313,7 +313,7 @@ public class BossDestroyEffect : MonoBehaviour {
 
     public void DespawnBoss()
     {
-        if (null != BossScript && BossScript.IsLastBoss)
+        if (null != BossScript && BossScript.m_IsBoss)
         {
             if (destroy_all_boss == true)
             {
@@ -321,7 +321,7 @@ public class BossDestroyEffect : MonoBehaviour {
                 spawner.BroadcastMessage("BossDisappeared", SendMessageOptions.DontRequireReceiver);
             }
 
-            if (SetupDataInfo.Instance.m_iStagePlayType != (int)MODE_LEVEL_TYPE.Hell)
+            if (SetupDataInfo.Get.i_ModeLevel != (int)MODE_LEVEL_TYPE.Hell)
             {
                 if (null != playerDataInfo)
                 {
@@ -347,7 +347,7 @@ public class BossDestroyEffect : MonoBehaviour {
                     AllClearHandler allClearPanel = Global.Util.GetChild_AtMainGame("IngameAllClearPanel").GetComponent<AllClearHandler>();
                     if (allClearPanel != null)
                     {
-                        allClearPanel.ReceiveAllClearedEvent = true;
+                        allClearPanel.playingStageClearEffct = true;
                         allClearPanel.CheckClearForMode();
                     }
                 }

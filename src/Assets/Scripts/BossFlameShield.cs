@@ -94,7 +94,7 @@ public class BossFlameShield : MonoBehaviour {
             otherDamageInfo.OnDamage(damageInfo);
         }
 
-        if (damageInfo.HpPercent < 20)
+        if (damageInfo.getMaxHP_percent < 20)
         {
             deactive_effect();
             GameObject loopEndEffect = Global.Util.GetChild(gameObject, "Boss_Shield_20%");
@@ -109,16 +109,16 @@ public class BossFlameShield : MonoBehaviour {
             }
         }
 		
-        if (damageInfo.hp <= 0 /* shield 파괴!*/)
+        if (damageInfo.CurrentHP <= 0 /* shield 파괴!*/)
         {
             DamageInfo parent = parent_.GetComponent<DamageInfo>();
             parent.OnDamage(accumulateDamage, gameObject);
             BossAttackBehavior behavior = parent_.GetComponent<BossAttackBehavior>();
             if (null != behavior)
             {
-                if (null != behavior.def)
+                if (null != behavior.bossHpBar)
                 {
-                    behavior.def.ReceiveDamage(accumulateDamage);
+                    behavior.bossHpBar.ReceiveDamage(accumulateDamage, true);
                 }
             }
 
@@ -148,7 +148,7 @@ public class BossFlameShield : MonoBehaviour {
     {
         deactive_effect();
 
-        if (damageInfo.hp <= 0)
+        if (damageInfo.CurrentHP <= 0)
         {
             Debug.Log("Shield TimeOver but HP < 0 ( Already Deleting )");
             return;

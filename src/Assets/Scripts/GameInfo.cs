@@ -26,6 +26,50 @@ public class GameInfo
         public long UserTotalScore;
         public int Rank;
         public long UserHellScore;
+		
+		// 결과 화면의 점수 내역
+		public long ComboScore;
+		public long WarpScore;
+		public long RankScore;
+		public long BonusScore;
+		
+		// 비행 종료 시 정산 (클라이언트 계산 / 서버 계산)
+		public int Bouns_Score_Percent;
+		public int Bouns_Core_Percent;
+		public long BasePlaneClientScore;
+		public long SubPlaneClientScore;
+		public int BasePlaneClientCore;
+		public int SubPlaneClientCore;
+		public long TotalClientScore;
+		public int TotalClientCore;
+		public long BasePlaneServerScore;
+		public int BasePlaneServerCore;
+	}
+	
+	public GameInfo()
+	{
+		safeValue_IsGodMode = new SafeBoolean();
+		safeInt_IsStreamMode = new SafeBoolean();
+		safeInt64_TodayRewardScore = new SafeInt64();
+		safeValue_TodayRewardCore = new SafeFloat();
+		safeInt64_MaxScore = new SafeInt64();
+		safeInt64_MaxCombo = new SafeInt64();
+		safeValue_Kill = new SafeInt();
+		safeValue_CurCombo = new SafeInt();
+		safeInt_MaxCombo2 = new SafeInt();
+		safeInt_MaxCombo_Temp = new SafeInt();
+		safeValue_Boss = new SafeInt();
+		safeValue_HMBoss = new SafeInt();
+		safeValue_HellBoss = new SafeInt();
+		safeValue_CurrentCore = new SafeInt();
+		mBoosterFlag = new Dictionary<STOREITEM_VALUETYPE, SafeBoolean>();
+		mBoosterFlagLootItem = new Dictionary<LootItemType, SafeBoolean>();
+		bombCount = new SafeInt();
+		mLeftPlayerPlanes = new List<MAIN_PLANE_TYPE>();
+		useBombCount = new SafeInt();
+		slowTimeUseCount = new SafeInt();
+		mWarpStageInfos = new PlayerContinueInfo[] { new PlayerContinueInfo(), new PlayerContinueInfo() };
+		mTakePartsAbility = new Dictionary<int, PartsAbilityInfo>();
 	}
 	
 	public string StartCode
@@ -198,17 +242,21 @@ public class GameInfo
 		get{return mCurrentMainShipIndex;  }
 	}
 
+    public CLASS_UPGRADE_STEP PlayerClass {
+        get { return CurrentMainShip.FindPlaneAbilityData.Step; }
+    }
+
     public MainShipInfo CurrentMainShip {
         get { return mCurrentMainShipData; }
 		set{mCurrentMainShipData = value;}
     }
 
     public int NextUpgrade {
-        get {	return CurrentMainShip.ctz.lsb.NextUpgrade;					}
+        get {	return CurrentMainShip.aeBullet.WeaponData.NextUpgrade;					}
     }
     public int  CurrentWeaponPartsID {
         get{
-            QDataUpGradeWeapon data = GaldeVioDataMgr.Get.FindUpgradeWeaponData(	CurrentMainShip.liw.PlaneID , CurrentMainShip.ctz.lsb.PartsLevel - 1);
+            QDataUpGradeWeapon data = GaldeVioDataMgr.Get.FindUpgradeWeaponData(	CurrentMainShip.FindPlaneAbilityData.PlaneID , CurrentMainShip.aeBullet.WeaponData.PartsLevel - 1);
             if(data != null) return data.PartsID;
             return 0;
         }
@@ -279,7 +327,7 @@ public class GameInfo
     {
 		get
         {
-			int max = Global.Player.Inventory.lma - 1;
+			int max = Global.Player.Inventory.MainShipList.Count - 1;
 			return Mathf.Min( max , mMaxComebackCount );
 		}
 		set{mMaxComebackCount = value;}
@@ -465,7 +513,7 @@ public class GameInfo
 		
 		if( Global.Player.GameInfo.PartsDropMgr  != null )
 		{
-			if(SetupDataInfo.lrv.lrx == (int)MODE_LEVEL_TYPE.Extreme)
+			if(SetupDataInfo.Get.i_ModeLevel == (int)MODE_LEVEL_TYPE.Extreme)
 			{
 				request.end_stage   = Global.Player.HellModeCurrentLevel; 
 			}
@@ -480,7 +528,7 @@ public class GameInfo
 		request.boss        = safeValue_Boss.GetSafty() ;
 		request.middle_boss = safeValue_HMBoss.GetSafty() ;
 		request.kill        = safeValue_CurCombo.GetSafty() ;
-		if(SetupDataInfo.lrv.lrx == (int)MODE_LEVEL_TYPE.Extreme)
+		if(SetupDataInfo.Get.i_ModeLevel == (int)MODE_LEVEL_TYPE.Extreme)
 		{
 			if(Global.Player.IsHellStageClear || Global.Player.GameInfo.IsHellModeLevelUpdate)
 			{
@@ -507,13 +555,13 @@ public class GameInfo
 		request.userid = Global.Player.UserID ;
 		request.starthash = StartCode ;
 		request.gigabooster = UseGigaBooster ? 1 : 0 ;    //비드폰 정산형 플랜 용
-		request.mode = SetupDataInfo.lrv.lrx;	//비드폰 자정 용
+		request.mode = SetupDataInfo.Get.i_ModeLevel;	//비드폰 자정 용
 		request.playerkey = Global.PlatformHandler.PlayerKey();	//비드폰 맞지키 용
 		
 		//이번 스테이지 클리어 여부 판정 기준은 각 모드마다 다르다 
 
         //노멀모드
-		switch( (MODE_LEVEL_TYPE) SetupDataInfo.lrv.lrx )
+		switch( (MODE_LEVEL_TYPE) SetupDataInfo.Get.i_ModeLevel )
 		{
 			case MODE_LEVEL_TYPE.Easy : {
                  request.mode_clear = Global.Player.IsEasyModeClear;
@@ -565,14 +613,14 @@ public class GameInfo
 		
 		request.flight = builder.ToString(0, builder.Length -1);
 		
-		if( mWarpStageInfos[0].exg )
+		if( mWarpStageInfos[0].flag )
 		{
-			request.boss_id = mWarpStageInfos[0].exl.GetSafty() ;
-			request.enemy_id = mWarpStageInfos[0].exk.GetSafty() ;
-			request.get_combo = mWarpStageInfos[0].exi.GetSafty() ;
-			request.boss_count =  mWarpStageInfos[0].exj.GetSafty() ;
-			request.get_score = mWarpStageInfos[0].exh.GetSafty() ;
-			request.stage_level = mWarpStageInfos[0].exm.GetSafty()  ;
+			request.boss_id = mWarpStageInfos[0].useCoupon.GetSafty() ;
+			request.enemy_id = mWarpStageInfos[0].haveCoupon.GetSafty() ;
+			request.get_combo = mWarpStageInfos[0].continueCnt.GetSafty() ;
+			request.boss_count =  mWarpStageInfos[0].maxCoupon.GetSafty() ;
+			request.get_score = mWarpStageInfos[0].goldSafeInt.GetSafty() ;
+			request.stage_level = mWarpStageInfos[0].remainCoupon.GetSafty()  ;
 		}
 		
 		request.get_parts_list = LitJson.JsonMapper.ToJson( Global.Player.GameInfo.GetTakePartsList() );
@@ -590,23 +638,23 @@ public class GameInfo
 			return;
 		
 		mWarpStageInfos[0].Copy( mWarpStageInfos[1] );
-		mWarpStageInfos[1].exg = true;
-		mWarpStageInfos[1].exh.Set( safeInt64_MaxScore.GetSafty() );
-		mWarpStageInfos[1].exi.Set( safeInt_MaxCombo_Temp.GetSafty() );
-		mWarpStageInfos[1].exj.Set( safeValue_Boss.GetSafty() );
-		mWarpStageInfos[1].exk.Set( SpawnEnemyMgr.Instance.m_nCurrentSpawnIndex );
+		mWarpStageInfos[1].flag = true;
+		mWarpStageInfos[1].goldSafeInt.Set( safeInt64_MaxScore.GetSafty() );
+		mWarpStageInfos[1].continueCnt.Set( safeInt_MaxCombo_Temp.GetSafty() );
+		mWarpStageInfos[1].maxCoupon.Set( safeValue_Boss.GetSafty() );
+		mWarpStageInfos[1].haveCoupon.Set( SpawnEnemyMgr.Instance.m_nCurrentSpawnIndex );
 		
 		GameObject obj = GameObject.Find("BossSpawner");
 		if( null != obj ){
 			BossSpawner spawner = obj.GetComponent<BossSpawner>() ;
 			if( spawner != null )
             {
-				mWarpStageInfos[1].exl.Set( spawner.get_data_index() );
+				mWarpStageInfos[1].useCoupon.Set( spawner.get_data_index() );
 				//exl+2 = 보스 리자드 ~ 엔트로피 (starting 0)
 			}
 		}
 		
-		mWarpStageInfos[1].exm.Set( SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetSaveStageforBossIndex( mWarpStageInfos[1].exl.Get() ) ) ;
+		mWarpStageInfos[1].remainCoupon.Set( SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetSaveStageforBossIndex( mWarpStageInfos[1].useCoupon.Get() ) ) ;
 		//exm = stage level
 	}
 	
@@ -615,19 +663,19 @@ public class GameInfo
 		if( mWarpStageInfos == null)
 			return;
 		
-		mWarpStageInfos[0].exg = true;
-		mWarpStageInfos[0].exh.Set( safeInt64_MaxScore.GetSafty() );
-		mWarpStageInfos[0].exi.Set( safeInt_MaxCombo_Temp.GetSafty() );
-		mWarpStageInfos[0].exj.Set( safeValue_Boss.GetSafty() );
-		mWarpStageInfos[0].exk.Set( SpawnEnemyMgr.Instance.m_nCurrentSpawnIndex );
-		mWarpStageInfos[0].exm.Set( SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetAllClearStageIndex() ) ;
+		mWarpStageInfos[0].flag = true;
+		mWarpStageInfos[0].goldSafeInt.Set( safeInt64_MaxScore.GetSafty() );
+		mWarpStageInfos[0].continueCnt.Set( safeInt_MaxCombo_Temp.GetSafty() );
+		mWarpStageInfos[0].maxCoupon.Set( safeValue_Boss.GetSafty() );
+		mWarpStageInfos[0].haveCoupon.Set( SpawnEnemyMgr.Instance.m_nCurrentSpawnIndex );
+		mWarpStageInfos[0].remainCoupon.Set( SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetAllClearStageIndex() ) ;
 		
 		GameObject obj = GameObject.Find("BossSpawner");
 		if( null != obj ){
 			BossSpawner spawner = obj.GetComponent<BossSpawner>() ;
 			if( spawner != null )
             {
-				mWarpStageInfos[0].exl.Set( spawner.get_data_index() );
+				mWarpStageInfos[0].useCoupon.Set( spawner.get_data_index() );
 				//exl+2 = 보스 리자드 ~ 엔트로피 (starting 0)
 			}
 		}
@@ -640,7 +688,7 @@ public class GameInfo
 		if( mWarpStageInfos == null)
 			return 0;
 		
-		return mWarpStageInfos[0].exl.GetSafty();
+		return mWarpStageInfos[0].useCoupon.GetSafty();
 	}
 
 
@@ -754,6 +802,126 @@ public class GameInfo
     int mSumSeasonBossKill;
     int mHellBossCount;
     bool mIsHellModeLevelUpdate;
+
+    // 이번 게임에서 먹은 코어
+    public int CurrentCore
+    {
+        get { return safeValue_CurrentCore.Get(); }
+        set { safeValue_CurrentCore.Set(value); }
+    }
+    SafeInt safeValue_CurrentCore;
+    public float LevelingCore;          // 스테이지 레벨링 보너스 코어
+    public int CrystalCount;
+    public float FireCount;
+
+    // 점수 내역
+    public long BossClearTempScore;
+    public long RecollectionScore;
+    public long Promotion_Boss;
+    public long _bombScore;
+    public long _realScore;
+    public long CurrentHunterScore;
+    public long currScoring_bonus;      // 직전 스테이지 타임 보너스
+    public long currScoring_score;      // 직전 스테이지 점수
+    public long onCoreScoreData;        // 직전 스테이지 코어
+    public long noMainScore;            // 메인 기체가 얻은 점수
+    public long noSubScore;             // 서브 기체가 얻은 점수
+    public int noMainCore;
+    public int noSubCore;
+
+    public GameStageIndex CurrentGameStageIndex = new GameStageIndex();
+    public int CurrentBossDestroyTotalCount;
+    public int CurrentEnemyDestroyCount;
+    public int BossKillCountInBossRush;
+    public bool BossRushMode;
+    public float MainShipLevel;
+    public int IsCmpMemorialExp;
+    public int RiskCount;
+    public int RemainLifeCount;
+    public int PowerUpId;
+
+    // 기체 효과
+    public float EffectBonusRate_Air;
+    public float EffectHpItemBonusRate_Air;
+    public float EffectHpItemBonusRate_Sea;
+    public int EffectBonusDuration_Air;
+    public int EffectBonusDuration_Sea;
+    public float power;
+    public float SplashCoefficient;
+    public float BombAttackTime;
+    public int percentGoldItem;
+    public int mBulletScoreLvUpProb;
+    public int m_drop_shieldPer;
+
+    // 포기한 기체 (이어하기에서 고를 수 없다)
+    public List<MAIN_PLANE_TYPE> GiveUpUsePlane = new List<MAIN_PLANE_TYPE>();
+
+    // 상태
+    public bool m_bPlaying;
+    public bool isPause;
+    public bool m_bStopSpawn;
+    public bool isPlayerShot;
+    public bool isNotOnline;
+    public bool IsDemoData;
+    public bool StatusRecall;
+    public bool shown_boss_intro;
+
+    // 이벤트 - 플레이
+    public System.Action OnPlayerPlay;
+    public System.Action OnPlayerDie;
+    public System.Action OnPlayerStop;
+    public System.Action GameOver;
+    public System.Action<bool> OnTogglePlay;
+    public System.Action GamePauseEvnet;
+    public System.Action GameResumeEvent;
+    public System.Action OnPauseActive;
+    public System.Action OnPauseDeactive;
+    public System.Action addPauseTime;
+    public System.Action<bool> OnBGDim;
+    public System.Action<bool> OnSendSetBGMAction;
+    public System.Action ContinueAction;
+    public System.Action ContinueSuccessAction;
+    public System.Action RequestGoldContinueAction;
+    public System.Action StreamModeEndEvent;
+    public System.Action OnHittedByEnemies;
+    public System.Action OnBossWarning;
+    public System.Action actionOutPlayer;
+    public System.Action OnShowMedalRisk;
+    public System.Action m_TutorialDelayAction;
+
+    // 이벤트 - 보스 / 적
+    public System.Action<int> OnBossAppear;
+    public System.Action EventBossDisappeared;
+    public System.Action<GameObject> HandlerBossBreakUp;
+    public System.Action HandlerBossBreakUpForAchievement;
+    public System.Action timeEndedBossDestroy;
+    public System.Action<bool> onBossDestroyEvent;
+    public System.Action<GameObject> OnMonsterKill;
+
+    // 이벤트 - 폭탄
+    public System.Action OnBombFull;
+    public System.Action OnBombRecharge;
+    public System.Action OnBombEmpty;
+    public System.Action OnBombDisable;
+    public System.Action OnChargeBomb;
+    public System.Action OnApplyBomb;
+    public System.Action OnBombChargeToStart;
+    public System.Action OnBombChargeReleased;
+    public System.Action OnBpMaxChanged;
+    public System.Action OnBoomGaugeCharged;
+
+    // 이벤트 - 아이템
+    public System.Action m_OnTakeItem;
+    public System.Action OnUpdateActivityItemList;
+    public System.Action<bool> OnActivityItemListChange;
+    public System.Action OnUseSlowItem;
+    public System.Action OnEndItemEvent;
+    public System.Action OnEndBossStun;
+    public System.Action ActiveBossStunEvnet;
+    public System.Action OnBossStunnerTimeUp;
+    public System.Action ProgressValueChangeHandler;
+    public System.Action OnInGameInfoChanged;
+    public System.Action OnInGameInfoChanged2;
 }
 
 public class GameInfoFactory
@@ -831,7 +999,7 @@ public class GaugeBar : MonoBehaviour {
 		
 		UISlider slider = GetComponent<UISlider>();
 		if(currentUnitData) {
-			slider.sliderValue = currentUnitData.m_fCurrHP ;
+			slider.sliderValue = currentUnitData.HPRatio ;
 		}
 	}
 }

@@ -31,7 +31,7 @@ public class InstantBombDamage : MonoBehaviour {
 				continue;
 			}
 			info.OnDamage(mDamageInfo, obj.transform.position);
-			Global.Util.ReceiveDamageBossHPBar(mDamageInfo.mDamage, obj);
+			Global.Util.ReceiveDamageBossHPBar(mDamageInfo.Damage, obj);
 		}
 	}
 	public void ClearBullet() {

@@ -41,7 +41,7 @@ public class MissileBullet : BulletBase
     protected override void Update()
     {		
 		Vector3 newPosition = this.transform.position;
-		newPosition += forward * speed * Time.smoothDeltaTime;		
+		newPosition += forwardVec * speed * Time.smoothDeltaTime;		
         this.transform.position = newPosition;
 		
 		base.Update();

@@ -53,175 +53,175 @@ public class QUseNetworkHelper : MonoBehaviour {
 	// 인증하기
 	public void SendAuth(REQ_AUTH data) {
         KakaoManager.Instance.InfoMSG(1);
-		NetPlayManager.getInstance().RequestAuth(data, res_auth_success , res_fail);
+		NetPlayManager.Instance.RequestAuth(data, res_auth_success , res_fail);
 	}
 
 	// 데이터 초기화
 	public void SendInit(REQ_INIT_V31 data) {
         KakaoManager.Instance.InfoMSG(5);
-		NetPlayManager.getInstance().RequestInit(data, res_init_success , res_fail);
+		NetPlayManager.Instance.RequestInit(data, res_init_success , res_fail);
 	}
 
 	// 게임시작
 	public void SendStart(REQ_START_V31 data) {
-        WaitNetworkMgr.Instance.Show("REQ_START");
-		NetPlayManager.getInstance().RequestStart(data, res_start_success , res_fail);
+        WaitNetworkMgr.Ins.Show("REQ_START");
+		NetPlayManager.Instance.RequestStart(data, res_start_success , res_fail);
 	}
 
 	// 워프 체크 후 게임시작
 	public void SendWarpCheckStart(REQ_START_V31 data) {
-        WaitNetworkMgr.Instance.Show("REQ_START");
-		NetPlayManager.getInstance().RequestStart(data, res_warp_check_success , res_fail);
+        WaitNetworkMgr.Ins.Show("REQ_START");
+		NetPlayManager.Instance.RequestStart(data, res_warp_check_success , res_fail);
 	}
 
 	// 체크인
 	public void SendCheckIn(REQ_CHECKIN data) {
-		WaitNetworkMgr.Instance.Show("RES_CHECKIN");
-		NetPlayManager.getInstance().RequestCheckIn(data, res_checkIn_success , res_fail);
+		WaitNetworkMgr.Ins.Show("RES_CHECKIN");
+		NetPlayManager.Instance.RequestCheckIn(data, res_checkIn_success , res_fail);
 	}
 	
 	// 메인 비행기 풀기
 	public void SendUnlockMain(REQ_UNLOCK_MAIN data) {
-		WaitNetworkMgr.Instance.Show("REQ_UNLOCK_MAIN");
-		NetPlayManager.getInstance().RequestUnlockMain(data, res_unlock_main_success , res_fail_Money);
+		WaitNetworkMgr.Ins.Show("REQ_UNLOCK_MAIN");
+		NetPlayManager.Instance.RequestUnlockMain(data, res_unlock_main_success , res_fail_Money);
 	}
 
 	// 서브 비행기 풀기
 	public void SendUnlockSub(REQ_UNLOCK_SUB data) {
-		WaitNetworkMgr.Instance.Show("REQ_UNLOCK_SUB");
-		NetPlayManager.getInstance().RequestUnlockSub(data, res_unlock_sub_success , res_fail_Money);
+		WaitNetworkMgr.Ins.Show("REQ_UNLOCK_SUB");
+		NetPlayManager.Instance.RequestUnlockSub(data, res_unlock_sub_success , res_fail_Money);
 	}
 	
 	// 메인 비놸기 업그레이드
 	public void SendUpgradeMain(REQ_UPGRADE_MAIN data) {
-		WaitNetworkMgr.Instance.Show("REQ_UPGRADE_MAIN");
-		NetPlayManager.getInstance().RequestUpgradeMain(data, res_upgrade_main_success , res_fail_Money);
+		WaitNetworkMgr.Ins.Show("REQ_UPGRADE_MAIN");
+		NetPlayManager.Instance.RequestUpgradeMain(data, res_upgrade_main_success , res_fail_Money);
 	}
 
 	// 서브 비행기 업그레이드
 	public void SendUpgradeSub(REQ_UPGRADE_SUB data) {
-		WaitNetworkMgr.Instance.Show("REQ_UPGRADE_SUB");
-		NetPlayManager.getInstance().RequestUpgradeSub(data, res_upgrade_sub_success , res_fail_Money);
+		WaitNetworkMgr.Ins.Show("REQ_UPGRADE_SUB");
+		NetPlayManager.Instance.RequestUpgradeSub(data, res_upgrade_sub_success , res_fail_Money);
 	}
 
 	// 메인 비행기 변경
 	public void SendChangeMain(REQ_CHANGE_MAIN data) {
-		WaitNetworkMgr.Instance.Show("REQ_CHANGE_MAIN");
-		NetPlayManager.getInstance().RequestChangeMain(data, res_change_main_success , res_fail_Money);
+		WaitNetworkMgr.Ins.Show("REQ_CHANGE_MAIN");
+		NetPlayManager.Instance.RequestChangeMain(data, res_change_main_success , res_fail_Money);
 	}
 
 	// 서브 비행기 변경
 	public void SendChangeSub(REQ_CHANGE_SUB data) {
-		WaitNetworkMgr.Instance.Show("REQ_CHANGE_SUB");
-		NetPlayManager.getInstance().RequestChangeSub(data, res_change_sub_success , res_fail_Money);
+		WaitNetworkMgr.Ins.Show("REQ_CHANGE_SUB");
+		NetPlayManager.Instance.RequestChangeSub(data, res_change_sub_success , res_fail_Money);
 	}
 
 	// 코어 아이템 구입
 	public void SendBuyCoreItem(REQ_BUY_ITEM data) {
-		NetPlayManager.getInstance().RequestBuyCoreItem(data, res_buy_core_item_success, res_fail_Money);
+		NetPlayManager.Instance.RequestBuyCoreItem(data, res_buy_core_item_success, res_fail_Money);
 	}
 
 	// 스토어 아이템 구입
 	public void SendBuyStoreItem(REQ_BUY_ITEM data) {
-		NetPlayManager.getInstance().RequestBuyStoreItem(data, res_buy_store_item_success , res_fail_Money);
+		NetPlayManager.Instance.RequestBuyStoreItem(data, res_buy_store_item_success , res_fail_Money);
 	}
 
 	// 별 아이템 구입
 	public void SendBuyStarItem(REQ_BUY_ITEM data) {
-		NetPlayManager.getInstance().RequestBuyStarItem(data, res_buy_star_item_success , res_fail_Money);
+		NetPlayManager.Instance.RequestBuyStarItem(data, res_buy_star_item_success , res_fail_Money);
 	}
 
 	// 아이템 기간제 
 	public void SendBuyPeriodItem(REQ_BUY_ITEM data) {
-		NetPlayManager.getInstance().RequestBuyPeriodItem(data, res_buy_period_item_success , res_fail_Money);
+		NetPlayManager.Instance.RequestBuyPeriodItem(data, res_buy_period_item_success , res_fail_Money);
 	}
 
 	// 초대하기
 	public void SendInvite(REQ_INVITE data) {
-		WaitNetworkMgr.Instance.Show("REQ_INVITE");
-		NetPlayManager.getInstance().RequestInvite(data, res_invite_success , res_fail);
+		WaitNetworkMgr.Ins.Show("REQ_INVITE");
+		NetPlayManager.Instance.RequestInvite(data, res_invite_success , res_fail);
 	}
 
 	// 우편함 요청
 	public void SendListMsg(REQ_LIST_MSG_V31 data) {
-		WaitNetworkMgr.Instance.Show("REQ_LIST_MSG");
-		NetPlayManager.getInstance().RequestListMsg(data, res_list_msg_success , res_fail);
+		WaitNetworkMgr.Ins.Show("REQ_LIST_MSG");
+		NetPlayManager.Instance.RequestListMsg(data, res_list_msg_success , res_fail);
 	}
 
 	// 우편함 요청 프리로딩용
 	public void SendListMsg_Login(REQ_LIST_MSG_V31 data) {
-        NetPlayManager.getInstance().RequestListMsg(data, res_list_msg_login_success , res_fail);
+        NetPlayManager.Instance.RequestListMsg(data, res_list_msg_login_success , res_fail);
 	}
 	
 	public void SendListMsg_Invite(REQ_LIST_MSG_V31 data) {
-		NetPlayManager.getInstance().RequestListMsg(data, res_list_msg_invite_success , res_fail);
+		NetPlayManager.Instance.RequestListMsg(data, res_list_msg_invite_success , res_fail);
 	}
 
 	// 우편함 메세지 받기
 	public void SendAcceptMsg(REQ_ACCEPT_MSG data) {
-		WaitNetworkMgr.Instance.Show("REQ_ACCEPT_MSG");
+		WaitNetworkMgr.Ins.Show("REQ_ACCEPT_MSG");
 		InvitedByPush = data.accept ;
-		NetPlayManager.getInstance().RequestAcceptMsg(data, res_accept_msg_success , res_fail);
+		NetPlayManager.Instance.RequestAcceptMsg(data, res_accept_msg_success , res_fail);
 	}
     public void SendAcceptMsgWithWakeupPackage(REQ_ACCEPT_MSG data) {
 		InvitedByPush = data.accept ;
-		NetPlayManager.getInstance().RequestAcceptMsg(data, res_accept_msg_success_wakeup_package , res_fail);
+		NetPlayManager.Instance.RequestAcceptMsg(data, res_accept_msg_success_wakeup_package , res_fail);
 	}
 
 	// 결제
 	public void SendPayMent(REQ_PAYMENT data) {
 		Debug.Log("Payment Log Send");
-		NetPlayManager.getInstance().RequestPayment(data, res_payment_success , res_fail);
+		NetPlayManager.Instance.RequestPayment(data, res_payment_success , res_fail);
 	}
 
 	// 별보내기
 	public void SendSendStar(REQ_SEND_STAR data) {
-        WaitNetworkMgr.Instance.Show("REQ_SEND_STAR");
-		NetPlayManager.getInstance().RequestSendStar(data, res_send_star_success , res_fail);
+        WaitNetworkMgr.Ins.Show("REQ_SEND_STAR");
+		NetPlayManager.Instance.RequestSendStar(data, res_send_star_success , res_fail);
 	}
 
 	// 계정 삭제하기
 	public void SendLeave(REQ_LEAVE data) {
-		NetPlayManager.getInstance().RequestLeave(data, res_leave_success , res_fail);
+		NetPlayManager.Instance.RequestLeave(data, res_leave_success , res_fail);
 	}
 
 	// 부스터 사용하기
 	public void SendSelect(REQ_SELECT data) {
-		NetPlayManager.getInstance().RequestSelect(data, res_select_success , res_fail);
+		NetPlayManager.Instance.RequestSelect(data, res_select_success , res_fail);
 	}
 
 	// 이벤트 보상 받기
 	public void SendGiftBox(REQ_GIFTBOX data) {
-		NetPlayManager.getInstance().RequestGiftbox(data, res_giftbox_success , res_fail);
+		NetPlayManager.Instance.RequestGiftbox(data, res_giftbox_success , res_fail);
 	}
 
 	// 부품 분해하기
 	public void SendDecompose(REQ_DECOMPOSE data) {
-		NetPlayManager.getInstance().RequestDecompose(data, res_decompose_success , res_fail);
+		NetPlayManager.Instance.RequestDecompose(data, res_decompose_success , res_fail);
 	}
 
 	// 초대친구 리스트
 	public void SendInvitedList(REQ_INVITED_LIST data) {
-		NetPlayManager.getInstance().RequestInvitedList(data, res_invited_list_success , res_fail);
+		NetPlayManager.Instance.RequestInvitedList(data, res_invited_list_success , res_fail);
 	}
 
 	// 옵션설정
 	public void SendOption(REQ_OPTION data) {
-        WaitNetworkMgr.Instance.Show("REQ_OPTION");
-		NetPlayManager.getInstance().RequestOption(data, res_option_success , res_fail);
+        WaitNetworkMgr.Ins.Show("REQ_OPTION");
+		NetPlayManager.Instance.RequestOption(data, res_option_success , res_fail);
 	}
 
 	// 편대 생성
 	public void SendGroupCreate(REQ_GROUP_CREATE data) {
-        WaitNetworkMgr.Instance.Show("REQ_GROUP_CREATE"); 
+        WaitNetworkMgr.Ins.Show("REQ_GROUP_CREATE"); 
 		this.CreateWarpGroup = true;
-		NetPlayManager.getInstance().RequestGroupCreate(data, res_group_create, res_fail);
+		NetPlayManager.Instance.RequestGroupCreate(data, res_group_create, res_fail);
 	}
 
 	// 편대 초대
 	public void SendGroupInvite(REQ_GROUP_INVITE data) {
-		WaitNetworkMgr.Instance.Show("REQ_GROUP_INVITE"); 
-		NetPlayManager.getInstance().RequestGroupInvite(data, res_group_invite, res_fail);
+		WaitNetworkMgr.Ins.Show("REQ_GROUP_INVITE"); 
+		NetPlayManager.Instance.RequestGroupInvite(data, res_group_invite, res_fail);
 	}
 
 	private bool GroupInfoProcessing = false;
@@ -230,89 +230,89 @@ public class QUseNetworkHelper : MonoBehaviour {
 	public void SendGroupInfo(REQ_GROUP_INFO data) {
 		if(GroupInfoProcessing) return;
 		GroupInfoProcessing = true;
-        WaitNetworkMgr.Instance.Show("REQ_GROUP_INFO");
-		NetPlayManager.getInstance().RequestGroupInfo(data, res_group_info, res_group_info_fail);
+        WaitNetworkMgr.Ins.Show("REQ_GROUP_INFO");
+		NetPlayManager.Instance.RequestGroupInfo(data, res_group_info, res_group_info_fail);
 	}
 	public void SendGroupInfo_tapActive(REQ_GROUP_INFO data) {
-        WaitNetworkMgr.Instance.Show("REQ_GROUP_INFO_TAPACTIVE");
-		NetPlayManager.getInstance().RequestGroupInfo(data, res_group_info_tapactive, res_group_info_tapactive_fail);
+        WaitNetworkMgr.Ins.Show("REQ_GROUP_INFO_TAPACTIVE");
+		NetPlayManager.Instance.RequestGroupInfo(data, res_group_info_tapactive, res_group_info_tapactive_fail);
 	}
 	public void SendGroupInfo_Game(REQ_GROUP_INFO data) {
-		WaitNetworkMgr.Instance.Show("REQ_GROUP_INFO_GAME");
-		NetPlayManager.getInstance().RequestGroupInfo(data, res_group_info_game, res_group_info_game_fail);
+		WaitNetworkMgr.Ins.Show("REQ_GROUP_INFO_GAME");
+		NetPlayManager.Instance.RequestGroupInfo(data, res_group_info_game, res_group_info_game_fail);
 	}
 	public void SendGroupInfo_Login(REQ_GROUP_INFO data) {
-		NetPlayManager.getInstance().RequestGroupInfo(data, res_group_info_login, res_group_info_login_fail);
+		NetPlayManager.Instance.RequestGroupInfo(data, res_group_info_login, res_group_info_login_fail);
 	}
 	public void SendGroupInfo_create(REQ_GROUP_INFO data) {
-		NetPlayManager.getInstance().RequestGroupInfo(data, res_group_info_create, res_fail);
+		NetPlayManager.Instance.RequestGroupInfo(data, res_group_info_create, res_fail);
 	}
 	public void SendGroupInfo_acceptmsg(REQ_GROUP_INFO data) {
-		WaitNetworkMgr.Instance.Show("REQ_GROUP_INFO_ACCEPTMSG");
-		NetPlayManager.getInstance().RequestGroupInfo(data, res_group_info_acceptmsg, res_fail);
+		WaitNetworkMgr.Ins.Show("REQ_GROUP_INFO_ACCEPTMSG");
+		NetPlayManager.Instance.RequestGroupInfo(data, res_group_info_acceptmsg, res_fail);
 	}
 	
 
 	// 편대 파괴하기
 	public void SendGroupDestroy(REQ_GROUP_DESTROY data) {
-        WaitNetworkMgr.Instance.Show("REQ_GROUP_DESTROY");
-		NetPlayManager.getInstance().RequestGroupDestroy(data, res_group_destroy, res_fail);
+        WaitNetworkMgr.Ins.Show("REQ_GROUP_DESTROY");
+		NetPlayManager.Instance.RequestGroupDestroy(data, res_group_destroy, res_fail);
 	}
 
 	// 편대 가입요청
 	public void SendGroupRequest(REQ_GROUP_REQUEST data) {
-		WaitNetworkMgr.Instance.Show("REQ_GROUP_REQUEST");
-		NetPlayManager.getInstance().RequestGroupRequest(data, res_group_request, res_group_request_fail);
+		WaitNetworkMgr.Ins.Show("REQ_GROUP_REQUEST");
+		NetPlayManager.Instance.RequestGroupRequest(data, res_group_request, res_group_request_fail);
 	}
 
 	// 편대 탈퇴하기 
 	public void SendGroupLeave(REQ_GROUP_LEAVE data) {
-		WaitNetworkMgr.Instance.Show("REQ_GROUP_LEAVE");
-		NetPlayManager.getInstance().RequestGroupLeave(data, res_group_leave, res_fail);
+		WaitNetworkMgr.Ins.Show("REQ_GROUP_LEAVE");
+		NetPlayManager.Instance.RequestGroupLeave(data, res_group_leave, res_fail);
 	}
 
 	// 편대 코멘트 
 	public void SendGroupComment(REQ_GROUP_COMMENT data) {
-		WaitNetworkMgr.Instance.Show("REQ_GROUP_COMMENT");
+		WaitNetworkMgr.Ins.Show("REQ_GROUP_COMMENT");
 		mGroupComment = data.comment;
-		NetPlayManager.getInstance().RequestGroupComment(data, res_group_comment, res_fail);
+		NetPlayManager.Instance.RequestGroupComment(data, res_group_comment, res_fail);
 	}
 
 	// 편대 결과
 	public void SendGroupResult(REQ_GROUP_RESULT data) {
-		NetPlayManager.getInstance().RequestGroupResult(data, res_group_result, res_group_result_fail);
+		NetPlayManager.Instance.RequestGroupResult(data, res_group_result, res_group_result_fail);
 	}
 
 	// 쿠폰 등록하기
 	public void SendCoupon(REQ_COUPON data) {
-		NetPlayManager.getInstance().RequestCoupon(data, res_coupon, res_fail);
+		NetPlayManager.Instance.RequestCoupon(data, res_coupon, res_fail);
 	}
 
 	// 앱평가 및 친구초대 보상
 	public void SendReview(REQ_REVIEW data) {
-        WaitNetworkMgr.Instance.Show("REQ_REVIEW");
-		NetPlayManager.getInstance().RequestReview(data, res_review, res_fail);
+        WaitNetworkMgr.Ins.Show("REQ_REVIEW");
+		NetPlayManager.Instance.RequestReview(data, res_review, res_fail);
 	}
 
 	// 별 충전시간
 	public void SendStarTick(REQ_STARTICK data) {
-		NetPlayManager.getInstance().RequestStarTick(data, res_startick, res_fail);
+		NetPlayManager.Instance.RequestStarTick(data, res_startick, res_fail);
 	}
 
 	// 자랑하기
 	public void SendProud(REQ_PROUD data) {
-		NetPlayManager.getInstance().RequestProud(data, res_proud, res_fail);
+		NetPlayManager.Instance.RequestProud(data, res_proud, res_fail);
 	}
 
 	// 기능설정
 	public void SendConfigInfo(REQ_CONFIG_INFO data) {
-		NetPlayManager.getInstance().RequestConfigInfo(data, res_configinfo, res_fail);
+		NetPlayManager.Instance.RequestConfigInfo(data, res_configinfo, res_fail);
 	}
 
 	// 크로스 마케팅 이벤트
 	public void SendEventCheck( REQ_EVENTCHECK data )
 	{
-		NetPlayManager.getInstance().RequestEventCheck(data, res_eventcheck_success, res_fail);
+		NetPlayManager.Instance.RequestEventCheck(data, res_eventcheck_success, res_fail);
 	}
 
 	private bool _bProc = false;
@@ -325,59 +325,59 @@ public class QUseNetworkHelper : MonoBehaviour {
 		}
 		_bProc = true;
 
-        WaitNetworkMgr.Instance.Show("EventConfirm");
-		NetPlayManager.getInstance().RequestEventConfirm(data, res_eventconfirm_success, res_fail);
+        WaitNetworkMgr.Ins.Show("EventConfirm");
+		NetPlayManager.Instance.RequestEventConfirm(data, res_eventconfirm_success, res_fail);
 	}
 
 	// 사전예약이벤트 비행기 지급
 	public void SendGiveFlight( REQ_GIVEFLIGHT data )
 	{
-		NetPlayManager.getInstance().RequestGiveFlight(data, res_giveflight_success, res_fail);
+		NetPlayManager.Instance.RequestGiveFlight(data, res_giveflight_success, res_fail);
 	}
 
     // 주간 대전 등급 보상
     public void SendGradeReward( REQ_GRADEREWARD data )
     {
-        NetPlayManager.getInstance().RequestGradeReward(data, res_gradereward_success, res_fail);
+        NetPlayManager.Instance.RequestGradeReward(data, res_gradereward_success, res_fail);
     }
 
 	// 특가패키지 
 	public void SendPackageItem( REQ_PACKAGEITEM_V31 data )
 	{
-		NetPlayManager.getInstance().RequestPackageItem(data, res_packageitem_success, res_fail);
+		NetPlayManager.Instance.RequestPackageItem(data, res_packageitem_success, res_fail);
 	}    
 
 	// 사용자 보유 파츠목록
 	public void SendPartsList( REQ_PARTSLIST data )
 	{
-		NetPlayManager.getInstance().RequestPartsList(data, res_partslist_success, res_fail);
+		NetPlayManager.Instance.RequestPartsList(data, res_partslist_success, res_fail);
 	}
 
 	// 파츠 장착 
 	public void SendEquipParts( REQ_EQUIPPARTS data )
 	{
-        WaitNetworkMgr.Instance.Show("EQUIPPARTS"); 
-		NetPlayManager.getInstance().RequestEquipParts(data, res_equipparts_success, res_fail);
+        WaitNetworkMgr.Ins.Show("EQUIPPARTS"); 
+		NetPlayManager.Instance.RequestEquipParts(data, res_equipparts_success, res_fail);
 	}
 
 	// 파츠 조합
 	public void SendCombineParts( REQ_COMBINEPARTS data )
 	{
-        WaitNetworkMgr.Instance.Show("COMBINEPARTS"); 
-		NetPlayManager.getInstance().RequestCombineParts(data, res_combineparts_success, res_fail);
+        WaitNetworkMgr.Ins.Show("COMBINEPARTS"); 
+		NetPlayManager.Instance.RequestCombineParts(data, res_combineparts_success, res_fail);
 	}    
 	
 	// 오늘의 미션	
 	public void SendMissionCheck( REQ_MISSIONCHECK_V31 data)
 	{
-		NetPlayManager.getInstance().RequestMissionCheck(data, res_missioncheck_success, res_fail);
+		NetPlayManager.Instance.RequestMissionCheck(data, res_missioncheck_success, res_fail);
 	}    
 	
 
 	// GoldContinue
 	public void SendGoldContinue(REQ_RELAYGAME data) {
-		WaitNetworkMgr.Instance.Show("GOLDCONTINUE");
-		NetPlayManager.getInstance().RequestGoldContinue(data, res_GoldContinue , res_fail);
+		WaitNetworkMgr.Ins.Show("GOLDCONTINUE");
+		NetPlayManager.Instance.RequestGoldContinue(data, res_GoldContinue , res_fail);
 	}    
 
 	public GameObject m_GachaPanel;
@@ -389,12 +389,12 @@ public class QUseNetworkHelper : MonoBehaviour {
 		if(null == GBefor)
 			return ;
 
-		if(GBefor.mGacha.m_Tiket==false)
+		if(GBefor.m_GachaResultData.m_Tiket==false)
 		{
-			WaitNetworkMgr.Instance.Show("GACHA");
+			WaitNetworkMgr.Ins.Show("GACHA");
 		}
 		if (!GBefor.m_bReStart) {
-			NetPlayManager.getInstance().RequestGachaRandomCapSule (data, res_gacharesult_success, res_fail_Money);
+			NetPlayManager.Instance.RequestGachaRandomCapSule (data, res_gacharesult_success, res_fail_Money);
 			GBefor.m_bReStart = true;
 		}
 		
@@ -402,12 +402,12 @@ public class QUseNetworkHelper : MonoBehaviour {
 
 	// WakeUp
 	public void SendWakeUp(REQ_WAKEUP data, Action<RES_WAKEUP> res_WakeUp) {
-		NetPlayManager.getInstance().RequestWakeUp(data, res_WakeUp, res_fail);
+		NetPlayManager.Instance.RequestWakeUp(data, res_WakeUp, res_fail);
 	}
 	
 	// 지인 깨우기 보상 검색
 	public void SendWakeUpCheck(REQ_WAKEUPCHECK data) {
-		NetPlayManager.getInstance().RequestWakeUpCheck(data, res_WakeUpCheck, res_fail);
+		NetPlayManager.Instance.RequestWakeUpCheck(data, res_WakeUpCheck, res_fail);
 	}
 	
     // 친구 상태 검색
@@ -417,7 +417,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 
     // 친구 상태 검색
     public void SendFriendStatusCheck(REQ_FRIENDSTATUSCHECK data, Action<RES_FRIENDSTATUSCHECK> callBack) {
-        NetPlayManager.getInstance().RequestFriendStatusCheck(data, callBack, res_fail);
+        NetPlayManager.Instance.RequestFriendStatusCheck(data, callBack, res_fail);
     }
 
 	// 사용자 인증 응답  
@@ -547,10 +547,10 @@ public class QUseNetworkHelper : MonoBehaviour {
 		player.GameInfo.StartCode = res_start.HashCode ; // 저장해놓은 다음 비행 종료 시 서버에 보낸다.
 		player.mainShipInfo = player.Inventory.FindMainShip(res_start.Main);
 		player.subShipInfo = player.Inventory.FindSubShip(res_start.Sub);
-		player.GameTicket.Star = res_start.Star;
-		player.GameTicket.NextStarTime = DateTime.Now.AddSeconds(res_start.NextStarSec) ;
-		player.GameInfo.MainID = res_start.Main;
-		player.GameInfo.SubID = res_start.Sub;
+		player.GameTicket.TickCount = res_start.Star;
+		player.GameTicket.mRefillTime = DateTime.Now.AddSeconds(res_start.NextStarSec) ;
+		player.GameInfo.CurrentMainShipIndex = res_start.Main;
+		player.GameInfo.CurrentSubShipIndex = res_start.Sub;
 		player.TodayBoss = res_start.TodayBoss;
 		player.SeasonBoss = res_start.SeasonBoss;
 		player.GameInfo.PartsDropList = res_start.PartsDropList;
@@ -707,16 +707,16 @@ public class QUseNetworkHelper : MonoBehaviour {
         player.GameInfo.ActiveItem(STOREITEM_VALUETYPE.SlowTime, isShopItemActive);
 		player.Inventory.SetStoreItem(STOREITEM_VALUETYPE.SlowTime,res_start.ItemSlowTime);
 		
-        player.m_BestWarpInfo.bestBossIDWarp.Set(res_start.BossID );
-        player.m_BestWarpInfo.bestEnemyIDWarp.Set(res_start.EnemyID );
-        player.m_BestWarpInfo.bestScoreWarp.Set(res_start.GetScore ) ;
-        player.m_BestWarpInfo.bestComboWarp.Set(res_start.GetCombo ) ;
-        player.m_BestWarpInfo.bestBossCntWarp.Set ( res_start.DestroyBossCount ) ;
-        player.m_BestWarpInfo.bestStageLevelWarp.Set ( res_start.StageLevel ) ;
+        player.m_BestWarpInfo.useCoupon.Set(res_start.BossID );
+        player.m_BestWarpInfo.haveCoupon.Set(res_start.EnemyID );
+        player.m_BestWarpInfo.goldSafeInt.Set(res_start.GetScore ) ;
+        player.m_BestWarpInfo.continueCnt.Set(res_start.GetCombo ) ;
+        player.m_BestWarpInfo.maxCoupon.Set ( res_start.DestroyBossCount ) ;
+        player.m_BestWarpInfo.remainCoupon.Set ( res_start.StageLevel ) ;
 
 		player.warpMode = res_start.Warp == 1;
 
-		QBgmMgr.Instance.Stop(false);
+		QBgmMgr.Get.Stop(false);
 		
 		GameObject loading = Global.Util.GetChild_AtLobby("UILoadingView");
 		if(null != loading)
@@ -728,7 +728,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 			Application.LoadLevel("MainGameScene");
 		}
 
-        WaitNetworkMgr.Instance.Hide("REQ_START");
+        WaitNetworkMgr.Ins.Hide("REQ_START");
 	}
 
 	// 출석체크 응답
@@ -755,9 +755,9 @@ public class QUseNetworkHelper : MonoBehaviour {
             AttendancePanel panel = obj.GetComponent<AttendancePanel>();
             panel.Recv_CheckIn_Success(res_checkIn);
         }
-        RankScoreMgr.Get.UpdatePlayerInfo();
+        RankScoreMgr.Instance.UpdatePlayerInfo();
 		BottomUIUpdate();
-        WaitNetworkMgr.Instance.Hide("RES_CHECKIN");
+        WaitNetworkMgr.Ins.Hide("RES_CHECKIN");
 	}
 
 	// 메인 비행기 잠금 해제
@@ -771,18 +771,18 @@ public class QUseNetworkHelper : MonoBehaviour {
             mainShip.IsLocked = false;
             mainShip.IsBuy = true;
             player.mainShipInfo = mainShip;
-            HangarUIManager.Instance.m_ePlaneViewType = ePlaneViewType.EuiStatic;
+            HangarUIManager.Get.ViewType = ePlaneViewType.EuiStatic;
             BottomUIUpdate();
             CommonMessageBox msgbox = CommonMessage.GetComponent<CommonMessageBox>();
             if(null != msgbox) {
                 QDataMessage qData = GaldeVioDataMgr.Get.FindMessage(18);
                 if(qData != null) {
-                    msgbox.SendMsg(string.Format(qData.Context, mainShip.data.PlaneName), CommonMessageBox.MessageType.OK);
+                    msgbox.SendMsg(string.Format(qData.Context, mainShip.FindPlaneAbilityData.PlaneName), CommonMessageBox.MessageType.OK_MODE);
                 }
             }
 		}
 
-        WaitNetworkMgr.Instance.Hide("REQ_UNLOCK_MAIN");
+        WaitNetworkMgr.Ins.Hide("REQ_UNLOCK_MAIN");
 	}
 
 	// 서브 비행기 잠금 해제
@@ -795,17 +795,17 @@ public class QUseNetworkHelper : MonoBehaviour {
             SubShipInfo subShip = player.Inventory.FindSubShip(res_unlock_sub.FlightIDX);
             subShip.IsLocked = false;
             player.subShipInfo = subShip;
-            HangarUIManager.Instance.m_ePlaneViewType = ePlaneViewType.EuiStatic;
+            HangarUIManager.Get.ViewType = ePlaneViewType.EuiStatic;
             BottomUIUpdate();
             CommonMessageBox msgbox = CommonMessage.GetComponent<CommonMessageBox>();
             if(null != msgbox) {
                 QDataMessage qData = GaldeVioDataMgr.Get.FindMessage(18);
                 if(qData != null) {
-                    msgbox.SendMsg(string.Format(qData.Context, subShip.SubData.SubName), CommonMessageBox.MessageType.OK);
+                    msgbox.SendMsg(string.Format(qData.Context, subShip.SubData.SubName), CommonMessageBox.MessageType.OK_MODE);
                 }
             }
 		}
-        WaitNetworkMgr.Instance.Hide("REQ_UNLOCK_SUB");
+        WaitNetworkMgr.Ins.Hide("REQ_UNLOCK_SUB");
 	}
 
 	// 메인 비행기 강화 
@@ -819,22 +819,22 @@ public class QUseNetworkHelper : MonoBehaviour {
             int lvlMsg = 0;
             int curLevel = 0;
             switch(parts) {
-            case ListItem_Upgrade.UI_UPGRADE_PARTS.PARTS_WEAPON:
-                mainShip.weapon.Id = res_upgrade_main.UpgradeID;
+            case ListItem_Upgrade.UI_UPGRADE_PARTS.UPGRADE_WEAPON:
+                mainShip.aeBullet.Id = res_upgrade_main.UpgradeID;
                 lvlMsg = 69;
-                curLevel = mainShip.weapon.WeaponData.PartsLevel;
+                curLevel = mainShip.aeBullet.WeaponData.PartsLevel;
                 break;
 
-            case ListItem_Upgrade.UI_UPGRADE_PARTS.PARTS_ABILITY:
-                mainShip.ability.Id = res_upgrade_main.UpgradeID;
+            case ListItem_Upgrade.UI_UPGRADE_PARTS.UPGRADE_ABILITY:
+                mainShip.aeAbility.Id = res_upgrade_main.UpgradeID;
                 lvlMsg = 70;
-                curLevel = mainShip.ability.AbilityData.PartsLevel;
+                curLevel = mainShip.aeAbility.AbilityData.PartsLevel;
                 break;
 
-            case ListItem_Upgrade.UI_UPGRADE_PARTS.PARTS_BOMB:
-                mainShip.bomb.Id = res_upgrade_main.UpgradeID;
+            case ListItem_Upgrade.UI_UPGRADE_PARTS.UPGRADE_BOMB:
+                mainShip.aeBomb.Id = res_upgrade_main.UpgradeID;
                 lvlMsg = 71;
-                curLevel = mainShip.bomb.BombData.PartsLevel;
+                curLevel = mainShip.aeBomb.BombData.PartsLevel;
                 break;
             }
             CommonMessageBox msgbox = CommonMessage.GetComponent<CommonMessageBox>();
@@ -843,27 +843,27 @@ public class QUseNetworkHelper : MonoBehaviour {
             }
 
             if(mainShip.IsMaxLevel) {
-                if( mainShip.data.StepUPType[0] == 0 && mainShip.data.StepUPType[1] == 0 ) {
+                if( mainShip.FindPlaneAbilityData.StepUPType[0] == 0 && mainShip.FindPlaneAbilityData.StepUPType[1] == 0 ) {
                     QDataMessage qMsg = GaldeVioDataMgr.Get.FindMessage(85);
-                    msgbox.SendMsg(qMsg.Context , CommonMessageBox.MessageType.CONFIRM, HangarUIManager.Instance.RecvMainPanelOff);
-                    HangarUIManager.Instance.UpdateUI();
+                    msgbox.SendMsg(qMsg.Context , CommonMessageBox.MessageType.OK_MESSAGE_MODE, HangarUIManager.Get.RecvMainPanelOff);
+                    HangarUIManager.Get.UpdateUI();
                 } else {
-                    if(!HangarUIManager.Instance.IsNextMainPlane(mainShip)) {
+                    if(!HangarUIManager.Get.IsNextMainPlane(mainShip)) {
                         QDataMessage qMsg = GaldeVioDataMgr.Get.FindMessage(64);
-                        msgbox.SendMsg(qMsg.Context, CommonMessageBox.MessageType.CONFIRM);
+                        msgbox.SendMsg(qMsg.Context, CommonMessageBox.MessageType.OK_MESSAGE_MODE);
                     }
-                    HangarUIManager.Instance.UpdateUI();
+                    HangarUIManager.Get.UpdateUI();
                 }
             } else {
                 QDataMessage qMsg = GaldeVioDataMgr.Get.FindMessage(lvlMsg);
                 if(qMsg != null) {
-                    msgbox.SendMsg(string.Format(qMsg.Context, curLevel), CommonMessageBox.MessageType.OK);
+                    msgbox.SendMsg(string.Format(qMsg.Context, curLevel), CommonMessageBox.MessageType.OK_MODE);
                 }
             }
 		}
 		BottomUIUpdate();
-		HangarUIManager.Instance.UpdateUpgradePanel();
-        WaitNetworkMgr.Instance.Hide("REQ_UPGRADE_MAIN");
+		HangarUIManager.Get.UpdateUpgradePanel();
+        WaitNetworkMgr.Ins.Hide("REQ_UPGRADE_MAIN");
 	}
 
 	// 서브 비행기 강화
@@ -876,7 +876,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 				subShip.LevelId = res_upgrade_sub.UpgradeID;
 			}
 			BottomUIUpdate();
-			HangarUIManager.Instance.UpdateUpgradePanel();
+			HangarUIManager.Get.UpdateUpgradePanel();
 
             CommonMessageBox msgbox = CommonMessage.GetComponent<CommonMessageBox>();
             if(null == msgbox) {
@@ -886,22 +886,22 @@ public class QUseNetworkHelper : MonoBehaviour {
             if(subShip.IsMaxLevel) {
                 if(subShip.SubData.StepUPType != 0) {
                     QDataMessage qMsg = GaldeVioDataMgr.Get.FindMessage(64);
-                    msgbox.SendMsg(qMsg.Context , CommonMessageBox.MessageType.CONFIRM);
-                    HangarUIManager.Instance.UpdateUI();
+                    msgbox.SendMsg(qMsg.Context , CommonMessageBox.MessageType.OK_MESSAGE_MODE);
+                    HangarUIManager.Get.UpdateUI();
                 } else {
                     QDataMessage qMsg = GaldeVioDataMgr.Get.FindMessage(85);
-                    msgbox.SendMsg(qMsg.Context , CommonMessageBox.MessageType.CONFIRM, HangarUIManager.Instance.RecvSubPanelOff);
-                    HangarUIManager.Instance.UpdateUI();
+                    msgbox.SendMsg(qMsg.Context , CommonMessageBox.MessageType.OK_MESSAGE_MODE, HangarUIManager.Get.RecvSubPanelOff);
+                    HangarUIManager.Get.UpdateUI();
                 }
             } else {
                 QDataMessage qMsg = GaldeVioDataMgr.Get.FindMessage(69);
                 if(qMsg != null) {
-                    msgbox.SendMsg(string.Format(qMsg.Context, subShip.LevelData.Level), CommonMessageBox.MessageType.OK);
+                    msgbox.SendMsg(string.Format(qMsg.Context, subShip.LevelData.Level), CommonMessageBox.MessageType.OK_MODE);
                 }
             }
 		}
 
-        WaitNetworkMgr.Instance.Hide("REQ_UPGRADE_SUB");
+        WaitNetworkMgr.Ins.Hide("REQ_UPGRADE_SUB");
 	}
 
 	// 메인 비행기 변경
@@ -920,18 +920,18 @@ public class QUseNetworkHelper : MonoBehaviour {
 		if (LockData != null) {
             LockData.IsLocked = true;
             LockData.IsBuy = false;
-            player.Inventory.RefreshFavor(LockData.FavorLV);
-            LockData.weapon.Id = LockData.data.UpgradeBase;
-            LockData.bomb.Id = LockData.data.UpgradeBase;
-            LockData.ability.Id = LockData.data.UpgradeBase;
-            LockData.AbilityList.Clear();
+            player.Inventory.RefreshFavor(LockData.Favorite);
+            LockData.aeBullet.Id = LockData.FindPlaneAbilityData.UpgradeBase;
+            LockData.aeBomb.Id = LockData.FindPlaneAbilityData.UpgradeBase;
+            LockData.aeAbility.Id = LockData.FindPlaneAbilityData.UpgradeBase;
+            LockData.arSetParts.Clear();
 			setData = LockData;
 		}
 
 		//삭제될 녀석. : 포인트 비행기의 경우 삭제와 변경이 동시에 일어 나는 것으. 실제로 삭제해줄 리스트를 보내 줘야 함.
 		MainShipInfo DelData = player.Inventory.FindMainShip(res_change_main.DelFIDX);
 		if (DelData != null) {
-            DelData.AbilityList.Clear();
+            DelData.arSetParts.Clear();
 			setData = DelData;
 		}
 
@@ -939,11 +939,11 @@ public class QUseNetworkHelper : MonoBehaviour {
         MainShipInfo ResetData = player.Inventory.FindMainShip(res_change_main.ResetIDX);
         if(ResetData != null) {
             ResetData.IsBuy = false;
-            player.Inventory.RefreshFavor(ResetData.FavorLV);
-            ResetData.weapon.Id = ResetData.data.UpgradeBase;
-            ResetData.bomb.Id = ResetData.data.UpgradeBase;
-            ResetData.ability.Id = ResetData.data.UpgradeBase;
-            ResetData.AbilityList.Clear();
+            player.Inventory.RefreshFavor(ResetData.Favorite);
+            ResetData.aeBullet.Id = ResetData.FindPlaneAbilityData.UpgradeBase;
+            ResetData.aeBomb.Id = ResetData.FindPlaneAbilityData.UpgradeBase;
+            ResetData.aeAbility.Id = ResetData.FindPlaneAbilityData.UpgradeBase;
+            ResetData.arSetParts.Clear();
             setData = ResetData;
         }
 
@@ -967,18 +967,18 @@ public class QUseNetworkHelper : MonoBehaviour {
 		}
 
 		BottomUIUpdate();
-		HangarUIManager.Instance.m_ePlaneViewType = ePlaneViewType.EuiStatic;
-		HangarUIManager.Instance.MainUpgradePanelOnOff(false);
+		HangarUIManager.Get.ViewType = ePlaneViewType.EuiStatic;
+		HangarUIManager.Get.MainUpgradePanelOnOff(false);
 
         CommonMessageBox msgbox = CommonMessage.GetComponent<CommonMessageBox>();
         if( null != msgbox ) {
             QDataMessage qData = GaldeVioDataMgr.Get.FindMessage(16);
             if(qData != null) {
-                msgbox.SendMsg(string.Format(qData.Context, setData.data.PlaneName), CommonMessageBox.MessageType.OK);
+                msgbox.SendMsg(string.Format(qData.Context, setData.FindPlaneAbilityData.PlaneName), CommonMessageBox.MessageType.OK_MODE);
             }
         }
-		HangarUIManager.Instance.UpdateUI();
-        WaitNetworkMgr.Instance.Hide("REQ_CHANGE_MAIN");
+		HangarUIManager.Get.UpdateUI();
+        WaitNetworkMgr.Ins.Hide("REQ_CHANGE_MAIN");
 	}
 
 	// 서브 비행기 변경 
@@ -1030,18 +1030,18 @@ public class QUseNetworkHelper : MonoBehaviour {
 		}
 		BottomUIUpdate();
 
-		HangarUIManager.Instance.m_ePlaneViewType = ePlaneViewType.EuiStatic;
-		HangarUIManager.Instance.SubUpgradePanelOnOff(false);
+		HangarUIManager.Get.ViewType = ePlaneViewType.EuiStatic;
+		HangarUIManager.Get.SubUpgradePanelOnOff(false);
 
         CommonMessageBox msgbox = CommonMessage.GetComponent<CommonMessageBox>();
         if( null != msgbox ) {
             QDataMessage qData = GaldeVioDataMgr.Get.FindMessage(16);
             if(qData != null) {
-                msgbox.SendMsg(string.Format(qData.Context, setData.SubData.SubName), CommonMessageBox.MessageType.OK);
+                msgbox.SendMsg(string.Format(qData.Context, setData.SubData.SubName), CommonMessageBox.MessageType.OK_MODE);
             }
         }
-		HangarUIManager.Instance.UpdateUI();
-        WaitNetworkMgr.Instance.Hide("REQ_CHANGE_SUB");
+		HangarUIManager.Get.UpdateUI();
+        WaitNetworkMgr.Ins.Hide("REQ_CHANGE_SUB");
 	}
 
 	// 코어구입 응답
@@ -1059,7 +1059,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 				qData = GaldeVioDataMgr.Get.FindMessage(20);
 				if(null != qData) {
                     Msg = string.Format(qData.Context, addCore.ToString());
-                    msgbox.SendMsg(Msg,CommonMessageBox.MessageType.OK);
+                    msgbox.SendMsg(Msg,CommonMessageBox.MessageType.OK_MODE);
 				}
 			}
 		}
@@ -1067,7 +1067,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 
 	// 스토어 아이템 구입 응답
 	public void res_buy_store_item_success(RES_BUY_STORE_ITEM res_buy_item) {
-        WaitNetworkMgr.Instance.Hide("StoreBuy");
+        WaitNetworkMgr.Ins.Hide("StoreBuy");
         PlayerInfo player = Global.Player;
 		if(null != player) {
 			player.Core = res_buy_item.Core;
@@ -1081,7 +1081,7 @@ public class QUseNetworkHelper : MonoBehaviour {
                     if(null != msgbox) {
                         QDataMessage qData = GaldeVioDataMgr.Get.FindMessage(18);
                         if(qData != null) {
-                            msgbox.SendMsg(string.Format(qData.Context, store.m_GoodsName), CommonMessageBox.MessageType.OK);
+                            msgbox.SendMsg(string.Format(qData.Context, store.m_GoodsName), CommonMessageBox.MessageType.OK_MODE);
                         }
                     }
                 }
@@ -1100,8 +1100,8 @@ public class QUseNetworkHelper : MonoBehaviour {
 	public void res_buy_star_item_success(RES_BUY_STAR_ITEM res_buy_item) {
         PlayerInfo player = Global.Player;
 		if(null != player) {
-			int addStar = res_buy_item.Star - player.GameTicket.Star;
-			player.GameTicket.Star = res_buy_item.Star;
+			int addStar = res_buy_item.Star - player.GameTicket.TickCount;
+			player.GameTicket.TickCount = res_buy_item.Star;
 			player.Crystal = res_buy_item.Crystal;
 			BottomUIUpdate();
 			CommonMessageBox msgbox = CommonMessage.GetComponent<CommonMessageBox>();
@@ -1111,7 +1111,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 				qData = GaldeVioDataMgr.Get.FindMessage(22);
 				if(null != qData) {
                     Msg = string.Format(qData.Context, addStar.ToString());
-                    msgbox.SendMsg(Msg,CommonMessageBox.MessageType.OK);
+                    msgbox.SendMsg(Msg,CommonMessageBox.MessageType.OK_MODE);
                 }
 			}
 		}
@@ -1135,7 +1135,7 @@ public class QUseNetworkHelper : MonoBehaviour {
             if(null != msgbox) {
                 QDataMessage qData = GaldeVioDataMgr.Get.FindMessage(18);
                 if(qData != null) {
-                    msgbox.SendMsg(string.Format(qData.Context, sitem.ItemName), CommonMessageBox.MessageType.OK);
+                    msgbox.SendMsg(string.Format(qData.Context, sitem.ItemName), CommonMessageBox.MessageType.OK_MODE);
                 }
             }
         }
@@ -1144,7 +1144,7 @@ public class QUseNetworkHelper : MonoBehaviour {
         ItemShopBtn itemShop = null;
         foreach(GameObject item in shopItems) {
             itemShop = item.GetComponent<ItemShopBtn>();
-            if(null != itemShop && itemShop.m_nStoreItemID == res_buy_item.StoreItem) {
+            if(null != itemShop && itemShop.ItemID == res_buy_item.StoreItem) {
                 itemShop.UpdateItemSlot();
             }
         }
@@ -1154,14 +1154,14 @@ public class QUseNetworkHelper : MonoBehaviour {
 	public void res_invite_success(RES_INVITE res_invite) {
         PlayerInfo player = Global.Player;
 		
-		int addStar = res_invite.Star - player.GameTicket.Star;
+		int addStar = res_invite.Star - player.GameTicket.TickCount;
 		
 		if(addStar > 0){
 			CommonMessageBox msgbox = CommonMessage.GetComponent<CommonMessageBox>();
 			if(null != msgbox) {
 				string Msg = Global.GameData.FindMessage(101).Context ;
 				Msg = string.Format(Msg,addStar.ToString());
-				msgbox.SendMsg(Msg,CommonMessageBox.MessageType.OK);
+				msgbox.SendMsg(Msg,CommonMessageBox.MessageType.OK_MODE);
 			}
 		}
 
@@ -1172,7 +1172,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 			{
 				CommonMessageBox msgbox = CommonMessage.GetComponent<CommonMessageBox>();
 				if(null != msgbox) {
-					msgbox.SendMsg(eMessage.MSG_JoinEvent1, CommonMessageBox.MessageType.CONFIRM);
+					msgbox.SendMsg(eMessage.MSG_JoinEvent1, CommonMessageBox.MessageType.OK_MESSAGE_MODE);
 					
 				}
 				isShowInfo = true;
@@ -1182,7 +1182,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 			{
 				CommonMessageBox msgbox = CommonMessage.GetComponent<CommonMessageBox>();
 				if(null != msgbox) {					
-					msgbox.SendMsg(eMessage.MSG_JoinEvent2,CommonMessageBox.MessageType.CONFIRM);
+					msgbox.SendMsg(eMessage.MSG_JoinEvent2,CommonMessageBox.MessageType.OK_MESSAGE_MODE);
 				}
 				isShowInfo = true;
 			}
@@ -1191,7 +1191,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 			{
 				CommonMessageBox msgbox = CommonMessage.GetComponent<CommonMessageBox>();
 				if(null != msgbox) {					
-					msgbox.SendMsg(eMessage.MSG_JoinEvent3,CommonMessageBox.MessageType.CONFIRM);
+					msgbox.SendMsg(eMessage.MSG_JoinEvent3,CommonMessageBox.MessageType.OK_MESSAGE_MODE);
 				}
 				isShowInfo = true;
 			}
@@ -1206,14 +1206,14 @@ public class QUseNetworkHelper : MonoBehaviour {
 				}
 				CommonMessageBox msgbox = CommonMessage.GetComponent<CommonMessageBox>();
 				if(null != msgbox) {
-					msgbox.SendMsg(eMessage.MSG_JoinEvent4,CommonMessageBox.MessageType.CONFIRM);	
+					msgbox.SendMsg(eMessage.MSG_JoinEvent4,CommonMessageBox.MessageType.OK_MESSAGE_MODE);	
 				}
 				isShowInfo = true;
 			}
 			break;
 		}
 
-		player.GameTicket.Star = res_invite.Star;
+		player.GameTicket.TickCount = res_invite.Star;
 		player.Core = res_invite.Core;
 		player.FriendInfo.FriendlyPoint = res_invite.FriendlyPoint ;
 		player.InviteKing = res_invite.InviteKing;
@@ -1221,11 +1221,11 @@ public class QUseNetworkHelper : MonoBehaviour {
 		
 		FriendData friend = player.GetFriendData(res_invite.FriendID);
 		friend.isInvite = true;
-		KakaoManager.Instance.SendMessage(friend.strPlatformID, res_invite.KakaoMsg);
+		KakaoManager.Instance.SendMessage(friend.m_Key, res_invite.KakaoMsg);
 		
 		if(res_invite.RewardGift)
 		{
-			CommonMessageBox.Get.SendMsg (eMessage.MSG_FriendshipPointGiftText, CommonMessageBox.MessageType.CONFIRM);
+			CommonMessageBox.Instance.SendMsg (eMessage.MSG_FriendshipPointGiftText, CommonMessageBox.MessageType.OK_MESSAGE_MODE);
 		}
 		
 		// When refresh, invite count is not updated because you can't see.
@@ -1240,7 +1240,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 			panel.DelInvite(res_invite.FriendID);
 		}
 
-        RankUiUpdateMgr.Get.UpdateThisweekInfo(res_invite.FriendID);
+        RankUiUpdateMgr.Instance.UpdateThisweekInfo(res_invite.FriendID);
 
 		if(isShowInfo) {
 
@@ -1251,7 +1251,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 			SendListMsg_Invite(data);
 
 		} else {
-            WaitNetworkMgr.Instance.Hide("REQ_INVITE");
+            WaitNetworkMgr.Ins.Hide("REQ_INVITE");
 		}
 	}
 
@@ -1266,12 +1266,12 @@ public class QUseNetworkHelper : MonoBehaviour {
             GameObject obj = GameObject.Find ("CommonTopMenuPrefab");
             TopMenuEvent region = obj.GetComponent<TopMenuEvent>();
             if(null != panelObj) {
-                if( true == panelObj.active && TopMenuEvent.TopMenuPanelType.TPMaill == region.GetCurrentPanel() ) {
+                if( true == panelObj.active && TopMenuEvent.TopMenuPanelType.MODE_COMMUNITY == region.GetCurrentPanel() ) {
                     panelObj.SendMessage("OnControlAwake");
                 }
             }
 		}
-        WaitNetworkMgr.Instance.Hide("REQ_INVITE");
+        WaitNetworkMgr.Ins.Hide("REQ_INVITE");
 	}
 
     // 우편함 요청 응답
@@ -1298,12 +1298,12 @@ public class QUseNetworkHelper : MonoBehaviour {
             GameObject obj = GameObject.Find ("CommonTopMenuPrefab");
             TopMenuEvent region = obj.GetComponent<TopMenuEvent>();
             if(null != panelObj) {
-                if( true == panelObj.active && TopMenuEvent.TopMenuPanelType.TPMaill == region.GetCurrentPanel() ) {
+                if( true == panelObj.active && TopMenuEvent.TopMenuPanelType.MODE_COMMUNITY == region.GetCurrentPanel() ) {
                     panelObj.SendMessage("OnControlAwake");
                 }
             }
 		}
-        WaitNetworkMgr.Instance.Hide("REQ_LIST_MSG");
+        WaitNetworkMgr.Ins.Hide("REQ_LIST_MSG");
 	}
 
     // 우편함 요청 응답 - 로그인용, 친구 점수 요청을 나중에 해주자.
@@ -1332,13 +1332,13 @@ public class QUseNetworkHelper : MonoBehaviour {
 			REQ_LIST_FRIEND_SCORE_V31 req_score = new REQ_LIST_FRIEND_SCORE_V31();
 			req_score.userid = Global.Player.UserID ;
             req_score.accesstoken = Global.Account.AccessToken;
-            NetPlayManager.getInstance().RequestListFriendScore(req_score, res_list_friend_score_success, netfail) ;
+            NetPlayManager.Instance.RequestListFriendScore(req_score, res_list_friend_score_success, netfail) ;
         }
 	}
 
 	// 되감기 응답 data 
 	public void res_GoldContinue(RES_RELAYGAME data) {
-		WaitNetworkMgr.Instance.Hide("GOLDCONTINUE");
+		WaitNetworkMgr.Ins.Hide("GOLDCONTINUE");
 		GameObject continuepanel = Global.Util.GetChild_AtMainGame ("ContinuePanel");
 		if(continuepanel != null)
 		{
@@ -1366,9 +1366,9 @@ public class QUseNetworkHelper : MonoBehaviour {
 		Inventory inv = Global.Player.Inventory;
 		MainShipInfo mainShip = inv.FindMainShip(flightInfo.IDX);
 		mainShip.IsLocked = flightInfo.IsLocked;
-		mainShip.weapon.Id		= flightInfo.WeaponLevelID;
-		mainShip.ability.Id		= flightInfo.AbilityLevelID;
-		mainShip.bomb.Id		= flightInfo.BombLevelID;
+		mainShip.aeBullet.Id		= flightInfo.WeaponLevelID;
+		mainShip.aeAbility.Id		= flightInfo.AbilityLevelID;
+		mainShip.aeBomb.Id		= flightInfo.BombLevelID;
 	}
 
     void RefreshMailingList() {
@@ -1386,7 +1386,7 @@ public class QUseNetworkHelper : MonoBehaviour {
     }
     public void res_accept_msg_success(RES_ACCEPT_MSG res_accept_msg) {
         PlayerInfo player = Global.Player;
-        player.GameTicket.Star = res_accept_msg.Star;
+        player.GameTicket.TickCount = res_accept_msg.Star;
 		player.Crystal = res_accept_msg.Crystal;
 		player.Core = res_accept_msg.Core;
 		// 보물상자 전부처리
@@ -1415,7 +1415,7 @@ public class QUseNetworkHelper : MonoBehaviour {
                 if(null != Cmsg) {
                     QDataMessage qData = Global.GameData.FindMessage(172);
                     if(qData != null) {
-                        Cmsg.SendMsg(qData.Context, CommonMessageBox.MessageType.OK);
+                        Cmsg.SendMsg(qData.Context, CommonMessageBox.MessageType.OK_MODE);
                     }
                 }
             }
@@ -1424,26 +1424,26 @@ public class QUseNetworkHelper : MonoBehaviour {
                 case eMessageType.MESSAGETYPE_BLACK_GIFT:
                     if(null != obj) {
                         AttendancePanel panel1 = obj.GetComponent<AttendancePanel>();
-						panel1.SetCard( CardAnimation.CARD_TYPE.BLACK_GIFT ) ;
-						panel1.Open(AttendancePanel.EventType.EventGift, res_accept_msg.GiftBoxID );
+						panel1.SetCard( CardAnimation.CARD_TYPE.JOIN ) ;
+						panel1.Open(AttendancePanel.EventType.FriendInvite, res_accept_msg.GiftBoxID );
                     }
                     break;
                 case eMessageType.MESSAGETYPE_RED_GIFT:
                     if(null != obj) {
                         AttendancePanel panel2 = obj.GetComponent<AttendancePanel>();
-						panel2.SetCard( CardAnimation.CARD_TYPE.RED_GIFT ) ;
-						panel2.Open(AttendancePanel.EventType.EventGift, res_accept_msg.GiftBoxID );
+						panel2.SetCard( CardAnimation.CARD_TYPE.FRIEND ) ;
+						panel2.Open(AttendancePanel.EventType.FriendInvite, res_accept_msg.GiftBoxID );
                     }
                     break;
                 case eMessageType.MESSAGETYPE_BLUE_GIFT:
                     AttendancePanel panel3 = obj.GetComponent<AttendancePanel>();
-					panel3.SetCard( CardAnimation.CARD_TYPE.BLUE_GIFT ) ;
-					panel3.Open(AttendancePanel.EventType.EventCheckIn , res_accept_msg.GiftBoxID );
+					panel3.SetCard( CardAnimation.CARD_TYPE.CRYSTAL ) ;
+					panel3.Open(AttendancePanel.EventType.Attendance , res_accept_msg.GiftBoxID );
                     break;
                 case eMessageType.MESSAGETYPE_GOLD_GIFT:
                     AttendancePanel panel4 = obj.GetComponent<AttendancePanel>();
-					panel4.SetCard( CardAnimation.CARD_TYPE.GOLD_GIFT ) ;
-					panel4.Open(AttendancePanel.EventType.GachaSuccess , res_accept_msg.GiftBoxID );
+					panel4.SetCard( CardAnimation.CARD_TYPE.GOLD ) ;
+					panel4.Open(AttendancePanel.EventType.Challenge , res_accept_msg.GiftBoxID );
                     break;
                 case eMessageType.MESSAGETYPE_INVITED_GROUP:
                     StartGroupDenObj = InvitedByPush ;
@@ -1456,7 +1456,7 @@ public class QUseNetworkHelper : MonoBehaviour {
                     // 랜덤 뽑기 패킷 전송
                     GachaResultBefor gacha = m_GachaPanel.GetComponent<GachaResultBefor>();
                     if (gacha != null) {
-                        gacha.mGacha.m_Tiket = true;
+                        gacha.m_GachaResultData.m_Tiket = true;
                         gacha.m_bReStart = false;
                     }
 
@@ -1476,11 +1476,11 @@ public class QUseNetworkHelper : MonoBehaviour {
         UpdateMsgCount();
         GameObject panelObj = Global.Util.GetChild_AtLobby("CommunityPanelPrefab");
         if(null == panelObj) {
-            WaitNetworkMgr.Instance.Hide("REQ_ACCEPT_MSG");
+            WaitNetworkMgr.Ins.Hide("REQ_ACCEPT_MSG");
             if(StartGroupDenObj) {
                 GameObject TopObj = Global.Util.GetChild_AtLobby("CommonTopMenuPrefab");
                 if(null != TopObj) {
-                    TopObj.SendMessage("OnTabChangeRequest", TopMenuEvent.TopMenuPanelType.TPMain , SendMessageOptions.DontRequireReceiver );
+                    TopObj.SendMessage("OnTabChangeRequest", TopMenuEvent.TopMenuPanelType.MODE_RANKING , SendMessageOptions.DontRequireReceiver );
                 }
 
                 REQ_GROUP_INFO data = new REQ_GROUP_INFO();
@@ -1495,11 +1495,11 @@ public class QUseNetworkHelper : MonoBehaviour {
             panel.DelMsg(res_accept_msg.MsgID);
         }
 
-        WaitNetworkMgr.Instance.Hide("REQ_ACCEPT_MSG");
+        WaitNetworkMgr.Ins.Hide("REQ_ACCEPT_MSG");
         if(StartGroupDenObj) {
             GameObject TopObj = Global.Util.GetChild_AtLobby("CommonTopMenuPrefab");
             if(null != TopObj) {
-                TopObj.SendMessage("OnTabChangeRequest", TopMenuEvent.TopMenuPanelType.TPMain , SendMessageOptions.DontRequireReceiver );
+                TopObj.SendMessage("OnTabChangeRequest", TopMenuEvent.TopMenuPanelType.MODE_RANKING , SendMessageOptions.DontRequireReceiver );
             }
             REQ_GROUP_INFO data = new REQ_GROUP_INFO();
             data.userid = Global.Player.UserID;
@@ -1521,7 +1521,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 
     // 결재 응답 
     public void res_payment_success(RES_PAYMENT res_payment) {
-        WaitNetworkMgr.Instance.Hide("Payment");
+        WaitNetworkMgr.Ins.Hide("Payment");
         Debug.Log("Payment Success Log Receive");
         Global.Player.Crystal = res_payment.crystal;
         GameObject CommonBottomMenuPrefab = GameObject.FindWithTag("UI_CommonBottomMenu");
@@ -1543,7 +1543,7 @@ public class QUseNetworkHelper : MonoBehaviour {
                 qDataMsg = GaldeVioDataMgr.Get.FindMessage(41);
                 if(null != qDataMsg) {
                     Msg = string.Format(qDataMsg.Context, qData.Cash.ToString());
-                    msgbox.SendMsg(Msg,CommonMessageBox.MessageType.OK);
+                    msgbox.SendMsg(Msg,CommonMessageBox.MessageType.OK_MODE);
                 }
             }
         }
@@ -1556,23 +1556,23 @@ public class QUseNetworkHelper : MonoBehaviour {
 
     // 별 보내기
     public void res_send_star_success(RES_SEND_STAR res_send_star) {
-        WaitNetworkMgr.Instance.Hide("REQ_SEND_STAR");
+        WaitNetworkMgr.Ins.Hide("REQ_SEND_STAR");
         Global.Player.ProudKing = res_send_star.ProudKing;
         Global.Player.FriendInfo.FriendlyPoint = res_send_star.FriendlyPoint;
 		Global.Player.SetScoreData(res_send_star.FriendID, res_send_star.NextStarSec );
 
         // 별 보낼 때 친구 점수 정보 갱신.
-        RankUiUpdateMgr.Get.UpdateThisweekInfo(res_send_star.FriendID);
+        RankUiUpdateMgr.Instance.UpdateThisweekInfo(res_send_star.FriendID);
 
         for(int i = 0; i < Global.Player.FriendInfo.FriendDataList.Count; i++) {
-            if(String.Compare(Global.Player.FriendInfo.FriendDataList[i].strPlatformID, res_send_star.FriendID) == 0) {
+            if(String.Compare(Global.Player.FriendInfo.FriendDataList[i].m_Key, res_send_star.FriendID) == 0) {
                 KakaoManager.Instance.SendMessage(res_send_star.FriendID, res_send_star.KakaoMsg);
                 break;
             }
         }
 
         if(res_send_star.RewardGift) {
-            CommonMessageBox.Get.SendMsg (eMessage.MSG_FriendshipPointGiftText, CommonMessageBox.MessageType.CONFIRM);
+            CommonMessageBox.Instance.SendMsg (eMessage.MSG_FriendshipPointGiftText, CommonMessageBox.MessageType.OK_MESSAGE_MODE);
         }
     }
 
@@ -1590,7 +1590,7 @@ public class QUseNetworkHelper : MonoBehaviour {
         }
 		
 		// 계정 삭제시 점수 정보 초기화.
-		RankScoreMgr.Get.Clear () ;
+		RankScoreMgr.Instance.Clear () ;
 
         // 카카오 재정보
         KakaoManager.Instance.InitKakaoInfo();
@@ -1603,7 +1603,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 
 	// 계정 말소 응답
 	public void res_leave_success(RES_LEAVE res_leave) {
-        WaitNetworkMgr.Instance.Hide("REQ_LEAVE");
+        WaitNetworkMgr.Ins.Hide("REQ_LEAVE");
         DataSerializeMgr.SetBool("TermsAndConditions", false);
 		// 방에 속한 인원들에게 내보내기
         GroupData data = Global.Group.groupData;
@@ -1624,7 +1624,7 @@ public class QUseNetworkHelper : MonoBehaviour {
             }
         }
 
-		CommonMessageBox.Get.SendMsg(eMessage.MSG_GameQuitSucess, CommonMessageBox.MessageType.CONFIRM, ReceiveUnregister);
+		CommonMessageBox.Instance.SendMsg(eMessage.MSG_GameQuitSucess, CommonMessageBox.MessageType.OK_MESSAGE_MODE, ReceiveUnregister);
 	}
 
 	// 부스터 사용 응답
@@ -1711,15 +1711,15 @@ public class QUseNetworkHelper : MonoBehaviour {
 				helper.ShowNoticePopup();
 			}
 		}
-        WaitNetworkMgr.Instance.Hide("LOGIN_PROCESS");
+        WaitNetworkMgr.Ins.Hide("LOGIN_PROCESS");
     }
 
     // 옵션설정
     public void res_option_success(RES_OPTION res_option) {
-        WaitNetworkMgr.Instance.Hide("REQ_OPTION");
+        WaitNetworkMgr.Ins.Hide("REQ_OPTION");
         Global.Player.AcceptableMsg = res_option.AcceptableMsg;
         Global.Player.AcceptableGroup = res_option.AcceptableGroup;
-        RankUiUpdateMgr.Get.UpdateThisweekInfo(Global.Player.UserID);
+        RankUiUpdateMgr.Instance.UpdateThisweekInfo(Global.Player.UserID);
     }
 
     // 편대 생성
@@ -1730,7 +1730,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 			data.userid = Global.Player.UserID ;
 			SendGroupInfo_create(data);
         } else {
-			WaitNetworkMgr.Instance.Hide("REQ_GROUP_CREATE");
+			WaitNetworkMgr.Ins.Hide("REQ_GROUP_CREATE");
 		}
     }    
 
@@ -1745,9 +1745,9 @@ public class QUseNetworkHelper : MonoBehaviour {
             
             string Msg = Global.GameData.FindMessage(30).Context ;
             Msg = string.Format(Msg,Global.Player.GetFriendName(res_group_invite.FriendID));
-            msgbox.SendMsg(Msg,CommonMessageBox.MessageType.OK);
+            msgbox.SendMsg(Msg,CommonMessageBox.MessageType.OK_MODE);
         }
-        WaitNetworkMgr.Instance.Hide("REQ_GROUP_INVITE");
+        WaitNetworkMgr.Ins.Hide("REQ_GROUP_INVITE");
         
     }
 
@@ -1757,19 +1757,19 @@ public class QUseNetworkHelper : MonoBehaviour {
 		REQ_LIST_FRIEND_SCORE_V31 req_score = new REQ_LIST_FRIEND_SCORE_V31();
         req_score.userid = Global.Player.UserID ;
         req_score.accesstoken = Global.Account.AccessToken;
-		NetPlayManager.getInstance().RequestListFriendScore(req_score, res_list_friend_score_success, netfail) ;
+		NetPlayManager.Instance.RequestListFriendScore(req_score, res_list_friend_score_success, netfail) ;
 	}
 
     // 편대 정보
     public void res_group_info_create(RES_GROUP_INFO res_group_info) {
         GroupInfoRefresh(res_group_info);
-        WaitNetworkMgr.Instance.Hide("REQ_GROUP_CREATE");
+        WaitNetworkMgr.Ins.Hide("REQ_GROUP_CREATE");
     }
 
     // 편대 정보
     public void res_group_info(RES_GROUP_INFO res_group_info) {
         GroupInfoRefresh(res_group_info);
-        WaitNetworkMgr.Instance.Hide("REQ_GROUP_INFO");
+        WaitNetworkMgr.Ins.Hide("REQ_GROUP_INFO");
 		GroupInfoProcessing = false;
     }
 
@@ -1796,13 +1796,13 @@ public class QUseNetworkHelper : MonoBehaviour {
     // 편대 정보
 	public void res_group_info_game(RES_GROUP_INFO res_group_info) {
 		Global.Group.SetGroupData (res_group_info);
-        WaitNetworkMgr.Instance.Hide("REQ_GROUP_INFO_GAME");
+        WaitNetworkMgr.Ins.Hide("REQ_GROUP_INFO_GAME");
 	}
 
     // 편대 정보
     public void res_group_info_acceptmsg(RES_GROUP_INFO res_group_info) {
         GroupInfoRefresh(res_group_info);
-        WaitNetworkMgr.Instance.Hide("REQ_GROUP_INFO_ACCEPTMSG");
+        WaitNetworkMgr.Ins.Hide("REQ_GROUP_INFO_ACCEPTMSG");
     }
 
     public void GroupInfoRefresh(RES_GROUP_INFO res_group_info) {
@@ -1857,7 +1857,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 							{
 								string Msg = kData.Context; 
 								Msg = string.Format(Msg, Global.Group.groupData.Name);
-								kCommonMessage.SendMsg(Msg, CommonMessageBox.MessageType.CONFIRM);
+								kCommonMessage.SendMsg(Msg, CommonMessageBox.MessageType.OK_MESSAGE_MODE);
 							}
 						}
 					}
@@ -1871,7 +1871,7 @@ public class QUseNetworkHelper : MonoBehaviour {
         REQ_LIST_FRIEND_SCORE_V31 req_score = new REQ_LIST_FRIEND_SCORE_V31();
         req_score.userid = Global.Player.UserID ;
         req_score.accesstoken = Global.Account.AccessToken;
-        NetPlayManager.getInstance().RequestListFriendScore(req_score, res_list_friend_score_success, netfail) ;
+        NetPlayManager.Instance.RequestListFriendScore(req_score, res_list_friend_score_success, netfail) ;
     }
     
     // 편대 정보
@@ -1887,7 +1887,7 @@ public class QUseNetworkHelper : MonoBehaviour {
         }
 
         if(code == "903") {
-            WaitNetworkMgr.Instance.Hide("REQ_GROUP_INFO");
+            WaitNetworkMgr.Ins.Hide("REQ_GROUP_INFO");
             return;
         }
         res_fail(code, error);
@@ -1898,7 +1898,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 
 		Global.Group.SetGroupData(null);
 
-		WaitNetworkMgr.Instance.Hide("REQ_GROUP_INFO_GAME");
+		WaitNetworkMgr.Ins.Hide("REQ_GROUP_INFO_GAME");
 	}
 
     // 편대 요청
@@ -1914,13 +1914,13 @@ public class QUseNetworkHelper : MonoBehaviour {
             
             QDataMessage qData = Global.GameData.FindMessage(98);
             if(qData != null) {
-                msgbox.SendMsg(qData.Context, CommonMessageBox.MessageType.CONFIRM);
+                msgbox.SendMsg(qData.Context, CommonMessageBox.MessageType.OK_MESSAGE_MODE);
             }
         }
-        WaitNetworkMgr.Instance.Hide("REQ_GROUP_REQUEST");
+        WaitNetworkMgr.Ins.Hide("REQ_GROUP_REQUEST");
     }
     public void res_group_request_fail(string code, string error) {
-        WaitNetworkMgr.Instance.Hide("REQ_GROUP_REQUEST");
+        WaitNetworkMgr.Ins.Hide("REQ_GROUP_REQUEST");
         res_fail(code, error);
 
         // 편대를 찾을 수 없거나 만석일 때 편대 정보 다시 갱신해 주자.
@@ -1959,7 +1959,7 @@ public class QUseNetworkHelper : MonoBehaviour {
             PartyPanel panel = curPanel.GetComponent<PartyPanel>();
             panel.UpdatePartyState();
         }
-        WaitNetworkMgr.Instance.Hide("REQ_GROUP_DESTROY");
+        WaitNetworkMgr.Ins.Hide("REQ_GROUP_DESTROY");
     }
 
     // 편대 탈퇴하기 
@@ -1981,7 +1981,7 @@ public class QUseNetworkHelper : MonoBehaviour {
             PartyPanel panel = curPanel.GetComponent<PartyPanel>();
             panel.UpdatePartyState();
         }
-        WaitNetworkMgr.Instance.Hide("REQ_GROUP_LEAVE");
+        WaitNetworkMgr.Ins.Hide("REQ_GROUP_LEAVE");
     }
 
     // 편대 코멘트 
@@ -1994,12 +1994,12 @@ public class QUseNetworkHelper : MonoBehaviour {
             PartyPanel panel = curPanel.GetComponent<PartyPanel>();
             panel.UpdateComment();
         }
-        WaitNetworkMgr.Instance.Hide("REQ_GROUP_COMMENT");
+        WaitNetworkMgr.Ins.Hide("REQ_GROUP_COMMENT");
     }
 
     // 편대 결과
     public void res_group_result(RES_GROUP_RESULT res_group_result) {
-		WaitNetworkMgr.Instance.Hide("REQ_GROUP_INFO_TAPACTIVE");
+		WaitNetworkMgr.Ins.Hide("REQ_GROUP_INFO_TAPACTIVE");
 
         if(String.IsNullOrEmpty(res_group_result.Name)) return;
 
@@ -2014,12 +2014,12 @@ public class QUseNetworkHelper : MonoBehaviour {
 
 		if(res_group_result.RewardNotify)
 		{
-			CommonMessageBox.Get.SendMsg (eMessage.MSG_FormationReward, CommonMessageBox.MessageType.CONFIRM);
+			CommonMessageBox.Instance.SendMsg (eMessage.MSG_FormationReward, CommonMessageBox.MessageType.OK_MESSAGE_MODE);
 		}
     }
 
     void res_group_result_fail(string code, string errormsg) {
-       WaitNetworkMgr.Instance.Hide("REQ_GROUP_INFO_TAPACTIVE");
+       WaitNetworkMgr.Ins.Hide("REQ_GROUP_INFO_TAPACTIVE");
         res_fail(code, errormsg);
     }
 
@@ -2036,8 +2036,8 @@ public class QUseNetworkHelper : MonoBehaviour {
     public void res_startick(RES_STARTICK res_startick) {
         PlayerInfo player = Global.Player;
         if(null != player) {
-            player.GameTicket.Star = res_startick.Star;
-            player.GameTicket.NextStarTime = DateTime.Now.AddSeconds(res_startick.StarNextSecond);
+            player.GameTicket.TickCount = res_startick.Star;
+            player.GameTicket.mRefillTime = DateTime.Now.AddSeconds(res_startick.StarNextSecond);
             BottomUIUpdate();
         }
     }
@@ -2047,13 +2047,13 @@ public class QUseNetworkHelper : MonoBehaviour {
 		Global.Player.Core = review.Core;
 		Global.Player.Crystal = review.Crystal;
 		BottomUIUpdate();
-        WaitNetworkMgr.Instance.Hide("REQ_REVIEW");
+        WaitNetworkMgr.Ins.Hide("REQ_REVIEW");
 	}
     
     // 칭찬하기 응답
     public void res_proud(RES_PROUD res_proud) {
         Global.Player.ProudKing = res_proud.ProudKing;
-        if(Global.Player.FriendInfo.FriendDataList.Exists(d => d.strPlatformID == res_proud.FriendID)) {
+        if(Global.Player.FriendInfo.FriendDataList.Exists(d => d.m_Key == res_proud.FriendID)) {
             KakaoManager.Instance.SendMessage(res_proud.FriendID, res_proud.KakaoMsg);
         }
     }
@@ -2133,7 +2133,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 
         _bProc = false;
 
-        WaitNetworkMgr.Instance.Hide("EventConfirm");
+        WaitNetworkMgr.Ins.Hide("EventConfirm");
     }
 
     // 사전예약이벤트 비행기 지급
@@ -2159,9 +2159,9 @@ public class QUseNetworkHelper : MonoBehaviour {
             if( null != mainShip )
             {
                 mainShip.IsLocked = false;
-                mainShip.weapon.Id		= res_giveflight.MainFlight.WeaponLevelID;
-                mainShip.bomb.Id		= res_giveflight.MainFlight.BombLevelID;
-                mainShip.ability.Id		= res_giveflight.MainFlight.AbilityLevelID;
+                mainShip.aeBullet.Id		= res_giveflight.MainFlight.WeaponLevelID;
+                mainShip.aeBomb.Id		= res_giveflight.MainFlight.BombLevelID;
+                mainShip.aeAbility.Id		= res_giveflight.MainFlight.AbilityLevelID;
                 Global.Player.mainShipInfo = mainShip;
             }
         }
@@ -2176,11 +2176,11 @@ public class QUseNetworkHelper : MonoBehaviour {
 
         MoveHanger();
 
-        CommonMessageBox.Get.SendMsg (eMessage.MSG_CareEventText2, CommonMessageBox.MessageType.CONFIRM, GiveFlightReceive);
+        CommonMessageBox.Instance.SendMsg (eMessage.MSG_CareEventText2, CommonMessageBox.MessageType.OK_MESSAGE_MODE, GiveFlightReceive);
     }
     
     void GiveFlightReceive(bool isOK){
-        HangarUIManager.Instance.m_ePlaneMode = HangarUIManager.UI_PLANETYPE.PLANE_MAIN;
+        HangarUIManager.Get._PlaneType = HangarUIManager.UI_PLANETYPE.PLANE_MAIN;
         GameObject obj = GameObject.Find("EventNoticeChecker");
         if(null != obj) {
             obj.SendMessage("OnGiveFlight");
@@ -2228,12 +2228,12 @@ public class QUseNetworkHelper : MonoBehaviour {
 
     void res_equipparts_success( RES_EQUIPPARTS data )
     {
-        WaitNetworkMgr.Instance.Hide("EQUIPPARTS");
+        WaitNetworkMgr.Ins.Hide("EQUIPPARTS");
         m_PartsManagePanel.GetComponent<PanelPartsManage>().ResponseInstallParts(data);
     }
     void res_combineparts_success( RES_COMBINEPARTS data )
     {
-        WaitNetworkMgr.Instance.Hide("COMBINEPARTS");
+        WaitNetworkMgr.Ins.Hide("COMBINEPARTS");
         m_PartsCombinePanel.GetComponent<PanelPartsCombine>().ResponseCombine(data);
     }    
 
@@ -2264,7 +2264,7 @@ public class QUseNetworkHelper : MonoBehaviour {
     // gachagacha
     public void res_gacharesult_success(RES_GACHA data) {
         if (data == null) {
-            WaitNetworkMgr.Instance.Hide("GACHA");
+            WaitNetworkMgr.Ins.Hide("GACHA");
             return;
         }
         Global.Player.Core = data.Core;
@@ -2275,18 +2275,18 @@ public class QUseNetworkHelper : MonoBehaviour {
 			GBefor.InitProgress();
 		}
 		if (GBefor != null) {
-			if (GBefor.mGacha.m_Tiket == false) {
-							WaitNetworkMgr.Instance.Hide ("GACHA");
+			if (GBefor.m_GachaResultData.m_Tiket == false) {
+							WaitNetworkMgr.Ins.Hide ("GACHA");
 			}
 			if (GBefor.m_iGachaRestartCount <= 0) {
 				GBefor.init ();
-				GBefor.m_ResultCapsule.SetActiveRecursively (false);
+				GBefor.GachaResult.SetActiveRecursively (false);
 			} else {
 				GBefor.ClearData();
 			}
 			GBefor.PlaySound ();
-			GBefor.mGacha.m_Data = data;
-			GBefor.mGacha.m_ItemListCount = data.CapsuleRewardList.Count;
+			GBefor.m_GachaResultData.m_GachaResultConvert = data;
+			GBefor.m_GachaResultData.m_ItemListCount = data.CapsuleRewardList.Count;
 		}
         GBefor.ResetButton (false);
         BottomUIUpdate();
@@ -2356,7 +2356,7 @@ public class QUseNetworkHelper : MonoBehaviour {
     {
         string kAppCode = "7" ;
         string strCustomURIScheme = string.Format("weme://excute?uri=wemeui%3A//game.home%3FgameCode%3D{0}%26platformCode%3D{1}%26userId%3D{2}", Global.Account.WMGameCode, kAppCode, 0) ;
-        AOSSubSystemManager.Instance.LaunchWemeApp(strCustomURIScheme);
+        AOSSubSystemManager.Instance.LaunchCyronexApp(strCustomURIScheme);
         Application.Quit();
     }
 
@@ -2367,7 +2367,7 @@ public class QUseNetworkHelper : MonoBehaviour {
             return;
         }
 
-        WaitNetworkMgr.Instance.HideForce();
+        WaitNetworkMgr.Ins.HideForce();
         CommonMessageBox msgbox = CommonMessage.GetComponent<CommonMessageBox>();
         try {
             int codenumber = Convert.ToInt32(code);
@@ -2375,9 +2375,9 @@ public class QUseNetworkHelper : MonoBehaviour {
             if (codenumber == 723) {
                 QDataMessage qData = GaldeVioDataMgr.Get.FindMessage(12);
                 if (qData != null) {
-                    msgbox.SendMsg(qData.Context, CommonMessageBox.MessageType.OKCANCEL, RecvGoCorePanel);
-                    if(Global.LobbyPanelType == TopMenuEvent.TopMenuPanelType.TPHangar) {
-                        HangarUIManager.Instance.UpdateUpgradePanel();
+                    msgbox.SendMsg(qData.Context, CommonMessageBox.MessageType.CANCLE_MODE, RecvGoCorePanel);
+                    if(Global.LobbyPanelType == TopMenuEvent.TopMenuPanelType.MODE_HANGER) {
+                        HangarUIManager.Get.UpdateUpgradePanel();
                     }
                     return;
                 }
@@ -2385,9 +2385,9 @@ public class QUseNetworkHelper : MonoBehaviour {
             } else if (codenumber == 724) {
                 QDataMessage qData = GaldeVioDataMgr.Get.FindMessage(13);
                 if (qData != null) {
-                    msgbox.SendMsg(qData.Context, CommonMessageBox.MessageType.OKCANCEL, RecvGoCrystalPanel);
-                    if(Global.LobbyPanelType == TopMenuEvent.TopMenuPanelType.TPHangar) {
-                        HangarUIManager.Instance.UpdateUpgradePanel();
+                    msgbox.SendMsg(qData.Context, CommonMessageBox.MessageType.CANCLE_MODE, RecvGoCrystalPanel);
+                    if(Global.LobbyPanelType == TopMenuEvent.TopMenuPanelType.MODE_HANGER) {
+                        HangarUIManager.Get.UpdateUpgradePanel();
                     }
                     return;
                 }
@@ -2396,7 +2396,7 @@ public class QUseNetworkHelper : MonoBehaviour {
             QDataSysMessage qSysData = GaldeVioDataMgr.Get.FindSysMessage(codenumber);
             if (null != msgbox) {
                 string Msg = qSysData.Context + " [" + codenumber + "]";
-                msgbox.SendMsg(Msg, CommonMessageBox.MessageType.OK);
+                msgbox.SendMsg(Msg, CommonMessageBox.MessageType.OK_MODE);
             } else {
                 Debug.Log ("Not found msgbox") ;
             }
@@ -2404,7 +2404,7 @@ public class QUseNetworkHelper : MonoBehaviour {
             Debug.LogWarning("Exception:" + e.Message);
             if (CommonMessage != null) {
                 if (null != msgbox) {
-                    msgbox.SendMsg(eMessage.MSG_ResultSyncFailedText, CommonMessageBox.MessageType.OK);
+                    msgbox.SendMsg(eMessage.MSG_ResultSyncFailedText, CommonMessageBox.MessageType.OK_MODE);
                 } else {
                     Debug.Log ("Not found msgbox") ;
                 }
@@ -2414,13 +2414,13 @@ public class QUseNetworkHelper : MonoBehaviour {
 
     void RecvGoCorePanel(bool isOk) {
         if(isOk) {
-            OpenBuyPanel(CommonBottomMenu.EventType.BuyCore);
+            OpenBuyPanel(CommonBottomMenu.EventType.CORE);
         }
     }
 
     void RecvGoCrystalPanel(bool isOk) {
         if(isOk){
-            OpenBuyPanel(CommonBottomMenu.EventType.BuyCrystal);
+            OpenBuyPanel(CommonBottomMenu.EventType.CRISTAL);
         }
     }
 
@@ -2433,7 +2433,7 @@ public class QUseNetworkHelper : MonoBehaviour {
     }
 
     public void res_fail(string code, string errormsg) {
-        WaitNetworkMgr.Instance.HideForce();
+        WaitNetworkMgr.Ins.HideForce();
 		KakaoManager.Instance.ActiveLoginButton (true) ;
         Debug.LogWarning(string.Format("res_fail({0}):{1}",code, errormsg));
         try {
@@ -2445,7 +2445,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 					return ;
 
                 case 1000: // 공개 서버 접속
-                    CommonMessageBox.Get.SendMsg (eMessage.MSG_WarpDisable, CommonMessageBox.MessageType.CONFIRM);
+                    CommonMessageBox.Instance.SendMsg (eMessage.MSG_WarpDisable, CommonMessageBox.MessageType.OK_MESSAGE_MODE);
                     return;
                     
                 case 113: // 조인에러
@@ -2453,25 +2453,25 @@ public class QUseNetworkHelper : MonoBehaviour {
                     QDataMessage qData113 = GaldeVioDataMgr.Get.FindMessage(104);
                     if(qData113 != null) {
                         string Msg = string.Format(qData113.Context, Global.Player.UserID);
-                        CommonMessageBox.Get.SendMsg(Msg, CommonMessageBox.MessageType.CONFIRM, OnRecvJoinFail);
+                        CommonMessageBox.Instance.SendMsg(Msg, CommonMessageBox.MessageType.OK_MESSAGE_MODE, OnRecvJoinFail);
                     }
                     return;
 
                 case 102: // 게임 시간 초과
                     Global.ClientRunningTime.Reset();
-                    CommonMessageBox.Get.SendMsg (eMessage.MSG_LongTimeGamePlayOverText, CommonMessageBox.MessageType.CONFIRM, Global.ClientRunningTime.OnMsgRev);
+                    CommonMessageBox.Instance.SendMsg (eMessage.MSG_LongTimeGamePlayOverText, CommonMessageBox.MessageType.OK_MESSAGE_MODE, Global.ClientRunningTime.OnMsgRev);
                     return;
 
                 case 103: // 결과 처리 실패
-                    CommonMessageBox.Get.SendMsg (eMessage.MSG_ResultSyncFailedText, CommonMessageBox.MessageType.CONFIRM, OnNetFailRev);
+                    CommonMessageBox.Instance.SendMsg (eMessage.MSG_ResultSyncFailedText, CommonMessageBox.MessageType.OK_MESSAGE_MODE, OnNetFailRev);
                     return;
                     
                 case 163:
-                    CommonMessageBox.Get.SendMsg (eMessage.MSG_DuplicateLogin, CommonMessageBox.MessageType.CONFIRM, OnNetFailRev);
+                    CommonMessageBox.Instance.SendMsg (eMessage.MSG_DuplicateLogin, CommonMessageBox.MessageType.OK_MESSAGE_MODE, OnNetFailRev);
                     return;
 			case 99:
-				Debug.Log(CommonMessageBox.Get) ;
-				CommonMessageBox.Get.SendMsg(errormsg, CommonMessageBox.MessageType.CONFIRM, OnMaintence) ;
+				Debug.Log(CommonMessageBox.Instance) ;
+				CommonMessageBox.Instance.SendMsg(errormsg, CommonMessageBox.MessageType.OK_MESSAGE_MODE, OnMaintence) ;
 				return ;
                 default:
                     QDataSysMessage qSysData = GaldeVioDataMgr.Get.FindSysMessage(nCode);
@@ -2490,7 +2490,7 @@ public class QUseNetworkHelper : MonoBehaviour {
                     }
                     CommonMessageBox msgbox = CommonMessage.GetComponent<CommonMessageBox>();
                     if( null != msgbox ) {
-                        msgbox.SendMsg(errormsg, CommonMessageBox.MessageType.OK);
+                        msgbox.SendMsg(errormsg, CommonMessageBox.MessageType.OK_MODE);
                     } else {
                         Debug.Log("Not found msgbox") ;
                     }
@@ -2501,7 +2501,7 @@ public class QUseNetworkHelper : MonoBehaviour {
             if (null != CommonMessage) {
                 CommonMessageBox msgbox = CommonMessage.GetComponent<CommonMessageBox>();
                 if(msgbox) {
-                    msgbox.SendMsg(eMessage.MSG_ResultSyncFailedText, CommonMessageBox.MessageType.OK);
+                    msgbox.SendMsg(eMessage.MSG_ResultSyncFailedText, CommonMessageBox.MessageType.OK_MODE);
                 } else {
                     Debug.Log("Not found msgbox") ;
                 }
@@ -2528,7 +2528,7 @@ public class QUseNetworkHelper : MonoBehaviour {
                 if(null != menu) {
                     menu.UpdateCore( player.Core );
                     menu.UpdateCrystal( player.Crystal );
-                    menu.UpdateStar( player.GameTicket.Star );
+                    menu.UpdateStar( player.GameTicket.TickCount );
                 }
             }
         }
@@ -2554,14 +2554,14 @@ public class QUseNetworkHelper : MonoBehaviour {
     }
 
     IEnumerator getFriendPhoto(FriendData info) {
-        info.Photo = null;
-        info.eGetImageState = eImageDownloadState.Downloading;
+        info.Image = null;
+        info.ImageDownloadStatus = eImageDownloadState.Downloading;
         if (info.ProfileImageUrl != null && info.ProfileImageUrl.Length > 0) {
             var www = new WWW(info.ProfileImageUrl);
             yield return www;
             if (string.IsNullOrEmpty(www.error)) {
-                info.Photo = www.texture;
-                info.eGetImageState = eImageDownloadState.Complete;
+                info.Image = www.texture;
+                info.ImageDownloadStatus = eImageDownloadState.Complete;
             }
         }
     }
@@ -2572,7 +2572,7 @@ public class QUseNetworkHelper : MonoBehaviour {
     }
 
     public void LoadFriendPhoto(FriendData info) {
-        if (info.eGetImageState == eImageDownloadState.NotDownload)
+        if (info.ImageDownloadStatus == eImageDownloadState.NotDownload)
             StartCoroutine(getFriendPhoto(info));
     }
 
@@ -2585,28 +2585,28 @@ public class QUseNetworkHelper : MonoBehaviour {
 
     public void OnResFinishApplyMine (RES_FINISHWARP res_finish) {
         Debug.Log ("OnResFinishApplyMine >> Global.PlayerInfo.GameInfo.CalculateTotalScore() : " + Global.Player.GameInfo.CalculateTotalScore()) ;
-        if (Global.Player.GameInfo.GameResult != null) {
-            Debug.Log ("OnResFinishApplyMine >> BasePlaneServerScore : " + Global.Player.GameInfo.GameResult.BasePlaneServerScore + ", res_finish.Score : " + res_finish.Score ) ;
+        if (Global.Player.GameInfo.LastResult != null) {
+            Debug.Log ("OnResFinishApplyMine >> BasePlaneServerScore : " + Global.Player.GameInfo.LastResult.BasePlaneServerScore + ", res_finish.Score : " + res_finish.Score ) ;
         } else {
             Debug.Log ("GameResult is null, res_finish.Score : " + res_finish.Score ) ;
         }
         GameInfo gameinfo = Global.Player.GameInfo;
         
-        gameinfo.GameResult = new GameInfo.Result();
+        gameinfo.LastResult = new GameInfo.Result();
         
-        gameinfo.GameResult.Bouns_Score_Percent = res_finish.ScorePct;
-        gameinfo.GameResult.Bouns_Core_Percent = res_finish.CorePct;
+        gameinfo.LastResult.Bouns_Score_Percent = res_finish.ScorePct;
+        gameinfo.LastResult.Bouns_Core_Percent = res_finish.CorePct;
         
-        gameinfo.GameResult.BasePlaneClientScore = Global.Player.GameInfo.noMainScore;
-        gameinfo.GameResult.SubPlaneClientScore = Global.Player.GameInfo.noSubScore;
-        gameinfo.GameResult.BasePlaneClientCore = Global.Player.GameInfo.noMainCore;
-        gameinfo.GameResult.SubPlaneClientCore = Global.Player.GameInfo.noSubCore;
-        gameinfo.GameResult.TotalClientScore = Global.Player.GameInfo.CalculateTotalScore();
-        gameinfo.GameResult.TotalClientCore = Global.Player.GameInfo.CalculateTotalCore();
+        gameinfo.LastResult.BasePlaneClientScore = Global.Player.GameInfo.noMainScore;
+        gameinfo.LastResult.SubPlaneClientScore = Global.Player.GameInfo.noSubScore;
+        gameinfo.LastResult.BasePlaneClientCore = Global.Player.GameInfo.noMainCore;
+        gameinfo.LastResult.SubPlaneClientCore = Global.Player.GameInfo.noSubCore;
+        gameinfo.LastResult.TotalClientScore = Global.Player.GameInfo.CalculateTotalScore();
+        gameinfo.LastResult.TotalClientCore = Global.Player.GameInfo.CalculateTotalCore();
 		// 서버의 연산 결과
-		gameinfo.GameResult.BasePlaneServerScore = res_finish.Score;
-		gameinfo.GameResult.BasePlaneServerCore = (int)(res_finish.Core - Global.Player.Core);
-		gameinfo.GameResult.BonusScore = Global.Player.GameInfo.CalculateBonusScore( (int)res_finish.Score );
+		gameinfo.LastResult.BasePlaneServerScore = res_finish.Score;
+		gameinfo.LastResult.BasePlaneServerCore = (int)(res_finish.Core - Global.Player.Core);
+		gameinfo.LastResult.BonusScore = Global.Player.GameInfo.CalculateBonusScore( (int)res_finish.Score );
 		
         Global.Player.GameFinishUpdate (res_finish);
 
@@ -2617,12 +2617,12 @@ public class QUseNetworkHelper : MonoBehaviour {
 		// 주간 최고 기록 
 		if(res_finish.RefreshWeekRecord)
 		{
-			Global.Player.m_BestWarpInfo.bestBossIDWarp.Set(res_finish.BossID );
-			Global.Player.m_BestWarpInfo.bestEnemyIDWarp.Set(res_finish.EnemyID );
-			Global.Player.m_BestWarpInfo.bestScoreWarp.Set(res_finish.GetScore) ;
-			Global.Player.m_BestWarpInfo.bestComboWarp.Set(res_finish.GetCombo ) ;
-			Global.Player.m_BestWarpInfo.bestBossCntWarp.Set ( res_finish.DestroyBossCount ) ;
-			Global.Player.m_BestWarpInfo.bestStageLevelWarp.Set ( res_finish.StageLevel ) ;
+			Global.Player.m_BestWarpInfo.useCoupon.Set(res_finish.BossID );
+			Global.Player.m_BestWarpInfo.haveCoupon.Set(res_finish.EnemyID );
+			Global.Player.m_BestWarpInfo.goldSafeInt.Set(res_finish.GetScore) ;
+			Global.Player.m_BestWarpInfo.continueCnt.Set(res_finish.GetCombo ) ;
+			Global.Player.m_BestWarpInfo.maxCoupon.Set ( res_finish.DestroyBossCount ) ;
+			Global.Player.m_BestWarpInfo.remainCoupon.Set ( res_finish.StageLevel ) ;
 
             GameObject Object = Global.Util.GetChild_AtMainGame("IngameResultPanel");
             if(null != Object) {
@@ -2630,7 +2630,7 @@ public class QUseNetworkHelper : MonoBehaviour {
                 if(null != handler) {
                     if(res_finish.BossID != 0) handler.m_bNewRecord = true;
                     else handler.m_bNewRecord = false;
-		            Global.Player.UpdateBestWarpInfo(res_finish, SetupDataInfo.Get.m_eModeLevelType);
+		            Global.Player.UpdateBestWarpInfo(res_finish, SetupDataInfo.Get.i_ModeLevel);
 
                     RES_FINISHWARP emptyRecord = new RES_FINISHWARP();
                     emptyRecord.BossID = 0;
@@ -2659,21 +2659,21 @@ public class QUseNetworkHelper : MonoBehaviour {
             }
 		}
         else
-		if(Global.Player.m_BestWarpInfo.bestScoreWarp.GetSafty() < res_finish.GetScore )
+		if(Global.Player.m_BestWarpInfo.goldSafeInt.GetSafty() < res_finish.GetScore )
 		{
-            Global.Player.m_BestWarpInfo.bestBossIDWarp.Set ( res_finish.BossID ) ;
-            Global.Player.m_BestWarpInfo.bestEnemyIDWarp.Set ( res_finish.EnemyID ) ;
-            Global.Player.m_BestWarpInfo.bestScoreWarp.Set(res_finish.GetScore) ;
-            Global.Player.m_BestWarpInfo.bestComboWarp.Set ( res_finish.GetCombo ) ;
-            Global.Player.m_BestWarpInfo.bestBossCntWarp.Set ( res_finish.DestroyBossCount ) ;
-	        Global.Player.m_BestWarpInfo.bestStageLevelWarp.Set ( res_finish.StageLevel ) ;
+            Global.Player.m_BestWarpInfo.useCoupon.Set ( res_finish.BossID ) ;
+            Global.Player.m_BestWarpInfo.haveCoupon.Set ( res_finish.EnemyID ) ;
+            Global.Player.m_BestWarpInfo.goldSafeInt.Set(res_finish.GetScore) ;
+            Global.Player.m_BestWarpInfo.continueCnt.Set ( res_finish.GetCombo ) ;
+            Global.Player.m_BestWarpInfo.maxCoupon.Set ( res_finish.DestroyBossCount ) ;
+	        Global.Player.m_BestWarpInfo.remainCoupon.Set ( res_finish.StageLevel ) ;
 
             GameObject Object = Global.Util.GetChild_AtMainGame("IngameResultPanel");
             if(null != Object) {
                 ResultPanelHandler handler = Object.GetComponent<ResultPanelHandler>();
                 if(null != handler) {
                     handler.m_bNewRecord = true;
-		            Global.Player.UpdateBestWarpInfo(res_finish, SetupDataInfo.Get.m_eModeLevelType);
+		            Global.Player.UpdateBestWarpInfo(res_finish, SetupDataInfo.Get.i_ModeLevel);
                 }
             }
 		}
@@ -2691,7 +2691,7 @@ public class QUseNetworkHelper : MonoBehaviour {
         string scoreinfo = string.Format( "bossindex={0},enemyIndex={1},score={2},bosscount={3},combo={4}", res_finish.BossID.ToString(), res_finish.EnemyID.ToString(), res_finish.GetScore.ToString(), res_finish.DestroyBossCount.ToString(), res_finish.GetCombo.ToString() )  ;
         Debug.Log ( scoreinfo ) ;
 
-		RankScoreMgr.Get.UpdatePlayerInfo () ;
+		RankScoreMgr.Instance.UpdatePlayerInfo () ;
         Global.Player.IsCrossMarketingPlay = true ;
 
 		if (Global.Player.HellModeMaxLevel < res_finish.HellModeLevel) {

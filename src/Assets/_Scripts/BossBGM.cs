@@ -24,7 +24,7 @@ public class BossBGM : MonoBehaviour
     {
         if (null != bgmStartUpClip)
         {
-            bool isPlay = QBgmMgr.m_BgmPlayer.Play(bgmStartUpClip);
+            bool isPlay = QBgmMgr.Get.Play(bgmStartUpClip);
         }
 
         ChangeState(eBgmState.ePlayingBGM);
@@ -64,14 +64,14 @@ public class BossBGM : MonoBehaviour
         switch (m_State)
         {
             case eBgmState.eBossAppear:// 보스 출몰 효과음 재생
-                if (SetupDataInfo.Instance.stageBGM != 2)// 보스 BGM 설정이 끄기는 아닌경우만 BGM종료
+                if (SetupDataInfo.Get.IsBgmEnable())// 보스 BGM 설정이 끄기는 아닌경우만 BGM종료
                 {
-                    QBgmMgr.m_BgmPlayer.Stop(true);  // 이전에 플레이되던 BGM을 종료
+                    QBgmMgr.Get.Stop(true);  // 이전에 플레이되던 BGM을 종료
                 }
-                GameObject missileBoom = QSoundMgr.m_SFXSoundManager.Play("Sound/Sound/BossCome_Obj");
+                GameObject missileBoom = QSoundMgr.instance.Play("Sound/Sound/BossCome_Obj");
                 break;
             case eBgmState.eStartBGM:// 보스 배경 음악 출력
-                if (SetupDataInfo.Instance.stageBGM != 2)// 보스 BGM 설정이 끄기는 아닌경우만 BGM 재생
+                if (SetupDataInfo.Get.IsBgmEnable())// 보스 BGM 설정이 끄기는 아닌경우만 BGM 재생
                 {
                     PlayBGM();
                 }

@@ -67,8 +67,8 @@ public class PlayerBomb : MonoBehaviour
 
 			if (dmgInfo)
 			{
-				dmgInfo.m_Damage = Global.Player.GameInfo.CurrentMainShip.mainInfo.BombPower;
-				Debug.Log(dmgInfo.m_Damage.ToString());
+				dmgInfo.Damage = Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.BombPower;
+				Debug.Log(dmgInfo.Damage.ToString());
 				dmgInfo.m_DestroyDelayTime = 0f;
 			}
 		}
@@ -79,10 +79,10 @@ public class PlayerBomb : MonoBehaviour
 		if (null != playerBehavior)
 		{
 			ClearBullet();
-			BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.BombMagnetic).duration = magneticDuration;
+			BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.BombMagnetic).fValue = magneticDuration;
 			if(false == IsHasShieldBuff(magneticDuration))
 			{
-				BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.RiskShield).duration = magneticDuration;
+				BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.RiskShield).fValue = magneticDuration;
 			}
 		}
 
@@ -96,7 +96,7 @@ public class PlayerBomb : MonoBehaviour
 		}
 
 		// 사운드 출력
-		GameObject bgmPlayer = QSoundMgr.m_SFXSoundManager.Play("Sound/Sound/ItemBoom_Obj");
+		GameObject bgmPlayer = QSoundMgr.instance.Play("Sound/Sound/ItemBoom_Obj");
 	}
 
 	private bool IsHasShieldBuff(float duration)
@@ -106,11 +106,11 @@ public class PlayerBomb : MonoBehaviour
 		BuffInfo[] buffs = this.gameObject.GetComponents<BuffInfo>();
 		foreach (BuffInfo buff in buffs)
 		{
-			if (buff.m_Type == BuffInfo.Buff_Type.ItemShield || buff.m_Type == BuffInfo.Buff_Type.RiskShield || buff.m_Type == BuffInfo.Buff_Type.RiskControlShield)
+			if (buff.type == BuffInfo.Buff_Type.ItemShield || buff.type == BuffInfo.Buff_Type.RiskShield || buff.type == BuffInfo.Buff_Type.RiskControlShield)
 			{
 				bHasShield = true;
 				buff.CheckShieldBuff();
-				buff.duration = Mathf.Max(buff.duration, duration);
+				buff.fValue = Mathf.Max(buff.fValue, duration);
 				
 				break;
 			}
@@ -121,14 +121,14 @@ public class PlayerBomb : MonoBehaviour
 
 	public void OnPlayerBomb()
 	{
-		if (false == playerBombInfo.isLoadOn ||
-			false == playerBombInfo.isBombButtonActive)
+		if (false == playerBombInfo.IsFull ||
+			false == playerBombInfo.IncreProgress)
 		{
 			return;
 		}
 
 		playerBombInfo.Reset();
-		Global.Player.GameInfo.useBombNum += 1;
+		Global.Player.GameInfo.UseBombCount += 1;
 
 		// 원폭 폭탄
 		GameObject bombObj = null;
@@ -169,7 +169,7 @@ public class PlayerBomb : MonoBehaviour
 			{
 				bomb.transform.parent = player.transform;
 				bomb.transform.position = player.transform.position;
-				GameObject bbb = QSoundMgr.m_SFXSoundManager.Play("Sound/Sound/PlayerBoom2_Obj");
+				GameObject bbb = QSoundMgr.instance.Play("Sound/Sound/PlayerBoom2_Obj");
 			}
 		}
 		else if (planeGroup == MAIN_PLANE_GROUP.GROUP_PALADIN || planeGroup == MAIN_PLANE_GROUP.GROUP_PALADIN_FULLMOUNT)
@@ -193,8 +193,8 @@ public class PlayerBomb : MonoBehaviour
 			if (bomb != null)
 			{
 				bomb.transform.position = player.transform.position;
-				GameObject cll = QSoundMgr.m_SFXSoundManager.Play("Sound/Sound/ClayBoom_Obj");
-				GameObject ch = QSoundMgr.m_SFXSoundManager.Play("Sound/Sound/PlayerBoomSuper_Obj");
+				GameObject cll = QSoundMgr.instance.Play("Sound/Sound/ClayBoom_Obj");
+				GameObject ch = QSoundMgr.instance.Play("Sound/Sound/PlayerBoomSuper_Obj");
 				isNewType = false;
 			}
 		}
@@ -209,7 +209,7 @@ public class PlayerBomb : MonoBehaviour
 				}
                 if (bomb != null)
                 {
-                    GameObject BombSoundClip = QSoundMgr.m_SFXSoundManager.Play("Sound/Sound/DarkSoulBombSound");
+                    GameObject BombSoundClip = QSoundMgr.instance.Play("Sound/Sound/DarkSoulBombSound");
                 }
 			}
 			else if (playerBehavior.m_PlaneType == MAIN_PLANE_TYPE.HolyAvenger1)
@@ -234,14 +234,14 @@ public class PlayerBomb : MonoBehaviour
 			
 			if (bomb != null)
 			{
-				GameObject bawmClip = QSoundMgr.m_SFXSoundManager.Play("Sound/Sound/PlayerBoom_Obj");
+				GameObject bawmClip = QSoundMgr.instance.Play("Sound/Sound/PlayerBoom_Obj");
 			}
         }
 
 		int bombPower = 0;
 		if (Global.Player.GameInfo.CurrentMainShip != null)
 		{
-			bombPower = Global.Player.GameInfo.CurrentMainShip.mainInfo.BombPower + Global.Player.GameInfo.CurrentMainShip.subInfo.mainInSubInfo.AddBombPower;
+			bombPower = Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.BombPower + Global.Player.GameInfo.CurrentMainShip.aeBomb.BombData.AddBombPower;
 		}
 
 		DamageInfo damageInfo;
@@ -260,13 +260,13 @@ public class PlayerBomb : MonoBehaviour
 					}
 				}
 
-				damageInfo.m_Damage = bombPower;
+				damageInfo.Damage = bombPower;
 			}
 		}
 
 		// 총알 제거 연출에서 보너스 타임이 지원되지 않아  여기에서 보너스 타임을 계산한다.
-		float shieldTime = Global.Player.GameInfo.CurrentMainShip.mainInfo.ItemTimeBonus * 0.001f;
-		float duration = Global.Player.GameInfo.CurrentMainShip.mainInfo.BombSafetyTime * 0.001f;
+		float shieldTime = Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.ItemTimeBonus * 0.001f;
+		float duration = Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.BombSafetyTime * 0.001f;
 		duration += shieldTime;
 		// 파츠 시간 추가
 		if(Global.Player.GameInfo != null)
@@ -285,7 +285,7 @@ public class PlayerBomb : MonoBehaviour
 			// 플레이어의 기체에 따라 다른 방식으로 탄을 제거한다.
 			if (playerBehavior.m_PlaneType == MAIN_PLANE_TYPE.HolyAvenger1)
 			{
-				BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.SuperShot).duration = duration;
+				BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.SuperShot).fValue = duration;
 			}
 
 			// 원폭 기체들은 처리 방식이 다릅니다.
@@ -295,19 +295,19 @@ public class PlayerBomb : MonoBehaviour
                 {
                     if (evoPlaneData.Step >= CLASS_UPGRADE_STEP.GRADE_R)
                     {
-                        BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.ClaymoreShield_GradeR).duration = duration;
+                        BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.ClaymoreShield_GradeR).fValue = duration;
                     }
                     else
                     {
-                        BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.ClaymoreShield).duration = duration;
+                        BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.ClaymoreShield).fValue = duration;
                     }
                 }
                 else
                 {
-                    BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.ClaymoreShield).duration = duration;
+                    BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.ClaymoreShield).fValue = duration;
                 }
 
-				BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.SuperShot).duration = duration;
+				BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.SuperShot).fValue = duration;
 			}
 			else if(isNewType)
 			{
@@ -315,19 +315,19 @@ public class PlayerBomb : MonoBehaviour
 				if (false == IsHasShieldBuff(duration))
 				{
 					Debug.Log("RiskShield duration: " + duration.ToString());
-					BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.RiskShield).duration = duration;
+					BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.RiskShield).fValue = duration;
 				}
 
 			}
 			
 
-			BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.BombMagnetic).duration = duration;
+			BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.BombMagnetic).fValue = duration;
 		}
 
 
 
 		// 폭탄이 남지 않았다면 모드를 꺼준다 
-		if (Global.Player.GameInfo.bombCount <= 0)
+		if (Global.Player.GameInfo.RemainBombCount <= 0)
 		{
 			Global.Player.GameInfo.ActiveItem(STOREITEM_VALUETYPE.BombOn, false);
 

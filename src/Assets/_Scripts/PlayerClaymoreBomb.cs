@@ -89,7 +89,7 @@ public class PlayerClaymoreBomb : MonoBehaviour
 					damage.m_DestroyDelayTime = Global.Player.GameInfo.BombAttackTime;
 					dam.OnDamage(damage, enemy.transform.position);
 
-					Global.Util.ReceiveDamageBossHPBar(damage.m_Damage, enemy);
+					Global.Util.ReceiveDamageBossHPBar(damage.Damage, enemy);
 				}
 			}
 		}

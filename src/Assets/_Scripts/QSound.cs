@@ -8,7 +8,7 @@ public class QSound : MonoBehaviour
     {
         if (null != SoundPrefab)
         {
-            GameObject go = QSoundMgr.m_SFXSoundManager.Play(SoundPrefab);
+            GameObject go = QSoundMgr.instance.Play(SoundPrefab);
         }
     }
 

@@ -16,7 +16,7 @@ public class QSoundTest : MonoBehaviour
 
             if (null != SoundPrefab)
             {
-                GameObject go = QSoundMgr.m_SFXSoundManager.Play(SoundPrefab);
+                GameObject go = QSoundMgr.instance.Play(SoundPrefab);
             }
         }
     }

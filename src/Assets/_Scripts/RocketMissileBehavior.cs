@@ -36,7 +36,7 @@ public class RocketMissileBehavior : MonoBehaviour
 
             damageSelf.OnDamage(damageToOther);
 
-            if (damageSelf.m_Count <= 0)
+            if (damageSelf.CurrentHP <= 0)
             {
                 DestroyGameObject();
             }
@@ -64,7 +64,7 @@ public class RocketMissileBehavior : MonoBehaviour
             }
         }
 
-        GameObject missileBoom = QSoundMgr.m_SFXSoundManager.Play("Sound/Sound/MissileBoom_Obj");
+        GameObject missileBoom = QSoundMgr.instance.Play("Sound/Sound/MissileBoom_Obj");
 
         Global.PrefabMgr.EnemyDespawn(this.gameObject);
     }

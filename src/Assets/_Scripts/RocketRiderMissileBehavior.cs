@@ -51,7 +51,7 @@ public class RocketRiderMissileBehavior : MonoBehaviour
             }
         }
 
-        GameObject missileBoom = QSoundMgr.m_SFXSoundManager.Play("Sound/Sound/MissileBoom_Obj");
+        GameObject missileBoom = QSoundMgr.instance.Play("Sound/Sound/MissileBoom_Obj");
 
         Global.PrefabMgr.EnemyDespawn(this.gameObject);
     }

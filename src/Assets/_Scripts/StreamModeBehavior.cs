@@ -24,8 +24,8 @@ public class StreamModeBehavior : MonoBehaviour
 		if (other.gameObject.tag == "Enemy")
 		{
 			DamageInfo.DamageResult damageResult = new DamageInfo.DamageResult();
-			damageResult.m_Attacker = PlayerObj;
-			damageResult.hitPoint = new Vector3(0f, 0f, 0f);
+			damageResult.attacker = PlayerObj;
+			damageResult.hitPosition = new Vector3(0f, 0f, 0f);
 
 			// 트리거 위임 컴포넌트가 있다면 상위로 전달한다.
 			if (null != other.GetComponent<TriggerDelegate>())

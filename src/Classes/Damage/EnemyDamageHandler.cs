@@ -66,7 +66,7 @@ public class EnemyDamageHandler : MonoBehaviour
 			{
 				HitParticleTimer = 0.05f;
 
-				Vector3 pos = damageResult.Fire;
+				Vector3 pos = damageResult.hitPosition;
 				GameObject newHitParticle;
 				newHitParticle = Global.PrefabMgr.ParticleSpawn(HitParticle.transform);
 				if (null != newHitParticle)
@@ -108,7 +108,7 @@ public class EnemyDamageHandler : MonoBehaviour
 
 
 		if (isReward)
-			Global.Player.GameInfo.KillCount += 1;
+			Global.Player.GameInfo.Kill += 1;
 
 		Transform explodeTransform = GetComponent<Transform>();
 		GameObject newParticle = Global.PrefabMgr.preloader.ShipExplodeFX;
@@ -139,11 +139,11 @@ public class EnemyDamageHandler : MonoBehaviour
 		// 소리
 		if (Random.Range(0, 2) == 0)
 		{
-			GameObject soundObj = QSoundMgr.Instance.Play("Sound/Sound/SlaveDamage_Obj", false);
+			GameObject soundObj = QSoundMgr.instance.Play("Sound/Sound/SlaveDamage_Obj", false);
 		}
 		else
 		{
-			GameObject soundObj = QSoundMgr.Instance.Play("Sound/Sound/SlaveDamage2_Obj", false);
+			GameObject soundObj = QSoundMgr.instance.Play("Sound/Sound/SlaveDamage2_Obj", false);
 		}
 
 		EnemyBaseBehavior enemyBehavior = this.gameObject.GetComponent<EnemyBaseBehavior>();
@@ -151,10 +151,10 @@ public class EnemyDamageHandler : MonoBehaviour
 		{
 			if (!Global.Player.GameInfo.BossRushMode)
 			{
-				int enemyHPScore = this.gameObject.GetComponent<EnemyInfo>().mInfo.Score;
+				int enemyHPScore = this.gameObject.GetComponent<EnemyInfo>().m_enemyInfo.Score;
 				int spawnID = enemyBehavior.GetEnemySpawnID();
 				int maxCount = enemyBehavior.GetEnemyMaxCount();
-				int dropDotMoney = this.gameObject.GetComponent<RewardInfo>().DropDotMoney;
+				int dropDotMoney = this.gameObject.GetComponent<RewardInfo>().RecollectionScoreReward;
 
 
 				// 적 소탕하기 위한 정보

@@ -94,14 +94,14 @@ public class QFinishPacketUtil
         Debug.Log("QfinishPacket Global.PlayerInfo.HellModeMaxLevel : " + Global.Player.HellModeMaxLevel + " res_finish.HellModeLevel : " + res_finish.HellModeLevel);
 
         Global.Player.GameFinishUpdate(res_finish);
-        if (Global.Player.m_BestWarpInfo.BossRankRecord.GetSafty() < res_finish.GetScore)
+        if (Global.Player.m_BestWarpInfo.goldSafeInt.GetSafty() < res_finish.GetScore)
         {
-            Global.Player.m_BestWarpInfo.RecodeDefeatBossID.Set(res_finish.BossID);
-            Global.Player.m_BestWarpInfo.RecodeDefeatEnemyID.Set(res_finish.EnemyID);
-            Global.Player.m_BestWarpInfo.BossRankRecord.Set(res_finish.GetScore);
-            Global.Player.m_BestWarpInfo.BossRankRecord_GetCombo.Set(res_finish.GetCombo);
-            Global.Player.m_BestWarpInfo.BossRankRecord_DestroyBossCount.Set(res_finish.DestroyBossCount);
-            Global.Player.m_BestWarpInfo.RecodeReachStageLevel.Set(res_finish.StageLevel);
+            Global.Player.m_BestWarpInfo.useCoupon.Set(res_finish.BossID);
+            Global.Player.m_BestWarpInfo.haveCoupon.Set(res_finish.EnemyID);
+            Global.Player.m_BestWarpInfo.goldSafeInt.Set(res_finish.GetScore);
+            Global.Player.m_BestWarpInfo.continueCnt.Set(res_finish.GetCombo);
+            Global.Player.m_BestWarpInfo.maxCoupon.Set(res_finish.DestroyBossCount);
+            Global.Player.m_BestWarpInfo.remainCoupon.Set(res_finish.StageLevel);
         }
 
         RankScoreMgr.Instance.UpdatePlayerInfo();
@@ -110,7 +110,7 @@ public class QFinishPacketUtil
         if (Global.Player.HellModeMaxLevel < res_finish.HellModeLevel || Global.Player.HellModeMaxLevel + 1 == res_finish.HellModeLevel)
             Global.Player.HellModeMaxLevel = res_finish.HellModeLevel;
 
-        CommonMessageBox.Instance.SendMsg(eMessage.MSG_SavedScore, CommonMessageBox.MessageType.OK_ONLY, OnMsgBox);
+        CommonMessageBox.Instance.SendMsg(eMessage.MSG_SavedScore, CommonMessageBox.MessageType.OK_MODE, OnMsgBox);
 
         // 크로스 마케팅 플레이
         Global.Player.IsCrossMarketingPlay = true;
@@ -134,6 +134,12 @@ public class QFinishPacketUtil
         }
 
         ClearInfo(isDeleteKey);
+    }
+
+    // 결과 전송 성공 : 저장해 둔 결과를 지운다.
+    public void ClearInfo()
+    {
+        ClearInfo(true);
     }
 
     public void ClearInfo(bool isDeleteKey)

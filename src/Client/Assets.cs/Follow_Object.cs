@@ -86,7 +86,7 @@ public class FollowObject : MonoBehaviour
 	void Start()
 	{
         // 0.일시정지
-		Global.Player.GameInfo.pauseEvent += OnPause;
+		Global.Player.GameInfo.OnTogglePlay += OnPause;
 		Global.Player.GameInfo.addPauseTime += AddPauseTime;
 
 		m_MainCharacter = transform.parent.gameObject;
@@ -431,7 +431,7 @@ public class FollowObject : MonoBehaviour
 		if( null == Global.Player.GameInfo.CurrentSubShip)
 			return;
 			
-		if( Global.Player.GameInfo.CurrentSubShip.CurrentData.SubType == SUB_TYPE.Trooper )
+		if( Global.Player.GameInfo.CurrentSubShip.SubData.SubType == SUB_TYPE.Trooper )
 		{
 			m_bTrooper = true;
 		}

@@ -110,7 +110,7 @@ public class GachaItem : MonoBehaviour
             m_ItemInfo2.text = strItemInfo2;
         }
 
-        GameObject test = QSoundMgr.Get.Play("Sound/Sound/Cube_Result_Obj", false);
+        GameObject test = QSoundMgr.instance.Play("Sound/Sound/Cube_Result_Obj", false);
 	}
 
     // Update is called once per frame

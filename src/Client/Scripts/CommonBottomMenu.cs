@@ -34,7 +34,7 @@ public class CommonBottomMenu : MonoBehaviour
             UpdateCrystal(pi.Crystal);
 
             //별정보는 GameTicket 에서 가져와서 갱신시킵니다.
-            UpdateStar(pi.GameTicket.star);
+            UpdateStar(pi.GameTicket.TickCount);
         }        
     }
 
@@ -125,7 +125,7 @@ public class CommonBottomMenu : MonoBehaviour
                 foreach (ShopTopMenu tabObject in topTab)
                 {
                     UICheckbox control = tabObject.GetComponent<UICheckbox>();
-                    if (tabObject.m_ShopKind == shopKind)
+                    if (tabObject.shop_kind == shopKind)
                     {
                         tabObject.SendMessage("OnClick");
 

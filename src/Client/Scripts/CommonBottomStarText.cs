@@ -105,7 +105,7 @@ public class CommonBottomStarText : MonoBehaviour
                 REQ_STARTICK msg = new REQ_STARTICK();
                 msg.userid = Global.Player.UserID;
                 msg.accesstoken = Global.Account.AccessToken;
-                QUseNetworkHelper.m_NetworkHelper.SendStarTick(msg);
+                QUseNetworkHelper.Get.SendStarTick(msg);
             }
         }
     }
@@ -120,7 +120,7 @@ public class CommonBottomStarText : MonoBehaviour
     //다음 업데이트 시간 지정
     public void SetNextUpdate()
     {
-        m_NextUpdate = Global.Player.GameTicket.m_NextUpdate; //다음 타임 업데이트 정보는 server에서 받아와서 처리합니다.
+        m_NextUpdate = Global.Player.GameTicket.mRefillTime; //다음 타임 업데이트 정보는 server에서 받아와서 처리합니다.
     }
 
     //SetStar를 통한 StarState에 대한~_m_StarText 갱신

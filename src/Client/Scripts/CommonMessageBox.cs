@@ -258,6 +258,17 @@ public class CommonMessageBox : MonoBehaviour
         m_UIInput.characterLimit = num;
     }
 
+    // 버튼 클릭시 CommonMessageBoxBtn 에서 호출 : 등록된 콜백 함수 실행.
+    public void Receive(bool isOk)
+    {
+        OnDelegateEvenHandler handler = m_OnDelegateEvenHandler;
+        m_OnDelegateEvenHandler = null;
+        if (handler != null)
+        {
+            handler(isOk);
+        }
+    }
+
     public void SetLocalPosition(float fZ)
     {
         transform.localPosition = new Vector3(this.transform.localPosition.x, this.transform.localPosition.y, fZ);

@@ -83,7 +83,7 @@ public class SpawnStreamEnemyMgr : MonoBehaviour
     hyperAppearData = GaldeVioDataMgr.Get.FindHyperAppearData(hyperAppearIndex, hyperTableNum);
     hyperAppearCount = dataTableType.Count;
 
-    Global.Player.GameInfo.cnd += OnHyperMode;
+    Global.Player.GameInfo.OnPlayerPlay += OnHyperMode;
   }
 
   /// <summary>
@@ -189,7 +189,7 @@ public class SpawnStreamEnemyMgr : MonoBehaviour
 
   public void ReadyStreamMode()
   {
-    if (Global.Player.GameInfo.lhd)
+    if (Global.Player.GameInfo.IsStreamMode)
     {
       if (isStreamReady == false)
       {
@@ -214,7 +214,7 @@ public class SpawnStreamEnemyMgr : MonoBehaviour
 
   void EndBackgroundStreamMode()
   {
-    BackGroundControlMgr.ljd.EndStreamMode();
+    BackGroundControlMgr.Get.EndStreamMode();
   }
 
   void EndBoosterMode(int JumpIndexCount)
@@ -258,7 +258,7 @@ public class SpawnStreamEnemyMgr : MonoBehaviour
       script.PerfectClearScorePop();
     }
     
-    GameObject snd = QSoundMgr.lnb.Play("Sound/Sound/PerfectClear_Obj", false);
+    GameObject snd = QSoundMgr.instance.Play("Sound/Sound/PerfectClear_Obj", false);
     Invoke("EndBackgroundStreamMode" , 2);
   }
 
@@ -436,7 +436,7 @@ public class SpawnStreamEnemyMgr : MonoBehaviour
     {
       if (null != pEnemyData)
       {
-        pEnemyinfo.lha = pEnemyData;
+        pEnemyinfo.m_enemyInfo = pEnemyData;
       }
       else
       {
@@ -448,13 +448,13 @@ public class SpawnStreamEnemyMgr : MonoBehaviour
     RewardInfo pReward = gObjEnemy.GetComponent<RewardInfo>();
     if (null != pReward)
     {
-      pReward.fsf = pEnemyData.LootCount;
-      pReward.fsj = pEnemyData.EnemyID;
-      pReward.fsk = pEnemyData.EnemyID;
-      pReward.fsg = pEnemyData.LootZem;
-      pReward.fsh = pEnemyData.LootItem;
-      pReward.fsl = pEnemyData.Score;
-      pReward.fsm = pEnemyData.Score;
+      pReward.SpawnProbability = pEnemyData.LootCount;
+      pReward.TrackerScoreType = pEnemyData.EnemyID;
+      pReward.EnemyID = pEnemyData.EnemyID;
+      pReward.LootZemDataId = pEnemyData.LootZem;
+      pReward.LootItemDataId = pEnemyData.LootItem;
+      pReward.CoreReward = pEnemyData.Score;
+      pReward.RecollectionScoreReward = pEnemyData.Score;
 
     }
 

@@ -209,8 +209,8 @@ public class SpawnTutorialEnemyMgr : MonoBehaviour
       ItemBehavior pItemBhv = itemObj.GetComponent<ItemBehavior>();
       if (null != pItemBhv)
       {
-        pItemBhv.ebr = 0;
-        pItemBhv.ebq = Vector2.zero;
+        pItemBhv.m_GravityYValue = 0;
+        pItemBhv.m_Speed = Vector2.zero;
       }
     }
   }
@@ -225,9 +225,9 @@ public class SpawnTutorialEnemyMgr : MonoBehaviour
   ///tutorialid : 6 : Shop
   public void InvokeShorkMissile()
   {
-    if (null != Global.Player.GameInfo.cna)
+    if (null != Global.Player.GameInfo.m_TutorialDelayAction)
     {
-      Global.Player.GameInfo.cna();
+      Global.Player.GameInfo.m_TutorialDelayAction();
     }
   }
 

@@ -79,7 +79,7 @@ public class BossHPGaugeBar : MonoBehaviour {
 	void Start () 
 	{
 		Global.Player.GameInfo.OnTogglePlay += OnPause;	
-		Global.Player.GameInfo.OnBossDestroyed += HideObject;
+		Global.Player.GameInfo.HandlerBossBreakUp += HideObject;
 		
 		gameObject.SetActiveRecursively(false);
 		gameObject.active = true;
@@ -120,7 +120,7 @@ public class BossHPGaugeBar : MonoBehaviour {
 		
 		SetUIObject(IsBoss);
 		
-		if(SetupDataInfo.Instance.GameDifficulty == 2)
+		if(SetupDataInfo.Get.i_ModeLevel == 2)
 		{
 			if(Global.Util.IsHellModeBoss(BossDamageInfo.gameObject) == true)
 			{
@@ -132,7 +132,7 @@ public class BossHPGaugeBar : MonoBehaviour {
 			}
 		}
 				
-		if(SetupDataInfo.Instance.GameDifficulty == 2)
+		if(SetupDataInfo.Get.i_ModeLevel == 2)
 		{
 			BossLevel = Global.Player.HellModeCurrentLevel;
 		}
@@ -233,7 +233,7 @@ public class BossHPGaugeBar : MonoBehaviour {
 		
 		if(mBossDamageInfo != null)
 		{
-			if(mBossDamageInfo.CurrentHp <= 0)
+			if(mBossDamageInfo.CurrentHP <= 0)
 			{
 				DestroyBoss();
 				ClearDamageList();
@@ -253,7 +253,7 @@ public class BossHPGaugeBar : MonoBehaviour {
 			{
 				Debug.Log("BossHPBar IsBossDestroy() : CurrentBar CurrentHP < mBossDamageInfo.CurrentHp ");
 				
-				CurrentTotalBossHP = mBossDamageInfo.CurrentHp;
+				CurrentTotalBossHP = mBossDamageInfo.CurrentHP;
 			}
 		}		
 		
@@ -705,7 +705,7 @@ public class BossHPGaugeBar : MonoBehaviour {
 		
 		if(mBossDamageInfo != null)
 		{
-			CurrentHP = mBossDamageInfo.CurrentHp;
+			CurrentHP = mBossDamageInfo.CurrentHP;
 		}
 		
 		if(mIsStart == true)

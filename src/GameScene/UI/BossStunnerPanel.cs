@@ -18,7 +18,7 @@ public class BossStunnerPanel : MonoBehaviour {
 		
 		if(mbUseStunner)
 		{
-			Global.Player.GameInfo.OnBossAppeared += OnBossAppeared;
+			Global.Player.GameInfo.OnBossAppear += OnBossAppeared;
 		}
 	}
 	
@@ -33,11 +33,11 @@ public class BossStunnerPanel : MonoBehaviour {
 			return;
 		}
 		
-		if(item.Quantity <= Global.Player.GameInfo.BossStunnerUseCount){
+		if(item.Quantity <= Global.Player.GameInfo.BombCount){
 			mBtnFrame.SetActiveRecursively(false);
 			mGaugeFrame.SetActiveRecursively(false);
 			
-			Global.Player.GameInfo.OnBossAppeared -= OnBossAppeared;
+			Global.Player.GameInfo.OnBossAppear -= OnBossAppeared;
 		}
 	}
 	

@@ -13,7 +13,7 @@ public class ComboUI : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {	
-		int combo = Global.Player.GameInfo.Combo;
+		int combo = Global.Player.GameInfo.CurrentCombo;
 				
 		if( combo < 1 )
 		{
@@ -26,7 +26,7 @@ public class ComboUI : MonoBehaviour {
 		
 		mUIPanel.enabled = true;
 		
-		mComboLabel.text = Global.Util.AddComaString(Global.Player.GameInfo.Combo).ToString();
+		mComboLabel.text = Global.Util.AddComaString(Global.Player.GameInfo.CurrentCombo).ToString();
 		mComboLabel.Commit();
 	}
 }

@@ -7,7 +7,7 @@ public class ContinueMarkerHandler : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		int useCont = Global.Player.GameInfo.UsedContinueCont;
+		int useCont = Global.Player.GameInfo.UsedComebackCount;
 		
 		for( int i = 0; i < 2 ; ++i )
 		{
@@ -20,7 +20,7 @@ public class ContinueMarkerHandler : MonoBehaviour {
 			}
 		}
 	
-		Global.Player.GameInfo.OnContinue += OnContinueGame;
+		Global.Player.GameInfo.ContinueSuccessAction += OnContinueGame;
 	}
 	
 	

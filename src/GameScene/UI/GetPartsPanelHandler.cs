@@ -72,5 +72,13 @@ public class GetPartsPanelHandler : MonoBehaviour {
 		
 		mItemDragablePanel.GetComponent<UIGrid>().repositionNow = true;
 	}
+	
+	public void RemovePartsItems()
+	{
+		for(int i = mItemDragablePanel.transform.childCount - 1; i >= 0; --i)
+		{
+			GameObject.Destroy(mItemDragablePanel.transform.GetChild(i).gameObject);
+		}
+	}
 
 }

@@ -37,7 +37,7 @@ public class FriendInfo
 
     public FriendData FindFriend(string id)
     {
-        FriendData result = FriendDataList.Find(d => d.m_user_id == id);
+        FriendData result = FriendDataList.Find(d => d.m_Key == id);
         return result;
     }
 

@@ -41,14 +41,14 @@ public class BoomGaugeCharge : MonoBehaviour {
 		
 		if(null != mPlayerBombInfo)
 		{
-			ChargeTimer.Value = mPlayerBombInfo.ChargeTime;
+			ChargeTimer.Value = mPlayerBombInfo.Ratio;
 			
 			if(null != BoomGaugeRightRevisionShadow)
 			{
-				BoomGaugeRightRevisionShadow.fillAmount = 1.0f - mPlayerBombInfo.ChargeTime;
+				BoomGaugeRightRevisionShadow.fillAmount = 1.0f - mPlayerBombInfo.Ratio;
 			}
 				
-			if(true == mPlayerBombInfo.IsChargeFull)
+			if(true == mPlayerBombInfo.IsFull)
 			{
 				if(false == BoomGaugePanelLevel2.gameObject.active)
 				{

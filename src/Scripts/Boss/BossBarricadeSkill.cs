@@ -66,7 +66,7 @@ public class BossBarricadeSkill : MonoBehaviour
             PartsInfoList[i] = (BossSkillManager.sBossPartsInfo)parentObjList[i];
         }
 
-        JointTransform = PartsInfoList[0].mPartsObject.transform.parent;
+        JointTransform = PartsInfoList[0].mParentObject.transform.parent;
 
         ChangeState(BarricadeState.eMove);
         SkillAction();
@@ -110,19 +110,19 @@ public class BossBarricadeSkill : MonoBehaviour
                 {                   
                     for (int i = 0; i < PartsInfoList.Length; i++)
                     {
-                        PartsInfoList[i].mPartsObject.transform.parent = null;
+                        PartsInfoList[i].mParentObject.transform.parent = null;
                     }
 
 
-                    if ( !PartsInfoList[0].mIsDestroyed || !PartsInfoList[1].mIsDestroyed)
+                    if ( !PartsInfoList[0].mPartDestroyed || !PartsInfoList[1].mPartDestroyed)
                     {
-                        GameObject obj = QSoundMgr.lnb.Play("Sound/Sound/TogetherShot_Obj");
+                        GameObject obj = QSoundMgr.instance.Play("Sound/Sound/TogetherShot_Obj");
                     }
 
                     for (int i = 0; i < PartsInfoList.Length; i++)
                     {
-                        MovePos[i] = PartsInfoList[i].mPartsObject.transform.position;
-                        curObject = PartsInfoList[i].mPartsObject;
+                        MovePos[i] = PartsInfoList[i].mParentObject.transform.position;
+                        curObject = PartsInfoList[i].mParentObject;
                         MoveParts(new Vector3((i * 200) - 100, 0, curObject.transform.position.z));
                     }
                     NextState = BarricadeState.eShot;
@@ -143,7 +143,7 @@ public class BossBarricadeSkill : MonoBehaviour
 
                     for (int i = 0; i < PartsInfoList.Length; i++)
                     {
-                        curObject = PartsInfoList[i].mPartsObject;
+                        curObject = PartsInfoList[i].mParentObject;
                         MoveParts(MovePos[i]);
                     }
                     NextState = BarricadeState.eEnd;
@@ -154,9 +154,9 @@ public class BossBarricadeSkill : MonoBehaviour
                 {
                     for (int i = 0; i < PartsInfoList.Length; i++)
                     {
-                        if (PartsInfoList[i].mPartsObject.transform.parent == null)
+                        if (PartsInfoList[i].mParentObject.transform.parent == null)
                         {
-                            PartsInfoList[i].mPartsObject.transform.parent = JointTransform;
+                            PartsInfoList[i].mParentObject.transform.parent = JointTransform;
                         }
                     }
 
@@ -205,14 +205,14 @@ public class BossBarricadeSkill : MonoBehaviour
                 MissileBullet Mb = Projectile.GetComponent<MissileBullet>();
                 if ( null != Mb)
                 {
-                    Mb.MoveSpeed = BossSkill.BulletSpeed;
-                    Mb.mMoveDirection = Projectile.transform.forward;
+                    Mb.speed = BossSkill.BulletSpeed;
+                    Mb.forwardVec = Projectile.transform.forward;
                 }
 
                 DamageInfo dInfo = Projectile.GetComponent<DamageInfo>();
                 if ( null != dInfo)
                 {
-                    dInfo.lkf = BossSkill.Damage;
+                    dInfo.Damage = BossSkill.Damage;
                 }
             }
         }
@@ -259,14 +259,14 @@ public class BossBarricadeSkill : MonoBehaviour
                 MissileBullet Mb = Projectile.GetComponent<MissileBullet>();
                 if (null != Mb)
                 {
-                    Mb.MoveSpeed = BossSkill.BulletSpeed;
-                    Mb.mMoveDirection = -Projectile.transform.forward;
+                    Mb.speed = BossSkill.BulletSpeed;
+                    Mb.forwardVec = -Projectile.transform.forward;
                 }
 
                 DamageInfo dInfo = Projectile.GetComponent<DamageInfo>();
                 if (null != dInfo)
                 {
-                    dInfo.lkf = BossSkill.Damage;
+                    dInfo.Damage = BossSkill.Damage;
                 }
             }
         }
@@ -292,14 +292,14 @@ public class BossBarricadeSkill : MonoBehaviour
 
     void CheckBossDestroy()
     {
-        if (HeavyGunnerDamageInfo.lki == 0)
+        if (HeavyGunnerDamageInfo.CurrentHP == 0)
         {
             for (int i = 0; i < PartsInfoList.Length; i++)
             {
-                if (PartsInfoList[i].mPartsObject != null)
+                if (PartsInfoList[i].mParentObject != null)
                 {
-                    PartsInfoList[i].mPartsObject.SetActiveRecursively(false);
-                    Destroy(PartsInfoList[i].mPartsObject);
+                    PartsInfoList[i].mParentObject.SetActiveRecursively(false);
+                    Destroy(PartsInfoList[i].mParentObject);
                 }
             }
             Object.Destroy(this.gameObject);

@@ -45,14 +45,14 @@ public class BossBulletShotSkill : MonoBehaviour
                 float speed = Random.Range(ThisAttackData.BulletSpeed - 100f, ThisAttackData.BulletSpeed);
                 if (null != mb)
                 {
-                    mb.mMoveDirection = -obj.transform.forward;
-                    mb.MoveSpeed = speed;
+                    mb.forwardVec = -obj.transform.forward;
+                    mb.speed = speed;
                 }
 
                 DamageInfo dInfo = obj.GetComponent<DamageInfo>();
                 if (null != dInfo)
                 {
-                    dInfo.lkf = ThisAttackData.Damage;
+                    dInfo.Damage = ThisAttackData.Damage;
                 }
             }
         }

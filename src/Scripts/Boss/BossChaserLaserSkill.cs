@@ -76,10 +76,10 @@ public class BossChaserLaserSkill : MonoBehaviour
         {
             foreach (var info in PartsInfoList)
             {
-                GameObject FirePoint = Global.Util.GetChild(info.mPartsObject, ShotNumber);
+                GameObject FirePoint = Global.Util.GetChild(info.mParentObject, ShotNumber);
                 if (FirePoint != null)
                 {
-                    if (info.mIsDestroyed == false)
+                    if (info.mPartDestroyed == false)
                     {
                         ShotPosList.Add(FirePoint);
                     }
@@ -128,7 +128,7 @@ public class BossChaserLaserSkill : MonoBehaviour
                 return;
             }
 
-            GameObject WaringSoundObj = QSoundMgr.lnb.Play("Sound/Sound/WarningMissile_Obj");
+            GameObject WaringSoundObj = QSoundMgr.instance.Play("Sound/Sound/WarningMissile_Obj");
             GameObject obj;
             if (null != Global.PrefabMgr.preloader.frn)
             {
@@ -177,7 +177,7 @@ public class BossChaserLaserSkill : MonoBehaviour
                 DamageInfo laserDamageinfo = laserobj.GetComponentInChildren<DamageInfo>();
                 if (laserDamageinfo)
                 {
-                    laserDamageinfo.lkf = BossSkill.Damage;
+                    laserDamageinfo.Damage = BossSkill.Damage;
                 }
                 CheckNextShot();
                 Invoke("ReturnTurret", 2);

@@ -59,7 +59,7 @@ public class BossCircleShotSkill : MonoBehaviour
         DamageInfo dInfo = Projectile.GetComponent<DamageInfo>();
         if (null != dInfo)
         {
-            dInfo.lkf = BossSkill.Damage;
+            dInfo.Damage = BossSkill.Damage;
         }
 
         float Angle = 540 / BossSkill.BulletCount;
@@ -70,8 +70,8 @@ public class BossCircleShotSkill : MonoBehaviour
         {
             RotTrans = Projectile.transform;
             RotTrans.Rotate(new Vector3(0, 1, 0), 90 + ShotCount * Angle);
-            Mb.mMoveDirection = RotTrans.forward;
-            Mb.MoveSpeed = BossSkill.BulletSpeed;
+            Mb.forwardVec = RotTrans.forward;
+            Mb.speed = BossSkill.BulletSpeed;
         }
 
         ShotCount++;

@@ -86,10 +86,10 @@ public class BossConsecutiveLaserSkill : MonoBehaviour
         {
             foreach ( BossSkillManager.sBossPartsInfo info in PartsInfoList)
             {
-                GameObject FirePoint = Global.Util.GetChild(info.mPartsObject, ShotNumber);
+                GameObject FirePoint = Global.Util.GetChild(info.mParentObject, ShotNumber);
                 if (FirePoint != null)
                 {
-                    if ( info.mIsDestroyed == false)
+                    if ( info.mPartDestroyed == false)
                     {
                         ShotPosList.Add(FirePoint);
                     }
@@ -181,7 +181,7 @@ public class BossConsecutiveLaserSkill : MonoBehaviour
             DamageInfo laserDamageinfo = laserobj.GetComponentInChildren<DamageInfo>();
             if (laserDamageinfo)
             {
-                laserDamageinfo.lkf = BossSkill.Damage;
+                laserDamageinfo.Damage = BossSkill.Damage;
             }
 
             Object.Destroy(laserobj, 0.3f);

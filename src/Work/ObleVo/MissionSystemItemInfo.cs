@@ -249,7 +249,7 @@ public class MissionSystemItemInfo : MonoBehaviour
 		if (m_MissionData.Status != 1) 
 			return;
 	
-		WaitNetworkMgr.Instance.Show("MISSIONCONFIRM", false);
+		WaitNetworkMgr.Ins.Show("MISSIONCONFIRM", false);
 		
 		REQ_MISSIONCONFIRM_V31 req = new REQ_MISSIONCONFIRM_V31();
 		req.accesstoken = Global.Account.AccessToken;
@@ -258,7 +258,7 @@ public class MissionSystemItemInfo : MonoBehaviour
 		req.mode        = "One";
 		req.type        = m_Mission.MissionType;
 
-		NetPlayManager.Instance.RequestMissionConfirm(req, res_confirm_succ, QUseNetworkHelper.Instance.res_fail);
+		NetPlayManager.Instance.RequestMissionConfirm(req, res_confirm_succ, QUseNetworkHelper.Get.res_fail);
     }
 	
 	private int IsType(RES_MISSIONCONFIRM data)
@@ -273,7 +273,7 @@ public class MissionSystemItemInfo : MonoBehaviour
 		if (0 < Balance)
 			sum++;
 		
-		Balance = data.Star - Global.Player.GameTicket.m_nTotalCount;
+		Balance = data.Star - Global.Player.GameTicket.TickCount;
 		if (0 < Balance)
 			sum++;
 		
@@ -284,7 +284,7 @@ public class MissionSystemItemInfo : MonoBehaviour
 	{
 		Global.Player.Core = data.Core;
 		Global.Player.Crystal = data.Crystal;
-		Global.Player.GameTicket.m_nTotalCount = data.Star; 		
+		Global.Player.GameTicket.TickCount = data.Star; 		
 		
 		foreach(MissionItemData mid in data.MissionItemList)
 		{
@@ -340,7 +340,7 @@ public class MissionSystemItemInfo : MonoBehaviour
 
 	private void res_confirm_succ(RES_MISSIONCONFIRM data)
 	{
-		WaitNetworkMgr.Instance.Hide("MISSIONCONFIRM");
+		WaitNetworkMgr.Ins.Hide("MISSIONCONFIRM");
 		
 		if (0 == IsType(data))
 		{
@@ -373,6 +373,6 @@ public class MissionSystemItemInfo : MonoBehaviour
 			Global.opNoti();	
 		}
 		
-		QUseNetworkHelper.Instance.BottomUIUpdate();
+		QUseNetworkHelper.Get.BottomUIUpdate();
 	}
 }

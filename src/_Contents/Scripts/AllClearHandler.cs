@@ -47,7 +47,7 @@ public class AllClearHandler : MonoBehaviour
 		isPlayerFinish = true;
 		// 게임오버 이벤트 추가
 		// 이벤트 트리거가 불려지면, 다른 판정이 나도 상태를 유지 하도록 콜백에 이벤트 추가
-		Global.Player.GameInfo.onGameOverEvent += GameOverPlayer;
+		Global.Player.GameInfo.GameOver += GameOverPlayer;
 	}
 
 	private bool CheckPlayerArrive()
@@ -74,7 +74,7 @@ public class AllClearHandler : MonoBehaviour
 	// 각모드 별 처리
 	public void CheckClearForMode()
 	{
-		switch((MODE_LEVEL_TYPE)SetupDataInfo.Get.modeType)
+		switch((MODE_LEVEL_TYPE)SetupDataInfo.Get.i_ModeLevel)
 		{
 			case MODE_LEVEL_TYPE.MODE_LEVEL_TYPE_EASY:
 			{
@@ -180,7 +180,7 @@ public class AllClearHandler : MonoBehaviour
 		playingDialogEffct = false;
 		
 		//정보출력 대기..
-		switch((MODE_LEVEL_TYPE)SetupDataInfo.Get.modeType)
+		switch((MODE_LEVEL_TYPE)SetupDataInfo.Get.i_ModeLevel)
 		{
 			case MODE_LEVEL_TYPE.MODE_LEVEL_TYPE_EASY:			Invoke("ShowEasyClearInfo", 2.0f);			break;
 			case MODE_LEVEL_TYPE.MODE_LEVEL_TYPE_HELL:			Invoke("ShowHellStageClearInfo", 2.0f);		break;
@@ -336,7 +336,7 @@ public class AllClearHandler : MonoBehaviour
 		pnlHellNextStage.SetActiveRecursively(true);
 
 		HellNextStagePanel nextStage = pnlHellNextStage.GetComponent<HellNextStagePanel>();
-		if(string.IsNullOrEmpty(nextStage.lblLevelName.text) == true)
+		if(string.IsNullOrEmpty(nextStage.lblPriceLevel.text) == true)
 		{
 			resetDatas[10].active = false;
 			resetDatas[11].active = false;
@@ -376,7 +376,7 @@ public class AllClearHandler : MonoBehaviour
 		gameObject.SetActiveRecursively(false);
 		gameObject.active = true;
 		
-		switch((MODE_LEVEL_TYPE)SetupDataInfo.Get.modeType)
+		switch((MODE_LEVEL_TYPE)SetupDataInfo.Get.i_ModeLevel)
 		{
 			case MODE_LEVEL_TYPE.MODE_LEVEL_TYPE_EASY:
 			{
@@ -427,7 +427,7 @@ public class AllClearHandler : MonoBehaviour
 		
 		// 스트리밍 모드로 바꿔줌
 		playingStageClearEffct = false;
-		BackGroundControlMgr.Instance.StartStreamMode(false);
+		BackGroundControlMgr.Get.StartStreamMode(false);
 	}
 
 	void SetNextPhaseData()
@@ -438,6 +438,6 @@ public class AllClearHandler : MonoBehaviour
 		//폭탄은 적 갯수 만큼만 일단.
 		
 		PlayerBombInfo player = GameObject.FindWithTag("Player").GetComponent<PlayerBombInfo>();
-		player.maxBoomCount = (int)(player.maxBoomCount * (persent * 0.01f));
+		player._max_bp = (int)(player._max_bp * (persent * 0.01f));
 	}
 }

@@ -39,12 +39,12 @@ public class BoomGauge : MonoBehaviour
 		if(null != bombHandler)
 		{
 			UISlider slider = GetComponent<UISlider>();
-			slider.sliderValue = bombHandler.FillGaugeValue;
+			slider.sliderValue = bombHandler.Ratio;
 			
 			// 폭탄이 풀게이지 상태가 아니라면,
-			if(!bombHandler.IsFilledFullGauge)
+			if(!bombHandler.IsFull)
 			{
-				int SpriteNum = (int)Mathf.Floor(bombHandler.FillGaugeValue * 19.0f);				
+				int SpriteNum = (int)Mathf.Floor(bombHandler.Ratio * 19.0f);				
 				ChangeUI(SpriteNum);
                 if(null != glowingEffect)  glowingEffect.gameObject.SetActiveRecursively(false);
 			}

@@ -60,18 +60,18 @@ public class LoginSendEventHandler : MonoBehaviour {
 				string userID = Global.Player.UserID;
 				foreach(FriendData friendData in Global.Player.FriendInfo.FriendDataList)
 				{
-					if(string.Compare(userID, friendData.FriendID) == 0)
+					if(string.Compare(userID, friendData.m_Key) == 0)
 						continue;
 
-					friends.AppendFormat("{0},", friendData.FriendID);
+					friends.AppendFormat("{0},", friendData.m_Key);
 				}
 				
 				foreach(FriendData friendData in Global.Player.FriendInfo.InviteFriendDataList)
 				{
-					if(string.Compare(userID, friendData.FriendID) == 0)
+					if(string.Compare(userID, friendData.m_Key) == 0)
 						continue;
 
-					friends.AppendFormat("{0},", friendData.FriendID);
+					friends.AppendFormat("{0},", friendData.m_Key);
 				}
 				
 				if (friends.Length > 0) {

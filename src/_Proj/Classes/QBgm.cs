@@ -13,7 +13,7 @@ public class QBgm : MonoBehaviour
     {
         if(Application.loadedLevelName == "MainGameScene")
         {
-            if(SetupDataInfo.Data.Tutorial == 2)
+            if(SetupDataInfo.Get.i_ModeLevel == 2)
                 PlayAudio(bgmBossRushClip);
             else
                 PlayAudio(bgmClip);

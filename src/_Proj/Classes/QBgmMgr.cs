@@ -70,7 +70,7 @@ public class QBgmMgr : MonoBehaviour
 
         QBgmObj nextObj = m_BgmObj;
         m_BgmObj = new QBgmObj();
-        if (SetupDataInfo.Data.IsBgmEnable())
+        if (SetupDataInfo.Get.IsBgmEnable())
         {
             m_BgmObj.Play(audioClip, true, true);
         }
@@ -100,6 +100,11 @@ public class QBgmMgr : MonoBehaviour
         {
             m_BgmObj.Stop(isFadeOut);
         }
+    }
+
+    public void Stop()
+    {
+        Stop(false);
     }
     public void Pause()
     {

@@ -31,7 +31,7 @@ public class RiskArea : MonoBehaviour {
 
     void Start()
     {
-        float size = Global.Player.GameInfo.CurrentMainShip.Data.RiskColliderSize;
+        float size = Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.RiskColliderSize;
 
         SphereCollider col = GetComponent<SphereCollider>() as SphereCollider;
         if (col != null)
@@ -39,7 +39,7 @@ public class RiskArea : MonoBehaviour {
 
         DamageInfo damage = GetComponent<DamageInfo>();
         if ( damage != null)
-            damage.HPChanged = OnHPChanged;
+            damage.onHit = OnHPChanged;
 
     }
 
@@ -104,7 +104,7 @@ public class RiskArea : MonoBehaviour {
         if (col == null)
             return;
 
-        float size = Global.Player.GameInfo.CurrentMainShip.Data.RiskColliderSize;
+        float size = Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.RiskColliderSize;
 
         if (currentHp == 1)
         {

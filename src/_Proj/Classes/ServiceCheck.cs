@@ -5,7 +5,7 @@ public class ServiceCheck : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-        if (Global.PlatformHandler.serverNetManager == null)
+        if (Global.PlatformHandler.wNetws == null)
         {
             Global.PlatformHandler.callbackGotAgreement = ShowMaintenance;
             Coroutine init = StartCoroutine(Global.PlatformHandler.Init());
@@ -36,7 +36,7 @@ public class ServiceCheck : MonoBehaviour {
                         CommonMessageBox msgBox = msgObj.GetComponent<CommonMessageBox>();
                         if (null != msgBox)
                         {
-                            msgBox.SendMsg(reason, CommonMessageBox.MessageType.Type_Confirm, OnMaintence);
+                            msgBox.SendMsg(reason, CommonMessageBox.MessageType.OK_MESSAGE_MODE, OnMaintence);
                         }
                     }
 
@@ -70,10 +70,10 @@ public class ServiceCheck : MonoBehaviour {
 
     void KakaoInit()
     {
-        if (!KakaoManager.Get.IsLogin)
+        if (!KakaoManager.Instance.bIsStartLogin)
         {
-            KakaoManager.Get.InitLogin();
-            KakaoManager.Get.IsLogin = true;
+            KakaoManager.Instance.InitLogin();
+            KakaoManager.Instance.bIsStartLogin = true;
         }
     }
 }

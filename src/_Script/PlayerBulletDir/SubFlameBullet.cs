@@ -17,7 +17,7 @@ public class SubFlameBullet : MonoBehaviour {
         DamageInfo damageInfo = gameObject.GetComponent<DamageInfo>();
         if (null != damageInfo)
         {
-            m_SoulCount = damageInfo.m_Damage;
+            m_SoulCount = damageInfo.Damage;
         }
        
         Invoke("Despawn", m_Lifetime);

@@ -37,11 +37,12 @@ public class SubWeaponEquip : MonoBehaviour {
     {
         get
         {
-            return m_CurWeaponState == Weapon.WEAPON_STATE.GameShot;
+            return m_CurWeaponState == Weapon.WEAPON_STATE.TOUCH_CONTINUE;
         }
     }
 
     public bool IsAddChanged_Huntress = false;
+    public bool newSound = false;
 
     //AllClear 시에 가도 되는건지를 판단하는 부분..
     private AllClearHandler m_AllClear;
@@ -73,7 +74,7 @@ public class SubWeaponEquip : MonoBehaviour {
 		{
             m_AllClear = Global.Util.GetChild_AtMainGame("IngameAllClearPanel").GetComponent<AllClearHandler>();
 
-            m_CurPartsLevel = Global.Player.GameInfo.CurrentMainShip.MainShipData.BonusData.PartsLevel;
+            m_CurPartsLevel = Global.Player.GameInfo.CurrentMainShip.aeBullet.WeaponData.PartsLevel;
 
             addShotData = GaldeVioDataMgr.Get.FindWeaponAddShotData(Global.Player.GameInfo.CurrentMainShip.Id, m_CurPartsLevel);
 
@@ -105,7 +106,7 @@ public class SubWeaponEquip : MonoBehaviour {
 
     public void SetAddShotData(int PlaneID, GameObject mBullet)
     {
-        m_CurPartsLevel = Global.Player.GameInfo.CurrentMainShip.MainShipData.BonusData.PartsLevel;
+        m_CurPartsLevel = Global.Player.GameInfo.CurrentMainShip.aeBullet.WeaponData.PartsLevel;
 
         addShotData = GaldeVioDataMgr.Get.FindWeaponAddShotData(PlaneID, m_CurPartsLevel);
 
@@ -178,7 +179,7 @@ public class SubWeaponEquip : MonoBehaviour {
 	{
 		if(Application.loadedLevelName == "MainGameScene")
 		{
-            m_CurPartsLevel = Global.Player.GameInfo.CurrentMainShip.MainShipData.BonusData.PartsLevel;
+            m_CurPartsLevel = Global.Player.GameInfo.CurrentMainShip.aeBullet.WeaponData.PartsLevel;
 
             int huntressShotId = Global.Player.GameInfo.CurrentMainShip.HasInstalledAddShotChangeTo_HuntressParts();
             if (huntressShotId != 0)
@@ -259,7 +260,7 @@ public class SubWeaponEquip : MonoBehaviour {
             }
         }
 
-        GameObject go = Global.PrefabMgr.EnemySpawn(m_Bullet.GetComponent<PlayerSubBullet>().m_VisualEffectContainer[lvValue - 1].transform);
+        GameObject go = Global.PrefabMgr.EnemySpawn(m_Bullet.GetComponent<PlayerSubBullet>().effectParticles[lvValue - 1].transform);
 		go.transform.position = new Vector3(0, 0, 0);
         go.transform.parent = m_InstanceBullet.transform;
         go.transform.localPosition = new Vector3(0, -1f, 0);
@@ -293,7 +294,7 @@ public class SubWeaponEquip : MonoBehaviour {
 		// 게임씬 일경우에만 파츠의 변경시 서브전투기의 정보를 변경한다.. 이전에 만들어진 총알도 추후에 바뀌게 하지는 않을 예정..
 		if(Application.loadedLevelName == "MainGameScene")
 		{	
-            if (m_CurPartsLevel != Global.Player.GameInfo.CurrentMainShip.MainShipData.BonusData.PartsLevel)
+            if (m_CurPartsLevel != Global.Player.GameInfo.CurrentMainShip.aeBullet.WeaponData.PartsLevel)
 			{
                 ChangeSubBulletLevel();
 			}
@@ -309,7 +310,7 @@ public class SubWeaponEquip : MonoBehaviour {
 
 			if(m_AllClear != null)
 			{
-				if(m_AllClear.m_IsAllClearStage == false)
+				if(m_AllClear.playingDialogEffct == false)
 				    return;
 			}
 			else
@@ -321,7 +322,7 @@ public class SubWeaponEquip : MonoBehaviour {
 
 				if(m_AllClear != null)
 				{
-					if(m_AllClear.m_IsAllClearStage == false)
+					if(m_AllClear.playingDialogEffct == false)
 					    return;
 				}
 			}			
@@ -346,13 +347,13 @@ public class SubWeaponEquip : MonoBehaviour {
 			case PLAYER_SUBWEAPON_TYPE.Missile: LineShot(); break;
 			case PLAYER_SUBWEAPON_TYPE.HomingMissile: GuideShot(); break;
 			case PLAYER_SUBWEAPON_TYPE.BomeShot: BombShot(); break;
-			case PLAYER_SUBWEAPON_TYPE.Laser: { m_FireType = Weapon.WEAPON_FIRE_TYPE.DELAY; LaserShot(); } break;
+			case PLAYER_SUBWEAPON_TYPE.Laser: { m_FireType = Weapon.WEAPON_FIRE_TYPE.DEFAULT_BEAM; LaserShot(); } break;
 			case PLAYER_SUBWEAPON_TYPE.Frisbee: ReturnShot(); break;
 			case PLAYER_SUBWEAPON_TYPE.Reflection: ReflectShot(); break;
 			case PLAYER_SUBWEAPON_TYPE.BeamTrail: SinCurveShot(); break;
 			case PLAYER_SUBWEAPON_TYPE.SideShot_R: SaverRShot(); break;
 			case PLAYER_SUBWEAPON_TYPE.HomingShot_R: TargetShot(true); break;
-            case PLAYER_SUBWEAPON_TYPE.WiperLaser: { m_FireType = Weapon.WEAPON_FIRE_TYPE.DELAY; WiperLaserShot(); } break;
+            case PLAYER_SUBWEAPON_TYPE.WiperLaser: { m_FireType = Weapon.WEAPON_FIRE_TYPE.DEFAULT_BEAM; WiperLaserShot(); } break;
 			case PLAYER_SUBWEAPON_TYPE.Janus: JanusShot(); break;
             case PLAYER_SUBWEAPON_TYPE.ShieldLauncher: ShieldLauncher(); break;
         }
@@ -400,13 +401,13 @@ public class SubWeaponEquip : MonoBehaviour {
             initpos.y = 0;
             m_InstanceBullet = Global.PrefabMgr.Spawn(m_oldInstaBullet.gameObject, initpos, rotation);
             PlayerSubBullet script = m_InstanceBullet.GetComponent<PlayerSubBullet>();
-			script.m_vecDir = m_ShotvecDir[(isSide == true) ? index : 0];
+			script.forwardVec = m_ShotvecDir[(isSide == true) ? index : 0];
 			script.m_Count = m_shotCount;
-			script.m_CurDAMAGE = m_shotDamage;
-			script.m_CurHitRadius = m_colliderSize;
-			script.m_CurShotType = m_shotType;
+			script.attackDamage = m_shotDamage;
+			script.attackRange = m_colliderSize;
+			script.effectType = m_shotType;
 
-			script.DOUBLECHECK = targetvecnum;
+			script.m_iTargetIndex = targetvecnum;
 		}
 	}
 
@@ -444,23 +445,23 @@ public class SubWeaponEquip : MonoBehaviour {
 				if(!bl_call)
 				{
                     script.transform.rotation = Quaternion.LookRotation(m_ShotDouble[(index - 1)]);
-                    script.m_vecDir = m_ShotDouble[(index - 1)];
+                    script.forwardVec = m_ShotDouble[(index - 1)];
 				}
 				else
 				{
                     script.transform.rotation = Quaternion.LookRotation(m_ShotvecDir[0]);
-                    script.m_vecDir = m_ShotvecDir[0];
+                    script.forwardVec = m_ShotvecDir[0];
 				}
 			}
 			else
 			{
-                script.m_vecDir = m_ShotvecDir[(isSide == true) ? index : 0];
+                script.forwardVec = m_ShotvecDir[(isSide == true) ? index : 0];
 			}
 
 			script.m_Count = m_shotCount;
-			script.m_CurDAMAGE = m_shotDamage;
-			script.m_CurHitRadius = m_colliderSize;
-			script.m_CurShotType = m_shotType;
+			script.attackDamage = m_shotDamage;
+			script.attackRange = m_colliderSize;
+			script.effectType = m_shotType;
 		}
 
 		// 잠시 함수 콜을 건너 뛰는 구간.
@@ -547,11 +548,11 @@ public class SubWeaponEquip : MonoBehaviour {
             m_InstanceBullet.transform.rotation = rotation;
 
             PlayerSubBullet script = m_InstanceBullet.GetComponent<PlayerSubBullet>();
-            script.m_vecDir = TargetList[(i - 1)];
+            script.forwardVec = TargetList[(i - 1)];
             script.m_Count = m_shotCount;
-            script.m_CurDAMAGE = m_shotDamage;
-            script.m_CurHitRadius = m_colliderSize;
-            script.m_CurShotType = m_shotType;
+            script.attackDamage = m_shotDamage;
+            script.attackRange = m_colliderSize;
+            script.effectType = m_shotType;
         }
     }
 
@@ -656,11 +657,11 @@ public class SubWeaponEquip : MonoBehaviour {
             m_InstanceBullet.transform.rotation = rotation;
 
             PlayerSubBullet script = m_InstanceBullet.GetComponent<PlayerSubBullet>();
-            script.m_vecDir = Shotvecdir[(index - 1)];
+            script.forwardVec = Shotvecdir[(index - 1)];
             script.m_Count = m_shotCount;
-            script.m_CurDAMAGE = m_shotDamage;
-            script.m_CurHitRadius =m_colliderSize;
-            script.m_CurShotType = m_shotType;
+            script.attackDamage = m_shotDamage;
+            script.attackRange =m_colliderSize;
+            script.effectType = m_shotType;
 		}
 
 		if(m_ShotCount == 4 && bl_call)
@@ -704,11 +705,11 @@ public class SubWeaponEquip : MonoBehaviour {
             }
 
 			PlayerSubBullet script = m_InstanceBullet.GetComponent<PlayerSubBullet>();
-			script.m_vecDir = Shotvecdir[(i - 1)];
+			script.forwardVec = Shotvecdir[(i - 1)];
 			script.m_Count = m_shotCount;
-			script.m_CurDAMAGE = m_shotDamage;
-			script.m_CurHitRadius = m_colliderSize;
-			script.m_CurShotType = m_shotType;
+			script.attackDamage = m_shotDamage;
+			script.attackRange = m_colliderSize;
+			script.effectType = m_shotType;
 			// 여기는 자식으로 : WiperLaser는 Weapon에 종속적이여함...
 			script.transform.parent = this.gameObject.transform;
 		}
@@ -734,18 +735,18 @@ public class SubWeaponEquip : MonoBehaviour {
 		m_InstanceBullet.transform.rotation = rotation;
 
 		PlayerSubBullet script = m_InstanceBullet.GetComponent<PlayerSubBullet>();
-		script.m_vecDir = new Vector3(0, 0, 1);
+		script.forwardVec = new Vector3(0, 0, 1);
 		script.m_Count = m_shotCount;
-		script.m_CurDAMAGE = m_shotDamage;
+		script.attackDamage = m_shotDamage;
 		script.transform.localScale = new Vector3(m_colliderSize * 2, m_colliderSize * 1, m_colliderSize * 2);
-		script.m_CurHitRadius = m_colliderSize;
-		script.m_CurShotType = m_shotType;
+		script.attackRange = m_colliderSize;
+		script.effectType = m_shotType;
 	}
 
     /// <summary>연방 팩.</summary>
     void ShieldLauncher()
     {
-        GameObject dummy = QSoundMgr.Get.Play("Sound/Sound/WhiteSoul_AddShot_1_Obj", false);
+        GameObject dummy = QSoundMgr.instance.Play("Sound/Sound/WhiteSoul_AddShot_1_Obj", false);
 
 		Vector3[] Shotvecdir;
 		switch(m_ShotCount)
@@ -825,11 +826,11 @@ public class SubWeaponEquip : MonoBehaviour {
 			}
 
             PlayerSubBullet script = m_InstanceBullet.GetComponent<PlayerSubBullet>();
-            script.m_vecDir = Shotvecdir[(i - 1)];
+            script.forwardVec = Shotvecdir[(i - 1)];
             script.m_Count = m_shotCount;
-            script.m_CurDAMAGE = m_shotDamage;
-            script.m_CurHitRadius = m_colliderSize;
-            script.m_CurShotType = m_shotType;
+            script.attackDamage = m_shotDamage;
+            script.attackRange = m_colliderSize;
+            script.effectType = m_shotType;
 		}
 
 		if(m_ShotCount == 3 || m_ShotCount == 4)

@@ -38,14 +38,14 @@ public class WiperLaserPlayerSubBullet : PlayerSubBullet {
 		// 데미지를 준다.
 		DamageInfo damageIfo = gameObject.GetComponent<DamageInfo>();
 		if(damageIfo != null)
-			damageIfo.m_Damage = m_CurDAMAGE;
+			damageIfo.Damage = attackDamage;
 
 		// 레이저 빔은 발사되는 방향이없이 고정샷
 		m_BoxCollider = gameObject.GetComponent<BoxCollider>();
 
 		Vector3 tmp = m_BoxCollider.size;
-		m_BoxCollider.size = new Vector3(m_CurHitRadius, tmp.y, tmp.z);
-        m_isRight = (m_vecDir.x > 0) ? true : false;
+		m_BoxCollider.size = new Vector3(attackRange, tmp.y, tmp.z);
+        m_isRight = (forwardVec.x > 0) ? true : false;
 
 		if(m_isRight == true)
         {
@@ -97,7 +97,7 @@ public class WiperLaserPlayerSubBullet : PlayerSubBullet {
 
     void OnTriggerEnter(Collider other)
     {
-		foreach(string compare in damageLayer)
+		foreach(string compare in ignoreCollisionTags)
         {
             if (other.gameObject.CompareTag(compare))
             {

@@ -33,6 +33,14 @@ public class AbilityInfo {
         }
     }
 
+    public bool IsMaxUpgrade
+    {
+        get
+        {
+            return AbilityData.NextUpgrade == 0 || !(GaldeVioDataMgr.Get.FindPlaneAbilityData(AbilityData.PlaneID).MaxUpgradeAbility > AbilityData.PartsLevel);
+        }
+    }
+
     public bool bShieldSupportLv1;
 
     public bool bShieldSupportLv2;

@@ -33,6 +33,14 @@ public class BombInfo {
         }
     }
 
+    public bool IsMaxUpgrade
+    {
+        get
+        {
+            return BombData.NextUpgrade == 0 || !(GaldeVioDataMgr.Get.FindPlaneAbilityData(BombData.PlaneID).MaxUpgradeBomb > BombData.PartsLevel);
+        }
+    }
+
     public bool bSupportLv1;
 
     public bool bSupportLv2;

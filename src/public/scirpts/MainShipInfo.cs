@@ -23,6 +23,8 @@ public class MainShipInfo
 		aeBomb			= new BombInfo( lMainShipInfo.aeBomb );
 	
 		arSetParts		= new ArrayList( lMainShipInfo.arSetParts );
+
+		Favorite		= lMainShipInfo.Favorite;
 	}
 	
 	public int Idx
@@ -58,6 +60,24 @@ public class MainShipInfo
 		get {return GaldeVioDataMgr.Get.FindPlaneAbilityData( this.id );}
 	}
 	
+	// 즐겨찾기 자리 (-1 : 없음)
+	public int Favorite
+	{
+		get{return this.favorite;}
+		
+		set{this.favorite = value;}
+	}
+	
+	public bool IsMaxLevel
+	{
+		get { return aeBullet.IsMaxUpgrade && aeAbility.IsMaxUpgrade && aeBomb.IsMaxUpgrade; }
+	}
+	
+	public bool IsMainStepUp
+	{
+		get { return IsMaxLevel && ( FindPlaneAbilityData.StepUPType[0] != STEPUP_TYPE.None || FindPlaneAbilityData.StepUPType[1] != STEPUP_TYPE.None ); }
+	}
+	
 	public bool bEnabled
 	{
 		get { return aeBullet.bSupportLv1 && aeAbility.bShieldSupportLv1 && aeBomb.bSupportLv1; }	
@@ -81,7 +101,7 @@ public class MainShipInfo
 			return PARTS_EFFECT_RESOURCE.None;
 		}
 		
-		PARTS_EFFECT_RESOURCE PartsEffectResource = aPartsInfo.PartsInfo.EffectResource;
+		PARTS_EFFECT_RESOURCE PartsEffectResource = aPartsInfo.partsData.EffectResource;
 		
 		return PartsEffectResource;
 	}
@@ -111,6 +131,53 @@ public class MainShipInfo
 		return this.arSetParts.Count;
 	}
 	
+	PartsAbilityInfo _FindInstalledParts( PARTS_EFFECT partsEffect )
+	{
+		foreach( PartsAbilityInfo aPartsInfo in this.arSetParts )
+		{
+			if( aPartsInfo.Unsupported == false && aPartsInfo.partsData.PartsEffect == partsEffect )
+			{
+				return aPartsInfo;
+			}
+		}
+		
+		return null;
+	}
+	
+	public bool HasInstalledDarkSoulMainShotParts()
+	{
+		return _FindInstalledParts( PARTS_EFFECT.MainShotChangeTo_DarkSoul ) != null;
+	}
+	
+	// 다크소울 메인샷 파츠의 데미지 감소율
+	public int DarkSoulMainShotPartsDebuffValue()
+	{
+		PartsAbilityInfo aPartsInfo = _FindInstalledParts( PARTS_EFFECT.MainShotChangeTo_DarkSoul );
+		if( aPartsInfo == null )
+		{
+			return 0;
+		}
+		
+		return aPartsInfo.partsData.PartsEffectValue1;
+	}
+	
+	public bool HasInstalledSuperShotParts()
+	{
+		return _FindInstalledParts( PARTS_EFFECT.MainShotChangeTo_SuperShot ) != null;
+	}
+	
+	// 추가 샷을 헌트리스로 바꾸는 파츠 : 바뀔 샷의 PlaneID (없으면 0)
+	public int HasInstalledAddShotChangeTo_HuntressParts()
+	{
+		PartsAbilityInfo aPartsInfo = _FindInstalledParts( PARTS_EFFECT.AddShotChangeTo_Huntress );
+		if( aPartsInfo == null )
+		{
+			return 0;
+		}
+		
+		return aPartsInfo.partsData.PartsEffectValue1;
+	}
+	
 	public void SetInstalledParts( int index, PartsAbilityInfo aParts )
 	{
 		if ( this.arSetParts.Count <= index )
@@ -132,6 +199,8 @@ public class MainShipInfo
 	private bool isLocked;
 	
 	private bool isBuy;
+	
+	private int favorite = -1;
 	
 	public WeaponInfo aeBullet;
 	

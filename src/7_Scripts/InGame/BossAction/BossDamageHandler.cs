@@ -39,7 +39,7 @@ public class BossDamageHandler : UnityEngine.MonoBehaviour {
                 m_damagedMarkRemainTime = 0.1f;
 
                 DamageInfo.DamageResult p_damageResult = damageResult;
-                UnityEngine.Vector3 _hitPos = p_damageResult.hitpoint;
+                UnityEngine.Vector3 _hitPos = p_damageResult.hitPosition;
                 UnityEngine.GameObject spawned = Global.PrefabMgr.ParticleSpawn( SpawnEnemyHitEffect.transform );
                 if( null != spawned ) {
                     spawned.transform.position = Global.Util.GetHitPositionCheckLaserTypeBullet( damageResult, gameObject, true );
@@ -53,12 +53,12 @@ public class BossDamageHandler : UnityEngine.MonoBehaviour {
         if( ( damageResult.attacker.tag == "Player" ) || 
             ( damageResult.attacker.tag == "Missile" ) ) {
             
-            int _criticalHit = Global.Player.GameInfo.CurrentMainShip.m_ship.BossAddDamage;
+            int _criticalHit = Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.BossAddDamage;
             if( 0 < _criticalHit ) {
                 DamageInfo.DamageResult _newDamageResult = new DamageInfo.DamageResult();
                 _newDamageResult.attacker = damageResult.attacker;
                 _newDamageResult.damage   = damageResult.damage * _criticalHit * 0.01f;
-                _newDamageResult.hitpoint = damageResult.hitpoint;
+                _newDamageResult.hitPosition = damageResult.hitPosition;
 
                 DamageInfo.DamageResult p_damageResult = _newDamageResult;
                 
@@ -66,14 +66,14 @@ public class BossDamageHandler : UnityEngine.MonoBehaviour {
                 
                 BossAttackBehavior _bossBehaviour = gameObject.GetComponent<BossAttackBehavior>();
                 if( null != _bossBehaviour ) {
-                    if( null != _bossBehaviour.def ) {
+                    if( null != _bossBehaviour.bossHpBar ) {
                         if( m_damageComponent == null ) {
                             m_damageComponent = gameObject.GetComponent<DamageInfo>();
                         }
 
                         if( null != m_damageComponent ) {
-                            if( !m_damageComponent.invincible ) {
-                                _bossBehaviour.def.ReceiveDamage( (int) p_damageResult.damage, true );
+                            if( !m_damageComponent.Unkillable ) {
+                                _bossBehaviour.bossHpBar.ReceiveDamage( (int) p_damageResult.damage, true );
                             }
                         }
                     }

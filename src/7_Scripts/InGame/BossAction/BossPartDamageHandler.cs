@@ -49,7 +49,7 @@ public class BossPartDamageHandler : UnityEngine.MonoBehaviour {
             if( m_damagedMarkRemainTime <= 0.0f ) {
                 m_damagedMarkRemainTime = 0.1f;
                 DamageInfo.DamageResult p_damageResult = damageResult;
-                UnityEngine.Vector3 _hitPos = p_damageResult.hitpoint;
+                UnityEngine.Vector3 _hitPos = p_damageResult.hitPosition;
                 UnityEngine.GameObject spawned = Global.PrefabMgr.ParticleSpawn( SpawnEnemyHitEffect.transform );
                 if( null != spawned ) {
                     spawned.transform.position =  Global.Util.GetHitPositionCheckLaserTypeBullet( damageResult, gameObject, false );
@@ -63,12 +63,12 @@ public class BossPartDamageHandler : UnityEngine.MonoBehaviour {
         if( (damageResult.attacker.tag == "Player") ||
             (damageResult.attacker.tag == "Missile") ) {
             
-            int _criticalHit = Global.Player.GameInfo.CurrentMainShip.m_ship.BossAddDamage;
+            int _criticalHit = Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.BossAddDamage;
             if( 0 < _criticalHit ) {
             DamageInfo.DamageResult _newDamageResult = new DamageInfo.DamageResult();
             _newDamageResult.attacker = damageResult.attacker;
                 _newDamageResult.damage   = damageResult.damage * _criticalHit * 0.01f;
-            _newDamageResult.hitpoint = damageResult.hitpoint;
+            _newDamageResult.hitPosition = damageResult.hitPosition;
 
             DamageInfo.DamageResult p_damageResult = _newDamageResult;
             
@@ -140,7 +140,7 @@ public class BossPartDamageHandler : UnityEngine.MonoBehaviour {
             }
         }
         
-        UnityEngine.GameObject _hitSound = QSoundMgr.m_Instance.Play( "Sound/Sound/BossPartsHit_Obj", false );
+        UnityEngine.GameObject _hitSound = QSoundMgr.instance.Play( "Sound/Sound/BossPartsHit_Obj", false );
         
         if( null == gameObject.transform.parent ) {
             gameObject.transform.parent = m_parentorigin;
@@ -154,12 +154,12 @@ public class BossPartDamageHandler : UnityEngine.MonoBehaviour {
     private void DamageShared() {
         BossPartBehavior _partbhv = gameObject.GetComponent<BossPartBehavior>();
         if( null != _partbhv ) {
-            if( null != _partbhv.go_boss ) {
-                DamageInfo _pBossDamageInfo = _partbhv.go_boss.GetComponent<DamageInfo>();
+            if( null != _partbhv.mParent ) {
+                DamageInfo _pBossDamageInfo = _partbhv.mParent.GetComponent<DamageInfo>();
                 if( _pBossDamageInfo != null ) {
                     if( _partbhv.m_PartsAblilty != null ) {
                         int _damage = SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddBossPartsDestructLevelingDamage( _partbhv.m_PartsAblilty.DestructDamage );
-                        _pBossDamageInfo.OnDamage( _damage, _partbhv.go_boss );
+                        _pBossDamageInfo.OnDamage( _damage, _partbhv.mParent );
                     }
                 }
             }

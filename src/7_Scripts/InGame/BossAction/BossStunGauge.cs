@@ -26,7 +26,7 @@ public class BossStunGauge : UnityEngine.MonoBehaviour {
                 fCoolTime = m_stunCoolTime;
 
                 // 처음에 금지고있으면 묻고 시작하자.
-                if( 0 < Global.Player.GameInfo.BossStunnerItemCount ) {
+                if( 0 < Global.Player.GameInfo.RemainBossStunnerCount ) {
                     if( !transform.parent.gameObject.active ) {
                         // 현재 스폰된 보스를 찾아서 보스상태가 WarPhase  일경우에만
                         if( IsAppearBoss() ) {

@@ -30,8 +30,8 @@ public class BossStunnerButton : UnityEngine.MonoBehaviour {
         pBossStunGauge.fCoolTime = 0.0f;
 
         // 보스 스턴 횟수 증가
-        Global.Player.GameInfo.BossStunnerUsedCount += 1;
-        if( Global.Player.GameInfo.BossStunnerItemCount <= 0 ) {
+        Global.Player.GameInfo.BombCount += 1;
+        if( Global.Player.GameInfo.RemainBossStunnerCount <= 0 ) {
             Global.Player.GameInfo.ActiveItem( STOREITEM_VALUETYPE.BossStunner, false );
         }
         if( null != Global.Player.GameInfo.ActiveBossStunEvnet ) {

@@ -21,6 +21,7 @@ public class BuffInfo : UnityEngine.MonoBehaviour {
 
     private SafeFloat m_fDuration = new SafeFloat();
     private SafeFloat m_fValue    = new SafeFloat();
+    public  float  m_BuffProbability = 0.0f;
     private UnityEngine.GameObject m_pBombMagneticEffect  = null;
     
     public  UnityEngine.GameObject pShieldEffect;
@@ -32,6 +33,7 @@ public class BuffInfo : UnityEngine.MonoBehaviour {
 
     public  bool   HasDuration    { get{ return Buff_Type.Immortal == type || Buff_Type.StreamMode == type || HasShield; } }
     public  bool   IsStunning     { get{ return Buff_Type.Stun == type; } }
+    public  bool   isInvincibility { get{ return Buff_Type.Immortal == type || HasShield; } }
     public  bool   IsSupershot    { get{ return type == Buff_Type.SuperShot; } }
     public  bool   HasShield      { get{ return ( type == Buff_Type.RiskShield ||
                                                   type == Buff_Type.ItemShield || 
@@ -167,7 +169,7 @@ public class BuffInfo : UnityEngine.MonoBehaviour {
     public void CheckShieldBuff() {
 
         if(m_pShieldEffectChangeEffect != null ) {
-            UnityEngine.Destroy(m_pShieldEffectChangeEffect);
+            UnityEngine.Object.Destroy(m_pShieldEffectChangeEffect);
         }
 
 
@@ -205,10 +207,10 @@ public class BuffInfo : UnityEngine.MonoBehaviour {
             
             if( fValue < 0.0f ) {
                 if(m_pShieldEffectChangeEffect != null) {
-                    UnityEngine.Destroy(m_pShieldEffectChangeEffect);
+                    UnityEngine.Object.Destroy(m_pShieldEffectChangeEffect);
                 }
                 OnDespawned();
-                UnityEngine.Destroy(this);
+                UnityEngine.Object.Destroy(this);
             }
         }
     }
@@ -245,7 +247,7 @@ public class BuffInfo : UnityEngine.MonoBehaviour {
             if( null != _BossSpawner ) {
                 BossSpawner _bossSpawner = _BossSpawner.GetComponent<BossSpawner>();
                 if( null != _bossSpawner ) {
-                    if( _bossSpawner.m_isDestroyed ) {
+                    if( _bossSpawner.is_destroy_all_boss() ) {
                         if( null != this.gameObject.GetComponent<BossAttackBehavior>() ) {
                             this.gameObject.SendMessage( "DisableStun" );
                         }
@@ -309,7 +311,7 @@ public class BuffInfo : UnityEngine.MonoBehaviour {
         foreach( BuffInfo info in infos ) {
             if( info.type == buffType ) {
                 info.OnDespawned();
-                UnityEngine.Destroy(info);
+                UnityEngine.Object.Destroy(info);
                 break;
             }
         }

@@ -9,7 +9,7 @@ public class CheatButton : UnityEngine.MonoBehaviour {
 		switch(cheatType) {
 		case CheatType.Invincible:
 			UnityEngine.GameObject _player = UnityEngine.GameObject.FindGameObjectWithTag("Player");
-			_player.GetComponent<DamageInfo>().invincible = !_player.GetComponent<DamageInfo>().invincible;
+			_player.GetComponent<DamageInfo>().Unkillable = !_player.GetComponent<DamageInfo>().Unkillable;
             break;
         }
 

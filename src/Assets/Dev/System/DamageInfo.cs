@@ -11,7 +11,7 @@ public class DamageInfo : MonoBehaviour {
 	private bool bUnkillable = false;
 	public bool activeCrisisAvoid = false;
 	public int currentHp = 0;
-	private DamageType damageType; 
+	public int damageType; 
 	public enum DamageType { SHOT, COLLISION  }
 	public float physicsPower = 1.0f;		// 물리공식의 값
 	
@@ -19,6 +19,14 @@ public class DamageInfo : MonoBehaviour {
 	public System.Action<int> onHit;
 	
 	bool mEnable = false;	
+	
+	public float chargeAmount = 0;		// 적중 시 채워지는 폭탄 게이지 양
+	public int HitCnt = 0;
+	public int ChangeModeNum = 0;
+	public int CountProjectileDamage = 0;
+	public bool weakShield = false;
+	public CLASS_UPGRADE_STEP hitObjWorldClass;	// 때린 기체의 클래스
+	public float m_DestroyDelayTime = 0f;
 	
 	
 	
@@ -87,6 +95,11 @@ public class DamageInfo : MonoBehaviour {
 		public GameObject attacker;
 		public float physicsPower;
 		public Vector3 hitPosition;
+		
+		public DamageInfo ene
+		{
+			get { return attacker.GetComponent<DamageInfo>(); }
+		}
 	}
 	
 	// 적 DamageInfo
@@ -114,7 +127,7 @@ public class DamageInfo : MonoBehaviour {
 			}
 			if (true == activeCrisisAvoid)
 			{
-				isCrisisAvoid |= buffInfoInvincibility.onCrisisAvoid;
+				isCrisisAvoid |= buffInfoInvincibility.IsCrisisManagement;
 				if (isCrisisAvoid)
 				{
 					Debug.Log("ActiveCrisisAvoid");
@@ -127,7 +140,7 @@ public class DamageInfo : MonoBehaviour {
 		
 		if (!this.bUnkillable)
 		{
-			if (attacker.damageType == DamageType.COLLISION) {
+			if (attacker.damageType == (int)DamageType.COLLISION) {
 				damageResult *= Time.smoothDeltaTime;
 			}
 			
@@ -213,6 +226,18 @@ public class DamageInfo : MonoBehaviour {
 		}
 	}
 	
+	// 보호막 버프 개수
+	public int GetShieldCount()
+	{
+		int count = 0;
+		foreach(BuffInfo buffInfo in GetComponents<BuffInfo>())
+		{
+			if (buffInfo.HasShield)
+				count++;
+		}
+		return count;
+	}
+	
 	#region 활성비활성 처리
 	public bool Enable
 	{
@@ -290,7 +315,7 @@ public class DamageInfo : MonoBehaviour {
 			{
 				if(oSkill != null )
 				{
-					if(oSkill.system.DistanceDamage == 0)
+					if(oSkill.addShotData.DistanceDamage == 0)
 					{
 						continue;
 					}

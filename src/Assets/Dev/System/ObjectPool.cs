@@ -45,6 +45,37 @@ public class Global
 	#region for test
 	public static Color complateColor = new Color(255/255.0f, 70/255.0f, 70/255.0f);
 	#endregion
+	public static Color EffectColor_PartsUnique = new Color(255/255.0f, 150/255.0f, 0/255.0f);	// 유니크 파츠 이름 외곽선
+	
+	// 떨어진 아이템의 움직임
+	public static float ItemGravity = -9.8f;
+	public static float ItemXRessitanceRatio = 1.0f;	// 속도 감쇠 비율 (초당)
+	
+	public static int m_iSelectStage = 0;		// 선택해서 들어간 스테이지 (0 : 선택 안 함)
+	public static int MatchingStreamDir = 0;
+	public static bool GServer_CreateEndFlag = false;
+	private static GameMode sGameMode;
+	private static OperationMode sOperationMode;
+	public static GameMode GetGameMode()
+	{
+		return sGameMode;
+	}
+	public static OperationMode GetOperationMode()
+	{
+		return sOperationMode;
+	}
+	public static IAPManager m_iapManager = new IAPManager();
+	
+	// 한 판에 하나
+	public static Global Instance
+	{
+		get
+		{
+			return Singleton<Global>.Instance;
+		}
+	}
+	public GameRule m_GameRule = new GameRule();
+	public PlayGroupRecord RecentPlayGroupRecord;	// 최근 플레이한 파티 기록 (없으면 null)
 	
 	// 각 분야별로 변수들 저장시키기
 	private static Dictionary<System.Type, System.Collections.IDictionary> varTypeMap =

@@ -38,6 +38,7 @@ public class GroupData
     public int			WeekHighKeepWin; // 先週
     public int			HighKeepWin; // 過去
     public DateTime		EndTime;
+    public StageData		StageData = new StageData(); // 対戦中の階層
 
     public GroupData()
     {
@@ -126,7 +127,7 @@ public class GroupData
             }
         }
 
-        return friendData.ewj;
+        return friendData.m_Name;
     }
 
     public int GetMemberCount()

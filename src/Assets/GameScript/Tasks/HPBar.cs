@@ -39,13 +39,13 @@ public class HPBar : MonoBehaviour
     {
         if (damageInfo)
         {
-            if (damageInfo.lki != lastLife)
+            if (damageInfo.CurrentHP != lastLife)
             {
-                lastLife = damageInfo.lki;
+                lastLife = damageInfo.CurrentHP;
 
                 for (int i = 0; i < (lifeSprites.Length); ++i )
                 {
-                    lifeSprites[i].enabled = i < damageInfo.lki;
+                    lifeSprites[i].enabled = i < damageInfo.CurrentHP;
                 }
             }
         }

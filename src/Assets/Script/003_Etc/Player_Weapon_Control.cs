@@ -32,6 +32,7 @@ public class Weapon : MonoBehaviour
         Normal,
         Risk,
         Super,
+        JACKPOT,
     }
 	
 	public bool m_isActivePrefab = false;
@@ -85,13 +86,13 @@ public class Weapon : MonoBehaviour
         if (_mainShip.HasInstalledDarkSoulMainShotParts())
         {
             plane_data = GaldeVioDataMgr.Get.FindPlaneAbilityData(MAIN_PLANE_TYPE.DarkSoul1);
-            upgrade_data = GaldeVioDataMgr.Get.FindUpgradeAbilityData(MAIN_PLANE_TYPE.DarkSoul1, _mainShip.UpgradeState.current_upgrade_info.PartsLevel);
+            upgrade_data = GaldeVioDataMgr.Get.FindUpgradeAbilityData(MAIN_PLANE_TYPE.DarkSoul1, _mainShip.aeAbility.AbilityData.PartsLevel);
             _DamageDecreaseRate = _mainShip.DarkSoulMainShotPartsDebuffValue();
         }
         else
         {
-            plane_data = _mainShip.CurrentPlaneData;
-            upgrade_data = _mainShip.UpgradeState.current_upgrade_info;
+            plane_data = _mainShip.FindPlaneAbilityData;
+            upgrade_data = _mainShip.aeAbility.AbilityData;
             _DamageDecreaseRate = 0;
         }
 
@@ -111,7 +112,7 @@ public class Weapon : MonoBehaviour
 
             m_AllClearHandler = Global.Util.GetChild_AtMainGame("IngameAllClearPanel").GetComponent<AllClearHandler>();
 
-            Global.Player.GameInfo.EventBossAppeared += new System.Action<int>(OnBossAppeared);
+            Global.Player.GameInfo.OnBossAppear += new System.Action<int>(OnBossAppeared);
             Global.Player.GameInfo.EventBossDisappeared += new System.Action(OnBossDisappeared);
         }
         else if(Application.loadedLevelName == "RenewalLobbyScene")
@@ -138,7 +139,7 @@ public class Weapon : MonoBehaviour
 
     WEAPON_FIRE_TYPE weaponFireType()
     {
-        if (Global.Util.GetPlayerGroup(_mainShip.CurrentPlaneData.PlaneType) == MAIN_PLANE_GROUP.Nexell4)
+        if (Global.Util.GetPlayerGroup(_mainShip.FindPlaneAbilityData.PlaneType) == MAIN_PLANE_GROUP.Nexell4)
             return WEAPON_FIRE_TYPE.DEFAULT_BEAM;
 
         if (_mainShip.HasInstalledDarkSoulMainShotParts())
@@ -149,7 +150,7 @@ public class Weapon : MonoBehaviour
 
 	public void DeleteDelegate()
 	{
-		Global.Player.GameInfo.EventBossAppeared -= new System.Action<int>(OnBossAppeared);
+		Global.Player.GameInfo.OnBossAppear -= new System.Action<int>(OnBossAppeared);
     	Global.Player.GameInfo.EventBossDisappeared -= new System.Action(OnBossDisappeared);
 	}
 	
@@ -271,7 +272,7 @@ public class Weapon : MonoBehaviour
 	
 		if(m_AllClearHandler != null)
 		{
-			if(!m_AllClearHandler.m_isActiveAllClear)
+			if(!m_AllClearHandler.playingDialogEffct)
 			{
 				EnableLaserBullet(false);
 				return;
@@ -283,7 +284,7 @@ public class Weapon : MonoBehaviour
             	m_AllClearHandler = Global.Util.GetChild_AtMainGame("IngameAllClearPanel").GetComponent<AllClearHandler>();
 			
 			if(m_AllClearHandler != null)
-			if(!m_AllClearHandler.m_isActiveAllClear)
+			if(!m_AllClearHandler.playingDialogEffct)
 			{
 	    		EnableLaserBullet(false);
 	        	return;
@@ -299,9 +300,9 @@ public class Weapon : MonoBehaviour
                 DamageInfo damageInfo = player.GetComponent<DamageInfo>();
                 if(null != damageInfo)
                 {
-                    if (damageInfo.health <= 0)
+                    if (damageInfo.CurrentHP <= 0)
                     {
-                        if(0.0f >= Global.Player.GameInfo.CurrentMainShip.CurrentPlaneData.GhostModeTime)
+                        if(0.0f >= Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.GhostModeTime)
     				    {
                             Debug.Log(m_WeaponState + ", WeaponState -> <DEAD>");
                             m_WeaponState = WEAPON_STATE.TOUCH_WAIT;
@@ -401,7 +402,7 @@ public class Weapon : MonoBehaviour
                 }
             }
 
-            bulletDmg.BombChargePoint = bombChargePoint;
+            bulletDmg.chargeAmount = bombChargePoint;
         }
     }
 						
@@ -505,7 +506,7 @@ public class Weapon : MonoBehaviour
 
             BulletBase bulletScript = instance.GetComponent<BulletBase>();
             if (bulletScript != null)
-                bulletScript.m_BulletDir = m_BulletDir;
+                bulletScript.forwardVec = m_BulletDir;
         }
     }
 
@@ -526,13 +527,13 @@ public class Weapon : MonoBehaviour
                         Destroy(_FireSound);
                     }
                     if(_FireSound == null)
-                        _FireSound = QSoundMgr.Instance.Play("Sound/Sound/DarkSoulRiskSound", true);
+                        _FireSound = QSoundMgr.instance.Play("Sound/Sound/DarkSoulRiskSound", true);
                 }
                 else
                 {
                     if (Global.PrefabMgr.preloader.riskShotSound != null)
                     {
-                        GameObject sound = QSoundMgr.Instance.Play(Global.PrefabMgr.preloader.riskShotSound, false);
+                        GameObject sound = QSoundMgr.instance.Play(Global.PrefabMgr.preloader.riskShotSound, false);
                     }
                 }
             }
@@ -550,13 +551,13 @@ public class Weapon : MonoBehaviour
                         Destroy(_FireSound);
                     }
                     if(_FireSound == null)
-                        _FireSound = QSoundMgr.Instance.Play("Sound/Sound/DarkSoulSuperShotSound", true);
+                        _FireSound = QSoundMgr.instance.Play("Sound/Sound/DarkSoulSuperShotSound", true);
                 }
                 else
                 {
                     if (Global.PrefabMgr.preloader.superShotSound != null)
                     {
-                        GameObject sound = QSoundMgr.Instance.Play(Global.PrefabMgr.preloader.superShotSound, false);
+                        GameObject sound = QSoundMgr.instance.Play(Global.PrefabMgr.preloader.superShotSound, false);
                     }
                 }
             }

@@ -9,6 +9,7 @@ public class BusterBullet : BulletBase
 	public float  		ZLimitPoint 		= 1024f;
 	public float 		mBulletLifeTime 	= 2.1f;
 	public int	 		mDamageCount;
+	public float 		CommandChargeAmount;	// 폭발이 적중하면 채워지는 폭탄 게이지 양
 	
 	public float  		mInterval;
 	public float 		mLifeTime			= 2f;
@@ -38,7 +39,7 @@ public class BusterBullet : BulletBase
 	override protected void Update () {
 		
 		Vector3 pos = transform.position;
-		pos += moveDirection * mTurnSpeed * Time.smoothDeltaTime;
+		pos += forwardVec * mTurnSpeed * Time.smoothDeltaTime;
 		
 		transform.position = pos;
 		
@@ -90,9 +91,15 @@ public class BusterBullet : BulletBase
 			SplashDamageOnce sdo = newObj.GetComponent<SplashDamageOnce>();
 			if(null != sdo)
 			{
-				sdo.mDamageRange = mDamageRange;
+				sdo.splashDamageRadius = mDamageRange;
 				
 				sdo.SetInfo( mDamageCount, mInterval );
+			}
+			
+			DamageInfo di = newObj.GetComponent<DamageInfo>();
+			if(null != di)
+			{
+				di.chargeAmount = CommandChargeAmount;
 			}
 		}
 		

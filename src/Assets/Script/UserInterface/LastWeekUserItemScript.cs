@@ -122,11 +122,11 @@ public class LastWeekUserItemScript : MonoBehaviour {
 	{
 		m_pcScoreInfo = info;
 		
-		m_lbIndex.text = RankTextUtil.ConvertRankText(info.mRankData.Rank);
-		m_lbUserName.text = info.mRankData.UserName;
-		m_lbScore.text = ScoreTextUtil.ScoreToText(info.mScoreData.LastRecentScore);
+		m_lbIndex.text = RankTextUtil.ConvertRankText(info.friend.lastweekRank);
+		m_lbUserName.text = info.friend.m_Name;
+		m_lbScore.text = ScoreTextUtil.ScoreToText(info.score.LastRecentScore);
 		ChangeRankIconInfo(info);
-		PlaneImageUtil.ChangeImage(m_pcPlaneImage, info.mScoreData.LastWeekHighScoreFlightID);
+		PlaneImageUtil.ChangeImage(m_pcPlaneImage, info.score.LastWeekHighScoreFlightID);
 		m_pcKakaoImg.ChangeInfo(m_pcKakaoImage,m_pcScoreInfo);
 		
 		if( true == m_pcScoreInfo.IsPlayer() ) {
@@ -176,6 +176,6 @@ public class LastWeekUserItemScript : MonoBehaviour {
 	//================================================
 	void ChangeRankIconInfo ( UserScoreInfo info )
 	{
-		m_sprRankIcon.spriteName = info.mRankData.ImageName;		
+		m_sprRankIcon.spriteName = info.friend.LastRankScoreIconRes;		
 	}
 }

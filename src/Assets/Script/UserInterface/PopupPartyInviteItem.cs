@@ -12,6 +12,7 @@ public class PopupPartyInviteItem : MonoBehaviour
 
 	public UnityEngine.GameObject m_InviteButtonObj = null;
 	public int 					m_TimeCounter = 0;
+	public int 					count = 0;
 	public Texture 				m_NoneImageTexture;
 
 	UISprite m_inviteSprite = null;
@@ -92,20 +93,20 @@ public class PopupPartyInviteItem : MonoBehaviour
 					{
 						NGUITools.SetActive ( m_FriendImg.gameObject, true);
 						m_FriendImg.material = null;
-						m_FriendImg.mainTexture = m_Data.imageTexture as Texture;
+						m_FriendImg.mainTexture = m_Data.Image as Texture;
 					}
 					else
 					{			
-						QUseNetworkHelper.IObject.LoadFriendPhoto(m_Data);
+						QUseNetworkHelper.Get.LoadFriendPhoto(m_Data);
 					}
 				}
 			}
 			
-			if(m_Data.scoreData != null)
+			if(m_Data.ScoreData != null)
 			{
 				if( m_PartyNameObj != null ) 
 				{
-					if(string.IsNullOrEmpty(m_Data.scoreData.GroupName))
+					if(string.IsNullOrEmpty(m_Data.ScoreData.GroupName))
 					{
 						QDataUIText PartyName = Global.GameData.FindUIText( eUIText.eUIText_225 );
 						if( PartyName != null )
@@ -118,7 +119,7 @@ public class PopupPartyInviteItem : MonoBehaviour
 						QDataUIText PartyName = Global.GameData.FindUIText( eUIText.eUIText_224 );
 						if( PartyName != null )
 						{
-							m_PartyNameObj.text = string.Format(PartyName.Context, m_Data.scoreData.GroupName);
+							m_PartyNameObj.text = string.Format(PartyName.Context, m_Data.ScoreData.GroupName);
 							
 							m_PartyNameObj.text = RankTextUtil.TextSliceByWidth(m_PartyNameObj,m_PartyNameObj.text,380);
 						}
@@ -132,7 +133,7 @@ public class PopupPartyInviteItem : MonoBehaviour
 		{
 			if( m_FriendNameObj != null )
 			{
-				m_ScoreData = m_Data.scoreData;
+				m_ScoreData = m_Data.ScoreData;
 				
 				m_FriendNameObj.text = m_Data.shotName_380(m_FriendNameObj);
 			}
@@ -153,7 +154,7 @@ public class PopupPartyInviteItem : MonoBehaviour
 				{
 					NGUITools.SetActive ( m_FriendImg.gameObject, true);
 					m_FriendImg.material = null;
-					m_FriendImg.mainTexture = m_Data.imageTexture as Texture;
+					m_FriendImg.mainTexture = m_Data.Image as Texture;
 				}
 				m_IsImageDn = m_Data.isImageDownloadComplete();
 			}
@@ -164,7 +165,7 @@ public class PopupPartyInviteItem : MonoBehaviour
 			// 현재 그룹원이 아니여야한다, 시간이 완료되면 된다.
 
 			// 버튼 활성화 상태 보정.
-		m_Button.isEnabled = ( false == Global.Group.groupData.IsPartyMember( m_Data.userID  ) && m_Data.mHillValueDelayTime < System.DateTime.Now );
+		m_Button.isEnabled = ( false == Global.Group.groupData.IsPartyMember( m_Data.m_Key  ) && m_Data.mHillValueDelayTime < System.DateTime.Now );
 		bool isDisableOrg = !m_Button.isEnabled;
 
 		if( null != m_ScoreData )

@@ -44,7 +44,7 @@ public class RankDataContainer
 	public UserScoreInfo Find(string userID)
 	{
 		foreach( UserScoreInfo pcInfo in m_listRankData ) {
-			if( pcInfo.mScoreData.Id == userID ) {
+			if( pcInfo.score.Id == userID ) {
 				return pcInfo;
 			}
 		}

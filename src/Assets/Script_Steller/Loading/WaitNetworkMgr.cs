@@ -59,7 +59,7 @@ public class WaitNetworkMgr
             m_WaitNetScript = m_prefabInstance.GetComponentInChildren<WaitNetworkScript>();
 
         m_WaitNetScript.ResetTime();
-        m_WaitNetScript.IsBuy = isBuy;
+        m_WaitNetScript.showTitle = isBuy;
     }
 
     private void Clear()

@@ -57,7 +57,7 @@ public class ShopItemInfo : MonoBehaviour
             iCount = billing.Cash;
             if (sale_info != null)
             {
-                iCount = billing.sale_count[sale_info.index];
+                iCount = billing.sale_count[sale_info.m_SaleType];
                 iOrginCount = billing.Cash;
             }
 
@@ -77,7 +77,7 @@ public class ShopItemInfo : MonoBehaviour
 
             if (sale_info != null)
             {
-                iCount = storeData.m_SaleTotalCount[sale_info.index];
+                iCount = storeData.m_SaleTotalCount[sale_info.m_SaleType];
                 iOrginCount = storeData.m_TotalCount;
             }
 

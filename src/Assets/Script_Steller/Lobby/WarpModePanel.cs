@@ -31,20 +31,20 @@ public class WarpModePanel : MonoBehaviour
             int iStage = 0;
             
             // 최고기록을 넘으면 다음 보스 스테이지 출력
-            QDataBossApper bossAppearData = Global.GameData.FindBossAppearData(Global.Player.m_BestWarpInfo.BossScore.GetSafty());
+            QDataBossApper bossAppearData = Global.GameData.FindBossAppearData(Global.Player.m_BestWarpInfo.useCoupon.GetSafty());
             if( bossAppearData != (QDataBossApper)null )
             {
                 int iAreaOffset = 0;
-                if (SetupDataInfo.Ins.m_eState != SystemSetupInfo.eResourceState.ResourceState_zero)
+                if (SetupDataInfo.Get.m_eModeLevelType != MODE_LEVEL_TYPE.Easy)
                 {
-                    iAreaOffset = (Global.Player.m_BestWarpInfo.AreaScore.GetSafty() - 1) * 20;
+                    iAreaOffset = (Global.Player.m_BestWarpInfo.remainCoupon.GetSafty() - 1) * 20;
                 }
                 iStage = iAreaOffset + bossAppearData.Stage;
             }
 
             string stageName = string.Format(orgStageDesc.Context, iStage.ToString());
             SetLabelText("Label_Stage", stageName);
-            SetLabelText("Label_Point", Global.Player.m_BestWarpInfo.ScoreInfo.GetSafty().ToString("#,##0"));
+            SetLabelText("Label_Point", Global.Player.m_BestWarpInfo.goldSafeInt.GetSafty().ToString("#,##0"));
         }
     }
 }

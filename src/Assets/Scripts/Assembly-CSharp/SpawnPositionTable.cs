@@ -52,9 +52,9 @@ public class SpawnPositionTable
         {
             for (int i = 0; i < 5; ++i)
             {
-                if (Global.SpawnEnemy.gck[i] == 1)
+                if (Global.SpawnEnemy.P[i] == 1)
                 {
-                    Global.SpawnEnemy.gck[i] = 2;
+                    Global.SpawnEnemy.P[i] = 2;
                     return GetSpawnPosition(2 + i);
                 }
             }

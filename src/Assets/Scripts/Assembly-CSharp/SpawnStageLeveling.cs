@@ -128,7 +128,7 @@ public class SpawnStageLeveling
     {
         if (idx == 0)
         {
-            if (SetupDataInfo.lrv.lrx == 1)
+            if (SetupDataInfo.Get.i_ModeLevel == 1)
             {
                 idx = 1;
             }
@@ -152,7 +152,7 @@ public class SpawnStageLeveling
     {
         DataTableType dataTable;
 
-        if (SetupDataInfo.lrv.lrx == (int)MODE_LEVEL_TYPE.HELL)
+        if (SetupDataInfo.Get.i_ModeLevel == (int)MODE_LEVEL_TYPE.HELL)
         {
             dataTable = GaldeVioDataMgr.Get.GetDataTable(GAME_DATA_TYPE.eHellStageLeveling);
         }
@@ -175,7 +175,7 @@ public class SpawnStageLeveling
 
     public QDataStageLeveling GetStageLevelingData()
     {
-        MODE_LEVEL_TYPE modeLevelType = (MODE_LEVEL_TYPE)SetupDataInfo.lrv.lrx;
+        MODE_LEVEL_TYPE modeLevelType = (MODE_LEVEL_TYPE)SetupDataInfo.Get.i_ModeLevel;
 
         switch (modeLevelType)
         {

@@ -52,7 +52,7 @@ public class BossMoveGatlingShotSkill : MonoBehaviour {
 		for(int i = 0; i < parentObjList.Count; i ++)
 		{
 			tParts[i] = (BossSkillManager.sBossPartsInfo)parentObjList[i];
-			originPosX[i] = tParts[i].bObject.transform.position.x;
+			originPosX[i] = tParts[i].mParentObject.transform.position.x;
 		}
 		
 		if (this.parentObj.transform.position.x < 0f)
@@ -66,14 +66,14 @@ public class BossMoveGatlingShotSkill : MonoBehaviour {
 		
 		for (int i = 0 ; i < tParts.Length ; i ++)
 		{
-			if (false == tParts[i].isBreaked)
+			if (false == tParts[i].mPartDestroyed)
 			{
-				orignParent = tParts[i].bObject.transform.parent;
+				orignParent = tParts[i].mParentObject.transform.parent;
 				break;
 			}
 		}
 		
-		if (tParts[0].isBreaked && tParts[1].isBreaked)
+		if (tParts[0].mPartDestroyed && tParts[1].mPartDestroyed)
 		{
 			Destroy(gameObject);
 		}
@@ -118,7 +118,7 @@ public class BossMoveGatlingShotSkill : MonoBehaviour {
 			
 			for(int i = 0; i < tParts.Length; i ++)
 			{				
-				tParts[i].bObject.transform.parent = null;
+				tParts[i].mParentObject.transform.parent = null;
 			}	
 			rMoveParts = true;	
 			
@@ -144,7 +144,7 @@ public class BossMoveGatlingShotSkill : MonoBehaviour {
 			CancelInvoke("GatlingShot");
 			for(int i = 0; i < tParts.Length; i ++)
 			{	
-				ReturnParts(tParts[i].bObject, originPosX[i]);
+				ReturnParts(tParts[i].mParentObject, originPosX[i]);
 			}
 			oNextState = MoveGatlingState.DELETE_OBJECT;
 			Invoke("ChangeNextStateToAction", 1.5f);
@@ -152,9 +152,9 @@ public class BossMoveGatlingShotSkill : MonoBehaviour {
 		case MoveGatlingState.DELETE_OBJECT:
 			for(int i = 0; i < tParts.Length; i ++)
 			{
-				if(null == tParts[i].bObject.transform.parent)
+				if(null == tParts[i].mParentObject.transform.parent)
 				{
-					tParts[i].bObject.transform.parent = orignParent;
+					tParts[i].mParentObject.transform.parent = orignParent;
 				}
 			}
 
@@ -170,21 +170,21 @@ public class BossMoveGatlingShotSkill : MonoBehaviour {
 	
 	private void SpawnParticle()
 	{
-		if(!tParts[0].isBreaked || !tParts[1].isBreaked)
+		if(!tParts[0].mPartDestroyed || !tParts[1].mPartDestroyed)
 		{
-			GameObject act = QSoundMgr.Get.Play("Sound/Sound/MoveGatling_Obj", false);
+			GameObject act = QSoundMgr.instance.Play("Sound/Sound/MoveGatling_Obj", false);
 		}
 
 		for(int i = 0; i < tParts.Length; i ++)
 		{
-			if(false == tParts[i].isBreaked)
+			if(false == tParts[i].mPartDestroyed)
 			{
 				if(null != prefabParticle)
 				{
 					GameObject particle;
 					particle = Global.PrefabMgr.Spawn( prefabParticle.transform );
-					particle.transform.position = new Vector3(tParts[i].bObject.transform.position.x, 100, tParts[i].bObject.transform.position.z);	
-					particle.transform.parent = tParts[i].bObject.transform;
+					particle.transform.position = new Vector3(tParts[i].mParentObject.transform.position.x, 100, tParts[i].mParentObject.transform.position.z);	
+					particle.transform.parent = tParts[i].mParentObject.transform;
 					
 					spawnParticle[i] = particle;				
 				}
@@ -218,14 +218,14 @@ public class BossMoveGatlingShotSkill : MonoBehaviour {
 	{
 		for(int i = 0; i < tParts.Length; i ++)
 		{
-			if(tParts[i].bObject.active && false == tParts[i].isBreaked)
+			if(tParts[i].mParentObject.active && false == tParts[i].mPartDestroyed)
 			{
 				MissileBullet bullet = Global.PrefabMgr.EnemySpawn(prefabBullet.transform).GetComponent<MissileBullet>();
-				bullet.lfSpeed = tData.BulletSpeed;
-				bullet.vReverse = new Vector3(0, 0, -1);
+				bullet.speed = tData.BulletSpeed;
+				bullet.forwardVec = new Vector3(0, 0, -1);
 				int shotPos = i + tData.ShotPoint;
 				string strShotPos = "ShotPos" + shotPos.ToString();
-				GameObject shotObject = Global.Util.GetChild(tParts[i].bObject,strShotPos);
+				GameObject shotObject = Global.Util.GetChild(tParts[i].mParentObject,strShotPos);
 				bullet.transform.position = new Vector3(shotObject.transform.position.x, 0, shotObject.transform.position.z);
 
 				DamageInfo _damageInfo = bullet.GetComponent<DamageInfo>();
@@ -250,11 +250,11 @@ public class BossMoveGatlingShotSkill : MonoBehaviour {
 	{
 		for(int i = 0; i < tParts.Length; i ++)
 		{
-			if(tParts[i].bObject.active && false == tParts[i].isBreaked)
+			if(tParts[i].mParentObject.active && false == tParts[i].mPartDestroyed)
 			{
-				Vector3 vecNextPos = tParts[i].bObject.transform.position;
+				Vector3 vecNextPos = tParts[i].mParentObject.transform.position;
 				vecNextPos +=  vecMove * (moveSpeed + tData.AddSpeed) * Time.smoothDeltaTime;
-				tParts[i].bObject.transform.position = vecNextPos;	
+				tParts[i].mParentObject.transform.position = vecNextPos;	
 			}
 		}
 	}
@@ -279,17 +279,17 @@ public class BossMoveGatlingShotSkill : MonoBehaviour {
 	
 	private void CheckBossDestroy()
 	{
-		if(0 != damageInfo.HP)
+		if(0 != damageInfo.CurrentHP)
 		{
 			return ;
 		}
 		
 		for(int i = 0; i < tParts.Length ; i++)
 		{
-			if(null != tParts[i].bObject)
+			if(null != tParts[i].mParentObject)
 			{
-				tParts[i].bObject.SetActiveRecursively(false);
-				Destroy(tParts[i].bObject);
+				tParts[i].mParentObject.SetActiveRecursively(false);
+				Destroy(tParts[i].mParentObject);
 			}
 		}
 		
@@ -297,47 +297,47 @@ public class BossMoveGatlingShotSkill : MonoBehaviour {
 	}
 	private void CheckBound()
 	{
-		if(false == tParts[0].isBreaked)
+		if(false == tParts[0].mPartDestroyed)
 		{		
-			if(true == Global.Util.OutOfBound(boundPossible,tParts[0].bObject.transform.position))
+			if(true == Global.Util.OutOfBound(boundPossible,tParts[0].mParentObject.transform.position))
 			{
-				tParts[0].bObject.transform.position = new Vector3(tParts[0].bObject.transform.position.x + 5.0f,0,
-														   tParts[0].bObject.transform.position.z);
+				tParts[0].mParentObject.transform.position = new Vector3(tParts[0].mParentObject.transform.position.x + 5.0f,0,
+														   tParts[0].mParentObject.transform.position.z);
 				vecMove *= -1f;
 				return ;
 			}
 		}
-		if(false == tParts[1].isBreaked)
+		if(false == tParts[1].mPartDestroyed)
 		{	
-			if(true == Global.Util.OutOfBound(boundPossible,tParts[1].bObject.transform.position))
+			if(true == Global.Util.OutOfBound(boundPossible,tParts[1].mParentObject.transform.position))
 			{
 
-				tParts[1].bObject.transform.position = new Vector3(tParts[1].bObject.transform.position.x - 5.0f,0,
-														   tParts[1].bObject.transform.position.z);
+				tParts[1].mParentObject.transform.position = new Vector3(tParts[1].mParentObject.transform.position.x - 5.0f,0,
+														   tParts[1].mParentObject.transform.position.z);
 				vecMove *= -1f;
 				return ;
 			}
 		}
 		
-		if(tParts[0].isBreaked)
+		if(tParts[0].mPartDestroyed)
 		{
-			Vector3 vecNowPosition = tParts[1].bObject.transform.position;
+			Vector3 vecNowPosition = tParts[1].mParentObject.transform.position;
 			if(vecNowPosition.x < originPosX[1] - 360.0f)
 			{
-				tParts[1].bObject.transform.position = new Vector3(tParts[1].bObject.transform.position.x + 5.0f,0,
-														   tParts[1].bObject.transform.position.z);
+				tParts[1].mParentObject.transform.position = new Vector3(tParts[1].mParentObject.transform.position.x + 5.0f,0,
+														   tParts[1].mParentObject.transform.position.z);
 				vecMove *= -1f;		
 				return ;
 			}
 		}
 		
-		if(tParts[1].isBreaked)
+		if(tParts[1].mPartDestroyed)
 		{
-			Vector3 vecNowPosition = tParts[0].bObject.transform.position;
+			Vector3 vecNowPosition = tParts[0].mParentObject.transform.position;
 			if(vecNowPosition.x > originPosX[0] + 360.0f)
 			{
-				tParts[0].bObject.transform.position = new Vector3(tParts[0].bObject.transform.position.x - 5.0f,0,
-														   tParts[0].bObject.transform.position.z);
+				tParts[0].mParentObject.transform.position = new Vector3(tParts[0].mParentObject.transform.position.x - 5.0f,0,
+														   tParts[0].mParentObject.transform.position.z);
 				vecMove *= -1f;
 				return ;
 			}

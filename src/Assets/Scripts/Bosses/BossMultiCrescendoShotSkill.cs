@@ -63,19 +63,19 @@ public class BossMultiCrescendoShotSkill : MonoBehaviour {
 			BossCrescendoBullet outBullet = subBullet.GetComponent<BossCrescendoBullet>();
 			if(null != outBullet)
 			{
-				outBullet.Speed = tData.BulletSpeed;
-				outBullet.AddSpeed = tData.AddSpeed;
+				outBullet.speed = tData.BulletSpeed;
+				outBullet.addSpeed = tData.AddSpeed;
 				outBullet.RandShotData();
 				rightMove = ((shotPoint % 2) == 0) ? true : false;
 				if(rightMove)
 				{
-					outBullet.MoveDir = new Vector3(-1,0,0.1f * iAngle);
+					outBullet.dir = new Vector3(-1,0,0.1f * iAngle);
 				}
 				else
 				{
-					outBullet.MoveDir = new Vector3(1,0,0.1f * iAngle);
+					outBullet.dir = new Vector3(1,0,0.1f * iAngle);
 				}
-				outBullet.RightMove = rightMove;
+				outBullet.startCollider = rightMove;
 			}
 			
 			DamageInfo _damageInfo = subBullet.GetComponent<DamageInfo>();
@@ -83,7 +83,7 @@ public class BossMultiCrescendoShotSkill : MonoBehaviour {
 			{
 				_damageInfo.Damage = tData.Damage;
 				_damageInfo.MaxHP = tData.HP;
-				_damageInfo.HP = tData.HP;
+				_damageInfo.MaxHP = tData.HP;
 			}
 
 		}

@@ -79,8 +79,8 @@ public class BossMultiwayshotSkill : MonoBehaviour {
 					MissileBullet _mib = subobj.GetComponent<MissileBullet>();
 					if(null != _mib)
 					{
-						_mib.vReverse = new Vector3(nowAngle, 0, -1);
-						_mib.lfSpeed = tData.BulletSpeed;
+						_mib.forwardVec = new Vector3(nowAngle, 0, -1);
+						_mib.speed = tData.BulletSpeed;
 					}
 					DamageInfo _damageInfo = subobj.GetComponent<DamageInfo>();
 					if(null != _damageInfo)

@@ -34,7 +34,7 @@ public class BossPopcornSkill : MonoBehaviour
 			phantom[i - 1] = Global.Util.GetChild(parentObj, "Object0" + i.ToString());
 		}
 		
-		GameObject act = QSoundMgr.Get.Play("Sound/Sound/PopconShot_Obj", false);
+		GameObject act = QSoundMgr.instance.Play("Sound/Sound/PopconShot_Obj", false);
 
 		InvokeRepeating("ShotBullet", tData.UseDelay / 100f, tData.SkillTime / tData.SummonCount / 100f);
 	}
@@ -52,7 +52,7 @@ public class BossPopcornSkill : MonoBehaviour
 		{
 			for(int i = 0; i < bsm.GetParstCount(); i ++)
 			{	
-				if(false == bsm.GetPartsInfo(i).isBreaked )
+				if(false == bsm.GetPartsInfo(i).mPartDestroyed )
 				{
 					GameObject nowShot = Global.Util.GetChild(phantom[i], "ShotPos" );
 					if(null != nowShot)
@@ -65,8 +65,8 @@ public class BossPopcornSkill : MonoBehaviour
 							MissileBullet _mib = subobj.GetComponent<MissileBullet>();
 							if(null != _mib)
 							{
-								_mib.vReverse = nowShot.transform.forward;
-								_mib.lfSpeed = tData.BulletSpeed;
+								_mib.forwardVec = nowShot.transform.forward;
+								_mib.speed = tData.BulletSpeed;
 							}
 							DamageInfo _damageInfo = subobj.GetComponent<DamageInfo>();
 							if(null != _damageInfo)
@@ -92,8 +92,8 @@ public class BossPopcornSkill : MonoBehaviour
 					MissileBullet _mib = subobj.GetComponent<MissileBullet>();
 					if(null != _mib)
 					{
-						_mib.vReverse = nowShot.transform.forward;
-						_mib.lfSpeed = tData.BulletSpeed;
+						_mib.forwardVec = nowShot.transform.forward;
+						_mib.speed = tData.BulletSpeed;
 					}
 					DamageInfo _damageInfo = subobj.GetComponent<DamageInfo>();
 					if(null != _damageInfo)

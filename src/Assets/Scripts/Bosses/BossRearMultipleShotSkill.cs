@@ -123,8 +123,8 @@ public class BossRearMultipleShotSkill : MonoBehaviour {
 				MissileBullet _mib = subBullet.GetComponent<MissileBullet>();
 				if(null != _mib)
 				{
-					_mib.vReverse = -subBullet.transform.forward;
-					_mib.lfSpeed = tData.BulletSpeed;
+					_mib.forwardVec = -subBullet.transform.forward;
+					_mib.speed = tData.BulletSpeed;
 				}
 				DamageInfo _damageInfo = subBullet.GetComponent<DamageInfo>();
 				if(null != _damageInfo)
@@ -152,7 +152,7 @@ public class BossRearMultipleShotSkill : MonoBehaviour {
 		if(null != bat)
 		{
 			Vector3 vecBack = parentObj.transform.position;
-			vecBack = new Vector3(vecBack.x, vecBack.y, bat.orgPos.position.z);
+			vecBack = new Vector3(vecBack.x, vecBack.y, bat.m_AppearTranform.position.z);
 			float speed = tData.SkillTime / 100f;
 			Hashtable hParam = new Hashtable();    
 		    hParam["time"] = 3.0f * speed;

@@ -46,8 +46,8 @@ public class BossReflectShotSkill : MonoBehaviour {
 			ReflectBullet _rib = subBullet.GetComponent<ReflectBullet>();
 			if(null != _rib)
 			{
-				_rib.vReverse = -subBullet.transform.forward;
-				_rib.CreateMove = tData.BulletSpeed;
+				_rib.forwardVec = -subBullet.transform.forward;
+				_rib.speed = tData.BulletSpeed;
 			}
 			
 			tempAngle = -tempAngle;

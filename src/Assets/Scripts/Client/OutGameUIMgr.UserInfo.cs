@@ -98,17 +98,17 @@ public class UserDetailInfoScript : MonoBehaviour {
     {
         m_currentInfo = userScoreInfo;
 
-        m_nameLabel.text = userScoreInfo.PlayerFriendInfo.nickName;
-        m_highscore_thisweek_LabelValue.text = Global.Util.AddComaString(userScoreInfo.highScoreInfo.RecentScore);
-        m_highscore_LabelValue.text = Global.Util.AddComaString(userScoreInfo.highScoreInfo.HighScore);
+        m_nameLabel.text = userScoreInfo.friend.m_Name;
+        m_highscore_thisweek_LabelValue.text = Global.Util.AddComaString(userScoreInfo.score.RecentScore);
+        m_highscore_LabelValue.text = Global.Util.AddComaString(userScoreInfo.score.HighScore);
 
-        m_medal_goldcard.text = userScoreInfo.highScoreInfo.GoldCardKing.ToString();
-        m_medal_party.text = userScoreInfo.highScoreInfo.GroupKing.ToString();
-        m_medal_core.text = userScoreInfo.highScoreInfo.CoreKing.ToString();
-        m_medal_invite.text = userScoreInfo.highScoreInfo.InviteKing.ToString();
-        m_medal_proud.text = userScoreInfo.highScoreInfo.ProudKing.ToString();
+        m_medal_goldcard.text = userScoreInfo.score.GoldCardKing.ToString();
+        m_medal_party.text = userScoreInfo.score.GroupKing.ToString();
+        m_medal_core.text = userScoreInfo.score.CoreKing.ToString();
+        m_medal_invite.text = userScoreInfo.score.InviteKing.ToString();
+        m_medal_proud.text = userScoreInfo.score.ProudKing.ToString();
 
-        PlaneImageUtil.ChangeImage(m_planeUISprite, m_currentInfo.highScoreInfo.HighScoreFlightID);
+        PlaneImageUtil.ChangeImage(m_planeUISprite, m_currentInfo.score.HighScoreFlightID);
         m_KakaoImageWorker.ChangeInfo(m_kakaoTexture, m_currentInfo);
         ChangeRankIconInfo(userScoreInfo);
 
@@ -130,8 +130,8 @@ public class UserDetailInfoScript : MonoBehaviour {
     void ChangeRankIconInfo(UserScoreInfo info)
     {
 
-        m_highScoreRankIcon.spriteName = info.PlayerFriendInfo.HighScoreRankImageFileName;
-        m_bestScoreRankIcon.spriteName = info.PlayerFriendInfo.AllTimeHighScoreImageFileName;
+        m_highScoreRankIcon.spriteName = info.friend.RankScoreIconRes;
+        m_bestScoreRankIcon.spriteName = info.friend.HighestScoreIconRes;
 
     }
 
@@ -202,12 +202,12 @@ public class KakaoImageUtil
         }
         else
         {
-            QUseNetworkHelper.mInstance.LoadFriendPhoto( m_info.PlayerFriendInfo );
+            QUseNetworkHelper.Get.LoadFriendPhoto( m_info.friend );
 
-            if (m_info.PlayerFriendInfo.isImageDownloadComplete() == true)
-                ChangeKakaoImage(m_info.PlayerFriendInfo.userProfileImage, true);
+            if (m_info.friend.isImageDownloadComplete() == true)
+                ChangeKakaoImage(m_info.friend.Image, true);
             else
-                ChangeKakaoImage(m_info.PlayerFriendInfo.userProfileImage, false);
+                ChangeKakaoImage(m_info.friend.Image, false);
         }
     }
     
@@ -225,8 +225,8 @@ public class KakaoImageUtil
             }
             else
             {
-                if (m_info.PlayerFriendInfo.isImageDownloadComplete() == true)
-                    ChangeKakaoImage(m_info.PlayerFriendInfo.userProfileImage, true);
+                if (m_info.friend.isImageDownloadComplete() == true)
+                    ChangeKakaoImage(m_info.friend.Image, true);
             }
         }
     }

@@ -25,9 +25,9 @@ public class EventStartAndReady : MonoBehaviour {
 
     void Update () {
 
-        if (Global.Player.GameTicket.NowTime != curTimeTicket)
+        if (Global.Player.GameTicket.TickCount != curTimeTicket)
         {
-            curTimeTicket = Global.Player.GameTicket.NowTime;
+            curTimeTicket = Global.Player.GameTicket.TickCount;
             timeLabel.text = curTimeTicket.ToString();
         }
     }
@@ -101,21 +101,21 @@ public class EventStartAndReady : MonoBehaviour {
     {
         if(activeGO)
         {
-            activeGO.SendMessage("OnTabChangeRequest", TopMenuEvent.TopMenuPanelType.Raid);     // Loby.cs
+            activeGO.SendMessage("OnTabChangeRequest", TopMenuEvent.TopMenuPanelType.MODE_HANGER);     // Loby.cs
         }
     }
     void DisseminationEvent()
     {
         if(activeGO)
         {
-            activeGO.SendMessage("OnTabChangeRequest", TopMenuEvent.TopMenuPanelType.Production);
+            activeGO.SendMessage("OnTabChangeRequest", TopMenuEvent.TopMenuPanelType.MODE_HANGER);
         }
     }
 
     void StartEvent()
     {
         // 서버에서 Start 패킷을 보내고 받을때까지 기다리자.
-        if ("REQ_START" == WaitNetworkMgr.GetInst().GetKey())
+        if ("REQ_START" == WaitNetworkMgr.Ins.GetKey())
         {
             return;
         }
@@ -130,12 +130,12 @@ public class EventStartAndReady : MonoBehaviour {
         QDataMessage message = null;
 
         // 출격권리 체크
-        if(playerhinfo.GameTicket.NowTime <= 0)
+        if(playerhinfo.GameTicket.TickCount <= 0)
         {
             message = GaldeVioDataMgr.Get.FindMessage(14);
             if(null != message)
             {
-                cmtMessageBox.SendMsg(message.Context, CommonMessageBox.MessageType.YESNO, RecvBuyStar);
+                cmtMessageBox.SendMsg(message.Context, CommonMessageBox.MessageType.CANCLE_MODE, RecvBuyStar);
             }
             return;
         }
@@ -146,7 +146,7 @@ public class EventStartAndReady : MonoBehaviour {
             message = GaldeVioDataMgr.Get.FindMessage(42);
             if(null != message)
             {
-                cmtMessageBox.SendMsg(message.Context, CommonMessageBox.MessageType.OK, null);
+                cmtMessageBox.SendMsg(message.Context, CommonMessageBox.MessageType.OK_MODE, null);
             }
             return;
         }
@@ -163,7 +163,7 @@ public class EventStartAndReady : MonoBehaviour {
                 message = GaldeVioDataMgr.Get.FindMessage(42);
                 if (null != message)
                 {
-                    cmtMessageBox.SendMsg(message.Context, CommonMessageBox.MessageType.OK, null);
+                    cmtMessageBox.SendMsg(message.Context, CommonMessageBox.MessageType.OK_MODE, null);
                 }
                 return;
             }
@@ -207,7 +207,7 @@ public class EventStartAndReady : MonoBehaviour {
     public void ChooseGameStart(REQ_START_V31 data)
     {
         // 모델레벨 타입을 넣어줌
-        data.mode = SetupDataInfo.Instance.Type;
+        data.mode = SetupDataInfo.Get.i_ModeLevel;
 
         // 헬모드 해당 레벨을 넣어줌
         if (data.mode == (int)MODE_LEVEL_TYPE.HELL)
@@ -215,7 +215,7 @@ public class EventStartAndReady : MonoBehaviour {
             data.modelevel = Global.Player.HellModeCurrentLevel;
         }
 
-        switch((MODE_LEVEL_TYPE)SetupDataInfo.Instance.Type)
+        switch((MODE_LEVEL_TYPE)SetupDataInfo.Get.i_ModeLevel)
         {
             case MODE_LEVEL_TYPE.NORMAL:
             case MODE_LEVEL_TYPE.HARD:
@@ -236,7 +236,7 @@ public class EventStartAndReady : MonoBehaviour {
               CommonBottomMenu menu = target.GetComponent<CommonBottomMenu>();
               if (menu != null) 
               {
-                  menu.OnClickEvent(CommonBottomMenu.EventType.EVENT_STAR_BUY);
+                  menu.OnClickEvent(CommonBottomMenu.EventType.STAR);
               }
            } 
        }
@@ -259,10 +259,10 @@ public class EventStartAndReady : MonoBehaviour {
     void ShowWarpUI(REQ_START_V31 data)
     {
         // 워프기가 구매되지 않았다면
-        if (Global.Player.GameTicket.NowTime >= 2)
+        if (Global.Player.GameTicket.TickCount >= 2)
         {
             // 금고에 돈이 있다면....
-            if (Global.Player.m_BestWarpInfo.Safty > 0)
+            if (Global.Player.m_BestWarpInfo.goldSafeInt.GetSafty() > 0)
             {
                 GameObject gameObj = Global.Util.GetChild_AtLobby("LobbyWarpModePanel");
                 if (null != gameObj)

@@ -194,7 +194,7 @@ public class GaldeVioDataMgr : MonoBehaviour
 		if (SetupDataInfo.Get.m_eModeLevelType == MODE_LEVEL_TYPE.HELL)
         {
 			// 지옥!!보스 LevelData 값 조정
-			QDataStageLeveling stageleveling = GaldeVioDataMgr.Get.FindHellStageLeveling ( Global.HellModeCurrentLevel);
+			QDataStageLeveling stageleveling = GaldeVioDataMgr.Get.FindHellStageLeveling ( Global.Player.HellModeCurrentLevel);
 			if(stageleveling != null)
 			{
 				index += stageleveling.BossAddLevelValue;
@@ -543,6 +543,11 @@ public class GaldeVioDataMgr : MonoBehaviour
     public QDataMessage FindMessage(int index)
     {
         return (QDataMessage)FindData(GAME_DATA_TYPE.eMessage, index);
+    }
+
+    public QDataMessage FindMessage(eMessage enumValue)
+    {
+        return (QDataMessage)FindData(GAME_DATA_TYPE.eMessage, (int)enumValue);
     }
 
     public string FindMessageString(eMessage enumValue)

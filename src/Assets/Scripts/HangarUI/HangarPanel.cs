@@ -14,8 +14,8 @@ public class HangarPanel : MonoBehaviour {
 	}
 
     private void OnTabActive() {
-        HangarUIManager.Instance.UI_MODE = HangarUIManager.Instance.UI_MODE;
-        HangarUIManager.Instance.upgradeSubPanel.GetComponent<SubPartsUpgradePanel>().DisableContent = false;
-        HangarUIManager.Instance.mainPanel.GetComponent<PartsUpgradePanel>().DisableContent = false;
+        HangarUIManager.Get._PlaneType = HangarUIManager.Get._PlaneType;
+        HangarUIManager.Get._ObjSubUpgradePanel.GetComponent<SubPartsUpgradePanel>().IsPreview = false;
+        HangarUIManager.Get._ObjMainUpgradePanel.GetComponent<PartsUpgradePanel>().IsPreview = false;
     }
 }

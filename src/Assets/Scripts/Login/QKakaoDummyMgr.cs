@@ -93,7 +93,7 @@ public class QKakaoDummyMgr : MonoBehaviour
 	
 	private void eventFriendInfo()
 	{
-		Global.Player.Photo = KakaoManager.lsh.GetKakaoNoneImage();
+		Global.Player.Photo = KakaoManager.Instance.GetKakaoNoneImage();
 		Global.Player.DownloadPhoto = true;			
 		DataTableType aSourceDT = GaldeVioDataMgr.Get.GetDataTable(GAME_DATA_TYPE.eFriendList);
 
@@ -107,12 +107,12 @@ public class QKakaoDummyMgr : MonoBehaviour
 			{
 				FriendData aNewFriendData		= new FriendData();
 	
-				aNewFriendData.strAccountID		= aFriendData.AccountID;
-				aNewFriendData.strFriendProfile	= aFriendData.FriendProfile;
+				aNewFriendData.m_Key		= aFriendData.AccountID;
+				aNewFriendData.m_Name	= aFriendData.FriendProfile;
 				aNewFriendData.bPhoto			= 0;
 				aNewFriendData.bPhotoWeb		= false;
-				aNewFriendData.Photo			= KakaoManager.lsh.GetKakaoNoneImage();
-				aNewFriendData.bDownloadPhoto	= true;
+				aNewFriendData.Image			= KakaoManager.Instance.GetKakaoNoneImage();
+				aNewFriendData.HasDownloadImage	= true;
 				
 				// 친구 데이터 처리
 				if ( 1 == aFriendData.IsFriend )

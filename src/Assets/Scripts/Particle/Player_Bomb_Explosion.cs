@@ -60,7 +60,7 @@ public class PlayerBombExplosion : MonoBehaviour
         if(timer < 0.0f)
         {
             //값 보정
-            damageInfo.damageAmount = Global.Player.GameInfo.CurrentMainShip.PlaneSpec.BombTicDamage + Global.Player.GameInfo.CurrentMainShip.PartsInfo.CmdPartsAbility.AddBombTickDamage;
+            damageInfo.Damage = Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.BombTicDamage + Global.Player.GameInfo.CurrentMainShip.aeBomb.BombData.AddBombTickDamage;
             instantBombDamage.Clear();
             timer = deleteTime;
             damageInfo.CountProjectileDamage = 0;

@@ -97,8 +97,8 @@ public class PlayerBombInfo : MonoBehaviour
 
         if(Global.Player.GameInfo != null)
         {
-            Global.Player.GameInfo.OnDied += OnPlayerDied;
-            Global.Player.GameInfo.OnGameBegin += OnPlayerPlay;
+            Global.Player.GameInfo.OnPlayerDie += OnPlayerDied;
+            Global.Player.GameInfo.OnPlayerPlay += OnPlayerPlay;
         }
     }
 
@@ -112,10 +112,10 @@ public class PlayerBombInfo : MonoBehaviour
     void applyAbilities()
     {
         AddBpPenalty();
-        _max_bpCharge = _mainShip_Info.PlaneSpec.ChargeBP;
+        _max_bpCharge = _mainShip_Info.FindPlaneAbilityData.ChargeBP;
         Bp = 0;
 
-        if (_mainShip_Info.PlaneSpec.IsFullBPStart)
+        if (_mainShip_Info.FindPlaneAbilityData.IsFullBPStart)
         {
             Bp = _max_bp;
         }
@@ -138,7 +138,7 @@ public class PlayerBombInfo : MonoBehaviour
             return;
         }
 
-		_max_bp = _mainShip_Info.PlaneSpec.MaxBP - _mainShip_Info.PartsInfo.CmdPartsAbility.ReduceBP;
+		_max_bp = _mainShip_Info.FindPlaneAbilityData.MaxBP - _mainShip_Info.aeBomb.BombData.ReduceBP;
 
 		float add_rate;
 
@@ -167,7 +167,7 @@ public class PlayerBombInfo : MonoBehaviour
 
     public void IncreaseBp(DamageInfo.DamageResult damageResult)
     {
-        Increase(Mathf.Max(0, (int)damageResult._finalDamage));
+        Increase(Mathf.Max(0, (int)damageResult.damage));
     }
 
     bool _is_player_playing
@@ -189,7 +189,7 @@ public class PlayerBombInfo : MonoBehaviour
         {
             if (_is_bomb_charge)
             {
-                return _is_player_playing && Global.Player.GameInfo.Life > 0;
+                return _is_player_playing && Global.Player.GameInfo.RemainLifeCount > 0;
             }
             return _is_bomb_charge;
         }
@@ -214,7 +214,7 @@ public class PlayerBombInfo : MonoBehaviour
 		{
 			if(IsFull)
 			{
-				QSoundMgr.instance_sound_mgr.Play("Sound/Sound/PlayerBoomReady_Obj", false);
+				QSoundMgr.instance.Play("Sound/Sound/PlayerBoomReady_Obj", false);
 
                 if(Global.Player.GameInfo.OnBombFull != null)
                 {
@@ -245,7 +245,7 @@ public class PlayerBombInfo : MonoBehaviour
         {
             _bpCount = _max_bp;
 
-            QSoundMgr.instance_sound_mgr.Play("Sound/Sound/PlayerBoomReady_Obj", false);
+            QSoundMgr.instance.Play("Sound/Sound/PlayerBoomReady_Obj", false);
 
             if(Global.Player.GameInfo.OnBombFull != null)
             {

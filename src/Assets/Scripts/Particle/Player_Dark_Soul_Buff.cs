@@ -34,7 +34,7 @@ public class PlayerDarkSoulBomb : MonoBehaviour
 
         if(_damageInfo != null)
         {
-            _damageInfo.damageAmount = Global.Player.GameInfo.CurrentMainShip.PlaneSpec.BombTicDamage + Global.Player.GameInfo.CurrentMainShip.PartsInfo.CmdPartsAbility.AddBombTickDamage;
+            _damageInfo.Damage = Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.BombTicDamage + Global.Player.GameInfo.CurrentMainShip.aeBomb.BombData.AddBombTickDamage;
         }
 
         InvokeRepeating("ClearBullet", 0.5f, 0.5f);
@@ -93,14 +93,14 @@ public class PlayerDarkSoulBomb : MonoBehaviour
             DamageInfo parentWeaponInfo = other.gameObject.GetComponent<DamageInfo>();
             if (null != parentWeaponInfo)
             {
-                if (parentWeaponInfo._monitorMaxHpPercentDamage <= 0)
+                if (parentWeaponInfo.getMaxHP_percent <= 0)
                 {
                     return;
                 }
             }
 
             BuffInfo buff = BuffInfo.AddBuff(other.gameObject, BuffInfo.Buff_Type.SuperShot);
-            buff.Duration = Mathf.Max(buff.Duration, adjustMatchSizeRate);
+            buff.fValue = Mathf.Max(buff.fValue, adjustMatchSizeRate);
         }
     }
 }

@@ -127,58 +127,58 @@ public class PlaneTutorialMission_PlaneUpgrade : PlaneTutorialMissionBase
             break;
 
         case eState.GiftPopup           : 
-            CommonMessageBox.getInstacne().SendMsg(
+            CommonMessageBox.Instance.SendMsg(
                 eMessage.MSG_LobbyTutorialHelp5, 
                 m_fMessyageYPos,
-                CommonMessageBox.MessageType.MSG_ONLYYES,
+                CommonMessageBox.MessageType.OK_MESSAGE_MODE,
                 OnGiftPopup); 
             break;
 
         case eState.UpgradePopup        :  
-            CommonMessageBox.getInstacne().SendMsg(
+            CommonMessageBox.Instance.SendMsg(
                 eMessage.MSG_LobbyTutorialHelp6, 
                 m_fMessyageYPos,
-                CommonMessageBox.MessageType.MSG_ONLYYES,
+                CommonMessageBox.MessageType.OK_MESSAGE_MODE,
                 OnPlaneUpgradePopup); 
             break;
 
         case eState.UpgradeButtonPopup        :  
-            CommonMessageBox.getInstacne().SendMsg(
+            CommonMessageBox.Instance.SendMsg(
                 eMessage.MSG_LobbyTutorialHelp7, 
                 m_fMessyageYPos,
-                CommonMessageBox.MessageType.MSG_ONLYYES,
+                CommonMessageBox.MessageType.OK_MESSAGE_MODE,
                 OnPlaneUpgradeButtonPopup); 
             break;
 
         case eState.PlaneWeaponPopup    :
-            CommonMessageBox.getInstacne().SendMsg(
+            CommonMessageBox.Instance.SendMsg(
                 eMessage.MSG_LobbyTutorialHelp8, 
                 m_fMessyageYPos,
-                CommonMessageBox.MessageType.MSG_ONLYYES,
+                CommonMessageBox.MessageType.OK_MESSAGE_MODE,
                 OnPlaneWeaponPopup); 
             break;
 
         case eState.PlaneChangePopup    :
-            CommonMessageBox.getInstacne().SendMsg(
+            CommonMessageBox.Instance.SendMsg(
                 eMessage.MSG_LobbyTutorialHelp9, 
                 m_fMessyageYPos,
-                CommonMessageBox.MessageType.MSG_ONLYYES,
+                CommonMessageBox.MessageType.OK_MESSAGE_MODE,
                 OnPlaneChangePopup); 
             break;
 
         case eState.UpgradeWeaponPopup  :
-            CommonMessageBox.getInstacne().SendMsg(
+            CommonMessageBox.Instance.SendMsg(
                 eMessage.MSG_LobbyTutorialHelp10, 
                 m_fMessyageYPos,
-                CommonMessageBox.MessageType.MSG_ONLYYES,
+                CommonMessageBox.MessageType.OK_MESSAGE_MODE,
                 OnWeaponUpgradePopup); 
             break;
 
         case eState.UpgradeWeaponBtn2   : 
-            CommonMessageBox.getInstacne().SendMsg(
+            CommonMessageBox.Instance.SendMsg(
                 eMessage.MSG_LobbyTutorialHelp11, 
                 m_fMessyageYPos,
-                CommonMessageBox.MessageType.MSG_ONLYYES,
+                CommonMessageBox.MessageType.OK_MESSAGE_MODE,
                 OnComplete); 
             break;
 

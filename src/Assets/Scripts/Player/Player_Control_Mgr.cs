@@ -26,7 +26,7 @@ public class PlayerControlMgr : MonoBehaviour
         GameObject go = CreateMainShip();
 		Debug.Log ("passed");
 
-        Global.Player.GameInfo.OnContinue += ContinueGame;
+        Global.Player.GameInfo.ContinueSuccessAction += ContinueGame;
     }
 
     GameObject CreateMainShip()
@@ -36,7 +36,7 @@ public class PlayerControlMgr : MonoBehaviour
 		Debug.Log(string.Format("GameInfo:{0}", Global.Player.GameInfo));
 		Debug.Log(string.Format("CurrentMainShip:{0}", Global.Player.GameInfo.CurrentMainShip));
         MainShipInfo mainShipInfo = Global.Player.GameInfo.CurrentMainShip;
-        _player_ship_prefab = AllPlayerShip.Find(go => go.GetComponent<PlayerBehavior>().PlaneColor == mainShipInfo.PlaneSpec.PlaneType);
+        _player_ship_prefab = AllPlayerShip.Find(go => go.GetComponent<PlayerBehavior>().m_PlaneType == mainShipInfo.FindPlaneAbilityData.PlaneType);
 
 		Debug.Log(string.Format("playerShipPrefab:{0}", _player_ship_prefab));
         PlayerShip = Instantiate(_player_ship_prefab) as GameObject;
@@ -44,13 +44,13 @@ public class PlayerControlMgr : MonoBehaviour
 		Debug.Log(string.Format("PlayerSpawnPos:{0}",GameObject.Find("PlayerSpawnPos")));
         PlayerShip.transform.position = GameObject.Find ("PlayerSpawnPos").transform.position;
 
-		Debug.Log(string.Format("CurrentMainShip.Weapon:{0}", Global.Player.GameInfo.CurrentMainShip.Weapon));
-		Debug.Log(string.Format("CurrentMainShip.Weapon.Id:{0}", Global.Player.GameInfo.CurrentMainShip.Weapon.Id));
+		Debug.Log(string.Format("CurrentMainShip.Weapon:{0}", Global.Player.GameInfo.CurrentMainShip.aeBullet));
+		Debug.Log(string.Format("CurrentMainShip.Weapon.Id:{0}", Global.Player.GameInfo.CurrentMainShip.aeBullet.Id));
 		Debug.Log(PlayerShip.GetComponent<WeaponEquip>());
-        PlayerShip.GetComponent<WeaponEquip>().SelectedWeaponData = Global.Player.GameInfo.CurrentMainShip.Weapon.Data;
+        PlayerShip.GetComponent<WeaponEquip>().UpGradeWeaponInfo = Global.Player.GameInfo.CurrentMainShip.aeBullet.WeaponData;
 
 		Debug.Log(string.Format("SubWeaponEquip:{0}", PlayerShip.GetComponent<SubWeaponEquip>()));
-        PlayerShip.GetComponent<SubWeaponEquip>().SelectedWeaponData = Global.Player.GameInfo.CurrentMainShip.Weapon.SubData;
+        PlayerShip.GetComponent<SubWeaponEquip>().addShotData = Global.Player.GameInfo.CurrentMainShip.aeBullet.WeaponAddData;
 
         return PlayerShip;
     }
@@ -61,7 +61,7 @@ public class PlayerControlMgr : MonoBehaviour
 
         GameObject _go = CreateMainShip();
         BuffInfo avoidItemBuff = BuffInfo.AddBuff(_go, BuffInfo.Buff_Type.ItemShield);
-        avoidItemBuff.Duration = 4.0f;
+        avoidItemBuff.fValue = 4.0f;
     }
 
     void Update()

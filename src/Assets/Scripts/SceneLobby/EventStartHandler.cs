@@ -17,7 +17,7 @@ public class EventStartHandler : MonoBehaviour {
     {
         if (cmtMessageBox != null)
         {
-            cmtMessageBox.SendMsg("dd?", CommonMessageBox.MessageType.OKCANCEL, Res);
+            cmtMessageBox.SendMsg("dd?", CommonMessageBox.MessageType.CANCLE_MODE, Res);
         }
                 
     }

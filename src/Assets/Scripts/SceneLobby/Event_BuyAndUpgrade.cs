@@ -9,6 +9,7 @@ public class Event_BuyAndUpgrade : MonoBehaviour {
         MAIN_BUY_MAX,
         SUB_BUY,
         SUB_UPGRADE_MAX,
+        CLASS_UP,           // 클래스 업 기체 구매
     }
 
     private BuyAndUpgrade eventType = BuyAndUpgrade.NONE;
@@ -69,6 +70,7 @@ public class Event_BuyAndUpgrade : MonoBehaviour {
         { 
             case BuyAndUpgrade.MAIN_BUY:
             case BuyAndUpgrade.SUB_BUY:
+            case BuyAndUpgrade.CLASS_UP:
                 alphaEffect.SetPlay(true);
                 break;
         }
@@ -86,6 +88,7 @@ public class Event_BuyAndUpgrade : MonoBehaviour {
             // 구매(퍼플)
             case BuyAndUpgrade.MAIN_BUY:             // 본기 구매
             case BuyAndUpgrade.MAIN_BUY_MAX:
+            case BuyAndUpgrade.CLASS_UP:             // 클래스 업 기체 구매
                 Sprite_Name = "COM_BTN_PURPLE_LARGE";
                 label = GaldeVioDataMgr.Get.FindUIText(eUIText.TextAtID150).Context; //"구매";
                 break;

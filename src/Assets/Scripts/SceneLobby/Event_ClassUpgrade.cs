@@ -52,7 +52,7 @@ public class Event_ClassUpgrade : MonoBehaviour {
 
     // 팝업이 Active되면 다른 쪽의 팝업을 구연히 끔.
     void OnClick() {
-        HangarUIManager.Instance.MainUpgradePanelOnOff(false);
-        HangarUIManager.Instance.SubUpgradePanelOnOff(false);
+        HangarUIManager.Get.MainUpgradePanelOnOff(false);
+        HangarUIManager.Get.SubUpgradePanelOnOff(false);
     }
 }

@@ -32,11 +32,11 @@ public class Event_PlaneChange : MonoBehaviour {
     private void InitEvent() {
         switch (PLANETYPE)
         {                    
-            case HangarUIManager.UI_PLANETYPE.MAIN:
+            case HangarUIManager.UI_PLANETYPE.PLANE_MAIN:
                 EventMarkView = IsMainSale();
                 break;
 
-            case HangarUIManager.UI_PLANETYPE.SUB:
+            case HangarUIManager.UI_PLANETYPE.PLANE_SUB:
                 EventMarkView = IsSubSale();
                 break;
         }

@@ -22,7 +22,7 @@ public class Event_PlaneFavor : MonoBehaviour {
 
     void OnActivate(bool isOk)
     {
-        if (HangarUIManager.Instance.UI_MODE != HangarUIManager.UI_PLANETYPE.MAIN)
+        if (HangarUIManager.Get._PlaneType != HangarUIManager.UI_PLANETYPE.PLANE_MAIN)
         {
             m_CheckBox.isChecked = false;
             return;

@@ -116,7 +116,7 @@ public class FavorPanel : MonoBehaviour {
         PlaneItemUI target = GetCenterItem();
         if (null != target)
         {
-            target.ItemRest = true;
+            target.IsSelect = true;
         }
 
         // UI Update
@@ -159,7 +159,7 @@ public class FavorPanel : MonoBehaviour {
 
         WritePlaneAbility(findMainship);
 
-        EventHandler_SetFavor.eState next_state = target.IsFavor ?
+        EventHandler_SetFavor.eState next_state = target.IsBookMark ?
             EventHandler_SetFavor.eState.Enable :
             EventHandler_SetFavor.eState.Disable;
 
@@ -198,13 +198,13 @@ public class FavorPanel : MonoBehaviour {
 
             InitPlaneItemUI._Index = mainship.Idx;
             InitPlaneItemUI._ItemID = mainship.Id;
-            InitPlaneItemUI.resourceName = mainship.BaseInfo.Icon_Resource;
+            InitPlaneItemUI.IconTextureName = mainship.FindPlaneAbilityData.Icon_Resource;
             InitPlaneItemUI.EventHanndlerState = EventHandler_SetFavor.eState.Disable;
-            InitPlaneItemUI.ItemRest = false;
+            InitPlaneItemUI.IsSelect = false;
             InitPlaneItemUI.IsFlyTitle = false;
-            InitPlaneItemUI.FavorCount = mainship.Favorite;
-            InitPlaneItemUI._PlaneType = HangarUIManager.UI_PLANETYPE.MAIN;
-            InitPlaneItemUI.BaseGroup = mainship.BaseInfo.BaseGroup;    // 베이스가 있는지 체크
+            InitPlaneItemUI.BookMarkIndex = mainship.Favorite;
+            InitPlaneItemUI._PlaneType = HangarUIManager.UI_PLANETYPE.PLANE_MAIN;
+            InitPlaneItemUI.BasePlaneID = mainship.FindPlaneAbilityData.BaseGroup;    // 베이스가 있는지 체크
   
             if (mainship.Favorite != -1)
             {
@@ -289,7 +289,7 @@ public class FavorPanel : MonoBehaviour {
    
     private void WritePlaneAbility(MainShipInfo ship) {
         if (null != ParnetName) {
-            ParnetName.text = ship.BaseInfo.PlaneName;
+            ParnetName.text = ship.FindPlaneAbilityData.PlaneName;
         }
         //"등급 {0}\n무장 {1}\n장갑 {2}";
 
@@ -299,9 +299,9 @@ public class FavorPanel : MonoBehaviour {
         }
 
         string data = string.Format(Formart.Context, 
-            ship.CurrentPartSettingInfo.Enginee.PartsLevel,
-            ship.CurrentPartSettingInfo.Weapon.PartsLevel,
-            ship.CurrentPartSettingInfo.Hull.PartsLevel
+            ship.aeAbility.AbilityData.PartsLevel,
+            ship.aeBullet.WeaponData.PartsLevel,
+            ship.aeBomb.BombData.PartsLevel
             );
         if (ParnetAbilty)
         {
@@ -354,7 +354,7 @@ public class FavorPanel : MonoBehaviour {
             int favorIndex = Global.FavorData.SetFavor(item._Index);
             if (favorIndex != -1)
             {
-                item.FavorCount = favorIndex;
+                item.BookMarkIndex = favorIndex;
                 // 정보 갱신
                 UpdateMainPlaneInfo(item._Index, favorIndex);
 
@@ -374,7 +374,7 @@ public class FavorPanel : MonoBehaviour {
             int favorIndex = Global.FavorData.RemoveFavor(item._Index);
             if (favorIndex != -1)
             {
-                item.FavorCount = -1;
+                item.BookMarkIndex = -1;
                 UpdateMainPlaneInfo(item._Index, -1);
 
                 // 버튼 상태 변경
@@ -402,7 +402,7 @@ public class FavorPanel : MonoBehaviour {
 
        Global.FavorData.SaveData();
 
-        HangarUIManager.Instance.UI_MODE = HangarUIManager.Instance.UI_MODE;
+        HangarUIManager.Get._PlaneType = HangarUIManager.Get._PlaneType;
     }
 
     void OnEnable() {

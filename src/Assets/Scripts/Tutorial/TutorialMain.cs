@@ -39,11 +39,11 @@ public class TutorialMain : MonoBehaviour
         ChangeMission(m_listMission[0]);
 
         // 등록
-        Global.Player.GameInfo.m_GetItemAction           += OnGetItem;
-        Global.Player.GameInfo.m_DestroyEnemyAction      += OnEnemyDestroy;
-        Global.Player.GameInfo.m_DestroyBossAction       += OnBossDestroy;
-        Global.Player.GameInfo.m_UseBoomAction           += OnUseBoom;
-        Global.Player.GameInfo.m_RiskShotStartAction     += OnBeginRiskShot;
+        Global.Player.GameInfo.m_OnTakeItem           += OnGetItem;
+        Global.Player.GameInfo.OnMonsterKill      += OnEnemyDestroy;
+        Global.Player.GameInfo.HandlerBossBreakUp       += OnBossDestroy;
+        Global.Player.GameInfo.OnApplyBomb           += OnUseBoom;
+        Global.Player.GameInfo.OnShowMedalRisk     += OnBeginRiskShot;
         Global.Player.GameInfo.m_TutorialDelayAction     += OnDelayTime;
     }
 

@@ -36,6 +36,6 @@ public class GameOverDialog : MonoBehaviour
 		m_Panel.gameObject.SetActiveRecursively(true);
 		m_Panel.enabled = true;
 
-		Global.Player.GameInfo.GiveUpUsePlane.Add(Global.Player.GameInfo.CurrentMainShip.PlaneInfo.PlaneType);
+		Global.Player.GameInfo.GiveUpUsePlane.Add(Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.PlaneType);
 	}
 }

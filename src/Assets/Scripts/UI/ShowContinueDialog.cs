@@ -10,12 +10,12 @@ public class ShowContinueDialog : MonoBehaviour
 	void Update ()
 	{
 		//사용한 비행기 중에 잠겨있지 않은 비행기가 있는지 확인.
-		foreach (MainShipInfo value in Global.Player.Inventory.m_lstMainShip)
+		foreach (MainShipInfo value in Global.Player.Inventory.MainShipList)
 		{
 			if (value.IsLocked)
 				continue;
 			
-			if (Global.Player.GameInfo.GiveUpUsePlane.Contains(value.PlaneInfo.PlaneType))
+			if (Global.Player.GameInfo.GiveUpUsePlane.Contains(value.FindPlaneAbilityData.PlaneType))
 				continue;
 			
 			//잠겨있지 않은 비행기가 있으면 창을 열지 않음.

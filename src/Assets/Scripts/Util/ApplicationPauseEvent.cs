@@ -7,7 +7,7 @@ public class ApplicationPauseEvent : MonoBehaviour
 		if( !focus )
 		{
 			KakaoManager.Instance.InitKakaoInfo();
-			WaitNetworkMgr.Instance.HideForce();
+			WaitNetworkMgr.Ins.HideForce();
 		}
 	}
 }

@@ -21,7 +21,7 @@ public class GuestLoginEventHandler : MonoBehaviour
 		if (string.IsNullOrEmpty(strJsonData))
 		{
 			data = new GuestGameData();
-			data.m_StartDatetTime = System.DateTime.Now;
+			data.PlayDate = System.DateTime.Now;
 		}
 		else
 		{
@@ -29,23 +29,23 @@ public class GuestLoginEventHandler : MonoBehaviour
 		}
 
 		//마지막으로 처음 시작한 날이 수일 경우 초기화
-		if (data.m_StartDatetTime.Date != System.DateTime.Today.Date)
+		if (data.PlayDate.Date != System.DateTime.Today.Date)
 		{
-			data.m_GuestLndacount = 0;
-			data.m_StartDatetTime = System.DateTime.Now;
+			data.PlayCount = 0;
+			data.PlayDate = System.DateTime.Now;
 		}
 				
 		//하루에 기공할 수 있는 횟수를 넘겼을 경우
-		if (data.m_GuestLndacount >= 5)
+		if (data.PlayCount >= 5)
 		{
 			if(_messageBox)
 			{
-				_messageBox.SendMsg(eMessage.MSG_LoginGuestMassage, CommonMessageBox.MessageType.OK, null );
+				_messageBox.SendMsg(eMessage.MSG_LoginGuestMassage, CommonMessageBox.MessageType.OK_MODE, null );
 				return;
 			}
 		}
 	
-		data.m_GuestLndacount++;
+		data.PlayCount++;
 		DataSerializeMgr.SetString("GuestGameData", JsonMapper.ToJson(data));
 
 		GameObject loadingObject = GameObject.Find("UILoadingView");

@@ -25,7 +25,7 @@ public class WemeInfo
 	{
 		this.gameId = "YOUR_WEME_GAME_ID";
 		this.authProvider = "kakao";
-		this.phase = Global._DeviceMgr.phase;
+		this.phase = Global.ServerTag;
 		this.market = "google";
 		this.appStoreURL = "https://play.google.com/store/apps/details?id=com.example.airhunter";
 		this.downloadURL = "http://m.community.example/game/game_freeboard.asp?GmCode=27";

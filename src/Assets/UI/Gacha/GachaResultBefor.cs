@@ -109,7 +109,7 @@ public class GachaResultBefor : MonoBehaviour {
 	}
 	
 	public void PlaySound() {
-		GameObject cube = QSoundMgr.Instance.Play ("Sound/Sound/Cube_Effect_Obj(Long)");
+		GameObject cube = QSoundMgr.instance.Play ("Sound/Sound/Cube_Effect_Obj(Long)");
 	}
 
 	// Update is called once per frame
@@ -312,7 +312,7 @@ public class GachaResultBefor : MonoBehaviour {
 			req.consecutive = m_iNowGachaCount;
 			req.continuecapsule = true;
 
-			QUseNetworkHelper.Instance.SendGachaRandomCapsule(req);
+			QUseNetworkHelper.Get.SendGachaRandomCapsule(req);
 		}
 	}
 

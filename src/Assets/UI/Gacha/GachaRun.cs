@@ -57,7 +57,7 @@ public class GachaRun : MonoBehaviour {
 				req.consecutive = m_iGachaCount;
 				req.continuecapsule = false;
 
-				QUseNetworkHelper.Instance.SendGachaRandomCapsule(req);
+				QUseNetworkHelper.Get.SendGachaRandomCapsule(req);
 			}
 		}
 	}

@@ -130,7 +130,7 @@ public class MissionSystemMain : MonoBehaviour
 
     void OnAllRecvButton()
     {
-		WaitNetworkMgr.Instance.Show("MISSIONCONFIRM", false);
+		WaitNetworkMgr.Ins.Show("MISSIONCONFIRM", false);
 		
 		REQ_MISSIONCONFIRM_V31 req = new REQ_MISSIONCONFIRM_V31();
 		req.accesstoken = Global.Account.AccessToken;
@@ -139,7 +139,7 @@ public class MissionSystemMain : MonoBehaviour
 		req.mode		= "All";
 		req.type        = Type.ToString();
 
-		NetPlayManager.Instance.RequestMissionConfirm(req, res_confirm_succ, QUseNetworkHelper.Instance.res_fail);
+		NetPlayManager.Instance.RequestMissionConfirm(req, res_confirm_succ, QUseNetworkHelper.Get.res_fail);
 		
 	}
 	
@@ -155,7 +155,7 @@ public class MissionSystemMain : MonoBehaviour
 		if (0 < Balance)
 			sum++;
 		
-		Balance = data.Star - Global.Player.GameTicket.m_nTotalCount;
+		Balance = data.Star - Global.Player.GameTicket.TickCount;
 		if (0 < Balance)
 			sum++;
 		
@@ -169,11 +169,11 @@ public class MissionSystemMain : MonoBehaviour
 
 	private void res_confirm_succ(RES_MISSIONCONFIRM data)
 	{
-		WaitNetworkMgr.Instance.Hide("MISSIONCONFIRM");
+		WaitNetworkMgr.Ins.Hide("MISSIONCONFIRM");
 
 		if (0 == IsType(data))
 		{
-			CommonMessageBox.Instance.SendMsg(eMessage.MSG_Mission_Rewards_non, CommonMessageBox.MessageType.OK, OnConfirm);
+			CommonMessageBox.Instance.SendMsg(eMessage.MSG_Mission_Rewards_non, CommonMessageBox.MessageType.OK_MODE, OnConfirm);
 			return;
 		}
 		
@@ -203,14 +203,14 @@ public class MissionSystemMain : MonoBehaviour
 			Global.opNoti();	
 		}
 		
-		QUseNetworkHelper.Instance.BottomUIUpdate();
+		QUseNetworkHelper.Get.BottomUIUpdate();
 	}
 	
 	private void UpdateData(RES_MISSIONCONFIRM data)
 	{
 		Global.Player.Core = data.Core;
 		Global.Player.Crystal = data.Crystal;
-		Global.Player.GameTicket.m_nTotalCount = data.Star; 
+		Global.Player.GameTicket.TickCount = data.Star; 
 		
 		
 		foreach(MissionItemData mid in data.MissionItemList)

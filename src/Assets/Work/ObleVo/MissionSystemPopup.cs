@@ -33,7 +33,7 @@ public class MissionSystemPopup : MonoBehaviour
 		if (0 < Balance)
 			nTypeCount++;
 		
-		Balance = data.Star - Global.Player.GameTicket.m_nTotalCount;
+		Balance = data.Star - Global.Player.GameTicket.TickCount;
 		if (0 < Balance)
 			nTypeCount++;
 		

@@ -25,8 +25,8 @@ public class WarpStartPanelHandler : MonoBehaviour {
         m_IsWarpMode = true;
         m_IsAppearWarpText = true;
         gameObject.SetActiveRecursively(true);
-        GameObject objTemp = QSoundMgr.Instance.Play("Sound/Sound/WarpMode_Obj", false);
-        BackGroundControlMgr.Instance.StartStreamMode(true);
+        GameObject objTemp = QSoundMgr.instance.Play("Sound/Sound/WarpMode_Obj", false);
+        BackGroundControlMgr.Get.StartStreamMode(true);
         BroadcastMessage("StartAnimation", SendMessageOptions.DontRequireReceiver);
     }
 

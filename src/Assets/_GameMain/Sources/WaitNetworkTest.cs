@@ -9,13 +9,13 @@ public class WaitNetworkTest : MonoBehaviour {
 
     void ShowUI()
     {
-        WaitNetworkMgr.Get.Show("test", false);
+        WaitNetworkMgr.Ins.Show("test", false);
         Invoke("HideUI", 3.0f);
     }
 
     void HideUI()
     {
-        WaitNetworkMgr.Get.Hide("test");
+        WaitNetworkMgr.Ins.Hide("test");
         Invoke("ShowUI", 3.0f);
     }
 	// Update is called once per frame

@@ -118,6 +118,21 @@ public class BossAttackBehavior : MonoBehaviour
 		set { _add_rotSpeed = value; }
 	}
 
+	// 스폰되어 등장 중인지 (OnSpawned ~ DespawnSelf)
+	public bool m_spawned = false;
+
+	// 스테이지 마지막 보스가 아닌 중간 보스인지
+	public bool IsSubBossObject
+	{
+		get { return !m_IsBoss; }
+	}
+
+	// 보스 크기 (파츠 충돌 범위 계산용)
+	public Vector3 eScale
+	{
+		get { return transform.localScale; }
+	}
+
 	void Start()
 	{
 		_EnemyBehavior = GetComponentInChildren<EnemyBehavior>();
@@ -126,7 +141,7 @@ public class BossAttackBehavior : MonoBehaviour
 		DamageInfo damageInfo = GetComponent<DamageInfo>();
 		if(null != damageInfo)
 		{
-			damageInfo.m_NoDamage = true;
+			damageInfo.Unkillable = true;
 		}
 
 		_GO_Bone001 = Global.Util.GetChild(gameObject, "Bone001");
@@ -187,14 +202,14 @@ public class BossAttackBehavior : MonoBehaviour
 		for (int n = 0; n < partList.Count; n++)
 		{
 			BossSkillManager.sBossPartsInfo SkillObject = (BossSkillManager.sBossPartsInfo)partList[n];
-			if (SkillObject.PartObject != null)
+			if (SkillObject.mParentObject != null)
 			{
 				GameObject go = Global.PrefabMgr.ParticleSpawn(Global.PrefabMgr.preloader.Explosion01.transform);
 				if(null != go)
 				{
-					go.transform.position = new Vector3(SkillObject.PartObject.transform.position.x, 5, SkillObject.PartObject.transform.position.z);
+					go.transform.position = new Vector3(SkillObject.mParentObject.transform.position.x, 5, SkillObject.mParentObject.transform.position.z);
 				}
-				Destroy(SkillObject.PartObject);
+				Destroy(SkillObject.mParentObject);
 			}
 		}
 
@@ -216,6 +231,7 @@ public class BossAttackBehavior : MonoBehaviour
 	private void OnSpawned()
 	{
 		m_BehaviorType = eBOSS_BEHAVIOR.NONE;
+		m_spawned = true;
 
 		Prepare();
 		
@@ -225,7 +241,7 @@ public class BossAttackBehavior : MonoBehaviour
 		}
 		
 		if(m_IsBoss)
-			BackGroundControlMgr.instance.FadeOut();
+			BackGroundControlMgr.Get.FadeOut();
 		
 		HideBody(false);
 	}
@@ -266,8 +282,8 @@ public class BossAttackBehavior : MonoBehaviour
 		DamageInfo damageInfo = GetComponent<DamageInfo>();
 		if(null != damageInfo)
 		{
-			damageInfo.m_NoDamage = false;
-			damageInfo.m_Damage = _BossData.BodyDamage;
+			damageInfo.Unkillable = false;
+			damageInfo.Damage = _BossData.BodyDamage;
 		}
 	}
 	
@@ -282,7 +298,7 @@ public class BossAttackBehavior : MonoBehaviour
 			QDataBossHPLineCount lineCount = GaldeVioDataMgr.Get.FindBossHPLineCount(stage);
 			if(null != lineCount)
 			{
-				switch((MODE_LEVEL_TYPE)SetupDataInfo.instance.modeLevelType)
+				switch((MODE_LEVEL_TYPE)SetupDataInfo.Get.i_ModeLevel)
 				{
 				case MODE_LEVEL_TYPE.EASY:
 					hpLineCount = lineCount.ModeEasy;
@@ -298,7 +314,7 @@ public class BossAttackBehavior : MonoBehaviour
 		DamageInfo damageInfo = GetComponent<DamageInfo>();
 		if(null != damageInfo)
 		{
-			entireBossHP = damageInfo.m_InitialHealth;
+			entireBossHP = damageInfo.MaxHP;
 		}
 		
 		System.Collections.ArrayList partList = m_SkillManager.GetPartObjectList();
@@ -306,12 +322,12 @@ public class BossAttackBehavior : MonoBehaviour
 		for (int n = 0; n < partList.Count; n++)
 		{
 			BossSkillManager.sBossPartsInfo SkillObject = (BossSkillManager.sBossPartsInfo)partList[n];
-			if (SkillObject.PartObject != null)
+			if (SkillObject.mParentObject != null)
 			{
-				DamageInfo partDamage = SkillObject.PartObject.GetComponent<DamageInfo>();
+				DamageInfo partDamage = SkillObject.mParentObject.GetComponent<DamageInfo>();
 				if(null != partDamage)
 				{
-					entireBossHP += partDamage.m_InitialHealth;
+					entireBossHP += partDamage.MaxHP;
 				}
 			}
 		}
@@ -336,12 +352,12 @@ public class BossAttackBehavior : MonoBehaviour
 		for (int n = 0; n < partList.Count; n++)
 		{
 			BossSkillManager.sBossPartsInfo SkillObject = (BossSkillManager.sBossPartsInfo)partList[n];
-			if (SkillObject.PartObject != null)
+			if (SkillObject.mParentObject != null)
 			{
-				DamageInfo partDamage = SkillObject.PartObject.GetComponent<DamageInfo>();
+				DamageInfo partDamage = SkillObject.mParentObject.GetComponent<DamageInfo>();
 				if(null != partDamage)
 				{
-					health += partDamage.m_Health;
+					health += partDamage.CurrentHP;
 				}
 			}
 		}
@@ -365,6 +381,7 @@ public class BossAttackBehavior : MonoBehaviour
 	
 	void DespawnSelf()
 	{
+		m_spawned = false;
 		Global.PrefabMgr.EnemyDespawn(this.gameObject);
 	}
 
@@ -399,12 +416,12 @@ public class BossAttackBehavior : MonoBehaviour
 		{
 			if (m_BehaviorType == eBOSS_BEHAVIOR.APPEAR)
 			{
-				if ( m_SkillManager.IsEnd(BossSkillManager.BOSS_SKILL_TYPE.BOSS_SKILL_ONE) == true )
+				if ( m_SkillManager.IsEnd(BossSkillManager.BOSS_SKILL_TYPE.NORMAL_ATTACK) == true )
 				{
 					m_BarrageSpawnCountTime += Time.smoothDeltaTime;
 					if (m_BarrageSpawnCountTime >= m_FireMissileSpawnTime)
 					{
-						m_SkillManager.ExcuteSkill(BossSkillManager.BOSS_SKILL_TYPE.BOSS_SKILL_ONE);
+						m_SkillManager.ExcuteSkill(BossSkillManager.BOSS_SKILL_TYPE.NORMAL_ATTACK);
 						m_BarrageSpawnCountTime = 0.0f;
 						m_BehaviorType = eBOSS_BEHAVIOR.PATTERN;
 					}
@@ -412,12 +429,12 @@ public class BossAttackBehavior : MonoBehaviour
 			}
 			if (m_BehaviorType == eBOSS_BEHAVIOR.APPEAR || m_BehaviorType == eBOSS_BEHAVIOR.PATTERN)
 			{
-				if ( m_SkillManager.IsEnd(BossSkillManager.BOSS_SKILL_TYPE.BOSS_SKILL_TWO) == true )
+				if ( m_SkillManager.IsEnd(BossSkillManager.BOSS_SKILL_TYPE.MOVE) == true )
 				{
 					m_BarrageSpawnTimer += Time.deltaTime;
 					if (m_BarrageSpawnTimer >= m_BarrageSpawnTime)
 					{
-						m_SkillManager.ExcuteSkill(BossSkillManager.BOSS_SKILL_TYPE.BOSS_SKILL_TWO);
+						m_SkillManager.ExcuteSkill(BossSkillManager.BOSS_SKILL_TYPE.MOVE);
 						m_BarrageSpawnTimer = 0.0f;
 					}
 				}			
@@ -545,10 +562,10 @@ public class BossAttackBehavior : MonoBehaviour
 					enemyDamageInfo.OnDamage(BulletInfo);
 					if( null != bossHpBar)
 					{
-						if( !enemyDamageInfo.m_NoDamage )
-							bossHpBar.ReceiveDamage(BulletInfo.m_Damage, true);
+						if( !enemyDamageInfo.Unkillable )
+							bossHpBar.ReceiveDamage(BulletInfo.Damage, true);
 					}
-					BulletInfo.m_nAttackHitCount = 0;
+					BulletInfo.HitCnt = 0;
 				}
 			}
         }

@@ -19,6 +19,13 @@ public class BossCrescendoBullet : BulletBase {
 
     public bool LefttoRight = true;
 
+    // 플레이어를 노리는 특수탄인지 (LefttoRight 의 반대)
+    public bool Checkspecial
+    {
+        get { return !LefttoRight; }
+        set { LefttoRight = !value; }
+    }
+
     bool targetingStart;
     float prevTime;
 
@@ -58,7 +65,7 @@ public class BossCrescendoBullet : BulletBase {
                 {
                     x = -x;
                 }
-                vecMove = new Vector3(x * angularPower, 0, -1);
+                forwardVec = new Vector3(x * angularPower, 0, -1);
             }
             else
             {
@@ -68,21 +75,21 @@ public class BossCrescendoBullet : BulletBase {
                     {
                         Vector3 newPos = targetPlayer.transform.position - transform.position;
                         newPos.Normalize();
-                        vecMove = newPos;
+                        forwardVec = newPos;
                         targetingStart = true;
                     }
                     else
                     {
                         Vector3 newPos = new Vector3(0, 0, 0) - transform.position;
                         newPos.Normalize();
-                        vecMove = newPos;
+                        forwardVec = newPos;
                         targetingStart = true;
                     }
                 }
             }
 
-            transform.Rotate(new Vector3(0, 1, 0) * vecMove.x);
-            movePos += vecMove * speed * Time.smoothDeltaTime;
+            transform.Rotate(new Vector3(0, 1, 0) * forwardVec.x);
+            movePos += forwardVec * speed * Time.smoothDeltaTime;
 
         }
         else

@@ -122,7 +122,7 @@ public class ComunityPanel : MonoBehaviour
 		request.accesstoken = Global.Account.AccessToken;
 		request.userid = Global.Player.UserID;	
 		request.playerkey = Global.PlatformHandler.PlayerKey();
-		QUseNetworkHelper.NetworkHandler.SendListMsg(request);
+		QUseNetworkHelper.Get.SendListMsg(request);
 
         if (null != CommunityEventBoardObj)
         {
@@ -147,7 +147,7 @@ public class ComunityPanel : MonoBehaviour
 	void OnEventClick(GameObject sendObj)
 	{		
 		GameObject obj = Global.Util.GetChild_AtLobby("CommonTopMenuPrefab");
-		obj.SendMessage("OnTabChangeRequest", TopMenuEvent.TopMenuPanelType.Event);
+		obj.SendMessage("OnTabChangeRequest", TopMenuEvent.TopMenuPanelType.MODE_COMMUNITY);
 	}
 
 	private void Init()
@@ -397,7 +397,7 @@ public class ComunityPanel : MonoBehaviour
                         PartyInviteItem invite = tr.GetComponent<PartyInviteItem>();
                         if (null != invite)
                         {
-                            if (invite.Msg.MsgID == MsgID)
+                            if (invite.msgInfo.MsgID == MsgID)
                             {
                                 NGUITools.Destroy(tr.gameObject);
                                 NGUITools.SetActive(svm.gameObject, true);
@@ -555,12 +555,12 @@ public class ComunityPanel : MonoBehaviour
 			{
 				CommunityCheckEvent tempEvent = UICheckbox.current.GetComponent<CommunityCheckEvent>();
 				
-				switch(tempEvent.type)
+				switch(tempEvent.checkBoxType)
 				{
 				case CommunityItemType.Gift:
 				case CommunityItemType.Invite:
 				case CommunityItemType.PartyInvite:
-					this.type = tempEvent.type;
+					this.type = tempEvent.checkBoxType;
 					break;
 				}
 				

@@ -56,6 +56,6 @@ public class CustomEventHandler : MonoBehaviour
         order.accesstoken = Global.Account.AccessToken;
         order.acceptmsg = Global.Player.AcceptableMsg;
         order.acceptgroup = Global.Player.AcceptableGroup;
-        QUseNetworkHelper.NetworkHandler.SendOption(order);
+        QUseNetworkHelper.Get.SendOption(order);
     }
 }

@@ -118,7 +118,7 @@ public class GMMessagePanel : MonoBehaviour
 		CommunityEventHandler[] handler = gameObject.GetComponentsInChildren<CommunityEventHandler>();
 		foreach(CommunityEventHandler handlerObj in handler)
 		{
-			handlerObj.msgObj = inMsgData;
+			handlerObj.msgData = inMsgData;
 		}
 
 		if (null != MsgLabel)

@@ -55,7 +55,7 @@ public class GiftGrid : MonoBehaviour
 			foreach(CommunityEventHandler handlerObj in handler)
 			{
 				handlerObj.panelObj = gameObject;
-				handlerObj.msgObj = msgData;
+				handlerObj.msgData = msgData;
 			}
 			++index;
 		}

@@ -40,7 +40,7 @@ public class PartyEventHandler : MonoBehaviour {
 		Action<bool>			OnPartyAccept = OnPartyCreateAccept;
 		CommonMessageBox messageBox = m_MessageBox.GetComponent< CommonMessageBox >( );
 		QDataMessage message = Global.GameData.FindMessage( 28 );
-		messageBox.SendMsg( message.Context, CommonMessageBox.MessageType.Confirm, OnPartyAccept );
+		messageBox.SendMsg( message.Context, CommonMessageBox.MessageType.CANCLE_MODE, OnPartyAccept );
 	}
 	
 	void OnPartyCreateAccept( bool yes )
@@ -60,7 +60,7 @@ public class PartyEventHandler : MonoBehaviour {
 		QDataMessage message = Global.GameData.FindMessage( 82 );	//파티의 이름
 		messageBox.SetInputString( string.Empty );
 		messageBox.SetInputMaxChar( 16 );
-		messageBox.SendMsg( message.Context, CommonMessageBox.MessageType.InputName, OnPartyinput );
+		messageBox.SendMsg( message.Context, CommonMessageBox.MessageType.INPUT_MODE, OnPartyinput );
 	}
 	void OnOpenIvitePopup()
 	{
@@ -94,8 +94,8 @@ public class PartyEventHandler : MonoBehaviour {
 		Action<bool>			OnInvite = OnPartyInvite;
 		CommonMessageBox messageBox = m_MessageBox.GetComponent< CommonMessageBox >( );
 		QDataMessage message = Global.GameData.FindMessage( 96 );		//~님을 초대하시겠습니까?
-		string context = string.Format( message.Context, m_FriendData.user_name );
-		messageBox.SendMsg( context, CommonMessageBox.MessageType.Confirm, OnInvite );
+		string context = string.Format( message.Context, m_FriendData.m_Name );
+		messageBox.SendMsg( context, CommonMessageBox.MessageType.CANCLE_MODE, OnInvite );
 	}
 	
 	void OnCancleParty()
@@ -105,7 +105,7 @@ public class PartyEventHandler : MonoBehaviour {
 		Action<bool>			OnCancle = OnPartyDisband;
 		CommonMessageBox messageBox = m_MessageBox.GetComponent< CommonMessageBox >( );
 		QDataMessage message = Global.GameData.FindMessage( 65 );	// 편대를 해산하시겠습니까?
-		messageBox.SendMsg( message.Context, CommonMessageBox.MessageType.Confirm, OnCancle );
+		messageBox.SendMsg( message.Context, CommonMessageBox.MessageType.CANCLE_MODE, OnCancle );
 	}
 	
 	void OnOutParty()
@@ -116,7 +116,7 @@ public class PartyEventHandler : MonoBehaviour {
 		CommonMessageBox messageBox = m_MessageBox.GetComponent< CommonMessageBox >( );
 		QDataMessage message = Global.GameData.FindMessage( 31 );
 		messageBox.SetInputString( string.Empty );
-		messageBox.SendMsg( message.Context, CommonMessageBox.MessageType.Confirm, OnPartyInput );
+		messageBox.SendMsg( message.Context, CommonMessageBox.MessageType.CANCLE_MODE, OnPartyInput );
 	}
 	
 
@@ -126,7 +126,7 @@ public class PartyEventHandler : MonoBehaviour {
 		reqMsg.accesstoken = Global.Account.AccessToken;
 		reqMsg.userid = Global.Player.UserID;
 
-		QUseNetworkHelper.lmw.SendGroupRequest( reqMsg );
+		QUseNetworkHelper.Get.SendGroupRequest( reqMsg );
 	}
 	
 	void OnRefresh()
@@ -135,7 +135,7 @@ public class PartyEventHandler : MonoBehaviour {
 		reqMsg.accesstoken = Global.Account.AccessToken;
 		reqMsg.userid = Global.Player.UserID;
 		
-		QUseNetworkHelper.lmw.SendGroupInfo( reqMsg );
+		QUseNetworkHelper.Get.SendGroupInfo( reqMsg );
 	}
 
 	public void OnPartyInvite(bool bYes)
@@ -146,14 +146,14 @@ public class PartyEventHandler : MonoBehaviour {
 		
 		if( m_FriendData != null ) {
 			
-			m_FriendData.m_bConnectType = 10;
+			m_FriendData.ConnectedFlag = 10;
 			
 			REQ_GROUP_INVITE reqMsg = new REQ_GROUP_INVITE( );
-			reqMsg.friendid = m_FriendData.friend_id;
+			reqMsg.friendid = m_FriendData.m_Key;
 			reqMsg.accesstoken = Global.Account.AccessToken;
 			reqMsg.userid = Global.Player.UserID;
 
-			QUseNetworkHelper.lmw.SendGroupInvite( reqMsg );
+			QUseNetworkHelper.Get.SendGroupInvite( reqMsg );
 		}
 	}
 
@@ -190,7 +190,7 @@ public class PartyEventHandler : MonoBehaviour {
 				NGUITools.SetActive( m_MessageBox, true );
 				QDataMessage msgData = Global.GameData.FindMessage( 106 );
 				if( msgData != null ) {
-					messageBox.SendMsg( msgData.Context, CommonMessageBox.MessageType.Regular, null );
+					messageBox.SendMsg( msgData.Context, CommonMessageBox.MessageType.OK_MODE, null );
 				}
 				return;
 			}
@@ -202,12 +202,12 @@ public class PartyEventHandler : MonoBehaviour {
 				NGUITools.SetActive( m_MessageBox, true );
 				QDataMessage msgData = Global.GameData.FindMessage( 100 );
 				if( msgData != null ) {
-					messageBox.SendMsg( msgData.Context, CommonMessageBox.MessageType.Regular, null );
+					messageBox.SendMsg( msgData.Context, CommonMessageBox.MessageType.OK_MODE, null );
 				}
 				return;
 			}
 
-			QUseNetworkHelper.lmw.SendGroupCreate( reqMsg );	
+			QUseNetworkHelper.Get.SendGroupCreate( reqMsg );	
 		}
 	}
 	void OnEditPartyMessage( )
@@ -222,7 +222,7 @@ public class PartyEventHandler : MonoBehaviour {
 		QDataMessage message = Global.GameData.FindMessage( 74 );
 		messageBox.SetInputString( Global.Group.groupData.Comment );
 		messageBox.SetInputMaxChar( 16 );
-		messageBox.SendMsg( message.Context, CommonMessageBox.MessageType.InputName, OnPartyinput );
+		messageBox.SendMsg( message.Context, CommonMessageBox.MessageType.INPUT_MODE, OnPartyinput );
 	}
 	public void OnChageComment(bool bYes)
 	{		
@@ -244,12 +244,12 @@ public class PartyEventHandler : MonoBehaviour {
 			NGUITools.SetActive( m_MessageBox, true );
 			QDataMessage msgData = Global.GameData.FindMessage( 106 );
 			if( msgData != null ) {
-				messageBox.SendMsg( msgData.Context, CommonMessageBox.MessageType.Regular, null );
+				messageBox.SendMsg( msgData.Context, CommonMessageBox.MessageType.OK_MODE, null );
 			}
 			return;
 		}
 		
-		QUseNetworkHelper.lmw.SendGroupComment( reqMsg );
+		QUseNetworkHelper.Get.SendGroupComment( reqMsg );
 
 	}	
 	
@@ -264,7 +264,7 @@ public class PartyEventHandler : MonoBehaviour {
 		reqMsg.accesstoken = Global.Account.AccessToken;
 		reqMsg.userid = Global.Player.UserID;
 
-		QUseNetworkHelper.lmw.SendGroupDestroy( reqMsg );
+		QUseNetworkHelper.Get.SendGroupDestroy( reqMsg );
 	}
 	void OnPartyDisband(bool bYes)
 	{
@@ -277,6 +277,6 @@ public class PartyEventHandler : MonoBehaviour {
 		reqMsg.accesstoken = Global.Account.AccessToken;
 		reqMsg.userid = Global.Player.UserID;
 
-		QUseNetworkHelper.lmw.SendGroupLeave( reqMsg );
+		QUseNetworkHelper.Get.SendGroupLeave( reqMsg );
 	}
 }

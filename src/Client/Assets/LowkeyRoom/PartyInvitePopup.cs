@@ -103,7 +103,7 @@ public class PartyInvitePopup : MonoBehaviour
 				//item 붙이기.
 				obj = scrollMng.AddPrefab( item );
 			} else {
-				obj = GetInviteItem( data.friend_id );
+				obj = GetInviteItem( data.m_Key );
 			}
 			
 			if( null == obj ) {
@@ -336,7 +336,7 @@ public class PartyInvitePopup : MonoBehaviour
 			Transform child = m_InviteGrid.transform.GetChild( i );
 			PopupPartyInviteItem item = child.GetComponent< PopupPartyInviteItem >( );
 			if( null != item ) {
-				if( item.m_FriendData.friend_id == friendID ) {
+				if( item.m_Data.m_Key == friendID ) {
 					return child.gameObject;
 				}
 			}

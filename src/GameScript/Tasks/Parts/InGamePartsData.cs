@@ -150,9 +150,9 @@ public partial class InGamePartsInfo
         partsList = new ArrayList();
         InitValueInfo();
         InitRemainValueInfo();
-        Global.Player.GameInfo.cnd	+= SetPartsInfoAbility;
-        Global.Player.GameInfo.cnh	+= OnBossAppeared;
-        Global.Player.GameInfo.cni	+= OnBossDisappeared;
+        Global.Player.GameInfo.OnPlayerPlay	+= SetPartsInfoAbility;
+        Global.Player.GameInfo.OnBossAppear	+= OnBossAppeared;
+        Global.Player.GameInfo.EventBossDisappeared	+= OnBossDisappeared;
     }
     
     private void InitValueInfo()
@@ -187,6 +187,22 @@ public partial class InGamePartsInfo
     {
         BonusGoldPercent = 0;
         BonusScorePercent = 0;
+    }
+
+    // ゲーム開始時、現在の機体に装着されたパーツの機能を適用
+    private void SetPartsInfoAbility()
+    {
+        InitValueInfo();
+        partsList.Clear();
+
+        foreach (PartsAbilityInfo partsInfo in Global.Player.GameInfo.CurrentMainShip.arSetList)
+        {
+            if (partsInfo.Unsupported)
+                continue;
+
+            partsList.Add(partsInfo);
+            CheckPartsAbility(partsInfo.partsData);
+        }
     }
 
     #region パーツ機能チェッカー
@@ -288,7 +304,7 @@ public partial class InGamePartsInfo
                         SubWeaponEquip[] subWeaponEquips = player.GetComponents<SubWeaponEquip>();
                         foreach (SubWeaponEquip subWeaponEquip in subWeaponEquips)
                         {
-                            if (!subWeaponEquip.fie)
+                            if (!subWeaponEquip.IsAddChanged_Huntress)
                             {
                                 subWeaponEquip.SetAddShotCoolTime();
                                 subWeaponEquip.SetAddShotDamage();
@@ -308,7 +324,7 @@ public partial class InGamePartsInfo
                         SubWeaponEquip[] subWeaponEquips = player.GetComponents<SubWeaponEquip>();
                         foreach (SubWeaponEquip subWeaponEquip in subWeaponEquips)
                         {
-                            if (!subWeaponEquip.fie)
+                            if (!subWeaponEquip.IsAddChanged_Huntress)
                             {
                                 subWeaponEquip.SetAddShotData(ChangeAddShotPlaneID, Global.PrefabMgr.preloader.flm);
                             }
@@ -356,7 +372,7 @@ public partial class InGamePartsInfo
             SubWeaponEquip[] subWeaponEquips = player.GetComponents<SubWeaponEquip>();
             foreach ( SubWeaponEquip subWeaponEquip in subWeaponEquips )
             {
-                if ( !subWeaponEquip.fie )
+                if ( !subWeaponEquip.IsAddChanged_Huntress )
                 {
                     subWeaponEquip.SetAddShotDamage();
                 }
@@ -384,7 +400,7 @@ public partial class InGamePartsInfo
     private void RiskShotSensor(QDataPartsAbility partsAbility)
     {
         RiskShotRange += partsAbility.PartsEffectValue1;
-        float colliderSize = Global.Player.GameInfo.CurrentMainShip.liw.RiskColliderSize;
+        float colliderSize = Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.RiskColliderSize;
         colliderSize += colliderSize * RiskShotRange * 0.01f;
 
         GameObject riskCollider = Global.Util.GetChild(GameObject.FindWithTag("Player"), "RiskCollider");

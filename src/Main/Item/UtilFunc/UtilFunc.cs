@@ -302,8 +302,8 @@ public class	UtilFunc {
 	// 레이져계열 무기의 Hit위치를 다르게 출력해야 될때.
 	public Vector3 GetHitPositionCheckLaserTypeBullet(DamageInfo.DamageResult damageResult, GameObject myObject, bool isBoss = false)
 	{
-		PlayerLaserMainBullet	p = damageResult.hitObject.GetComponent<PlayerLaserMainBullet>();
-		LaserPlayerSubBullet	s = damageResult.hitObject.GetComponent<LaserPlayerSubBullet>();
+		PlayerLaserMainBullet	p = damageResult.attacker.GetComponent<PlayerLaserMainBullet>();
+		LaserPlayerSubBullet	s = damageResult.attacker.GetComponent<LaserPlayerSubBullet>();
 		if(p != null || s != null)
 		{
 			float	gapX = 0.0f;
@@ -333,18 +333,18 @@ public class	UtilFunc {
 		BossAttackBehavior	bossAtk	= obj.GetComponent<BossAttackBehavior>();
 		if(bossAtk != null)
 		{
-			if(bossAtk.def != null)
+			if(bossAtk.bossHpBar != null)
 			{//	BossAttackBehavior이 있으면 DefaultBoss()의 ReceiveDamage()을 호출.
-				if(dinfo.TestFlag == false)
+				if(dinfo.Unkillable == false)
 				{
-					bossAtk.def.ReceiveDamage(damage, true);
+					bossAtk.bossHpBar.ReceiveDamage(damage, true);
 				}
 			}
 		}
 		BossPartBehavior	bossPart	= obj.GetComponent<BossPartBehavior>();
 		if(bossPart != null)
 		{//	BossPartBehavior가 있으면 ReceiveDamageHPBar()을 호출.
-			if(dinfo.TestFlag == false)
+			if(dinfo.Unkillable == false)
 			{
 				bossPart.ReceiveDamageHPBar(damage);
 			}
@@ -363,13 +363,13 @@ public class	UtilFunc {
 	public	int		GetBestWarpStage()
 	{
 		int	best_Stage	= 0;
-		QDataBossApper	bossData	= Global.GameData.FindBossAppearData(Global.Player.m_BestWarpInfo.Crystal.GetSafty());
+		QDataBossApper	bossData	= Global.GameData.FindBossAppearData(Global.Player.m_BestWarpInfo.useCoupon.GetSafty());
 		if(bossData != null)
 		{
 			int		stagePlus	= 0;
-			if(SetupDataInfo.Instance.World == 1)
+			if(SetupDataInfo.Get.i_ModeLevel == 1)
 			{
-				stagePlus	= (Global.Player.m_BestWarpInfo.Star.GetSafty() - 1) * 20;
+				stagePlus	= (Global.Player.m_BestWarpInfo.remainCoupon.GetSafty() - 1) * 20;
 			}
 			
 			return	best_Stage	= stagePlus + bossData.Stage;

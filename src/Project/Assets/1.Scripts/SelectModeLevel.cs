@@ -144,13 +144,13 @@ public partial class SelectModeLevel : MonoBehaviour
 			mChkEasy.GetComponent<UIButtonScale>().enabled = true;
 			mChkNormal.GetComponent<UIButtonScale>().enabled = true;
 
-			for(int i = 0; i < Global.Player.Inventory.mList.Count; ++i)
+			for(int i = 0; i < Global.Player.Inventory.MainShipList.Count; ++i)
 			{
-                if (Global.Player.Inventory.mList[i].IsLocked == true)
+                if (Global.Player.Inventory.MainShipList[i].IsLocked == true)
                     continue;
                 
 				//하이퍼 달성 여부 체크
-				if((int)Global.Player.Inventory.mList[i].m_kShipInfo.Step >= 3)
+				if((int)Global.Player.Inventory.MainShipList[i].FindPlaneAbilityData.Step >= 3)
 				{
 					m_bShow_HellShip = true;
 					break;
@@ -195,11 +195,11 @@ public partial class SelectModeLevel : MonoBehaviour
 	{	
 		SetModeInfo();
 		
-		if((Global.Player.GameTicket.LastdayCheck >= 2) && (Global.Player.m_BestWarpInfo.t_Safty.GetSafty() > 0))
+		if((Global.Player.GameTicket.TickCount >= 2) && (Global.Player.m_BestWarpInfo.goldSafeInt.GetSafty() > 0))
 		{
 			SetWarpInfo(true,true);
 		}
-		else if((Global.Player.GameTicket.LastdayCheck < 2) && (Global.Player.m_BestWarpInfo.t_Safty.GetSafty() > 0))
+		else if((Global.Player.GameTicket.TickCount < 2) && (Global.Player.m_BestWarpInfo.goldSafeInt.GetSafty() > 0))
 		{
 			SetWarpInfo(true,false);
 		}
@@ -294,7 +294,7 @@ public partial class SelectModeLevel : MonoBehaviour
 		if(data != null)
 		{
 			long val = 0; 
-			QDataBossApper bossappear = Global.GameData.FindBossAppearData(Global.Player.m_BestWarpInfo.t_warplevel.GetSafty());
+			QDataBossApper bossappear = Global.GameData.FindBossAppearData(Global.Player.m_BestWarpInfo.useCoupon.GetSafty());
 			
 			if(bossappear != null)
 			{
@@ -302,7 +302,7 @@ public partial class SelectModeLevel : MonoBehaviour
 				
 				if(m_iSelectModeLevel == 1)
 				{
-					val = (Global.Player.m_BestWarpInfo.t_hard.GetSafty() - 1) * 20;
+					val = (Global.Player.m_BestWarpInfo.remainCoupon.GetSafty() - 1) * 20;
 				}
 										
 				val = val + bossappear.Stage;
@@ -311,7 +311,7 @@ public partial class SelectModeLevel : MonoBehaviour
 			string strstage = string.Format(data.Context,val.ToString());
 			
 			mWarpBtText.text = strstage;
-			mWarpSaftyText.text = Global.Player.m_BestWarpInfo.t_Safty.GetSafty().ToString("#,##0");
+			mWarpSaftyText.text = Global.Player.m_BestWarpInfo.goldSafeInt.GetSafty().ToString("#,##0");
 		}
 	}
 
@@ -407,7 +407,7 @@ public partial class SelectModeLevel : MonoBehaviour
 			{
 				QDataStageLeveling data = GaldeVioDataMgr.Get.FindHellStageLeveling(i+1);
 							
-				class_info.mStageCoreRate.text = string.Format("+{0}%",data.PlayerCore_Rate);
+				class_info.labLevelPrice.text = string.Format("+{0}%",data.PlayerCore_Rate);
 				class_info.m_iHellStageLevel = i+1;
 				class_info.mStageLevelText.text = class_info.m_iHellStageLevel.ToString();
 			}
@@ -444,7 +444,7 @@ public partial class SelectModeLevel : MonoBehaviour
 		
 		m_goHellClearEffect = obj;		
 		
-		GameObject goAudioSource = QSoundMgr.Get.Play("Sound/Sound/Cube_Result_Obj", false);
+		GameObject goAudioSource = QSoundMgr.instance.Play("Sound/Sound/Cube_Result_Obj", false);
 	}
 	
 	private void NormalModeBlockMsg()
@@ -452,7 +452,7 @@ public partial class SelectModeLevel : MonoBehaviour
 		if(Global.Player.IsNormalModeClear == false)
 		{
 			//일반 모드 클리어 미달성 
-			CommonMessageBox.Get.SendMsg(eMessage.MSG_Mode_Normal_Lock, CommonMessageBox.MessageType.MT_OK, null);
+			CommonMessageBox.Instance.SendMsg(eMessage.MSG_Mode_Normal_Lock, CommonMessageBox.MessageType.OK_MODE, null);
 		}							
 	}
 	
@@ -461,7 +461,7 @@ public partial class SelectModeLevel : MonoBehaviour
 		if((Global.Player.IsNormalModeClear == false) || (m_bShow_HellShip == false))
 		{
 			//일반 모드 클리어 미달성 
-			CommonMessageBox.Get.SendMsg(eMessage.MSG_Mode_Hard_Lock, CommonMessageBox.MessageType.MT_OK, null);
+			CommonMessageBox.Instance.SendMsg(eMessage.MSG_Mode_Hard_Lock, CommonMessageBox.MessageType.OK_MODE, null);
 		}	
 	}
 	
@@ -580,7 +580,7 @@ public partial class SelectModeLevel : MonoBehaviour
 		if(mWarpBtControl.enabled == false)
 			return;
 			
-		if((Global.Player.GameTicket.LastdayCheck < 2) || (Global.Player.m_BestWarpInfo.t_Safty.GetSafty() < 0) )
+		if((Global.Player.GameTicket.TickCount < 2) || (Global.Player.m_BestWarpInfo.goldSafeInt.GetSafty() < 0) )
 		{
 			//워프 0회
 			return; 
@@ -590,7 +590,7 @@ public partial class SelectModeLevel : MonoBehaviour
 								
 		if(Global.Util.IsWarpRestTime() == true)
 		{
-			CommonMessageBox.Get.SendMsg(eMessage.MSG_WarpDisable, CommonMessageBox.MessageType.MT_OK, null);
+			CommonMessageBox.Instance.SendMsg(eMessage.MSG_WarpDisable, CommonMessageBox.MessageType.OK_MODE, null);
 			return;
 		}
 		else
@@ -654,6 +654,40 @@ public partial class SelectModeLevel : MonoBehaviour
 				}
 			}
 		}
+	}
+		
+	//--stage grid 제거-//
+	private void DestroyHellInfo()
+	{
+		int count = m_StageInfoRoot.transform.GetChildCount();
+		
+		for(int i = count-1; i >= 0; --i)
+		{
+			Transform child = m_StageInfoRoot.transform.GetChild(i);
+			if(null != child)
+			{
+				NGUITools.DestroyImmediate(child.gameObject);
+			}
+		}
+	}
+	
+	//--stage grid 에서 레벨의 항목을 찾는다-//
+	private HellStageLevelInfo GetStageUI(int level)
+	{
+		int count = m_StageInfoRoot.transform.GetChildCount();
+		
+		for(int i = 0; i < count; i++)
+		{
+			Transform child = m_StageInfoRoot.transform.GetChild(i);
+			if(null == child)
+				continue;
+			
+			HellStageLevelInfo info = child.GetComponent<HellStageLevelInfo>();
+			if(info != null && info.m_iHellStageLevel == level)
+				return info;
+		}
+		
+		return null;
 	}
 		
 	private void MoveCenter(int select)

@@ -51,7 +51,7 @@ public class SetupDataInfo
 	public void SetSoundEffect(bool isEnable)
 	{
 		b_SoundEffectEnable = isEnable;
-		QSoundMgr.Get.SetEnable(b_SoundEffectEnable);
+		QSoundMgr.instance.SetEnable(b_SoundEffectEnable);
 	}
 	
 	public void SetBGM(bool isEnable)
@@ -128,6 +128,31 @@ public class SetupDataInfo
 			return (MODE_LEVEL_TYPE)m_iModeLevel;
 		}
 	}
+	
+	public enum Game
+	{
+		Normal,
+		Hell,
+		Tutorial,
+	}
+	
+	public Game eSetupGame
+	{
+		get
+		{
+			if(Application.loadedLevelName == "TutorialGameScene")
+			{
+				return Game.Tutorial;
+			}
+			
+			if(m_eModeLevelType == MODE_LEVEL_TYPE.Hell)
+			{
+				return Game.Hell;
+			}
+			
+			return Game.Normal;
+		}
+	}
 }
 
 public class SetupPanel : MonoBehaviour 
@@ -185,7 +210,7 @@ public class SetupPanel : MonoBehaviour
 		LabelTextApply(eUIText.UT_SETUP_BONUS,mBtBonus);
 		
 		mBtUserId.text= Global.Player.UserID;
-		mTxtVersion.text = QGlobal.GAME_VERSION;
+		mTxtVersion.text = Global.Client.ClientVersion;
 	}
 	
 	void OnEnable()
@@ -254,14 +279,14 @@ public class SetupPanel : MonoBehaviour
 		case "Drop_Button":
 			if(mMsgBox != null)
 			{					
-				CommonMessageBox.Get.SendMsg(eMessage.MSG_GameQuit ,CommonMessageBox.MessageType.MT_OKCANCEL, ReceiveDrop);
+				CommonMessageBox.Instance.SendMsg(eMessage.MSG_GameQuit ,CommonMessageBox.MessageType.CANCLE_MODE, ReceiveDrop);
 			}
 			return;
 				
 		case "Logout_Button":				
 			if(mMsgBox !=null)
 			{
-				CommonMessageBox.Get.SendMsg(eMessage.MSG_LogOut ,CommonMessageBox.MessageType.MT_OKCANCEL, ReceiveLogOut);
+				CommonMessageBox.Instance.SendMsg(eMessage.MSG_LogOut ,CommonMessageBox.MessageType.CANCLE_MODE, ReceiveLogOut);
 			}
 			return;
 				
@@ -290,8 +315,8 @@ public class SetupPanel : MonoBehaviour
 	{
 		if(isOk == true)
 		{
-			WaitNetworkMgr.Get.Show("REQ_LEAVE", false);
-			KakaoManager.Get.Unregister();
+			WaitNetworkMgr.Ins.Show("REQ_LEAVE", false);
+			KakaoManager.Instance.Unregister();
 		}
 	}
 	
@@ -299,7 +324,7 @@ public class SetupPanel : MonoBehaviour
 	{
 		if(isOk == true)
 		{
-			KakaoManager.Get.Logout();
+			KakaoManager.Instance.Logout();
 		}
 	}	
 	

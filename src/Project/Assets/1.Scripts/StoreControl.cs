@@ -30,7 +30,7 @@ public class StoreControl : MonoBehaviour
 		GameObject obj = GameObject.Find( "CommonTopMenuPrefab" );
 		if(null != obj)
 		{
-			obj.SendMessage("OnTabChangeRequest",TopMenuEvent.TopMenuPanelType.TM_STORE);
+			obj.SendMessage("OnTabChangeRequest",TopMenuEvent.TopMenuPanelType.MODE_STORE);
 		}
 	}
 }

@@ -72,7 +72,7 @@ public class GachaTestCode : MonoBehaviour
             }
 
             Gacha.continuecapsule = false;
-            NetPlayManager.lmg.RequestGachaRandomCapSule(Gacha, res_gacharesult_success, res_fail_Money);
+            NetPlayManager.Instance.RequestGachaRandomCapSule(Gacha, res_gacharesult_success, res_fail_Money);
         }
     }
 
@@ -113,7 +113,7 @@ public class GachaTestCode : MonoBehaviour
 
     public void res_gacharesult_success(RES_GACHA data)
     {
-        QUseNetworkHelper.lmw.BottomUIUpdate();
+        QUseNetworkHelper.Get.BottomUIUpdate();
 
         if (captureTest == true)
         {
@@ -162,7 +162,7 @@ public class GachaTestCode : MonoBehaviour
             }
 
             Gacha.continuecapsule = true;
-            NetPlayManager.lmg.RequestGachaRandomCapSule(Gacha, res_gacharesult_success, res_fail_Money);
+            NetPlayManager.Instance.RequestGachaRandomCapSule(Gacha, res_gacharesult_success, res_fail_Money);
         }
     }
 

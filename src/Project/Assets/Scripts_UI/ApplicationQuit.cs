@@ -42,9 +42,9 @@ public class ApplicationQuit : MonoBehaviour
                         Time.timeScale = 1f;
                     }
 
-                    if(Global.Player.GameInfo.cno != null)
+                    if(Global.Player.GameInfo.OnTogglePlay != null)
                     {
-                        Global.Player.GameInfo.cno.Invoke(quitgui);
+                        Global.Player.GameInfo.OnTogglePlay.Invoke(quitgui);
                     }
 
                     if (quitgui == true)

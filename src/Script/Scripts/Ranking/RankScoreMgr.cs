@@ -109,7 +109,7 @@ public class RankScoreMgr
 		playerScoreInfo.friend = new FriendData();
 		
 		playerScoreInfo.score.Id = Global.Player.UserID;
-		playerScoreInfo.friend.userID = Global.Player.UserID;
+		playerScoreInfo.friend.m_Key = Global.Player.UserID;
 		
 		m_thisweekRankData.Add(playerScoreInfo);
 		m_lastweekRankData.Add(playerScoreInfo);
@@ -143,21 +143,21 @@ public class RankScoreMgr
 		info.score.UpdatePlayerInfo();
 		
 		// 친구 목록 갱신.
-		info.friend.userID = Global.Player.UserID;
-		info.friend.name = Global.Player.UserName;
+		info.friend.m_Key = Global.Player.UserID;
+		info.friend.m_Name = Global.Player.UserName;
 		
-		info.friend.photoURL = Global.Player.Photo;
+		info.friend.Image = Global.Player.Photo;
 		
-		info.friend.weekIconID = Global.Player.GetRankIconRes((int)Global.Player.RecentScore);
-		info.friend.lastweekIconID = Global.Player.GetRankIconRes((int)Global.Player.LastRecentScore);
-		info.friend.highIconID = Global.Player.GetRankIconRes((int)Global.Player.HighScore);
+		info.friend.RankScoreIconRes = Global.Player.GetRankIconRes((int)Global.Player.RecentScore);
+		info.friend.LastRankScoreIconRes = Global.Player.GetRankIconRes((int)Global.Player.LastRecentScore);
+		info.friend.HighestScoreIconRes = Global.Player.GetRankIconRes((int)Global.Player.HighScore);
 	}
 	
 	private FriendData _FindFriend(string userID, List<FriendData> containerFriend/*in*/)
 	{
 		foreach(FriendData info in containerFriend)
 		{
-			if(info.userID == userID)
+			if(info.m_Key == userID)
 			{
 				return info;
 			}

@@ -36,7 +36,7 @@ public class BossCrossLaserSkill : MonoBehaviour
 		BossPartBehavior part = mWiperObj.GetComponent<BossPartBehavior>();
 		if(null != part)
 		{
-			mLookLeft = part.mClickStartLeft;
+			mLookLeft = part.leftAttack;
 		}
 	}
 

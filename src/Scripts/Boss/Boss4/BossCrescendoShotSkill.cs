@@ -83,27 +83,27 @@ public class BossCrescendoShotSkill : MonoBehaviour
 				BossCrescendoBullet crescendoBullet = bullet.GetComponent<BossCrescendoBullet>();
 				if(null != crescendoBullet)
 				{
-					crescendoBullet.Speed = mSkill.BulletSpeed;
-					crescendoBullet.AddSpeed = mSkill.AddSpeed;
-					crescendoBullet.AddAngle = 0.0005f;
+					crescendoBullet.speed = mSkill.BulletSpeed;
+					crescendoBullet.addSpeed = mSkill.AddSpeed;
+					crescendoBullet.addAngularPower = 0.0005f;
 					
 					if(bSign)
 					{
-						crescendoBullet.TargetPos = new Vector3(-1f, 0f, (float)0.2f * ranAngle);
+						crescendoBullet.dir = new Vector3(-1f, 0f, (float)0.2f * ranAngle);
 					}
 					else
 					{
-						crescendoBullet.TargetPos = new Vector3(1f, 0f, (float)0.2f * ranAngle);
+						crescendoBullet.dir = new Vector3(1f, 0f, (float)0.2f * ranAngle);
 					}
-					crescendoBullet.AccMode = bSign;
+					crescendoBullet.startCollider = bSign;
 					crescendoBullet.Checkspecial = false;
 				}
 				DamageInfo damage = bullet.GetComponent<DamageInfo>();
 				if(null != damage)
 				{
 					damage.Damage 		= mSkill.Damage;
-					damage.Hp 			= mSkill.HP;
-					damage.Default_hp 	= mSkill.HP;
+					damage.CurrentHP 			= mSkill.HP;
+					damage.MaxHP 	= mSkill.HP;
 				}
 			}
 		}		
@@ -140,24 +140,24 @@ public class BossCrescendoShotSkill : MonoBehaviour
 				BossCrescendoBullet crescendoBullet = bullet.GetComponent<BossCrescendoBullet>();
 				if(null != crescendoBullet)
 				{
-					crescendoBullet.Speed 		= mSkill.BulletSpeed;
+					crescendoBullet.speed 		= mSkill.BulletSpeed;
 
 					if(bSign)
 					{
-						crescendoBullet.TargetPos = new Vector3(-1f, 0f, (float)0.2f * ranAngle);
+						crescendoBullet.dir = new Vector3(-1f, 0f, (float)0.2f * ranAngle);
 					}
 					else
 					{
-						crescendoBullet.TargetPos = new Vector3(1f, 0f, (float)0.2f * ranAngle);
+						crescendoBullet.dir = new Vector3(1f, 0f, (float)0.2f * ranAngle);
 					}
-					crescendoBullet.AccMode = bSign;
+					crescendoBullet.startCollider = bSign;
 				}
 				DamageInfo damage = bullet.GetComponent<DamageInfo>();
 				if(null != damage)
 				{
 					damage.Damage 		= mSkill.Damage;
-					damage.Hp 			= mSkill.HP;
-					damage.Default_hp 	= mSkill.HP;
+					damage.CurrentHP 			= mSkill.HP;
+					damage.MaxHP 	= mSkill.HP;
 				}
 			}
 		}		

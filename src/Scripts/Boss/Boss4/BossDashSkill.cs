@@ -94,7 +94,7 @@ public class BossDashSkill : MonoBehaviour
 			BossAttackBehavior boss = mDashObj.GetComponent<BossAttackBehavior>();
 			if(null != boss)
 			{
-				vPosition = new Vector3(vPosition.x, vPosition.y, boss.Position.position.z);
+				vPosition = new Vector3(vPosition.x, vPosition.y, boss.m_AppearTranform.position.z);
 				float fTime = (float)mSkill.SkillTime / 100f;
 				
 				Hashtable args = new Hashtable();

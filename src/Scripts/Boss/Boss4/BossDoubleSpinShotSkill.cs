@@ -41,9 +41,9 @@ public class BossDoubleSpinShotSkill : MonoBehaviour
 	{
 		for(int i=0; i<mParent.Length; i++)
 		{
-			if(true == mParent[i].mPartsRenderObject.active && false == mParent[i].mPartDestroy)
+			if(true == mParent[i].mParentObject.active && false == mParent[i].mPartDestroyed)
 			{
-				mParent[i].mPartsRenderObject.transform.rotation = Quaternion.identity;
+				mParent[i].mParentObject.transform.rotation = Quaternion.identity;
 			}
 		}
 		
@@ -78,7 +78,7 @@ public class BossDoubleSpinShotSkill : MonoBehaviour
 		SpawnParticle();
 
 		 // 스킬 발사 전에 부서진 부분이 있을 수 있다.
-		if(true == mParent[0].mPartDestroy && true == mParent[1].mPartDestroy)
+		if(true == mParent[0].mPartDestroyed && true == mParent[1].mPartDestroyed)
 		{
 			Destroy(this.gameObject);
 		}
@@ -88,20 +88,20 @@ public class BossDoubleSpinShotSkill : MonoBehaviour
 	// 파티클 생성
 	void SpawnParticle()
 	{
-		if(false == mParent[0].mPartDestroy || false == mParent[1].mPartDestroy)
+		if(false == mParent[0].mPartDestroyed || false == mParent[1].mPartDestroyed)
 		{
-			GameObject soundObject = QSoundMgr.Instance.Play("Sound/Sound/SpinGatling_Obj", false);
+			GameObject soundObject = QSoundMgr.instance.Play("Sound/Sound/SpinGatling_Obj", false);
 		}
 
 		for(int i=0; i<mParent.Length; i++)
 		{
-			if(false == mParent[i].mPartDestroy)
+			if(false == mParent[i].mPartDestroyed)
 			{
 				if(null != Prefab_SpinGatlingParticle)
 				{
 					GameObject instantObj = Global.PrefabMgr.Spawn(Prefab_SpinGatlingParticle.transform);
-					instantObj.transform.position = new Vector3(mParent[i].mPartsRenderObject.transform.position.x, 100f, mParent[i].mPartsRenderObject.transform.position.z);
-					instantObj.transform.parent = mParent[i].mPartsRenderObject.transform;
+					instantObj.transform.position = new Vector3(mParent[i].mParentObject.transform.position.x, 100f, mParent[i].mParentObject.transform.position.z);
+					instantObj.transform.parent = mParent[i].mParentObject.transform;
 					mParticleObj[i] = instantObj;
 				}
 			}
@@ -159,22 +159,22 @@ public class BossDoubleSpinShotSkill : MonoBehaviour
 		{
 			for(int i=0; i<mParent.Length; ++i)
 			{
-				if(true == mParent[i].mPartsRenderObject.active && false == mParent[i].mPartDestroy)
+				if(true == mParent[i].mParentObject.active && false == mParent[i].mPartDestroyed)
 				{
 					if(true == mCloseGunForBossDestroy)
 					{
 						mRotation = Quaternion.LookRotation(mStartForward, Vector3.up); 
 	  					mRotation.eulerAngles = new Vector3(0f, mRotation.eulerAngles.y, 0f);
 						// 총구 회전
-						mParent[i].mPartsRenderObject.transform.rotation = Quaternion.Slerp(mParent[i].mPartsRenderObject.transform.rotation, mRotation, Time.smoothDeltaTime * 5f);
+						mParent[i].mParentObject.transform.rotation = Quaternion.Slerp(mParent[i].mParentObject.transform.rotation, mRotation, Time.smoothDeltaTime * 5f);
 					}
 					else if(true == RotationInterval())
 					{
 						int iRotation = 720 / mSkill.BulletCount;
 						// 총구 회전
-						mRotation = mParent[i].mPartsRenderObject.transform.rotation;
+						mRotation = mParent[i].mParentObject.transform.rotation;
 						mRotation.eulerAngles = new Vector3(0f, mRotation.eulerAngles.y + iRotation, 0f);
-						mParent[i].mPartsRenderObject.transform.rotation = Quaternion.Slerp(mParent[i].mPartsRenderObject.transform.rotation, mRotation, Time.smoothDeltaTime * (mSkill.BulletCount * 0.1f));
+						mParent[i].mParentObject.transform.rotation = Quaternion.Slerp(mParent[i].mParentObject.transform.rotation, mRotation, Time.smoothDeltaTime * (mSkill.BulletCount * 0.1f));
 					}
 				}
 			}
@@ -200,14 +200,14 @@ public class BossDoubleSpinShotSkill : MonoBehaviour
 	{
 		for(int i=0; i<mParent.Length; ++i)
 		{
-			if(true == mParent[i].mPartsRenderObject.active && false == mParent[i].mPartDestroy)
+			if(true == mParent[i].mParentObject.active && false == mParent[i].mPartDestroyed)
 			{
 				GameObject bullet = Global.PrefabMgr.EnemySpawn(Prefab_MissileBullet.transform);
 				
 				int shotNumber = i + mSkill.ShotPoint;
 				
 				string shotPos = "ShotPos" + shotNumber;
-				GameObject sP = Global.Util.GetChild(mParent[i].mPartsRenderObject, shotPos);
+				GameObject sP = Global.Util.GetChild(mParent[i].mParentObject, shotPos);
 				
 				bullet.transform.position = sP.transform.position;
 				bullet.transform.position = new Vector3(bullet.transform.position.x, 0f, bullet.transform.position.z);
@@ -220,10 +220,10 @@ public class BossDoubleSpinShotSkill : MonoBehaviour
 				MissileBullet missileBullet = bullet.GetComponent<MissileBullet>();
 				if(null != missileBullet)
 				{
-					GameObject sMissileDir = Global.Util.GetChild(mParent[i].mPartsRenderObject, "Boss_Trinity_sub_cannon");
+					GameObject sMissileDir = Global.Util.GetChild(mParent[i].mParentObject, "Boss_Trinity_sub_cannon");
 					
-					missileBullet.AccVector = -sMissileDir.transform.forward;
-					missileBullet.Speed = mSkill.BulletSpeed;
+					missileBullet.forwardVec = -sMissileDir.transform.forward;
+					missileBullet.speed = mSkill.BulletSpeed;
 				}
 
 				mParentShotCount[i]++;
@@ -245,14 +245,14 @@ public class BossDoubleSpinShotSkill : MonoBehaviour
 	// 보스 쓰러셨나.
 	void CheckBossDestroy()
 	{
-		if(mParentDamageInfo.Hp == 0)
+		if(mParentDamageInfo.CurrentHP == 0)
 		{
 			for(int i = 0; i < mParent.Length; ++i)
 			{
-				if(null != mParent[i].mPartsRenderObject)
+				if(null != mParent[i].mParentObject)
 				{
-					mParent[i].mPartsRenderObject.SetActiveRecursively(false);
-					Destroy(mParent[i].mPartsRenderObject);
+					mParent[i].mParentObject.SetActiveRecursively(false);
+					Destroy(mParent[i].mParentObject);
 				}
 			}
 			Destroy(this.gameObject);
@@ -266,7 +266,7 @@ public class BossDoubleSpinShotSkill : MonoBehaviour
 		
 		for(int i=0; i<mParent.Length; ++i)
 		{
-			if(false == mParent[i].mPartDestroy)
+			if(false == mParent[i].mPartDestroyed)
 			{
 				bEndSkill = true;
 			}

@@ -76,7 +76,7 @@ public class BossDoubleWiperLaserSkill : MonoBehaviour
 	
 	void ReadyTurret(float fAngle)
 	{
-		GameObject warningSound = QSoundMgr.Instance.Play("Sound/Sound/WarningMissile_Obj", false);
+		GameObject warningSound = QSoundMgr.instance.Play("Sound/Sound/WarningMissile_Obj", false);
 
 		for(int i=0; i<mLtWiperShotPosList.Count; ++i)
 		{
@@ -199,11 +199,11 @@ public class BossDoubleWiperLaserSkill : MonoBehaviour
 			// for문으로 파츠 갯수만큼 돌린다.
 			for(int i=0; i<mTurretObjList.Length; ++i)
 			{
-				GameObject goShotPos = Global.Util.GetChild(mTurretObjList[i].mPartsRenderObject, ShotNumber);
+				GameObject goShotPos = Global.Util.GetChild(mTurretObjList[i].mParentObject, ShotNumber);
 				
 				if(null != goShotPos)
 				{
-					if(false == mTurretObjList[i].mPartDestroy)
+					if(false == mTurretObjList[i].mPartDestroyed)
 					{
 						mLtWiperShotPosList.Add(goShotPos);
 					}

@@ -50,7 +50,7 @@ public class ContinueGameDialog : MonoBehaviour {
 		//Failed(3.5초뒤에 플레이가 일시정지되기때문에 일단 이코드추가해봄)
 		if(string.IsNullOrEmpty(Global.Account.AccessToken))
 		{
-            QBgmMgr.Instance.Stop();
+            QBgmMgr.Get.Stop();
 			Invoke("GotoLoginScene",3.5f);
 			return;
 		}
@@ -62,7 +62,7 @@ public class ContinueGameDialog : MonoBehaviour {
 			return;
 		}
 
-		int iContinueCoreMax    = Global.Player.GameInfo.ContinueCoreMax;
+		int iContinueCoreMax    = Global.Player.GameInfo.RemainComebackCount;
 		if( iContinueCoreMax <= 0 && continueCount <= 0)
 		{
 			if (null != Global.Player.GameInfo.RequestGoldContinueAction)
@@ -112,7 +112,7 @@ public class ContinueGameDialog : MonoBehaviour {
 		
 		GoldLabel.text = Global.GameData.FindUIText(eUIText.UITEXT_YOURGOLD).Context; 
 		
-		if(0 >=  Global.Player.GameInfo.ContinueCoreMax)
+		if(0 >=  Global.Player.GameInfo.RemainComebackCount)
 		{
 			HaveCoreTitleLabel.text = Global.GameData.FindUIText(eUIText.UITEXT_GAME_CONTINUE_GET_TITLE).Context;
 			LeftContinueCountTitle.text = GaldeVioDataMgr.Get.FindUIText(eUIText.UITEXT_LEFTCONTINUECOUNT).Context;
@@ -124,7 +124,7 @@ public class ContinueGameDialog : MonoBehaviour {
 			
 			
 			//무한대기능 추가
-			if(SetupDataInfo.Instance.GameModeType == (int)MODE_LEVEL_TYPE.HELL)
+			if(SetupDataInfo.Get.i_ModeLevel == (int)MODE_LEVEL_TYPE.HELL)
 			{
 				PostMessage.gameObject.SetActiveRecursively(true);
             	PostMessage.text = GaldeVioDataMgr.Get.FindUIText(eUIText.UITEXT_INFINITY).Context;
@@ -166,10 +166,10 @@ public class ContinueGameDialog : MonoBehaviour {
 			
 			LeftContinueCountTitle.text = Global.GameData.FindUIText(eUIText.UITEXT_LEFTCONTINUECOUNT).Context;
 
-            LeftContinueCount_Label.text = Global.Player.GameInfo.ContinueCoreMax.ToString();
+            LeftContinueCount_Label.text = Global.Player.GameInfo.RemainComebackCount.ToString();
 			
 			//무한대기능 추가
-			if(SetupDataInfo.Instance.GameModeType == (int)MODE_LEVEL_TYPE.HELL)
+			if(SetupDataInfo.Get.i_ModeLevel == (int)MODE_LEVEL_TYPE.HELL)
 			{
 				PostMessage.text = GaldeVioDataMgr.Get.FindUIText(eUIText.UITEXT_INFINITY).Context; ;
 			}
@@ -198,7 +198,7 @@ public class ContinueGameDialog : MonoBehaviour {
 	
 	public void ContinueTurningPoint()
 	{
-		if(0 >= Global.Player.GameInfo.ContinueCoreMax)
+		if(0 >= Global.Player.GameInfo.RemainComebackCount)
 		{
 			if(false == SLevelPlaneCheck())
 			{
@@ -225,7 +225,7 @@ public class ContinueGameDialog : MonoBehaviour {
         int level = 0;
         int iContinueCore = 0;
 
-        if(SetupDataInfo.Instance.GameModeType == (int)MODE_LEVEL_TYPE.HELL)
+        if(SetupDataInfo.Get.i_ModeLevel == (int)MODE_LEVEL_TYPE.HELL)
         {
             level = Global.Player.HellModeCurrentLevel;
         }
@@ -249,15 +249,15 @@ public class ContinueGameDialog : MonoBehaviour {
 
         if(null != mContinueData)
 		{
-			if(SetupDataInfo.Instance.GameModeType == (int)MODE_LEVEL_TYPE.EASY)
+			if(SetupDataInfo.Get.i_ModeLevel == (int)MODE_LEVEL_TYPE.EASY)
 			{
 				iContinueCore = mContinueData.Easy_Final_Core;
 			}
-			else if(SetupDataInfo.Instance.GameModeType == (int)MODE_LEVEL_TYPE.NORMAL)
+			else if(SetupDataInfo.Get.i_ModeLevel == (int)MODE_LEVEL_TYPE.NORMAL)
 			{
 				iContinueCore = mContinueData.Normal_Final_Core;
 			}
-			else if(SetupDataInfo.Instance.GameModeType == (int)MODE_LEVEL_TYPE.HELL)
+			else if(SetupDataInfo.Get.i_ModeLevel == (int)MODE_LEVEL_TYPE.HELL)
 			{
 				iContinueCore = mContinueData.Hell_Final_Core;
 			}
@@ -313,7 +313,7 @@ public class ContinueGameDialog : MonoBehaviour {
 	
 	public void OnRequestContinue()
 	{
-		if(0 >= Global.Player.GameInfo.ContinueCoreMax)
+		if(0 >= Global.Player.GameInfo.RemainComebackCount)
 		{
 			if(0 >= currentTimer)
 			{
@@ -322,7 +322,7 @@ public class ContinueGameDialog : MonoBehaviour {
 			}
 		}
 				
-		GameObject aSoundObject = QSoundMgr.Instance.Play("Sound/Sound/Start_Obj", false);
+		GameObject aSoundObject = QSoundMgr.instance.Play("Sound/Sound/Start_Obj", false);
 		
 		UICenterOnChild centerOnChild = GetComponentInChildren<UICenterOnChild>();
 		if (null == centerOnChild) 
@@ -344,10 +344,10 @@ public class ContinueGameDialog : MonoBehaviour {
 		if( mainShipInfo.IsLocked )
 			return;
 
-		if(Global.Player.GameInfo.Prev_TurningPoint.Contains(mainShipInfo.m_DataPlane.PlaneType))
+		if(Global.Player.GameInfo.LeftPlayerPlanes.Contains(mainShipInfo.FindPlaneAbilityData.PlaneType))
 				return;
 
-		Global.Player.GameInfo.CurrentUsePlaneIdx = mainShipInfo.Idx;
+		Global.Player.GameInfo.CurrentMainShipIndex = mainShipInfo.Idx;
 		OnContinueSuccess();
 	}
 	
@@ -414,7 +414,7 @@ public class ContinueGameDialog : MonoBehaviour {
 		if(iOldSepeer == (int)Mathf.Ceil(currentTimer))
 		{
 			soundPath = string.Format("Sound/Sound/Count_{0}_Obj", iOldSepeer);
-			GameObject aSoundObject = QSoundMgr.Instance.Play(soundPath, false);
+			GameObject aSoundObject = QSoundMgr.instance.Play(soundPath, false);
 			
 			iOldSepeer	= (int)Mathf.Ceil (currentTimer) - 1;
 			SetCount();
@@ -450,9 +450,9 @@ public class ContinueGameDialog : MonoBehaviour {
 		mRequest.accesstoken		= Global.Account.AccessToken;
 		mRequest.Core				= GetContinuePrice();
 		mRequest.userid				= Global.Player.UserID;
-		mRequest.mode				= SetupDataInfo.Instance.GameModeType;
+		mRequest.mode				= SetupDataInfo.Get.i_ModeLevel;
 
-		QUseNetworkHelper.Instance.SendGoldContinue(mRequest);	
+		QUseNetworkHelper.Get.SendGoldContinue(mRequest);	
 	}
 	
 	public void RequestHellModeFinish()
@@ -460,7 +460,7 @@ public class ContinueGameDialog : MonoBehaviour {
 		REQ_FINISH_V31 mRequest = Global.Player.GameInfo.MakeFinishWarpRequest();
 			
 
-		WaitNetworkMgr.Instance.Show ("REQ_FINISH");
+		WaitNetworkMgr.Ins.Show ("REQ_FINISH");
 		NetPlayManager.Instance.RequestFinishWarp(mRequest, OnResFinshModeSuccess, OnResFinishFailed);
 	}
 	
@@ -469,7 +469,7 @@ public class ContinueGameDialog : MonoBehaviour {
 		REQ_FINISH_V31 mRequest = Global.Player.GameInfo.MakeFinishWarpRequest();
 			
 
-		WaitNetworkMgr.Instance.Show ("REQ_FINISH");
+		WaitNetworkMgr.Ins.Show ("REQ_FINISH");
 		NetPlayManager.Instance.RequestFinishWarp(mRequest, OnResFinshModeSuccess, OnResFinishFailed);
 	}
 	
@@ -477,33 +477,33 @@ public class ContinueGameDialog : MonoBehaviour {
 	{
 		REQ_FINISH_V31 mRequest = Global.Player.GameInfo.MakeFinishWarpRequest();
 		
-		WaitNetworkMgr.Instance.Show ("REQ_FINISH");
+		WaitNetworkMgr.Ins.Show ("REQ_FINISH");
 		NetPlayManager.Instance.RequestFinishWarp(mRequest, OnResFinshSuccess, OnResFinishFailed);
 	}
 	
 	void res_error_serverfixing(bool b)
 	{
-		QUseNetworkHelper.Instance.InitLoginScene();
+		QUseNetworkHelper.Get.InitLoginScene();
 		Application.LoadLevel("LoginScene");
 	}
 	
 	void	OnResFinishFailed(string code, string error)
 	{
-		WaitNetworkMgr.Instance.Hide ("REQ_FINISH");
+		WaitNetworkMgr.Ins.Hide ("REQ_FINISH");
 		QFinishPacketUtil.Instance.OnResFinishFailed(code, error);
 		
 		if(code == "99")
 		{
-			CommonMessageBox.Instance.SendMsg(error, CommonMessageBox.MessageType.MT_OK, res_error_serverfixing);
+			CommonMessageBox.Instance.SendMsg(error, CommonMessageBox.MessageType.OK_MODE, res_error_serverfixing);
 		}
 		else if(code == "102")
 		{
 			Global.ClientRunningTime.Reset();
-			CommonMessageBox.Instance.SendMsg(eMessage.MSG_LongTimeGamePlayOverText, CommonMessageBox.MessageType.MT_OK, Global.ClientRunningTime.OnMsgRev);
+			CommonMessageBox.Instance.SendMsg(eMessage.MSG_LongTimeGamePlayOverText, CommonMessageBox.MessageType.OK_MODE, Global.ClientRunningTime.OnMsgRev);
 		}
 		else
 		{
-			CommonMessageBox.Instance.SendMsg(eMessage.MSG_ResultSyncFailed, CommonMessageBox.MessageType.MT_YesNo, OnMsgBoxRes);
+			CommonMessageBox.Instance.SendMsg(eMessage.MSG_ResultSyncFailed, CommonMessageBox.MessageType.CANCLE_MODE, OnMsgBoxRes);
 		}
 
 
@@ -513,7 +513,7 @@ public class ContinueGameDialog : MonoBehaviour {
 	{
 		if(ok)
 		{
-			switch((MODE_LEVEL_TYPE)SetupDataInfo.Instance.GameModeType)
+			switch((MODE_LEVEL_TYPE)SetupDataInfo.Get.i_ModeLevel)
 			{
 			case MODE_LEVEL_TYPE.EASY:
 				RequestEasyModeFinish();
@@ -530,7 +530,7 @@ public class ContinueGameDialog : MonoBehaviour {
 		else
 		{
 			UILoadingView uiLoadingView = GameObject.Find("UILoadingView").GetComponent<UILoadingView>();
-			Global.LobbyPanelType = TopMenuEvent.TopMenuPanelType.MENU_GACHA;
+			Global.LobbyPanelType = TopMenuEvent.TopMenuPanelType.MODE_STORE;
 			if(null != uiLoadingView)
 			{
 				uiLoadingView.LoadingPop("RenewalLobbyScene");
@@ -548,10 +548,10 @@ public class ContinueGameDialog : MonoBehaviour {
 		AllClearHandler mAllClearHandler = EndingLoadingPanel.GetComponent<AllClearHandler>();
 		if(null != mAllClearHandler)
 		{
-			if(mAllClearHandler.m_bClear)
+			if(mAllClearHandler.playingStageClearEffct)
 			{
-				if( SetupDataInfo.Instance.GameModeType == (int)MODE_LEVEL_TYPE.EASY || 
-		        	SetupDataInfo.Instance.GameModeType == (int)MODE_LEVEL_TYPE.HELL )
+				if( SetupDataInfo.Get.i_ModeLevel == (int)MODE_LEVEL_TYPE.EASY || 
+		        	SetupDataInfo.Get.i_ModeLevel == (int)MODE_LEVEL_TYPE.HELL )
 				{
 					return true;
 				}
@@ -565,14 +565,14 @@ public class ContinueGameDialog : MonoBehaviour {
 		Global.Player.IsHellStageClear = false;
 		
 		QFinishPacketUtil.Instance.ClearInfo();
-		WaitNetworkMgr.Instance.Hide ("REQ_FINISH");
-		QUseNetworkHelper.Instance.OnResFinishApplyFriend(res_finish);
+		WaitNetworkMgr.Ins.Hide ("REQ_FINISH");
+		QUseNetworkHelper.Get.OnResFinishApplyFriend(res_finish);
 		RankScoreMgr.Instance.SortByThisweek();
 		if (null != RankInfoObj1)
 		{
 			RankInfoObj1.SendMessage("UpdateMyOldRankInfo");
 		}
-		QUseNetworkHelper.Instance.OnResFinishApplyMine(res_finish);
+		QUseNetworkHelper.Get.OnResFinishApplyMine(res_finish);
 		RankScoreMgr.Instance.SortByThisweek();
 		if (null != RankInfoObj1)
 		{
@@ -600,14 +600,14 @@ public class ContinueGameDialog : MonoBehaviour {
 		Global.Player.IsHellStageClear = false;
 		
 		QFinishPacketUtil.Instance.ClearInfo();
-		WaitNetworkMgr.Instance.Hide ("REQ_FINISH");
-		QUseNetworkHelper.Instance.OnResFinishApplyFriend(res_finish);
+		WaitNetworkMgr.Ins.Hide ("REQ_FINISH");
+		QUseNetworkHelper.Get.OnResFinishApplyFriend(res_finish);
 		RankScoreMgr.Instance.SortByThisweek();
 		if (null != RankInfoObj1)
 		{
 			RankInfoObj1.SendMessage("UpdateMyOldRankInfo");
 		}
-		QUseNetworkHelper.Instance.OnResFinishApplyMine(res_finish);
+		QUseNetworkHelper.Get.OnResFinishApplyMine(res_finish);
 		RankScoreMgr.Instance.SortByThisweek();
 		if (null != RankInfoObj1)
 		{
@@ -650,14 +650,14 @@ public class ContinueGameDialog : MonoBehaviour {
 		
 		int level = 0;
 		
-        switch((MODE_LEVEL_TYPE)SetupDataInfo.Instance.GameModeType)
+        switch((MODE_LEVEL_TYPE)SetupDataInfo.Get.i_ModeLevel)
         {
             case MODE_LEVEL_TYPE.HELL:
             {
                 level   = Global.Player.HellModeCurrentLevel;
                 
 				continueCount			= GaldeVioDataMgr.Get.FindContinueData(level).Hell_Final;
-				Global.Player.GameInfo.ContinueCount = GaldeVioDataMgr.Get.FindContinueData(level).Hell;
+				Global.Player.GameInfo.MaxComebackCount = GaldeVioDataMgr.Get.FindContinueData(level).Hell;
             }
             break;
             case MODE_LEVEL_TYPE.EASY:
@@ -675,7 +675,7 @@ public class ContinueGameDialog : MonoBehaviour {
                 }
                 
                 continueCount			= GaldeVioDataMgr.Get.FindContinueData(level + 1).Easy_Final;
-				Global.Player.GameInfo.ContinueCount = GaldeVioDataMgr.Get.FindContinueData(level).Easy;
+				Global.Player.GameInfo.MaxComebackCount = GaldeVioDataMgr.Get.FindContinueData(level).Easy;
             }
             break;
             case MODE_LEVEL_TYPE.NORMAL:
@@ -693,7 +693,7 @@ public class ContinueGameDialog : MonoBehaviour {
                 }
                 
                 continueCount			= GaldeVioDataMgr.Get.FindContinueData(level + 1).Normal_Final;
-				Global.Player.GameInfo.ContinueCount = GaldeVioDataMgr.Get.FindContinueData(level).Normal;
+				Global.Player.GameInfo.MaxComebackCount = GaldeVioDataMgr.Get.FindContinueData(level).Normal;
             }
             break;
         }

@@ -26,24 +26,24 @@ public class ContinueGridController : MonoBehaviour
 		PlayerInfo player = Global.Player;
 		if(null != player)
 		{
-			m_mainShipList = player.Inventory.ListMainShip;
+			m_mainShipList = player.Inventory.MainShipList;
 			m_mainShipList.Sort(SortByItem);
 		}
 	}
 	
 	public static int SortByItem(MainShipInfo a, MainShipInfo b)
 	{
-		if(a.m_iFavoritePlaneSlotId != -1 || b.m_iFavoritePlaneSlotId != -1)
+		if(a.Favorite != -1 || b.Favorite != -1)
 		{
-			if(a.m_iFavoritePlaneSlotId == -1) return 1;
-			if(b.m_iFavoritePlaneSlotId == -1) return -1;
+			if(a.Favorite == -1) return 1;
+			if(b.Favorite == -1) return -1;
 			
-			if(a.m_iFavoritePlaneSlotId > b.m_iFavoritePlaneSlotId) return 1;
-			if(a.m_iFavoritePlaneSlotId < b.m_iFavoritePlaneSlotId) return -1;
+			if(a.Favorite > b.Favorite) return 1;
+			if(a.Favorite < b.Favorite) return -1;
 		}
 		else 
 		{
-			if(a.m_iFavoritePlaneSlotId == b.m_iFavoritePlaneSlotId) 
+			if(a.Favorite == b.Favorite) 
 			{
 				if(a.Id > b.Id) return 1;
 				if(a.Id < b.Id) return -1;
@@ -67,22 +67,22 @@ public class ContinueGridController : MonoBehaviour
 				continue;
 
 
-			if(Global.Player.GameInfo.Prev_TurningPoint.Contains(shipInfo.m_DataPlane.PlaneType))
+			if(Global.Player.GameInfo.LeftPlayerPlanes.Contains(shipInfo.FindPlaneAbilityData.PlaneType))
 				continue;
 
 			//2단계 방지
-			if( 2==SetupDataInfo.Instance.GameModeType && (int)shipInfo.m_DataPlane.Step < (int)ClassSort.STEP4 )
+			if( 2==SetupDataInfo.Get.i_ModeLevel && (int)shipInfo.FindPlaneAbilityData.Step < (int)CLASS_UPGRADE_STEP.STEP4 )
 				continue;
 			
 			GameObject	item	= NGUITools.AddChild(m_grid.gameObject, m_gridItemPrefab);
 			ContinueGridPlaneItem continueGridItem = item.GetComponent<ContinueGridPlaneItem>();
 						
-			continueGridItem.m_MainPlanType	= shipInfo.m_DataPlane.PlaneType;
-			continueGridItem.m_strOriginTextureName	= shipInfo.m_DataPlane.Icon_Resource;
+			continueGridItem.m_MainPlanType	= shipInfo.FindPlaneAbilityData.PlaneType;
+			continueGridItem.m_strOriginTextureName	= shipInfo.FindPlaneAbilityData.Icon_Resource;
 			continueGridItem.transform.localScale	= continueGridItem.transform.localScale * 0.85f;
-			continueGridItem.m_FavoriteType	= shipInfo.m_iFavoritePlaneSlotId;
+			continueGridItem.m_FavoriteType	= shipInfo.Favorite;
 			
-			switch(shipInfo.m_EquipEngine.m_DataParts.PlaneType)
+			switch(shipInfo.aeBomb.BombData.PlaneType)
 			{
 				case MAIN_PLANE_TYPE.Saver1:
 				case MAIN_PLANE_TYPE.Saver2:

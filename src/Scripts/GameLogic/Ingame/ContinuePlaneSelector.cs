@@ -43,10 +43,10 @@ public class ContinuePlaneSelector : MonoBehaviour
 		
 		MainShipInfo	mainShipInfo	= Global.Player.Inventory.FindMainShipByDataId(NextTurningPointPlane.PlaneID);
 		
-		m_lbPlaneName.text	= mainShipInfo.m_DataPlane.PlaneName;
+		m_lbPlaneName.text	= mainShipInfo.FindPlaneAbilityData.PlaneName;
 		
 		QDataUIText level	= Global.GameData.FindUIText(eUIText.UITEXT_CONTINUE_LEVEL);
-		m_lbLevel.text		= string.Format(level.Context, mainShipInfo.m_EquipBody.m_DataParts.PartsLevel, mainShipInfo.m_EquipWing.m_DataParts.PartsLevel, mainShipInfo.m_EquipEngine.m_DataParts.PartsLevel);
+		m_lbLevel.text		= string.Format(level.Context, mainShipInfo.aeAbility.AbilityData.PartsLevel, mainShipInfo.aeBullet.WeaponData.PartsLevel, mainShipInfo.aeBomb.BombData.PartsLevel);
 
 	}
 }

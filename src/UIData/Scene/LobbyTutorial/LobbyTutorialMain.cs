@@ -9,6 +9,8 @@ public class LobbyTutorialMain : MonoBehaviour {
   public GameObject trMsgBox;
   public GameObject trMsgBoxRoot;
   public GameObject trMsgBoxBack;
+  public GameObject m_StartLevelButton;
+  public GameObject m_ReturnHangarButton;
 
   private List<LobbyTutorialMissionBase> listMissionBase = new List<LobbyTutorialMissionBase>();
   private LobbyTutorialMissionBase missionObj = null;

@@ -26,11 +26,11 @@ public class WakeUpSendMessage : MonoBehaviour {
         userScoreInfo = info;
         wakeUpCallBack = callBack;
 
-        string friendName = info.ProfileInfo.uniqueId;
+        string friendName = info.friend.m_Name;
         string getItemName = string.Empty;
-        int getItemCount = info.ProfileInfo.rewardItem.ItemCount;
+        int getItemCount = info.friend.RewardItem.ItemCount;
 
-        if ("GoldCubeTicket" == info.ProfileInfo.rewardItem.ItemType)
+        if ("GoldCubeTicket" == info.friend.RewardItem.ItemType)
         {
             getItemName = GaldeVioDataMgr.Get.FindUIText(eUIText.MENU_GOLD_CUBE_TICKET).Context;
             
@@ -53,7 +53,7 @@ public class WakeUpSendMessage : MonoBehaviour {
 
     public void OnSend()
     {
-        WaitNetworkMgr.Get.Show("REQ_WAKEUP", false);
+        WaitNetworkMgr.Ins.Show("REQ_WAKEUP", false);
 
         REQ_WAKEUP req = new REQ_WAKEUP();
         req.userid = Global.Player.UserID;
@@ -65,7 +65,7 @@ public class WakeUpSendMessage : MonoBehaviour {
 
     public void res_WakeUp(RES_WAKEUP data)
     {
-        WaitNetworkMgr.Get.Hide("REQ_WAKEUP");
+        WaitNetworkMgr.Ins.Hide("REQ_WAKEUP");
         NGUITools.SetActive(this.gameObject, false);
 
         wakeUpCallBack(data);

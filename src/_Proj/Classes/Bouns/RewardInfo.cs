@@ -15,6 +15,9 @@ public class RewardInfo : MonoBehaviour
     public int LootItemDataId;
     public int LootZemDataId;
 
+    public int TrackerScoreType;    // 격추 기록용 적(보스) ID
+    public int EnemyID;             // 이 보상을 가진 적(보스) ID
+
     public QDataLootItem LootItemData
     {
         get { return GaldeVioDataMgr.Get.FindLootItemData(LootItemDataId); }
@@ -73,14 +76,14 @@ public class RewardInfo : MonoBehaviour
             {
                 DropItem(pos);
             }
-            else if (SetupDataInfo.Data.Tutorial == 0)
+            else if (SetupDataInfo.Get.i_ModeLevel == 0)
             {
                 int randomItem = Random.Range(0, 3);
 
                 if (randomItem < 1)
                 {
                     GameObject item = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.itemPrefabs.transform);
-                    item.GetComponent<ItemBehavior>().id = 1;
+                    item.GetComponent<ItemBehavior>().m_SpawnIndex = 1;
                     item.transform.position = pos;
                     item.transform.localRotation = Quaternion.identity;
                 }
@@ -88,7 +91,7 @@ public class RewardInfo : MonoBehaviour
             else
             {
                 GameObject item = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.itemPrefabs.transform);
-                item.GetComponent<ItemBehavior>().id = 1;
+                item.GetComponent<ItemBehavior>().m_SpawnIndex = 1;
                 item.transform.position = pos;
                 item.transform.localRotation = Quaternion.identity;
             }
@@ -107,22 +110,22 @@ public class RewardInfo : MonoBehaviour
         if (randomZem < LootZemData.Zem[0])
         {
             obj = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.zemPrefabs_S.transform);
-            obj.GetComponent<ItemBehavior>().id = 2;
+            obj.GetComponent<ItemBehavior>().m_SpawnIndex = 2;
         }
         else if (randomZem < LootZemData.Zem[1])
         {
             obj = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.zemPrefabs_A.transform);
-            obj.GetComponent<ItemBehavior>().id = 3;
+            obj.GetComponent<ItemBehavior>().m_SpawnIndex = 3;
         }
         else if (randomZem < LootZemData.Zem[2])
         {
             obj = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.zemPrefabs_B.transform);
-            obj.GetComponent<ItemBehavior>().id = 4;
+            obj.GetComponent<ItemBehavior>().m_SpawnIndex = 4;
         }
         else
         {
             obj = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.zemPrefabs_C.transform);
-            obj.GetComponent<ItemBehavior>().id = 5;
+            obj.GetComponent<ItemBehavior>().m_SpawnIndex = 5;
         }
 
         obj.transform.position = pos;
@@ -211,7 +214,7 @@ public class RewardInfo : MonoBehaviour
             return null;
 
         GameObject obj = Global.PrefabMgr.Spawn(itemData.itemPrefabs.transform);
-        obj.GetComponent<ItemBehavior>().id = (int)(itemData.id);
+        obj.GetComponent<ItemBehavior>().m_SpawnIndex = (int)(itemData.id);
         obj.transform.position = pos;
         obj.transform.localRotation = Quaternion.identity;
 

@@ -88,7 +88,7 @@ public class PartyAlarmPanel : MonoBehaviour {
 	public  void UpdatePartyBattle()
 	{
 
-		if(Global.LobbyPanelType == TopMenuEvent.TopMenuPanelType.PARTYMAZE)
+		if(Global.LobbyPanelType == TopMenuEvent.TopMenuPanelType.MODE_FORMATION)
 		{
 			IsUpdating = false;
 			return;

@@ -60,7 +60,7 @@ public class Plane3D : MonoBehaviour {
 		// get plane type
 		MainShipInfo mainShipInfo = Global.Player.mainShipInfo;
 		if( mainShipInfo != null )
-			oldPlaneType = mainShipInfo.MainShipData.PlaneType;
+			oldPlaneType = mainShipInfo.FindPlaneAbilityData.PlaneType;
 		
 		// get sub plane type
 		SubShipInfo subShipInfo = Global.Player.subShipInfo;
@@ -172,7 +172,7 @@ public class Plane3D : MonoBehaviour {
 			case CameraViewState.DOWN:
 				clip = "Preview_Rotation180to0";
 				camclip = "Preview_Camera_Down";
-				PlaneShotState( Weapon.WEAPON_STATE.PREVIEW );		// 슈팅 멈추기
+				PlaneShotState( Weapon.WEAPON_STATE.TOUCH_WAIT );		// 슈팅 멈추기
 				CancelInvoke( "PlaneShot" );
 				break;
 		}
@@ -195,7 +195,7 @@ public class Plane3D : MonoBehaviour {
 
 	void PlaneShot()
 	{
-		PlaneShotState(Weapon.WEAPON_STATE.FINISHPREVIEW);
+		PlaneShotState(Weapon.WEAPON_STATE.TOUCH_CONTINUE);
 	}
 
 	void PlaneShotState(Weapon.WEAPON_STATE state)
@@ -228,7 +228,7 @@ public class Plane3D : MonoBehaviour {
 	// 상점, 함대보기 창이동시 연출
 	private void StandEffectPlay(HangarUIManager.UI_PLANETYPE viewType)
 	{
-		bool isPlayUpStand = (viewType == HangarUIManager.UI_PLANETYPE.PLANETYPE_PREVIEW) ? true : false;
+		bool isPlayUpStand = (viewType == HangarUIManager.UI_PLANETYPE.PLANE_NONE) ? true : false;
 
 		ParticlePlay( particleTemp1, !isPlayUpStand );
 		ParticlePlay( particleTemp2, !isPlayUpStand );
@@ -277,13 +277,13 @@ public class Plane3D : MonoBehaviour {
 		MainShipInfo mainShipInfo = Global.Player.mainShipInfo;
 		if( mainShipInfo == null ) return;
 		
-		if( mainShipInfo.MainShipData.PlaneType != oldPlaneType)
+		if( mainShipInfo.FindPlaneAbilityData.PlaneType != oldPlaneType)
 		{
-			QSoundMgr.Instance.Play( @"Sound/Sound/ViewTouch_Obj", false );
+			QSoundMgr.instance.Play( @"Sound/Sound/ViewTouch_Obj", false );
 		}
 		
-		oldPlaneType = mainShipInfo.MainShipData.PlaneType;
-		GameObject mainPlanePrefab = GetMainShipPrefab(mainShipInfo.MainShipData.PlaneType);
+		oldPlaneType = mainShipInfo.FindPlaneAbilityData.PlaneType;
+		GameObject mainPlanePrefab = GetMainShipPrefab(mainShipInfo.FindPlaneAbilityData.PlaneType);
 		
 		if (null == mainPlanePrefab)
 		{
@@ -304,7 +304,7 @@ public class Plane3D : MonoBehaviour {
 		DisplayEnemy(false);
 		if ( m_ViewState == CameraViewState.UP )
 		{
-			AddMainPlaneScript( newMainPlane, Weapon.WEAPON_STATE.FINISHPREVIEW );
+			AddMainPlaneScript( newMainPlane, Weapon.WEAPON_STATE.TOUCH_CONTINUE );
 		}
 		
 		if( newMainPlane)
@@ -329,16 +329,16 @@ public class Plane3D : MonoBehaviour {
 			PlayerShip.AddComponent<BoxCollider>().isTrigger = true;
 			weaponEquip = PlayerShip.AddComponent<WeaponEquip>();
 			weaponEquip.shotSound = Global.PrefabMgr.preloader.MainShotSound;
-			weaponEquip.objGun = PlayerShip.transform.FindChild("Gun");
-			weaponEquip.upgradeWeaponData = 
-				GaldeVioDataMgr.Get.FindUpgradeWeaponData( mainShipInfo.MainShipData.PlaneID, mainShipInfo.MainShipData.MaxUpgradeWeapon);
+			weaponEquip.Root = PlayerShip.transform.FindChild("Gun");
+			weaponEquip.UpGradeWeaponInfo = 
+				GaldeVioDataMgr.Get.FindUpgradeWeaponData( mainShipInfo.FindPlaneAbilityData.PlaneID, mainShipInfo.FindPlaneAbilityData.MaxUpgradeWeapon);
 			weaponEquip.SendMessage("CreateWeapon", Weapon.WEAPON_ATTACK_TYPE.JACKPOT);
 			weapon = PlayerShip.GetComponentInChildren<Weapon>();
-			weapon.CurrentWeaponInfo = weaponEquip.upgradeWeaponData;
+			weapon.CurrentWeaponInfo = weaponEquip.UpGradeWeaponInfo;
 			weapon.SetWeaponState( state );
 		}
 
-		string addShot = mainShipInfo.MainShipData.AddShotResource;
+		string addShot = mainShipInfo.FindPlaneAbilityData.AddShotResource;
 		SubWeaponEquip subWeaponEquip = PlayerShip.GetComponent<SubWeaponEquip>();
 		if( null == subWeaponEquip )
 		{
@@ -346,34 +346,34 @@ public class Plane3D : MonoBehaviour {
 			if( string.Equals( addShot, "None" ) == false || installPartsID != 0 )
 			{
 				subWeaponEquip = PlayerShip.AddComponent<SubWeaponEquip>();
-				subWeaponEquip.objGun = PlayerShip.transform.FindChild("Gun");
-				subWeaponEquip.listEmitter = new Transform[]{
+				subWeaponEquip.m_MuzzlePoint = PlayerShip.transform.FindChild("Gun");
+				subWeaponEquip.m_MuzzlePoints = new Transform[]{
 					PlayerShip.transform.FindChild("SubPosLeft"),
 					PlayerShip.transform.FindChild("SubPosRight"),
 					PlayerShip.transform.FindChild("SubPosLeft2"),
 					PlayerShip.transform.FindChild("SubPosRight2"),
 				};
-				subWeaponEquip.upgradeWeaponLv = mainShipInfo.MainShipData.MaxUpgradeWeapon;
+				subWeaponEquip.m_CurPartsLevel = mainShipInfo.FindPlaneAbilityData.MaxUpgradeWeapon;
 
 				// 추가 슈팅 궁수로 변경 
 				if(installPartsID != 0)
 				{
-					QDataUpGradeWeapon qdataWeapon = GaldeVioDataMgr.Get.FindUpgradeWeaponData( installPartsID, mainShipInfo.MainShipData.MaxUpgradeWeapon );
+					QDataUpGradeWeapon qdataWeapon = GaldeVioDataMgr.Get.FindUpgradeWeaponData( installPartsID, mainShipInfo.FindPlaneAbilityData.MaxUpgradeWeapon );
 					if( qdataWeapon != null )
 					{
 
 
-						subWeaponEquip.subShotPrefab = shotDic[qdataWeapon.PlaneType];
-						subWeaponEquip.planeAddShotData = GaldeVioDataMgr.Get.FindWeaponAddShotData( installPartsID, mainShipInfo.MainShipData.MaxUpgradeWeapon );
+						subWeaponEquip.m_Bullet = shotDic[qdataWeapon.PlaneType];
+						subWeaponEquip.addShotData = GaldeVioDataMgr.Get.FindWeaponAddShotData( installPartsID, mainShipInfo.FindPlaneAbilityData.MaxUpgradeWeapon );
 					}
 
 						
 				}
 				else
 				{
-					subWeaponEquip.subShotPrefab = shotDic[mainShipInfo.MainShipData.PlaneType];
+					subWeaponEquip.m_Bullet = shotDic[mainShipInfo.FindPlaneAbilityData.PlaneType];
 
-					subWeaponEquip.planeAddShotData = GaldeVioDataMgr.Get.FindWeaponAddShotData( mainShipInfo.MainShipData.PlaneID, mainShipInfo.MainShipData.MaxUpgradeWeapon);
+					subWeaponEquip.addShotData = GaldeVioDataMgr.Get.FindWeaponAddShotData( mainShipInfo.FindPlaneAbilityData.PlaneID, mainShipInfo.FindPlaneAbilityData.MaxUpgradeWeapon);
 				}
 			}
 		}
@@ -388,26 +388,26 @@ public class Plane3D : MonoBehaviour {
 
 		if( string.Equals( addShot, "None" ) == false && subEquips.Length == 1 )
 		{
-			QDataWeaponAddShot weaponAddshot = GaldeVioDataMgr.Get.FindWeaponAddShotData( mainShipInfo.MainShipData.PlaneID, mainShipInfo.MainShipData.MaxUpgradeWeapon);
+			QDataWeaponAddShot weaponAddshot = GaldeVioDataMgr.Get.FindWeaponAddShotData( mainShipInfo.FindPlaneAbilityData.PlaneID, mainShipInfo.FindPlaneAbilityData.MaxUpgradeWeapon);
 			
 			if( weaponAddshot.SupportShotID != 0 )
 			{
-				if( subWeaponEquip != null && subWeaponEquip.planeAddShotData.SupportShotID != 0 )
+				if( subWeaponEquip != null && subWeaponEquip.addShotData.SupportShotID != 0 )
 				{// 추가슈팅 2번 들어가는 방식.
 					SubWeaponEquip subWeaponEquip2 = PlayerShip.AddComponent<SubWeaponEquip>();
 					subWeaponEquip2.newSound = true;
-						subWeaponEquip2.planeAddShotData = GaldeVioDataMgr.Get.FindWeaponAddShotData( weaponAddshot.SupportShotID, mainShipInfo.MainShipData.MaxUpgradeWeapon);
-						subWeaponEquip2.subShotPrefab = shotDic[subWeaponEquip2.planeAddShotData.PlaneType];
-						subWeaponEquip2.upgradeWeaponLv = mainShipInfo.MainShipData.MaxUpgradeWeapon;
-						subWeaponEquip2.objGun = PlayerShip.transform.FindChild("Gun");
-						subWeaponEquip2.listEmitter = new Transform[]{
+						subWeaponEquip2.addShotData = GaldeVioDataMgr.Get.FindWeaponAddShotData( weaponAddshot.SupportShotID, mainShipInfo.FindPlaneAbilityData.MaxUpgradeWeapon);
+						subWeaponEquip2.m_Bullet = shotDic[subWeaponEquip2.addShotData.PlaneType];
+						subWeaponEquip2.m_CurPartsLevel = mainShipInfo.FindPlaneAbilityData.MaxUpgradeWeapon;
+						subWeaponEquip2.m_MuzzlePoint = PlayerShip.transform.FindChild("Gun");
+						subWeaponEquip2.m_MuzzlePoints = new Transform[]{
 							PlayerShip.transform.FindChild("SubPosLeft"),
 							PlayerShip.transform.FindChild("SubPosRight"),
 							PlayerShip.transform.FindChild("SubPosLeft2"),
 							PlayerShip.transform.FindChild("SubPosRight2"),
 						};
 
-						if (Global.Util.GetPlayerGroup(subWeaponEquip2.planeAddShotData.PlaneType) == MAIN_PLANE_GROUP.ENEMY)
+						if (Global.Util.GetPlayerGroup(subWeaponEquip2.addShotData.PlaneType) == MAIN_PLANE_GROUP.ENEMY)
 						{
 							DisplayEnemy(true);
 						}
@@ -430,7 +430,7 @@ public class Plane3D : MonoBehaviour {
 		}
 		
 		
-		if( Global.Util.GetPlayerGroup(mainShipInfo.MainShipData.PlaneType) == MAIN_PLANE_GROUP.ENEMY )
+		if( Global.Util.GetPlayerGroup(mainShipInfo.FindPlaneAbilityData.PlaneType) == MAIN_PLANE_GROUP.ENEMY )
 		{
 			DisplayEnemy(true);
 		}
@@ -453,7 +453,7 @@ public class Plane3D : MonoBehaviour {
 			weaponChild.transform.localRotation = Quaternion.identity;
 			
 			childLeft = weaponChild.GetComponent<WeaponChild>();
-			childLeft.upgradeSubData = GaldeVioDataMgr.Get.FindUpgradeSubData(subShipInfo.SubData.SubID, subShipInfo.SubData.MaxUpgradeSub);
+			childLeft.m_SubData = GaldeVioDataMgr.Get.FindUpgradeSubData(subShipInfo.SubData.SubID, subShipInfo.SubData.MaxUpgradeSub);
 		}
 		
 		WeaponChild childRight = subRightShip.GetComponentInChildren<WeaponChild>();
@@ -465,7 +465,7 @@ public class Plane3D : MonoBehaviour {
 			weaponChild.transform.localRotation = Quaternion.identity;
 			
 			childRight = weaponChild.GetComponent<WeaponChild>();
-			childRight.upgradeSubData = GaldeVioDataMgr.Get.FindUpgradeSubData(subShipInfo.SubData.SubID, subShipInfo.SubData.MaxUpgradeSub);					
+			childRight.m_SubData = GaldeVioDataMgr.Get.FindUpgradeSubData(subShipInfo.SubData.SubID, subShipInfo.SubData.MaxUpgradeSub);					
 		}
 		
 		childRight.SetWeaponState( state );
@@ -499,7 +499,7 @@ public class Plane3D : MonoBehaviour {
 		
 		if ( subShipInfo.SubData.SubType != oldSubType && oldSubType != SUB_TYPE.None ) 
 		{
-			QSoundMgr.Instance.Play( @"Sound/Sound/ViewTouch_Obj", false );
+			QSoundMgr.instance.Play( @"Sound/Sound/ViewTouch_Obj", false );
 		}
 		
 		oldSubType = subShipInfo.SubData.SubType;
@@ -529,7 +529,7 @@ public class Plane3D : MonoBehaviour {
 		
 		if ( m_ViewState == CameraViewState.UP )
 		{
-			AddSubPlaneScript( Weapon.WEAPON_STATE.FINISHPREVIEW );
+			AddSubPlaneScript( Weapon.WEAPON_STATE.TOUCH_CONTINUE );
 		}
 	}
 	

@@ -43,7 +43,7 @@ public class WeaponChild : MonoBehaviour
         PlayerInfo player = Global.Player;
         if (Application.loadedLevelName == "MainGameScene")
         {
-            m_SubData = player.GameInfo.CurrentSubShip.UpGradeSubInfo;
+            m_SubData = player.GameInfo.CurrentSubShip.LevelData;
         }
 
         m_ShotTime = m_SubData.Shot_Cool/100f;
@@ -75,7 +75,7 @@ public class WeaponChild : MonoBehaviour
 
     void Update()
     {
-        if (m_CurrentWeaponState == Weapon.WEAPON_STATE.DISABLE)
+        if (m_CurrentWeaponState == Weapon.WEAPON_STATE.TOUCH_WAIT)
             return;
 
         if (Global.Player.GameInfo != null)
@@ -88,13 +88,13 @@ public class WeaponChild : MonoBehaviour
         {
             if (m_AllClearHandler != null)
             {
-                if (!m_AllClearHandler.IsReady)
+                if (!m_AllClearHandler.playingDialogEffct)
                     return;
             }
             else
             {
                 m_AllClearHandler = Global.Util.GetChild_AtMainGame("IngameAllClearPanel").GetComponent<AllClearHandler>();
-                if (m_AllClearHandler != null && !m_AllClearHandler.IsReady)
+                if (m_AllClearHandler != null && !m_AllClearHandler.playingDialogEffct)
                     return;
             }
         }
@@ -279,7 +279,7 @@ public class WeaponChild : MonoBehaviour
         MissileBullet tempBullet = go.GetComponent<MissileBullet>();
         if (null != tempBullet)
         {
-            tempBullet.Speed = m_SubData.ShotSpeed;
+            tempBullet.speed = m_SubData.ShotSpeed;
         }
     }
 
@@ -312,7 +312,7 @@ public class WeaponChild : MonoBehaviour
         }
 
         GuidedBullet Homingcollider = go.GetComponent<GuidedBullet>();
-        Homingcollider.speed = m_SubData.ShotSpeed;
+        Homingcollider.strmBulletSpeed = m_SubData.ShotSpeed;
     }
 
     public void InstantiateDriller()
@@ -350,7 +350,7 @@ public class WeaponChild : MonoBehaviour
         }
 
         MissileBullet tempBullet = go.GetComponent<MissileBullet>();
-        tempBullet.Speed = m_SubData.ShotSpeed;
+        tempBullet.speed = m_SubData.ShotSpeed;
     }
 
     public void InstantiateBuster()
@@ -391,9 +391,9 @@ public class WeaponChild : MonoBehaviour
         if (null != tempBullet)
         {
             tempBullet.CommandChargeAmount = m_SubData.BombChargeSub;
-            tempBullet.Damage = m_ShotDamage;
-            tempBullet.Speed = m_SubData.ShotSpeed;
-            tempBullet.ColliderSize = m_SubData.ColliderSize;
+            tempBullet.mDamageCount = m_ShotDamage;
+            tempBullet.mTurnSpeed = m_SubData.ShotSpeed;
+            tempBullet.mInterval = m_SubData.ColliderSize;
         }
     }
 
@@ -427,11 +427,11 @@ public class WeaponChild : MonoBehaviour
         SubVulcanSpawner commander = go.GetComponent<SubVulcanSpawner>();
         if (null != commander)
         {
-            commander.SubType = m_SubData.SubType;
+            commander.subWeaponType = m_SubData.SubType;
             commander.CommandChargeAmount = m_SubData.BombChargeSub;
             commander.SetBullet(m_SubData.ShotFx);
-            commander.Damage = m_ShotDamage;
-            commander.Speed = m_SubData.ShotSpeed;
+            commander.splashDamage = m_ShotDamage;
+            commander.totalCalcSpeed = m_SubData.ShotSpeed;
         }
     }
 
@@ -487,7 +487,7 @@ public class WeaponChild : MonoBehaviour
         MissileBullet tempBullet = go.GetComponent<MissileBullet>();
         if (null != tempBullet)
         {
-            tempBullet.Speed = m_SubData.ShotSpeed;
+            tempBullet.speed = m_SubData.ShotSpeed;
         }
     }
 
@@ -526,12 +526,12 @@ public class WeaponChild : MonoBehaviour
         CrecendoBullet tempBullet = go.GetComponent<CrecendoBullet>();
         if (null != tempBullet)
         {
-            tempBullet.Speed = m_SubData.ShotSpeed;
+            tempBullet.mSpeed = m_SubData.ShotSpeed;
 
             if (isLeft)
-                tempBullet.Dir = new Vector3(-1f, 0, (-0.3f) * m_CurrentCrecendo);
+                tempBullet.InitMoveDirection = new Vector3(-1f, 0, (-0.3f) * m_CurrentCrecendo);
             else
-                tempBullet.Dir = new Vector3(1, 0, (-0.3f) * m_CurrentCrecendo);
+                tempBullet.InitMoveDirection = new Vector3(1, 0, (-0.3f) * m_CurrentCrecendo);
 
             tempBullet.isLeft = isLeft;
         }

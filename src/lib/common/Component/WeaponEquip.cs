@@ -22,6 +22,7 @@ public class WeaponEquip : MonoBehaviour
     public bool bGameStarted = false;
     public QDataUpGradeWeapon UpGradeWeaponInfo;
     public bool IsPowerMode = false;
+    public GameObject shotSound;
 
     // Use this for initialization
     void Start()
@@ -29,7 +30,7 @@ public class WeaponEquip : MonoBehaviour
         MaxLevel = Mathf.Min(30, UpGradeWeaponInfo.PartsLevel + 3);
         if (Global.Player.GameInfo != null)
         {
-            Global.Player.GameInfo.GameReady += OnPlayerPlay;
+            Global.Player.GameInfo.OnPlayerPlay += OnPlayerPlay;
             Global.Player.GameInfo.GameOver += OnPlayerDied;
         }
     }
@@ -45,8 +46,8 @@ public class WeaponEquip : MonoBehaviour
                     if (Global.Player.GameInfo.InGamePartsInfo.IsSuperShotMode)
                     {
                         BuffInfo buff = BuffInfo.AddBuff(gameObject, BuffInfo.Buff_Type.SuperShot);
-                        buff.m_duration = Mathf.Max(buff.m_duration, 999f);
-                        attackType = Weapon.WEAPON_ATTACK_TYPE.SUPERSHOT;
+                        buff.fValue = Mathf.Max(buff.fValue, 999f);
+                        attackType = Weapon.WEAPON_ATTACK_TYPE.Super;
                     }
                 }
             }
@@ -57,8 +58,8 @@ public class WeaponEquip : MonoBehaviour
             if (Global.Player.mainShipInfo.HasInstalledSuperShotParts())
             {
                 BuffInfo buff = BuffInfo.AddBuff(gameObject, BuffInfo.Buff_Type.SuperShot);
-                buff.m_duration = Mathf.Max(buff.m_duration, 999f);
-                attackType = Weapon.WEAPON_ATTACK_TYPE.SUPERSHOT;
+                buff.fValue = Mathf.Max(buff.fValue, 999f);
+                attackType = Weapon.WEAPON_ATTACK_TYPE.Super;
             }
         }
 
@@ -77,10 +78,10 @@ public class WeaponEquip : MonoBehaviour
                 go.transform.localEulerAngles = new Vector3(0, 0, 0);
 
                 Weapon tempWep = go.GetComponent<Weapon>();
-				tempWep.gunID = UpGradeWeaponTB.PartsID;
-                tempWep.attackType = attackType;
+				tempWep.m_WeaponIndex = UpGradeWeaponTB.PartsID;
+                tempWep.m_AttackType = attackType;
                 tempWep.CurrentWeaponInfo = UpGradeWeaponInfo;
-                go.SendMessage("SetWeaponState", Weapon.WEAPON_STATE.ENABLE);
+                go.SendMessage("SetWeaponState", Weapon.WEAPON_STATE.TOUCH_CONTINUE);
             }
         }
     }
@@ -89,9 +90,9 @@ public class WeaponEquip : MonoBehaviour
     {
         if(null != go)
         {
-            if (IsWeaponType(Weapon.WEAPON_FIRE_TYPE.PERMANENT))
+            if (IsWeaponType(Weapon.WEAPON_FIRE_TYPE.DEFAULT_BEAM))
             {
-                if (go.GetComponent<Weapon>().attackType == Weapon.WEAPON_ATTACK_TYPE.SUPERSHOT)
+                if (go.GetComponent<Weapon>().m_AttackType == Weapon.WEAPON_ATTACK_TYPE.Super)
                 {
                     if (bSuperShoted)
                     {
@@ -115,7 +116,7 @@ public class WeaponEquip : MonoBehaviour
 
     bool IsWeaponType(Weapon.WEAPON_FIRE_TYPE weaponType)
     {
-        if (go.GetComponent<Weapon>().fireType == weaponType )
+        if (go.GetComponent<Weapon>().m_FireType == weaponType )
         {
             return true;
         }
@@ -144,7 +145,7 @@ public class WeaponEquip : MonoBehaviour
         else
         {
             CreateWeapon(GetWeaponAttackState());
-            go.SendMessage("SetWeaponState", Weapon.WEAPON_STATE.ENABLE);  
+            go.SendMessage("SetWeaponState", Weapon.WEAPON_STATE.TOUCH_CONTINUE);  
         }
     }
 
@@ -178,13 +179,13 @@ public class WeaponEquip : MonoBehaviour
         CreateWeapon(GetWeaponAttackState());
         if (go != null)
         {
-            go.SendMessage("SetWeaponState", Weapon.WEAPON_STATE.ENABLE);
+            go.SendMessage("SetWeaponState", Weapon.WEAPON_STATE.TOUCH_CONTINUE);
         }
     }
 
     Weapon.WEAPON_ATTACK_TYPE GetWeaponAttackState()
     {
-        return (IsRiskMode ? Weapon.WEAPON_ATTACK_TYPE.RISK : bSuperShoted ? Weapon.WEAPON_ATTACK_TYPE.SUPERSHOT : Weapon.WEAPON_ATTACK_TYPE.BASIC);
+        return (IsRiskMode ? Weapon.WEAPON_ATTACK_TYPE.Risk : bSuperShoted ? Weapon.WEAPON_ATTACK_TYPE.Super : Weapon.WEAPON_ATTACK_TYPE.Normal);
     }
 
     public bool bPowerUpDropped;
@@ -193,7 +194,7 @@ public class WeaponEquip : MonoBehaviour
 		if( bGameStarted == false )
 			return;
 		
-        if (MaxLevel <= Global.Player.GameInfo.CurrentMainShip.MainShipTable.UpGradeWeaponInfo.PartsLevel)
+        if (MaxLevel <= Global.Player.GameInfo.CurrentMainShip.aeBullet.WeaponData.PartsLevel)
         {
             bPowerUpDropped = true;
             Global.Player.GameInfo.CrystalCount += 1000;
@@ -201,7 +202,7 @@ public class WeaponEquip : MonoBehaviour
         }
         else
         {
-            int currentId = Global.Player.GameInfo.CurrentMainShip.MainShipTable.Id;
+            int currentId = Global.Player.GameInfo.CurrentMainShip.aeBullet.Id;
             int powerUpId = Global.Player.GameInfo.PowerUpId;
 
             if (powerUpId == 0 || currentId == powerUpId) 
@@ -212,10 +213,10 @@ public class WeaponEquip : MonoBehaviour
             else
             {
                 GameObject effect = Global.PrefabMgr.ParticleSpawn( Global.PrefabMgr.preloader.UpgradeEffectParticle.transform, this.gameObject.transform.position, Quaternion.identity);
-                Global.Player.GameInfo.CurrentMainShip.MainShipTable.Id = powerUpId;
-                UpGradeWeaponInfo = Global.Player.GameInfo.CurrentMainShip.MainShipTable.UpGradeWeaponInfo;
+                Global.Player.GameInfo.CurrentMainShip.aeBullet.Id = powerUpId;
+                UpGradeWeaponInfo = Global.Player.GameInfo.CurrentMainShip.aeBullet.WeaponData;
                 CreateWeapon(GetWeaponAttackState());
-                go.SendMessage("SetWeaponState", Weapon.WEAPON_STATE.ENABLE); 
+                go.SendMessage("SetWeaponState", Weapon.WEAPON_STATE.TOUCH_CONTINUE); 
             }
         }
     }
@@ -223,13 +224,13 @@ public class WeaponEquip : MonoBehaviour
     void OnPlayerPlay()
     {       
         bGameStarted = true;
-        CreateWeapon(Weapon.WEAPON_ATTACK_TYPE.BASIC);
+        CreateWeapon(Weapon.WEAPON_ATTACK_TYPE.Normal);
     }
 
     void OnPlayerDied()
     {
         bGameStarted = false;
-        Global.Player.GameInfo.GameReady -= OnPlayerPlay;
+        Global.Player.GameInfo.OnPlayerPlay -= OnPlayerPlay;
         Global.Player.GameInfo.GameOver -= OnPlayerDied;
     }
 }

@@ -83,7 +83,7 @@ public class NetModuleMgr : MonoBehaviour
 		remove { onGameStart -= value; }
 	}
 	
-	private static string mHostName		= "http://127.0.0.1:51941/shooter/"; 
+	private static string mHostName		= Global.BaseUrl.Substring( 0, Global.BaseUrl.LastIndexOf( '/' ) + 1 ); 
 	private static NetModuleMgr mInstance = null;
 	private static DataCryptor mCryptor = new DataCryptor();
 	public static NetModuleMgr Instance

@@ -10,6 +10,7 @@ public class BossPartBehavior : EnemyBehavior
 	public int mRootSkillID = 0;
 	public int mNowSkillID = 0;
 	public bool mIsTransform = false;
+	public bool mRightSide = false;		// 보스의 오른쪽에 붙은 파츠인지
 	
 	public List<GameObject> eShotPos;
 	
@@ -29,6 +30,12 @@ public class BossPartBehavior : EnemyBehavior
 		get { return mFlick; }
 	}
 	
+	// 왼쪽에 붙은 파츠인지
+	public bool leftAttack
+	{
+		get { return !mRightSide; }
+	}
+	
 	public void Start()
 	{
 		base.Start();
@@ -44,14 +51,14 @@ public class BossPartBehavior : EnemyBehavior
 			{
 				if ( Global.BossLevel < 2 )
 				{
-					di.mHP = SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddBossPartsLevelingHp(m_PartsAblilty.HP);
+					di.MaxHP = SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddBossPartsLevelingHp(m_PartsAblilty.HP);
 				}
 				else
 				{
-					di.mHP = SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddBossPartsLevelingHpforEditMode(m_PartsAblilty.HP, Global.BossLevel);
+					di.MaxHP = SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddBossPartsLevelingHpforEditMode(m_PartsAblilty.HP, Global.BossLevel);
 				}
-				di.mTotalHP = di.mHP;
-				di.mDamagePower = 1;
+				di.MaxHP = di.MaxHP;
+				di.Damage = 1;
 			}
 		}
 	}
@@ -117,7 +124,7 @@ public class BossPartBehavior : EnemyBehavior
 		
 		if( m_ParentDamageInfo != null )
 		{
-			if( m_ParentDamageInfo.mIgnore == true )
+			if( m_ParentDamageInfo.Unkillable == true )
 				return;
 		}
 
@@ -138,7 +145,7 @@ public class BossPartBehavior : EnemyBehavior
 		
 		if(di != null)
 		{
-			di.mDamagePower = 0;
+			di.Damage = 0;
 		}
 	}
 
@@ -147,7 +154,7 @@ public class BossPartBehavior : EnemyBehavior
 		BossAttackBehavior pBossAtk = mParent.GetComponent<BossAttackBehavior>();
 		if(null != pBossAtk)
 		{
-			if(null != pBossAtk.hpBar)
+			if(null != pBossAtk.bossHpBar)
 			{
 				if( m_ParentDamageInfo == null)
 				{
@@ -156,9 +163,9 @@ public class BossPartBehavior : EnemyBehavior
 				
 				if(m_ParentDamageInfo != null )
 				{
-					if(!m_ParentDamageInfo.mIgnore)
+					if(!m_ParentDamageInfo.Unkillable)
 					{
-						pBossAtk.hpBar.ReceiveDamage(damage, false);
+						pBossAtk.bossHpBar.ReceiveDamage(damage, false);
 					}
 				}
 				
@@ -175,7 +182,7 @@ public class BossPartBehavior : EnemyBehavior
 			BossAttackBehavior pBossAtk = mParent.GetComponent<BossAttackBehavior>();
 			if(null != pBossAtk)
 			{
-				if(null != pBossAtk.hpBar)
+				if(null != pBossAtk.bossHpBar)
 				{
 				
 					if( m_ParentDamageInfo == null)
@@ -185,9 +192,9 @@ public class BossPartBehavior : EnemyBehavior
 						
 					if(m_ParentDamageInfo != null )
 					{
-						if(!m_ParentDamageInfo.mIgnore)
+						if(!m_ParentDamageInfo.Unkillable)
 						{
-							pBossAtk.hpBar.ReceiveDamage(enemyinfo.mDamagePower, false);
+							pBossAtk.bossHpBar.ReceiveDamage(enemyinfo.Damage, false);
 						}
 					}
 				

@@ -48,7 +48,7 @@ public class BossSpawner : MonoBehaviour {
 	{
 		DataTableType mDataTable;
 		
-		switch((MODE_LEVEL_TYPE)SetupDataInfo.Instance.ModeLevel)
+		switch((MODE_LEVEL_TYPE)SetupDataInfo.Get.i_ModeLevel)
 		{
 		case MODE_LEVEL_TYPE.EASY_LEVEL:
 			mDataTable = GaldeVioDataMgr.Get.GetDataTable(GAME_DATA_TYPE.eBossAppearEasy);
@@ -182,7 +182,7 @@ public class BossSpawner : MonoBehaviour {
 	public void ProcessAppearLogic()
 	{
 		// Hell Mode
-		if ( SetupDataInfo.Instance.ModeLevel == (int)MODE_LEVEL_TYPE.HELL_LEVEL )
+		if ( SetupDataInfo.Get.i_ModeLevel == (int)MODE_LEVEL_TYPE.HELL_LEVEL )
 		{
 			mNextAppearData = Global.GameData.FindBossAppearData(1);
 		}
@@ -328,36 +328,36 @@ public class BossSpawner : MonoBehaviour {
 				{
 					if ( mData.level > 1 )
 					{
-						di.mHP = SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddBossLevelingHPforEditMode(mBossAbility.HP, mData.level);
+						di.MaxHP = SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddBossLevelingHPforEditMode(mBossAbility.HP, mData.level);
 					}
 					else
 					{
-						di.mHP = SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddBossLevelingHp(mBossAbility.HP);
+						di.MaxHP = SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddBossLevelingHp(mBossAbility.HP);
 					}
 				}
 
-				bah.AbilityData	= mBossAbility;
+				bah.BossData	= mBossAbility;
 			}
 			
 			RewardInfo ri = mNewBoss.GetComponent<RewardInfo>();
 			if(ri)
 			{
-				ri.enLootCount				=	mBossAbility.LootCount;
+				ri.SpawnProbability				=	mBossAbility.LootCount;
 				
-				ri.mItemKey					= 	mBossAbility.BossID;
+				ri.TrackerScoreType					= 	mBossAbility.BossID;
 				
-				ri.mSkillLootPreItemGauge 	=	mBossAbility.BossID;
+				ri.EnemyID 	=	mBossAbility.BossID;
 				
-				ri.mDefaultLootKillScore	=	SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddLevelingScore(mBossAbility.Score);
-				ri.mDefaultLootKillScoreOP	=	mBossAbility.Score;
+				ri.CoreReward	=	SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddLevelingScore(mBossAbility.Score);
+				ri.RecollectionScoreReward	=	mBossAbility.Score;
 				
 				// editor에선 zempoint만 
-				if ( SetupDataInfo.Instance.ModeLevel == 0 )
-					ri.enZemLoot 	= 0;
+				if ( SetupDataInfo.Get.i_ModeLevel == 0 )
+					ri.LootZemDataId 	= 0;
 				else
-					ri.enZemLoot = mBossAbility.LootZem;
+					ri.LootZemDataId = mBossAbility.LootZem;
 				
-				ri.enItemLoot = mBossAbility.LootItem;
+				ri.LootItemDataId = mBossAbility.LootItem;
 			}
 			
 			enter_boss();
@@ -394,7 +394,7 @@ public class BossSpawner : MonoBehaviour {
 					if(null != bai)
 					{
 						int level = 0;
-						if( SetupDataInfo.Instance.ModeLevel == 2 )
+						if( SetupDataInfo.Get.i_ModeLevel == 2 )
 						{
 							level = Global.Player.HellModeCurrentLevel;
 						}
@@ -456,7 +456,7 @@ public class BossSpawner : MonoBehaviour {
 			
 			if ( null != mHUDStageInfo )
 			{
-				if ( SetupDataInfo.Instance.ModeLevel == (int)MODE_LEVEL_TYPE.HELL_LEVEL )
+				if ( SetupDataInfo.Get.i_ModeLevel == (int)MODE_LEVEL_TYPE.HELL_LEVEL )
 				{
 					mHUDStageInfo.GetComponent<HUDStageInfoHandler>().HellStageBossMotion();
 				}
@@ -473,6 +473,6 @@ public class BossSpawner : MonoBehaviour {
 		}
 
 		GameObject appearEffect = Global.PrefabMgr.ParticleSpawn(Global.PrefabMgr.preloader.HellBossAppear.transform, mAppearBossPos.position, mAppearBossPos.rotation);
-		GameObject appearSnd = QSoundMgr.Instance.Play("Sound/Sound/Hell_Boss_Appear_effect_Obj", false);
+		GameObject appearSnd = QSoundMgr.instance.Play("Sound/Sound/Hell_Boss_Appear_effect_Obj", false);
 	}
 }

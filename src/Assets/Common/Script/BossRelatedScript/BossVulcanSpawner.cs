@@ -118,14 +118,14 @@ public class BossVulcanSpawner : MonoBehaviour
 			MissileBullet mbc = bullet.GetComponent<MissileBullet>();
 			if(null != mbc)
 			{
-				mbc.moveDirection 	= transform.forward;
-				mbc.mSpeed 			= mCurBossSkill.BulletSpeed;
+				mbc.forwardVec 	= transform.forward;
+				mbc.speed 			= mCurBossSkill.BulletSpeed;
 			}
 			
 			DamageInfo di = bullet.GetComponent<DamageInfo>();
 			if(null != di)
 			{
-				di.mDamagePower = mCurSkillDamage;
+				di.Damage = mCurSkillDamage;
 			}
 		}
 							

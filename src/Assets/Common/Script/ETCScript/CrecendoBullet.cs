@@ -4,13 +4,13 @@ using System.Collections.Generic;
 public class CrecendoBullet : BulletBase
 {
 	override protected void Start () {
-		moveDirection = new Vector3(0f, 0f, 1f);
+		forwardVec = new Vector3(0f, 0f, 1f);
 		mTurnValue = 0;
 		
 		DamageInfo newDamage = gameObject.GetComponent<DamageInfo>();
 		if(null != newDamage)
 		{
-			mOriDamage = newDamage.mDamagePower;
+			mOriDamage = newDamage.Damage;
 		}
 	}
 	
@@ -32,6 +32,12 @@ public class CrecendoBullet : BulletBase
 	private float mTurnValue = 0f;
 	public bool mRight = false;
 	public bool mFlip;
+	
+	public bool isLeft
+	{
+		get { return !mRight; }
+		set { mRight = !value; }
+	}
 	
 	private float mCurDamageCount = 0f;
 	private float mPrevLife	=	0f;
@@ -60,11 +66,11 @@ public class CrecendoBullet : BulletBase
 			float sinValue = Mathf.Sin(Mathf.PI * mTurnValue);
 			
 			if(!mRight) sinValue = -sinValue;
-			moveDirection = new Vector3((sinValue * mMaxTurnAngle), 0f, 1f);
+			forwardVec = new Vector3((sinValue * mMaxTurnAngle), 0f, 1f);
 			
-			transform.Rotate(new Vector3(0, 1, 0) * moveDirection.x);
+			transform.Rotate(new Vector3(0, 1, 0) * forwardVec.x);
 		
-			pos += moveDirection * mSpeed * Time.smoothDeltaTime;
+			pos += forwardVec * mSpeed * Time.smoothDeltaTime;
 		}
 		else
 		{
@@ -128,7 +134,7 @@ public class CrecendoBullet : BulletBase
 		DamageInfo di = gameObject.GetComponent<DamageInfo>();
 		if(null != di)
 		{
-			di.mDamagePower = mOriDamage * count;	
+			di.Damage = mOriDamage * count;	
 		}
 		
 		if(mCurDamageCount >= mDamageCount)

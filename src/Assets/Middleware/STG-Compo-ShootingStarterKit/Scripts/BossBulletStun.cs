@@ -40,7 +40,7 @@ public class BossBulletStun : BulletBase
 	protected override void Update ()
 	{
 		Vector3 pos = transform.position;
-		pos += m_move * m_speed * Time.smoothDeltaTime;
+		pos += forwardVec * m_speed * Time.smoothDeltaTime;
 		transform.position = pos;
 
 		base.Update();

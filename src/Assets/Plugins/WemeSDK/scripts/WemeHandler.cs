@@ -9,7 +9,7 @@ using System.Globalization;
 public partial class CyronexHandler : MonoBehaviour 
 {
 	private WemeInfo wemeInfo;
-	private WemeManager wNetws;
+	public WemeManager wNetws;
 	public System.Action callbackGotAgreement, callbackAddApplication;
 	public GameObject WemeGameObject;
 	public System.Action callbackPlatformView;
@@ -50,13 +50,13 @@ public partial class CyronexHandler : MonoBehaviour
 		
 		if (clientStatus == "upgradeneed") {
 			//강제업데이트
-			CommonMessageBox.Instance.SendMsg(eMessage.MSG_Client_Upgrade_Need, CommonMessageBox.MessageType._1, ApplicationUpgrade);
+			CommonMessageBox.Instance.SendMsg(eMessage.MSG_Client_Upgrade_Need, CommonMessageBox.MessageType.OK_MESSAGE_MODE, ApplicationUpgrade);
 		} else if (clientStatus == "upgraderecommend") {
 			//권장 업데이트
-			CommonMessageBox.Instance.SendMsg(eMessage.MSG_Client_Upgrade_Recommend, CommonMessageBox.MessageType._2, ApplicationUpgrade);
+			CommonMessageBox.Instance.SendMsg(eMessage.MSG_Client_Upgrade_Recommend, CommonMessageBox.MessageType.CANCLE_MODE, ApplicationUpgrade);
 		} else if (clientStatus == "finish") {
 			//서비스 종료
-			CommonMessageBox.Instance.SendMsg(eMessage.MSG_Client_Service_Finish, CommonMessageBox.MessageType._1, ApplicationQuit);
+			CommonMessageBox.Instance.SendMsg(eMessage.MSG_Client_Service_Finish, CommonMessageBox.MessageType.OK_MESSAGE_MODE, ApplicationQuit);
 		} else {	//기본 서비스중인 상태
 			DidCheckClientStatus ();
 		}
@@ -69,6 +69,31 @@ public partial class CyronexHandler : MonoBehaviour
 		
 		if (callbackGotAgreement != null) {
 			callbackGotAgreement ();
+		}
+	}
+	
+	//연계정보 (점검정보, 공지정보) 획득
+	void GetWemeGateData ()
+	{
+		string gateInfo =  WemeManager.getObject ("gateInfo", wNetws.gateInfo()).ToString ();
+		
+		JSONObject maintenanceObject = WemeManager.getObject ("maintenance", gateInfo);
+		if (maintenanceObject != null) {
+			string maintenance = maintenanceObject.ToString ();
+			wemeInfo.maintenance.beginTime	= WemeManager.getString ("beginTime", maintenance);
+			wemeInfo.maintenance.endTime	= WemeManager.getString ("endTime", maintenance);
+			wemeInfo.maintenance.reason		= WemeManager.getString ("reason", maintenance);
+			wemeInfo.maintenance.style		= WemeManager.getString ("style", maintenance);
+		}
+		
+		JSONObject noticeObject = WemeManager.getObject ("notice", gateInfo);
+		if (noticeObject != null) {
+			string notice = noticeObject.ToString ();
+			wemeInfo.notice.beginTime	= WemeManager.getString ("beginTime", notice);
+			wemeInfo.notice.endTime		= WemeManager.getString ("endTime", notice);
+			wemeInfo.notice.contents	= WemeManager.getString ("contents", notice);
+			wemeInfo.notice.showType	= WemeManager.getString ("showType", notice);
+			wemeInfo.notice.noticeID	= WemeManager.getString ("noticeID", notice);
 		}
 	}
 	
@@ -176,8 +201,8 @@ public partial class CyronexHandler : MonoBehaviour
 		if (WemeManager.isSuccess (resultString) == false) {
 			if (WemeManager.isBanPlayer(resultString))
 			{
-				WaitNetworkMgr.Instance.HideForce();
-				CommonMessageBox.Instance.SendMsg(eMessage.MSG_Ban_User, CommonMessageBox.MessageType._1, ApplicationQuit);
+				WaitNetworkMgr.Ins.HideForce();
+				CommonMessageBox.Instance.SendMsg(eMessage.MSG_Ban_User, CommonMessageBox.MessageType.OK_MESSAGE_MODE, ApplicationQuit);
 			}
 			else
 			{
@@ -233,9 +258,9 @@ public partial class CyronexHandler : MonoBehaviour
 	
 	public void WmLogoutCallback (string resultString)
 	{
-		WaitNetworkMgr.Instance.Hide ("LOGOUT");
+		WaitNetworkMgr.Ins.Hide ("LOGOUT");
 		
-		QUseNetworkHelper.Instance.InitLoginScene();
+		QUseNetworkHelper.Get.InitLoginScene();
 		Application.LoadLevel ("LoginScene");
 	}
 	
@@ -255,7 +280,7 @@ public partial class CyronexHandler : MonoBehaviour
 		REQ_LEAVE kReqQuartzLeave = new REQ_LEAVE();
         kReqQuartzLeave.userid = Global.Player.UserID;
         kReqQuartzLeave.accesstoken = Global.Account.AccessToken;
-		QUseNetworkHelper.Instance.SendLeave( kReqQuartzLeave );
+		QUseNetworkHelper.Get.SendLeave( kReqQuartzLeave );
 	}
 	
 	public void ReversePushAllow()
@@ -279,6 +304,29 @@ public partial class CyronexHandler : MonoBehaviour
 	public void GetPromotionData()
 	{
 		wNetws.promotion (WemeGetPromotionHandler);
+	}
+	
+	//프로모션 정보 획득
+	private void WemeGetPromotionHandler (string resultString)
+	{
+		if (WemeManager.isSuccess (resultString) == false) {
+			ShowLoginErrorMessage(resultString, "WmPromotion");
+			return;
+		}
+		
+		wemeInfo.promotionID = 0;
+		wemeInfo.promotionImages.Clear ();
+		wemeInfo.promotionMarketURLs.Clear ();
+		
+		JSONObject promotionObject = WemeManager.getObject ("promotion", resultString);
+		if (promotionObject == null) {
+			return;
+		}
+		
+		string promotion = promotionObject.ToString ();
+		wemeInfo.promotionID = (int)promotionObject.GetNumber ("promotionID");
+		wemeInfo.promotionImages.Add (WemeManager.getString ("imageURL", promotion));
+		wemeInfo.promotionMarketURLs.Add (WemeManager.getString ("marketURL", promotion));
 	}
 	
 	public void ShowBannerPromotion ()
@@ -443,10 +491,10 @@ public partial class CyronexHandler : MonoBehaviour
 	
 	public void ShowLoginErrorMessage (string resultString, string methodName, long errorCode)
 	{
-		WaitNetworkMgr.Instance.HideForce();
+		WaitNetworkMgr.Ins.HideForce();
 		QDataMessage message 	= GaldeVioDataMgr.Get.FindMessage(eMessage.MSG_Confirm);
 		string msg				= message.Context + "  [" + methodName + ":: " + errorCode + "]";
-		CommonMessageBox.Instance.SendMsg(msg, CommonMessageBox.MessageType._1, ApplicationQuit);
+		CommonMessageBox.Instance.SendMsg(msg, CommonMessageBox.MessageType.OK_MESSAGE_MODE, ApplicationQuit);
 	}
 	
 	void ApplicationQuit (bool isOK)

@@ -212,7 +212,7 @@ public class HangarUIManager : MonoBehaviour {
 
 		GameObject obj = GetCenterItem();
 		NGUITools.SetActive(_PopupScript, false);
-		_SaleMark.IsSale = false;
+		_SaleMark.IsShow = false;
 		if(null == obj) {
 			// データが無い場合は価格表示と購入ボタンを非表示
 			_PriceAndLevel.SetActive(false);
@@ -230,7 +230,7 @@ public class HangarUIManager : MonoBehaviour {
 		string Script       = string.Empty;
 		string PlaneStatust = string.Empty;
 		string Class        = string.Empty;
-		Event_BuyAndUpgrade.BuyAndUpgrade ModelType = Event_BuyAndUpgrade.BuyAndUpgrade.BUNDLE;
+		Event_BuyAndUpgrade.BuyAndUpgrade ModelType = Event_BuyAndUpgrade.BuyAndUpgrade.MAIN_BUY;
 		switch(ui._PlaneType) {
 		case UI_PLANETYPE.PLANE_MAIN:
 			MainShipInfo main = info.mainShipInfo;
@@ -245,20 +245,20 @@ public class HangarUIManager : MonoBehaviour {
 
 			SaleInfo sale = info.Inventory.Find_Sale_Info(Inventory.SALE_CATEGORY.PLANE_MAIN,main.Id);
 			if(sale != null) {
-				_SaleMark.IsSale = true;
-				_SaleMark.SaleRate = sale.GetSaleRate();
+				_SaleMark.IsShow = true;
+				_SaleMark.SalePercent = sale.GetSaleRate();
 			}
 
-			if(ui.IsMyItem) {
+			if(ui.IsLock) {
 				// Myｱｲﾃﾑの場合
 
-				if((main.PlaneData.BuyType == BUY_TYPE.InLegion) ||
-				   (main.PlaneData.BuyType == BUY_TYPE.Invite)) {
-					ModelType = Event_BuyAndUpgrade.BuyAndUpgrade.MODEL_CHG;
-					_PriceAndLevel.SetPanelState(MainPriceAndLevelPanel.ePanelState.BUTTON_HIDE,main.PlaneData.BuyScript,BUY_TYPE.None);
+				if((main.FindPlaneAbilityData.BuyType == BUY_TYPE.InLegion) ||
+				   (main.FindPlaneAbilityData.BuyType == BUY_TYPE.Invite)) {
+					ModelType = Event_BuyAndUpgrade.BuyAndUpgrade.MAIN_BUY_MAX;
+					_PriceAndLevel.SetPanelState(MainPriceAndLevelPanel.ePanelState.free,main.FindPlaneAbilityData.BuyScript,BUY_TYPE.None);
 				}
-				else if(main.PlaneData.Step != CLASS_UPGRADE_STEP.BASIC && main.PlaneData.BasePlaneID != main.Id) {
-					MainShipInfo target = info.Inventory.FindMainShipByDataId(main.PlaneData.BasePlaneID);
+				else if(main.FindPlaneAbilityData.Step != CLASS_UPGRADE_STEP.BASIC && main.FindPlaneAbilityData.BasePlaneID != main.Id) {
+					MainShipInfo target = info.Inventory.FindMainShipByDataId(main.FindPlaneAbilityData.BasePlaneID);
 					if(null == target) { return; }
 					// 基礎機体所持
 					ModelType = (target.IsMaxLevel) ? Event_BuyAndUpgrade.BuyAndUpgrade.CLASS_UP : Event_BuyAndUpgrade.BuyAndUpgrade.NONE;
@@ -266,38 +266,38 @@ public class HangarUIManager : MonoBehaviour {
 						// 機体クラスアップ
 						if(main.IsBuy) {
 							ModelType = Event_BuyAndUpgrade.BuyAndUpgrade.NONE;
-							_PriceAndLevel.SetPanelState(MainPriceAndLevelPanel.ePanelState.PLANE_UPGRADE,main.PlaneData.BuyScript,BUY_TYPE.None);
+							_PriceAndLevel.SetPanelState(MainPriceAndLevelPanel.ePanelState.done,main.FindPlaneAbilityData.BuyScript,BUY_TYPE.None);
 						}
 						else {
 							int bycore = info.Inventory.FindSaleMoney(Inventory.SALE_CATEGORY.PLANE_BASIC_STEPUP,target.Id);
-							if(target.PlaneData.StepUpPlane[1] == main.PlaneData.PlaneID) {
+							if(target.FindPlaneAbilityData.StepUpPlane[1] == main.FindPlaneAbilityData.PlaneID) {
 								// スキップアップ
 								bycore = info.Inventory.FindSaleMoney(Inventory.SALE_CATEGORY.PLANE_BASIC_SKIP,target.Id);
 							}
-							_PriceAndLevel.SetPanelState(MainPriceAndLevelPanel.ePanelState.BUTTON_SHOW,
+							_PriceAndLevel.SetPanelState(MainPriceAndLevelPanel.ePanelState.soojungBuy,
 							                             Global.Util.AddComaString(bycore),BUY_TYPE.Core);
 						}
 					}
 					else {
 						// 基礎機体がアンロックされていない
-						_PriceAndLevel.SetPanelState(MainPriceAndLevelPanel.ePanelState.PLANE_UPGRADE,main.PlaneData.BuyScript,BUY_TYPE.None);
+						_PriceAndLevel.SetPanelState(MainPriceAndLevelPanel.ePanelState.done,main.FindPlaneAbilityData.BuyScript,BUY_TYPE.None);
 					}
 				}
 				else {
 					// 購入金額取得
 					int bycore = info.Inventory.FindSaleMoney(Inventory.SALE_CATEGORY.PLANE_MAIN, main.Id);
-					_PriceAndLevel.SetPanelState(MainPriceAndLevelPanel.ePanelState.BUTTON_SHOW,
-					                             Global.Util.AddComaString(bycore),main.PlaneData.BuyType);
+					_PriceAndLevel.SetPanelState(MainPriceAndLevelPanel.ePanelState.soojungBuy,
+					                             Global.Util.AddComaString(bycore),main.FindPlaneAbilityData.BuyType);
 				}
 			}
 			else {
 				// まだ手に入れていないアイテム
 				bool check =  (main.IsMaxLevel && IsNextMainPlane(main)) ;
-				ModelType = (check) ? Event_BuyAndUpgrade.BuyAndUpgrade.CLASS_UP_READY : Event_BuyAndUpgrade.BuyAndUpgrade.UPGRADE;
+				ModelType = (check) ? Event_BuyAndUpgrade.BuyAndUpgrade.MAIN_UPGRADE_MAX : Event_BuyAndUpgrade.BuyAndUpgrade.MAIN_UPGRADE;
 				QDataUIText ui121 = GaldeVioDataMgr.Get.FindUIText(eUIText.MAIN_PLANE_LOCK_INFO);
-				string str = string.Format(ui121.Context,main.Battery.Data.PartsLevel,
-				                           main.Core.Data.PartsLevel, main.Engine.Data.PartsLevel);
-				_PriceAndLevel.SetPanelState(MainPriceAndLevelPanel.ePanelState.BUTTON_HIDE,str,BUY_TYPE.None);
+				string str = string.Format(ui121.Context,main.aeAbility.AbilityData.PartsLevel,
+				                           main.aeBullet.WeaponData.PartsLevel, main.aeBomb.BombData.PartsLevel);
+				_PriceAndLevel.SetPanelState(MainPriceAndLevelPanel.ePanelState.free,str,BUY_TYPE.None);
 			}
 
 			_InstalledPartsButton.GetComponent<InstalledPartsButton>().SendMessage("BackgroundChange");
@@ -308,7 +308,7 @@ public class HangarUIManager : MonoBehaviour {
 			SubShipInfo sub = info.subShipInfo;
 			if(null == sub) {
 				ModelType = Event_BuyAndUpgrade.BuyAndUpgrade.NONE;
-				_PriceAndLevel.SetPanelState(MainPriceAndLevelPanel.ePanelState.NONE,string.Empty,BUY_TYPE.None);
+				_PriceAndLevel.SetPanelState(MainPriceAndLevelPanel.ePanelState.hide,string.Empty,BUY_TYPE.None);
 				if(ui._Index == 0) {
 					PlaneName = GaldeVioDataMgr.Get.FindUIText(eUIText.SUB_PLANE_NONE_NAME).Context;
 					Script    = GaldeVioDataMgr.Get.FindUIText(eUIText.SUB_PLANE_NONE_SCRIPT).Context;
@@ -317,8 +317,8 @@ public class HangarUIManager : MonoBehaviour {
 			else {
 				SaleInfo s_sale = info.Inventory.Find_Sale_Info(Inventory.SALE_CATEGORY.PLANE_SUB,sub.Id);
 				if(s_sale != null) {
-					_SaleMark.IsSale = true;
-					_SaleMark.SaleRate = s_sale.GetSaleRate();
+					_SaleMark.IsShow = true;
+					_SaleMark.SalePercent = s_sale.GetSaleRate();
 				}
 				QDataSubAbility data = GaldeVioDataMgr.Get.FindSubAbilityData(sub.Id);
 				if(null == data) { return; }
@@ -327,24 +327,24 @@ public class HangarUIManager : MonoBehaviour {
 				Script    = data.Script;
 				Class     = data.Class;
 				
-				if(ui.IsMyItem) {
+				if(ui.IsLock) {
 					int bycore = info.Inventory.FindSaleMoney(Inventory.SALE_CATEGORY.PLANE_SUB, sub.Id);
-					_PriceAndLevel.SetPanelState(MainPriceAndLevelPanel.ePanelState.BUTTON_SHOW,
+					_PriceAndLevel.SetPanelState(MainPriceAndLevelPanel.ePanelState.soojungBuy,
 					                             Global.Util.AddComaString(bycore), sub.SubData.BuyType);
 				}
 				else {
 					bool check = (sub.IsMaxLevel && sub.SubData.StepUPType == STEPUP_TYPE.None);
-					ModelType = (check) ? Event_BuyAndUpgrade.BuyAndUpgrade.CLASS_UP_READY : Event_BuyAndUpgrade.BuyAndUpgrade.UPGRADE;
+					ModelType = (check) ? Event_BuyAndUpgrade.BuyAndUpgrade.MAIN_UPGRADE_MAX : Event_BuyAndUpgrade.BuyAndUpgrade.MAIN_UPGRADE;
 					QDataUIText ui122 = GaldeVioDataMgr.Get.FindUIText(eUIText.SUB_PLANE_LOCK_INFO);
 					string str = string.Format(ui122.Context,sub.LevelData.Level);
-					_PriceAndLevel.SetPanelState(MainPriceAndLevelPanel.ePanelState.BUTTON_HIDE,str,BUY_TYPE.None);
+					_PriceAndLevel.SetPanelState(MainPriceAndLevelPanel.ePanelState.free,str,BUY_TYPE.None);
 				}
 			}
 			break;
 		}
 		
 		// 購入ボタン状態変更
-		_Event_BuyAndUpgrade.BuyType = ModelType;
+		_Event_BuyAndUpgrade.EventType = ModelType;
 
 		//機体
 		_Planename.SetName(PlaneName, Script, Class, PlaneStatust);
@@ -393,14 +393,14 @@ public class HangarUIManager : MonoBehaviour {
 	public void MainUpgradePanelOnOff(bool isVisible) {
 		PartsUpgradePanel script = _ObjMainUpgradePanel.GetComponent<PartsUpgradePanel>();
 		if(null != script) {
-			script.isVisibleStateOn = isVisible;
+			script.IsPreview = isVisible;
 		}
 	}
 	
 	public void SubUpgradePanelOnOff(bool isVisible) {
 		SubPartsUpgradePanel script = _ObjSubUpgradePanel.GetComponent<SubPartsUpgradePanel>();
 		if(null != script) {
-			script.isVisibleStateOn = isVisible;
+			script.IsPreview = isVisible;
 		}
 	}
 
@@ -411,11 +411,11 @@ public class HangarUIManager : MonoBehaviour {
 			return;
 		}
 
-		switch(_Event_BuyAndUpgrade.BuyType) {
-		case Event_BuyAndUpgrade.BuyAndUpgrade.BUNDLE :
+		switch(_Event_BuyAndUpgrade.EventType) {
+		case Event_BuyAndUpgrade.BuyAndUpgrade.MAIN_BUY :
 			BuyPlane();
 			break;
-		case Event_BuyAndUpgrade.BuyAndUpgrade.UPGRADE:
+		case Event_BuyAndUpgrade.BuyAndUpgrade.MAIN_UPGRADE:
 			UpdateUpgradePanel();
 			UpgradeVisiblePanel(true);
 			break;
@@ -435,15 +435,15 @@ public class HangarUIManager : MonoBehaviour {
 		if(null == info) { return false; }
 
 		bool isNotFind = false;
-		if((int)ship.PlaneData.StepUPType[0] == 0 && (int)ship.PlaneData.StepUPType[1] == 0) {
+		if((int)ship.FindPlaneAbilityData.StepUPType[0] == 0 && (int)ship.FindPlaneAbilityData.StepUPType[1] == 0) {
 			return true;
 		}
 		else {
-			if((int)ship.PlaneData.StepUPType[0] != 0 &&
-			   (int)ship.PlaneData.StepUPType[1] != 0) {
+			if((int)ship.FindPlaneAbilityData.StepUPType[0] != 0 &&
+			   (int)ship.FindPlaneAbilityData.StepUPType[1] != 0) {
 				// Normal or Skip
-				bool isFind1 = IsFindMainPlane(ship.PlaneData.StepUpPlane[0]);
-				bool isFind2 = IsFindMainPlane(ship.PlaneData.StepUpPlane[1]);
+				bool isFind1 = IsFindMainPlane(ship.FindPlaneAbilityData.StepUpPlane[0]);
+				bool isFind2 = IsFindMainPlane(ship.FindPlaneAbilityData.StepUpPlane[1]);
 				if(isFind1 && isFind2) {
 					isNotFind = true;
 				}
@@ -486,17 +486,17 @@ public class HangarUIManager : MonoBehaviour {
 			MainShipInfo main = info.mainShipInfo;
 			if(null == main) { return; }
 			QDataMessage ByMsg = null;
-			if(main.PlaneData.BuyType == BUY_TYPE.Core) {
+			if(main.FindPlaneAbilityData.BuyType == BUY_TYPE.Core) {
 				ByMsg = GaldeVioDataMgr.Get.FindMessage(11);	// Core_But
 			}
-			else if(main.PlaneData.BuyType == BUY_TYPE.Crystal) {
+			else if(main.FindPlaneAbilityData.BuyType == BUY_TYPE.Crystal) {
 				ByMsg = GaldeVioDataMgr.Get.FindMessage(97);	// Crystal_But
 			}
 
 			if(ByMsg != null) {
 				int bycore = info.Inventory.FindSaleMoney(Inventory.SALE_CATEGORY.PLANE_MAIN, main.Id);
-				string m = string.Format(ByMsg.Context,main.PlaneData.PlaneName,Global.Util.AddComaString(bycore));
-				_CommonMsgBox.SendMsg(m, CommonMessageBox.MessageType.TWO_CHOICE, ReveMainPlane);
+				string m = string.Format(ByMsg.Context,main.FindPlaneAbilityData.PlaneName,Global.Util.AddComaString(bycore));
+				_CommonMsgBox.SendMsg(m, CommonMessageBox.MessageType.CANCLE_MODE, ReveMainPlane);
 			}
 		}
 		else if(ui._PlaneType == UI_PLANETYPE.PLANE_SUB) {
@@ -513,7 +513,7 @@ public class HangarUIManager : MonoBehaviour {
 			if(ByMsg != null) {
 				int bycore = info.Inventory.FindSaleMoney(Inventory.SALE_CATEGORY.PLANE_SUB, sub.Id);
 				string m = string.Format(ByMsg.Context, sub.SubData.SubName, Global.Util.AddComaString(bycore));
-				_CommonMsgBox.SendMsg(m, CommonMessageBox.MessageType.TWO_CHOICE, ReveSubPlane);
+				_CommonMsgBox.SendMsg(m, CommonMessageBox.MessageType.CANCLE_MODE, ReveSubPlane);
 			}
 		}
 	}
@@ -536,7 +536,7 @@ public class HangarUIManager : MonoBehaviour {
 		req.userid     = info.UserID;
 		req.accesstoken= Global.Account.AccessToken;
 		req.flight_idx = main.Idx;
-		QUseNetworkHelper.NetWork.SendUnlockMain(req);
+		QUseNetworkHelper.Get.SendUnlockMain(req);
 	}
 	
 	/// <summary>
@@ -557,18 +557,18 @@ public class HangarUIManager : MonoBehaviour {
 		req.userid     = info.UserID;
 		req.accesstoken= Global.Account.AccessToken;
 		req.flight_idx = sub.Idx;
-		QUseNetworkHelper.NetWork.SendUnlockSub(req);
+		QUseNetworkHelper.Get.SendUnlockSub(req);
 	}
 
 	private void RecvGoCrystalPanel(bool isOk) {
 		if(isOk) {
-			OpenBuyPanel(CommonBottomMenu.EventType.BUY_CRYSTAL);
+			OpenBuyPanel(CommonBottomMenu.EventType.CRISTAL);
 		}
 	}
 
 	private void RecvGoCorePanel(bool isOk) {
 		if(isOk) {
-			OpenBuyPanel(CommonBottomMenu.EventType.BUY_CORE);
+			OpenBuyPanel(CommonBottomMenu.EventType.CORE);
 		}
 	}
 
@@ -594,7 +594,7 @@ public class HangarUIManager : MonoBehaviour {
 		PlaneItemUI ui = target.GetComponent<PlaneItemUI>();
 
 		int messageNum = 0;
-		if(ui.IsMyItem) {
+		if(ui.IsLock) {
 			messageNum = 57;
 			if(ui._PlaneType == UI_PLANETYPE.PLANE_MAIN) {
 				QDataPlaneAbility plane = GaldeVioDataMgr.Get.FindPlaneAbilityData(ui._ItemID);
@@ -674,10 +674,10 @@ public class HangarUIManager : MonoBehaviour {
 		
 		switch(obj._PlaneType) {
 		case UI_PLANETYPE.PLANE_MAIN: 
-			_ObjMainUpgradePanel.GetComponent<PartsUpgradePanel>().isVisibleStateOn = isVisible;
+			_ObjMainUpgradePanel.GetComponent<PartsUpgradePanel>().IsPreview = isVisible;
 			break;
 		case UI_PLANETYPE.PLANE_SUB: 
-			_ObjSubUpgradePanel.GetComponent<SubPartsUpgradePanel>().isVisibleStateOn = isVisible;
+			_ObjSubUpgradePanel.GetComponent<SubPartsUpgradePanel>().IsPreview = isVisible;
 			break;
 		}
 	}
@@ -716,7 +716,7 @@ public class HangarUIManager : MonoBehaviour {
 		if(null == info) { return; }
 		MainShipInfo ship = info.mainShipInfo;
 		if(null == ship) { return; }
-		QDataPlaneAbility plane = GaldeVioDataMgr.Get.FindPlaneAbilityData(ship.PlaneData.BasePlaneID);
+		QDataPlaneAbility plane = GaldeVioDataMgr.Get.FindPlaneAbilityData(ship.FindPlaneAbilityData.BasePlaneID);
 		if (null == plane) { return; }
 		int saleMoney = 0;
 		if(plane.StepUpPlane[0] == ship.Id) {
@@ -730,7 +730,7 @@ public class HangarUIManager : MonoBehaviour {
 		if (null != msg) {
 			_CommonMsgBox.SendMsg(string.Format(msg.Context,
 			                                    Global.Util.AddComaString(saleMoney)),
-			                      CommonMessageBox.MessageType.TWO_CHOICE,
+			                      CommonMessageBox.MessageType.CANCLE_MODE,
 			                      RecvMsgBox_Core);
 		}
 	}
@@ -745,14 +745,14 @@ public class HangarUIManager : MonoBehaviour {
 		if(null == info) { return; }
 		MainShipInfo ship = info.mainShipInfo;
 		if(null == ship) { return; }
-		MainShipInfo target = info.Inventory.FindMainShipByDataId(ship.PlaneData.BasePlaneID);
+		MainShipInfo target = info.Inventory.FindMainShipByDataId(ship.FindPlaneAbilityData.BasePlaneID);
 		if(null == target) { return; }
 		REQ_CHANGE_MAIN req = new REQ_CHANGE_MAIN();
 		req.accesstoken = Global.Account.AccessToken;
 		req.userid      = info.UserID;
 		req.flight_idx  = target.Idx;
 		req.change_id   = ship.Id;
-		QUseNetworkHelper.NetWork.SendChangeMain(req);
+		QUseNetworkHelper.Get.SendChangeMain(req);
 	}
 
 	/// <summary>
@@ -801,17 +801,17 @@ public class HangarUIManager : MonoBehaviour {
 	/// <returns><c>true</c> if this instance is main ship buy state; otherwise, <c>false</c>.</returns>
 	/// <param name="ship">MainShipInfo</param>
 	private bool IsMainShipBuyState(MainShipInfo ship) {
-		if(ship.PlaneData.BuyType == BUY_TYPE.InLegion ||
-		   ship.PlaneData.BuyType == BUY_TYPE.Invite) { return false; }
+		if(ship.FindPlaneAbilityData.BuyType == BUY_TYPE.InLegion ||
+		   ship.FindPlaneAbilityData.BuyType == BUY_TYPE.Invite) { return false; }
 		if(ship.IsLocked && ship.IsBuy == false) {
 			// 未所持機体
-			if(ship.PlaneData.BasePlaneID == ship.Id) {
+			if(ship.FindPlaneAbilityData.BasePlaneID == ship.Id) {
 				// 基礎機体
 				return true;
 			}
-			else if(ship.PlaneData.BasePlaneID != ship.Id){
+			else if(ship.FindPlaneAbilityData.BasePlaneID != ship.Id){
 				// クラスアップ条件を満たしていない
-				MainShipInfo baseShip = Global.Player.Inventory.FindMainShipByDataId(ship.PlaneData.BasePlaneID);
+				MainShipInfo baseShip = Global.Player.Inventory.FindMainShipByDataId(ship.FindPlaneAbilityData.BasePlaneID);
 				if(null == baseShip) { return false; }
 				return (baseShip.IsMaxLevel) ? true : false;
 			}
@@ -822,7 +822,7 @@ public class HangarUIManager : MonoBehaviour {
 		return false;
 	}
 	private bool IsMainPlaneBuy() {
-		List<MainShipInfo> mainplanes = Global.Player.Inventory.MainShips;
+		List<MainShipInfo> mainplanes = Global.Player.Inventory.MainShipList;
 		for(int i=0; i<mainplanes.Count; i++) {
 			MainShipInfo ship = mainplanes[i];
 			if(IsMainShipBuyState(ship)) {
@@ -849,7 +849,7 @@ public class HangarUIManager : MonoBehaviour {
 		return false;
 	}
 	private bool IsSubPlaneBuy() {
-		List<SubShipInfo> subplanes = Global.Player.Inventory.SubShips;
+		List<SubShipInfo> subplanes = Global.Player.Inventory.SubShipList;
 		for(int i=0; i<subplanes.Count; i++) {
 			SubShipInfo ship = subplanes[i];
 			if(IsSubShipBuyState(ship)) {

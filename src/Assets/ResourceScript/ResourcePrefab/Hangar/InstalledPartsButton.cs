@@ -18,8 +18,8 @@ public class InstalledPartsButton : MonoBehaviour {
 		UIButton btn = gameObject.GetComponent<UIButton>();
 		btn.isEnabled = true;
 		GameObject icon = btn.mChild;
-		int parts_slot_num = Global.Player.mainShipInfo.PlaneData.MaxParts;
-		ArrayList   PartsInstalled = Global.Player.mainShipInfo.Parts;
+		int parts_slot_num = Global.Player.mainShipInfo.FindPlaneAbilityData.MaxParts;
+		ArrayList   PartsInstalled = Global.Player.mainShipInfo.arSetParts;
 
 		if (parts_slot_num < _Index + 1) {
 			icon.GetComponent<UISprite>().spriteName = "PARTS_SLOT_DISABLE";
@@ -32,7 +32,7 @@ public class InstalledPartsButton : MonoBehaviour {
 			if (parts.Unsupported) {
 				icon.GetComponent<UISprite>().spriteName = "PARTS_SLOT_LOWVERSION";
 			} else {
-				icon.GetComponent<UISprite>().spriteName = parts._Data.IconResource;
+				icon.GetComponent<UISprite>().spriteName = parts.partsData.IconResource;
 			}
 		}
 		

@@ -41,11 +41,11 @@ public class SubPlaneItemGrid : MonoBehaviour {
 		emptySlot._ItemListCount = 0;
 		emptySlot._Index = 0;
 		emptySlot._ItemID = 0;
-		emptySlot.m_Lock = false;
-		emptySlot.m_Use = false;
-		emptySlot.m_Digit = false;
-		emptySlot._PlaneType = HangarUIManager.UI_PLANETYPE.SUB;
-		emptySlot.m_SlotName = "FIT_MAIN_SLOT";
+		emptySlot.IsLock = false;
+		emptySlot.IsSelect = false;
+		emptySlot.IsNew = false;
+		emptySlot._PlaneType = HangarUIManager.UI_PLANETYPE.PLANE_SUB;
+		emptySlot.PlaneName = "FIT_MAIN_SLOT";
 		
 		int i = 1;
 		int selectID = 0;
@@ -54,28 +54,28 @@ public class SubPlaneItemGrid : MonoBehaviour {
 			PlaneItemUI sub = FindGridItemByIndex(subship.Idx);
 			
 			if(null == sub) {
-				if(HangarUIManager.Instance.eViewType==ePlaneViewType.TYP_ALL) {
+				if(HangarUIManager.Get.ViewType==ePlaneViewType.TYP_ALL) {
 					if(!subship.IsLocked) {
 						if(selectID==0){
 							selectID=subship.Id;
 						}
 						sub = NGUITools.AddChild(gridRoot, itemPrefab).GetComponent<PlaneItemUI>();
 					}
-				} else if(HangarUIManager.Instance.eViewType==ePlaneViewType.TYP_FIT) {
+				} else if(HangarUIManager.Get.ViewType==ePlaneViewType.TYP_FIT) {
 					if(IsSubPlaneBuy(subship)) {
 						if(selectID==0){
 							selectID=subship.Id;
 						}
 						sub = NGUITools.AddChild(gridRoot, itemPrefab).GetComponent<PlaneItemUI>();
 					}
-				} else if(HangarUIManager.Instance.eViewType==ePlaneViewType.TYP_UPGRADE) {
+				} else if(HangarUIManager.Get.ViewType==ePlaneViewType.TYP_UPGRADE) {
 					if(selectID==0){
 						selectID=subship.Id;
 					}
 					sub = NGUITools.AddChild(gridRoot, itemPrefab).GetComponent<PlaneItemUI>();
-				} else if(HangarUIManager.Instance.eViewType==ePlaneViewType.TYP_SALE) {
-					bool isSale = !(null == player.Inventory.Find_Sale_Info(Inventory.SALE_CATEGORY.SUB_PLANE, subship.Id));
-					if(isSale) {
+				} else if(HangarUIManager.Get.ViewType==ePlaneViewType.TYP_SALE) {
+					bool isSalePlane = !(null == player.Inventory.Find_Sale_Info(Inventory.SALE_CATEGORY.PLANE_SUB, subship.Id));
+					if(isSalePlane) {
 						if(selectID==0){
 							selectID=subship.Id;
 						}
@@ -90,14 +90,14 @@ public class SubPlaneItemGrid : MonoBehaviour {
 			sub._ItemListCount = i++;
 			sub._Index = subship.Idx;
 			sub._ItemID = subship.Id;
-			sub.m_Icon = subship.SubData.Icon_Resource;
-			sub.m_Lock = subship.IsLocked;
-			sub.m_Use = false;
+			sub.IconTextureName = subship.SubData.Icon_Resource;
+			sub.IsLock = subship.IsLocked;
+			sub.IsSelect = false;
 			bool isUpgrade = !(0 == player.Inventory.SubPlaneMaxUpgradeAndClass(subship));
-			bool isSale = !(null == player.Inventory.Find_Sale_Info(Inventory.SALE_CATEGORY.SUB_PLANE, subship.Id));
-			sub.m_Digit = isUpgrade ? true : isSale;
-			sub._PlaneType = HangarUIManager.UI_PLANETYPE.SUB;
-			sub.m_SlotName = "FIT_MAIN_SLOT";
+			bool isSale = !(null == player.Inventory.Find_Sale_Info(Inventory.SALE_CATEGORY.PLANE_SUB, subship.Id));
+			sub.IsNew = isUpgrade ? true : isSale;
+			sub._PlaneType = HangarUIManager.UI_PLANETYPE.PLANE_SUB;
+			sub.PlaneName = "FIT_MAIN_SLOT";
 			continue;
 		}
 		
@@ -105,9 +105,9 @@ public class SubPlaneItemGrid : MonoBehaviour {
 
 		if(selectID!=0){
 			if(player.subShipInfo!=null) {
-				if(HangarUIManager.Instance.eViewType==ePlaneViewType.TYP_FIT ||
-				   HangarUIManager.Instance.eViewType==ePlaneViewType.TYP_SALE ||
-				   HangarUIManager.Instance.eViewType==ePlaneViewType.TYP_ALL && player.subShipInfo.IsLocked) {
+				if(HangarUIManager.Get.ViewType==ePlaneViewType.TYP_FIT ||
+				   HangarUIManager.Get.ViewType==ePlaneViewType.TYP_SALE ||
+				   HangarUIManager.Get.ViewType==ePlaneViewType.TYP_ALL && player.subShipInfo.IsLocked) {
 					player.subShipInfo=player.Inventory.FindSubShipByDataId(selectID);
 				}
 			}
@@ -196,12 +196,12 @@ public class SubPlaneItemGrid : MonoBehaviour {
 	private void OnDragFinished()
 	{
 		PlaneItemUI sub = gridRoot.GetComponent<UICenterOnChild>().centeredObject.GetComponent<PlaneItemUI>();
-		sub.m_Use = true;
+		sub.IsSelect = true;
 		PlayerInfo player = Global.Player;
 		if(player!=null) {
 			player.subShipInfo = player.Inventory.FindSubShip(sub._Index);
 		}
-		HangarUIManager.Instance.UpdateUI();
+		HangarUIManager.Get.UpdateUI();
 	}
 
 	public void SetSelect(int itemID) {
@@ -214,7 +214,7 @@ public class SubPlaneItemGrid : MonoBehaviour {
 		UITweener to = TweenPosition.Begin(this.gameObject, 0.1f, new Vector3(cx, 0, 0));
 		to.method = UITweener.Method.EaseInOut;
 		to.onFinished = MoveEnd;
-		item.m_Use = true;
+		item.IsSelect = true;
 		PlayerInfo player = Global.Player;
 		if(player!=null) {
 			player.subShipInfo = player.Inventory.FindSubShip(item._Index);
@@ -224,7 +224,7 @@ public class SubPlaneItemGrid : MonoBehaviour {
 	
 	private void MoveEnd(UITweener tween) {
 		gridRoot.GetComponent<UICenterOnChild>().Recenter();
-		HangarUIManager.Instance.UpdateUI();
+		HangarUIManager.Get.UpdateUI();
 		isMoving = false;
 	}
 	

@@ -44,7 +44,7 @@ public class ClassUpgradePanel : MonoBehaviour {
 	
 	public void CreateUpgradePanel() {
 		RemoveUpgradePanel();
-		GameObject uiobj = HangarUIManager.Instance.GetCenterItem();
+		GameObject uiobj = HangarUIManager.Get.GetCenterItem();
 		if(null == uiobj) {
 			return;
 		}
@@ -52,26 +52,26 @@ public class ClassUpgradePanel : MonoBehaviour {
 		if(player == null) {
 			return;
 		}
-		this.saleMark.bShow = false;
+		this.saleMark.IsShow = false;
 		PlaneItemUI item = uiobj.GetComponent<PlaneItemUI>();
 		string textureName = string.Empty;
 		switch(item._PlaneType) {
-		case HangarUIManager.UI_PLANETYPE.MAIN: {
+		case HangarUIManager.UI_PLANETYPE.PLANE_MAIN: {
 				MainShipInfo mShip = player.mainShipInfo;
 				if(null == mShip) {
 					return;
 				}
 				int mLimitMax = player.Inventory.MainPlaneMaxUpgradeAndClass(mShip);
 				if(mLimitMax != 0) {
-					this.saleMark.bShow = true;
-					this.saleMark.Count = mLimitMax;
+					this.saleMark.IsShow = true;
+					this.saleMark.SalePercent = mLimitMax;
 				}
 				
 				// 아이콘 텍스쳐 설정.
-				textureName = mShip.m_Data.Icon_Resource;
+				textureName = mShip.FindPlaneAbilityData.Icon_Resource;
 				// 강화 플레인 확인.
-				STEPUP_TYPE stepType = mShip.m_Data.StepUPType[0];
-				STEPUP_TYPE transformType = mShip.m_Data.StepUPType[1];
+				STEPUP_TYPE stepType = mShip.FindPlaneAbilityData.StepUPType[0];
+				STEPUP_TYPE transformType = mShip.FindPlaneAbilityData.StepUPType[1];
 				if(stepType == STEPUP_TYPE.None && transformType == STEPUP_TYPE.None) {
 					break;
 				}
@@ -81,7 +81,7 @@ public class ClassUpgradePanel : MonoBehaviour {
 					ListItem_PlaneClassUpgrade stepItem = CreateMainPlaneItem(mShip, STEPUP_TYPE.PowerUp);
 					if(null != stepItem)
 					{
-						stepItem.m_UIPanelType = ListItem_PlaneClassUpgrade.UIPANEL_TYPE.TWO;
+						stepItem.PanelType = ListItem_PlaneClassUpgrade.UIPANEL_TYPE.TWO;
 						SetPosition(stepItem, POSITION.LEFT);
 						upgradeItems.Add(stepItem);
 					}
@@ -89,7 +89,7 @@ public class ClassUpgradePanel : MonoBehaviour {
 					ListItem_PlaneClassUpgrade transformItem = CreateMainPlaneItem(mShip, STEPUP_TYPE.Transform);
 					if(null != transformItem)
 					{
-						transformItem.m_UIPanelType = ListItem_PlaneClassUpgrade.UIPANEL_TYPE.TWO;
+						transformItem.PanelType = ListItem_PlaneClassUpgrade.UIPANEL_TYPE.TWO;
 						SetPosition(transformItem, POSITION.RIGHT);
 						upgradeItems.Add(transformItem);
 					}
@@ -98,14 +98,14 @@ public class ClassUpgradePanel : MonoBehaviour {
 					ListItem_PlaneClassUpgrade item1 = CreateMainPlaneItem(mShip, type);
 					if(null != item1)
 					{
-						item1.m_UIPanelType = ListItem_PlaneClassUpgrade.UIPANEL_TYPE.ONE;
+						item1.PanelType = ListItem_PlaneClassUpgrade.UIPANEL_TYPE.ONE;
 						SetPosition(item1, POSITION.MIDDLE);
 						upgradeItems.Add(item1);
 					}
 				}
 			}
 			break;
-		case HangarUIManager.UI_PLANETYPE.SUB: {
+		case HangarUIManager.UI_PLANETYPE.PLANE_SUB: {
 				SubShipInfo subShip = player.subShipInfo;
 				if(null == subShip) {
 					return;
@@ -113,8 +113,8 @@ public class ClassUpgradePanel : MonoBehaviour {
 				
 				int sLimitMax = player.Inventory.SubPlaneMaxUpgradeAndClass(subShip);
 				if(sLimitMax != 0) {
-					this.saleMark.bShow = true;
-					this.saleMark.Count = sLimitMax;
+					this.saleMark.IsShow = true;
+					this.saleMark.SalePercent = sLimitMax;
 				}
 				
 				// 아이콘 텍스쳐 설정.
@@ -122,7 +122,7 @@ public class ClassUpgradePanel : MonoBehaviour {
 				ListItem_PlaneClassUpgrade item1 = CreateSubItem(subShip);
 				if(null != item1)
 				{
-					item1.m_UIPanelType = ListItem_PlaneClassUpgrade.UIPANEL_TYPE.ONE;
+					item1.PanelType = ListItem_PlaneClassUpgrade.UIPANEL_TYPE.ONE;
 					SetPosition(item1, POSITION.MIDDLE);
 					upgradeItems.Add(item1);
 				}
@@ -194,19 +194,19 @@ public class ClassUpgradePanel : MonoBehaviour {
 		case STEPUP_TYPE.PowerUp:
 			planeIndex = 0;
 			rttcamera = powerUpCamera;
-			price = player.Inventory.FindSaleMoney(Inventory.SALE_CATEGORY.MAIN_PLANE_PARTS, ship.Id);
+			price = player.Inventory.FindSaleMoney(Inventory.SALE_CATEGORY.PLANE_BASIC_STEPUP, ship.Id);
 			break;
 		case STEPUP_TYPE.Transform:
 			planeIndex = 1;
 			rttcamera = transformCamera;
-			price = player.Inventory.FindSaleMoney(Inventory.SALE_CATEGORY.MAIN_PLANE_TRANSFORM, ship.Id);
+			price = player.Inventory.FindSaleMoney(Inventory.SALE_CATEGORY.PLANE_BASIC_SKIP, ship.Id);
 			break;
 		}
 		
 		// 플레인능력치 확인.
-		QDataPlaneAbility data = GaldeVioDataMgr.Get.FindPlaneAbilityData(ship.m_Data.StepUpPlane[planeIndex]);
+		QDataPlaneAbility data = GaldeVioDataMgr.Get.FindPlaneAbilityData(ship.FindPlaneAbilityData.StepUpPlane[planeIndex]);
 		// 업그레이드 가능한 플레인이 없으면 미생성.
-		MainShipInfo planeShip = player.Inventory.FindMainShipByDataId(ship.m_Data.StepUpPlane[planeIndex]);
+		MainShipInfo planeShip = player.Inventory.FindMainShipByDataId(ship.FindPlaneAbilityData.StepUpPlane[planeIndex]);
 		if(null == data || null == planeShip) {
 			return null;
 		}
@@ -215,9 +215,9 @@ public class ClassUpgradePanel : MonoBehaviour {
 			return null;
 		}
 		obj._Index = ship.Idx;
-		obj._PlaneType = HangarUIManager.UI_PLANETYPE.MAIN;
-		obj.m_IsStepUp = ship.IsMainStepUp == true && ship.IsLocked == false ? true : false;
-		obj.m_Price = price;
+		obj._PlaneType = HangarUIManager.UI_PLANETYPE.PLANE_MAIN;
+		obj.ButtonActive = ship.IsMainStepUp == true && ship.IsLocked == false ? true : false;
+		obj.CorePrice = price;
 		// 캐릭터 3D 모델 설정.
 		if(null != rttcamera) {
 			Transform model = rttcamera.transform.FindChild("Model");
@@ -228,9 +228,9 @@ public class ClassUpgradePanel : MonoBehaviour {
 			}
 		}
 		// 보유중인 플레인 체크.
-		MainShipInfo ownedShip = Global.Player.Inventory.FindMainShipByDataId(ship.m_Data.StepUpPlane[planeIndex]);
+		MainShipInfo ownedShip = Global.Player.Inventory.FindMainShipByDataId(ship.FindPlaneAbilityData.StepUpPlane[planeIndex]);
 		if(null != ownedShip) {
-			obj.m_IsStepUp = false;
+			obj.ButtonActive = false;
 		}
 		return obj;
 	}
@@ -247,9 +247,9 @@ public class ClassUpgradePanel : MonoBehaviour {
 			return null;
 		}
 		obj._Index = ship.Idx;
-		obj._PlaneType = HangarUIManager.UI_PLANETYPE.SUB;
-		obj.m_IsStepUp = ship.IsSubStepUp == true && ship.IsLocked == false ? true : false;
-		obj.m_Price = Global.Player.Inventory.FindSaleMoney(Inventory.SALE_CATEGORY.SUB_PLANE_STEPUP, ship.Id);
+		obj._PlaneType = HangarUIManager.UI_PLANETYPE.PLANE_SUB;
+		obj.ButtonActive = ship.IsSubStepUp == true && ship.IsLocked == false ? true : false;
+		obj.CorePrice = Global.Player.Inventory.FindSaleMoney(Inventory.SALE_CATEGORY.SUB_PLANE_STEPUP, ship.Id);
 		// 캐릭터 3D 모델 설정.
 		if(null != powerUpCamera) {
 			Transform model = powerUpCamera.transform.FindChild("Model");
@@ -270,9 +270,9 @@ public class ClassUpgradePanel : MonoBehaviour {
 			ListItem_PlaneClassUpgrade upgradeItem = item.GetComponent<ListItem_PlaneClassUpgrade>();
 			upgradeItem.init();
 			upgradeItem._Id = planeAbility.PlaneID;
-			upgradeItem.m_Name = planeAbility.PlaneName;
-			upgradeItem.m_Class = planeAbility.PlaneClass;
-			upgradeItem.m_Script = planeAbility.StepUpScript;
+			upgradeItem.LabelName = planeAbility.PlaneName;
+			upgradeItem.Semiconductor = planeAbility.PlaneClass;
+			upgradeItem.Description = planeAbility.StepUpScript;
 			return upgradeItem;
 		}
 		return null;
@@ -286,9 +286,9 @@ public class ClassUpgradePanel : MonoBehaviour {
 			ListItem_PlaneClassUpgrade upgradeItem = item.GetComponent<ListItem_PlaneClassUpgrade>();
 			upgradeItem.init();
 			upgradeItem._Id = subAbility.SubID;
-			upgradeItem.m_Name = subAbility.SubName;
-			upgradeItem.m_Class = subAbility.Class;
-			upgradeItem.m_Script = subAbility.Script;
+			upgradeItem.LabelName = subAbility.SubName;
+			upgradeItem.Semiconductor = subAbility.Class;
+			upgradeItem.Description = subAbility.Script;
 			return upgradeItem;
 		}
 		return null;

@@ -142,7 +142,7 @@ public class EnemyBaseBehavior : MonoBehaviour {
 	{
 		if (moveHandler != null)
 		{
-			moveHandler.deltaTime = moveHandler.currentDelayTime;
+			moveHandler.easeRemainTime = moveHandler.easeDuration;
 			
 			if (( MoveType == MOVE_TYPE.BeeLine) ||
 				( MoveType == MOVE_TYPE.None))
@@ -183,7 +183,7 @@ public class EnemyBaseBehavior : MonoBehaviour {
 		{
 			return;
 		}
-		if( Global.Player.GameInfo.IsStreamEvent )
+		if( Global.Player.GameInfo.IsStreamMode )
 		{
 			TransformAttackReady();	
 		}
@@ -196,9 +196,9 @@ public class EnemyBaseBehavior : MonoBehaviour {
 		if( moveHandler != null)
 		{
 			moveHandler.SetAppearState( true);
-			moveHandler.MoveState = ENEMY_MOVESTATE.ENEMY_MOVESTATE_BEEMOVETOAPPEAR;
+			moveHandler.enemyMoveState = ENEMY_MOVESTATE.ENEMY_MOVESTATE_BEEMOVETOAPPEAR;
 			transform.rotation = Quaternion.Euler ( new Vector3( 0.0f, 180.0f, 0.0f ) );
-			moveHandler.deltaTime = moveHandler.currentDelayTime;
+			moveHandler.easeRemainTime = moveHandler.easeDuration;
 			moveHandler.MoveToAppear();
 		}
 	}
@@ -521,7 +521,7 @@ public class EnemyBaseBehavior : MonoBehaviour {
 			return;
 		
 		float addedDelayTime = UnityEngine.Random.Range(0, 6) * 0.1f;
-		moveHandler.fireReadyTime = data.AttackStart * 0.01f + addedDelayTime + 0.5f;
+		moveHandler.fireStartDelay = data.AttackStart * 0.01f + addedDelayTime + 0.5f;
 		moveHandler.SetFireDelayTime( data.AttackCool * 0.01f);
 		
 		

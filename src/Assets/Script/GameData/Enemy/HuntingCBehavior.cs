@@ -75,9 +75,9 @@ public class HuntingCBehavior : EnemyBaseBehavior {
 		EnemyMissileBehavior missileMove = missileInstance.GetComponent<EnemyMissileBehavior>();
 		if ( missileMove != null)
 		{
-			missileMove.currentSpeed = missileMove.speed;
+			missileMove.speed = missileMove.speed;
 			
-			missileMove.netMoveDirection = transform.forward;
+			missileMove.dir = transform.forward;
 			missileMove.IsCrossRotateMove = false;
 		}
 		

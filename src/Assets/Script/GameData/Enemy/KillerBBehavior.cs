@@ -69,9 +69,9 @@ public class KillerBBehavior : EnemyBaseBehavior {
 		EnemyMissileBehavior missileMove = missileInstance.GetComponent<EnemyMissileBehavior>();
 		if ( missileMove != null)
 		{
-			missileMove.currentSpeed = missileMove.speed;
+			missileMove.speed = missileMove.speed;
 			
-			missileMove.netMoveDirection = transform.forward;
+			missileMove.dir = transform.forward;
 			missileMove.IsCrossRotateMove = false;
 		}
 		

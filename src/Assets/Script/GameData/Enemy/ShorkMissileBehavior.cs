@@ -69,7 +69,7 @@ public class ShorkMissileBehavior : EnemyBaseBehavior {
 		
 		if( !Global.Instance.m_GameRule.isWarnningMissile)
 		{
-			GameObject WarningMissile = QSoundMgr.Instance.Play("Sound/Sound/WarningMissile_Obj", false);
+			GameObject WarningMissile = QSoundMgr.instance.Play("Sound/Sound/WarningMissile_Obj", false);
 			Global.Instance.m_GameRule.isWarnningMissile = true;
 		}
 		

@@ -5,4 +5,9 @@ public enum ePLANE_GIFT_TYPE
 	Core,
 	Crystal,
 	Item,
+	ET_SAVER,
+	ET_SHOOTER,
+	ET_HUNTRESS,
+	ET_SKYWING,
+	ET_GOLD,
 }

@@ -81,9 +81,9 @@ public class BossGuidedBullet : BulletBase
 		
 		if(null != mTarget)
 		{
-			moveDirection = mTarget.transform.position - transform.position;
+			forwardVec = mTarget.transform.position - transform.position;
 			
-			float bulletangle = StreamModePlane.GetAngle(new Vector2(moveDirection.x, moveDirection.z));
+			float bulletangle = StreamModePlane.GetAngle(new Vector2(forwardVec.x, forwardVec.z));
 			
 			float nowangle = GetRealAngle(targetAngle - bulletangle);
 			
@@ -97,18 +97,18 @@ public class BossGuidedBullet : BulletBase
 			else
 				targetAngle += mRotSpeed * Time.smoothDeltaTime;
 			float rot = Mathf.Deg2Rad * targetAngle;
-			moveDirection.x = Mathf.Sin (rot);
-			moveDirection.y = 0f;
-			moveDirection.z = Mathf.Cos (rot);
+			forwardVec.x = Mathf.Sin (rot);
+			forwardVec.y = 0f;
+			forwardVec.z = Mathf.Cos (rot);
 			
-			moveDirection.Normalize ();
+			forwardVec.Normalize ();
 		}
 		
 		transform.rotation = Quaternion.identity;			
 		transform.Rotate(new Vector3(0, 1, 0) * targetAngle);
 		
 		Vector3 pos = transform.position;
-		pos += moveDirection * mSpeed * Time.smoothDeltaTime;
+		pos += forwardVec * mSpeed * Time.smoothDeltaTime;
 		transform.position = pos;
 
 		mCount += Time.smoothDeltaTime;

@@ -33,7 +33,7 @@ public class BoastEventHandler : MonoBehaviour
         }
 
         // 친구에게 공유
-        QKakaoDummyMgr.Ins.SendFriendSendMessage();
+        QKakaoDummyMgr.Instance.SendFriendSendMessage();
     }
 
     void SetBoastText()

@@ -73,7 +73,7 @@ public class ShopItemBuy : MonoBehaviour
                 if (m_Player.Crystal + rec_billing.Cash > 9999 )
                 {
                     recMessage = GaldeVioDataMgr.Get.FindMessage(39); 
-                    m_MegBox.SendMsg(recMessage.Context, CommonMessageBox.MessageType.MSG_OK, null);
+                    m_MegBox.SendMsg(recMessage.Context, CommonMessageBox.MessageType.OK_MESSAGE_MODE, null);
                     return;
                 }
 
@@ -83,12 +83,12 @@ public class ShopItemBuy : MonoBehaviour
                 SaleInfo info = Global.Player.Inventory.Find_Sale_Info(Inventory.SALE_CATEGORY.CRYSTAL, m_SelectItemInfo.item_index);
                 if (info != null)
                 {
-                    iCash = rec_billing.sale_count[info.index];
+                    iCash = rec_billing.sale_count[info.m_SaleType];
                 }
 
                 recMessage = GaldeVioDataMgr.Get.FindMessage(21);
                 string sMessage = string.Format(recMessage.Context, iCash.ToString());
-                m_MegBox.SendMsg(sMessage, CommonMessageBox.MessageType.MSG_OKCANCEL, RecvFuncBilling);
+                m_MegBox.SendMsg(sMessage, CommonMessageBox.MessageType.CANCLE_MODE, RecvFuncBilling);
             }
         }
         else
@@ -104,10 +104,10 @@ public class ShopItemBuy : MonoBehaviour
                 switch (m_SelectItemInfo.buy_type)
                 {
                     case STORE_UITYPE.CoreBuy:
-                        QUseNetworkHelper.Ins.SendBuyCoreItem(req_buy_item);
+                        QUseNetworkHelper.Get.SendBuyCoreItem(req_buy_item);
                         break;
                     case STORE_UITYPE.StarBuy:
-                        QUseNetworkHelper.Ins.SendBuyStarItem(req_buy_item);
+                        QUseNetworkHelper.Get.SendBuyStarItem(req_buy_item);
                         break;
                     default:
                         break;
@@ -139,11 +139,11 @@ public class ShopItemBuy : MonoBehaviour
                     {
                         if (storeData.m_PriceType == BUY_TYPE.Core)
                         {
-                            menu.OnClickEvent(CommonBottomMenu.EventType.Back);
+                            menu.OnClickEvent(CommonBottomMenu.EventType.CORE);
                         }
                         else if (storeData.m_PriceType == BUY_TYPE.Crystal)
                         {
-                            menu.OnClickEvent(CommonBottomMenu.EventType.Buy);
+                            menu.OnClickEvent(CommonBottomMenu.EventType.CRISTAL);
                         }
                     }
                 }                

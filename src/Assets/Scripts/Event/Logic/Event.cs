@@ -45,6 +45,7 @@ public class CommunityEventHandler : MonoBehaviour
     public CommunityEventState state;
 
     public GameObject CommunityPrefab;
+    public GameObject panelObj;     // 이 항목을 만든 목록
     public GameObject CommonMessageBox;
 
     // Use this for initialization
@@ -98,12 +99,12 @@ public class CommunityEventHandler : MonoBehaviour
             {
                 REQ_INVITE msg = new REQ_INVITE();
                 msg.accesstoken = Global.Account.AccessToken;
-                msg.friendid = friendData.ingameid;
+                msg.friendid = friendData.m_Key;
                 msg.userid = Global.Player.UserID;
                 
                 
 
-                QUseNetworkHelper.m_NetworkHelper.SendInvite(msg);
+                QUseNetworkHelper.Get.SendInvite(msg);
             }
         }
     }
@@ -126,14 +127,14 @@ public class CommunityEventHandler : MonoBehaviour
         }
         else if (msgData.MsgType == 16)
         {
-            QUseNetworkHelper.m_NetworkHelper.WakeUpUserSystemMgr().ShowWakeUpRewardOpenPopup(msgData);
+            QUseNetworkHelper.Get.WakeUpUserSystemMgr().ShowWakeUpRewardOpenPopup(msgData);
             return;
         }
         REQ_ACCEPT_MSG msg = new REQ_ACCEPT_MSG();
         msg.msgid = msgData.MsgID;
         msg.userid = Global.Player.UserID;
         msg.accesstoken = Global.Account.AccessToken;
-        QUseNetworkHelper.m_NetworkHelper.SendAcceptMsg(msg);
+        QUseNetworkHelper.Get.SendAcceptMsg(msg);
     }
 
     //파티 초대하기.
@@ -156,7 +157,7 @@ public class CommunityEventHandler : MonoBehaviour
         msg.userid = Global.Player.UserID;
         msg.accesstoken = Global.Account.AccessToken;
         msg.accept = true;
-        QUseNetworkHelper.m_NetworkHelper.SendAcceptMsg(msg);
+        QUseNetworkHelper.Get.SendAcceptMsg(msg);
     }
 
     //파티초대 거절시
@@ -167,7 +168,7 @@ public class CommunityEventHandler : MonoBehaviour
         msg.userid = Global.Player.UserID;
         msg.accesstoken = Global.Account.AccessToken;
         msg.accept = false;
-        QUseNetworkHelper.m_NetworkHelper.SendAcceptMsg(msg);
+        QUseNetworkHelper.Get.SendAcceptMsg(msg);
     }
 
     void OnAllGiftGet()
@@ -197,7 +198,7 @@ public class CommunityEventHandler : MonoBehaviour
         msg.msgid = "ALL";
         msg.userid = Global.Player.UserID;
         msg.accesstoken = Global.Account.AccessToken;
-        QUseNetworkHelper.m_NetworkHelper.SendAcceptMsg(msg);
+        QUseNetworkHelper.Get.SendAcceptMsg(msg);
         // 선물박스를 다 받으면... 지우는 일은 아이템을 다 쓰면 지우는 것과 같은 일
         if (Global.OnDisableMessageBoxForGifta != null)
             Global.OnDisableMessageBoxForGifta();
@@ -214,7 +215,7 @@ public class CommunityEventHandler : MonoBehaviour
         msg.msgid = msgData.MsgID;
         msg.userid = Global.Player.UserID;
         msg.accesstoken = Global.Account.AccessToken;
-        QUseNetworkHelper.m_NetworkHelper.SendAcceptMsg(msg);
+        QUseNetworkHelper.Get.SendAcceptMsg(msg);
         OnAcceptGMMsg();
     }
 

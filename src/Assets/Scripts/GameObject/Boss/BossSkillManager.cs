@@ -146,7 +146,7 @@ public class BossSkillManager : MonoBehaviour
 				for(int j = 0 ; j < mPartObjectList.Count ; j++)
 				{
 					sBossPartsInfo __info = (sBossPartsInfo)mPartObjectList[j];
-					if(null != __info.mPartBehavior && __info.mPartBehavior.PartType == __partData.PartsType)
+					if(null != __info.mPartBehavior && __info.mPartBehavior.mShotType == __partData.PartsType)
 					{
 						__info.mPartBehavior.InitAbility(mData.Parts[i]);
 					}
@@ -305,7 +305,7 @@ public class BossSkillManager : MonoBehaviour
 		
 		sBossPartsInfo __info = (sBossPartsInfo)mPartObjectList[__partIndex];
 
-		if(__info.mPartBehavior.PartType == BOSS_PARTS_TYPE.TrinityArms)
+		if(__info.mPartBehavior.mShotType == BOSS_PARTS_TYPE.TrinityArms)
 		{
 			__info.mParentObject.SetActiveRecursively(false);
 		}
@@ -332,7 +332,7 @@ public class BossSkillManager : MonoBehaviour
 			}
 			for(int j = 0 ; j < (int)BOSS_SKILL_TYPE.SPAWN ; j++)
 			{
-				if(mBossSkillFire[j].SkillID == __info.mPartBehavior.SkillID)
+				if(mBossSkillFire[j].SkillID == __info.mPartBehavior.mNowSkillID)
 				{
 					mBossSkillFire[j].SkillDestroy();
 				}
@@ -340,7 +340,7 @@ public class BossSkillManager : MonoBehaviour
 
 			if(__info.mPartBehavior)
 			{
-				if(__tempInfo.mPartBehavior && __info.mPartBehavior.PartType == __tempInfo.mPartBehavior.PartType)
+				if(__tempInfo.mPartBehavior && __info.mPartBehavior.mShotType == __tempInfo.mPartBehavior.mShotType)
 				{
 					__pairingIndex = i;
 				}
@@ -362,13 +362,13 @@ public class BossSkillManager : MonoBehaviour
 		
 		if(__bAllPairingPartDestroy)
 		{
-			mDestroyStatus[(int)__info.mPartBehavior.PartType] = true;
+			mDestroyStatus[(int)__info.mPartBehavior.mShotType] = true;
 			
 			for(int i = 0 ; i < mSkillInfoList.Count ; i ++)
 			{
 				sSkillInfo __tempInfo = (sSkillInfo)mSkillInfoList[i];
 
-				if(__tempInfo.mNeedDestroyPartsType == __info.mPartBehavior.PartType)
+				if(__tempInfo.mNeedDestroyPartsType == __info.mPartBehavior.mShotType)
 				{
 					__tempInfo.mCanShot = true;
 
@@ -377,14 +377,14 @@ public class BossSkillManager : MonoBehaviour
 					mSkillInfoList[i] = __tempInfo;
 				}
 
-				if(__tempInfo.mDestroyBlockPartsType ==  __info.mPartBehavior.PartType)
+				if(__tempInfo.mDestroyBlockPartsType ==  __info.mPartBehavior.mShotType)
 				{
 					bool __blockDestroy = false;
 					for(int j = 0 ; j < mPartObjectList.Count ; j++)
 					{
 						sBossPartsInfo __allPartInfo = (sBossPartsInfo)mPartObjectList[j];
 						if(__allPartInfo.mPartBehavior != null && 
-							__allPartInfo.mPartBehavior.PartType == __info.mPartBehavior.PartType &&
+							__allPartInfo.mPartBehavior.mShotType == __info.mPartBehavior.mShotType &&
 							!__allPartInfo.mPartDestroyed)
 						{
 

@@ -43,15 +43,15 @@ public class BossSpreadMine : MonoBehaviour {
 			SpreadMineBullet _mine = __spawnedObject.GetComponent<SpreadMineBullet>();
 			if(null != _mine)
 			{
-				_mine.mSpeed = mData.BulletSpeed;
+				_mine.m_fSpeed = mData.BulletSpeed;
 			}
 			
 			DamageInfo __damageinfo = __spawnedObject.GetComponent<DamageInfo>();
 			if(null != __damageinfo)
 			{
-				__damageinfo.mDamage = mData.Damage;
-				__damageinfo.mHP = mData.HP;
-				__damageinfo.mMaxHP = mData.HP;
+				__damageinfo.Damage = mData.Damage;
+				__damageinfo.CurrentHP = mData.HP;
+				__damageinfo.MaxHP = mData.HP;
 			}
 		}
 						

@@ -78,9 +78,9 @@ public class BossSpreadMissile : MonoBehaviour
 				DamageInfo __damageInfo = __spawnedObject.GetComponent<DamageInfo>();
 				if(null != __damageInfo)
 				{
-					__damageInfo.mHP = mData.HP;
-					__damageInfo.mMaxHP = mData.HP;
-					__damageInfo.mDamage = mData.Damage;
+					__damageInfo.CurrentHP = mData.HP;
+					__damageInfo.MaxHP = mData.HP;
+					__damageInfo.Damage = mData.Damage;
 				}
 				
 				if(null != __shotPoint)
@@ -98,7 +98,7 @@ public class BossSpreadMissile : MonoBehaviour
 				BossRocketMissile rocket = __spawnedObject.GetComponent<BossRocketMissile>();
 				if(null != rocket)
 				{
-					rocket.mTarget = __spawnedObject.transform.forward;
+					rocket.forwardVec = __spawnedObject.transform.forward;
 					rocket.mSpeed = mData.BulletSpeed;
 				}
 				

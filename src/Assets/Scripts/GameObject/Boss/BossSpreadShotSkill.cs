@@ -60,15 +60,15 @@ public class BossSpreadShotSkill : MonoBehaviour
 				MissileBullet __bulletScript = __spawnedObject.GetComponent<MissileBullet>();
 				if(null != __bulletScript)
 				{
-					__bulletScript.mTarget = __moveDir;
+					__bulletScript.forwardVec = __moveDir;
 				}
 				
 				DamageInfo __damageInfo = __spawnedObject.GetComponent<DamageInfo>();
 				if(null != __damageInfo)
 				{
-					__damageInfo.mDamage = mData.Damage;
-					__damageInfo.mHP = mData.HP;
-					__damageInfo.mMaxHP = mData.HP;
+					__damageInfo.Damage = mData.Damage;
+					__damageInfo.CurrentHP = mData.HP;
+					__damageInfo.MaxHP = mData.HP;
 				}
 			}
 		}

@@ -65,21 +65,21 @@ public class BossStunShotSkill : MonoBehaviour
 		DamageInfo __damageInfo = __spawnedObject.GetComponent<DamageInfo>();
 		if(null != __damageInfo)
 		{
-			__damageInfo.mDamage =  mData.Damage;
+			__damageInfo.Damage =  mData.Damage;
 		}
 
 		BossBulletStun __bulletStun = __spawnedObject.GetComponent<BossBulletStun>();
 		
 		if(null != __bulletStun)
 		{
-			__bulletStun.mSpeed = mData.BulletSpeed;
-			__bulletStun.mAbnormalTime = mData.AbnormalTime / 100.0f;
+			__bulletStun.m_speed = mData.BulletSpeed;
+			__bulletStun.m_stunDuration = mData.AbnormalTime / 100.0f;
 			GameObject player = GameObject.FindGameObjectWithTag("Player");
 			if(null != player)
 			{
 				Transform tr = __spawnedObject.transform;
 				tr.Rotate(new Vector3(0, 1 , 0)  , mShotAngle);
-				__bulletStun.mTarget = -tr.forward;
+				__bulletStun.forwardVec = -tr.forward;
 			}
 			else
 			{

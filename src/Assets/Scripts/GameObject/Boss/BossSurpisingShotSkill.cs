@@ -53,14 +53,14 @@ public class BossSurpisingShotSkill : MonoBehaviour
 		MissileBullet __missileBullet = __spawnedObject.GetComponent<MissileBullet>();
 		if(null != __missileBullet)
 		{
-			__missileBullet.mSpeed = mData.BulletSpeed;
-			__missileBullet.mTarget = __spawnedObject.transform.forward;
+			__missileBullet.speed = mData.BulletSpeed;
+			__missileBullet.forwardVec = __spawnedObject.transform.forward;
 		}
 		
 		DamageInfo __damageInfo = __spawnedObject.GetComponent<DamageInfo>();
 		if(null != __damageInfo)
 		{
-			__damageInfo.mDamage = mData.Damage;
+			__damageInfo.Damage = mData.Damage;
 		}
 		
 		mNormalBulletCount++;
@@ -92,16 +92,16 @@ public class BossSurpisingShotSkill : MonoBehaviour
 		MissileBullet __missileBullet = __spawnedObject.GetComponent<MissileBullet>();
 		if(null != __missileBullet)
 		{
-			__missileBullet.mSpeed = mData.BulletSpeed;
-			__missileBullet.mTarget = tr.forward ; 
+			__missileBullet.speed = mData.BulletSpeed;
+			__missileBullet.forwardVec = tr.forward ; 
 		}
 		
 		DamageInfo __damageInfo = __spawnedObject.GetComponent<DamageInfo>();
 		if(null != __damageInfo)
 		{
-			__damageInfo.mHP = mData.HP;
-			__damageInfo.mMaxHP = mData.HP;
-			__damageInfo.mDamage = mData.Damage;
+			__damageInfo.CurrentHP = mData.HP;
+			__damageInfo.MaxHP = mData.HP;
+			__damageInfo.Damage = mData.Damage;
 		}
 		
 		mCrackBulletCount++;

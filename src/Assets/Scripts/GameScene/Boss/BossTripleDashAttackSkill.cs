@@ -53,17 +53,17 @@ public class BossTripleDashAttackSkill : MonoBehaviour
 		}
 		for(int j = 0; j < m_aBossPartsInfo.Length; ++j)
 		{
-			if(m_aBossPartsInfo[j].isBossHead == false)
+			if(m_aBossPartsInfo[j].mPartDestroyed == false)
 			{
-				m_fPos_z =  m_aBossPartsInfo[j].go.transform.position.z;
-				m_tParentObj = m_aBossPartsInfo[j].go.transform.parent;
+				m_fPos_z =  m_aBossPartsInfo[j].mParentObject.transform.position.z;
+				m_tParentObj = m_aBossPartsInfo[j].mParentObject.transform.parent;
 				break;
 			}
 		}
 		
 		for(int i = 0; i < parentObjList.Count; ++i)
 		{
-			m_aBossPartsInfo[i].go.transform.parent = null;
+			m_aBossPartsInfo[i].mParentObject.transform.parent = null;
 		}
 		
 		ChangeState(TripleDashState.DashNo1_DashReady);
@@ -95,10 +95,10 @@ public class BossTripleDashAttackSkill : MonoBehaviour
 			break;
 		
 		case TripleDashState.DashNo1_DashReady:
-			if(!m_aBossPartsInfo[0].isBossHead)
+			if(!m_aBossPartsInfo[0].mPartDestroyed)
 			{
-				GameObject sound = QSoundMgr.Instance.Play("Sound/Sound/TwinRush_Obj", false);
-				m_CurDashObj =  m_aBossPartsInfo[0].go;
+				GameObject sound = QSoundMgr.instance.Play("Sound/Sound/TwinRush_Obj", false);
+				m_CurDashObj =  m_aBossPartsInfo[0].mParentObject;
 				DashReady();
 			}
 			m_NextState = TripleDashState.DashNo2_DashReady;
@@ -108,10 +108,10 @@ public class BossTripleDashAttackSkill : MonoBehaviour
 			
 			
 		case TripleDashState.DashNo2_DashReady:
-			if(!m_aBossPartsInfo[1].isBossHead)
+			if(!m_aBossPartsInfo[1].mPartDestroyed)
 			{
-				GameObject sound = QSoundMgr.Instance.Play("Sound/Sound/TwinRush_Obj", false);
-				m_CurDashObj =  m_aBossPartsInfo[1].go;
+				GameObject sound = QSoundMgr.instance.Play("Sound/Sound/TwinRush_Obj", false);
+				m_CurDashObj =  m_aBossPartsInfo[1].mParentObject;
 				DashReady();
 			}
 			m_NextState = TripleDashState.DashNo12_Return;
@@ -120,15 +120,15 @@ public class BossTripleDashAttackSkill : MonoBehaviour
 			break;
 			
 		case TripleDashState.DashNo12_Return:
-			if(!m_aBossPartsInfo[0].isBossHead)
+			if(!m_aBossPartsInfo[0].mPartDestroyed)
 			{
-				m_CurDashObj =  m_aBossPartsInfo[0].go;
+				m_CurDashObj =  m_aBossPartsInfo[0].mParentObject;
 				DespawnDashEffect();
 				DashReturn();  //원래의 자리로 I
 			}
-			if(!m_aBossPartsInfo[1].isBossHead)
+			if(!m_aBossPartsInfo[1].mPartDestroyed)
 			{
-				m_CurDashObj =  m_aBossPartsInfo[1].go;
+				m_CurDashObj =  m_aBossPartsInfo[1].mParentObject;
 				DespawnDashEffect();
 				DashReturn();  //원래의 자리로 II
 			}
@@ -140,7 +140,7 @@ public class BossTripleDashAttackSkill : MonoBehaviour
 			break;
 	
 		case TripleDashState.DashNo3_DashReady:
-			GameObject sound1 = QSoundMgr.Instance.Play("Sound/Sound/BossRush_Obj", false);			
+			GameObject sound1 = QSoundMgr.instance.Play("Sound/Sound/BossRush_Obj", false);			
 			m_CurDashObj = m_ParentBoss;		//공격 III
 			DashReady();
 			m_NextState = TripleDashState.DashNo3_Return;
@@ -160,10 +160,10 @@ public class BossTripleDashAttackSkill : MonoBehaviour
 			
 			for(int i=0; i<m_aBossPartsInfo.Length; i++)
 			{
-				if(m_aBossPartsInfo[i].go.transform.parent == null)
+				if(m_aBossPartsInfo[i].mParentObject.transform.parent == null)
 				{
-					m_aBossPartsInfo[i].go.transform.position = new Vector3( m_aBossPartsInfo[i].go.transform.position.x, 0, m_fPos_z);
-					m_aBossPartsInfo[i].go.transform.parent = m_tParentObj;
+					m_aBossPartsInfo[i].mParentObject.transform.position = new Vector3( m_aBossPartsInfo[i].mParentObject.transform.position.x, 0, m_fPos_z);
+					m_aBossPartsInfo[i].mParentObject.transform.parent = m_tParentObj;
 				}
 			}
 			
@@ -243,7 +243,7 @@ public class BossTripleDashAttackSkill : MonoBehaviour
 				
 				if( null != baa)
 				{
-					DashReturnPos = new Vector3( DashReturnPos.x, DashReturnPos.y, baa.m_BossBornPos.position.z );
+					DashReturnPos = new Vector3( DashReturnPos.x, DashReturnPos.y, baa.m_AppearTranform.position.z );
 				}
 				else
 				{
@@ -313,15 +313,15 @@ public class BossTripleDashAttackSkill : MonoBehaviour
 	{
 
 		// Dead Check
-		if (0 != m_ParentBossDamageInfo.curHp )	return;
+		if (0 != m_ParentBossDamageInfo.CurrentHP )	return;
 		
 		
 		for(int i = 0; i < m_aBossPartsInfo.Length; ++i)
 		{
-			if(m_aBossPartsInfo[i].go != null)
+			if(m_aBossPartsInfo[i].mParentObject != null)
 			{
-				m_aBossPartsInfo[i].go.SetActiveRecursively(false);
-				Destroy(m_aBossPartsInfo[i].go);
+				m_aBossPartsInfo[i].mParentObject.SetActiveRecursively(false);
+				Destroy(m_aBossPartsInfo[i].mParentObject);
 			}
 		}
 		

@@ -29,7 +29,7 @@ public class BossWingBulletSkill : MonoBehaviour
 		BossPartBehavior script = m_ParentBoss.GetComponent<BossPartBehavior>();
 		if( null != script)
 		{
-			isRight = script.isRightWing;
+			isRight = script.mRightSide;
 		}
 	}
 	
@@ -66,8 +66,8 @@ public class BossWingBulletSkill : MonoBehaviour
 						MissileBullet bulletScript = (MissileBullet)bullet.GetComponent<MissileBullet>();
 						if( null != bulletScript )
 						{
-							bulletScript.m_Speed = Random.Range(m_QData_BossSkill.BulletSpeed-100, m_QData_BossSkill.BulletSpeed);
-							bulletScript.forward = -bullet.transform.forward;
+							bulletScript.speed = Random.Range(m_QData_BossSkill.BulletSpeed-100, m_QData_BossSkill.BulletSpeed);
+							bulletScript.forwardVec = -bullet.transform.forward;
 						}
 						
 						DamageInfo damageInfo = (DamageInfo)bullet.GetComponent<DamageInfo>();

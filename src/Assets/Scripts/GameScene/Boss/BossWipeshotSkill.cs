@@ -75,8 +75,8 @@ public class BossWipeshotSkill : MonoBehaviour
 					MissileBullet bulletScript = (MissileBullet)bullet.GetComponent<MissileBullet>();
 					if( null != bulletScript )
 					{
-						bulletScript.m_Speed = m_QData_BossSkill.BulletSpeed;
-						bulletScript.forward = -bullet.transform.forward;
+						bulletScript.speed = m_QData_BossSkill.BulletSpeed;
+						bulletScript.forwardVec = -bullet.transform.forward;
 					}
 					
 					DamageInfo damageInfo = (DamageInfo)bullet.GetComponent<DamageInfo>();

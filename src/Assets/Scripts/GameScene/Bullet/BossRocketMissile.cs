@@ -16,7 +16,7 @@ public class BossRocketMissile : BulletBase
 	{
 		Vector3 pos = transform.position;
 		mSpeed += acceleration * Time.smoothDeltaTime;
-		pos += forward * mSpeed * Time.smoothDeltaTime;
+		pos += forwardVec * mSpeed * Time.smoothDeltaTime;
 		
 		transform.position = pos;
 

@@ -13,14 +13,14 @@ public class SpreadMineBullet : BulletBase
 	protected override void Start ()
 	{
 		m_fCalcTime = 0;
-		forward = new Vector3(0, 0, -1);
+		forwardVec = new Vector3(0, 0, -1);
 	}
 	
 	protected override void Update ()
 	{
 		Vector3 pos = transform.position;
 
-		pos += forward * m_fSpeed * Time.smoothDeltaTime;
+		pos += forwardVec * m_fSpeed * Time.smoothDeltaTime;
 
 		this.gameObject.transform.position = pos;
 		
@@ -56,8 +56,8 @@ public class SpreadMineBullet : BulletBase
 					MissileBullet MissileBullet = (MissileBullet)bullet.GetComponent<MissileBullet>();
 					if( null != MissileBullet )
 					{
-						MissileBullet.forward = bullet.transform.forward;
-						MissileBullet.m_Speed = m_fSpeed*2;
+						MissileBullet.forwardVec = bullet.transform.forward;
+						MissileBullet.speed = m_fSpeed*2;
 					}
 					
 					DamageInfo tmpInfo = (DamageInfo)bullet.GetComponent<DamageInfo>();

@@ -11,7 +11,7 @@ public class BeamChaserBehavior : EnemyBaseBehavior
 	{
 		base.Update();
 		
-		mMover.MoveToDisAppearPosByDelay();
+		moveHandler.MoveToDisAppearPosByDelay();
 	}
 	
 	public override void AfterSpawned()
@@ -36,9 +36,9 @@ public class BeamChaserBehavior : EnemyBaseBehavior
 	
 	public override void FireRocket()
 	{
-		GameObject missileObj = (GameObject)Global.PrefabMgr.EnemySpawn( mBulletPrefab.transform );
+		GameObject missileObj = (GameObject)Global.PrefabMgr.EnemySpawn( enemyMissile.transform );
 		
-		missileObj.transform.position = new Vector3( mBulletShotPoint.transform.position.x, 0, mBulletShotPoint.transform.position.z );
+		missileObj.transform.position = new Vector3( enemyMissileFiringPosition.transform.position.x, 0, enemyMissileFiringPosition.transform.position.z );
 		missileObj.transform.rotation = Quaternion.AngleAxis(180f, Vector3.up);
 		
 		Destroy(missileObj, 0.2f);

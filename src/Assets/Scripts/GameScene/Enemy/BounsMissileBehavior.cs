@@ -23,18 +23,18 @@ public class BounsMissileBehavior : EnemyBaseBehavior
 	{
 		PlayAnim( AnimationSet.Attack_Ready );
 		
-		Invoke("FireReady", m_AnimationClips[AnimationSet.Attack_Ready.ToString()].length);
+		Invoke("FireReady", enemyAnimation[AnimationSet.Attack_Ready.ToString()].length);
 	}
 	
 	public override void FireReady ()
 	{
 		PlayAnim( AnimationSet.Attack_Gun );
-		Invoke("FireRocket",m_AnimationClips[AnimationSet.Attack_Gun.ToString()].length * 0.5f);
+		Invoke("FireRocket",enemyAnimation[AnimationSet.Attack_Gun.ToString()].length * 0.5f);
 	}
 	
 	public override void FireRocket ()
 	{
-		GameObject missileObj = (GameObject)Global.PrefabMgr.EnemySpawn( mBulletPrefab.transform );
+		GameObject missileObj = (GameObject)Global.PrefabMgr.EnemySpawn( enemyMissile.transform );
 		
 		missileObj.transform.position = new Vector3( transform.position.x, 0, transform.position.z );
 		missileObj.transform.rotation = Quaternion.AngleAxis(180f, Vector3.up);

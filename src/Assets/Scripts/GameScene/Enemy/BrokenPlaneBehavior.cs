@@ -9,8 +9,8 @@ public class BrokenPlaneBehavior : EnemyBaseBehavior
 	
 	public override void Update()
 	{
-		if( mMover != null)
-			mMover.MoveTo(0f);
+		if( moveHandler != null)
+			moveHandler.MoveTo(0f);
 	}
 
 	public override void MoveToDisappearPos ()

@@ -222,7 +222,7 @@ public class EnemyBehavior : MonoBehaviour
 			}
 		}
 
-		GameObject kill = QSoundMgr.Instance.Play("Sound/Sound/SlaveDamage_Obj", false);
+		GameObject kill = QSoundMgr.instance.Play("Sound/Sound/SlaveDamage_Obj", false);
 	}
 	
 	void AfterSpawned()
@@ -236,7 +236,7 @@ public class EnemyBehavior : MonoBehaviour
 			{
 				EnemyInfo info = FairyObj.GetComponent<EnemyInfo>();
 				
-				state.speed = info.AniSpeed;
+				state.speed = info.animationSpeed;
 				Anim.Rewind("Take 001");
 				Anim.Play("Take 001", PlayMode.StopAll);
 			}
@@ -247,7 +247,7 @@ public class EnemyBehavior : MonoBehaviour
 			{
 				EnemyInfo info = FairyObj.GetComponent<EnemyInfo>();
 				
-				state.speed = info.AniSpeed;
+				state.speed = info.animationSpeed;
 				Anim.Rewind("01_A");
 				Anim.Play("01_A", PlayMode.StopAll);	
 			}

@@ -44,6 +44,10 @@ public class ResultPanelHandler : MonoBehaviour
 	public UILabel warpScoreLabel;
 	public UILabel keptTotalTitleLabel;
 	public bool isWarpRefresh;
+	public GameObject ResetButtonPanel;
+	public GameObject StageInfoPanel;
+	public GameObject BoosterButtonPanel;
+	public bool m_bNewRecord;
 
 	// Use this for initialization
 	void Start () {
@@ -63,7 +67,7 @@ public class ResultPanelHandler : MonoBehaviour
 	{
 		lobbyButton.isEnabled = isEnable;
 		rankButton.isEnabled = isEnable;
-		if(Global.Player.GameTicket.Count > 0)
+		if(Global.Player.GameTicket.TickCount > 0)
 		{
 			restartButton.isEnabled = isEnable;
 		}
@@ -96,7 +100,7 @@ public class ResultPanelHandler : MonoBehaviour
 		gameOverTextObj.SetActiveRecursively(true);
 		BroadcastMessage("StartAnimation", SendMessageOptions.DontRequireReceiver);
 
-		GameObject pObj = QSoundMgr.Get.Play("Sound/Sound/GameOver_Obj", false);
+		GameObject pObj = QSoundMgr.instance.Play("Sound/Sound/GameOver_Obj", false);
 		
 		if (isWarpRefresh)
 			Invoke("WarpRefreshPop", 1.0f);
@@ -131,7 +135,7 @@ public class ResultPanelHandler : MonoBehaviour
 
 	void ShowResultClick()
 	{
-		if(SetupDataInfo.Get.StageMode == 2)
+		if(SetupDataInfo.Get.i_ModeLevel == 2)
 		{
 			if(Global.Player.GameInfo.IsHellModeLevelUpdate == true || Global.Player.IsHellStageClear == true)
 			{
@@ -175,12 +179,12 @@ public void WarpRefreshPop()
 		SetUITextMsg(eUIText.WARP_KEEP_TOTAL, keptTotalTitleLabel); // "유지된 총 점수!"
 		
 		// 웜홀 돌파 점수
-		warpScoreLabel.text = string.Format("{0}", Global.Util.AddComaString(Global.Player.GameInfo.ResultScore.WarpScore));
+		warpScoreLabel.text = string.Format("{0}", Global.Util.AddComaString(Global.Player.GameInfo.LastResult.WarpScore));
 		
 		// 유지 보상
-		keepRewardLabel.text = string.Format("{0}",  Global.Util.AddComaString(Global.Player.m_BestWarpInfo.KeepScore.GetSafty()));
+		keepRewardLabel.text = string.Format("{0}",  Global.Util.AddComaString(Global.Player.m_BestWarpInfo.goldSafeInt.GetSafty()));
 		
-		QDataBossApper pData = Global.GameData.FindBossAppearData(Global.Player.m_BestWarpInfo.BossStage.GetSafty());
+		QDataBossApper pData = Global.GameData.FindBossAppearData(Global.Player.m_BestWarpInfo.useCoupon.GetSafty());
 		
 		int iCount = 0;
 
@@ -256,7 +260,7 @@ public void WarpRefreshPop()
 		ResultButtonEnable(true);
 		
 		// 하이스코어 팝업 추가.
-		if(SetupDataInfo.Get.StageMode != 0)
+		if(SetupDataInfo.Get.i_ModeLevel != 0)
 		{
 			HighScoreHandler highScorePopup = GameObject.Find("IngameHighScorePanel").GetComponent<HighScoreHandler>();
 			if(null != highScorePopup && true == highScorePopup.CheckHighScore())
@@ -312,18 +316,18 @@ public void WarpRefreshPop()
 		scoreText.text = string.Format("{0}", Global.Util.AddComaString(Global.Player.RecentScore));
 		scoreText.Commit();
 		
-		comboScoreLabel.text = string.Format(FindUIText(eUIText.RESULT_VALUE_FORMAT), Global.Util.AddComaString(Global.Player.GameInfo.ResultScore.ComboScore));
-		bossKillScoreLabel.text = string.Format(FindUIText(eUIText.RESULT_VALUE_FORMAT), Global.Util.AddComaString(Global.Player.GameInfo.BossKillCount * 5000));
+		comboScoreLabel.text = string.Format(FindUIText(eUIText.RESULT_VALUE_FORMAT), Global.Util.AddComaString(Global.Player.GameInfo.LastResult.ComboScore));
+		bossKillScoreLabel.text = string.Format(FindUIText(eUIText.RESULT_VALUE_FORMAT), Global.Util.AddComaString(Global.Player.GameInfo.BossKill * 5000));
 		
-		killScoreLabel.text = string.Format(FindUIText(eUIText.RESULT_VALUE_FORMAT), Global.Util.AddComaString(Global.Player.GameInfo.KillCount * 100));
+		killScoreLabel.text = string.Format(FindUIText(eUIText.RESULT_VALUE_FORMAT), Global.Util.AddComaString(Global.Player.GameInfo.Kill * 100));
 		baseScoreLabel.text = string.Format(FindUIText(eUIText.RESULT_VALUE_FORMAT), baseScoreLabel.text);
 		
-		warpScoreText.text = string.Format("{0}", Global.Util.AddComaString(Global.Player.GameInfo.ResultScore.WarpScore));
+		warpScoreText.text = string.Format("{0}", Global.Util.AddComaString(Global.Player.GameInfo.LastResult.WarpScore));
 		warpScoreText.Commit();
 		
-		totalScoreLabel.text = string.Format("{0}",  Global.Util.AddComaString(Global.Player.GameInfo.ResultScore.TotalScore));
+		totalScoreLabel.text = string.Format("{0}",  Global.Util.AddComaString(Global.Player.GameInfo.LastResult.TotalClientScore));
 		
-		long ResultRankEffect = Global.Player.GameInfo.ResultScore.RankScore;
+		long ResultRankEffect = Global.Player.GameInfo.LastResult.RankScore;
 		rankEffectLabel.text = string.Format(FindUIText(eUIText.RESULT_COUNT_FORMAT), "+" + Global.Util.AddComaString(ResultRankEffect));
 		if(ResultRankEffect <= 0)
 		{
@@ -333,7 +337,7 @@ public void WarpRefreshPop()
 		
 		
 		// 순수 점수
-		long totalScore = Global.Player.GameInfo.ResultScore.TotalScore - Global.Player.GameInfo.ResultScore.BonusScore - (int)Global.Player.GameInfo.FireCount;
+		long totalScore = Global.Player.GameInfo.LastResult.TotalClientScore - Global.Player.GameInfo.LastResult.BonusScore - (int)Global.Player.GameInfo.FireCount;
 		pureScoreLabel.text = string.Format(FindUIText(eUIText.RESULT_SCORE_FORMAT), "+" + Global.Util.AddComaString(totalScore));
 		if(totalScore <= 0)
 		{
@@ -341,7 +345,7 @@ public void WarpRefreshPop()
 			pureScoreSprite.enabled = false;
 		}
 		
-		long CoreCount = Global.Player.GameInfo.CoreCount;
+		long CoreCount = Global.Player.GameInfo.CurrentCore;
 		coreLabel.text = string.Format(FindUIText(eUIText.RESULT_COUNT_FORMAT), "+" + Global.Util.AddComaString(CoreCount));
 		
 		// 스테이지가 진행이 되었다는 것은 보상이 발생하였다는 것.
@@ -363,7 +367,7 @@ public void WarpRefreshPop()
 		}
 		
 		// 재게임 입장권
-		ticketLabel.text = string.Format(FindUIText(eUIText.RESULT_TICKET_FORMAT), Global.Player.GameTicket.Count);
+		ticketLabel.text = string.Format(FindUIText(eUIText.RESULT_TICKET_FORMAT), Global.Player.GameTicket.TickCount);
 		
 		// 홈 로비
 		SetUITextMsg(eUIText.RESULT_HOME_LOBBY, lobbyLabel);
@@ -375,8 +379,8 @@ public void WarpRefreshPop()
 
 	public void UpdateStarCount()
 	{
-		ticketLabel.text = string.Format(FindUIText(eUIText.RESULT_TICKET_FORMAT), Global.Player.GameTicket.Count);
-		if(Global.Player.GameTicket.Count > 0)
+		ticketLabel.text = string.Format(FindUIText(eUIText.RESULT_TICKET_FORMAT), Global.Player.GameTicket.TickCount);
+		if(Global.Player.GameTicket.TickCount > 0)
 		{
 			restartButton.isEnabled = true;
 		}
@@ -386,8 +390,8 @@ public void WarpRefreshPop()
 	{
 		ResultButtonEnable(false);
 
-		Global.LobbyPanelType = TopMenuEvent.TopMenuPanelType.REQUEST_RANK;
-		KakaoManager.Get.ReflashFriendList();
+		Global.LobbyPanelType = TopMenuEvent.TopMenuPanelType.MODE_RANKING;
+		KakaoManager.Instance.ReflashFriendList();
 
 		UILoadingView loadingPanel = GameObject.Find("UILoadingView").GetComponent<UILoadingView>();
 		if(null != loadingPanel)
@@ -414,9 +418,9 @@ public void WarpRefreshPop()
 	{
 		ResultButtonEnable(false);
 
-		Global.LobbyPanelType = TopMenuEvent.TopMenuPanelType.REQUEST_READY;
+		Global.LobbyPanelType = TopMenuEvent.TopMenuPanelType.MODE_HANGER;
 
-		KakaoManager.Get.ReflashFriendList();
+		KakaoManager.Instance.ReflashFriendList();
 		
 		UILoadingView loadingPanel = GameObject.Find("UILoadingView").GetComponent<UILoadingView>();
 		if(null != loadingPanel)
@@ -447,7 +451,7 @@ public void WarpRefreshPop()
 		ResultButtonEnable(false);
 
 		//start 패킷을 보내야 한다. 
-		if (Global.Player.m_BestWarpInfo.KeepScore.GetSafty() == 0 || Global.Player.GameTicket.Count == 1)
+		if (Global.Player.m_BestWarpInfo.goldSafeInt.GetSafty() == 0 || Global.Player.GameTicket.TickCount == 1)
 		{
 			SendStartPacket(false);
 		}
@@ -485,7 +489,7 @@ public void WarpRefreshPop()
 			Debug.Log("WarpStage : " + pStartPacket.warpstage);
 		}
 		pStartPacket.warp = iWarpValue;
-		pStartPacket.mode 			= SetupDataInfo.Get.StageMode;
+		pStartPacket.mode 			= SetupDataInfo.Get.i_ModeLevel;
 
 		if( pStartPacket.mode == 2)
 		{
@@ -500,7 +504,7 @@ public void WarpRefreshPop()
 			}
 		}
 		
-		WaitNetworkMgr.Get.Show("REQ_START", false);
+		WaitNetworkMgr.Ins.Show("REQ_START", false);
 
 		if(true == warpmode)
 			NetPlayManager.Instance.RequestStart (pStartPacket, restart_warp_success, restart_fail);

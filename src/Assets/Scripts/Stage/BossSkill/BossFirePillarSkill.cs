@@ -56,10 +56,10 @@ public class BossFirePillarSkill : MonoBehaviour {
             MoveCol = true;
             DamageInfo dInfo = Pillar.GetComponent<DamageInfo>();
             if( null != dInfo ) {
-                dInfo.NormalDmg = data.Damage;
+                dInfo.Damage = data.Damage;
             }
         }
-        GameObject sound = QSoundMgr.Get.Play("Sound/Sound/FireWall_Obj",false);
+        GameObject sound = QSoundMgr.instance.Play("Sound/Sound/FireWall_Obj",false);
     }
     void end_pillar() {
         // 기둥 제거

@@ -25,7 +25,7 @@ public class BossFlameShieldSkill : MonoBehaviour {
         }
         BossAttackBehavior shieldCheck = ParentObj.GetComponent<BossAttackBehavior>();
         if( shieldCheck != null ) {
-            shieldCheck.isShield = true;
+            shieldCheck.m_NoDamage = true;
         }
         shieldObj = Global.PrefabMgr.EnemySpawn( shield.transform );
         BossFlameShield bossFlameShield = shieldObj.GetComponent<BossFlameShield>();
@@ -39,8 +39,8 @@ public class BossFlameShieldSkill : MonoBehaviour {
         DamageInfo dInfo = shieldObj.GetComponent<DamageInfo>();
         if( dInfo != null ) {
             dInfo.MaxHP = data.HP;
-            dInfo.CurHP = data.HP;
-            dInfo.NormalDmg = data.Damage;
+            dInfo.MaxHP = data.HP;
+            dInfo.Damage = data.Damage;
         }
 
         shieldEndTime = Time.time + data.AbnormalTime / 100f;
@@ -70,7 +70,7 @@ public class BossFlameShieldSkill : MonoBehaviour {
     void OnDestroy() {
         BossAttackBehavior shieldCheck = ParentObj.GetComponent<BossAttackBehavior>();
         if( shieldCheck != null ) {
-            shieldCheck.isShield = false;
+            shieldCheck.m_NoDamage = false;
         }
         Global.PrefabMgr.EnemyDespawn( shieldObj );
     }

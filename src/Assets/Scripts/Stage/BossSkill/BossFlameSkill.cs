@@ -33,10 +33,10 @@ public class BossFlameSkill : MonoBehaviour {
                 PreFire.transform.parent = ShotPoint.transform.parent;
                 DamageInfo dInfo = PreFire.GetComponent<DamageInfo>();
                 if( null != dInfo ) {
-                    dInfo.NormalDmg = data.Damage;
+                    dInfo.Damage = data.Damage;
                 }
                 
-                GameObject sound = QSoundMgr.Get.Play("Sound/Sound/FireRotation_Obj",false);
+                GameObject sound = QSoundMgr.instance.Play("Sound/Sound/FireRotation_Obj",false);
                                 
             }
         }

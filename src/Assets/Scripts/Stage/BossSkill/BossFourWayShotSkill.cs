@@ -33,7 +33,7 @@ public class BossFourWayShotSkill : MonoBehaviour {
     }
     
     void ShotBullet() {        
-        GameObject sound = QSoundMgr.Get.Play("Sound/Sound/FlameShot_Obj",false);
+        GameObject sound = QSoundMgr.instance.Play("Sound/Sound/FlameShot_Obj",false);
 
         for( int Point = data.ShotPoint; Point < data.ShotPoint + data.PointCount; ++Point )
         {
@@ -52,12 +52,12 @@ public class BossFourWayShotSkill : MonoBehaviour {
                     MissileBullet missileBullet = NewBullet.GetComponent<MissileBullet>();
                     if (null != missileBullet)
                     {
-                        missileBullet.MoveDirection = NewBullet.transform.forward;
-                        missileBullet.Speed = data.BulletSpeed;
+                        missileBullet.forwardVec = NewBullet.transform.forward;
+                        missileBullet.speed = data.BulletSpeed;
                     }
                     DamageInfo dInfo = NewBullet.GetComponent<DamageInfo>();
                     if( null != dInfo ) {
-                        dInfo.NormalDmg = data.Damage;
+                        dInfo.Damage = data.Damage;
                     }
                 }
             }

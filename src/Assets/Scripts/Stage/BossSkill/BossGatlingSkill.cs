@@ -67,12 +67,12 @@ public class BossGatlingSkill : MonoBehaviour {
                     MissileBullet missileBullet = NewBullet.GetComponent<MissileBullet>();
     				if (null != missileBullet)
     				{
-    					missileBullet.MoveDirection = NewBullet.transform.forward;
-    					missileBullet.Speed = data.BulletSpeed;
+    					missileBullet.forwardVec = NewBullet.transform.forward;
+    					missileBullet.speed = data.BulletSpeed;
     				}
     				DamageInfo dInfo = NewBullet.GetComponent<DamageInfo>();
     				if( null != dInfo ) {
-    					dInfo.NormalDmg = data.Damage;
+    					dInfo.Damage = data.Damage;
     				}
                 }
             }

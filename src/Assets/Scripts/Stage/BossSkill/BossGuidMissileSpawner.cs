@@ -50,14 +50,14 @@ public class BossGuidMissileSpawner : MonoBehaviour
 
         if( missile )
         {
-            missile.angle = angle;
-            missile.MoveDirection = NewMissile.transform.forward;
-            missile.Speed = data.BulletSpeed;
+            missile.targetAngle = angle;
+            missile.forwardVec = NewMissile.transform.forward;
+            missile.mSpeed = data.BulletSpeed;
         }
         DamageInfo dInfo = NewMissile.GetComponent<DamageInfo>();
         if( dInfo ) {
-            dInfo.NormalDmg = data.Damage;
-            dInfo.CurHP = data.HP;
+            dInfo.Damage = data.Damage;
+            dInfo.MaxHP = data.HP;
             dInfo.MaxHP = data.HP;
         }
     }

@@ -91,7 +91,7 @@ public class BossHoldLaserSkill : MonoBehaviour
 				}
 				DamageInfo dInfo = NewLaser.GetComponentInChildren<DamageInfo>();
 				if( dInfo ) {
-					dInfo.NormalDmg = data.Damage;
+					dInfo.Damage = data.Damage;
 				}
 				Destroy( NewLaser , ( data.UseDelay * 0.01f ) );
 			}
@@ -116,10 +116,10 @@ public class BossHoldLaserSkill : MonoBehaviour
 		if( null == Obj ) {
 			foreach (BossSkillManager.sBossPartsInfo part in PartInfoTemp)
 			{
-				GameObject FindParent = Global.Util.GetChild(part.Parent, ShotNumber);
+				GameObject FindParent = Global.Util.GetChild(part.mParentObject, ShotNumber);
 				if (FindParent != null)
 				{
-					if (part.IsBreak == false)
+					if (part.mPartDestroyed == false)
 					{
 						holdLaserPos.Add(FindParent);
 					}

@@ -101,6 +101,17 @@ public partial class Gacharesult : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// 지급한 아이템 목록을 비운다.
+	/// </summary>
+	void ClearItem()
+	{
+		for (int i = m_ChaPanel.transform.childCount - 1; i >= 0; --i)
+		{
+			NGUITools.Destroy(m_ChaPanel.transform.GetChild(i).gameObject);
+		}
+	}
+
+	/// <summary>
 	/// 실제 아이템을 지급해주기 위해 호출
 	/// </summary>
 	void ItemAddProcess()
@@ -161,7 +172,7 @@ public partial class Gacharesult : MonoBehaviour {
 		
 		if (gachaitem != null)
 		{
-			m_particle = gachaitem.m_GuageEffect;
+			m_particle = gachaitem.m_ParticleSystem;
 		}
 		else
 		{
@@ -254,7 +265,7 @@ public partial class Gacharesult : MonoBehaviour {
                             case 107: gcType = STOREITEM_VALUETYPE.BombOn; break;
                             case 108: gcType = STOREITEM_VALUETYPE.GigaBooster; break;
                             case 116: gcType = STOREITEM_VALUETYPE.SlowTime; break;
-                            case 1: Global.Player.GameTicket.GoldCapsule = info.TotalCount; break;
+                            case 1: Global.Player.GameTicket.TickCount = info.TotalCount; break;
 						}
 
 						if (gcType != STOREITEM_VALUETYPE.ScoreBonus)
@@ -262,19 +273,19 @@ public partial class Gacharesult : MonoBehaviour {
 							Global.Player.Inventory.SetStoreItem(gcType, info.TotalCount);
 						}
 
-						if (gachaitem.m_UISprite.atlas.name != gc.Atlas)
+						if (gachaitem.m_ItemSprite.atlas.name != gc.Atlas)
 						{
 							for (int i=0; i<m_atItemAtlas.Length; i++) 
 							{
 								if (gc.Atlas == m_atItemAtlas[i].name)
 								{
-									gachaitem.m_UISprite.atlas = m_atItemAtlas[i];
+									gachaitem.m_ItemSprite.atlas = m_atItemAtlas[i];
 								}
 							}
 						}
 
 						gachaitem.strSpriteName = gc.IconResource;
-						gachaitem.m_UISprite.transform.localScale = ItemCapScale;
+						gachaitem.m_ItemSprite.transform.localScale = ItemCapScale;
 
 						BottomUIdate();
 					}
@@ -294,11 +305,11 @@ public partial class Gacharesult : MonoBehaviour {
 						gachaitem.strLevel = pa.ScriptGrade;
 						gachaitem.strEquip = pa.ScriptUsablePlane;
 
-						if (gachaitem.m_UISprite.atlas.name != "LOBBY_00")
-							gachaitem.m_UISprite.atlas = m_atItemAtlas[(int)GACHA_ATLAS.PARTS_ITEM];
+						if (gachaitem.m_ItemSprite.atlas.name != "LOBBY_00")
+							gachaitem.m_ItemSprite.atlas = m_atItemAtlas[(int)GACHA_ATLAS.PARTS_ITEM];
 
 						gachaitem.strSpriteName = pa.IconResource;
-						gachaitem.m_UISprite.transform.localScale = PartsCapScale;
+						gachaitem.m_ItemSprite.transform.localScale = PartsCapScale;
 					}
 					break;
 					
@@ -313,13 +324,13 @@ public partial class Gacharesult : MonoBehaviour {
 						gachaitem.strLevel = gt.ScriptName;
 						gachaitem.strEquip = gt.ScriptEffect;
 
-						if (gachaitem.m_UISprite.atlas.name != gt.Atlas)
+						if (gachaitem.m_ItemSprite.atlas.name != gt.Atlas)
 						{
 							for (int i=0; i<m_atItemAtlas.Length; i++) 
 							{
 								if (gt.Atlas == m_atItemAtlas[i].name)
 								{
-									gachaitem.m_UISprite.atlas = m_atItemAtlas[i];
+									gachaitem.m_ItemSprite.atlas = m_atItemAtlas[i];
 								}
 							}
 						}
@@ -349,7 +360,7 @@ public partial class Gacharesult : MonoBehaviour {
 				CommonBottomMenu ComBottMenu = UICommonMenu.GetComponent<CommonBottomMenu>();
 				if (ComBottMenu != null)
 				{
-					ComBottMenu.UpdateStar(playerinfo.GameTicket.GoldCapsule);
+					ComBottMenu.UpdateStar(playerinfo.GameTicket.TickCount);
 				}
 			}
 		}

@@ -70,8 +70,8 @@ public class Iphone5TopMenuItem : MonoBehaviour
 			case STOREITEM_VALUETYPE.MagneticRange: return 0;
 			case STOREITEM_VALUETYPE.SaveShield: return 0;
 			case STOREITEM_VALUETYPE.HyperBooster: return gameInfo.UseBooster == true ? 1 : 0;
-			case STOREITEM_VALUETYPE.BossStunner: return gameInfo.CountUserBossStuneer;
-			case STOREITEM_VALUETYPE.BombOn: return gameInfo.CountUserBomb;
+			case STOREITEM_VALUETYPE.BossStunner: return gameInfo.BombCount;
+			case STOREITEM_VALUETYPE.BombOn: return gameInfo.UseBombCount;
 			case STOREITEM_VALUETYPE.GigaBooster: return gameInfo.UseGigaBooster == true ? 1 : 0;
 		}
 

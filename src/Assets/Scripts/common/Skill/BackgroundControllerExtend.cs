@@ -56,7 +56,7 @@ public class BackgroundControllerExtend : MonoBehaviour
 		{
 			Init();
 		}
-		Global.Player.GameInfo.OnToggleMenu
+		Global.Player.GameInfo.OnTogglePlay
  			+= OnPause;
 	}
 	public void Init()

@@ -15,7 +15,7 @@ public class BeamObject : BulletBase {
 		laser_mesh.transform.localPosition = new Vector3(0.0f, 0.0f, -1.0f );
 		laser_mesh.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 
-		m_StartPos = this.gameObject.transform.position;
+		originPos = this.gameObject.transform.position;
 		Init ();
 	}
 
@@ -29,7 +29,7 @@ public class BeamObject : BulletBase {
 		
 		this.gameObject.transform.position = newpos;
 		
-		float distance = (newpos - m_StartPos).magnitude;
+		float distance = (newpos - originPos).magnitude;
 		laser_mesh.transform.localPosition = new Vector3(0.0f, 0.0f, -distance * 0.5f);
 		laser_mesh.transform.localScale = new Vector3(1.0f, 1.0f, distance * 0.5f );
 	}

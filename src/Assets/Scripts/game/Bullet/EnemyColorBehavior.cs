@@ -60,7 +60,7 @@ public class EnemyColorBehavior : MonoBehaviour
 		}
 		else
 		{
-			float hpPer = damageInfo.HPPer;
+			float hpPer = damageInfo.getMaxHP_percent;
 			if (hpPer != beforeHpPer)
 			{
 				UpdateColor(hpPer);
@@ -73,7 +73,7 @@ public class EnemyColorBehavior : MonoBehaviour
 	{
 		if (currentHp)
 		{
-			hpPer = damageInfo.HPPer;
+			hpPer = damageInfo.getMaxHP_percent;
 		}
 		if (hpPer < 70f)
 		{

@@ -22,6 +22,8 @@ public class EnemyMissileBehavior : MonoBehaviour
 
 	public bool AfterSpawnOnStart = true;
 
+	public bool IsCrossRotateMove;
+
 	private void Start()
 	{
 		if (AfterSpawnOnStart)

@@ -130,7 +130,7 @@ public class LaserPlayerSubBullet : PlayerSubBullet
 
             //攻撃食らわす
 			vDamageInfo.damage = hitDamage;
-			vDamageInfo.power = Global.Player.GameInfo.power;
+			vDamageInfo.physicsPower = Global.Player.GameInfo.power;
             enemyDamageInfo.OnDamage(vDamageInfo, enemy.transform.position);
             Global.Util.ReceiveDamageBossHPBar(vDamageInfo.damage, enemy);
         }

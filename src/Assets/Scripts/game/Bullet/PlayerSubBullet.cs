@@ -32,6 +32,12 @@ public class PlayerSubBullet : BulletBase
     //スピード
     public float speed = 10.0f;
 
+	//同時に発射される弾の数
+	public int m_Count;
+
+	//誘導時に狙う敵の順番
+	public int m_iTargetIndex;
+
 	protected override void Start()
 	{
 		DamageInfo dmgInfo = gameObject.GetComponent<DamageInfo>();
@@ -40,7 +46,7 @@ public class PlayerSubBullet : BulletBase
 			dmgInfo.damage = attackDamage;
 			if (Global.Player.GameInfo != null)
 			{
-				dmgInfo.power = Global.Player.GameInfo.power;
+				dmgInfo.physicsPower = Global.Player.GameInfo.power;
 				gameObject.GetComponent<DamageInfo>().damage = attackDamage;
 			}
 		}
@@ -58,7 +64,7 @@ public class PlayerSubBullet : BulletBase
     public virtual void Move()
     {
 		Vector3 pos = transform.position;
-		pos += forward * speed * Time.smoothDeltaTime;
+		pos += forwardVec * speed * Time.smoothDeltaTime;
 		transform.position = pos;
     }
 

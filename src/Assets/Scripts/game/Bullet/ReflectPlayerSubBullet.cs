@@ -60,7 +60,7 @@ public class ReflectPlayerSubBullet : PlayerSubBullet
 	public override void Move()
 	{
 		Vector3 pos = transform.position;
-		pos += forward * speed * Time.smoothDeltaTime;
+		pos += forwardVec * speed * Time.smoothDeltaTime;
 
 		bool reflected = false;
 		if (pos.x < WorldBound.min.x)
@@ -76,11 +76,11 @@ public class ReflectPlayerSubBullet : PlayerSubBullet
 
 		if (reflected)
 		{
-			forward.x = -forward.x;
+			forwardVec.x = -forwardVec.x;
 		}
 
 		gameObject.transform.position = pos;
-		gameObject.transform.rotation = Quaternion.LookRotation(forward);
+		gameObject.transform.rotation = Quaternion.LookRotation(forwardVec);
 	}
 
 	protected override void OnTriggerEnter(Collider other)

@@ -117,7 +117,7 @@ public class ReturnPlayerSubBullet : PlayerSubBullet
                     }
 
                     Vector3 pos = transform.position;
-                    pos += forward * speed * Time.smoothDeltaTime;
+                    pos += forwardVec * speed * Time.smoothDeltaTime;
                     transform.position = pos;
                     break;
                 }
@@ -138,11 +138,11 @@ public class ReturnPlayerSubBullet : PlayerSubBullet
                     //playerを追い続ける。
                     if (damagedTarget != null)
                     {
-                        forward = (damagedTarget.transform.position - transform.position);
+                        forwardVec = (damagedTarget.transform.position - transform.position);
 
-                        forward.Normalize();
+                        forwardVec.Normalize();
                         Vector3 pos = transform.position;
-                        pos += forward * speed * Time.smoothDeltaTime;
+                        pos += forwardVec * speed * Time.smoothDeltaTime;
                         transform.position = pos;
                     }
                     break;

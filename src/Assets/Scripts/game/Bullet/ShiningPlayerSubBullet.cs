@@ -267,7 +267,7 @@ public class ShiningPlayerSubBullet : PlayerSubBullet
         }
 
 		//damegeInfoがあって、レーザーのオブジェクトだったら処理
-		if (damageInfo && damageInfo.objectType == DAMAGE_OBJECT_TYPE.DAMAGE_OBJECT_TYPE_LASER)
+		if (damageInfo && damageInfo.objType == DAMAGE_OBJECT_TYPE.DAMAGE_OBJECT_TYPE_LASER)
         {
             return true;
         }

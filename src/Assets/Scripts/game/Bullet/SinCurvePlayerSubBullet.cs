@@ -25,7 +25,7 @@ public class SinCurvePlayerSubBullet : PlayerSubBullet
 
         InvokeRepeating("colliderEnable", 0.0f, delay);
 
-        shiftX = ((forward.x > 0)? true : false);
+        shiftX = ((forwardVec.x > 0)? true : false);
 
         moveVector = new Vector3(0, 0, 1);
         base.Start();

@@ -47,7 +47,7 @@ public class SphereSplashSubBullet : MonoBehaviour
 
             //攻撃食らわす
             vDamageInfo.damage = hitDamage;
-            vDamageInfo.power = Global.Player.GameInfo.subPower;
+            vDamageInfo.physicsPower = Global.Player.GameInfo.power;
             enemyDamageInfo.OnDamage(vDamageInfo);
         }
     }

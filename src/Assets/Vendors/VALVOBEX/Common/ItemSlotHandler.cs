@@ -33,7 +33,7 @@ public class ItemSlotHandler : MonoBehaviour
         QDataStoreItem bossStunnerData = GaldeVioDataMgr.Get.FindStoreItemData(STORE_RETURN_TYPE.StorageItem, STOREITEM_VALUETYPE.BossStunner);
         ItemInfo bossStunnerItem = Global.Player.Inventory.FindStoreItem(bossStunnerData.ItemID);
 
-        if (bossStunnerItem.Quantity <= Global.Player.GameInfo.BossStunner_Cooltime_Value)
+        if (bossStunnerItem.Quantity <= Global.Player.GameInfo.BombCount)
         {
             Global.Player.GameInfo.ActiveItem(STOREITEM_VALUETYPE.BossStunner, false);
         }

@@ -93,7 +93,7 @@ public class RankChangeHandler : MonoBehaviour
         UserScoreInfo info = RankScoreMgr.Instance.Find(myID);
         if (info != null)
         {
-            myOldRank = info.Rank.Rank;
+            myOldRank = info.friend.weekRank;
         }
         else
         {
@@ -112,7 +112,7 @@ public class RankChangeHandler : MonoBehaviour
         UserScoreInfo info = RankScoreMgr.Instance.Find(myID);
         if (info != null)
         {
-            myOldRank = info.Rank.Rank;
+            myOldRank = info.friend.weekRank;
         }
     }
     public void UpdateMyNewRankInfo()
@@ -120,8 +120,8 @@ public class RankChangeHandler : MonoBehaviour
         UserScoreInfo info = RankScoreMgr.Instance.Find(myID);
         if (info != null)
         {
-            myNewRank = info.Rank.Rank;
-            myScore = info.Player.RecentScore;
+            myNewRank = info.friend.weekRank;
+            myScore = info.score.RecentScore;
         }
     }
     public bool IsRankChange()
@@ -134,17 +134,17 @@ public class RankChangeHandler : MonoBehaviour
         }
         else
         {
-            myScore = myinfo.Player.RecentScore;
-            myOldRank = myinfo.Rank.Rank;
-            myTexture = myinfo.Rank.UsrFacePhoto;
+            myScore = myinfo.score.RecentScore;
+            myOldRank = myinfo.friend.weekRank;
+            myTexture = myinfo.friend.Image;
             //인접한 점수, 랭크 정보 받아오기
 
             UserScoreInfo tginfo = RankScoreMgr.Instance.GetAtByThisweek(myNewRank);
-            tgScore = tginfo.Player.RecentScore;
-            tgRank = tginfo.Rank.Rank;
-            tgID = tginfo.Rank.UserID;
-            tgName = tginfo.Rank.UserName;
-            tgTexture = tginfo.Rank.UsrFacePhoto;
+            tgScore = tginfo.score.RecentScore;
+            tgRank = tginfo.friend.weekRank;
+            tgID = tginfo.friend.m_Key;
+            tgName = tginfo.friend.m_Name;
+            tgTexture = tginfo.friend.Image;
             isRankChange = true;
         }
 
@@ -326,6 +326,6 @@ public class RankChangeHandler : MonoBehaviour
         req.friendid = tgID;
 
         // 서버 패킷 프라우드 던지기
-        QUseNetworkHelper.UseNetwork.SendProud(req);
+        QUseNetworkHelper.Get.SendProud(req);
     }
 }

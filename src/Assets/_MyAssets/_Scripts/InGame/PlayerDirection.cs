@@ -36,10 +36,10 @@ public class PlayerDirection : MonoBehaviour
 		if (Application.loadedLevelName == "MainGameScene")
 		{
 			Global.Player.GameInfo.actionOutPlayer += SuccessTagPlayer;
-			Global.Player.GameInfo.OnDamageBoss += DamagedPlayer;
+			Global.Player.GameInfo.OnHittedByEnemies += DamagedPlayer;
 			Global.Player.GameInfo.OnBossWarning += TagPlayer;
 		}
-		m_BoundsField = SingletonMonoBehaviour<BattleField>.Instance.GetBound();
+		m_BoundsField = Global.Bound.GetBound();
 		m_BoundsField.max = new Vector3(m_BoundsField.max.x + 100f, m_BoundsField.max.y, m_BoundsField.max.z + 100f);
 		m_BoundsField.min = new Vector3(m_BoundsField.min.x - 100f, m_BoundsField.min.y, m_BoundsField.min.z - 100f);
 		m_eState = PlayerDirectionState.WAIT;
@@ -177,13 +177,13 @@ public class PlayerDirection : MonoBehaviour
 
 	public void StartPlayer()
 	{
-		SetRiderAnimation(BulletDataManager.Instance.playerDirectionObjectCache.flightRider, WrapMode.Once);
+		SetRiderAnimation(Global.PrefabMgr.preloader.flightRider, WrapMode.Once);
 	}
 
 	public void DamagedPlayer()
 	{
 		m_eState = PlayerDirectionState.DAMAGING;
-		SetRiderAnimation(BulletDataManager.Instance.playerDirectionObjectCache.hittedRider, WrapMode.Once);
+		SetRiderAnimation(Global.PrefabMgr.preloader.hittedRider, WrapMode.Once);
 		m_fWaitTime = Time.time;
 		SpawnDamageEffect();
 	}
@@ -191,15 +191,15 @@ public class PlayerDirection : MonoBehaviour
 	public void TagPlayer()
 	{
 		Debug.Log(base.gameObject.name);
-		if (Global.Player.GameInfo.remainPlane <= 0 || RemainPlane())
+		if (Global.Player.GameInfo.RemainComebackCount <= 0 || RemainPlane())
 		{
 			Invoke("DestroyPlayer", 1f);
-			SetRiderAnimation(BulletDataManager.Instance.playerDirectionObjectCache.hittedRider, WrapMode.Once);
+			SetRiderAnimation(Global.PrefabMgr.preloader.hittedRider, WrapMode.Once);
 		}
 		else
 		{
 			m_eState = PlayerDirectionState.WARNING;
-			SetRiderAnimation(BulletDataManager.Instance.playerDirectionObjectCache.hittedRider, WrapMode.Once);
+			SetRiderAnimation(Global.PrefabMgr.preloader.hittedRider, WrapMode.Once);
 			base.gameObject.GetComponent<PlayerBehavior>().DropItem();
 			m_fWaitTime = Time.time;
 			SpawnDamageEffect();
@@ -208,7 +208,7 @@ public class PlayerDirection : MonoBehaviour
 
 	private bool RemainPlane()
 	{
-		GameObject child_AtMainGame = SceneMaster.Instance.GetChild_AtMainGame("ContinuePanel");
+		GameObject child_AtMainGame = Global.Util.GetChild_AtMainGame("ContinuePanel");
 		if (child_AtMainGame != null)
 		{
 			ContinueGameDialog component = child_AtMainGame.GetComponent<ContinueGameDialog>();
@@ -241,10 +241,10 @@ public class PlayerDirection : MonoBehaviour
 
 	public void OnGhostMode()
 	{
-		base.gameObject.BroadcastMessage("SetWeaponState", Weapon.WEAPON_STATE.GHOST, SendMessageOptions.DontRequireReceiver);
-		if ((bool)BulletDataManager.Instance.playerDirectionObjectCache.ghost_Color1)
+		base.gameObject.BroadcastMessage("SetWeaponState", Weapon.WEAPON_STATE.TOUCH_CONTINUE, SendMessageOptions.DontRequireReceiver);
+		if ((bool)Global.PrefabMgr.preloader.ghost_Color1)
 		{
-			GameObject gameObject = BulletDataManager.Instance.EnemySpawn(BulletDataManager.Instance.playerDirectionObjectCache.ghostModel.transform);
+			GameObject gameObject = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.ghostModel.transform);
 			if (gameObject != null)
 			{
 				Vector3 position = base.gameObject.transform.position;
@@ -252,16 +252,16 @@ public class PlayerDirection : MonoBehaviour
 				gameObject.transform.position = position;
 				gameObject.transform.parent = base.gameObject.transform;
 			}
-			GameObject gameObject2 = BulletDataManager.Instance.ParticleSpawn(BulletDataManager.Instance.playerDirectionObjectCache.ghostParticle.transform);
+			GameObject gameObject2 = Global.PrefabMgr.ParticleSpawn(Global.PrefabMgr.preloader.ghostParticle.transform);
 			if (null != gameObject2)
 			{
 				gameObject2.transform.position = new Vector3(-300f, 0f, 0f);
 				gameObject2.transform.Rotate(new Vector3(0f, 1f, 0f) * -90f);
 				UnityEngine.Object.Destroy(gameObject2, 5f);
 			}
-			GameObject gameObject3 = QSoundMgr.SoundObjectCache.Play(BulletDataManager.Instance.playerDirectionObjectCache.ghost_Color1, false);
+			GameObject gameObject3 = QSoundMgr.instance.Play(Global.PrefabMgr.preloader.ghost_Color1, false);
 			string childName = null;
-			switch (base.gameObject.GetComponent<PlayerBehavior>().planeIndex)
+			switch (base.gameObject.GetComponent<PlayerBehavior>().m_PlaneType)
 			{
 			case MAIN_PLANE_TYPE.Ghost1:
 				childName = "Rider_10";
@@ -316,7 +316,7 @@ public class PlayerDirection : MonoBehaviour
 		base.gameObject.GetComponent<DamageInfo>().enabled = false;
 		base.gameObject.GetComponent<PlayerDamageHandler>().enabled = false;
 		Global.Player.GameInfo.actionOutPlayer -= SuccessTagPlayer;
-		Global.Player.GameInfo.OnDamageBoss -= DamagedPlayer;
+		Global.Player.GameInfo.OnHittedByEnemies -= DamagedPlayer;
 		Global.Player.GameInfo.OnBossWarning -= TagPlayer;
 		m_eState = PlayerDirectionState.TAG;
 		if (base.transform.position.x > 0f)
@@ -332,7 +332,7 @@ public class PlayerDirection : MonoBehaviour
 	private void ExitBattleFieldPlayer()
 	{
 		base.transform.position += new Vector3(m_fTargetX, 0f, -1f) * 150f * Time.smoothDeltaTime;
-		if (SceneMaster.Instance.OutOfBound(m_BoundsField, base.transform.position))
+		if (Global.Util.OutOfBound(m_BoundsField, base.transform.position))
 		{
 			m_eState = PlayerDirectionState.NORMAL;
 			UnityEngine.Object.Destroy(base.gameObject);
@@ -348,12 +348,12 @@ public class PlayerDirection : MonoBehaviour
 
 	private void GameOver()
 	{
-		GameObject gameObject = BulletDataManager.Instance.ParticleSpawn(BulletDataManager.Instance.playerDirectionObjectCache.playerDieEff.transform);
+		GameObject gameObject = Global.PrefabMgr.ParticleSpawn(Global.PrefabMgr.preloader.playerDieEff.transform);
 		if (gameObject != null)
 		{
 			gameObject.transform.position = base.transform.position;
 		}
-		GameObject gameObject2 = QSoundMgr.SoundObjectCache.Play("Sound/Sound/PlayerDie2_Obj", false);
+		GameObject gameObject2 = QSoundMgr.instance.Play("Sound/Sound/PlayerDie2_Obj", false);
 		base.gameObject.GetComponent<PlayerBehavior>().enabled = false;
 		base.gameObject.GetComponent<WeaponEquip>().enabled = false;
 		base.gameObject.GetComponent<InputController>().enabled = false;
@@ -363,7 +363,7 @@ public class PlayerDirection : MonoBehaviour
 		base.gameObject.GetComponent<DamageInfo>().enabled = false;
 		base.gameObject.GetComponent<PlayerDamageHandler>().enabled = false;
 		Global.Player.GameInfo.actionOutPlayer -= SuccessTagPlayer;
-		Global.Player.GameInfo.OnDamageBoss -= DamagedPlayer;
+		Global.Player.GameInfo.OnHittedByEnemies -= DamagedPlayer;
 		Global.Player.GameInfo.OnBossWarning -= TagPlayer;
 		UnityEngine.Object.Destroy(base.gameObject);
 	}
@@ -391,7 +391,7 @@ public class PlayerDirection : MonoBehaviour
 		{
 			return;
 		}
-		GameObject gameObject = BulletDataManager.Instance.EnemySpawn(AnimationObj.transform);
+		GameObject gameObject = Global.PrefabMgr.EnemySpawn(AnimationObj.transform);
 		if (gameObject == null)
 		{
 			return;
@@ -425,7 +425,7 @@ public class PlayerDirection : MonoBehaviour
 
 	private void SpawnWaitTagEffect()
 	{
-		GameObject gameObject = BulletDataManager.Instance.EnemySpawn(BulletDataManager.Instance.playerDirectionObjectCache.warningEffect.transform);
+		GameObject gameObject = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.warningEffect.transform);
 		if (gameObject != null)
 		{
 			gameObject.transform.parent = base.transform;
@@ -435,9 +435,9 @@ public class PlayerDirection : MonoBehaviour
 
 	private void SpawnDamageEffect()
 	{
-		if (!(BulletDataManager.Instance.playerDirectionObjectCache.playerHit == null))
+		if (!(Global.PrefabMgr.preloader.playerHit == null))
 		{
-			GameObject gameObject = BulletDataManager.Instance.EnemySpawn(BulletDataManager.Instance.playerDirectionObjectCache.playerHit.transform);
+			GameObject gameObject = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.playerHit.transform);
 			if (gameObject != null)
 			{
 				gameObject.transform.parent = base.gameObject.transform;

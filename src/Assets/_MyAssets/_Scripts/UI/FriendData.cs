@@ -46,11 +46,48 @@ public class FriendData
 
 	public DateTime mRemainTimeStart;
 
+	public string ProfileImageUrl;
+
+	public int bPhoto;
+
+	public bool bPhotoWeb;
+
+	public bool KakaoMessageBlock;
+
+	public bool IsBlocked;
+
+	public bool isInvite;
+
+	public string RankScoreIconRes;
+
+	public string LastRankScoreIconRes;
+
+	public string HighestScoreIconRes;
+
+	public int weekRank;
+
+	public int lastweekRank;
+
+	public int partyRank;
+
+	public RecordState weekState;
+
+	public ItemData RewardItem;
+
+	private int m_TimeHillValue;
+
+	public DateTime mHillValueDelayTime;
+
+	public enum RecordState
+	{
+		NEED_RECTIFY
+	}
+
 	public string shotName
 	{
 		get
 		{
-			return SceneMaster.Instance.GetShortString(m_Name, 5);
+			return Global.Util.GetShortString(m_Name, 5);
 		}
 		set
 		{
@@ -83,6 +120,19 @@ public class FriendData
 		{
 			m_RemainTime = value;
 			mRemainTimeStart = DateTime.Now;
+		}
+	}
+
+	public int mTimeHillValue
+	{
+		get
+		{
+			return m_TimeHillValue;
+		}
+		set
+		{
+			m_TimeHillValue = value;
+			mHillValueDelayTime = DateTime.Now.AddSeconds(value);
 		}
 	}
 

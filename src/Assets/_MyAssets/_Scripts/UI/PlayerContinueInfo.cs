@@ -14,6 +14,10 @@ internal sealed class PlayerContinueInfo
 
 	internal SafeInt remainCoupon = new SafeInt();
 
+	internal SafeFloat mainShipLevel = new SafeFloat();
+
+	internal SafeInt enemyDestroyCount = new SafeInt();
+
 	public static PlayerContinueInfo infoInstance
 	{
 		get
@@ -32,5 +36,7 @@ internal sealed class PlayerContinueInfo
 		haveCoupon.Set(info.haveCoupon.GetSafty());
 		useCoupon.Set(info.useCoupon.GetSafty());
 		remainCoupon.Set(info.remainCoupon.GetSafty());
+		mainShipLevel.Set(info.mainShipLevel.GetSafty());
+		enemyDestroyCount.Set(info.enemyDestroyCount.GetSafty());
 	}
 }

@@ -22,7 +22,7 @@ public class CommunityEventReceiver : MonoBehaviour
             msg.accesstoken = Global.Account.AccessToken;
             msg.userid = Global.Player.UserID;
             msg.playerkey = Global.PlatformHandler.PlayerKey();
-            QUseNetworkHelper.m_NetworkHelper.SendListMsg(msg);
+            QUseNetworkHelper.Get.SendListMsg(msg);
         }
     }
 
@@ -38,7 +38,7 @@ public class CommunityEventReceiver : MonoBehaviour
     {
         if (null != m_TopMenu)
         {
-            m_TopMenu.SendMessage("OnTabChangeRequest", TopMenuEvent.TopMenuPanelType.Event);
+            m_TopMenu.SendMessage("OnTabChangeRequest", TopMenuEvent.TopMenuPanelType.MODE_COMMUNITY);
         }
     }
 }

@@ -26,6 +26,8 @@ public class ListItem_PlaneClassUpgrade : MonoBehaviour
 		NONE,
 		LOCK,
 		UNLOCK,
+		ONE,		// 강화 기체 1개 (가운데)
+		TWO,		// 강화 기체 2개 (좌/우)
 	}
 	UIPANEL_TYPE m_PanelType;
 
@@ -210,7 +212,7 @@ public class ListItem_PlaneClassUpgrade : MonoBehaviour
 
 		switch(this._PlaneType)
 		{
-			case HangarUIManager.UI_PLANETYPE.MAIN:
+			case HangarUIManager.UI_PLANETYPE.PLANE_MAIN:
 			{
 				MainShipInfo shipinfo = player.Inventory.FindMainShipByDataId(_Id);
 				QDataPlaneAbility data = GaldeVioDataMgr.Get.FindPlaneAbilityData(_Id);
@@ -224,7 +226,7 @@ public class ListItem_PlaneClassUpgrade : MonoBehaviour
 					Debug.LogWarning("not find PlaneData");
 				}
 			}break;
-			case  HangarUIManager.UI_PLANETYPE.SUB:
+			case  HangarUIManager.UI_PLANETYPE.PLANE_SUB:
 			{
 				SubShipInfo subinfo = player.Inventory.FindSubShipByDataId(_Id);
 				QDataSubAbility data = GaldeVioDataMgr.Get.FindSubAbilityData(_Id);
@@ -260,10 +262,10 @@ public class ListItem_PlaneClassUpgrade : MonoBehaviour
 			bool isEnable = false;
 			switch( this._PlaneType )
 			{
-				case HangarUIManager.UI_PLANETYPE.MAIN:
+				case HangarUIManager.UI_PLANETYPE.PLANE_MAIN:
 					isEnable = player.MainInventoryFull;
 					break;
-				case  HangarUIManager.UI_PLANETYPE.SUB:
+				case  HangarUIManager.UI_PLANETYPE.PLANE_SUB:
 					isEnable = player.SubInventoryFull;
 					break;
 			}
@@ -295,7 +297,7 @@ public class ListItem_PlaneClassUpgrade : MonoBehaviour
 	public void SetRenderToTextureCamera(Camera camera)
 	{
 		if( null != this.m_RenderToTextureTarget ){
-			this.m_RenderToTextureTarget.GetComponent<QRenderToTexture>().viewCamera = camera;
+			this.m_RenderToTextureTarget.GetComponent<QRenderToTexture>().RenderCamera = camera;
 		}
 	}
 	#endregion
@@ -307,7 +309,7 @@ public class ListItem_PlaneClassUpgrade : MonoBehaviour
 		data = GaldeVioDataMgr.Get.FindMessage(79);
 		if( null != data ){
 			m_Popup.SendMsg( string.Format(data.Context, Global.Util.AddComaString(m_CorePrice)),
-							CommonMessageBox.MessageType.OKCANCEL, 
+							CommonMessageBox.MessageType.CANCLE_MODE, 
 							RecvMsgBox_Core
 							);
 		}
@@ -325,23 +327,23 @@ public class ListItem_PlaneClassUpgrade : MonoBehaviour
 
 		switch(_PlaneType)
 		{
-			case HangarUIManager.UI_PLANETYPE.MAIN:
+			case HangarUIManager.UI_PLANETYPE.PLANE_MAIN:
 			{
 				REQ_CHANGE_MAIN	changeMainData		= new REQ_CHANGE_MAIN();
 				changeMainData.accesstoken	= Global.Account.AccessToken;
 				changeMainData.userid		= player.UserID;
 				changeMainData.flight_idx	= this._Index;
 				changeMainData.change_id	= this._Id;
-				QUseNetworkHelper.get.SendChangeMain(changeMainData);
+				QUseNetworkHelper.Get.SendChangeMain(changeMainData);
 			}break;
-			case HangarUIManager.UI_PLANETYPE.SUB:
+			case HangarUIManager.UI_PLANETYPE.PLANE_SUB:
 			{
 				REQ_CHANGE_SUB changeSubData	= new REQ_CHANGE_SUB();
 				changeSubData.accesstoken	= Global.Account.AccessToken;
 				changeSubData.userid		= player.UserID;
 				changeSubData.flight_idx	= this._Index;
 				changeSubData.change_id 	= this._Id;
-				QUseNetworkHelper.get.SendChangeSub(changeSubData);
+				QUseNetworkHelper.Get.SendChangeSub(changeSubData);
 			}break;
 		}
 	}
@@ -349,7 +351,7 @@ public class ListItem_PlaneClassUpgrade : MonoBehaviour
 	void RecvGoCorePanel(bool isOk)
 	{
 		if( isOk == true ) {
-			OpenBuyPanel(CommonBottomMenu.EventType.SHIP_1TAP);
+			OpenBuyPanel(CommonBottomMenu.EventType.CORE);
 		}
 	}
 

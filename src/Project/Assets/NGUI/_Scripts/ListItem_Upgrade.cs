@@ -187,7 +187,7 @@ public class ListItem_Upgrade : MonoBehaviour {
 					data.flight_idx	= player.subShipInfo.Idx;
 					data.upgrade_id	= info.LevelId + 1;
 	
-					QUseNetworkHelper.get.SendUpgradeSub(data);
+					QUseNetworkHelper.Get.SendUpgradeSub(data);
 					this.m_ButtonObject.GetComponent<UIButton>().isEnabled = false;
 				}
 			}else{
@@ -203,13 +203,13 @@ public class ListItem_Upgrade : MonoBehaviour {
 				switch( m_Parts )
 				{
 				case  UI_UPGRADE_PARTS.UPGRADE_WEAPON:			// Main weapon
-					upgradeID += mainShip.Weapon.Id;
+					upgradeID += mainShip.aeBullet.Id;
 					break;
 				case UI_UPGRADE_PARTS.UPGRADE_ABILITY:		// main ability
-					upgradeID += mainShip.Ability.Id;
+					upgradeID += mainShip.aeAbility.Id;
 					break;
 				case  UI_UPGRADE_PARTS.UPGRADE_BOMB:			// Main bomb
-					upgradeID += mainShip.Bomb.Id;
+					upgradeID += mainShip.aeBomb.Id;
 					break;
 				}
 				
@@ -221,7 +221,7 @@ public class ListItem_Upgrade : MonoBehaviour {
 				data.upgrade_type	= (int)m_Parts;
 				data.upgrade_id	= upgradeID;
 			
-				QUseNetworkHelper.get.SendUpgradeMain(data);
+				QUseNetworkHelper.Get.SendUpgradeMain(data);
 				this.m_ButtonObject.GetComponent<UIButton>().isEnabled = false;
 			}
 		}
@@ -240,7 +240,7 @@ public class ListItem_Upgrade : MonoBehaviour {
 				if( data != null )
 				{
 					GameObject child = Global.Util.GetChild_AtLobby("CommonMessageBox");
-					child.GetComponent<CommonMessageBox>().SendMsg( data.Context, CommonMessageBox.MessageType.OKCANCEL, recvMoveCorePanel );
+					child.GetComponent<CommonMessageBox>().SendMsg( data.Context, CommonMessageBox.MessageType.CANCLE_MODE, recvMoveCorePanel );
 				}
 				return false;
 			}
@@ -252,7 +252,7 @@ public class ListItem_Upgrade : MonoBehaviour {
 	{
 		if( isOk == true )
 			{
-				OpenBuyPanel( CommonBottomMenu.EventType.SHIP_1TAP );
+				OpenBuyPanel( CommonBottomMenu.EventType.CORE );
 			}
 	}
 

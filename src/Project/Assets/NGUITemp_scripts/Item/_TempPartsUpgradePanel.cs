@@ -33,7 +33,7 @@ public class PartsUpgradePanel : MonoBehaviour
 				
 				m_IsPreview = value;
 				
-				GetComponent<ClassUpgradePanel>().IsPreview = value;
+				GetComponent<ClassUpgradePanel>().UpgradePanelVisible = value;
 				
 				Vector3 endPos = m_ScreenCenterPos;
 				if (m_IsPreview) {
@@ -96,8 +96,8 @@ public class PartsUpgradePanel : MonoBehaviour
 		if( null == mainship ) {
 			return;
 		}else{
-			int sum = mainship.Ability.AbilityData.PartsLevel + mainship.Bomb.BombData.PartsLevel + mainship.Weapon.WeaponData.PartsLevel;
-			int max = mainship.Data.MaxUpgradeAbility + mainship.Data.MaxUpgradeBomb + mainship.Data.MaxUpgradeWeapon;
+			int sum = mainship.aeAbility.AbilityData.PartsLevel + mainship.aeBomb.BombData.PartsLevel + mainship.aeBullet.WeaponData.PartsLevel;
+			int max = mainship.FindPlaneAbilityData.MaxUpgradeAbility + mainship.FindPlaneAbilityData.MaxUpgradeBomb + mainship.FindPlaneAbilityData.MaxUpgradeWeapon;
 
 			UpdateProgressBar( sum, max );
 		}
@@ -134,12 +134,12 @@ public class PartsUpgradePanel : MonoBehaviour
 		case ListItem_Upgrade.UI_UPGRADE_PARTS.UPGRADE_WEAPON:
 				// display WEAPON CurrentLevel
 			{
-				QDataUpGradeWeapon currentLevel = GaldeVioDataMgr.Get.FindUpgradeWeaponData(mainShipInfo.Weapon.Id);
+				QDataUpGradeWeapon currentLevel = GaldeVioDataMgr.Get.FindUpgradeWeaponData(mainShipInfo.aeBullet.Id);
 				if( null == currentLevel ) {
 					return null;
 				}
 				
-				upGradeItem._MaxLevel = mainShipInfo.Data.MaxUpgradeWeapon;
+				upGradeItem._MaxLevel = mainShipInfo.FindPlaneAbilityData.MaxUpgradeWeapon;
         		upGradeItem._Level 	  = currentLevel.PartsLevel;
         		upGradeItem._Title	  = FindUIText(eUIText.Weapon).Context;	
         		upGradeItem._Description = currentLevel.UpgardeScript;
@@ -149,7 +149,7 @@ public class PartsUpgradePanel : MonoBehaviour
 				QDataUpGradeWeapon nextLevel = GaldeVioDataMgr.Get.FindUpgradeWeaponData(currentLevel.NextUpgrade);
 				if( null != nextLevel )
 				{
-					if(mainShipInfo.Data.MaxUpgradeWeapon > mainShipInfo.Weapon.WeaponData.PartsLevel)
+					if(mainShipInfo.FindPlaneAbilityData.MaxUpgradeWeapon > mainShipInfo.aeBullet.WeaponData.PartsLevel)
 					{
 						upGradeItem._LevelValue	= nextLevel.PartsLevel;
 						upGradeItem._Cost		= player.Inventory.FindSaleMoney(Inventory.SALE_CATEGORY.WEAPON, currentLevel.NextUpgrade);
@@ -161,12 +161,12 @@ public class PartsUpgradePanel : MonoBehaviour
 		case ListItem_Upgrade.UI_UPGRADE_PARTS.UPGRADE_BOMB:
 				// display BOMB CurrentLevel
 			{
-				QDataUpGradeBomb currentLevel = GaldeVioDataMgr.Get.FindUpgradeBombData(mainShipInfo.Bomb.Id);
+				QDataUpGradeBomb currentLevel = GaldeVioDataMgr.Get.FindUpgradeBombData(mainShipInfo.aeBomb.Id);
 				if( null == currentLevel ) {
 					return null;
 				}
 				
-				upGradeItem._MaxLevel = mainShipInfo.Data.MaxUpgradeBomb;
+				upGradeItem._MaxLevel = mainShipInfo.FindPlaneAbilityData.MaxUpgradeBomb;
         		upGradeItem._Level 	  = currentLevel.PartsLevel;
         		upGradeItem._Title	  = FindUIText(eUIText.Bomb).Context;	
         		upGradeItem._Description = currentLevel.UpgardeScript;
@@ -185,12 +185,12 @@ public class PartsUpgradePanel : MonoBehaviour
 		case ListItem_Upgrade.UI_UPGRADE_PARTS.UPGRADE_ABILITY:
 				// display ABILITY CurrentLevel
 			{
-				QDataUpGradeAbility currentLevel = GaldeVioDataMgr.Get.FindUpgradeAbilityData(mainShipInfo.Ability.Id);
+				QDataUpGradeAbility currentLevel = GaldeVioDataMgr.Get.FindUpgradeAbilityData(mainShipInfo.aeAbility.Id);
 				if( null == currentLevel ) {
 					return null;
 				}
 				
-				upGradeItem._MaxLevel = mainShipInfo.Data.MaxUpgradeAbility;
+				upGradeItem._MaxLevel = mainShipInfo.FindPlaneAbilityData.MaxUpgradeAbility;
         		upGradeItem._Level 	  = currentLevel.PartsLevel;
         		upGradeItem._Title	  = FindUIText(eUIText.Ability).Context;	
         		upGradeItem._Description = currentLevel.UpgardeScript;

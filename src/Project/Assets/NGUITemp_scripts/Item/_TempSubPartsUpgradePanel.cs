@@ -36,7 +36,7 @@ public class SubPartsUpgradePanel : MonoBehaviour
 				}
 				
 				m_IsPreview = value;
-				GetComponent<ClassUpgradePanel>().IsPreview = value;
+				GetComponent<ClassUpgradePanel>().UpgradePanelVisible = value;
 				
 				Vector3 endPos = m_ScreenCenterPos;
 				if (m_IsPreview) {

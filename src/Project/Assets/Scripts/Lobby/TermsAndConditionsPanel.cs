@@ -41,10 +41,10 @@ public class TermsAndConditionsPanel : MonoBehaviour
 		NGUITools.SetActive(this.gameObject, false);
 		
 		DataSerializeMgr.SetBool("TermsAndConditions", true);
-		if(false == KakaoManager.instance.bIsStartLogin)
+		if(false == KakaoManager.Instance.bIsStartLogin)
 		{
-			KakaoManager.instance.InitLogin();	
-			KakaoManager.instance.bIsStartLogin = true;
+			KakaoManager.Instance.InitLogin();	
+			KakaoManager.Instance.bIsStartLogin = true;
 		}
 		
 		checkDic.Clear();
@@ -88,7 +88,7 @@ public class TermsAndConditionsPanel : MonoBehaviour
 			ApplicationQuit app = obj.GetComponent<ApplicationQuit>();
 			if(null != app)
 			{
-				app.isPopupOpen = true;
+				app.loo = true;
 				app.AllActive(true);
 			}
 		}

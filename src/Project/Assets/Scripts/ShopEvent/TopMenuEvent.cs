@@ -10,7 +10,9 @@ public class TopMenuEvent : MonoBehaviour {
 		MODE_HANGER,
 		MODE_STORE,
 		MODE_COMMUNITY,
-		MODE_FORMATION
+		MODE_FORMATION,
+		MODE_LEVEL,
+		SKILL
 	}
 	
 	public GameObject Ranking;
@@ -159,13 +161,13 @@ public class TopMenuEvent : MonoBehaviour {
 			case TopMenuPanelType.MODE_RANKING:
 			case TopMenuPanelType.MODE_COMMUNITY:
 			case TopMenuPanelType.MODE_FORMATION:
-				eventStartAndReady.SetBtnState(EventStartAndReady.BtnState.BATTLEPARTY);
+				eventStartAndReady.SetBtnState(EventStartAndReady.BtnState.READY);
 				break;
 			case TopMenuPanelType.MODE_HANGER :
-				eventStartAndReady.SetBtnState(EventStartAndReady.BtnState.STARTGAME);
+				eventStartAndReady.SetBtnState(EventStartAndReady.BtnState.START);
 				break;
 			case TopMenuPanelType.MODE_STORE:
-				eventStartAndReady.SetBtnState(EventStartAndReady.BtnState.PLANE);
+				eventStartAndReady.SetBtnState(EventStartAndReady.BtnState.SUPPLY);
 				break;
 			}
 
@@ -208,7 +210,7 @@ public class TopMenuEvent : MonoBehaviour {
 		REQ_WAKEUPCHECK req = new REQ_WAKEUPCHECK();
 		req.userid = Global.Player.UserID;
 		req.accesstoken = Global.Account.AccessToken;
-		QUseNetworkHelper.Instance.SendWakeUpCheck(req);
+		QUseNetworkHelper.Get.SendWakeUpCheck(req);
 	}
 	
 	private void SendWeekRankReward(string name, bool isSelect)
@@ -235,7 +237,7 @@ public class TopMenuEvent : MonoBehaviour {
 		req.userid = Global.Player.UserID;
 		req.highscore = (int)Global.Player.LastRecentScore;
 		
-		QUseNetworkHelper.Instance.SendGradeReward(req);
+		QUseNetworkHelper.Get.SendGradeReward(req);
 	}
 	
 	private void SendCheckMissionCheck(string name, bool isSelect)
@@ -259,7 +261,7 @@ public class TopMenuEvent : MonoBehaviour {
 		req.accesstoken = Global.Account.AccessToken;
 		req.userid = Global.Player.UserID;
 		
-		QUseNetworkHelper.Instance.SendMissionCheck(req);
+		QUseNetworkHelper.Get.SendMissionCheck(req);
 	}
 	
 	
@@ -285,7 +287,7 @@ public class TopMenuEvent : MonoBehaviour {
 		req.userid = Global.Player.UserID;
 		req.scene_type = GetPackageItemSceneTypeValue();
 		
-		QUseNetworkHelper.Instance.SendPackageItem(req);
+		QUseNetworkHelper.Get.SendPackageItem(req);
 	}
 	
 	string GetPackageItemSceneTypeValue()
@@ -325,7 +327,7 @@ public class TopMenuEvent : MonoBehaviour {
 			PlaneGift gift = reward.GetComponent<PlaneGift>();
 			if(null != gift)
 			{
-				gift.giftSelect = 1;
+				gift.type = 1;
 				gift.Open();
 			}			
 		}
@@ -364,7 +366,7 @@ public class TopMenuEvent : MonoBehaviour {
 		if(false == Global.Player.IsTutorialReward) return;
 		if(true == Global.Player.IsTutorialPlay) return;
 		
-		KakaoManager.instance.show_DispayAd();		
+		KakaoManager.Instance.show_DispayAd();		
 		// 팝업이 두번 뜨지 않도록한다. - SendCheckMissionCheck 응답때문에
 		if (true == Global.Player.DidShowWemePromotion)
 			return;
@@ -389,7 +391,7 @@ public class TopMenuEvent : MonoBehaviour {
 		
 		if(true == IsPlaneTutorialOpen())
 		{
-			CommonMessageBox.Instance.SendMsg(eMessage.MSG_LobbyTutorialHelp4,-25,CommonMessageBox.MessageType.Confirm,OnPlaneTutorial);
+			CommonMessageBox.Instance.SendMsg(eMessage.MSG_LobbyTutorialHelp4,-25,CommonMessageBox.MessageType.CANCLE_MODE,OnPlaneTutorial);
 		}
 	}
 	
@@ -423,7 +425,7 @@ public class TopMenuEvent : MonoBehaviour {
 			REQ_LOBBYTUTORIAL req = new REQ_LOBBYTUTORIAL();
 			req.userid = Global.Player.UserID;
 			req.accesstoken = Global.Account.AccessToken;
-			NetPlayManager.Instance.RequestLobbyTutorial(req, res_lobbytutorial_success, QUseNetworkHelper.Instance.res_fail);
+			NetPlayManager.Instance.RequestLobbyTutorial(req, res_lobbytutorial_success, QUseNetworkHelper.Get.res_fail);
 		}
 	}
 		
@@ -452,7 +454,7 @@ public class TopMenuEvent : MonoBehaviour {
 		req.userid = Global.Player.UserID;
 		req.accesstoken = Global.Account.AccessToken;
 		
-		QUseNetworkHelper.Instance.SendEventCheck(req);
+		QUseNetworkHelper.Get.SendEventCheck(req);
 		
 		if(Global.Player.IsGradeChange)
 		{

@@ -27,10 +27,10 @@ public class LobbyWarpModeEventHandler : MonoBehaviour {
 	
 	private void	OnWarpStart()
 	{
-		m_StartData.mode			= SetupDataInfo.Get.MODE_WARP;
+		m_StartData.mode			= SetupDataInfo.Get.i_ModeLevel;
 		if( Global.Util.IsWarpRestTime() )
 		{
-			CommonMessageBox.Get.SendMsg( eMessage.MSG_WarpDisable, CommonMessageBox.MessageType.OK, null );
+			CommonMessageBox.Instance.SendMsg( eMessage.MSG_WarpDisable, CommonMessageBox.MessageType.OK_MODE, null );
 			return;
 		}
 		
@@ -38,13 +38,13 @@ public class LobbyWarpModeEventHandler : MonoBehaviour {
 		m_StartData.warpstage		= Global.Util.GetBestWarpStage();
 		Debug.Log( "WarpStage : " + m_StartData.warpstage );
 
-		QUseNetworkHelper.get.SendWarpCheckStart( m_StartData );	
+		QUseNetworkHelper.Get.SendWarpCheckStart( m_StartData );	
 	}
 	
 	private void	OnNormalStart()
 	{
 		m_StartData.warp			= 0;
-		QUseNetworkHelper.get.SendStart( m_StartData );
+		QUseNetworkHelper.Get.SendStart( m_StartData );
 		
 		GameObject goLoading = Global.Util.GetChild_AtLobby("UILoadingView");
 		if( null != goLoading ) {

@@ -65,7 +65,7 @@ public class PlaneItemGrid : MonoBehaviour {
 			if(null == planeItem)
 			{
 				// BuyPlane일때 비추
-				if(HangarUIManager.Instance.ViewType == ePlaneViewType.Basic)
+				if(HangarUIManager.Get.ViewType == ePlaneViewType.Basic)
 				{
 					if(false == shipInfo.IsLocked)
 					{
@@ -78,7 +78,7 @@ public class PlaneItemGrid : MonoBehaviour {
 					}
 				}
 				// BuyPlane
-				else if(HangarUIManager.Instance.ViewType == ePlaneViewType.Buy)
+				else if(HangarUIManager.Get.ViewType == ePlaneViewType.Buy)
 				{
 					if(true == IsBuyPlane(shipInfo))
 					{
@@ -90,7 +90,7 @@ public class PlaneItemGrid : MonoBehaviour {
 						planeItem = NGUITools.AddChild(_Grid, _SlotPrefab).GetComponent<PlaneItemUI>();
 					}
 				}
-				else if(HangarUIManager.Instance.ViewType == ePlaneViewType.Look)
+				else if(HangarUIManager.Get.ViewType == ePlaneViewType.Look)
 				{
 					if(0 == first)
 					{
@@ -99,7 +99,7 @@ public class PlaneItemGrid : MonoBehaviour {
 					}
 					planeItem = NGUITools.AddChild(_Grid, _SlotPrefab).GetComponent<PlaneItemUI>();
 				}
-				else if(HangarUIManager.Instance.ViewType == ePlaneViewType.Sale)
+				else if(HangarUIManager.Get.ViewType == ePlaneViewType.Sale)
 				{
 					bool isSale = null == player.Inventory.Find_Sale_Info(Inventory.SALE_CATEGORY.PLANE_SELECTIVE_SHOP, shipInfo.Id) ? false : true;
 					if(true == isSale)
@@ -126,25 +126,25 @@ public class PlaneItemGrid : MonoBehaviour {
 			planeItem._ItemID = shipInfo.Id;
 
 			// Slot Icon
-			planeItem.IconTextureName = shipInfo.PlaneData.Icon_Resource;
+			planeItem.IconTextureName = shipInfo.FindPlaneAbilityData.Icon_Resource;
 
 			// New 배지
 			bool isUpgrade = !(player.Inventory.MainPlaneMaxUpgradeAndClass(shipInfo) == 0); // 업그레이드가 가능하면 N 표시
-			Inventory.SALE_INFO info = player.Inventory.Find_Sale_Info(Inventory.SALE_CATEGORY.PLANE_SELECTIVE_SHOP, shipInfo.Id); 
+			SaleInfo info = player.Inventory.Find_Sale_Info(Inventory.SALE_CATEGORY.PLANE_SELECTIVE_SHOP, shipInfo.Id); 
 			bool isNew = null == info ? false : true; 
 			planeItem.IsNew = isUpgrade ? true : isNew;
 
 			// BuyPlane라서
-			if(shipInfo.PlaneData.PlaneType == MAIN_PLANE_TYPE.Ghost1)
+			if(shipInfo.FindPlaneAbilityData.PlaneType == MAIN_PLANE_TYPE.Ghost1)
 			{
 				GroupData data = Global.Group.groupData;
 				bool isLock = null == data ? true : data.IsMax() ? false : true; 
 				planeItem.IsLock = isLock;
 				shipInfo.IsLocked = isLock;
 			}
-			else if(shipInfo.PlaneData.PlaneType == MAIN_PLANE_TYPE.Ghost2 ||
-			        shipInfo.PlaneData.PlaneType == MAIN_PLANE_TYPE.Ghost3 ||
-			        shipInfo.PlaneData.PlaneType == MAIN_PLANE_TYPE.Ghost4)
+			else if(shipInfo.FindPlaneAbilityData.PlaneType == MAIN_PLANE_TYPE.Ghost2 ||
+			        shipInfo.FindPlaneAbilityData.PlaneType == MAIN_PLANE_TYPE.Ghost3 ||
+			        shipInfo.FindPlaneAbilityData.PlaneType == MAIN_PLANE_TYPE.Ghost4)
 			{
 				GroupData data = Global.Group.groupData;
 				bool isLock = null == data ? true : data.IsMax() ? !shipInfo.IsBuy : true;
@@ -155,11 +155,11 @@ public class PlaneItemGrid : MonoBehaviour {
 				planeItem.IsLock = shipInfo.IsLocked;
 
 			// Saved Position Icon
-			planeItem.BookMarkIndex = shipInfo.SavedIcon;
+			planeItem.BookMarkIndex = shipInfo.Favorite;
 			planeItem.IsSelect = false;
 
-			planeItem._PlaneType = HangarUIManager.UI_PLANETYPE.eSTEP_MAIN;
-			planeItem.BasePlaneID = shipInfo.PlaneData.BaseGroup;
+			planeItem._PlaneType = HangarUIManager.UI_PLANETYPE.PLANE_MAIN;
+			planeItem.BasePlaneID = shipInfo.FindPlaneAbilityData.BaseGroup;
 
 			++n;
 		}
@@ -170,9 +170,9 @@ public class PlaneItemGrid : MonoBehaviour {
 		if(0 != first)
 		{
 			if(null == player.mainShipInfo ||
-			   HangarUIManager.Instance.ViewType == ePlaneViewType.Buy ||
-			   HangarUIManager.Instance.ViewType == ePlaneViewType.Sale ||
-			   (HangarUIManager.Instance.ViewType == ePlaneViewType.Basic && player.mainShipInfo.IsLocked)
+			   HangarUIManager.Get.ViewType == ePlaneViewType.Buy ||
+			   HangarUIManager.Get.ViewType == ePlaneViewType.Sale ||
+			   (HangarUIManager.Get.ViewType == ePlaneViewType.Basic && player.mainShipInfo.IsLocked)
 			   )
 			{
 				player.mainShipInfo = player.Inventory.FindMainShipByDataId(first);
@@ -197,14 +197,14 @@ public class PlaneItemGrid : MonoBehaviour {
 			return false;
 
 		// 태그가 '함대기지' 혹은 '초대'인 경우
-		if(ship.PlaneData.BuyType == BUY_TYPE.InLegion || ship.PlaneData.BuyType == BUY_TYPE.Invite)
+		if(ship.FindPlaneAbilityData.BuyType == BUY_TYPE.InLegion || ship.FindPlaneAbilityData.BuyType == BUY_TYPE.Invite)
 			return false;
 
 		// 이미 보유하고 있으면
 		if(false == ship.IsLocked || true == ship.IsBuy)
 			return false;
 
-		if(ship.PlaneData.BasePlaneID == ship.Id)
+		if(ship.FindPlaneAbilityData.BasePlaneID == ship.Id)
 			return true;
 
 		// 베이스 전투기가 모두 구매 했으면
@@ -219,12 +219,12 @@ public class PlaneItemGrid : MonoBehaviour {
 	{
 		// 등급이 높은 기체('idx'값)가 있으면
 		// 해당 전투기를 베이스로 합성하던 기체 '0'을 제외하고 '모두' 보유해야 구매 가능
-		if(ship.PlaneData.BasePlaneID != ship.Id)
+		if(ship.FindPlaneAbilityData.BasePlaneID != ship.Id)
 		{
-			MainShipInfo baseShip = Global.Player.Inventory.FindMainShipByDataId(ship.PlaneData.BasePlaneID);
+			MainShipInfo baseShip = Global.Player.Inventory.FindMainShipByDataId(ship.FindPlaneAbilityData.BasePlaneID);
 			if(null == baseShip)
 				return false;
-			return baseShip.isMax;
+			return baseShip.IsMaxLevel;
 		}
 
 		return false;
@@ -301,7 +301,7 @@ public class PlaneItemGrid : MonoBehaviour {
 			{
 				player.mainShipInfo = player.Inventory.FindMainShip(item._Index);
 			}
-		HangarUIManager.Instance.UpdateUI();
+		HangarUIManager.Get.UpdateUI();
 	}
 
 	// UI의 Select 셋팅
@@ -331,7 +331,7 @@ public class PlaneItemGrid : MonoBehaviour {
 	private void MoveEnd(UITweener tween)
 	{
 		_Grid.GetComponent<UICenterOnChild>().Recenter();
-		HangarUIManager.Instance.UpdateUI();
+		HangarUIManager.Get.UpdateUI();
 
 		_IsMoving = false;
 	}

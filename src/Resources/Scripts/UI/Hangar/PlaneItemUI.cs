@@ -223,6 +223,32 @@ public class PlaneItemUI : MonoBehaviour {
 		get{return _BookMarkIndex == -1 ? false : true;}
 	}
 
+	// 즐겨찾기 버튼 상태
+	private EventHandler_SetFavor.eState _EventHandlerState = EventHandler_SetFavor.eState.Disable;
+	public EventHandler_SetFavor.eState EventHanndlerState
+	{
+		get{ return _EventHandlerState; }
+		set{ _EventHandlerState = value; }
+	}
+
+	// 전투기 이름(타이틀) 이미지 표시
+	public bool IsFlyTitle
+	{
+		get
+		{
+			return null != _NameSprite && _NameSprite.gameObject.active;
+		}
+
+		set
+		{
+			if(null != _NameSprite)
+			{
+				if(_NameSprite.gameObject.active != value)
+					NGUITools.SetActive(_NameSprite.gameObject, value);
+			}
+		}
+	}
+
 	// NewBadge UI 표현 설정 프로퍼티
 	private bool _ShowNewBadge = true;
 	public bool IsNew
@@ -288,7 +314,7 @@ public class PlaneItemUI : MonoBehaviour {
 	// plane type에 맞는 text 검색
 	private string GetResourcesNameByPlaneType(MAIN_PLANE_TYPE type)
 	{
-		if(_PlaneType != HangarUIManager.UI_PLANETYPE.eSTEP_MAIN)
+		if(_PlaneType != HangarUIManager.UI_PLANETYPE.PLANE_MAIN)
 			Debug.LogError("Type is not MainPlane");
 
 		string planeName = string.Empty;

@@ -28,8 +28,8 @@ public class LobbyTutorialMission_GameStart : LobbyTutorialMissionBase
         base.Action();
         Global.Player.IsTutorialPlay = true;
 
-        m_StartButtonTransform  = m_UIParerntObj.m_StartLevelButton.transform;
-        m_HanggarButtonTransform    = m_UIParerntObj.m_ReturnHangarButton.transform;
+        m_StartButtonTransform  = main.m_StartLevelButton.transform;
+        m_HanggarButtonTransform    = main.m_ReturnHangarButton.transform;
 
         ChangeState(eState.eIntroPopup);
 
@@ -46,15 +46,15 @@ public class LobbyTutorialMission_GameStart : LobbyTutorialMissionBase
         {
             switch (Global.LobbyPanelType)
             {
-                case TopMenuEvent.TopMenuPanelType.PLANE: 
+                case TopMenuEvent.TopMenuPanelType.MODE_HANGER: 
                 case TopMenuEvent.TopMenuPanelType.MODE_LEVEL: 
                 case TopMenuEvent.TopMenuPanelType.SKILL: 
                     eraButton.SetBtnState(EventStartAndReady.BtnState.START);   break;
 
-                case TopMenuEvent.TopMenuPanelType.UPGRADE: 
-                    eraButton.SetBtnState(EventStartAndReady.BtnState.UPGRADE); break;
+                case TopMenuEvent.TopMenuPanelType.MODE_STORE: 
+                    eraButton.SetBtnState(EventStartAndReady.BtnState.SUPPLY); break;
 
-                case TopMenuEvent.TopMenuPanelType.RADIO: 
+                case TopMenuEvent.TopMenuPanelType.MODE_RANKING: 
                     eraButton.SetBtnState(EventStartAndReady.BtnState.READY);   break;
             }
         }
@@ -67,31 +67,31 @@ public class LobbyTutorialMission_GameStart : LobbyTutorialMissionBase
         switch (state)
         {
             case eState.eIntroPopup     :   ButtonActive(true, false);
-                                            CommonMessageBox.getInstacne().SendMsg(
+                                            CommonMessageBox.Instance.SendMsg(
                                                 eMessage.MSG_LobbyTutorialHelp1, 
                                                 m_fMessyageYPos,
-                                                CommonMessageBox.MessageType.MSG_ONLYYES,
+                                                CommonMessageBox.MessageType.OK_MESSAGE_MODE,
                                                 OnMSG_LobbyTutorialHelp1);
                 break;
 
-            case eState.eStartPopup     :   CommonMessageBox.getInstacne().SendMsg(
+            case eState.eStartPopup     :   CommonMessageBox.Instance.SendMsg(
                                                 eMessage.MSG_LobbyTutorialHelp2, 
                                                 m_fMessyageYPos,
-                                                CommonMessageBox.MessageType.MSG_ONLYYES,
+                                                CommonMessageBox.MessageType.OK_MESSAGE_MODE,
                                                 OnMSG_LobbyTutorialHelp2);
                 break;
 
-            case eState.eHangerPopup    :   CommonMessageBox.getInstacne().SendMsg(
+            case eState.eHangerPopup    :   CommonMessageBox.Instance.SendMsg(
                                                 eMessage.MSG_LobbyTutorialHelp3, 
                                                 m_fMessyageYPos,
-                                                CommonMessageBox.MessageType.MSG_ONLYYES,
+                                                CommonMessageBox.MessageType.OK_MESSAGE_MODE,
                                                 OnMSG_LobbyTutorialHelp3);
                 break;
 
-            case eState.eRadarPopup     :   CommonMessageBox.getInstacne().SendMsg(
+            case eState.eRadarPopup     :   CommonMessageBox.Instance.SendMsg(
                                                 eMessage.MSG_LobbyTutorialHelp12, 
                                                 m_fMessyageYPos,
-                                                CommonMessageBox.MessageType.MSG_ONLYYES,
+                                                CommonMessageBox.MessageType.OK_MESSAGE_MODE,
                                                 OnMSG_LobbyTutorialHelp12);
                 break;
 
@@ -144,11 +144,11 @@ public class LobbyTutorialMission_GameStart : LobbyTutorialMissionBase
 
     void OnMSG_LobbyTutorialHelp12(bool isYes)
     {
-        if(null != m_UIParerntObj)
+        if(null != main)
         {
-            if(null != m_UIParerntObj.m_Tooltip)
+            if(null != main.tutorialTip)
             {
-                SelectModeLevel selectmode = m_UIParerntObj.m_Tooltip.GetComponent<SelectModeLevel>();
+                SelectModeLevel selectmode = main.tutorialTip.GetComponent<SelectModeLevel>();
                 if(null != selectmode)
                 {
                     selectmode.SetEasyModeStart();
@@ -161,8 +161,8 @@ public class LobbyTutorialMission_GameStart : LobbyTutorialMissionBase
 
     void FindButton ()
     {
-        m_StartButtonTransform  = m_UIParerntObj.m_StartLevelButton.transform;
-        m_HanggarButtonTransform    = m_UIParerntObj.m_ReturnHangarButton.transform;
+        m_StartButtonTransform  = main.m_StartLevelButton.transform;
+        m_HanggarButtonTransform    = main.m_ReturnHangarButton.transform;
     }
 
     void MoveRanking()

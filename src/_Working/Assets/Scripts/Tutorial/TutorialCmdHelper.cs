@@ -72,7 +72,7 @@ public class TutorialCmdHelper
         PlayerBombInfo bomb     = objPlayer.GetComponent<PlayerBombInfo>();
         if(bomb)
         {
-            bomb.IsBombStart    = isBoom;
+            bomb.IncreProgress    = isBoom;
         }
     }
 
@@ -101,7 +101,7 @@ public class TutorialCmdHelper
         PlayerBombInfo bomb = objPlayer.GetComponent<PlayerBombInfo>();
         if(null != bomb)
         {
-            return bomb.IsFullCharge;
+            return bomb.IsFull;
         }
         return false;
     }
@@ -157,11 +157,11 @@ public class TutorialCmdHelper
         if(isEnable)
         {
             objPlayer.SendMessage("OnPlayerPlay");
-            objPlayer.BroadcastMessage("SetWeaponState", Weapon.WEAPON_STATE.FIRE);
+            objPlayer.BroadcastMessage("SetWeaponState", Weapon.WEAPON_STATE.TOUCH_CONTINUE);
         }
         else
         {
-            objPlayer.BroadcastMessage("SetWeaponState", Weapon.WEAPON_STATE.NOT_CONTROL, SendMessageOptions.DontRequireReceiver);
+            objPlayer.BroadcastMessage("SetWeaponState", Weapon.WEAPON_STATE.TOUCH_WAIT, SendMessageOptions.DontRequireReceiver);
         }
     }
 
@@ -247,6 +247,6 @@ public class TutorialCmdHelper
 
     public bool IsWeaponMaxLevel()
     {
-        return Global.getInstance().PopupQManager.popupPlaneInfo.IsMaxLevel;
+        return Global.Player.mainShipInfo.IsMaxLevel;
     }
 }

@@ -290,7 +290,7 @@ public class BackGroundControlMgr : MonoBehaviour
 		QDataBossApper _apprData = GaldeVioDataMgr.Get.FindBossAppearData( _bossIndex );
 		QDataStageLeveling _stageLevel = GaldeVioDataMgr.Get.FindStageLeveling( _levelIndex );
 
-		if( SetupDataInfo.Get.m_StageOBBInfo.TestStage == 0 )
+		if( SetupDataInfo.Get.i_ModeLevel == 0 )
 		{
 			_levelIndex	= 0;
 			_stageLevel = GaldeVioDataMgr.Get.FindStageLeveling( _levelIndex );
@@ -302,7 +302,7 @@ public class BackGroundControlMgr : MonoBehaviour
 		QDataEnemyAppear _appearData;
 		while( _cont != _apprData.Stage )
 		{
-			_appearData = GaldeVioDataMgr.Get.FindEnemyAppearData( _index, SpawnEnemyMgr.Instance.StartStage );
+			_appearData = GaldeVioDataMgr.Get.FindEnemyAppearData( _index, SpawnEnemyMgr.Instance._YTableType );
 			if( _appearData.AppearPattern[0] == 100 )
 			{
 				_cont++;
@@ -322,7 +322,7 @@ public class BackGroundControlMgr : MonoBehaviour
 			}
 		}
 		
-		SaveClearEnemyCollectionEnforce _saveClear = SpawnEnemyMgr.Instance.SaveClearEnemyCollection;
+		SpawnStageLeveling _saveClear = SpawnEnemyMgr.Instance._YSpawnStageLeveling;
 		
 		_saveClear.SetAllClearStageIndex( _levelIndex );
 		_saveClear.AddLevelingMaxBP();

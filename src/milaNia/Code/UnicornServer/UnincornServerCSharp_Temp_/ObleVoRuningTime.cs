@@ -68,14 +68,14 @@ public class ObleVoRuningTime : MonoBehaviour
 				Debug.Log("server session time over");
 				Reset();
 				
-				CommonMessageBox.Get.SendMsg(eMessage.MSG_LongTimeGamePlayOverText, CommonMessageBox.MessageType.OK, OnMsgRev);
+				CommonMessageBox.Instance.SendMsg(eMessage.MSG_LongTimeGamePlayOverText, CommonMessageBox.MessageType.OK_MODE, OnMsgRev);
 			}
 		}
 	}
 
 	public void OnMsgRev(bool isOK)
 	{
-		KakaoManager.Get.gameIsStart = false;	// 롱타임로그인시 kakao login 오류
+		KakaoManager.Instance.gameIsStart = false;	// 롱타임로그인시 kakao login 오류
 		QUseNetworkHelper.Get.InitLoginScene();
 		Application.LoadLevel("LoginScene");
 	}
@@ -97,7 +97,7 @@ public class ObleVoRuningTime : MonoBehaviour
 			Debug.Log("over sleep mode");
 			Reset();
 
-			CommonMessageBox.Get.SendMsg(eMessage.MSG_WatingTimeOverText, CommonMessageBox.MessageType.OK, OnMsgRev);
+			CommonMessageBox.Instance.SendMsg(eMessage.MSG_WatingTimeOverText, CommonMessageBox.MessageType.OK_MODE, OnMsgRev);
 		}
 	}
 	

@@ -17,7 +17,7 @@ public class GuidePlayerSubBullet : PlayerSubBullet {
 	List<GameObject> targets = new List<GameObject>();
 
 	void Start () {
-		originSpeed = bulletSpeed;
+		originSpeed = speed;
 		State = GUIDESHOT_STATE.GUIDE_NONE;
 		base.Start();
 	}
@@ -59,11 +59,11 @@ public class GuidePlayerSubBullet : PlayerSubBullet {
 		}
 		
 		if(targetChar == null) {
-			bulletSpeed = originSpeed;
+			speed = originSpeed;
 			State = GUIDESHOT_STATE.GUIDE_NONE;
 			return ;
 		}
-		bulletSpeed = originSpeed * 3;
+		speed = originSpeed * 3;
 	}
 
 	public override void Move ()
@@ -71,8 +71,8 @@ public class GuidePlayerSubBullet : PlayerSubBullet {
 		if(targetChar != null)
 		{
 			
-			Dir = targetChar.transform.position - transform.position;
-			float cmpAngle = StreamModePlane.GetAngle(new Vector2(Dir.x, Dir.z));
+			forwardVec = targetChar.transform.position - transform.position;
+			float cmpAngle = StreamModePlane.GetAngle(new Vector2(forwardVec.x, forwardVec.z));
 			float backupAngle = GetRealAngle(addAngle - cmpAngle);
 			if(backupAngle > 180)
 			{
@@ -88,16 +88,16 @@ public class GuidePlayerSubBullet : PlayerSubBullet {
 			}
 			
 			float calcRad1 = 0.017453292f * addAngle;
-			Dir.x = Mathf.Sin(calcRad1);
-			Dir.y = 0;
-			Dir.z = Mathf.Cos(calcRad1);
-			Dir.Normalize();
+			forwardVec.x = Mathf.Sin(calcRad1);
+			forwardVec.y = 0;
+			forwardVec.z = Mathf.Cos(calcRad1);
+			forwardVec.Normalize();
 			
 			transform.rotation = Quaternion.identity;
 			transform.Rotate(new Vector3(0,1,0)*addAngle);
 		}
 		Vector3 pos = transform.position;
-		pos += Dir*bulletSpeed*Time.smoothDeltaTime;
+		pos += forwardVec*speed*Time.smoothDeltaTime;
 		transform.position = pos;
 			
 		

@@ -44,10 +44,10 @@ public class PlayerLaserMainBullet : MonoBehaviour {
 
 	void ChangeBulletVisualLevel(Weapon.WEAPON_ATTACK_TYPE WeaponAttackType){
 		switch(WeaponAttackType){
-		case Weapon.WEAPON_ATTACK_TYPE.WEAPON_LASER_M:
+		case Weapon.WEAPON_ATTACK_TYPE.Normal:
 			if(weaponInfo != null) VisualChange(weaponInfo.PartsLevel, mLauncherVisual);
 			break;
-		case Weapon.WEAPON_ATTACK_TYPE.WEAPON_LASER_S:
+		case Weapon.WEAPON_ATTACK_TYPE.Super:
 			if(weaponInfo != null) VisualChange(weaponInfo.PartsLevel, SLauncherVisual);
 			break;
 		}

@@ -31,8 +31,8 @@ public class PlayerShiningBomb : MonoBehaviour {
 		curBulletCount = 0;
 		SpawnChargeEffect();
 		Invoke("SpawnWaveEffect", bulletSpawnTime);
-		GameObject charge = QSoundMgr.m_cSoundMgr.Play ("Sound/Sound/WhiteSoul_Bomb_1_Obj", false);
-		GameObject waveEffect = QSoundMgr.m_cSoundMgr.Play ("Sound/Sound/WhiteSoul_Bomb_2_Obj", false);
+		GameObject charge = QSoundMgr.instance.Play ("Sound/Sound/WhiteSoul_Bomb_1_Obj", false);
+		GameObject waveEffect = QSoundMgr.instance.Play ("Sound/Sound/WhiteSoul_Bomb_2_Obj", false);
 	}
 	
 	// Update is called once per frame
@@ -110,7 +110,7 @@ public class PlayerShiningBomb : MonoBehaviour {
 			int plusTickDmg = 0;
 			if (Global.Player.GameInfo.CurrentMainShip != null)
 			{
-				plusTickDmg = Global.Player.GameInfo.CurrentMainShip.ShipStatus.BombTicDamage + Global.Player.GameInfo.CurrentMainShip.m_kShipPassive.m_kModifier.AddBombTickDamage;
+				plusTickDmg = Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.BombTicDamage + Global.Player.GameInfo.CurrentMainShip.aeBomb.BombData.AddBombTickDamage;
 			}
 			if(enemyObjects.Count == 0){
 				if(null != shiningBomb)

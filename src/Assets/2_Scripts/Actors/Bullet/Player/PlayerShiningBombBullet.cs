@@ -48,7 +48,7 @@ public class PlayerShiningBombBullet : BulletBase {
 		int d = (UnityEngine.Random.Range(0,2) <= 0) ? -1 : 1;   // 좌:-1 우:1
 		arrivePosition = new Vector3(x*d,0,UnityEngine.Random.Range(900,1000));
 		state = ShiningBombBulletState.STATE_READY;
-		Dir = firstDir;
+		forwardVec = firstDir;
 		isTargetLeft = isleft;
 		readyStateTimer = 0;
 		DamageInfo dmg = gameObject.GetComponent<DamageInfo>();
@@ -112,7 +112,7 @@ public class PlayerShiningBombBullet : BulletBase {
 		if(null != targetEnemy){
 			DamageInfo dmgInfo = targetEnemy.GetComponent<DamageInfo>();
 			if(null != dmgInfo){
-				if(dmgInfo.curHP <= 0){
+				if(dmgInfo.CurrentHP <= 0){
 					SetDashEndBezierPos();
 					state = ShiningBombBulletState.STATE_MOVE_TO_TARGET;
 					return false;

@@ -7,6 +7,7 @@ public class BombPlayerSubBullet : PlayerSubBullet {
 	public float DestroyTime = 1f;
 	
 	public SplashDamageCheckPatern checkImpactType;
+	public int damagePlus = 0;
 	
 	void Start () {
 		base.Start();
@@ -19,14 +20,14 @@ public class BombPlayerSubBullet : PlayerSubBullet {
 			Explosion();
 		}
 		Vector3 pos = gameObject.transform.position;
-		pos += Dir * bulletSpeed * Time.smoothDeltaTime;
+		pos += forwardVec * speed * Time.smoothDeltaTime;
 		gameObject.transform.position = pos;
 		
 	}
 	
 	protected override void OnTriggerEnter(Collider other)
 	{
-		foreach(string collObjTag in m_CollBreakObjectTags)
+		foreach(string collObjTag in ignoreCollisionTags)
 		{
 			if(other.gameObject.CompareTag(collObjTag))
 			{
@@ -51,29 +52,29 @@ public class BombPlayerSubBullet : PlayerSubBullet {
 				switch(checkImpactType)
 				{
 				case SplashDamageCheckPatern.PATERN_ENEMYTAG:
-					splashBomb.checkPatern = SplashDamageCheckPatern.PATERN_ENEMYTAG;
-					splashBomb._SplashDamageType = SplashDamageType.DAMAGE_TYPE_TEST;
-					splashBomb.splashDamage = damage;
-					splashBomb.radius = 1000.0f;
+					splashBomb.splashPatern = SplashDamageCheckPatern.PATERN_ENEMYTAG;
+					splashBomb.damageType = SplashDamageType.DAMAGE_TYPE_TEST;
+					splashBomb.splashDamage = attackDamage;
+					splashBomb.splashRadius = 1000.0f;
 					splashBomb.irregularity = 0.1f;
 					splashBomb.minDistance = 0.2f;
 					splashBomb.range = 2.0f;
 					splashBomb.explosionForce = 2.0f;
 					break;
 				case SplashDamageCheckPatern.PATERN_TEST:
-					splashBomb.checkPatern = SplashDamageCheckPatern.PATERN_TEST;
-					splashBomb._SplashDamageType = SplashDamageType.DAMAGE_TYPE_TEST;
+					splashBomb.splashPatern = SplashDamageCheckPatern.PATERN_TEST;
+					splashBomb.damageType = SplashDamageType.DAMAGE_TYPE_TEST;
 					splashBomb.splashDamage = 80;
-					splashBomb.radius = damage;
+					splashBomb.splashRadius = attackDamage;
 					splashBomb.irregularity = 0.1f;
 					splashBomb.minDistance = 0.2f;
 					splashBomb.range = 2.0f;
 					splashBomb.explosionForce = 2.0f;
 					break;
 				case SplashDamageCheckPatern.PATERN_DEFAULT:
-					splashBomb.checkPatern = SplashDamageCheckPatern.PATERN_DEFAULT;
-					splashBomb._SplashDamageType = SplashDamageType.DAMAGE_TYPE_TEST;
-					splashBomb.splashDamage = damage;
+					splashBomb.splashPatern = SplashDamageCheckPatern.PATERN_DEFAULT;
+					splashBomb.damageType = SplashDamageType.DAMAGE_TYPE_TEST;
+					splashBomb.splashDamage = attackDamage;
 					splashBomb.irregularity = 0.1f;
 					splashBomb.minDistance = 0.2f;
 					splashBomb.range = 2.0f;
@@ -84,9 +85,9 @@ public class BombPlayerSubBullet : PlayerSubBullet {
 				}
 			}
 		}
-		if(destroyEffect != null)
+		if(bulletHitParticle != null)
 		{
-			GameObject destroyEffectObj = Global.PrefabMgr.EnemySpawn (this.destroyEffect.transform);
+			GameObject destroyEffectObj = Global.PrefabMgr.EnemySpawn (this.bulletHitParticle.transform);
 			destroyEffectObj.transform.position = gameObject.transform.position;
 			Destroy(destroyEffectObj, 0.5f);
 		}

@@ -63,7 +63,7 @@ public class ClientVersionUpdatePopupCancel : MonoBehaviour
 		_packet.userid = Global.Player.UserID;
 		_packet.accesstoken = Global.Account.AccessToken;
 		QUseNetworkHelper.Get.SendInvitedList (_packet);
-		WaitNetworkMgr.Get.Show ("LOGIN_PROCESS");
+		WaitNetworkMgr.Ins.Show ("LOGIN_PROCESS");
 	}
 	#endregion
 }
@@ -144,15 +144,15 @@ public class EventNoticeChecker : MonoBehaviour
 				{				
 					AttendancePanel attendance = goAttendance.GetComponent<AttendancePanel>();
 					
-					CardAnimation.CARD_TYPE	card = CardAnimation.CARD_TYPE.CARD_TYPE_GOLD;
+					CardAnimation.CARD_TYPE	card = CardAnimation.CARD_TYPE.GOLD;
 					
 					if( Global.Player.CheckInCount == 7 )
 					{
-						card = CardAnimation.CARD_TYPE.CARD_FORMER;
+						card = CardAnimation.CARD_TYPE.CRYSTAL;
 					}
 					
 					attendance.SetCard( card );
-					attendance.Open(AttendancePanel.EventType.CheckInEvent, 0);
+					attendance.Open(AttendancePanel.EventType.Attendance, 0);
 				}
 			}
 			else
@@ -161,7 +161,7 @@ public class EventNoticeChecker : MonoBehaviour
 				// 인게임 튜토리얼을 진행했는지 체크 (클라이언트)
 				if (!Global.Player.IsInGameTutorial && !Global.Player.IsTutorialReward)
 				{
-					CommonMessageBox.Get.SendMsg( eMessage.MSG_TutorialHelp1, CommonMessageBox.MessageType.YES_NO, OnResultMsgBox );
+					CommonMessageBox.Instance.SendMsg( eMessage.MSG_TutorialHelp1, CommonMessageBox.MessageType.CANCLE_MODE, OnResultMsgBox );
 				}
 				// 로비 튜토리얼 보상을 받았는지(서버) 
 				// 로비 튜토리얼을 진행했는지 체크(클라이언트)
@@ -180,7 +180,7 @@ public class EventNoticeChecker : MonoBehaviour
 						Global.Player.FirstLoginInWeek = false;
 
 						// 랭킹 정보 갱신
-						RankScoreMgr.Get.RefreshData();
+						RankScoreMgr.Instance.RefreshData();
 						
 						// 랭킹 ui 출력
 						GameObject goFirstLoginPopup = NGUITools.AddChild( goCommonPanel, goEventCommonPopup );
@@ -198,7 +198,7 @@ public class EventNoticeChecker : MonoBehaviour
 						PlaneGift gift = goGift.GetComponent<PlaneGift>();
 						if( gift != null )
 						{
-							gift.planeIndex = 0;
+							gift.type = 0;
 							gift.Open();
 						}
 					}
@@ -213,7 +213,7 @@ public class EventNoticeChecker : MonoBehaviour
 						if (!DataSerializeMgr.GetBool("ReviewPage", false))
 						{
 							DataSerializeMgr.SetBool("ReviewPage", true);
-							CommonMessageBox.Get.SendMsg(eMessage.MSG_MarketReview, CommonMessageBox.MessageType.YES_NO,
+							CommonMessageBox.Instance.SendMsg(eMessage.MSG_MarketReview, CommonMessageBox.MessageType.CANCLE_MODE,
 							                             OnResultReview);
 						}
 					}
@@ -231,9 +231,9 @@ public class EventNoticeChecker : MonoBehaviour
 		AttendancePanel attendance = go.GetComponent<AttendancePanel>();
 		if( null == attendance ) return;
 		
-		if( null == attendance.CardReward ) return;
+		if( null == attendance.cardButton ) return;
 		
-		if( CardButton.CardButtonState.OpenedByGameData == attendance.CardReward.CardState )
+		if( CardButton.CardButtonState.Success == attendance.cardButton.BtnState )
 		{
 			// 보상 팝업 출력 후 동그라미 출석표를 보여준다.
 			ShowNextPopup();
@@ -570,7 +570,7 @@ public class NoticeHelper : MonoBehaviour
 	// 미처리완료 패킷 동기화 실시
 	public void	SyncFinishPacket()
 	{
-		if( false == QFinishPacketUtil.Get.SyncFinishPacket (OnComplete) )
+		if( false == QFinishPacketUtil.Instance.SyncFinishPacket (OnComplete) )
 		{
 			LoadLobbyScene ();
 		}
@@ -1140,7 +1140,7 @@ public class WebNoticePopup : MonoBehaviour
 			WebNotification web = goWebNotification.GetComponent<WebNotification>();
 			if( web != null )
 			{
-				web.webUrl = Info.Message;
+				web.TargetUrl = Info.Message;
 				web.ActivateWebView();
 			}
 		}
@@ -1240,7 +1240,7 @@ public class CyronexNoticePopup : MonoBehaviour
 	{
 		if (goWebCyronex != null)
 		{
-			WebCyronex web = goWebCyronex.GetComponent<WebCyronex>();
+			WebWeme web = goWebCyronex.GetComponent<WebWeme>();
 			if (web != null)
 			{
 				web.ActivateWebView ();
@@ -1252,7 +1252,7 @@ public class CyronexNoticePopup : MonoBehaviour
 	{
 		if( goWebCyronex != null )
 		{
-			WebCyronex web = goWebCyronex.GetComponent<WebCyronex>();
+			WebWeme web = goWebCyronex.GetComponent<WebWeme>();
 			if( web != null )
 			{
 				if( web.IsVisible() )
@@ -1297,7 +1297,7 @@ public class CyronexNoticePopupCloser : MonoBehaviour
 
 		if( goWebCyronex != null )
 		{
-			WebCyronex web = goWebCyronex.GetComponent<WebCyronex>();
+			WebWeme web = goWebCyronex.GetComponent<WebWeme>();
 			if( web != null )
 			{
 				web.DeactivateWebView();

@@ -132,32 +132,32 @@ public class ThisweekRankItemScript : MonoBehaviour
 	    if(_myInfo != null)
 	    {
             // 예약 전송 체크
-            int sendReservationSec = _myInfo._scoreInfo.NextSendSecond;
+            int sendReservationSec = _myInfo.score.NextSendSecond;
             if(sendReservationSec > 0)
             {
                 if(_btnEndTimer.IsOverEndTime())
                 {
-                    _myInfo._scoreInfo.NextSendSecond = 0;
+                    _myInfo.score.NextSendSecond = 0;
                     ChangeInfo(_myInfo);
                 }
             }
             
             // 응원하기 체크
-            if(_myInfo._wakeUp.WakeUpSec > 0)
+            if(_myInfo.friend.RemainTime > 0)
             {
                 if(_wakeupEndTimer.IsOverEndTime())
                 {
-                    _myInfo._wakeUp.WakeUpSec = 0;
+                    _myInfo.friend.RemainTime = 0;
                     
                     REQ_FRIENDSTATUSCHECK req = new REQ_FRIENDSTATUSCHECK();
                     req.userid = Global.Player.UserID;
                     req.accesstoken = Global.Account.AccessToken;
-                    QUseNetworkHelper.Instance.SendFriendStatusCheck(req, res_FriendStatusCheck);
+                    QUseNetworkHelper.Get.SendFriendStatusCheck(req, res_FriendStatusCheck);
                 }
                 else
                 {
                     object[] param = {_wakeupEndTimer.LeftHours(), _wakeupEndTimer.LeftMinutes(), _wakeupEndTimer.LeftSeconds()};
-                    if(_myInfo._wakeUp.WakeUpState == WAKE_UP_STATUS.WakeUpByMe)
+                    if(_myInfo.friend.WakeUpStatus == WAKE_UP_STATUS.WakeUpByMe)
                         _LabelWakeUpMessage.text = string.Format(GaldeVioDataMgr.Get.FindUIText(eUIText.UI_Wakeup_SendingStatus).Context, param);    // 응원날리기 대기 시간
                     else
                         _LabelWakeUpTime.text = string.Format(GaldeVioDataMgr.Get.FindUIText(eUIText.UI_Wakeup_SendingStatus).Context, param); // 기다려주기 대기 시간
@@ -176,10 +176,10 @@ public class ThisweekRankItemScript : MonoBehaviour
             if(info.Id != _myInfo.GetUserID())
                 continue;
             
-            _myInfo._wakeUp.WakeUpState = (WAKE_UP_STATUS)System.Enum.Parse(typeof(WAKE_UP_STATUS), info.WakeUpStatus);
-            _myInfo._wakeUp.WakeUpSec = info.WakeUpSecond;
-            _myInfo._wakeUp.RecvTime = System.DateTime.Now;
-            _myInfo._wakeUp.RewardItem = info.RewardItem;
+            _myInfo.friend.WakeUpStatus = (WAKE_UP_STATUS)System.Enum.Parse(typeof(WAKE_UP_STATUS), info.WakeUpStatus);
+            _myInfo.friend.RemainTime = info.WakeUpSecond;
+            _myInfo.friend.mRemainTimeStart = System.DateTime.Now;
+            _myInfo.friend.RewardItem = info.RewardItem;
             ChangeInfo(_myInfo);
             break;
         }
@@ -194,8 +194,8 @@ public class ThisweekRankItemScript : MonoBehaviour
     {
         _myInfo = info;
         
-        _LabelRank.text = RankTextUtil.ConvertRankText(info._wakeUp.Rank);                  // 랭킹
-        _LabelName.text = info._wakeUp._name;                                               // 이름
+        _LabelRank.text = RankTextUtil.ConvertRankText(info.friend.weekRank);                  // 랭킹
+        _LabelName.text = info.friend.m_Name;                                               // 이름
         _kakaoImage.ChangeInfo(_KakaoImg, info);
 
 
@@ -204,7 +204,7 @@ public class ThisweekRankItemScript : MonoBehaviour
         ChangeRankIconInfo(info);                                                           // 랭크 아이콘 이미지
         _LabelWakeUpTime.text = string.Empty;       // 응원하기 대기 시간
         
-        switch(info._wakeUp.WakeUpState)
+        switch(info.friend.WakeUpStatus)
         {
             case WAKE_UP_STATUS.Activity:
                 _LabelWakeUpMessage.text = string.Empty;            // 응원날리기 문구
@@ -217,8 +217,8 @@ public class ThisweekRankItemScript : MonoBehaviour
                 NGUITools.SetActive(_Ban.gameObject, false);
                 NGUITools.SetActive(_WakeUpTimeBg.gameObject, false);
 
-                _LabelScore.text = ScoreTextUtil.ScoreToText(info._scoreInfo.RecentScore);
-                PlaneImageUtil.ChangeImage(_SpritePlaneImg, info._scoreInfo.WeekHighScoreFlightID);
+                _LabelScore.text = ScoreTextUtil.ScoreToText(info.score.RecentScore);
+                PlaneImageUtil.ChangeImage(_SpritePlaneImg, info.score.WeekHighScoreFlightID);
                 ShowStarButtonImage(info);
                 break;
             case WAKE_UP_STATUS.SleepLv3:
@@ -264,7 +264,7 @@ public class ThisweekRankItemScript : MonoBehaviour
     {
         string rewardItemPath;
         
-        switch(info._wakeUp.RewardItem.ItemType)
+        switch(info.friend.RewardItem.ItemType)
         {
         case "GoldCubeTicket" :rewardItemPath = "WAKEUP_ICO_GOLDCUBETICKET"; break;
         case "AllCubeTicket"  :rewardItemPath = "WAKEUP_ICO_ALLCUBETICKET"; break;
@@ -277,15 +277,15 @@ public class ThisweekRankItemScript : MonoBehaviour
         _LabelTicketCount.text = string.Empty;
         _LabelWakeUpMessage.text = GaldeVioDataMgr.Get.FindUIText(eUIText.UI_Wakeup_Waiting).Context;
         
-        if(info._wakeUp.WakeUpSec > 0)
+        if(info.friend.RemainTime > 0)
         {
-            _wakeupEndTimer.SetLeftSecond(info._wakeUp.RecvTime, info._wakeUp.WakeUpSec);    
+            _wakeupEndTimer.SetLeftSecond(info.friend.mRemainTimeStart, info.friend.RemainTime);    
         }        
     }
     
     private void ShowWakenByMeState(UserScoreInfo info)
     {
-        if(info._wakeUp.RewardItem == null)
+        if(info.friend.RewardItem == null)
         {
             Debug.Log("\tShowWakenByMeState:: RewardItem is null");
             return;
@@ -293,7 +293,7 @@ public class ThisweekRankItemScript : MonoBehaviour
         
         string rewardItemPath;
         
-        switch(info._wakeUp.RewardItem.ItemType)
+        switch(info.friend.RewardItem.ItemType)
         {
         case "GoldCubeTicket" :rewardItemPath = "WAKEUP_ICO_GOLDCUBETICKET"; break;
         case "AllCubeTicket"  :rewardItemPath = "WAKEUP_ICO_ALLCUBETICKET"; break;
@@ -305,9 +305,9 @@ public class ThisweekRankItemScript : MonoBehaviour
         _WakeUp.spriteName = rewardItemPath;
         _LabelTicketCount.text = string.Empty;
         
-        if(info._wakeUp.WakeUpSec > 0)
+        if(info.friend.RemainTime > 0)
         {
-            _wakeupEndTimer.SetLeftSecond(info._wakeUp.RecvTime, info._wakeUp.WakeUpSec);    
+            _wakeupEndTimer.SetLeftSecond(info.friend.mRemainTimeStart, info.friend.RemainTime);    
         }        
     }
     
@@ -317,7 +317,7 @@ public class ThisweekRankItemScript : MonoBehaviour
     {
         string rewardItemPath;
         
-        switch(info._wakeUp.RewardItem.ItemType)
+        switch(info.friend.RewardItem.ItemType)
         {
         case "GoldCubeTicket" :rewardItemPath = "WAKEUP_ICO_GOLDCUBETICKET"; break;
         case "AllCubeTicket"  :rewardItemPath = "WAKEUP_ICO_ALLCUBETICKET"; break;
@@ -327,30 +327,30 @@ public class ThisweekRankItemScript : MonoBehaviour
         
         
         _WakeUp.spriteName = rewardItemPath;
-        _LabelTicketCount.text = string.Format(GaldeVioDataMgr.Get.FindUIText(eUIText.UI_Wakeup_WakeupStart).Context, info._wakeUp.RewardItem.ItemCount);     // 응원 날리기
+        _LabelTicketCount.text = string.Format(GaldeVioDataMgr.Get.FindUIText(eUIText.UI_Wakeup_WakeupStart).Context, info.friend.RewardItem.ItemCount);     // 응원 날리기
         _LabelWakeUpMessage.text = GaldeVioDataMgr.Get.FindUIText(eUIText.UI_Wakeup_Standby).Context;
     }
     
     private void OnTouchedBtnWakeUp()
     {
-        QUseNetworkHelper.Instance.WakeUpUserSystemMgr().ShowSendMessagePopup(_myInfo, res_WakeUp);
+        QUseNetworkHelper.Get.WakeUpUserSystemMgr().ShowSendMessagePopup(_myInfo, res_WakeUp);
     }
 
     public void res_WakeUp(RES_WAKEUP data)
     {
         if(data.WakeUpResult == true)
         {
-            CommonMessageBox.Instance.SendMsg(eMessage.MSG_WAKEUP_SEND_OK);
-            _myInfo._wakeUp.WakeUpState = WAKE_UP_STATUS.WakeUpByMe;
+            CommonMessageBox.Instance.SendMsg(eMessage.MSG_WAKEUP_SEND_OK, CommonMessageBox.MessageType.OK_MODE);
+            _myInfo.friend.WakeUpStatus = WAKE_UP_STATUS.WakeUpByMe;
             KakaoManager.Instance.SendMessage(data.FriendID, data.KakaoMsg);
         }
         else
         {
-            CommonMessageBox.Instance.SendMsg(eMessage.MSG_WAKEUP_SEND_NO);
-            _myInfo._wakeUp.WakeUpState = WAKE_UP_STATUS.WakeUpByOther;
+            CommonMessageBox.Instance.SendMsg(eMessage.MSG_WAKEUP_SEND_NO, CommonMessageBox.MessageType.OK_MODE);
+            _myInfo.friend.WakeUpStatus = WAKE_UP_STATUS.WakeUpByOther;
         }
-        _myInfo._wakeUp.WakeUpSec = data.NextWakeUpSec;
-        _myInfo._wakeUp.RecvTime = System.DateTime.Now;
+        _myInfo.friend.RemainTime = data.NextWakeUpSec;
+        _myInfo.friend.mRemainTimeStart = System.DateTime.Now;
         ChangeInfo(_myInfo);
     }    
     
@@ -369,11 +369,11 @@ public class ThisweekRankItemScript : MonoBehaviour
             return;
         }
         
-        if(info._wakeUp.IsFriend == false)
+        if(info.friend.IsBlocked == false)
         {
-            if (info._scoreInfo.NextSendSecond > 0)
+            if (info.score.NextSendSecond > 0)
             {
-                _btnEndTimer.SetLeftSecond(info._scoreInfo.m_recvTime, info._scoreInfo.NextSendSecond);
+                _btnEndTimer.SetLeftSecond(info.score.m_recvTime, info.score.NextSendSecond);
                 ChangeStarButtonImage(RequestStar);
                 if(_StarButton)
                 {
@@ -421,18 +421,18 @@ public class ThisweekRankItemScript : MonoBehaviour
             break;
             
         case "Button_StarSend":
-            if(Global.Player.UserID == _myInfo._scoreInfo.Id)
+            if(Global.Player.UserID == _myInfo.score.Id)
             {
                 eMessage msg = Global.Player.AcceptableMsg ? eMessage.MSG_StarSendReceptionDeny : eMessage.MSG_StarSendReception;
-                CommonMessageBox.Instance.SendMsg(msg, CommonMessageBox.MessageType.YesNo, OnResultAcceptableMsg);
+                CommonMessageBox.Instance.SendMsg(msg, CommonMessageBox.MessageType.CANCLE_MODE, OnResultAcceptableMsg);
             }
             else
             {
                 QDataMessage uiMsg = GaldeVioDataMgr.Get.FindMessage(8);
                 if(null != uiMsg)
                 {
-                    string message = string.Format(uiMsg.Context, _myInfo._wakeUp._name);
-                    CommonMessageBox.Instance.SendMsg(message, CommonMessageBox.MessageType.YesNo, OnResultSendStar);
+                    string message = string.Format(uiMsg.Context, _myInfo.friend.m_Name);
+                    CommonMessageBox.Instance.SendMsg(message, CommonMessageBox.MessageType.CANCLE_MODE, OnResultSendStar);
                 }
             }
             break;
@@ -449,7 +449,7 @@ public class ThisweekRankItemScript : MonoBehaviour
             sendData.acceptmsg = !Global.Player.AcceptableMsg;
             sendData.acceptgroup = Global.Player.AcceptableGroup;
 
-            QUseNetworkHelper.Instance.SendOption(sendData);
+            QUseNetworkHelper.Get.SendOption(sendData);
         }
     }
     
@@ -460,10 +460,10 @@ public class ThisweekRankItemScript : MonoBehaviour
             REQ_SEND_STAR sendData = new REQ_SEND_STAR();
             sendData.userid = Global.Player.UserID;
             sendData.accesstoken = Global.Account.AccessToken;
-            sendData.friendid = _myInfo._wakeUp.FriendID;
+            sendData.friendid = _myInfo.friend.m_Key;
             sendData.proud = false;
     
-            QUseNetworkHelper.Instance.SendSendStar(sendData);
+            QUseNetworkHelper.Get.SendSendStar(sendData);
         }
     }
     
@@ -475,7 +475,7 @@ public class ThisweekRankItemScript : MonoBehaviour
     
     private void ChangeRankIconInfo(UserScoreInfo info)
     {
-        _RankIconSprite.spriteName = info._wakeUp._rankIcon;
+        _RankIconSprite.spriteName = info.friend.RankScoreIconRes;
     }
     
 } // end of class ThisweekRankItemScript

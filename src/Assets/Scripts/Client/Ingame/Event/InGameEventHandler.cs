@@ -18,7 +18,7 @@ public class InGameEventHandler : MonoBehaviour
         cancelButton.isEnabled = isEnable;
         warpButton.isEnabled = isEnable;
 
-        if (Global.Player.GameTicket.ticket <= 0)
+        if (Global.Player.GameTicket.TickCount <= 0)
         {
             cancelButton.isEnabled = false;
             warpButton.isEnabled = false;
@@ -36,7 +36,7 @@ public class InGameEventHandler : MonoBehaviour
         SetButtonEnabled(false);
         if (Global.Util.IsWarpRestTime())
         {
-            CommonMessageBox.Instance.SendMsg(eMessage.MSG_WarpDisable, CommonMessageBox.MessageType.OK, null);
+            CommonMessageBox.Instance.SendMsg(eMessage.MSG_WarpDisable, CommonMessageBox.MessageType.OK_MODE, null);
             return;
         }
        

@@ -31,7 +31,7 @@ public class HighScoreHandler : MonoBehaviour
         if(attributeInfo != recentInfo)
         {
             //지난 점수보다 낮음
-            if(attributeInfo <= Global.Player.GameInfo.UserInfo.Score)
+            if(attributeInfo <= Global.Player.GameInfo.BestScore)
             {
                 return bIsHighScore = true;
             }
@@ -43,7 +43,7 @@ public class HighScoreHandler : MonoBehaviour
         else
         {
             //지난 점수보다 높은 하이스코어
-            if(attributeInfo < Global.Player.GameInfo.UserInfo.Score)
+            if(attributeInfo < Global.Player.GameInfo.BestScore)
             {
                 return bIsHighScore = true;
             }
@@ -75,9 +75,9 @@ public class HighScoreHandler : MonoBehaviour
         SetUITextMsg(eUIText.UITEXT_RESULT_CURRENT, recentScoreLabel);
         recentScoreLabel.color = Color.cyan;
 
-        if (null != Global.Player.GameInfo.UserInfo)
+        if (null != Global.Player.GameInfo.BestScore)
         {
-            highScoreLabal.text = string.Format("{0}", Global.Util.AddComaString(Global.Player.GameInfo.UserInfo.Score));
+            highScoreLabal.text = string.Format("{0}", Global.Util.AddComaString(Global.Player.GameInfo.BestScore));
         }
         else
         {
@@ -93,7 +93,7 @@ public class HighScoreHandler : MonoBehaviour
         base.gameObject.active = true;
         ResultPanelHandler resultPanel = GameObject.Find("IngameResultPanel").GetComponent<ResultPanelHandler>();
         
-        if (SetupDataInfo._Data.eSetupGame != SetupDataInfo.Game.Tutorial)
+        if (SetupDataInfo.Get.eSetupGame != SetupDataInfo.Game.Tutorial)
         {
             RankChangeHandler rankupPanel = GameObject.Find("IngameRankChangePanel").GetComponent<RankChangeHandler>();
             if (null != rankupPanel)

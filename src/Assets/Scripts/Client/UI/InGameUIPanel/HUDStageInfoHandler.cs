@@ -50,10 +50,10 @@ public class HUDStageInfoHandler : MonoBehaviour
 
     void Start()
     {
-		Global.Player.GameInfo.OnPlayEvent += OnUpdateInfo;
-		Global.Player.GameInfo.OnDiedEvent += OffUpdateInfo;
+		Global.Player.GameInfo.OnPlayerPlay += OnUpdateInfo;
+		Global.Player.GameInfo.OnPlayerDie += OffUpdateInfo;
  
-        if(SetupDataInfo._Data.eSetupGame == SetupDataInfo.Game.Hell)
+        if(SetupDataInfo.Get.eSetupGame == SetupDataInfo.Game.Hell)
         {
             ShowHellPanel(true);
             hellNowLabel.text = string.Format(GaldeVioDataMgr.Get.FindUIText(eUIText.UITEXT_INGAME_STAGE_FORMAT).Context,Global.Player.HellModeCurrentLevel);
@@ -73,13 +73,13 @@ public class HUDStageInfoHandler : MonoBehaviour
             currentStageLevel = 1;
             warpStartStage = 1;
             viewStartStageLabel.text = string.Format("[FFCD00]{0}", currentStageLevel);
-            int wapindex = Global.Player.m_BestWarpInfo.warpStage.GetSafty();
+            int wapindex = Global.Player.m_BestWarpInfo.useCoupon.GetSafty();
             if(wapindex > 0)
             {
                 QDataBossApper warpData =  Global.GameData.FindBossAppearData(wapindex);
                 if(warpData != null)
                 {
-                    viewWarpStage = SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetStageforWarpData(wapindex, Global.Player.m_BestWarpInfo.maxWarpStage.GetSafty());
+                    viewWarpStage = SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetStageforWarpData(wapindex, Global.Player.m_BestWarpInfo.remainCoupon.GetSafty());
                     viewStageNumLabel.text = string.Format("[2DFA62]{0}", viewWarpStage);
                 }
             }
@@ -92,7 +92,7 @@ public class HUDStageInfoHandler : MonoBehaviour
         }
         else
         {
-            int warpLevel = Global.Player.m_BestWarpInfo.warpStage.GetSafty();
+            int warpLevel = Global.Player.m_BestWarpInfo.useCoupon.GetSafty();
             warpBossIndex = warpLevel;
             if(warpLevel > 0)
             {
@@ -151,7 +151,7 @@ public class HUDStageInfoHandler : MonoBehaviour
     {
         if(bHellModeWarning)
         {
-            if(SetupDataInfo._Data.eSetupGame == SetupDataInfo.Game.Hell)
+            if(SetupDataInfo.Get.eSetupGame == SetupDataInfo.Game.Hell)
             {
                 warningWidth.Set(Time.deltaTime * warningSpeed, 0f, 0f);
                 draggablePanel.MoveRelative(-warningWidth);

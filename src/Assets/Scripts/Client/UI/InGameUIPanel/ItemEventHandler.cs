@@ -44,14 +44,14 @@ public class ItemEventHandler : MonoBehaviour
     {
         CheckItemActive(STOREITEM_VALUETYPE.SlowTime, buttonObject);
         SetSlowItem();
-        Global.Player.GameInfo.StopPauseInfo += SetTimeScaleValue;
-        Global.Player.GameInfo.OnPlayEvent += OnPlayerPlay;
-        Global.Player.GameInfo.OnDiedEvent += OnPlayerDied;
+        Global.Player.GameInfo.OnTogglePlay += SetTimeScaleValue;
+        Global.Player.GameInfo.OnPlayerPlay += OnPlayerPlay;
+        Global.Player.GameInfo.OnPlayerDie += OnPlayerDied;
 	}
 
     void OnPlayerPlay()
     {
-		if( Global.Player.GameInfo.SlowTimeCount > 0 ){
+		if( Global.Player.GameInfo.RemainSlowTimeCount > 0 ){
 			bCanUseSlowItem = true;
 			SetSlowItem();
 		}
@@ -161,7 +161,7 @@ public class ItemEventHandler : MonoBehaviour
             DamageInfo damageInfo = playerObj.GetComponent<DamageInfo>();
             if(null != damageInfo)
             {
-                if (damageInfo.life <= 0)
+                if (damageInfo.CurrentHP <= 0)
                     return;
             }
         }
@@ -173,14 +173,14 @@ public class ItemEventHandler : MonoBehaviour
             slowTimeGauge.fillAmount = 1f;
             bIsUseSlowItem = true;
             currentState = UseItemState.eUsingSlowTimeState;
-			Global.Player.GameInfo.UseSlowTimeCount += 1;
-			if( Global.Player.GameInfo.SlowTimeCount <= 0 ){
+			Global.Player.GameInfo.SlowTimeUseCount += 1;
+			if( Global.Player.GameInfo.RemainSlowTimeCount <= 0 ){
             	Global.Player.GameInfo.ActiveItem(STOREITEM_VALUETYPE.SlowTime, false);
             	CheckItemActive(STOREITEM_VALUETYPE.SlowTime,buttonObject);
 			}
             if (null != Global.PrefabMgr.preloader.useSlowTimeSource)
             {
-                useSlowSoundObject = QSoundMgr.Instance.Play(Global.PrefabMgr.preloader.useSlowTimeSource, false);
+                useSlowSoundObject = QSoundMgr.instance.Play(Global.PrefabMgr.preloader.useSlowTimeSource, false);
             }
             GameObject slowTimeUIEffect = Global.PrefabMgr.ParticleSpawn(Global.PrefabMgr.preloader.uiTimeSlowDownSpawnTransform.transform);
             if (null != slowTimeUIEffect)
@@ -270,7 +270,7 @@ public class ItemEventHandler : MonoBehaviour
             slowTimeGauge.fillAmount = 1f - Mathf.Min(slowDuration, slowLimitTime) / slowLimitTime;
             if(slowDuration == slowLimitTime)
             {
-				if( Global.Player.GameInfo.SlowTimeCount <= 0 ){
+				if( Global.Player.GameInfo.RemainSlowTimeCount <= 0 ){
 					Global.Player.GameInfo.ActiveItem(STOREITEM_VALUETYPE.SlowTime, false);
 				}
                 CheckItemActive(STOREITEM_VALUETYPE.SlowTime,buttonObject);

@@ -71,7 +71,7 @@ public class ItemPositionHandler : MonoBehaviour
     public void SetPositionActiveButton(Vector3 ButtonPosition)
     {
         float xpos;
-        if(SetupDataInfo._Data.bIsRightHand)
+        if(SetupDataInfo.Get.BombButtonPos)
         {
             xpos = xPosLeft;
         }

@@ -35,7 +35,7 @@ public class HyperBoosterPanel : MonoBehaviour
             return;
         }
 
-        if (SetupDataInfo._Data.eSetupGame == SetupDataInfo.Game.Tutorial)
+        if (SetupDataInfo.Get.eSetupGame == SetupDataInfo.Game.Tutorial)
         {
             Close();
             if (null != stageStartUI)
@@ -46,7 +46,7 @@ public class HyperBoosterPanel : MonoBehaviour
         }
 
         //헬모드
-        if (SetupDataInfo._Data.eSetupGame == SetupDataInfo.Game.Hell)
+        if (SetupDataInfo.Get.eSetupGame == SetupDataInfo.Game.Hell)
         {
             Close();
             return;
@@ -110,7 +110,7 @@ public class HyperBoosterPanel : MonoBehaviour
         bIsSelectItem = true;
         Close();
         SpawnStreamEnemyMgr.Get.SetBoosterData(GAME_DATA_TYPE.eBoosterAppear, 99, 1);
-        BackGroundControlMgr.Instance.StartStreamMode(false);
+        BackGroundControlMgr.Get.StartStreamMode(false);
         Global.Player.GameInfo.UseBooster = true;
         SpawnStreamEnemyMgr.Get.ReadyStartBooster();
         Global.Player.GameInfo.ActiveItem(STOREITEM_VALUETYPE.HyperBooster, false);
@@ -123,7 +123,7 @@ public class HyperBoosterPanel : MonoBehaviour
         bIsSelectItem = true;
         Close();
         SpawnStreamEnemyMgr.Get.SetBoosterData(GAME_DATA_TYPE.eBoosterAppear1, 100, 3);
-        BackGroundControlMgr.Instance.StartStreamMode(false);
+        BackGroundControlMgr.Get.StartStreamMode(false);
         Global.Player.GameInfo.UseGigaBooster = true;
         SpawnStreamEnemyMgr.Get.ReadyStartBooster();
         Global.Player.GameInfo.ActiveItem(STOREITEM_VALUETYPE.GigaBooster, false);

@@ -45,7 +45,7 @@ public class MissionSystemRewardType1 : MonoBehaviour
             return "SHOP_POP_ICO_GOLD4";
         if (Global.Player.Crystal != data.Crystal)
             return "NON_EFFECT_CRYSTAL";
-        if (Global.Player.GameTicket.Count != data.Star)
+        if (Global.Player.GameTicket.TickCount != data.Star)
             return "SHOP_POP_ICO_STAR2";
         return string.Empty;
     }
@@ -66,12 +66,12 @@ public class MissionSystemRewardType1 : MonoBehaviour
                 return string.Empty;
             return string.Format(dataUIText.Context, data.Crystal - Global.Player.Crystal);
         }
-        if (Global.Player.GameTicket.Count != data.Star)
+        if (Global.Player.GameTicket.TickCount != data.Star)
         {
             QDataUIText dataUIText = GaldeVioDataMgr.Get.FindUIText(eUIText.UI_TEXT_InformationText3);
             if (dataUIText == null)
                 return string.Empty;
-            return string.Format(dataUIText.Context, data.Star - Global.Player.GameTicket.Count);
+            return string.Format(dataUIText.Context, data.Star - Global.Player.GameTicket.TickCount);
         }
         return string.Empty;
     }

@@ -37,11 +37,11 @@ public class MissionSystemRewardType2 : MonoBehaviour
             QDataUIText dataUIText = GaldeVioDataMgr.Get.FindUIText(eUIText.UI_TEXT_InformationText2);
             AddItem("NON_EFFECT_CRYSTAL", string.Format(dataUIText.Context, data.Crystal - Global.Player.Crystal));
         }
-        int star = data.Star - Global.Player.GameTicket.Count;
+        int star = data.Star - Global.Player.GameTicket.TickCount;
         if (0 < star)
         {
             QDataUIText dataUIText = GaldeVioDataMgr.Get.FindUIText(eUIText.UI_TEXT_InformationText3);
-            AddItem("SHOP_POP_ICO_STAR2", string.Format(dataUIText.Context, data.Star - Global.Player.GameTicket.Count));
+            AddItem("SHOP_POP_ICO_STAR2", string.Format(dataUIText.Context, data.Star - Global.Player.GameTicket.TickCount));
         }
         UpdateGrid();
     }
@@ -60,8 +60,8 @@ public class MissionSystemRewardType2 : MonoBehaviour
         MissionSystemRewardItemInfo info = gameObject.GetComponent<MissionSystemRewardItemInfo>();
         if(null == info)
             return;
-        info.icoSprite.spriteName = spriteName;
-        info.contextLabel.text = context;
+        info.m_Image.spriteName = spriteName;
+        info.m_Desc.text = context;
     }
 
     private string GetContext(RES_MISSIONCONFIRM data)
@@ -80,12 +80,12 @@ public class MissionSystemRewardType2 : MonoBehaviour
                 return string.Empty;
             return string.Format(dataUIText.Context, data.Crystal - Global.Player.Crystal);
         }
-        if (Global.Player.GameTicket.Count != data.Star)
+        if (Global.Player.GameTicket.TickCount != data.Star)
         {
             QDataUIText dataUIText = GaldeVioDataMgr.Get.FindUIText(eUIText.UI_TEXT_InformationText3);
             if (dataUIText == null)
                 return string.Empty;
-            return string.Format(dataUIText.Context, data.Star - Global.Player.GameTicket.Count);
+            return string.Format(dataUIText.Context, data.Star - Global.Player.GameTicket.TickCount);
         }
         return string.Empty;
     }

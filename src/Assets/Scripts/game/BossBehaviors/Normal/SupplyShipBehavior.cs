@@ -41,21 +41,21 @@ public class SupplyShipBehavior : EnemyBaseBehavior
 	public override void MissileTargetToFixed()
 	{
 		float num = 30f;
-		missilegen.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
-		for (int i = -attackCount / 2; i <= attackCount / 2; i++)
+		enemyMissileFiringPosition.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
+		for (int i = -missileCount / 2; i <= missileCount / 2; i++)
 		{
-			GameObject gameObject = Global.PrefabMgr.EnemySpawn(this.transforms[0].transform);
-			gameObject.transform.position = new Vector3(missilegen.transform.position.x, 0f, missilegen.transform.position.z);
+			GameObject gameObject = Global.PrefabMgr.EnemySpawn(this.enemyMissileArray[0].transform);
+			gameObject.transform.position = new Vector3(enemyMissileFiringPosition.transform.position.x, 0f, enemyMissileFiringPosition.transform.position.z);
 			if (i != 0)
 			{
 				num = 30f * (float)i;
-				missilegen.transform.Rotate(new Vector3(0f, 1f, 0f) * num);
+				enemyMissileFiringPosition.transform.Rotate(new Vector3(0f, 1f, 0f) * num);
 			}
-			Vector3 direction = -missilegen.transform.forward;
-			missilegen.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
+			Vector3 direction = -enemyMissileFiringPosition.transform.forward;
+			enemyMissileFiringPosition.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
 			gameObject.transform.rotation = Quaternion.AngleAxis(180f, Vector3.up);
 			gameObject.GetComponent<DamageInfo>().ChangeModeNum = 1;
-			gameObject.GetComponent<SupplyShipMissileBehavior>().FireRotationTurret(attackCount, direction);
+			gameObject.GetComponent<SupplyShipMissileBehavior>().FireRotationTurret(missileCount, direction);
 		}
 		PlayAnim(EnemyBaseBehavior.AnimationSet.Attack_ReadyBack);
 	}

@@ -6,7 +6,7 @@ public class TurtleBehavior : EnemyBaseBehavior
 
 	private void SelfDestroyTurtle()
 	{
-		GameObject gameObject = Global.PrefabMgr.ParticleSpawn(GetComponent<EnemyBehavior>().OwnerMonster.transform);
+		GameObject gameObject = Global.PrefabMgr.ParticleSpawn(GetComponent<EnemyBehavior>().myDeathEffect.transform);
 		if (null != gameObject)
 		{
 			gameObject.transform.position = base.gameObject.transform.position;
@@ -22,7 +22,7 @@ public class TurtleBehavior : EnemyBaseBehavior
 
 	public override void Update()
 	{
-		floatingPattern.AngleRotate();
+		moveHandler.AngleRotate();
 		base.Update();
 	}
 
@@ -43,7 +43,7 @@ public class TurtleBehavior : EnemyBaseBehavior
 
 	public override void FireRocket()
 	{
-		floatingPattern.AngleRotate();
+		moveHandler.AngleRotate();
 		MissileTargetToFixed();
 	}
 
@@ -54,17 +54,17 @@ public class TurtleBehavior : EnemyBaseBehavior
 
 	public override void MissileTargetToFixed()
 	{
-		float num = 360 / attackCount;
-		for (int i = 1; i <= attackCount; i++)
+		float num = 360 / missileCount;
+		for (int i = 1; i <= missileCount; i++)
 		{
-			GameObject gameObject = Global.PrefabMgr.EnemySpawn(this.transforms[0].transform);
-			gameObject.transform.position = new Vector3(missilegen.transform.position.x, 0f, missilegen.transform.position.z);
-			missilegen.transform.Rotate(new Vector3(0f, 1f, 0f) * num);
-			Vector3 direction = missilegen.transform.forward;
+			GameObject gameObject = Global.PrefabMgr.EnemySpawn(this.enemyMissileArray[0].transform);
+			gameObject.transform.position = new Vector3(enemyMissileFiringPosition.transform.position.x, 0f, enemyMissileFiringPosition.transform.position.z);
+			enemyMissileFiringPosition.transform.Rotate(new Vector3(0f, 1f, 0f) * num);
+			Vector3 direction = enemyMissileFiringPosition.transform.forward;
 			gameObject.transform.rotation = Quaternion.AngleAxis(180f, Vector3.up);
 			gameObject.GetComponent<DamageInfo>().ChangeModeNum = 1;
-			gameObject.GetComponent<TurtleMissileBehavior>().FireRotationTurret(attackCount, direction);
+			gameObject.GetComponent<TurtleMissileBehavior>().FireRotationTurret(missileCount, direction);
 		}
-		missilegen.transform.Rotate(missilegen.forward);
+		enemyMissileFiringPosition.transform.Rotate(enemyMissileFiringPosition.forward);
 	}
 }

@@ -26,10 +26,10 @@ public class MoveBezier : MoveState {
 	public override void MoveTo(float DeltaTime)
 	{
 		
-		if(m_GoingToDestination)//帰る途中か
+		if(isMoving)//帰る途中か
 		{
-			m_NormalMove = false;
-			if(0 >= m_DelayTime )
+			isAppearing = false;
+			if(0 >= moveDelayTime )
 			{
 				
 				if(m_BezierMove <= m_MoveTime)
@@ -38,9 +38,9 @@ public class MoveBezier : MoveState {
 				
 					Vector2 pos = bezierCurve.ComputeBezier4(points[0],points[1], points[2], points[3], bezierT);
 				
-					m_EnemyBase.transform.position = new Vector3(pos.x, m_EnemyBase.transform.position.y ,pos.y);
+					behavior.transform.position = new Vector3(pos.x, behavior.transform.position.y ,pos.y);
 				
-					Vector3 lookyPos = m_EnemyBase.transform.position - m_OldPostion;
+					Vector3 lookyPos = behavior.transform.position - m_OldPostion;
 					
 					float newAngle = Mathf.Atan2(lookyPos.x,lookyPos.z) *180 / UnityEngine.Mathf.PI;
 					
@@ -59,22 +59,22 @@ public class MoveBezier : MoveState {
 					
 					Quaternion rot =Quaternion.AngleAxis(newAngle,new Vector3(0,1,0));
 					rot *= Quaternion.AngleAxis(angle,new Vector3(0,0,1));
-					m_EnemyBase.transform.rotation =Quaternion.Slerp(m_EnemyBase.transform.rotation, rot , Time.smoothDeltaTime*5 );
+					behavior.transform.rotation =Quaternion.Slerp(behavior.transform.rotation, rot , Time.smoothDeltaTime*5 );
 					
-					m_OldPostion = m_EnemyBase.transform.position;
+					m_OldPostion = behavior.transform.position;
 					m_OldAngle = newAngle;
 				}
 				else
 				{	
 					
-					m_EnemyBase.DespawnSelf();
-					m_GoingToDestination = false;
+					behavior.DespawnSelf();
+					isMoving = false;
 				}
 				m_BezierMove += DeltaTime;	
 			}
 			else
 			{
-				m_DelayTime -= DeltaTime;
+				moveDelayTime -= DeltaTime;
 			}
 		}
 		

@@ -18,9 +18,9 @@ public class MoveDisrupterAppear : MoveBeeLine
 	
 	public override void MoveToAppear()
 	{
-		m_EnemyBase.InvokeRepeating("EventFire",m_FireDelayTime,m_FireIntervalTime);
+		behavior.InvokeRepeating("EventFire",fireStartDelay,fireRepeatTime);
 		Quaternion aimLookAt = Quaternion.AngleAxis(180.0f, Vector3.up);
-		m_EnemyBase.gameObject.transform.rotation = aimLookAt;
+		behavior.gameObject.transform.rotation = aimLookAt;
 	}
 	
 	
@@ -32,11 +32,11 @@ public class MoveDisrupterAppear : MoveBeeLine
 	
 	public override void SetDelayTime(int SpawnIndex)
 	{
-		m_EnemyBase.Invoke("EventFire",m_FireDelayTime);
+		behavior.Invoke("EventFire",fireStartDelay);
 	}
 	public override void AngleRotate()
 	{
-		Vector3 curPos = m_AfterAppearPos;
+		Vector3 curPos = appearPos;
 		Vector3 aimLook;
 		var player = GameObject.FindGameObjectWithTag("Player") ;
 		if ( null == player)
@@ -49,6 +49,6 @@ public class MoveDisrupterAppear : MoveBeeLine
 		
 		aimLookAt.eulerAngles = new Vector3(0,aimLookAt.eulerAngles.y,0);
 		
-		m_EnemyBase.gameObject.transform.rotation = Quaternion.Slerp(m_EnemyBase.gameObject.transform.rotation, aimLookAt, Time.smoothDeltaTime * 2);
+		behavior.gameObject.transform.rotation = Quaternion.Slerp(behavior.gameObject.transform.rotation, aimLookAt, Time.smoothDeltaTime * 2);
 	}
 }

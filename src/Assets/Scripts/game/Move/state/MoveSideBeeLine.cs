@@ -11,7 +11,7 @@ public class MoveSideBeeLine : MoveBeeLine {
 	
 	public override void MoveToAppear()
 	{
-		m_GoingToDestination = true;
+		isMoving = true;
 	}
 	
 	
@@ -20,33 +20,33 @@ public class MoveSideBeeLine : MoveBeeLine {
 	{
 		
 		
-		if(m_GoingToDestination)//帰る途中か
+		if(isMoving)//帰る途中か
 		{
 
-			m_NormalMove = false;
-			if(0 >= m_DelayTime )
+			isAppearing = false;
+			if(0 >= moveDelayTime )
 			{
 				if(m_FirstCheck == true)
 				{
 					// 打ってる
 					m_FirstCheck = false;
-					m_EnemyBase.Invoke("EventFire",m_FireDelayTime);
+					behavior.Invoke("EventFire",fireStartDelay);
 				}
 				
-				MoveToDestPosition(m_EnemyBase.gameObject,m_ToDisAppearPos,m_Distance);
+				MoveToDestPosition(behavior.gameObject,disappearPos,moveSpeed);
 				
 				// 回転
- 				RotationSlerpToPos(m_EnemyBase.gameObject,m_AfterAppearPos,3,180);
-				if(CheckArrivePosition(m_EnemyBase.gameObject.transform.position,
-					m_ToDisAppearPos,10))
+ 				RotationSlerpToPos(behavior.gameObject,appearPos,3,180);
+				if(CheckArrivePosition(behavior.gameObject.transform.position,
+					disappearPos,10))
 				{
-					m_EnemyBase.DespawnSelf();
-					m_MoveState = ENEMY_MOVESTATE.ENEMY_MOVESTANDBY;
+					behavior.DespawnSelf();
+					enemyMoveState = ENEMY_MOVESTATE.ENEMY_MOVESTANDBY;
 				}
 			}
 			else
 			{
-				m_DelayTime -= DeltaTime;
+				moveDelayTime -= DeltaTime;
 			}
 		}
 		

@@ -8,7 +8,7 @@ public class MoveSideBeeLineAppear : MoveBeeLine {
 	
 	public override void MoveToAppear()
 	{
-		switch(m_SquaType)
+		switch(squadronType)
 		{
 		case SQUADRON_TYPE.SQUAD0000:
 		case SQUADRON_TYPE.SQUAD0001:
@@ -16,8 +16,8 @@ public class MoveSideBeeLineAppear : MoveBeeLine {
 		case SQUADRON_TYPE.SQUAD1001:
 		case SQUADRON_TYPE.SQUAD2002:
 		case SQUADRON_TYPE.SQUAD2003:
-			m_MoveState = ENEMY_MOVESTATE.ENEMY_MOVESTANDBY;
-			m_EnemyBase.Invoke("DelayMoveFunc",m_DelayTime+0.5f);
+			enemyMoveState = ENEMY_MOVESTATE.ENEMY_MOVESTANDBY;
+			behavior.Invoke("DelayMoveFunc",moveDelayTime+0.5f);
 			break;
 		default:
 			base.MoveToAppear();
@@ -27,33 +27,33 @@ public class MoveSideBeeLineAppear : MoveBeeLine {
 	
 	public override void DelayBeeMoveToAppear()
 	{
-		m_MoveState = ENEMY_MOVESTATE.ENEMY_MOVESTATE_BEEMOVETOAPPEAR;
+		enemyMoveState = ENEMY_MOVESTATE.ENEMY_MOVESTATE_BEEMOVETOAPPEAR;
 		Quaternion aimLookAt = Quaternion.AngleAxis(180.0f, Vector3.up);
-		m_EnemyBase.gameObject.transform.rotation = aimLookAt;
+		behavior.gameObject.transform.rotation = aimLookAt;
 		
 		
 	}
 	// 移動
 	public override void MoveTo(float DeltaTime)
 	{
-		if(m_GoingToDestination)
+		if(isMoving)
 		{
-			m_NormalMove = false;
-			if(0 >= m_DelayTime )
+			isAppearing = false;
+			if(0 >= moveDelayTime )
 			{
-				MoveToDestPosition(m_EnemyBase.gameObject,m_ToDisAppearPos,m_Distance);
-				RotationSlerpToPos(m_EnemyBase.gameObject,m_AfterAppearPos,3,180);
-				if(CheckArrivePosition(m_EnemyBase.gameObject.transform.position,
-					m_ToDisAppearPos,10))
+				MoveToDestPosition(behavior.gameObject,disappearPos,moveSpeed);
+				RotationSlerpToPos(behavior.gameObject,appearPos,3,180);
+				if(CheckArrivePosition(behavior.gameObject.transform.position,
+					disappearPos,10))
 				{
 					
-					m_EnemyBase.DespawnSelf();
-					m_MoveState = ENEMY_MOVESTATE.ENEMY_MOVESTANDBY;
+					behavior.DespawnSelf();
+					enemyMoveState = ENEMY_MOVESTATE.ENEMY_MOVESTANDBY;
 				}
 			}
 			else
 			{
-				m_DelayTime -= DeltaTime;
+				moveDelayTime -= DeltaTime;
 			}
 		}
 		

@@ -22,22 +22,22 @@ public class MoveSideBeeLineBeamChaser : MoveBeeLine {
 	{
 		if(m_DisAppear)
 		{
-			if(0 >= m_DelayTime )
+			if(0 >= moveDelayTime )
 			{
-				MoveToDestPosition(m_EnemyBase.gameObject,m_ToDisAppearPos,m_Distance*2);
+				MoveToDestPosition(behavior.gameObject,disappearPos,moveSpeed*2);
 				
-				RotationSlerpToPos(m_EnemyBase.gameObject,m_ToDisAppearPos,10,0);
+				RotationSlerpToPos(behavior.gameObject,disappearPos,10,0);
 				
-				if(CheckArrivePosition(m_EnemyBase.gameObject.transform.position,
-					m_ToDisAppearPos,10))
+				if(CheckArrivePosition(behavior.gameObject.transform.position,
+					disappearPos,10))
 				{
-					m_EnemyBase.DespawnSelf();
-					m_MoveState = ENEMY_MOVESTATE.ENEMY_MOVESTANDBY;
+					behavior.DespawnSelf();
+					enemyMoveState = ENEMY_MOVESTATE.ENEMY_MOVESTANDBY;
 				}
 			}
 			else
 			{
-				m_DelayTime -= Time.smoothDeltaTime;
+				moveDelayTime -= Time.smoothDeltaTime;
 			}
 		}
 	}
@@ -51,8 +51,8 @@ public class MoveSideBeeLineBeamChaser : MoveBeeLine {
 	public override void MoveTo(float DeltaTime)
 	{
 		
-		m_EnemyBase.Invoke("DelayBeamChaserDisAppear",0.5f);
-		m_MoveState = ENEMY_MOVESTATE.ENEMY_MOVESTANDBY;
+		behavior.Invoke("DelayBeamChaserDisAppear",0.5f);
+		enemyMoveState = ENEMY_MOVESTATE.ENEMY_MOVESTANDBY;
 	}
 	
 	public override void DelayBeamChaserDisAppear()

@@ -16,9 +16,9 @@ public class MoveSideBeeLineGuardMachine : MoveBeeLine {
 	
 	public override void MoveToAppear()
 	{
-		m_EnemyBase.InvokeRepeating("EventFire",m_FireDelayTime,m_FireIntervalTime);
+		behavior.InvokeRepeating("EventFire",fireStartDelay,fireRepeatTime);
 		Quaternion aimLookAt = Quaternion.AngleAxis(180.0f, Vector3.up);
-		m_EnemyBase.gameObject.transform.rotation = aimLookAt;
+		behavior.gameObject.transform.rotation = aimLookAt;
 	}
 	
 	
@@ -30,11 +30,11 @@ public class MoveSideBeeLineGuardMachine : MoveBeeLine {
 	
 	public override void SetDelayTime(int SpawnIndex)
 	{
-		m_EnemyBase.Invoke("EventFire",m_FireDelayTime);
+		behavior.Invoke("EventFire",fireStartDelay);
 	}
 	public override void AngleRotate()
 	{
-		Vector3 curPos = m_AfterAppearPos;
+		Vector3 curPos = appearPos;
 		Vector3 aimLook;
 		var player = GameObject.FindGameObjectWithTag("Player") ;
 		if ( null == player)
@@ -43,7 +43,7 @@ public class MoveSideBeeLineGuardMachine : MoveBeeLine {
 		aimLook = player.transform.position - curPos;
 		aimLook.Normalize();
 		
-		Transform cannon = m_EnemyBase.gameObject.transform.FindChild("GuardMachine_cannon");
+		Transform cannon = behavior.gameObject.transform.FindChild("GuardMachine_cannon");
 		Quaternion aimLookAt = Quaternion.LookRotation(aimLook, Vector3.up);
 		aimLookAt.eulerAngles = new Vector3(270,aimLookAt.eulerAngles.y,0);		
 		if ( null != cannon )

@@ -18,9 +18,9 @@ public class MoveSideBeeLineTurtle : MoveBeeLine {
 	
 	public override void MoveToAppear()
 	{
-		m_EnemyBase.InvokeRepeating("EventFire",m_FireDelayTime,m_FireIntervalTime);
+		behavior.InvokeRepeating("EventFire",fireStartDelay,fireRepeatTime);
 		Quaternion aimLookAt = Quaternion.AngleAxis(180.0f, Vector3.up);
-		m_EnemyBase.gameObject.transform.rotation = aimLookAt;
+		behavior.gameObject.transform.rotation = aimLookAt;
 	}
 	
 	
@@ -32,11 +32,11 @@ public class MoveSideBeeLineTurtle : MoveBeeLine {
 	
 	public override void SetDelayTime(int SpawnIndex)
 	{
-		m_EnemyBase.Invoke("EventFire",m_FireDelayTime);
+		behavior.Invoke("EventFire",fireStartDelay);
 	}
 	public override void AngleRotate()
 	{
-		Vector3 curPos = m_AfterAppearPos;
+		Vector3 curPos = appearPos;
 		Vector3 aimLook;
 		var player = GameObject.FindGameObjectWithTag("Player") ;
 		if ( null == player)
@@ -49,7 +49,7 @@ public class MoveSideBeeLineTurtle : MoveBeeLine {
 		float currentY =aimLookAt.eulerAngles.y;
 
 		aimLookAt = Quaternion.AngleAxis(currentY, new Vector3(0,1,0));
-		m_EnemyBase.gameObject.transform.rotation = Quaternion.Slerp(m_EnemyBase.gameObject.transform.rotation, aimLookAt, Time.smoothDeltaTime * 1);
+		behavior.gameObject.transform.rotation = Quaternion.Slerp(behavior.gameObject.transform.rotation, aimLookAt, Time.smoothDeltaTime * 1);
 	}
 
 }

@@ -17,7 +17,7 @@ public class MoveSideBezierAppear : MoveBezier {
 	
 	public override void MoveToAppear()
 	{
-		switch(m_SquaType)
+		switch(squadronType)
 		{
 		case SQUADRON_TYPE.SQUAD0000:
 		case SQUADRON_TYPE.SQUAD0001:
@@ -25,8 +25,8 @@ public class MoveSideBezierAppear : MoveBezier {
 		case SQUADRON_TYPE.SQUAD1001:
 		case SQUADRON_TYPE.SQUAD2002:
 		case SQUADRON_TYPE.SQUAD2003:
-			m_MoveState = ENEMY_MOVESTATE.ENEMY_MOVESTANDBY;
-			m_EnemyBase.Invoke("DelayMoveFunc",m_DelayTime+0.5f);
+			enemyMoveState = ENEMY_MOVESTATE.ENEMY_MOVESTANDBY;
+			behavior.Invoke("DelayMoveFunc",moveDelayTime+0.5f);
 			break;
 		default:
 			base.MoveToAppear();

@@ -63,7 +63,7 @@ public class BossRollingAttackSkill : MonoBehaviour
 		BossAttackBehavior bossBehavior = bossObj.GetComponent<BossAttackBehavior>();
 		if( null != bossBehavior )
 		{
-			moveSpeed = bossBehavior.Speed;
+			moveSpeed = bossBehavior.m_MoveSpeed;
 			Debug.Log("RollingAttack Speed:: " + moveSpeed);
 		}
 				

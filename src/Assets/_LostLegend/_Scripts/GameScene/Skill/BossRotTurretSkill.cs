@@ -68,8 +68,8 @@ public class BossRotTurretSkill : MonoBehaviour
 	        {
 		        bullet.transform.position = new Vector3(parentTr.position.x , 0 , parentTr.position.z) + new Vector3(0 , 0 , -350);
 		        parentTr.Rotate(new Vector3(0, 1, 0) * offsetAngle);
-		        missile.Speed = bossSkillData.BulletSpeed;
-		        missile.Direction = parentTr.forward;
+		        missile.speed = bossSkillData.BulletSpeed;
+		        missile.forwardVec = parentTr.forward;
 	        }
         }
 		Destroy(this.gameObject);

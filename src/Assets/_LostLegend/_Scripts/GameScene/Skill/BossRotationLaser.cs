@@ -28,7 +28,7 @@ public class BossRotationLaser : MonoBehaviour
 		BossPartBehavior bossPartBehavior = turrentObj.GetComponent<BossPartBehavior>();
 		if( null != bossPartBehavior )
 		{
-			IsRight = bossPartBehavior.IsRight;
+			IsRight = bossPartBehavior.mRightSide;
 		}
 		
 		this.turrentObj = turrentObj;
@@ -98,8 +98,8 @@ public class BossRotationLaser : MonoBehaviour
 	        MissileBullet missile = laserEffect.GetComponent<MissileBullet>();
 	        if(null != missile)
 	        {
-	        	missile.Speed = bossSkillData.BulletSpeed;
-				missile.Direction = laserEffect.transform.forward;
+	        	missile.speed = bossSkillData.BulletSpeed;
+				missile.forwardVec = laserEffect.transform.forward;
 	        }        	     
         }
 		

@@ -62,8 +62,8 @@ public class BossSectionShotSkill : MonoBehaviour
 				MissileBullet missile = bulletClone.GetComponent<MissileBullet>();
 				if (null != missile)
 				{
-					missile.Direction = -bulletClone.transform.forward;
-					missile.Speed = bossSkillData.BulletSpeed;
+					missile.forwardVec = -bulletClone.transform.forward;
+					missile.speed = bossSkillData.BulletSpeed;
 				}
 			}
 		}

@@ -54,8 +54,8 @@ public class BossSemiCircleShotSkill : MonoBehaviour
 				}
 				bulletClone.transform.position = new Vector3(bulletClone.transform.position.x , 0 , bulletClone.transform.position.z);
 				bulletClone.transform.Rotate(new Vector3(0, 1, 0) * (bossSkillData.StartAngle + (angleInterval * j)));
-				missile.Speed = bossSkillData.BulletSpeed;
-				missile.Direction = bulletClone.transform.forward;
+				missile.speed = bossSkillData.BulletSpeed;
+				missile.forwardVec = bulletClone.transform.forward;
 			}
 		}
 		Destroy(gameObject);

@@ -44,8 +44,8 @@ public class BossShieldShotSkill : MonoBehaviour {
 			MissileBullet missile = bossBullet.GetComponent<MissileBullet>();
 			if(null != missile)
 			{
-				missile.Speed = bossSkillData.BulletSpeed;
-				missile.Direction = -bossBullet.transform.forward;
+				missile.speed = bossSkillData.BulletSpeed;
+				missile.forwardVec = -bossBullet.transform.forward;
 			}
 			
 			
@@ -54,7 +54,7 @@ public class BossShieldShotSkill : MonoBehaviour {
 			{
 				bulletInfo.Damage = bossSkillData.Damage;
 				bulletInfo.MaxHP = 999999999;
-				bulletInfo.CurHP = 999999999;
+				bulletInfo.MaxHP = 999999999;
 			}
 			
 		}

@@ -68,9 +68,9 @@ public class BossSideDualShotSkill : MonoBehaviour
 			bossPartsInfo[i] = (BossSkillManager.sBossPartsInfo)parentObjList[i];
 		}
 		
-		partsParent = bossPartsInfo[0].partsObj.transform.parent;
+		partsParent = bossPartsInfo[0].mParentObject.transform.parent;
 		
-		if(bossPartsInfo[0].isDestroy && bossPartsInfo[1].isDestroy)
+		if(bossPartsInfo[0].mPartDestroyed && bossPartsInfo[1].mPartDestroyed)
 		{
 			Destroy(gameObject);
 		}
@@ -137,20 +137,20 @@ public class BossSideDualShotSkill : MonoBehaviour
 			break;
 		case SideDualShotState.EnterWall:
 			{
-				if(!bossPartsInfo[0].isDestroy || !bossPartsInfo[1].isDestroy)
+				if(!bossPartsInfo[0].mPartDestroyed || !bossPartsInfo[1].mPartDestroyed)
 				{
-                    GameObject soundDual = QSoundMgr.Get.Play("Sound/Sound/symmetryShot_Obj", false);
+                    GameObject soundDual = QSoundMgr.instance.Play("Sound/Sound/symmetryShot_Obj", false);
 				}
 				
 				for(int i = 0; i < bossPartsInfo.Length; ++i)
 				{
-					bossPartsInfo[i].partsObj.transform.parent = null;
+					bossPartsInfo[i].mParentObject.transform.parent = null;
 				}
 				
 				for(int i = 0; i < bossPartsInfo.Length; ++i)
 				{
-					PartsStartPos[i] = bossPartsInfo[i].partsObj.transform.position;
-					moveParts = bossPartsInfo[i].partsObj;
+					PartsStartPos[i] = bossPartsInfo[i].mParentObject.transform.position;
+					moveParts = bossPartsInfo[i].mParentObject;
 					Vector3 goalPos = new Vector3((moveParts.transform.position.x + (i * 200) - 100) , 0 , moveParts.transform.position.z);
 					MoveParts(goalPos);
 				}
@@ -194,7 +194,7 @@ public class BossSideDualShotSkill : MonoBehaviour
 
 				for(int i = 0; i < bossPartsInfo.Length; ++i)
 				{
-					moveParts = bossPartsInfo[i].partsObj;
+					moveParts = bossPartsInfo[i].mParentObject;
 					MoveParts(PartsStartPos[i]);
 				}
 				
@@ -206,9 +206,9 @@ public class BossSideDualShotSkill : MonoBehaviour
 			{
 				for(int i = 0; i < bossPartsInfo.Length; ++i)
 				{
-					if(bossPartsInfo[i].partsObj.transform.parent == null)
+					if(bossPartsInfo[i].mParentObject.transform.parent == null)
 					{
-						bossPartsInfo[i].partsObj.transform.parent = partsParent;
+						bossPartsInfo[i].mParentObject.transform.parent = partsParent;
 					}
 				}
 		
@@ -247,14 +247,14 @@ public class BossSideDualShotSkill : MonoBehaviour
 	{
 		for(int i = 0;  i < bossPartsInfo.Length; ++i)
 		{
-			if(bossPartsInfo[i].partsObj.active)
+			if(bossPartsInfo[i].mParentObject.active)
 			{
-				if(!bossPartsInfo[i].isDestroy)
+				if(!bossPartsInfo[i].mPartDestroyed)
 				{
-					Vector3 Pos = bossPartsInfo[i].partsObj.transform.position;
+					Vector3 Pos = bossPartsInfo[i].mParentObject.transform.position;
 					Pos += ShootDir * (fBulletSpeed + bossSkillData.AddSpeed) * Time.smoothDeltaTime;
 					
-					bossPartsInfo[i].partsObj.transform.position = Pos;
+					bossPartsInfo[i].mParentObject.transform.position = Pos;
 					
 					AngleRotateGunParts(i, new Vector3(Pos.x , 0 , 0));
 	
@@ -264,11 +264,11 @@ public class BossSideDualShotSkill : MonoBehaviour
 		
 		for(int i = 0;  i < bossPartsInfo.Length; ++i)
 		{
-			if(bossPartsInfo[i].partsObj.active)
+			if(bossPartsInfo[i].mParentObject.active)
 			{
-				if(!bossPartsInfo[i].isDestroy)
+				if(!bossPartsInfo[i].mPartDestroyed)
 				{
-					Vector3 Pos = bossPartsInfo[i].partsObj.transform.position;
+					Vector3 Pos = bossPartsInfo[i].mParentObject.transform.position;
 					
 		
 					if(Pos.z < -100 && moveAction == SideDualShotState.EnterWallEnd)
@@ -279,8 +279,8 @@ public class BossSideDualShotSkill : MonoBehaviour
 					}
 					else if(Pos.z > PartsStartPos[i].z && moveAction == SideDualShotState.FormationTurn)
 					{
-						bossPartsInfo[0].partsObj.transform.position = new Vector3(bossPartsInfo[0].partsObj.transform.position.x, 0 , PartsStartPos[0].z);
-						bossPartsInfo[1].partsObj.transform.position = new Vector3(bossPartsInfo[1].partsObj.transform.position.x, 0 , PartsStartPos[1].z);
+						bossPartsInfo[0].mParentObject.transform.position = new Vector3(bossPartsInfo[0].mParentObject.transform.position.x, 0 , PartsStartPos[0].z);
+						bossPartsInfo[1].mParentObject.transform.position = new Vector3(bossPartsInfo[1].mParentObject.transform.position.x, 0 , PartsStartPos[1].z);
 
 						moveAction = SideDualShotState.FormationTurnEnd;			
 						ChangeNextStateToAction();
@@ -290,9 +290,9 @@ public class BossSideDualShotSkill : MonoBehaviour
 			}
 		}			
 		
-		if(!bossPartsInfo[0].partsObj.active)
+		if(!bossPartsInfo[0].mParentObject.active)
 		{
-			if(!bossPartsInfo[1].partsObj.active)
+			if(!bossPartsInfo[1].mParentObject.active)
 			{
 				moveAction = SideDualShotState.EndSkill;			
 				Invoke("ChangeNextStateToAction" , 0.0f);
@@ -310,20 +310,20 @@ public class BossSideDualShotSkill : MonoBehaviour
 	{
 		for(int i = 0; i < bossPartsInfo.Length; ++i)
 		{
-			if(bossPartsInfo[i].partsObj.active)
+			if(bossPartsInfo[i].mParentObject.active)
 			{
-				if(!bossPartsInfo[i].isDestroy)
+				if(!bossPartsInfo[i].mPartDestroyed)
 				{
 					GameObject bulletObj = Global.PrefabMgr.EnemySpawn(this.bulletObj.transform);
 					MissileBullet Missle = bulletObj.GetComponent<MissileBullet>();
-					Missle.Speed = bossSkillData.BulletSpeed;
-					Missle.Direction = new Vector3((-i * 2 + 1) , 0 , 0);
+					Missle.speed = bossSkillData.BulletSpeed;
+					Missle.forwardVec = new Vector3((-i * 2 + 1) , 0 , 0);
 					float angle = (-i * 2 + 1) * 90;
 					Missle.transform.Rotate(new Vector3(0 , 1 , 0) * angle);
 
 					int shotNum = i + bossSkillData.ShotPoint;
 					string shotTxt = "ShotPos" + shotNum;
-					GameObject laserShot = Global.Util.GetChild(bossPartsInfo[i].partsObj , shotTxt);
+					GameObject laserShot = Global.Util.GetChild(bossPartsInfo[i].mParentObject , shotTxt);
 					
 					Missle.transform.position = new Vector3(laserShot.transform.position.x , 0 , laserShot.transform.position.z);
 
@@ -354,7 +354,7 @@ public class BossSideDualShotSkill : MonoBehaviour
 		Quaternion targetRot = Quaternion.LookRotation(targetPos , Vector3.up);
 		targetRot.eulerAngles = new Vector3(0 , targetRot.eulerAngles.y , 0);
 		
-		Transform gunTr = bossPartsInfo[partsNum].partsObj.transform.FindChild("Boss_Trinity_sub_cannon");
+		Transform gunTr = bossPartsInfo[partsNum].mParentObject.transform.FindChild("Boss_Trinity_sub_cannon");
 		if(gunTr != null)
 		{
 			gunTr.transform.rotation = Quaternion.Slerp(
@@ -366,17 +366,17 @@ public class BossSideDualShotSkill : MonoBehaviour
 	
 	void CheckBossDestroy()
 	{
-		if (bossDamageInfo.CurHP != 0)
+		if (bossDamageInfo.CurrentHP != 0)
 		{
 			return;
 		}
 		
 		for (int i = 0; i < bossPartsInfo.Length; ++i)
 		{
-			if(bossPartsInfo[i].partsObj != null)
+			if(bossPartsInfo[i].mParentObject != null)
 			{
-				bossPartsInfo[i].partsObj.SetActiveRecursively(false);
-				Destroy(bossPartsInfo[i].partsObj);
+				bossPartsInfo[i].mParentObject.SetActiveRecursively(false);
+				Destroy(bossPartsInfo[i].mParentObject);
 			}
 
 		}		

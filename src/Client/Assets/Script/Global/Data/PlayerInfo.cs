@@ -141,6 +141,17 @@ public class PlayerInfo
 
 
 
+    // 격납고에 남은 자리: 기체 테이블의 종류보다 적게 가지고 있으면 살 수 있다
+    public bool MainInventoryFull
+    {
+        get { return this.Inventory.MainShipList.Count < GaldeVioDataMgr.Get.GetDataTable(GAME_DATA_TYPE.ePlaneAbility).Count; }
+    }
+
+    public bool SubInventoryFull
+    {
+        get { return this.Inventory.SubShipList.Count < GaldeVioDataMgr.Get.GetDataTable(GAME_DATA_TYPE.eSubAbility).Count; }
+    }
+
     public Inventory Inventory
     {
         get { return this.inventory; }
@@ -854,17 +865,17 @@ public class PlayerInfo
 
         foreach (FriendData data in FriendInfo.FriendDataList)
         {
-            if (string.Compare(data.Id, friendID) == 0)
+            if (string.Compare(data.m_Key, friendID) == 0)
             {
-                return data.Name;
+                return data.m_Name;
             }
         }
 
         foreach (FriendData data in FriendInfo.InviteFriendDataList)
         {
-            if (string.Compare(data.Id, friendID) == 0)
+            if (string.Compare(data.m_Key, friendID) == 0)
             {
-                return data.Name;
+                return data.m_Name;
             }
         }
 
@@ -885,16 +896,16 @@ public class PlayerInfo
 
 
             // 아이콘 리소스
-            friendData.RankScoreIconRes = GetRankIconRes((int)friendData.playerInfo.RecentScore);
+            friendData.RankScoreIconRes = GetRankIconRes((int)friendData.ScoreData.RecentScore);
 
             // 아이콘 리소스
-            friendData.LastRankScoreIconRes = GetRankIconRes((int)friendData.playerInfo.LastRecentScore);
+            friendData.LastRankScoreIconRes = GetRankIconRes((int)friendData.ScoreData.LastRecentScore);
 
             // 아이콘 리소스
-            friendData.HighestScoreIconRes = GetRankIconRes((int)friendData.playerInfo.HighScore);
+            friendData.HighestScoreIconRes = GetRankIconRes((int)friendData.ScoreData.HighScore);
         }
 
-        RankScoreMgr.Get.RefreshData();
+        RankScoreMgr.Instance.RefreshData();
     }
 
     public void UpdateFriendStatusList(List<ActiveStatusData> friendStatusList)
@@ -906,9 +917,9 @@ public class PlayerInfo
 				continue;
 			}
 
-			friendData.WUstatus = (WAKE_UP_STATUS)Enum.Parse(typeof(WAKE_UP_STATUS), statusData.WakeUpStatus);
-			friendData.WakeupSecTemp = statusData.WakeUpSecond;
-			friendData.WakeupDate = System.DateTime.Now;
+			friendData.WakeUpStatus = (WAKE_UP_STATUS)Enum.Parse(typeof(WAKE_UP_STATUS), statusData.WakeUpStatus);
+			friendData.RemainTime = statusData.WakeUpSecond;
+			friendData.mRemainTimeStart = System.DateTime.Now;
 			friendData.RewardItem = statusData.RewardItem;
 		}
     }
@@ -924,13 +935,13 @@ public class PlayerInfo
 			}
 
 			friendData.IsBlocked = isMessageBlocked (friendData.KakaoMessageBlock, scoreData.SendMgs);
-			friendData.RankScoreIconRes = GetRankIconRes ((int)friendData.playerInfo.RecentScore);
-			friendData.LastRankScoreIconRes = GetRankIconRes ((int)friendData.playerInfo.LastRecentScore);
-			friendData.HighestScoreIconRes = GetRankIconRes ((int)friendData.playerInfo.HighScore);
+			friendData.RankScoreIconRes = GetRankIconRes ((int)friendData.ScoreData.RecentScore);
+			friendData.LastRankScoreIconRes = GetRankIconRes ((int)friendData.ScoreData.LastRecentScore);
+			friendData.HighestScoreIconRes = GetRankIconRes ((int)friendData.ScoreData.HighScore);
 		}
 
 		UpdateFriendStatusList (friendStatusList);
-        RankScoreMgr.Get.RefreshData();
+        RankScoreMgr.Instance.RefreshData();
     }
 
     public string GetRankIconRes(int score)
@@ -975,7 +986,7 @@ public class PlayerInfo
     {
         foreach (FriendData data in FriendInfo.FriendDataList)
         {
-            if (string.Compare(data.Id, friendID) == 0)
+            if (string.Compare(data.m_Key, friendID) == 0)
             {
                 return data;
             }
@@ -983,7 +994,7 @@ public class PlayerInfo
 
         foreach (FriendData data in FriendInfo.InviteFriendDataList)
         {
-            if (string.Compare(data.Id, friendID) == 0)
+            if (string.Compare(data.m_Key, friendID) == 0)
             {
                 return data;
             }
@@ -1056,8 +1067,8 @@ public class PlayerInfo
         Global.Client.GameOption = res_init.GameOption;
         UserID = res_init.UserID;
        
-        this.GameTicket.Star = res_init.Star;
-        this.GameTicket.NextUseDate = DateTime.Now.AddSeconds(res_init.StarNextSecond);
+        this.GameTicket.TickCount = res_init.Star;
+        this.GameTicket.mRefillTime = DateTime.Now.AddSeconds(res_init.StarNextSecond);
         JoinDate = res_init.JoinDate;
         Global.Account.InitCode = res_init.Code;
         Global.Account.LastLogin = res_init.LastLogin;
@@ -1082,15 +1093,15 @@ public class PlayerInfo
             {
                 Idx = info.IDX,
                 Id = info.FlightID,
-                WeaponLevelInfo = new WeaponInfo() { Id = info.WeaponLevelID },
-                AbilityLevelInfo = new AbilityInfo() { Id = info.AbilityLevelID},// 움직임이나 왼쪽 중앙 1개
-                BombLevelInfo = new BombInfo() { Id = info.BombLevelID},
+                aeBullet = new WeaponInfo() { Id = info.WeaponLevelID },
+                aeAbility = new AbilityInfo() { Id = info.AbilityLevelID},// 움직임이나 왼쪽 중앙 1개
+                aeBomb = new BombInfo() { Id = info.BombLevelID},
                 IsLocked = info.IsLocked,
             };
     
             var mainShip = main;
 
-            if (null != mainShip.MainShipData)
+            if (null != mainShip.FindPlaneAbilityData)
             {
                 if (0 < info.leftparts)
                 {
@@ -1184,20 +1195,20 @@ public class PlayerInfo
         if (res_init.NormalModeClear == true)
         {
             MODE_LEVEL_TYPE modeLevel = MODE_LEVEL_TYPE.NORMAL;
-            SetupDataInfo.Instance.DifficultySelect = (int)modeLevel;
+            SetupDataInfo.Get.i_ModeLevel = (int)modeLevel;
 
-            bool saveInfo = SetupDataInfo.Instance.SaveInfo();
+            bool saveInfo = SetupDataInfo.Get.SaveInfo();
         }
         else
         {
             MODE_LEVEL_TYPE modeLevel = MODE_LEVEL_TYPE.EASY;
-            SetupDataInfo.Instance.DifficultySelect = (int)modeLevel;
+            SetupDataInfo.Get.i_ModeLevel = (int)modeLevel;
 
-            bool saveInfo = SetupDataInfo.Instance.SaveInfo();
+            bool saveInfo = SetupDataInfo.Get.SaveInfo();
         }
 
         InitWarpInfo(res_init);
-        SetBestWarpInfo((MODE_LEVEL_TYPE)SetupDataInfo.Instance.DifficultySelect);
+        SetBestWarpInfo((MODE_LEVEL_TYPE)SetupDataInfo.Get.i_ModeLevel);
         
         WindRunnerReward = res_init.WindRunnerReward;
         GiveFlightReward = res_init.GiveFlightReward;
@@ -1256,50 +1267,50 @@ public class PlayerInfo
     public void InitWarpInfo(RES_INIT res_init)
     {
         int nIndex = 0;
-        m_aryWarpInfo[nIndex].bossID.Set(res_init.Easy_BossID);
-        m_aryWarpInfo[nIndex].enemyIndex.Set(res_init.Easy_EnemyID);
-        m_aryWarpInfo[nIndex].score.Set(res_init.Easy_GetScore);
-        m_aryWarpInfo[nIndex].bossCount.Set(res_init.Easy_DestroyBossCount);
-        m_aryWarpInfo[nIndex].combo.Set(res_init.Easy_GetCombo);
-        m_aryWarpInfo[nIndex].stageLevel.Set(res_init.Easy_StageLevel);
+        m_aryWarpInfo[nIndex].useCoupon.Set(res_init.Easy_BossID);
+        m_aryWarpInfo[nIndex].haveCoupon.Set(res_init.Easy_EnemyID);
+        m_aryWarpInfo[nIndex].goldSafeInt.Set(res_init.Easy_GetScore);
+        m_aryWarpInfo[nIndex].maxCoupon.Set(res_init.Easy_DestroyBossCount);
+        m_aryWarpInfo[nIndex].continueCnt.Set(res_init.Easy_GetCombo);
+        m_aryWarpInfo[nIndex].remainCoupon.Set(res_init.Easy_StageLevel);
 
         nIndex = 1;
-        m_aryWarpInfo[nIndex].bossID.Set(res_init.BossID);
-        m_aryWarpInfo[nIndex].enemyIndex.Set(res_init.EnemyID);
-        m_aryWarpInfo[nIndex].score.Set(res_init.GetScore);
-        m_aryWarpInfo[nIndex].bossCount.Set(res_init.DestroyBossCount);
-        m_aryWarpInfo[nIndex].combo.Set(res_init.GetCombo);
-        m_aryWarpInfo[nIndex].stageLevel.Set(res_init.StageLevel);
+        m_aryWarpInfo[nIndex].useCoupon.Set(res_init.BossID);
+        m_aryWarpInfo[nIndex].haveCoupon.Set(res_init.EnemyID);
+        m_aryWarpInfo[nIndex].goldSafeInt.Set(res_init.GetScore);
+        m_aryWarpInfo[nIndex].maxCoupon.Set(res_init.DestroyBossCount);
+        m_aryWarpInfo[nIndex].continueCnt.Set(res_init.GetCombo);
+        m_aryWarpInfo[nIndex].remainCoupon.Set(res_init.StageLevel);
 
         nIndex = 2;
-        m_aryWarpInfo[nIndex].bossID.Set(res_init.BossID);
-        m_aryWarpInfo[nIndex].enemyIndex.Set(res_init.EnemyID);
-        m_aryWarpInfo[nIndex].score.Set(res_init.GetScore);
-        m_aryWarpInfo[nIndex].bossCount.Set(res_init.DestroyBossCount);
-        m_aryWarpInfo[nIndex].combo.Set(res_init.GetCombo);
-        m_aryWarpInfo[nIndex].stageLevel.Set(res_init.StageLevel);
+        m_aryWarpInfo[nIndex].useCoupon.Set(res_init.BossID);
+        m_aryWarpInfo[nIndex].haveCoupon.Set(res_init.EnemyID);
+        m_aryWarpInfo[nIndex].goldSafeInt.Set(res_init.GetScore);
+        m_aryWarpInfo[nIndex].maxCoupon.Set(res_init.DestroyBossCount);
+        m_aryWarpInfo[nIndex].continueCnt.Set(res_init.GetCombo);
+        m_aryWarpInfo[nIndex].remainCoupon.Set(res_init.StageLevel);
     }
 
     public void SetBestWarpInfo(MODE_LEVEL_TYPE modeType)
     {
         int nIndex = (int)modeType;
-        m_BestWarpInfo.bossID.Set(m_aryWarpInfo[nIndex].bossID.GetSafty());
-        m_BestWarpInfo.enemyIndex.Set(m_aryWarpInfo[nIndex].enemyIndex.GetSafty());
-        m_BestWarpInfo.score.Set(m_aryWarpInfo[nIndex].score.GetSafty());
-        m_BestWarpInfo.bossCount.Set(m_aryWarpInfo[nIndex].bossCount.GetSafty());
-        m_BestWarpInfo.combo.Set(m_aryWarpInfo[nIndex].combo.GetSafty());
-        m_BestWarpInfo.stageLevel.Set(m_aryWarpInfo[nIndex].stageLevel.GetSafty());
+        m_BestWarpInfo.useCoupon.Set(m_aryWarpInfo[nIndex].useCoupon.GetSafty());
+        m_BestWarpInfo.haveCoupon.Set(m_aryWarpInfo[nIndex].haveCoupon.GetSafty());
+        m_BestWarpInfo.goldSafeInt.Set(m_aryWarpInfo[nIndex].goldSafeInt.GetSafty());
+        m_BestWarpInfo.maxCoupon.Set(m_aryWarpInfo[nIndex].maxCoupon.GetSafty());
+        m_BestWarpInfo.continueCnt.Set(m_aryWarpInfo[nIndex].continueCnt.GetSafty());
+        m_BestWarpInfo.remainCoupon.Set(m_aryWarpInfo[nIndex].remainCoupon.GetSafty());
     }
 
     public void UpdateBestWarpInfo(RES_FINISHWARP res_finish, int modeLevel)
     {
         int nIndex = modeLevel;
-        m_aryWarpInfo[nIndex].bossID.Set(res_finish.BossID);
-        m_aryWarpInfo[nIndex].enemyIndex.Set(res_finish.EnemyID);
-        m_aryWarpInfo[nIndex].score.Set(res_finish.GetScore);
-        m_aryWarpInfo[nIndex].bossCount.Set(res_finish.DestroyBossCount);
-        m_aryWarpInfo[nIndex].combo.Set(res_finish.GetCombo);
-        m_aryWarpInfo[nIndex].stageLevel.Set(res_finish.StageLevel);
+        m_aryWarpInfo[nIndex].useCoupon.Set(res_finish.BossID);
+        m_aryWarpInfo[nIndex].haveCoupon.Set(res_finish.EnemyID);
+        m_aryWarpInfo[nIndex].goldSafeInt.Set(res_finish.GetScore);
+        m_aryWarpInfo[nIndex].maxCoupon.Set(res_finish.DestroyBossCount);
+        m_aryWarpInfo[nIndex].continueCnt.Set(res_finish.GetCombo);
+        m_aryWarpInfo[nIndex].remainCoupon.Set(res_finish.StageLevel);
     }
 
 	// 이미지 다운로드 컴플리트 체크 
@@ -1315,8 +1326,8 @@ public class PlayerInfo
     {
         int oldCore = Core;
 
-        this.GameTicket.Star = res_finish.Star;
-        this.GameTicket.NextUseDate = DateTime.Now.AddSeconds(res_finish.NextStarSecond);
+        this.GameTicket.TickCount = res_finish.Star;
+        this.GameTicket.mRefillTime = DateTime.Now.AddSeconds(res_finish.NextStarSecond);
         Core = res_finish.Core;
         Crystal = res_finish.Crystal;
 
@@ -1330,19 +1341,19 @@ public class PlayerInfo
 
         if (GameInfo != null)
         {
-            GameInfo.HighScore = res_finish.HighScore;
-            TotalBossKill += Global.Player.GameInfo.BossCount;
+            GameInfo.BestScore = res_finish.HighScore;
+            TotalBossKill += Global.Player.GameInfo.BossKill;
             TotalPlaytime += (int)Global.Player.GameInfo.GameTime;
-            if (Global.Player.GameInfo.GameResult != null)
+            if (Global.Player.GameInfo.LastResult != null)
             {
-                TotalCore += Global.Player.GameInfo.GameResult.CurrentCore;
+                TotalCore += Global.Player.GameInfo.LastResult.BasePlaneServerCore;
             }
             else
             {
                 Debug.Log("GameFinishUpdate 837 line GameResult Null>>>>TotalCore : " + TotalCore + " += res_finish.Core" + res_finish.Core + " - oldCore" + oldCore);
                 TotalCore += (res_finish.Core - oldCore); // 서버에서 온 값으로 locally 저장된 core를 대체할 수 없기때문에 원래 updateBuyResult에서는 서버에서 온 core가 전체 획득 코어값이었음. 
             }
-            TotalKill += Global.Player.GameInfo.KillCount;
+            TotalKill += Global.Player.GameInfo.Kill;
         }
 
         HighScoreFlight = res_finish.HighScoreFlightID; 

@@ -19,6 +19,7 @@ public class ItemBehavior : MonoBehaviour
     public int m_iAxisXSpeed = 3;
 
     public int m_SpawnIndex;
+    public int ValueType;
     private GameObject m_Target;
 
     System.Action m_UpdateLogic;
@@ -101,7 +102,7 @@ public class ItemBehavior : MonoBehaviour
 
     private void defaultUpdateLogic()
     {
-        m_fMagnetDist = Global.Player.GameInfo.CurrentMagnetRange;
+        m_fMagnetDist = Global.Player.GameInfo.MagneticRange;
 
         if (m_Target == null)
         {
@@ -127,7 +128,7 @@ public class ItemBehavior : MonoBehaviour
             m_Target = GameObject.FindGameObjectWithTag("Player");
         }
 
-        m_fMagnetDist = Global.Player.GameInfo.CurrentMagnetRange;
+        m_fMagnetDist = Global.Player.GameInfo.MagneticRange;
 
 
         Vector3 dir = new Vector3(m_Speed.x * m_iBonusType, 0, m_Speed.y);
@@ -217,7 +218,7 @@ public class ItemBehavior : MonoBehaviour
     {
         m_Target = GameObject.FindGameObjectWithTag("Player");
 
-        m_fMagnetDist = Global.Player.GameInfo.CurrentMagnetRange;
+        m_fMagnetDist = Global.Player.GameInfo.MagneticRange;
 
 
 
@@ -339,17 +340,17 @@ public class ItemBehavior : MonoBehaviour
 
     private void AttachSupershotBuff(GameObject target)
     {
-        float buffTime = InGameItemData.BuffTime + Global.Player.GameInfo.CurrentMainShip.m_ShipInfo.CSVShipData.SuperShotTime;
+        float buffTime = InGameItemData.BuffTime + Global.Player.GameInfo.CurrentMainShip.aeAbility.AbilityData.SuperShotTime;
         buffTime *= 0.001f;
 
-        float bonus = Global.Player.GameInfo.CurrentMainShip.m_BonusTable.ItemTimeBonus * 0.001f;
-        float eBonus = Global.Player.GameInfo.CurrentMainShip.m_BonusTable.SuperShotTimeBonus * 0.001f;
+        float bonus = Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.ItemTimeBonus * 0.001f;
+        float eBonus = Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.SuperShotTimeBonus * 0.001f;
 
         buffTime += bonus + eBonus;
 
         BuffInfo buff = BuffInfo.AddBuff(target, BuffInfo.Buff_Type.SuperShot);
 
-        buff.m_BuffDuration = Mathf.Max(buff.m_BuffDuration, buffTime);
+        buff.fValue = Mathf.Max(buff.fValue, buffTime);
 
         GameObject newFx = Global.PrefabMgr.ParticleSpawn(Global.PrefabMgr.preloader.m_BombSuperShotStart.transform, this.gameObject.transform.position, Quaternion.identity);
 
@@ -364,9 +365,9 @@ public class ItemBehavior : MonoBehaviour
 
         if (weapon != null)
         {
-            if (!weapon.m_isMaxLevel)
+            if (!weapon.bPowerUpDropped)
             {
-                this.PlayTakeFx(transform.position, m_MagnetFx);
+                PlayTakeFx(transform.position, m_MagnetFx);
             }
         }
     }
@@ -375,7 +376,7 @@ public class ItemBehavior : MonoBehaviour
     {
         PlayerBombInfo bp = target.GetComponent<PlayerBombInfo>();
 
-        int charge = (int)(bp.BPMaxValue * (InGameItemData.PercentValue * 0.01f));
+        int charge = (int)(bp._max_bp * (InGameItemData.PercentValue * 0.01f));
 
         bp.Increase(charge);
 
@@ -403,7 +404,7 @@ public class ItemBehavior : MonoBehaviour
 
         if(hp)
         {
-            hp.CurHP += InGameItemData.IntValue;
+            hp.CurrentHP += InGameItemData.IntValue;
         }
 
         GameObject newFx = Global.PrefabMgr.ParticleSpawn(Global.PrefabMgr.preloader.m_EffectRecoveryHp.transform, this.gameObject.transform.position, Quaternion.identity);
@@ -422,7 +423,7 @@ public class ItemBehavior : MonoBehaviour
     {
         BuffInfo buff = BuffInfo.AddBuff(target, BuffInfo.Buff_Type.DoubleCore);
 
-        buff.m_BuffDuration = Mathf.Max(buff.m_BuffDuration, InGameItemData.BuffTime * 0.001f);
+        buff.fValue = Mathf.Max(buff.fValue, InGameItemData.BuffTime * 0.001f);
         buff.m_BuffProbability = System.Math.Max(buff.m_BuffProbability, InGameItemData.PercentValue * 0.01f);
 
         GameObject newFx = Global.PrefabMgr.ParticleSpawn(Global.PrefabMgr.preloader.m_BombDoubleStart.transform, this.gameObject.transform.position, Quaternion.identity);
@@ -435,7 +436,7 @@ public class ItemBehavior : MonoBehaviour
     {
         BuffInfo buff = BuffInfo.AddBuff(target, BuffInfo.Buff_Type.DoubleScore);
 
-        buff.m_BuffDuration = Mathf.Max(buff.m_BuffDuration, InGameItemData.BuffTime * 0.001f);
+        buff.fValue = Mathf.Max(buff.fValue, InGameItemData.BuffTime * 0.001f);
         buff.m_BuffProbability = System.Math.Max(buff.m_BuffProbability, InGameItemData.PercentValue * 0.01f);
 
         if(Global.PrefabMgr.preloader.m_BombDoubleScore)
@@ -451,8 +452,8 @@ public class ItemBehavior : MonoBehaviour
     {
         float buffTime = InGameItemData.BuffTime * 0.001f;
 
-        float bonus = Global.Player.GameInfo.CurrentMainShip.m_BonusTable.ItemTimeBonus * 0.001f;
-        float sBonus = Global.Player.GameInfo.CurrentMainShip.m_BonusTable.ShieldTimeBonus * 0.001f;
+        float bonus = Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.ItemTimeBonus * 0.001f;
+        float sBonus = Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.ShieldTimeBonus * 0.001f;
 
         buffTime += bonus + sBonus;
 
@@ -462,15 +463,15 @@ public class ItemBehavior : MonoBehaviour
 
         foreach (BuffInfo curBuff in buffInfos)
         {
-            if (curBuff.m_Type == BuffInfo.Buff_Type.ItemShield ||
-                curBuff.m_Type == BuffInfo.Buff_Type.RiskShield ||
-                curBuff.m_Type == BuffInfo.Buff_Type.RiskControlShield)
+            if (curBuff.type == BuffInfo.Buff_Type.ItemShield ||
+                curBuff.type == BuffInfo.Buff_Type.RiskShield ||
+                curBuff.type == BuffInfo.Buff_Type.RiskControlShield)
             {
                 hasShieldBuff = true;
 
                 curBuff.CheckShieldBuff();
 
-                curBuff.m_BuffDuration = Mathf.Max(curBuff.m_BuffDuration, buffTime);
+                curBuff.fValue = Mathf.Max(curBuff.fValue, buffTime);
 
                 break;
             }
@@ -479,7 +480,7 @@ public class ItemBehavior : MonoBehaviour
         if (hasShieldBuff == false)
         {
             BuffInfo buff = BuffInfo.AddBuff(target, BuffInfo.Buff_Type.ItemShield);
-            buff.m_BuffDuration = Mathf.Max(buff.m_BuffDuration, buffTime);
+            buff.fValue = Mathf.Max(buff.fValue, buffTime);
         }
 
         if(Global.PrefabMgr.preloader.m_EffectShield)
@@ -553,7 +554,7 @@ public class ItemBehavior : MonoBehaviour
 
             if (((float)m_dicTakeCoolTime[soundObj.name]) + 0.05f < Time.time)
             {
-                GameObject snd = QSoundMgr.Instance.Play(soundObj, false);
+                GameObject snd = QSoundMgr.instance.Play(soundObj, false);
 
                 m_dicTakeCoolTime[soundObj.name] = Time.time;
             }

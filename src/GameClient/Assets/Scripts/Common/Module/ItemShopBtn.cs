@@ -154,7 +154,7 @@ public class ItemShopBtn : MonoBehaviour {
 		
 		if( true == IsToggle )
 		{
-			if( Item.StoreData.ReturnType == STORE_RETURN_TYPE.PeriodItem )
+			if( Item.storeItem.ReturnType == STORE_RETURN_TYPE.PeriodItem )
 			{
 				if( null != TimeLimitLabel_trans )
 				{

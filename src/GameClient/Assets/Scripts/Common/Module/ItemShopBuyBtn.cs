@@ -50,10 +50,10 @@ public class ItemShopBuyBtn : MonoBehaviour {
 		
 		// 선택된 아이템이 없을 경우
 		{
-			QDataMessage msg = GaldeVioDataMgr.Get.FindMessage( (int)Define.Message.NONE_SELECT_ITEM );
+			QDataMessage msg = GaldeVioDataMgr.Get.FindMessage( (int)eMessage.MSG_ItemSelect );
 			if( msg != null )
 			{
-				m_MsgBox.SendMsg( msg.Context , CommonMessageBox.MessageType.ok , null );
+				m_MsgBox.SendMsg( msg.Context , CommonMessageBox.MessageType.OK_MODE , null );
 			}
 		}
 	}
@@ -78,12 +78,12 @@ public class ItemShopBuyBtn : MonoBehaviour {
 			{
 				if( 1 < StoreData.BuyTerms ) {
 					// 기간제 아이템
-					QUseNetworkHelper.GetInstance.SendBuyPeriodItem( reqItem );
+					QUseNetworkHelper.Get.SendBuyPeriodItem( reqItem );
 				}else{
-					QUseNetworkHelper.GetInstance.SendBuyStoreItem( reqItem );
+					QUseNetworkHelper.Get.SendBuyStoreItem( reqItem );
 				}
 				
-				WaitNetworkMgr.instance.Show( "StoreBuy" , false );
+				WaitNetworkMgr.Ins.Show( "StoreBuy" , false );
 				Debug.Log( "BuyItem::" + store.ItemID.ToString() );
 			}
 		}
@@ -106,10 +106,10 @@ public class ItemShopBuyBtn : MonoBehaviour {
 					{
 						if( StoreItem.m_PriceType == BUY_TYPE.Core )
 						{
-							BottomMenu.OnClickEvent( CommonBottomMenu.EventType.SHOW_CORE_SHOP );
+							BottomMenu.OnClickEvent( CommonBottomMenu.EventType.CORE );
 						}else if( StoreItem.m_PriceType == BUY_TYPE.Crystal )
 						{
-							BottomMenu.OnClickEvent( CommonBottomMenu.EventType.SHOW_CRYSTAL_SHOP );
+							BottomMenu.OnClickEvent( CommonBottomMenu.EventType.CRISTAL );
 						}
 					}
 				}

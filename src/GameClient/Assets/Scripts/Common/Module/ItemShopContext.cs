@@ -106,7 +106,7 @@ public class ItemShopContext : MonoBehaviour {
 						}
 					}
 					
-					count = StoreData.m_SaleTotalCount[info.LevelUseIndex];
+					count = StoreData.m_SaleTotalCount[info.m_SaleType];
 				}else{
 					if( null != SaleObj )
 					{

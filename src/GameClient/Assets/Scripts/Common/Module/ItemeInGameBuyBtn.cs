@@ -39,12 +39,12 @@ public class ItemeInGameBuyBtn : MonoBehaviour {
 	void OnClick()
 	{
 		// check server connect state		
-		if( true == WaitNetworkMgr.instance.IsUse( "StoreBuy" ) )
+		if( true == WaitNetworkMgr.Ins.IsUse( "StoreBuy" ) )
 		{
 			return;
 		}
 
-		WaitNetworkMgr.instance.Show( "StoreBuy" , false );
+		WaitNetworkMgr.Ins.Show( "StoreBuy" , false );
 		
 		PlayerInfo clientinfo = Global.Player;
 		REQ_BUY_ITEM reqItem = new REQ_BUY_ITEM();
@@ -55,9 +55,9 @@ public class ItemeInGameBuyBtn : MonoBehaviour {
 		QDataStore StoreData = GaldeVioDataMgr.Get.FindStoreData( StoreID );
 		if( null != StoreData )
 		{
-			QUseNetworkHelper.GetInstance.SendBuyStoreItem( reqItem );
+			QUseNetworkHelper.Get.SendBuyStoreItem( reqItem );
 		}else{
-			WaitNetworkMgr.instance.Hide( "StoreBuy" );
+			WaitNetworkMgr.Ins.Hide( "StoreBuy" );
 		}
 	}
 	

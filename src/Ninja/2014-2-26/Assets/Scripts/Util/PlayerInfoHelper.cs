@@ -23,9 +23,9 @@ public class PlayerInfoHelper {
     return new MainShipInfo {
       Idx = idx,
       Id = tmpPlaneId,
-      Weapon = new WeaponInfo { Id = tmpWeaponId },
-      Ability = new AbilityInfo { Id = tmpAbilityId },
-      Bomb = new BombInfo { Id = tmpBombId },
+      aeBullet = new WeaponInfo { Id = tmpWeaponId },
+      aeAbility = new AbilityInfo { Id = tmpAbilityId },
+      aeBomb = new BombInfo { Id = tmpBombId },
     };
   }
 

@@ -44,7 +44,7 @@ public class SubTargetFollowObject : MonoBehaviour
         {
             if (player != null)
             {
-                if (m_FollowObject.GetSidePosition() == FollowObject.SIDE_POSITION.FOLLOW_SIDE_POSITION_LEFT)
+                if (m_FollowObject.GetSidePosition() == FollowObject.eSidePosition.SIDE_LEFT)
                 {
                     m_Parent = player.transform.Find("childLeft").gameObject;
                 }

@@ -52,7 +52,7 @@ public class PartyRankItemScript : MonoBehaviour
 		m_kakaoImgUtil.ChangeInfo(m_kakaoImg, m_sInfo);
 		
 		m_uiRank.text = RankTextUtil.ConvertRankText(info.friend.partyRank);
-		m_fightName.text = m_sInfo.friend.name;
+		m_fightName.text = m_sInfo.friend.m_Name;
 		m_partyName.text = m_sInfo.score.GroupName;
 		m_score.text = ScoreTextUtil.ScoreToText(info.score.GroupWeekHighScore);
 		m_partyVictoryInfo.text = ScoreTextUtil.WinCountToText(m_sInfo.score.WeekKeepWin);

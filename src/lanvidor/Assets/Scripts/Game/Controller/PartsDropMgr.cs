@@ -29,7 +29,7 @@ PartsDropMgr
     {
         // Event Handler RegisterKill
         if (Global.Player.GameInfo != null)
-            Global.Player.GameInfo.DestroyBoss += OnBossDestroy;
+            Global.Player.GameInfo.HandlerBossBreakUp += OnBossDestroy;
         
         if (Application.loadedLevelName == "MainGameScene")
             m_StageInfoPanelObj = Global.Util.GetChild_AtMainGame("StageInfoPanel");
@@ -64,7 +64,7 @@ PartsDropMgr
             return;
         }
 
-        if (SetupDataInfo.Get.PlayMode == (int)SetupDataInfo.PLAYMODE.HELL)
+        if (SetupDataInfo.Get.i_ModeLevel == (int)MODE_LEVEL_TYPE.HELL)
         {
             GaldeVioDataMgr.Get.PartsLootType = GaldeVioDataMgr.PARTS_LOOT_TYPE.HELL;
 
@@ -200,6 +200,19 @@ PartsDropMgr
         else
         {
             // 파츠가 들어있지 않은 경우 Coin을 만들어준다.
+            DropCoin(DropPosition);
+        }
+    }
+
+    // 드롭할 파츠가 데이터에 없을 때 : key 의 파츠가 있으면 그것을, 없으면 코인을 떨군다.
+    private void CheckCountPart(int key, Vector3 DropPosition)
+    {
+        if (GaldeVioDataMgr.Get.FindPartsAbilityItem(key) != null)
+        {
+            DropParts(key, DropPosition);
+        }
+        else
+        {
             DropCoin(DropPosition);
         }
     }

@@ -28,7 +28,7 @@ public class GoogleListener : MonoBehaviour {
 		Debug.Log ("init_success : " + success.ToString ());
 
 		Google_Billing.enable_logging (true);
-		Global.lku.InitInventorySku ();
+		Google_Billing.queryInventory ();
 	}
 
 	/*
@@ -78,7 +78,7 @@ public class GoogleListener : MonoBehaviour {
 		Debug.Log ("purchase_fail respone : " + price.ToString ());
 		Debug.Log ("purchase_fail message : " + buy_message);
 
-		WaitNetworkMgr.Get.Hide ("Payment");
+		WaitNetworkMgr.Ins.Hide ("Payment");
 	}
 
 	public void purchase_success_signature (string signature) {

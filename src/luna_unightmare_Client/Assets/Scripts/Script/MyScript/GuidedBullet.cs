@@ -29,7 +29,7 @@ public class GuidedBullet : BulletBase
 		Child  = transform.FindChild("SimplePlane");
 		if (Child != null)
 		{
-			Child.localRotation = Quaternion.LookRotation(Direction);
+			Child.localRotation = Quaternion.LookRotation(forwardVec);
 		}
 
 		if (strmNexttimeToFindTarget <= 0)
@@ -37,7 +37,7 @@ public class GuidedBullet : BulletBase
 			SeekTarget();
 		}
 
-		Direction = new Vector3 (0, 0, 1);
+		forwardVec = new Vector3 (0, 0, 1);
 	}
 
 	float GetRealAngle (float _angle)
@@ -82,9 +82,9 @@ public class GuidedBullet : BulletBase
 		if (null != strmTarget)
 		{
 			//대상과의 방향 구하기
-			Direction = strmTarget.transform.position - transform.position;
+			forwardVec = strmTarget.transform.position - transform.position;
 
-			float MyAngle = StreamModePlane.GetAngle (new Vector2 (Direction.x, Direction.z));
+			float MyAngle = StreamModePlane.GetAngle (new Vector2 (forwardVec.x, forwardVec.z));
 			float BulletAngle = GetRealAngle (angle - MyAngle);
 			if (BulletAngle > 180) BulletAngle = -(360 - BulletAngle);
 
@@ -101,10 +101,10 @@ public class GuidedBullet : BulletBase
 
 			float radian = 0.017453292f * this.angle;
 			
-			Direction.x = Mathf.Sin (radian);
-			Direction.y = 0;
-			Direction.z = Mathf.Cos (radian);
-			Direction.Normalize ();
+			forwardVec.x = Mathf.Sin (radian);
+			forwardVec.y = 0;
+			forwardVec.z = Mathf.Cos (radian);
+			forwardVec.Normalize ();
 		}
 
 		//방향에 곱하기 속도 넣어서 이동
@@ -114,7 +114,7 @@ public class GuidedBullet : BulletBase
 		// Calculate possible new position.
 		Vector3 newPosition = transform.position;			
 
-		newPosition += Direction * strmBulletSpeed * Time.deltaTime;
+		newPosition += forwardVec * strmBulletSpeed * Time.deltaTime;
 		
 		// Assign newPosition to GameObject position.
 		transform.position = newPosition;

@@ -8,6 +8,7 @@ public class HellStageLevelInfo : MonoBehaviour {
 	public UILabel labLevelPrice;
 	public UILabel labLevelRateTitle;
 	public UILabel labLevelPriceTitle;
+	public UILabel mStageLevelText;
 
 	private UISlicedSprite m_spIconSprite;
 	private int iHellStageLevel;

@@ -76,10 +76,10 @@ public class InputController : MonoBehaviour
 		bEnableInput = false;
 		
 		// 실제 게임이 실행 될때 전역에 있는 상태가 변경 됐을 경우의 이벤트를 추가한다.
-		Global.Player.GameInfo.evtPlay		+= OnPlay;
-		Global.Player.GameInfo.evtPause	+= OnPause;
-		Global.Player.GameInfo.evtStop		+= OnStop;
-		Global.Player.GameInfo.evtGameOver += OnStop;
+		Global.Player.GameInfo.OnPlayerPlay		+= OnPlay;
+		Global.Player.GameInfo.OnTogglePlay	+= OnPause;
+		Global.Player.GameInfo.OnPlayerStop		+= OnStop;
+		Global.Player.GameInfo.GameOver += OnStop;
 	}
 
 	void OnPlay ()
@@ -185,7 +185,7 @@ public class InputController : MonoBehaviour
 
 		if (tapped - lastTap < 0.2f)
 		{
-			if (m_pPlayerBombInfo.IsEnableSkill)
+			if (m_pPlayerBombInfo.IsFull)
 				m_pPlayerBomb.OnPlayerBomb ();
 			lastTap = 0;
 		}
@@ -226,7 +226,7 @@ public class InputController : MonoBehaviour
 		{
 			if (null != m_pPlayerBombInfo)
 			{
-				if (m_pPlayerBombInfo.IsEnableSkill)
+				if (m_pPlayerBombInfo.IsFull)
 				{
 					//EnableSkill
 					m_pPlayerBomb.OnPlayerBomb();

@@ -48,23 +48,23 @@ public class TutorialMission_BasicControl : TutorialMissionBase {
 
 		switch ( m_eState ) {
 			case eState.PlayerChangeIdle:
-				TutorialCmdHelper.TutorialInstance.PlayerPosReset();
-				TutorialCmdHelper.TutorialInstance.PlayerBullet(false);
-				TutorialCmdHelper.TutorialInstance.PlayerControl(false);
-				TutorialCmdHelper.TutorialInstance.PlayerBoomReset();
-				TutorialCmdHelper.TutorialInstance.PlayerIsBoom(false);
-				CommonMessageBox.SingletonInstance.SendMsg( eMessage.MSG_TutorialHelp2, CommonMessageBox.MessageType.OK, OnResultMsgBoxBegin);
+				TutorialCmdHelper.Get.PlayerPosReset();
+				TutorialCmdHelper.Get.PlayerBullet(false);
+				TutorialCmdHelper.Get.PlayerControl(false);
+				TutorialCmdHelper.Get.PlayerBoomReset();
+				TutorialCmdHelper.Get.PlayerIsBoom(false);
+				CommonMessageBox.Instance.SendMsg( eMessage.MSG_TutorialHelp2, CommonMessageBox.MessageType.OK_MODE, OnResultMsgBoxBegin);
 				break;
 
 			case eState.BonusGameWait:
-				TutorialCmdHelper.TutorialInstance.PlayerControl(true);
+				TutorialCmdHelper.Get.PlayerControl(true);
 				ShowTooptip (eUIText.TUTORIAL_NOTICE_BASIC_MOVE, 5.0f);
 				break;
 			case eState.BonusGameDestroy:
-				TutorialCmdHelper.TutorialInstance.PlayerPosReset();
-				TutorialCmdHelper.TutorialInstance.PlayerControl(false);
+				TutorialCmdHelper.Get.PlayerPosReset();
+				TutorialCmdHelper.Get.PlayerControl(false);
 				HideTooltip();
-				CommonMessageBox.SingletonInstance.SendMsg( eMessage.MSG_TutorialHelp3, CommonMessageBox.MessageType.OK, OnResultMsgBoxComplete);
+				CommonMessageBox.Instance.SendMsg( eMessage.MSG_TutorialHelp3, CommonMessageBox.MessageType.OK_MODE, OnResultMsgBoxComplete);
 				break;
 		}
 	}

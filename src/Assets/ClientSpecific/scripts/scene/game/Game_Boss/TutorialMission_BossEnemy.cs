@@ -40,25 +40,25 @@ public class TutorialMission_BossEnemy : TutorialMissionBase {
 
 		switch ( m_eState ) {
 			case eState.PlayerChangeIdle:
-				TutorialCmdHelper.TutorialInstance.PlayerPosReset();
-				TutorialCmdHelper.TutorialInstance.PlayerControl(false);
-				TutorialCmdHelper.TutorialInstance.PlayerBullet(false);
+				TutorialCmdHelper.Get.PlayerPosReset();
+				TutorialCmdHelper.Get.PlayerControl(false);
+				TutorialCmdHelper.Get.PlayerBullet(false);
 
-				TutorialCmdHelper.TutorialInstance.PlayerBoomReset();
-				TutorialCmdHelper.TutorialInstance.PlayerIsBoom(false);
-				CommonMessageBox.SingletonInstance.SendMsg( eMessage.MSG_TutorialHelp8, CommonMessageBox.MessageType.OK, OnResultMsgBoxBegin);
+				TutorialCmdHelper.Get.PlayerBoomReset();
+				TutorialCmdHelper.Get.PlayerIsBoom(false);
+				CommonMessageBox.Instance.SendMsg( eMessage.MSG_TutorialHelp8, CommonMessageBox.MessageType.OK_MODE, OnResultMsgBoxBegin);
 				break;
 
 			case eState.SpawnBoss:
-				TutorialCmdHelper.TutorialInstance.BossSpawn();
-				TutorialCmdHelper.TutorialInstance.PlayerControl(true);
-				TutorialCmdHelper.TutorialInstance.PlayerBullet(true);
+				TutorialCmdHelper.Get.BossSpawn();
+				TutorialCmdHelper.Get.PlayerControl(true);
+				TutorialCmdHelper.Get.PlayerBullet(true);
 				break;
 
 			case eState.Destroy:
-				TutorialCmdHelper.TutorialInstance.PlayerPosReset();
-				TutorialCmdHelper.TutorialInstance.PlayerControl(false);
-				TutorialCmdHelper.TutorialInstance.PlayerBullet(false);
+				TutorialCmdHelper.Get.PlayerPosReset();
+				TutorialCmdHelper.Get.PlayerControl(false);
+				TutorialCmdHelper.Get.PlayerBullet(false);
 				MissionEnd();
 				break;
 		}

@@ -42,26 +42,26 @@ public class TutorialMission_PowerUpItem : TutorialMissionBase {
 		
 		switch ( m_eState ) {
 		case eState.PlayerChangeIdle:
-			TutorialCmdHelper.TutorialInstance.PlayerPosReset();
-			TutorialCmdHelper.TutorialInstance.PlayerControl(false);
-			TutorialCmdHelper.TutorialInstance.PlayerBullet(false);
-			TutorialCmdHelper.TutorialInstance.PlayerBoomReset();
-			TutorialCmdHelper.TutorialInstance.PlayerIsBoom(false);
-			CommonMessageBox.SingletonInstance.SendMsg( eMessage.MSG_TutorialHelp5, CommonMessageBox.MessageType.OK, OnResultMsgBoxBegin);
+			TutorialCmdHelper.Get.PlayerPosReset();
+			TutorialCmdHelper.Get.PlayerControl(false);
+			TutorialCmdHelper.Get.PlayerBullet(false);
+			TutorialCmdHelper.Get.PlayerBoomReset();
+			TutorialCmdHelper.Get.PlayerIsBoom(false);
+			CommonMessageBox.Instance.SendMsg( eMessage.MSG_TutorialHelp5, CommonMessageBox.MessageType.OK_MODE, OnResultMsgBoxBegin);
 			break;
 			
 		case eState.SpawnTestItem:
 			m_getItemCount = 0;
-			TutorialCmdHelper.TutorialInstance.PlayerControl(true);
-			TutorialCmdHelper.TutorialInstance.PlayerBullet(true);
+			TutorialCmdHelper.Get.PlayerControl(true);
+			TutorialCmdHelper.Get.PlayerBullet(true);
 			ShowTooptip (eUIText.TUTORIAL_NOTICE_GETITEM, 5.0f);
 			break;
 
 		case eState.DestroyItem:
-			TutorialCmdHelper.TutorialInstance.PlayerPosReset();
-			TutorialCmdHelper.TutorialInstance.PlayerControl(false);
-			TutorialCmdHelper.TutorialInstance.PlayerBullet(false);
-			CommonMessageBox.SingletonInstance.SendMsg( eMessage.MSG_TutorialHelp15, CommonMessageBox.MessageType.OK, OnResultMsgBoxComplete);
+			TutorialCmdHelper.Get.PlayerPosReset();
+			TutorialCmdHelper.Get.PlayerControl(false);
+			TutorialCmdHelper.Get.PlayerBullet(false);
+			CommonMessageBox.Instance.SendMsg( eMessage.MSG_TutorialHelp15, CommonMessageBox.MessageType.OK_MODE, OnResultMsgBoxComplete);
 			break;
 		}
 	}

@@ -73,16 +73,16 @@ public class TutorialMission_RiskShot : TutorialMissionBase {
 	}
 
 	private void MovePos( Vector3 posTarget ) {
-		Vector3 posCurr = TutorialCmdHelper.TutorialInstance.GetPlayerObject().transform.position;
+		Vector3 posCurr = TutorialCmdHelper.Get.GetPlayerObject().transform.position;
 		Vector3 toPos = posTarget - posCurr;
 		float disToPos = toPos.magnitude;
 		toPos.Normalize();
 		Vector3 toVel = toPos * m_moveSpeed * Time.deltaTime;
 		if ( toVel.magnitude > disToPos ) {
-			TutorialCmdHelper.TutorialInstance.PlayerMovePos(posTarget);
+			TutorialCmdHelper.Get.PlayerMovePos(posTarget);
 			OnMoveComplete();
 		} else {
-			TutorialCmdHelper.TutorialInstance.PlayerMovePos(posCurr + toVel);
+			TutorialCmdHelper.Get.PlayerMovePos(posCurr + toVel);
 		}
 	}
 
@@ -115,17 +115,17 @@ public class TutorialMission_RiskShot : TutorialMissionBase {
 		
 		switch ( m_eState ) {
 			case eState.PlayerChangeIdle:
-				TutorialCmdHelper.TutorialInstance.PlayerPosReset();
-				TutorialCmdHelper.TutorialInstance.PlayerControl(false);
-				TutorialCmdHelper.TutorialInstance.PlayerBullet(false);
-				TutorialCmdHelper.TutorialInstance.PlayerBoomReset();
-				TutorialCmdHelper.TutorialInstance.PlayerIsBoom(false);
-				CommonMessageBox.SingletonInstance.SendMsg( eMessage.MSG_TutorialHelp9, CommonMessageBox.MessageType.OK, OnResultMsgBoxBegin);
+				TutorialCmdHelper.Get.PlayerPosReset();
+				TutorialCmdHelper.Get.PlayerControl(false);
+				TutorialCmdHelper.Get.PlayerBullet(false);
+				TutorialCmdHelper.Get.PlayerBoomReset();
+				TutorialCmdHelper.Get.PlayerIsBoom(false);
+				CommonMessageBox.Instance.SendMsg( eMessage.MSG_TutorialHelp9, CommonMessageBox.MessageType.OK_MODE, OnResultMsgBoxBegin);
 				break;
 				
 			case eState.MovingToLeftSide:
-				TutorialCmdHelper.TutorialInstance.PlayerBullet(true);
-				TutorialCmdHelper.TutorialInstance.PlayerMovePos( m_positionLeft );
+				TutorialCmdHelper.Get.PlayerBullet(true);
+				TutorialCmdHelper.Get.PlayerMovePos( m_positionLeft );
 				break;
 				
 			case eState.MovingToRightSide:
@@ -136,21 +136,21 @@ public class TutorialMission_RiskShot : TutorialMissionBase {
 				break;
 
 			case eState.ArrivedToLeftSide:
-				CommonMessageBox.SingletonInstance.SendMsg( eMessage.MSG_TutorialHelp12, CommonMessageBox.MessageType.OK, OnResultMsgBoxRiskShotTestMent);
+				CommonMessageBox.Instance.SendMsg( eMessage.MSG_TutorialHelp12, CommonMessageBox.MessageType.OK_MODE, OnResultMsgBoxRiskShotTestMent);
 				break;
 
 			case eState.WaitForRiskShot:		
 			
-				TutorialCmdHelper.TutorialInstance.PlayerControl(true);
+				TutorialCmdHelper.Get.PlayerControl(true);
 				ShowTooptip (eUIText.TUTORIAL_NOTICE_DRAGMODE_OPEN, 5.0f);
 				break;
 			case eState.RiskShotComplete:
-				CommonMessageBox.SingletonInstance.SendMsg( eMessage.MSG_TutorialHelp10, CommonMessageBox.MessageType.OK, OnResultMsgBoxRiskShotComplete);
+				CommonMessageBox.Instance.SendMsg( eMessage.MSG_TutorialHelp10, CommonMessageBox.MessageType.OK_MODE, OnResultMsgBoxRiskShotComplete);
 				break;
 			case eState.END:
-				TutorialCmdHelper.TutorialInstance.PlayerPosReset();
-				TutorialCmdHelper.TutorialInstance.PlayerControl(false);
-				TutorialCmdHelper.TutorialInstance.PlayerBullet(false);
+				TutorialCmdHelper.Get.PlayerPosReset();
+				TutorialCmdHelper.Get.PlayerControl(false);
+				TutorialCmdHelper.Get.PlayerBullet(false);
 				MissionEnd();
 				break;
 		}

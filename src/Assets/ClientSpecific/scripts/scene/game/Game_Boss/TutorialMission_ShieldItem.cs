@@ -42,17 +42,17 @@ public class TutorialMission_ShieldItem : TutorialMissionBase {
 		
 		switch ( m_eState ) {
 		case eState.PlayerChangeIdle:
-			TutorialCmdHelper.TutorialInstance.PlayerPosReset();
-			TutorialCmdHelper.TutorialInstance.PlayerControl(false);
-			TutorialCmdHelper.TutorialInstance.PlayerBullet(false);
-			TutorialCmdHelper.TutorialInstance.PlayerBoomReset();
-			TutorialCmdHelper.TutorialInstance.PlayerIsBoom(false);
-			CommonMessageBox.SingletonInstance.SendMsg( eMessage.MSG_TutorialHelp18, CommonMessageBox.MessageType.OK, OnResultMsgBoxBegin);
+			TutorialCmdHelper.Get.PlayerPosReset();
+			TutorialCmdHelper.Get.PlayerControl(false);
+			TutorialCmdHelper.Get.PlayerBullet(false);
+			TutorialCmdHelper.Get.PlayerBoomReset();
+			TutorialCmdHelper.Get.PlayerIsBoom(false);
+			CommonMessageBox.Instance.SendMsg( eMessage.MSG_TutorialHelp18, CommonMessageBox.MessageType.OK_MODE, OnResultMsgBoxBegin);
 			break;			
 
 		case eState.SpawnTestItem:
 			ShowTooptip( eUIText.TUTORIAL_NOTICE_GETITEM_SHIELD, 5f);
-			TutorialCmdHelper.TutorialInstance.PlayerControl(true);
+			TutorialCmdHelper.Get.PlayerControl(true);
 			Global.SpawnTutorialEnemy.SpawnTutorialItem( new Vector3( 0, 0, Random.Range( 400f, 700f )), INGAME_ITEM_ID.TEN_SECOND_INVINCIBLE_SHIELD );
 			break;
 
@@ -60,14 +60,14 @@ public class TutorialMission_ShieldItem : TutorialMissionBase {
 			m_getItemCount = 0;
 			ShowTooptip( eUIText.TUTORIAL_NOTICE_GET_SHIELD, 5f);
 			Global.SpawnTutorialEnemy.SpawnShorkMissile(5, 5, false);
-			TutorialCmdHelper.TutorialInstance.PlayerBullet(true);
+			TutorialCmdHelper.Get.PlayerBullet(true);
 			break;
 
 		case eState.DestroyItem:
-			TutorialCmdHelper.TutorialInstance.PlayerPosReset();
-			TutorialCmdHelper.TutorialInstance.PlayerControl(false);
-			TutorialCmdHelper.TutorialInstance.PlayerBullet(false);
-			CommonMessageBox.SingletonInstance.SendMsg( eMessage.MSG_TutorialHelp19, CommonMessageBox.MessageType.OK, OnResultMsgBoxComplete);
+			TutorialCmdHelper.Get.PlayerPosReset();
+			TutorialCmdHelper.Get.PlayerControl(false);
+			TutorialCmdHelper.Get.PlayerBullet(false);
+			CommonMessageBox.Instance.SendMsg( eMessage.MSG_TutorialHelp19, CommonMessageBox.MessageType.OK_MODE, OnResultMsgBoxComplete);
 			break;
 		}
 	}

@@ -13,7 +13,7 @@ public class TutorialMission_Start : TutorialMissionBase {
 		m_fCurrTime = 0f;
 		base.Action();
 
-		TutorialCmdHelper.TutorialInstance.PlayerIsBoom( false );
+		TutorialCmdHelper.Get.PlayerIsBoom( false );
 	}
 
 	public override void Update() {

@@ -53,32 +53,32 @@ public class TutorialMission_SuperShootItem: TutorialMissionBase {
 		
 		switch ( m_eState ) {
 		case eState.PlayerChangeIdle:
-			TutorialCmdHelper.TutorialInstance.PlayerPosReset();
-			TutorialCmdHelper.TutorialInstance.PlayerControl(false);
-			TutorialCmdHelper.TutorialInstance.PlayerBullet(false);
-			TutorialCmdHelper.TutorialInstance.PlayerBoomReset();
-			TutorialCmdHelper.TutorialInstance.PlayerIsBoom(false);
-			CommonMessageBox.SingletonInstance.SendMsg( eMessage.MSG_TutorialHelp16, CommonMessageBox.MessageType.OK, OnResultMsgBoxBegin);
+			TutorialCmdHelper.Get.PlayerPosReset();
+			TutorialCmdHelper.Get.PlayerControl(false);
+			TutorialCmdHelper.Get.PlayerBullet(false);
+			TutorialCmdHelper.Get.PlayerBoomReset();
+			TutorialCmdHelper.Get.PlayerIsBoom(false);
+			CommonMessageBox.Instance.SendMsg( eMessage.MSG_TutorialHelp16, CommonMessageBox.MessageType.OK_MODE, OnResultMsgBoxBegin);
 			break;			
 			
 		case eState.SpawnTestItem:
-			TutorialCmdHelper.TutorialInstance.PlayerControl(true);
+			TutorialCmdHelper.Get.PlayerControl(true);
 			ShowTooptip( eUIText.TUTORIAL_NOTICE_GETITEM_SUPERSHOT, 5f);
 			Global.SpawnTutorialEnemy.SpawnTutorialItem( new Vector3( 0, 0, Random.Range( 400f, 700f )), INGAME_ITEM_ID.BULLET_INVINCIBLE );
 			break;
 
 		case eState.WaitForDelay:
 			m_getItemCount = 0;
-			TutorialCmdHelper.TutorialInstance.PlayerBullet(true);
+			TutorialCmdHelper.Get.PlayerBullet(true);
 			ShowTooptip( eUIText.TUTORIAL_NOTICE_GET_SUPERSHOT, 5f);
 			break;
 
 		case eState.DestroyItem:
-			TutorialCmdHelper.TutorialInstance.PlayerPosReset();
-			TutorialCmdHelper.TutorialInstance.PlayerControl(false);
-			TutorialCmdHelper.TutorialInstance.PlayerBullet(false);
-			TutorialCmdHelper.TutorialInstance.PlayerRemoveBuff(BuffInfo.Buff_Type.SuperShot);
-			CommonMessageBox.SingletonInstance.SendMsg( eMessage.MSG_TutorialHelp17, CommonMessageBox.MessageType.OK, OnResultMsgBoxComplete);
+			TutorialCmdHelper.Get.PlayerPosReset();
+			TutorialCmdHelper.Get.PlayerControl(false);
+			TutorialCmdHelper.Get.PlayerBullet(false);
+			TutorialCmdHelper.Get.PlayerRemoveBuff(BuffInfo.Buff_Type.SuperShot);
+			CommonMessageBox.Instance.SendMsg( eMessage.MSG_TutorialHelp17, CommonMessageBox.MessageType.OK_MODE, OnResultMsgBoxComplete);
 			break;
 		}
 	}

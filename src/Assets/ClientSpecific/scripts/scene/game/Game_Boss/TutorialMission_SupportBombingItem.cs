@@ -33,7 +33,7 @@ public class TutorialMission_SupportBombingItem: TutorialMissionBase {
 	public override void Update() {
 		switch ( m_eState ) {
 		case eState.SpawnTestItem:
-			TutorialCmdHelper.TutorialInstance.PlayerBullet(false);
+			TutorialCmdHelper.Get.PlayerBullet(false);
 			if ( m_isTestEnemy ) {
 				m_isTestEnemy = Global.SpawnTutorialEnemy.SpawnTutorialAppear5();
 			}
@@ -50,25 +50,25 @@ public class TutorialMission_SupportBombingItem: TutorialMissionBase {
 		switch ( m_eState ) {
 		case eState.PlayerChangeIdle:
 			Global.SpawnTutorialEnemy.SpawnTutorialItem( new Vector3( 0, 0, 350f ), INGAME_ITEM_ID.BOMB_MISSILE);
-			TutorialCmdHelper.TutorialInstance.PlayerPosReset();
-			TutorialCmdHelper.TutorialInstance.PlayerControl(false);
-			TutorialCmdHelper.TutorialInstance.PlayerBullet(false);
-			TutorialCmdHelper.TutorialInstance.PlayerBoomReset();
-			TutorialCmdHelper.TutorialInstance.PlayerIsBoom(false);
-			CommonMessageBox.SingletonInstance.SendMsg( eMessage.MSG_TutorialHelp20, CommonMessageBox.MessageType.OK, OnResultMsgBoxBegin);
+			TutorialCmdHelper.Get.PlayerPosReset();
+			TutorialCmdHelper.Get.PlayerControl(false);
+			TutorialCmdHelper.Get.PlayerBullet(false);
+			TutorialCmdHelper.Get.PlayerBoomReset();
+			TutorialCmdHelper.Get.PlayerIsBoom(false);
+			CommonMessageBox.Instance.SendMsg( eMessage.MSG_TutorialHelp20, CommonMessageBox.MessageType.OK_MODE, OnResultMsgBoxBegin);
 			break;			
 			
 		case eState.SpawnTestItem:
 			m_getItemCount = 0;
 			ShowTooptip( eUIText.TUTORIAL_NOTICE_GET_BOMB, 5f);
-			TutorialCmdHelper.TutorialInstance.PlayerControl(true);
+			TutorialCmdHelper.Get.PlayerControl(true);
 			break;
 
 		case eState.DestroyItem:
-			TutorialCmdHelper.TutorialInstance.PlayerPosReset();
-			TutorialCmdHelper.TutorialInstance.PlayerControl(false);
-			TutorialCmdHelper.TutorialInstance.PlayerBullet(false);
-			CommonMessageBox.SingletonInstance.SendMsg( eMessage.MSG_TutorialHelp21, CommonMessageBox.MessageType.OK, OnResultMsgBoxComplete);
+			TutorialCmdHelper.Get.PlayerPosReset();
+			TutorialCmdHelper.Get.PlayerControl(false);
+			TutorialCmdHelper.Get.PlayerBullet(false);
+			CommonMessageBox.Instance.SendMsg( eMessage.MSG_TutorialHelp21, CommonMessageBox.MessageType.OK_MODE, OnResultMsgBoxComplete);
 			break;
 		}
 	}

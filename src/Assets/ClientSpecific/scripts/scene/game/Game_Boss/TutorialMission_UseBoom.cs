@@ -37,7 +37,7 @@ public class TutorialMission_UseBoom : TutorialMissionBase {
 			}
 		} else if ( m_eState == eState.ReadyToBoom ) {
 			// 풀 차지인지 아닌지 검사하고 있습니다
-			if ( TutorialCmdHelper.TutorialInstance.IsPlayerBoomFullCharge() ) {
+			if ( TutorialCmdHelper.Get.IsPlayerBoomFullCharge() ) {
 				ChangeState( eState.WaitUseBoom );
 			}
 		}
@@ -48,29 +48,29 @@ public class TutorialMission_UseBoom : TutorialMissionBase {
 		
 		switch ( m_eState ) {
 		case eState.PlayerChangeIdle:
-			TutorialCmdHelper.TutorialInstance.PlayerPosReset();
-			TutorialCmdHelper.TutorialInstance.PlayerControl(false);
-			TutorialCmdHelper.TutorialInstance.PlayerBullet(false);
-			TutorialCmdHelper.TutorialInstance.PlayerBoomReset();
-			TutorialCmdHelper.TutorialInstance.PlayerIsBoom(false);
-			CommonMessageBox.SingletonInstance.SendMsg( eMessage.MSG_TutorialHelp22, CommonMessageBox.MessageType.OK, OnResultMsgBoxBegin);
+			TutorialCmdHelper.Get.PlayerPosReset();
+			TutorialCmdHelper.Get.PlayerControl(false);
+			TutorialCmdHelper.Get.PlayerBullet(false);
+			TutorialCmdHelper.Get.PlayerBoomReset();
+			TutorialCmdHelper.Get.PlayerIsBoom(false);
+			CommonMessageBox.Instance.SendMsg( eMessage.MSG_TutorialHelp22, CommonMessageBox.MessageType.OK_MODE, OnResultMsgBoxBegin);
 			break;			
 
 		case eState.WaitChangeFullCharge:
-			TutorialCmdHelper.TutorialInstance.PlayerControl(true);
-			TutorialCmdHelper.TutorialInstance.PlayerBullet(true);
-			CommonMessageBox.SingletonInstance.SendMsg( eMessage.MSG_TutorialHelp23, CommonMessageBox.MessageType.OK, OnBoomChargePopup);
+			TutorialCmdHelper.Get.PlayerControl(true);
+			TutorialCmdHelper.Get.PlayerBullet(true);
+			CommonMessageBox.Instance.SendMsg( eMessage.MSG_TutorialHelp23, CommonMessageBox.MessageType.OK_MODE, OnBoomChargePopup);
 			break;
 
 		case eState.ReadyToBoom:
 			// 폭발 준비
-			TutorialCmdHelper.TutorialInstance.PlayerBoomReset();
-			TutorialCmdHelper.TutorialInstance.PlayerIsBoom(true);
+			TutorialCmdHelper.Get.PlayerBoomReset();
+			TutorialCmdHelper.Get.PlayerIsBoom(true);
 			ShowTooptip( eUIText.TUTORIAL_NOTICE_BOOM_ICON, 5f);
 			break;
 
 		case eState.WaitUseBoom:
-			CommonMessageBox.SingletonInstance.SendMsg( eMessage.MSG_TutorialHelp24, CommonMessageBox.MessageType.OK, OnUseBoomPopup);
+			CommonMessageBox.Instance.SendMsg( eMessage.MSG_TutorialHelp24, CommonMessageBox.MessageType.OK_MODE, OnUseBoomPopup);
 			break;
 
 		case eState.WaitDieBoss:
@@ -78,11 +78,11 @@ public class TutorialMission_UseBoom : TutorialMissionBase {
 			break;
 
 		case eState.WaitDestroy:
-			TutorialCmdHelper.TutorialInstance.PlayerPosReset();
-			TutorialCmdHelper.TutorialInstance.PlayerControl(false);
-			TutorialCmdHelper.TutorialInstance.PlayerBullet(false);
-			TutorialCmdHelper.TutorialInstance.BossDestroy();
-			CommonMessageBox.SingletonInstance.SendMsg( eMessage.MSG_TutorialHelp13, CommonMessageBox.MessageType.OK, OnResultMsgBoxComplete);
+			TutorialCmdHelper.Get.PlayerPosReset();
+			TutorialCmdHelper.Get.PlayerControl(false);
+			TutorialCmdHelper.Get.PlayerBullet(false);
+			TutorialCmdHelper.Get.BossDestroy();
+			CommonMessageBox.Instance.SendMsg( eMessage.MSG_TutorialHelp13, CommonMessageBox.MessageType.OK_MODE, OnResultMsgBoxComplete);
 			break;
 
 		case eState.END:

@@ -46,7 +46,7 @@ public class CouponBrowser : MonoBehaviour {
 		req.userid = Global.Player.UserID;
 		req.accesstoken = Global.Account.AccessToken;
 		req.playerkey = Global.PlatformHandler.PlayerKey();
-		QUseNetworkHelper.Instance.SendListMsg(req);
+		QUseNetworkHelper.Get.SendListMsg(req);
 	}
 	
 	

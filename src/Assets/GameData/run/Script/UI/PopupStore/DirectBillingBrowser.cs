@@ -65,11 +65,11 @@ public class DirectBillingBrowser : MonoBehaviour {
         req.userid = Global.Player.UserID;
         req.accesstoken = Global.Account.AccessToken;
         req.playerkey = Global.PlatformHandler.PlayerKey();
-        QUseNetworkHelper.Instance.SendListMsg(req);
+        QUseNetworkHelper.Get.SendListMsg(req);
 
         DeactivateWebView();
 
-        CommonMessageBox.Instance.SendMsg(eMessage.MSG_StoreBuyText, CommonMessageBox.MessageType.OK, null);
+        CommonMessageBox.Instance.SendMsg(eMessage.MSG_StoreBuyText, CommonMessageBox.MessageType.OK_MODE, null);
     }
 
 	private void ProcessMessages()

@@ -25,8 +25,8 @@ public class ItemGoods : MonoBehaviour {
             obj = Global.Util.GetChild(gameObject, "EventPanel");
             if (null != obj)
             {
-                obj.active = Global.Player.Inventory.IsItemSale(storeID, Inventory.SALE_CATEGORY.store);
-                SaleInfo sale_info = Global.Player.Inventory.Find_Sale_Info(Inventory.SALE_CATEGORY.store, storeID);
+                obj.active = Global.Player.Inventory.IsItemSale(storeID, Inventory.SALE_CATEGORY.STORE);
+                SaleInfo sale_info = Global.Player.Inventory.Find_Sale_Info(Inventory.SALE_CATEGORY.STORE, storeID);
                 if (null != sale_info)
                 {
                     GameObject label_event_obj = Global.Util.GetChild(obj, "Label");
@@ -35,7 +35,7 @@ public class ItemGoods : MonoBehaviour {
                         UILabel label_event = label_event_obj.GetComponent<UILabel>();
                         if (null != label_event)
                         {                         
-                            int add = (data.m_SaleTotalCount[sale_info.Option_Index] - data.m_TotalCount);
+                            int add = (data.m_SaleTotalCount[sale_info.m_SaleType] - data.m_TotalCount);
                             label_event.text = "+" + add.ToString();
                         }
                     }
@@ -55,7 +55,7 @@ public class ItemGoods : MonoBehaviour {
                         }
                     }
 
-                    sale_itemCount = data.m_SaleTotalCount[sale_info.Option_Index];
+                    sale_itemCount = data.m_SaleTotalCount[sale_info.m_SaleType];
 					isOnSale = true;
                 }
 			}

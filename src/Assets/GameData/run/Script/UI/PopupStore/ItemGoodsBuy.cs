@@ -73,14 +73,14 @@ public class ItemGoodsBuy : MonoBehaviour {
         {
 			// 세일 중
             int count = data.m_TotalCount;
-            SaleInfo sale_info = Global.Player.Inventory.Find_Sale_Info(Inventory.SALE_CATEGORY.store, g_iStoreID);
+            SaleInfo sale_info = Global.Player.Inventory.Find_Sale_Info(Inventory.SALE_CATEGORY.STORE, g_iStoreID);
             if (null != sale_info)
 			{
-                count = data.m_SaleTotalCount[sale_info.Option_Index];
+                count = data.m_SaleTotalCount[sale_info.m_SaleType];
 			}
 
             contents = string.Format(msg_data.Context, data.m_GoodsName, count);
-            msgBox.SendMsg(contents, CommonMessageBox.MessageType.OKCANCEL, RecvFuncBuy);
+            msgBox.SendMsg(contents, CommonMessageBox.MessageType.CANCLE_MODE, RecvFuncBuy);
 		}
 	}
 	
@@ -99,11 +99,11 @@ public class ItemGoodsBuy : MonoBehaviour {
 				{
                     if (data.m_PriceType == BUY_TYPE.Core)
 					{
-                        common_bottom_menu.OnClickEvent(CommonBottomMenu.EventType.Core);
+                        common_bottom_menu.OnClickEvent(CommonBottomMenu.EventType.CORE);
                     }
                     else if (data.m_PriceType == BUY_TYPE.Crystal)
 					{
-                        common_bottom_menu.OnClickEvent(CommonBottomMenu.EventType.Crystal);
+                        common_bottom_menu.OnClickEvent(CommonBottomMenu.EventType.CRISTAL);
 					}
 				}
 			}
@@ -121,9 +121,9 @@ public class ItemGoodsBuy : MonoBehaviour {
             req.accesstoken = Global.Account.AccessToken;
             req.userid = info.UserID;
             req.store_item = g_iStoreID.ToString();
-            QUseNetworkHelper.Instance.SendBuyStoreItem(req);
+            QUseNetworkHelper.Get.SendBuyStoreItem(req);
 
-            WaitNetworkMgr.Instance.Show("StoreBuy", false);
+            WaitNetworkMgr.Ins.Show("StoreBuy", false);
         }
 	}
 }

@@ -33,7 +33,7 @@ public class PartyInviteGrid : MonoBehaviour {
         UIGrid grid = GetComponent<UIGrid>();
         foreach (MsgData data in msgList)
         {
-            if (MessageType.PARTY_INVITE != data.MsgType)
+            if ((int)eMessageType.PartyInvite != data.MsgType)
             {
                 continue;
             }
@@ -58,8 +58,8 @@ public class PartyInviteGrid : MonoBehaviour {
             CommunityEventHandler[] compos = newItem.GetComponentsInChildren<CommunityEventHandler>();
             foreach (CommunityEventHandler comp in compos)
             {
-                comp.MainView_Obj = this.gameObject;
-                comp.msgInfo = data;
+                comp.panelObj = this.gameObject;
+                comp.msgData = data;
             }
 
             ++i;

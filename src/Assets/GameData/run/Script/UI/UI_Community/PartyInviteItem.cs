@@ -64,11 +64,11 @@ public class PartyInviteItem : MonoBehaviour {
                 {
                     NGUITools.SetActive(profileTex.gameObject, true);
                     profileTex.material = null;
-                    profileTex.mainTexture = friendData.playerImageTexture;
+                    profileTex.mainTexture = friendData.Image;
                 }
                 else
                 {
-                    QUseNetworkHelper.Instance.LoadFriendPhoto(friendData);
+                    QUseNetworkHelper.Get.LoadFriendPhoto(friendData);
                 }
             }
         }
@@ -98,7 +98,7 @@ public class PartyInviteItem : MonoBehaviour {
             {
                 NGUITools.SetActive(profileTex.gameObject, true);
                 profileTex.material = null;
-                profileTex.mainTexture = friendData.playerImageTexture;
+                profileTex.mainTexture = friendData.Image;
                 downloadComplete = true;
             }
         }

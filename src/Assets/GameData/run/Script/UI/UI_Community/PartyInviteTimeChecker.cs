@@ -27,14 +27,14 @@ public class PartyInviteTimeChecker : MonoBehaviour {
         }
 
 
-        if (eventHandler.inviteInfo.EndDate != null)
+        if (eventHandler.msgData.EndDate != null)
         {            
-            if (eventHandler.inviteInfo.EndDateTime < System.DateTime.Now)
+            if (eventHandler.msgData.EndDateTime < System.DateTime.Now)
             {
                 button.isEnabled = false;
             }
 
-            if (eventHandler.inviteInfo.EndDateTime >= System.DateTime.Now)
+            if (eventHandler.msgData.EndDateTime >= System.DateTime.Now)
             {
                 button.isEnabled = true;
             }

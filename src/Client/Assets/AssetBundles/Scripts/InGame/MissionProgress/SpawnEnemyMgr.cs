@@ -17,6 +17,18 @@ public class SpawnEnemyMgr : MonoBehaviour
 	public GameObject SpawnEnemy_ExtraShipA;
 	public GameObject SpawnEnemy_ExtraShipB;
 	
+	// 이름으로 찾는 적 프리팹 (SpawnEnemyLoader 가 스테이지 시작 전에 미리 올려 둔다)
+	public GameObject pbGuardMachine;
+	public GameObject pbBeamChaser;
+	public GameObject pbShorkMissile;
+	public GameObject pbBonusMissile;
+	public GameObject pbPowerUpRider;
+	public GameObject pbDron;
+	public GameObject pbTurtle;
+	public GameObject pbSupplyShip;
+	public GameObject pbEscort_A;
+	public GameObject pbEscort_B;
+	
 	public int m_YOCount;
 	int m_ReventOCount;
 	
@@ -93,7 +105,7 @@ public class SpawnEnemyMgr : MonoBehaviour
 		
 		m_LoadEnemy = new SpawnEnemyLoader();
 
-		LevelModeType = (MODE_LEVEL_TYPE)SetupDataInfo.Instance.nSetMode;
+		LevelModeType = (MODE_LEVEL_TYPE)SetupDataInfo.Get.i_ModeLevel;
 		InitAppearDataforModeLevel();
 		
 		InitShorkMissileSystem (); 
@@ -219,12 +231,12 @@ public class SpawnEnemyMgr : MonoBehaviour
 			return;
 		}
 
-		if ( !m_objBossSpawner.GetComponent<BossSpawner>().IsStoping )
+		if ( !m_objBossSpawner.GetComponent<BossSpawner>().BossAppearing )
 		{
 			{
-				if (!Global.Player.GameInfo.m_bStopSpawn && !m_AllClearHandler.bIsClear)
+				if (!Global.Player.GameInfo.m_bStopSpawn && !m_AllClearHandler.playingStageClearEffct)
 				{
-					if (SetupDataInfo.Instance.nSetMode == (int)MODE_LEVEL_TYPE.NORMAL)
+					if (SetupDataInfo.Get.i_ModeLevel == (int)MODE_LEVEL_TYPE.NORMAL)
 						ShootShorkMissile();
 				}
 			}
@@ -287,11 +299,11 @@ public class SpawnEnemyMgr : MonoBehaviour
 	void SpawnRoutine()
 	{
 		if (_AppearData == null) return;
-		if ( m_objBossSpawner.GetComponent<BossSpawner>().IsStoping == true )
+		if ( m_objBossSpawner.GetComponent<BossSpawner>().BossAppearing == true )
 			return;
 		if (Global.Player.GameInfo.m_bStopSpawn)
 			return;
-		if ( m_AllClearHandler.bIsClear == true )
+		if ( m_AllClearHandler.playingStageClearEffct == true )
 			return;
 
 		float SpawnTime = _AppearData.SpawnTime * 0.01f;
@@ -305,7 +317,7 @@ public class SpawnEnemyMgr : MonoBehaviour
 					BossSpawner bossSpawner = m_objBossSpawner.GetComponent<BossSpawner>();
 					if ( null != bossSpawner )
 					{ 
-						if(SetupDataInfo.Instance.nSetMode == (int)MODE_LEVEL_TYPE.HERO)
+						if(SetupDataInfo.Get.i_ModeLevel == (int)MODE_LEVEL_TYPE.HERO)
 						{
 							bossSpawner.HellModeBossAppear();
 						}
@@ -359,7 +371,7 @@ public class SpawnEnemyMgr : MonoBehaviour
 			
 			if ( null != m_AllClearHandler )
 			{
-				m_AllClearHandler.bIsClear = true;
+				m_AllClearHandler.playingStageClearEffct = true;
 			}
 			break;
 		case MODE_LEVEL_TYPE.NORMAL:
@@ -390,7 +402,7 @@ public class SpawnEnemyMgr : MonoBehaviour
 				
 				if (null != m_AllClearHandler)
 				{
-					m_AllClearHandler.bIsClear = true;
+					m_AllClearHandler.playingStageClearEffct = true;
 				}
 			}
 			
@@ -802,26 +814,26 @@ public class SpawnEnemyMgr : MonoBehaviour
 		EnemyInfo EnemyInfo = TargetObject.GetComponent<EnemyInfo> ();
 		if (null != EnemyInfo)
 		{
-			EnemyInfo.EnemyAbility = EnemyAbility;
+			EnemyInfo.m_enemyInfo = EnemyAbility;
 		}
 		
 		RewardInfo rewardInfo = TargetObject.GetComponent<RewardInfo> ();
 		
 		if (null != rewardInfo)
 		{
-			rewardInfo.m_nLootChipCount = EnemyAbility.LootCount;
-			rewardInfo.trackerScoreType = EnemyAbility.EnemyID;
-			rewardInfo.m_nEnemyType = EnemyAbility.EnemyID;
+			rewardInfo.SpawnProbability = EnemyAbility.LootCount;
+			rewardInfo.TrackerScoreType = EnemyAbility.EnemyID;
+			rewardInfo.EnemyID = EnemyAbility.EnemyID;
 			
-			rewardInfo.m_nRewardScore = _YSpawnStageLeveling.AddLevelingScore(EnemyAbility.Score);
+			rewardInfo.CoreReward = _YSpawnStageLeveling.AddLevelingScore(EnemyAbility.Score);
 			
-			rewardInfo.m_nScore = EnemyAbility.Score;
+			rewardInfo.RecollectionScoreReward = EnemyAbility.Score;
 			
-			if (SetupDataInfo.Instance.nSetMode == 0)
-				rewardInfo.m_nLootCash = 0;
+			if (SetupDataInfo.Get.i_ModeLevel == 0)
+				rewardInfo.LootZemDataId = 0;
 			else
-				rewardInfo.m_nLootCash = EnemyAbility.LootZem;
-			rewardInfo.m_nLootItem = EnemyAbility.LootItem;
+				rewardInfo.LootZemDataId = EnemyAbility.LootZem;
+			rewardInfo.LootItemDataId = EnemyAbility.LootItem;
 		}
 		
 		EnemyBaseBehavior EnemyBase = TargetObject.GetComponent<EnemyBaseBehavior> ();
@@ -847,7 +859,7 @@ public class SpawnEnemyMgr : MonoBehaviour
 			}
 			EnemyBase.SetMoveHandler(SpawnPositionPattern, MoveType, SpawnType);
 			
-			EnemyBase.SetMissileAbility(_YSpawnStageLeveling.AddLevelingMissile(EnemyInfo.EnemyAbility));
+			EnemyBase.SetMissileAbility(_YSpawnStageLeveling.AddLevelingMissile(EnemyInfo.m_enemyInfo));
 			
 			EnemyBase.SetQuickShotTime(EnemyAbility.QuickshotTime);	
 			EnemyBase.SetEnemyPrefabNum(EnemyAbility.EnemyID);	

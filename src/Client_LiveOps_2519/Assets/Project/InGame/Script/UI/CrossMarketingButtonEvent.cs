@@ -42,7 +42,7 @@ public class CrossMarketingButtonEvent : MonoBehaviour
 			sendPacket.accesstoken	= Global.Account.AccessToken;
 			
 			sendPacket.eventid = pCrossMarketing.EventInfomation.EventID;
-			QUseNetworkHelper.Singleton.SendEventConfirm(sendPacket);
+			QUseNetworkHelper.Get.SendEventConfirm(sendPacket);
 		}
 		
 		if( bStateCheck == true )

@@ -26,7 +26,7 @@ public class PlaneGiftButtonevent : MonoBehaviour {
 			
 			if (plane_gift.AeroPlane == ePLANE_GIFT_TYPE.ET_GOLD)
 			{
-				CommonMessageBox.Get.SendMsg(GetMessageType(plane_gift.AeroPlane), CommonMessageBox.MessageType.YESNO, Receive);
+				CommonMessageBox.Instance.SendMsg(GetMessageType(plane_gift.AeroPlane), CommonMessageBox.MessageType.CANCLE_MODE, Receive);
 			}
 			else
 			{
@@ -44,13 +44,13 @@ public class PlaneGiftButtonevent : MonoBehaviour {
 					return;
 				}
 				
-				if (maintship.Locked)
+				if (maintship.IsLocked)
 				{
-					CommonMessageBox.Get.SendMsg(eMessage.MSG_CareEventText1, CommonMessageBox.MessageType.OK, CareReceive);
+					CommonMessageBox.Instance.SendMsg(eMessage.MSG_CareEventText1, CommonMessageBox.MessageType.OK_MODE, CareReceive);
 				} 
 				else 
 				{
-					CommonMessageBox.Get.SendMsg(GetMessageType(plane_gift.AeroPlane), CommonMessageBox.MessageType.YESNO, Receive);
+					CommonMessageBox.Instance.SendMsg(GetMessageType(plane_gift.AeroPlane), CommonMessageBox.MessageType.CANCLE_MODE, Receive);
 				}
 			}
 		}
@@ -81,7 +81,7 @@ public class PlaneGiftButtonevent : MonoBehaviour {
 
 			sendPacket.event_type	= plane_gift.type;
 			
-			QUseNetworkHelper.Singleton.SendGiveFlight(sendPacket);
+			QUseNetworkHelper.Get.SendGiveFlight(sendPacket);
 		}
 		else
 		{

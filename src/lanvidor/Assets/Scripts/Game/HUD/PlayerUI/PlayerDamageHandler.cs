@@ -76,7 +76,7 @@ public class PlayerDamageHandler : MonoBehaviour
 		}
 
 		this.nextSoundFxTime = 0.05f;
-		GameObject soundInst = QSoundMgr.Instance.Play(soundObj, false);
+		GameObject soundInst = QSoundMgr.instance.Play(soundObj, false);
 	}
 	
 	/// <summary>
@@ -112,7 +112,7 @@ public class PlayerDamageHandler : MonoBehaviour
 
 		// set RiskShield Buff
 		BuffInfo buff = BuffInfo.AddBuff(this.gameObject, BuffInfo.Buff_Type.RiskShield);
-		buff.Duration = Global.Player.GameInfo.CurrentMainShip.FlightData.HitSafetyTime * 0.001f;
+		buff.fValue = Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.HitSafetyTime * 0.001f;
 		
 		Global.Player.GameInfo.RiskCount = 0;
 		
@@ -162,7 +162,7 @@ public class PlayerDamageHandler : MonoBehaviour
 		gameObject.SendMessage("SetState",PlayerBehavior.PLAY_STATE.FAILED);
 
 		// 셋업바이너리 이펙트 처럼 비어있는 레포런스에 대해서는 NULL참조오류 발생하지 않도록 Play함수에 처리되어 있습니다.
-		QSoundMgr.Instance.Play("Sound/Sound/PlayerDie_Obj", false);
+		QSoundMgr.instance.Play("Sound/Sound/PlayerDie_Obj", false);
 	}
 
     private void setupFx()
@@ -193,11 +193,11 @@ public class PlayerDamageHandler : MonoBehaviour
             if (imortalTimeRemain > 0)
             {
                 imortalTimeRemain -= Time.smoothDeltaTime;
-                MyDamage.IsImortal = true;
+                MyDamage.Unkillable = true;
             }
             else
             {
-                MyDamage.IsImortal = false;
+                MyDamage.Unkillable = false;
             }
         }
     }

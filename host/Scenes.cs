@@ -1,0 +1,70 @@
+// The scenes the game loads, by name and index, each built from the game's own components in place
+// of the editor's scene files, and the helper that gives a built component's empty object fields a
+// blank child object named after the field.
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.Internal;
+
+namespace Host
+{
+	public static class Scenes
+	{
+		public static void Register()
+		{
+			Scene("LogoScene", () => Add<LogoFadeOut>(Root("Logo")));
+		}
+
+		/// <summary>Registers a scene whose roots are built inactive, so that their fields are
+		/// filled before the engine wakes them, as a scene file would have them.</summary>
+		static void Scene(string name, Action build)
+		{
+			Player.RegisterScene(name, () =>
+			{
+				roots.Clear();
+				build();
+				foreach (var root in roots.ToArray()) root.SetActive(true);
+			});
+		}
+
+		static readonly System.Collections.Generic.List<GameObject> roots = new System.Collections.Generic.List<GameObject>();
+
+		public static GameObject Root(string name)
+		{
+			var go = new GameObject(name);
+			go.SetActive(false);
+			roots.Add(go);
+			return go;
+		}
+
+		/// <summary>Adds a game component and fills its empty object fields.</summary>
+		public static T Add<T>(GameObject go) where T : Component
+		{
+			var c = go.AddComponent<T>();
+			Fill(c, 1);
+			return c;
+		}
+
+		/// <summary>Gives each empty public GameObject or component field a blank child named after the field.</summary>
+		public static void Fill(Component c, int depth)
+		{
+			for (var type = c.GetType(); type != null && type.Namespace == null; type = type.BaseType)
+				foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+				{
+					bool isObject = f.FieldType == typeof(GameObject);
+					bool isComponent = typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract && f.FieldType != typeof(Transform);
+					if ((!isObject && !isComponent && f.FieldType != typeof(Transform)) || f.GetValue(c) as UnityEngine.Object) continue;
+					var child = new GameObject(f.Name);
+					child.transform.parent = c.transform;
+					if (isObject) f.SetValue(c, child);
+					else if (f.FieldType == typeof(Transform)) f.SetValue(c, child.transform);
+					else
+					{
+						var added = child.AddComponent(f.FieldType);
+						f.SetValue(c, added);
+						if (depth > 0) Fill(added, depth - 1);
+					}
+				}
+		}
+	}
+}

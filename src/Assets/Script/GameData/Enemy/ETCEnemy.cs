@@ -1,0 +1,4 @@
+public enum ETCEnemy
+{
+	BossB_Shell,
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace NetModule.Protocol
+{
+	public class UserLoginRequest
+	{
+		public string UUID;
+	}
+}

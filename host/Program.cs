@@ -16,6 +16,7 @@ namespace Host
 
 		public static int Main(string[] args)
 		{
+			Prefabs.Register();
 			Scenes.Register();
 			if (args.Length > 0) Application.LoadLevel(args[0]);
 			else Application.LoadLevel(0);

@@ -14,6 +14,8 @@ namespace Game.Tests
 		protected EngineTest()
 		{
 			Player.Reset();
+			Host.Prefabs.Register();
+			Host.Scenes.Register();
 			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 		}
 

@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class DataTests : EngineTest
+	{
+		[Fact]
+		public void DataManagerLoadsTheShippedTablesThroughItsPrefab()
+		{
+			var text = GaldeVioDataMgr.Get.FindUIText(eUIText.UI_OK);
+			Assert.Equal("OK", text.Context);
+			Assert.Equal("Saver", GaldeVioDataMgr.Get.FindPlaneAbilityData(1001).PlaneName);
+		}
+
+		[Fact]
+		public void AMissingTextKeyFindsNothing()
+		{
+			Assert.Null(GaldeVioDataMgr.Get.FindUIText(987654));
+		}
+
+		[Fact]
+		public void TableSplitsQuotedCellsAsOneValue()
+		{
+			var table = new GaldeVioDataTable(GAME_DATA_TYPE.eUItext,
+				"MID,IDName,Context,Description\r\n7,KEY,\"Hello, \"\"pilot\"\"\",note\r\n\r\n");
+			var row = (QDataUIText)table.FindData(7);
+			Assert.Equal("Hello, \"pilot\"", row.Context);
+			Assert.Equal("note", row.Description);
+			Assert.Equal(1, table.GetCount());
+		}
+
+		[Fact]
+		public void PlayerInfoTakesCoinsAndPlanesFromTheServersInitAnswer()
+		{
+			var player = Global.Player;
+			player.OnInit(new RES_INIT
+			{
+				UserID = "pilot-1",
+				Core = 1500,
+				Crystal = 20,
+				Star = 5,
+				MainFlightIDX = 11,
+				MainFlightInfoList = new List<MainFlightInfo> { new MainFlightInfo { IDX = 11, FlightID = 1001 } },
+				SubFlightInfoList = new List<SubFlightInfo>(),
+				MissionList = new List<MissionData>(),
+				InProgressEvent = new List<EventPopupInfo>(),
+				CompleteEvent = new List<EventPopupInfo>(),
+			});
+			Assert.Equal("pilot-1", player.UserID);
+			Assert.Equal(1500, player.Core);
+			Assert.Equal(20, player.Crystal);
+			Assert.Single(player.Inventory.MainShipList);
+			Assert.Equal(1001, player.Inventory.MainShipList[0].Id);
+		}
+	}
+}

@@ -7,7 +7,7 @@ using UnityEngine.Internal;
 
 namespace Host
 {
-	public static class Prefabs
+	public static partial class Prefabs
 	{
 		/// <summary>The DES key of the data prefab (eight ASCII characters).</summary>
 		public const string DataKey = "GvData01";
@@ -33,6 +33,19 @@ namespace Host
 				data.SignDataUpdateDate();
 				return go;
 			});
+			RegisterLogin();
+			RegisterLobby();
+			RegisterGame();
+		}
+
+		static partial void RegisterLogin();
+		static partial void RegisterLobby();
+		static partial void RegisterGame();
+
+		/// <summary>Registers a prefab built like a scene object: its components' empty fields filled.</summary>
+		public static void Prefab(string path, System.Func<GameObject> build)
+		{
+			Player.RegisterPrefab(path, build);
 		}
 	}
 }

@@ -8,11 +8,16 @@ using UnityEngine.Internal;
 
 namespace Host
 {
-	public static class Scenes
+	public static partial class Scenes
 	{
 		public static void Register()
 		{
 			Scene("LogoScene", () => Add<LogoFadeOut>(Root("Logo")));
+			Scene("LoginScene", BuildLogin);
+			Scene("LoadingScene", BuildLoading);
+			Scene("RenewalLobbyScene", BuildLobby);
+			Scene("MainGameScene", BuildMainGame);
+			Scene("TutorialGameScene", BuildTutorialGame);
 		}
 
 		/// <summary>Registers a scene whose roots are built inactive, so that their fields are
@@ -35,6 +40,21 @@ namespace Host
 			go.SetActive(false);
 			roots.Add(go);
 			return go;
+		}
+
+		/// <summary>A child object under a parent, active unless told otherwise.</summary>
+		public static GameObject Child(GameObject parent, string name, bool active = true)
+		{
+			var go = new GameObject(name);
+			go.transform.parent = parent.transform;
+			if (!active) go.SetActive(false);
+			return go;
+		}
+
+		/// <summary>A child object holding one game component, its empty object fields filled.</summary>
+		public static T Child<T>(GameObject parent, string name, bool active = true) where T : Component
+		{
+			return Add<T>(Child(parent, name, active));
 		}
 
 		/// <summary>Adds a game component and fills its empty object fields.</summary>

@@ -41,11 +41,5 @@ namespace Host
 		static partial void RegisterLogin();
 		static partial void RegisterLobby();
 		static partial void RegisterGame();
-
-		/// <summary>Registers a prefab built like a scene object: its components' empty fields filled.</summary>
-		public static void Prefab(string path, System.Func<GameObject> build)
-		{
-			Player.RegisterPrefab(path, build);
-		}
 	}
 }

@@ -33,12 +33,10 @@ namespace Host
 				data.SignDataUpdateDate();
 				return go;
 			});
-			RegisterLogin();
 			RegisterLobby();
 			RegisterGame();
 		}
 
-		static partial void RegisterLogin();
 		static partial void RegisterLobby();
 		static partial void RegisterGame();
 	}

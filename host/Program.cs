@@ -1,6 +1,7 @@
 // The start: does the engine's part for the game's scripts. It registers the scenes and prefabs,
-// loads the logo scene (or the scene named on the command line) and runs frames at a fixed step,
-// reading commands from standard input, one a line:
+// starts the game-server stand-in (port from GAME_SERVER_PORT, 0 = a free one; GAME_SERVER_URL is set
+// to its address unless already set), loads the logo scene (or the scene named on the command line)
+// and runs frames at a fixed step, reading commands from standard input, one a line:
 //   wait SECONDS | click NAME | touch X Y | key K | scene NAME | show | quit
 using System;
 using System.Globalization;
@@ -18,6 +19,12 @@ namespace Host
 		{
 			Prefabs.Register();
 			Scenes.Register();
+			int port;
+			int.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT"), out port);
+			var server = new GameServer.Server(port, Prefabs.DataKey);
+			server.Start();
+			if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_URL"))) Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+			Console.WriteLine("[host] game server at " + server.Url);
 			if (args.Length > 0) Application.LoadLevel(args[0]);
 			else Application.LoadLevel(0);
 			string line;
@@ -25,6 +32,7 @@ namespace Host
 			{
 				if (!Run(line.Trim())) break;
 			}
+			server.Stop();
 			return 0;
 		}
 
@@ -37,7 +45,7 @@ namespace Host
 			switch (parts[0])
 			{
 				case "wait":
-					Player.Run(float.Parse(arg, CultureInfo.InvariantCulture), FrameStep);
+					Wait(float.Parse(arg, CultureInfo.InvariantCulture));
 					break;
 				case "click":
 					var target = GameObject.Find(arg);
@@ -74,6 +82,20 @@ namespace Host
 					break;
 			}
 			return true;
+		}
+
+		/// <summary>Runs frames for the given game seconds, at the pace of the clock, so that the
+		/// game server's answers arrive in the frames that wait for them.</summary>
+		public static void Wait(float seconds)
+		{
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			int frames = (int)Math.Round(seconds / FrameStep);
+			for (int i = 1; i <= frames; i++)
+			{
+				Player.Step(FrameStep);
+				int ahead = (int)(i * FrameStep * 1000 - clock.ElapsedMilliseconds);
+				if (ahead > 0) System.Threading.Thread.Sleep(ahead);
+			}
 		}
 
 		static void Show()

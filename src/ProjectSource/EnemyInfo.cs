@@ -23,7 +23,7 @@ public class EnemyInfo : MonoBehaviour
         DamageInfo di = gameObject.GetComponent<DamageInfo>();
         if (di)
         {
-            di.damage       = SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddEnemyLevelingHp(m_enemyInfo.HP);
+            di.MaxHP        = SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddEnemyLevelingHp(m_enemyInfo.HP);
             di.Damage   = m_enemyInfo.BodyDamage;
         }
     }

@@ -128,13 +128,21 @@ public class WemeManager : MonoBehaviour
 		Answer(callback, Success(null));
 	}
 
+	static JObject maintenance = new JObject();
+
+	/// <summary>A maintenance the service announces in its gate info from now on; a null reason cancels it.</summary>
+	public static void ScheduleMaintenance(DateTime begin, DateTime end, string reason)
+	{
+		maintenance = reason == null ? new JObject() : new JObject { ["beginTime"] = begin.ToString("yyyyMMddHHmmss"), ["endTime"] = end.ToString("yyyyMMddHHmmss"), ["reason"] = reason, ["style"] = "notice" };
+	}
+
 	public string gateInfo()
 	{
 		if (!started) return Result(1, "not started", null);
 		var gate = new JObject
 		{
 			["client"] = new JObject { ["clientStatus"] = "normal" },
-			["maintenance"] = new JObject(),
+			["maintenance"] = maintenance,
 			["notice"] = new JObject()
 		};
 		return Success(new JObject { ["gateInfo"] = gate });

@@ -17,6 +17,16 @@ namespace Game.Tests
 			Host.Prefabs.Register();
 			Host.Scenes.Register();
 			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+			NewRun();
+			// the network-wait overlay is kept for the whole run; a new engine has none yet
+			typeof(WaitNetworkMgr).GetField("m_This", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		}
+
+		/// <summary>As a new start of the game: what it keeps (PlayerPrefs, the options) is read again from the data folder.</summary>
+		protected static void NewRun()
+		{
+			Application.persistentDataPath = Application.persistentDataPath;
+			typeof(SetupDataInfo).GetField("m_Instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		}
 
 		public void Dispose() { Player.Reset(); }

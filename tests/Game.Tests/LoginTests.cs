@@ -1,3 +1,6 @@
+using System;
+using System.Threading;
+using GameServer;
 using LitJson;
 using UnityEngine;
 using UnityEngine.Internal;
@@ -5,17 +8,86 @@ using Xunit;
 
 namespace Game.Tests
 {
-	public class LoginTests : EngineTest
+	public class LoginTests : EngineTest, IDisposable
 	{
+		readonly Server server;
+
+		public LoginTests()
+		{
+			server = new Server(0, Host.Prefabs.DataKey);
+			server.Start();
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+		}
+
+		void IDisposable.Dispose()
+		{
+			server.Stop();
+			Dispose();
+		}
+
+		// runs frames at the pace of the clock until the condition holds (the server answers on its own thread)
+		static void RunUntil(Func<bool> done, float seconds = 15f)
+		{
+			for (var until = DateTime.Now.AddSeconds(seconds); !done() && DateTime.Now < until; Thread.Sleep(5)) Player.Step(1f / 30f);
+		}
+
+		static UILabel MessageLabel(string box)
+		{
+			return GameObject.Find("Panel").transform.Find("CommonMessageBox/" + box + "/Message").GetComponent<UILabel>();
+		}
+
+		[Fact]
+		public void SignInGoesFromTheLoginToTheLobbyWithThePlayersInfoFromTheServer()
+		{
+			Application.LoadLevel("LoginScene");
+			RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene");
+			Assert.Equal("RenewalLobbyScene", Application.loadedLevelName);
+			Assert.StartsWith("guest", Global.Player.UserID);
+			Assert.Equal(5000, Global.Player.Core);
+			Assert.NotEmpty(Global.Player.Inventory.MainShipList);
+			Assert.Empty(Player.Exceptions);
+		}
+
 		[Fact]
 		public void GuestLoginReadsBackTheGameDataItSavedAsJson()
 		{
-			var button = new GameObject("GuestLogin").AddComponent<GuestLoginEventHandler>();
-			button.SendMessage("OnClick");
-			button.SendMessage("OnClick");
+			new GameObject("GuestLogin").AddComponent<GuestLoginEventHandler>().SendMessage("OnClick");
+			new GameObject("GuestLogin").AddComponent<GuestLoginEventHandler>().SendMessage("OnClick");
 			var saved = JsonMapper.ToObject<GuestGameData>(PlayerPrefs.GetString("GuestGameData"));
 			Assert.Equal(2, saved.PlayCount);
-			Assert.Equal(System.DateTime.Today, saved.PlayDate.Date);
+			Assert.Equal(DateTime.Today, saved.PlayDate.Date);
+		}
+
+		[Fact]
+		public void TheSixthGuestGameOfADayShowsTheLimitInstead()
+		{
+			PlayerPrefs.SetString("GuestGameData", JsonMapper.ToJson(new GuestGameData { PlayDate = DateTime.Now, PlayCount = 5 }));
+			Application.LoadLevel("LoginScene");
+			Player.Step(1f / 30f);
+			GameObject.Find("GuestButton").SendMessage("OnClick");
+			Player.Step(1f / 30f);
+			Assert.Equal("LoginScene", Application.loadedLevelName);
+			Assert.Equal(GaldeVioDataMgr.Get.FindMessageString(eMessage.MSG_LoginGuestMassage), MessageLabel("EmptyMessageBox").text);
+		}
+
+		[Fact]
+		public void AMaintenanceShowsItsReasonAndGoesNoFurther()
+		{
+			WemeManager.ScheduleMaintenance(DateTime.Now.AddHours(-1), DateTime.Now.AddHours(1), "Engine overhaul until noon");
+			Global.Account.AccessToken = null;
+			try
+			{
+				Application.LoadLevel("LoginScene");
+				RunUntil(() => MessageLabel("MBMessageBox").text != "", 3f);
+				Player.Run(1f);
+				Assert.Equal("Engine overhaul until noon", MessageLabel("MBMessageBox").text);
+				Assert.Equal("LoginScene", Application.loadedLevelName);
+				Assert.Null(Global.Account.AccessToken);
+			}
+			finally
+			{
+				WemeManager.ScheduleMaintenance(DateTime.Now, DateTime.Now, null);
+			}
 		}
 	}
 }

@@ -64,6 +64,7 @@ public class GameInfo
 		safeValue_CurrentCore = new SafeInt();
 		mBoosterFlag = new Dictionary<STOREITEM_VALUETYPE, SafeBoolean>();
 		mBoosterFlagLootItem = new Dictionary<LootItemType, SafeBoolean>();
+		foreach (LootItemType lootItemType in System.Enum.GetValues(typeof(LootItemType))) ActiveItem(lootItemType, false);	// 획득 아이템 효과는 꺼진 채로 시작
 		bombCount = new SafeInt();
 		mLeftPlayerPlanes = new List<MAIN_PLANE_TYPE>();
 		useBombCount = new SafeInt();

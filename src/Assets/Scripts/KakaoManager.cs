@@ -44,7 +44,23 @@ public class KakaoManager
 		LoginSendEventHandler loginButton = FindLoginButton();
 		if (null != loginButton)
 		{
+			SignInGuest(loginButton);
 			loginButton.SendMessage("LoginPC");
+		}
+	}
+
+	// 이 기기에서 처음 로그인 : 게스트 아이디를 만들어 로그인 버튼의 아이디 칸에 넣는다
+	void SignInGuest(LoginSendEventHandler loginButton)
+	{
+		if (!string.IsNullOrEmpty(LocalUserID.Get.m_szUserID) || null == loginButton.pnlGuestPanel)
+			return;
+
+		LocalUserID.Get.m_szUserID = "guest" + System.Guid.NewGuid().ToString("N").Substring(0, 12);
+		LocalUserID.Get.SaveInfo();
+		Transform label = loginButton.pnlGuestPanel.transform.FindChild("UILabel");
+		if (null != label)
+		{
+			label.GetComponent<UILabel>().text = LocalUserID.Get.m_szUserID;
 		}
 	}
 

@@ -69,6 +69,9 @@ public class AllClearHandler : MonoBehaviour
 
 	void Update() 
 	{
+		// 스폰 매니저가 클리어를 알리면 (playingStageClearEffct) 한 번 처리한다 : 처리 중에는 playingDialogEffct 가 꺼진다
+		if (playingStageClearEffct && playingDialogEffct)
+			CheckClearForMode();
     }
 	
 	// 각모드 별 처리

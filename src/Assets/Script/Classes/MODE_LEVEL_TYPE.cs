@@ -12,9 +12,6 @@ public enum MODE_LEVEL_TYPE
 	NORMAL_LEVEL = Normal,
 	MLT_NORMAL = Normal,
 	MODE_LEVEL_TYPE_NORMAL = Normal,
-	Hard,
-	HARD = Hard,
-	HARD_LEVEL = Hard,
 	Hell,
 	HELL = Hell,
 	HELL_LEVEL = Hell,
@@ -22,4 +19,7 @@ public enum MODE_LEVEL_TYPE
 	MODE_LEVEL_TYPE_HELL = Hell,
 	HERO = Hell,
 	Extreme = Hell,
+	Hard,
+	HARD = Hard,
+	HARD_LEVEL = Hard,
 }

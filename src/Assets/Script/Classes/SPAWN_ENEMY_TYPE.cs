@@ -22,6 +22,6 @@ public enum SPAWN_ENEMY_TYPE
 	Type17,
 	Type18,
 	Type19,
-	SKIP_INDEX,
-	SWITCH_TABLE,
+	SKIP_INDEX = 100,		// the end of a stage (the appear tables, SpawnEnemyLoader, BackGroundControlMgr)
+	SWITCH_TABLE = 99,	// switch to the next appear table
 }

@@ -189,8 +189,8 @@ public class SetupPanel : MonoBehaviour
 	
 	void Start()
 	{
-		mSoundBgm.isChecked = SetupDataInfo.Get.IsSoundEffectEnable();
-		mSoundEffect.isChecked = SetupDataInfo.Get.IsBgmEnable();
+		mSoundBgm.isChecked = SetupDataInfo.Get.IsBgmEnable();
+		mSoundEffect.isChecked = SetupDataInfo.Get.IsSoundEffectEnable();
 		mChkLeft.isChecked = 				!SetupDataInfo.Get.BombButtonPos;
 		mChkRight.isChecked = 				SetupDataInfo.Get.BombButtonPos;
 		
@@ -211,6 +211,16 @@ public class SetupPanel : MonoBehaviour
 		
 		mBtUserId.text= Global.Player.UserID;
 		mTxtVersion.text = Global.Client.ClientVersion;
+	}
+	
+	// Sent by the settings button (OptionSetEventHandler) as it opens the panel: the controls show the kept options.
+	void ShowSetupPanel()
+	{
+		mSoundBgm.isChecked = SetupDataInfo.Get.IsBgmEnable();
+		mSoundEffect.isChecked = SetupDataInfo.Get.IsSoundEffectEnable();
+		mChkLeft.isChecked = !SetupDataInfo.Get.BombButtonPos;
+		mChkRight.isChecked = SetupDataInfo.Get.BombButtonPos;
+		UpdateSpeedValue(false);
 	}
 	
 	void OnEnable()

@@ -20,7 +20,8 @@ public class CoinText : MonoBehaviour
     }
 	
 	void Update () {
-	
+        number = Global.Player.Core;
+        text = string.Empty + number;
 	}
 
     public Color color

@@ -20,6 +20,8 @@ public class CoreText : MonoBehaviour
 	}
 	
 	void Update () {
+        number = Global.Player.Core;
+        text = string.Empty + number;
 	}
 
     public Color color

@@ -32,6 +32,12 @@ public class LevelInfo : MonoBehaviour
 
     void Update()
     {
+        foreach (QDataPlayerRank rank in GaldeVioDataMgr.Get.GetDataTable(GAME_DATA_TYPE.ePlayerRank).Values)
+            if (Global.Player.HighScore >= rank.MinScore)
+            {
+                level = rank.RankValue;
+                number = (int)((Global.Player.HighScore - rank.MinScore) * 100 / (rank.MaxScore - rank.MinScore + 1));
+            }
         ExpInfo = number.ToString() + "%";
         LevelText = level.ToString();
         ExpGauge = number / 100.0f;

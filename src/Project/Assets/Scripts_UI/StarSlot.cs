@@ -16,6 +16,8 @@ public class StarSlot : MonoBehaviour
 
     void Update ()
     {
+        while (transform.childCount < Global.Player.GameTicket.TickCount) AddItem();
+        while (transform.childCount > Global.Player.GameTicket.TickCount) DelItem();
 	}
 
     public void AddItem()

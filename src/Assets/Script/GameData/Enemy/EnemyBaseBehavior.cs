@@ -183,7 +183,7 @@ public class EnemyBaseBehavior : MonoBehaviour {
 		{
 			return;
 		}
-		if( Global.Player.GameInfo.IsStreamMode )
+		if( !Global.Player.GameInfo.IsStreamMode )
 		{
 			TransformAttackReady();	
 		}

@@ -1,0 +1,196 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using GameServer;
+using UnityEngine;
+using UnityEngine.Internal;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The stage as MainGameScene builds it, started through START_V31 to the game-server stand-in.
+	public class GameTests : EngineTest, IDisposable
+	{
+		const float Frame = 1f / 30f;
+		readonly Server server;
+		RES_INIT init;
+
+		public GameTests()
+		{
+			server = new Server(0, Host.Prefabs.DataKey);
+			server.Start();
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+		}
+
+		void IDisposable.Dispose()
+		{
+			server.Stop();
+			Dispose();
+		}
+
+		static T Answer<T>(Action<Action<T>, Action<string, string>> send) where T : class
+		{
+			T res = null;
+			send(r => res = r, (code, msg) => Assert.Fail(code + " " + msg));
+			for (var until = DateTime.Now.AddSeconds(10); res == null && DateTime.Now < until; Thread.Sleep(5)) Player.Step(Frame);
+			Assert.NotNull(res);
+			return res;
+		}
+
+		// the player signed in, in the mode the lobby selected
+		void SignIn(MODE_LEVEL_TYPE mode)
+		{
+			var net = NetPlayManager.Instance;
+			var auth = Answer<RES_AUTH>((ok, fail) => net.RequestAuth(new REQ_AUTH { userid = "pilot", kakaotoken = "t", clientversion = "1.0", friends = "", devicename = "", osinfo = "", appid = "", macaddr = "", playerKey = "" }, ok, fail));
+			Global.Account.AccessToken = auth.AccessToken;
+			init = Answer<RES_INIT>((ok, fail) => net.RequestInit(new REQ_INIT_V31 { userid = "pilot", accesstoken = auth.AccessToken, actionlist = "" }, ok, fail));
+			Global.Player.OnInit(init);
+			SetupDataInfo.Get.i_ModeLevel = (int)mode;
+		}
+
+		// the lobby's start: START_V31, and the game scene loaded on its answer
+		void StartStage(MODE_LEVEL_TYPE mode = MODE_LEVEL_TYPE.NORMAL)
+		{
+			SignIn(mode);
+			QUseNetworkHelper.Get.SendStart(new REQ_START_V31 { accesstoken = Global.Account.AccessToken, userid = "pilot", main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = (int)mode });
+			for (var until = DateTime.Now.AddSeconds(10); Application.loadedLevelName != "MainGameScene" && DateTime.Now < until; Thread.Sleep(5)) Player.Step(Frame);
+			Assert.Equal("MainGameScene", Application.loadedLevelName);
+		}
+
+		static EnemyBaseBehavior[] Enemies() { return UnityEngine.Object.FindObjectsOfType<EnemyBaseBehavior>(); }
+
+		static EnemyBaseBehavior[] NextWave(float seconds = 10f)
+		{
+			for (float t = 0f; t < seconds && Enemies().Length == 0; t += Frame) Player.Step(Frame);
+			return Enemies().OrderBy(e => e.GetEnemySpawnID()).ThenBy(e => e.transform.position.x).ToArray();
+		}
+
+		static Vector3 Point(string name) { return GameObject.Find("SpawnEnemyMgr/" + name).transform.position; }
+
+		[Fact]
+		public void AStartedStageSpawnsTheFirstWaveOfTheTableAtItsPositions()
+		{
+			StartStage();
+			Assert.Equal(init.Star - 1, Global.Player.GameTicket.TickCount);
+			var row = GaldeVioDataMgr.Get.FindEnemyAppearData(1, ENEMY_APPEAR_TABLE_TYPE.NORMAL);
+			var ability = GaldeVioDataMgr.Get.FindEnemyAbilityData(row.Enemy[0]);
+
+			var wave = NextWave();
+
+			Assert.Equal(row.Enemy.Count(id => id != 0), wave.Length);
+			for (int i = 0; i < wave.Length; i++)
+			{
+				Assert.Equal(ability.EnemyName + "(Clone)", wave[i].name);
+				Assert.Equal(Point("SpawnTop" + (i + 1)), wave[i].transform.position);
+				Assert.Equal(new Vector3(Point("SpawnTop" + (i + 1)).x, 0f, Point("AppearPoint").z), wave[i].GetAppearPosition());
+				Assert.IsType<MoveTopBeeLine>(wave[i].GetMoveHandler());
+				Assert.Equal(Point("DisappearPos10").z, wave[i].GetDisappearPosition().z);
+			}
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void AnEnemyOnABeeLineReachesItsDisappearPointAndIsDespawned()
+		{
+			StartStage();
+			var enemy = NextWave()[0];
+			var target = enemy.GetDisappearPosition();
+			var last = enemy.transform.position;
+			for (float t = 0f; t < 10f && enemy != null; t += Frame)
+			{
+				last = enemy.transform.position;
+				Player.Step(Frame);
+			}
+			Assert.True(enemy == null, "still flying at " + last);
+			// it arrives within 10 of the point; the last frame seen was at most one frame's flight (about 12) before
+			Assert.InRange(Vector3.Distance(last, target), 0f, 25f);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void AnEnemyFiresAtThePlayerOnItsTimer()
+		{
+			StartStage();
+			var enemy = NextWave()[0];
+			var player = GameObject.FindWithTag("Player");
+			float cool = enemy.GetMoveHandler().GetFireDelayTime();
+			var shots = new List<float>();
+			var seen = new HashSet<EnemyMissileBehavior>();
+			for (float t = 0f; t < 6f && enemy != null; t += Frame)
+			{
+				Player.Step(Frame);
+				foreach (var missile in UnityEngine.Object.FindObjectsOfType<EnemyMissileBehavior>().Where(seen.Add))
+				{
+					if (Vector3.Distance(missile.transform.position, enemy.enemyMissileFiringPosition.position) > 1f) continue;
+					shots.Add(Time.time);
+					Assert.True(Vector3.Angle(missile.dir, player.transform.position - missile.transform.position) < 1f, "aimed away from the player");
+				}
+			}
+			Assert.True(shots.Count >= 2, shots.Count + " shots");
+			Assert.InRange(shots[1] - shots[0], cool - 2 * Frame, cool + 2 * Frame);	// its timer, give or take a frame of each of its three delays
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void ShootingDownAStagesEnemiesClearsItAndRaisesTheStageLevel()
+		{
+			StartStage();
+			var leveling = SpawnEnemyMgr.Instance._YSpawnStageLeveling;
+			int level = leveling.GetAllClearStageIndex();
+			int inStage = 0;
+			for (int index = 1; GaldeVioDataMgr.Get.FindEnemyAppearData(index, ENEMY_APPEAR_TABLE_TYPE.NORMAL).AppearPattern[0] != (int)SPAWN_ENEMY_TYPE.SKIP_INDEX; index++)
+				inStage += GaldeVioDataMgr.Get.FindEnemyAppearData(index, ENEMY_APPEAR_TABLE_TYPE.NORMAL).Enemy.Count(id => id != 0);
+			var player = GameObject.FindWithTag("Player");
+
+			for (float t = 0f; t < 40f && leveling.GetAllClearStageIndex() == level; t += Frame)
+			{
+				Player.Step(Frame);
+				foreach (var enemy in Enemies())
+				{
+					var ability = enemy.GetComponent<EnemyInfo>().m_enemyInfo;
+					enemy.GetComponent<DamageInfo>().OnDamage(ability.HP, player);	// one shot of the enemy's table HP
+				}
+			}
+
+			Assert.Equal(level + 1, leveling.GetAllClearStageIndex());
+			Assert.Equal(inStage, Global.Player.GameInfo.Kill);
+			Assert.Empty(Enemies());
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void AWarpStartBeginsAtTheWarpsWaveAndStageLevel()
+		{
+			SignIn(MODE_LEVEL_TYPE.NORMAL);
+			QUseNetworkHelper.Get.res_start_success(new RES_START { Main = init.MainFlightIDX, Sub = init.SubFlightIDX, Star = 3, Warp = 1, BossID = 1, EnemyID = 4, StageLevel = 2, HashCode = "h", PartsDropList = new List<PartsDropList>(), GunnerDropList = new List<int>() });
+			Player.Step(Frame);
+			var row = GaldeVioDataMgr.Get.FindEnemyAppearData(4, ENEMY_APPEAR_TABLE_TYPE.NORMAL);
+
+			var wave = NextWave();
+
+			Assert.Equal(2, SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetAllClearStageIndex());
+			Assert.All(wave, e => Assert.Equal(row.Enemy[0], e.GetEnemyPrefabNum()));
+			Assert.Equal(row.Enemy.Count(id => id != 0), wave.Length);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void StreamModeSendsTheStreamTableDownPastTheScreenWhereItIsDespawned()
+		{
+			StartStage();
+			Player.Step(Frame);
+			Global.Player.GameInfo.IsStreamMode = true;
+			EnemyBaseBehavior[] wave = null;
+			for (float t = 0f; t < 3f && (wave == null || wave.Length == 0); t += Frame)
+			{
+				Player.Step(Frame);
+				wave = Enemies().Where(e => e.GetMoveHandler() is MoveTopBeeLineStream).ToArray();
+			}
+			Assert.Contains(wave, e => e.transform.position == GameObject.Find("SpawnStreamEnemyMgr/Spawn01").transform.position);
+			Player.Run(2f);
+			Assert.All(wave, e => Assert.True(e == null));
+			Assert.Empty(Player.Exceptions);
+		}
+	}
+}

@@ -35,9 +35,25 @@ namespace Host
 			});
 			RegisterLobby();
 			RegisterGame();
+			RegisterShop();
+			RegisterHangar();
+			RegisterGacha();
+			RegisterRanking();
+			RegisterPlayer();
+			RegisterBoss();
+			RegisterHud();
+			RegisterTutorial();
 		}
 
 		static partial void RegisterLobby();
 		static partial void RegisterGame();
+		static partial void RegisterShop();
+		static partial void RegisterHangar();
+		static partial void RegisterGacha();
+		static partial void RegisterRanking();
+		static partial void RegisterPlayer();
+		static partial void RegisterBoss();
+		static partial void RegisterHud();
+		static partial void RegisterTutorial();
 	}
 }

@@ -80,6 +80,7 @@ namespace Host
 			GameBoss(bossSpawner.gameObject);
 			GameHud(ui);
 			GameItems(preloader);
+			GameVisual(background);
 		}
 
 		/// <summary>The spawn manager's points (SpawnPositionTable): the appear point in the upper screen, five
@@ -117,10 +118,6 @@ namespace Host
 		static partial void GameBoss(GameObject bossSpawner);
 		static partial void GameHud(GameObject mainUICamera);
 		static partial void GameItems(Preloader preloader);
-
-		static void BuildTutorialGame()
-		{
-			var ui = Root("MainUICamera");
-		}
+		static partial void GameVisual(GameObject background);
 	}
 }

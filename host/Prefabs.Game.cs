@@ -84,7 +84,7 @@ namespace Host
 			var missile = go.AddComponent<T>() as EnemyMissileBehavior;
 			if (missile != null) missile.initialSpeed = 300f;
 			var damage = go.GetComponent<DamageInfo>() ?? go.AddComponent<DamageInfo>();
-			damage.damage = 10;
+			damage.damage = 1;	// a hit takes one of the plane's lives (its table HP)
 			var box = go.AddComponent<BoxCollider>();
 			box.isTrigger = true;
 			box.size = size ?? new Vector3(16f, 16f, 16f);

@@ -2,7 +2,7 @@
 // starts the game-server stand-in (port from GAME_SERVER_PORT, 0 = a free one; GAME_SERVER_URL is set
 // to its address unless already set), loads the logo scene (or the scene named on the command line)
 // and runs frames at a fixed step, reading commands from standard input, one a line:
-//   wait SECONDS | click NAME | touch X Y | key K | scene NAME | show | quit
+//   wait SECONDS | click NAME | touch X Y [X2 Y2 ...] (a tap, or a drag on through the further points) | key K | scene NAME | show | quit
 using System;
 using System.Globalization;
 using System.Linq;
@@ -57,7 +57,12 @@ namespace Host
 					var xy = arg.Split(' ').Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
 					Input.FeedTouch(new Vector2(xy[0], xy[1]), TouchPhase.Began);
 					Player.Step(FrameStep);
-					Input.FeedTouch(new Vector2(xy[0], xy[1]), TouchPhase.Ended);
+					for (int i = 2; i + 1 < xy.Length; i += 2)	// a drag: the finger moved on to each further point
+					{
+						Input.FeedTouch(new Vector2(xy[i], xy[i + 1]), TouchPhase.Moved);
+						Player.Step(FrameStep);
+					}
+					Input.FeedTouch(new Vector2(xy[xy.Length - 2], xy[xy.Length - 1]), TouchPhase.Ended);
 					Player.Step(FrameStep);
 					break;
 				case "key":

@@ -8,16 +8,20 @@ namespace Host
 	{
 		static void BuildMainGame()
 		{
+			// a guest's game comes without the start's game info: the one GameController makes when it wakes (GameInfoFactory)
+			if (Global.Player.GameInfo == null) Global.Player.GameInfo = GameInfoFactory.Create();
+
 			// The camera looks down on the x-z plane; the screen is 720 x 1080 around it (UtilFunc.CameraBounds).
 			var camera = Root("Main Camera");
 			camera.tag = "MainCamera";
 			camera.AddComponent<Camera>();
+			camera.AddComponent<QBgm>();	// the stage's music, which a boss's destruction turns back on (QBgmMgr.PlayGameBGM)
 			camera.transform.position = new Vector3(0f, 1000f, 540f);
 
 			// the scrolling background (one, without art) and the stream mode's plane, which the stage clear and
 			// the stream mode switch on and off (BackGroundControlMgr.StartStreamMode / EndStreamMode)
+			var stageBackground = Root("Background01");	// woken before the manager, which lays out its planes after their script's Start
 			var background = Root("BackGroundControlMgr");
-			var stageBackground = Child(background, "Background01");
 			var flow = Child(stageBackground, "Background").AddComponent<BackgroundControllerExtend>();
 			flow.Size = new Vector2(720f, 1080f);
 			flow.m_TextureArray = new Texture[0];
@@ -74,6 +78,8 @@ namespace Host
 			Add<PlayerBehavior>(player);
 			player.AddComponent<PlayerBombInfo>();
 			player.AddComponent<DamageInfo>();
+			player.AddComponent<PlayerDamageHandler>();	// a hit takes its HP or is stopped by a shield; at zero the plane fails
+			Child<RiskArea>(player, "RiskArea").gameObject.AddComponent<SphereCollider>().isTrigger = true;	// enemies close by: risk shot
 			player.AddComponent<BoxCollider>().size = new Vector3(60f, 40f, 60f);
 
 			GamePlayer(player);

@@ -53,6 +53,7 @@ namespace Host
 			LobbyMissions(lobby);
 			LobbyRanking(lobby);
 			LobbyParty(lobby);
+			LobbyTutorial(lobby);
 		}
 
 		static partial void LobbyShop(GameObject lobby);

@@ -36,11 +36,7 @@ namespace Host
 			guest.AddComponent<GuestLoginEventHandler>()._messageBox = messageBox;
 			Child<LoginGuestText>(guest, "Label").gameObject.AddComponent<UILabel>();
 
-			var loading = Child(panel, "UILoadingView");
-			loading.AddComponent<BoxCollider>();
-			var view = loading.AddComponent<UILoadingView>();
-			view.m_LoadingPopSpriteArray = new[] { Child<UISprite>(loading, "Ver0"), Child<UISprite>(loading, "Ver1"), Child<UISprite>(loading, "Ver2") };
-			Fill(view, 1);
+			LoadingView(panel);
 
 			Add<ServiceCheck>(Child(panel, "ServiceCheck"));
 
@@ -62,6 +58,17 @@ namespace Host
 			network.CommonMessage = messageBox.gameObject;
 			network.CommonNotice = notices.gameObject;
 			network.CommonWebNotice = webNotices.gameObject;
+		}
+
+		/// <summary>The loading view ("UILoadingView"): its three pictures and the tip, shown while a scene loads.</summary>
+		static UILoadingView LoadingView(GameObject parent)
+		{
+			var loading = Child(parent, "UILoadingView");
+			loading.AddComponent<BoxCollider>();
+			var view = loading.AddComponent<UILoadingView>();
+			view.m_LoadingPopSpriteArray = new[] { Child<UISprite>(loading, "Ver0"), Child<UISprite>(loading, "Ver1"), Child<UISprite>(loading, "Ver2") };
+			Fill(view, 1);
+			return view;
 		}
 
 		/// <summary>The loading scene shows its logo and goes back to the login (scene 1), as the logo does.</summary>

@@ -46,7 +46,7 @@ namespace Host
 		public static GameObject Child(GameObject parent, string name, bool active = true)
 		{
 			var go = new GameObject(name);
-			go.transform.parent = parent.transform;
+			go.transform.SetParent(parent.transform, false);	// at its parent's origin, as a new child in a scene file
 			if (!active) go.SetActive(false);
 			return go;
 		}
@@ -75,7 +75,7 @@ namespace Host
 					bool isComponent = typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract && f.FieldType != typeof(Transform);
 					if ((!isObject && !isComponent && f.FieldType != typeof(Transform)) || f.GetValue(c) as UnityEngine.Object) continue;
 					var child = new GameObject(f.Name);
-					child.transform.parent = c.transform;
+					child.transform.SetParent(c.transform, false);
 					if (isObject) f.SetValue(c, child);
 					else if (f.FieldType == typeof(Transform)) f.SetValue(c, child.transform);
 					else

@@ -136,6 +136,7 @@ public class GameController : MonoBehaviour
     {
         // B102 21p - 오늘의 웨이브, 시즌 웨이브에 사용하기 위한 코드, 플레이 시에 본인 카운트 추가
         Global.Player.GameInfo.LeftPlayerPlanes.Add(Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.PlaneType);
+        Global.Player.GameInfo.CanTakeItems = true;     // 플레이 중에만 아이템을 먹는다 (격추되면 PlayerBehavior 가 끈다)
 
         GameObject player = Global.FindObjectWithTag<Transform>(Global.TAG_PLAYER).gameObject;
 

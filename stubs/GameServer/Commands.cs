@@ -13,13 +13,16 @@ namespace GameServer
 		static readonly Random random = new Random();
 		static readonly int[] combineCost = { 1000, 2000, 4000, 8000 };
 
+		/// <summary>The cross-marketing events the server runs (EVENTCHECK lists them); none unless its owner adds some.</summary>
+		public readonly List<EventInfo> Events = new List<EventInfo>();
+
 		void RegisterCommands()
 		{
 			On<REQ_AUTH>("AUTH", Auth);
 			On<REQ_INIT_V31>("INIT_V31", r => Init());
 			On<REQ_START_V31>("START_V31", StartGame);
 			On<REQ_FINISH_V31>("FINISH_V31", Finish);
-			On<REQ_SEND_STAR>("SENDSTAR", r => new RES_SEND_STAR { FriendID = Friend(r.friendid).Id, MessageCount = player.Messages.Count, FriendlyPoint = player.FriendlyPoint, ProudKing = player.ProudKing, HashCode = "", KakaoMsg = "" });
+			On<REQ_SEND_STAR>("SENDSTAR", SendStar);
 			On<REQ_INVITE>("INVITE", Invite);
 			On<REQ_LIST_MSG_V31>("LISTMSG_V31", r => new RES_LIST_MSG { MsgList = player.Messages });
 			On<REQ_ACCEPT_MSG>("ACCEPTMSG", AcceptMsg);
@@ -30,10 +33,10 @@ namespace GameServer
 			On<REQ_PAYMENT>("PAYMENT", Payment);
 			On<REQ_LEAVE>("LEAVE", r => { player = null; return new RES_LEAVE { Success = true }; });
 			On<REQ_SELECT>("SELECT", Select);
-			On<REQ_GIFTBOX>("GIFTBOX", r => player.Fill(new RES_GIFTBOX()));
+			On<REQ_GIFTBOX>("GIFTBOX", r => player.Fill(new RES_GIFTBOX { GiftID = GiveGiftBox(b => b.SpecialRate) }));
 			On<REQ_DECOMPOSE>("DECOMPOS", r => player.Fill(new RES_DECOMPOSE { FlightIdx = r.flight_idx }));
 			On<REQ_INVITED_LIST>("INVITEDLIST", r => new RES_INVITED_LIST { InvitedList = player.Invited });
-			On<REQ_LIST_FRIEND_SCORE_V31>("LIST_FRIEND_SCORE_V31", r => new RES_LIST_FRIEND_SCORE { FriendScore = player.Friends });
+			On<REQ_LIST_FRIEND_SCORE_V31>("LIST_FRIEND_SCORE_V31", r => new RES_LIST_FRIEND_SCORE { FriendScore = FriendScores() });
 			On<REQ_OPTION>("OPTION", r => { player.AcceptMsg = r.acceptmsg; player.AcceptGroup = r.acceptgroup; return new RES_OPTION { AcceptableMsg = r.acceptmsg, AcceptableGroup = r.acceptgroup }; });
 			On<REQ_CONTINUE>("CONTINUE", r => player.Fill(new RES_CONTINUE()));
 			On<REQ_UNLOCK_MAIN>("UNLOCK_MAIN", UnlockMain);
@@ -51,18 +54,18 @@ namespace GameServer
 			On<REQ_GROUP_LEAVE>("GROUP_LEAVE", r => new RES_GROUP_LEAVE { GroupPenalty = LeaveGroup() });
 			On<REQ_GROUP_DESTROY>("GROUP_DESTROY", r => new RES_GROUP_DESTROY { GroupPenalty = LeaveGroup() });
 			On<REQ_GROUP_COMMENT>("GROUP_COMMENT", r => { Group(); player.GroupComment = r.comment ?? ""; return new RES_GROUP_COMMENT { Result = true }; });
-			On<REQ_GROUP_RESULT>("GROUP_RESULT", r => { Group(); return new RES_GROUP_RESULT { Name = player.GroupName, MyScore = player.WeekHighScore, HighScore = player.HighScore, AceUserID = player.UserId, EnemyName = "" }; });
+			On<REQ_GROUP_RESULT>("GROUP_RESULT", r => { Group(); return new RES_GROUP_RESULT { Name = "", EnemyName = "" }; }); // no party battle has ended: no result
 			On<REQ_CHECKIN>("CHECKIN", CheckIn);
 			On<REQ_COUPON>("COUPON", r => player.Fill(new RES_COUPON()));
 			On<REQ_STARTICK>("STARTICK", r => player.Fill(new RES_STARTICK()));
 			On<REQ_REVIEW>("REVIEW", r => { player.Review = true; return player.Fill(new RES_REVIEW()); });
 			On<REQ_UPFRIEND_V31>("UPFRIEND_V31", UpFriend);
 			On<REQ_PROUD>("PROUD", r => new RES_PROUD { FriendID = Friend(r.friendid).Id, ProudKing = player.ProudKing, HashCode = "", KakaoMsg = "" });
-			On<REQ_CONFIG_INFO>("CONFIG_INFO", r => new RES_CONFIG_INFO { Control = new List<ControlInfo>(), Shop = new List<ShopInfo>() });
-			On<REQ_EVENTCHECK>("EVENTCHECK", r => new RES_EVENTCHECK { EventList = new List<EventInfo>(), LineMessage = "" });
-			On<REQ_EVENTCONFIRM>("EVENTCONFIRM", r => new RES_EVENTCONFIRM { EventID = r.eventid });
-			On<REQ_GIVEFLIGHT>("GIVEFLIGHT", r => new RES_GIVEFLIGHT { event_type = r.event_type });
-			On<REQ_GRADEREWARD>("GRADEREWARD", r => new RES_GRADEREWARD());
+			On<REQ_CONFIG_INFO>("CONFIG_INFO", r => new RES_CONFIG_INFO { Control = new List<ControlInfo> { new ControlInfo { Type = 2, Value = true }, new ControlInfo { Type = 4, Value = true } }, Shop = new List<ShopInfo>() }); // coupons and direct purchase on
+			On<REQ_EVENTCHECK>("EVENTCHECK", r => new RES_EVENTCHECK { IsEvent = Events.Count > 0, EventList = Events, LineMessage = "" });
+			On<REQ_EVENTCONFIRM>("EVENTCONFIRM", r => { if (!Events.Any(e => e.EventID == r.eventid)) throw new Refusal(Malformed, "no such event"); return new RES_EVENTCONFIRM { EventID = r.eventid }; });
+			On<REQ_GIVEFLIGHT>("GIVEFLIGHT", GiveFlight);
+			On<REQ_GRADEREWARD>("GRADEREWARD", r => GradeReward());
 			On<REQ_LOBBYTUTORIAL>("LOBBYTUTORIAL", r => new RES_LOBBYTUTORIAL { result = player.LobbyTutorial = true });
 			On<REQ_PACKAGEITEM_V31>("PACKAGEITEM_V31", r => new RES_PACKAGEITEM());
 			On<REQ_BUYPACKAGEITEM_V31>("BUYPACKAGEITEM_V31", r => { throw new Refusal(Malformed, "no such package"); });
@@ -73,9 +76,9 @@ namespace GameServer
 			On<REQ_MISSIONCONFIRM_V31>("MISSIONCONFIRM_V31", MissionConfirm);
 			On<REQ_GACHA>("RANDOMCAPSULE_V31", Gacha);
 			On<REQ_RELAYGAME>("RELAYGAME_V32", Relay);
-			On<REQ_WAKEUP>("WAKEUP", r => new RES_WAKEUP { WakeUpResult = true, FriendID = Friend(r.friendid).Id, KakaoMsg = "" });
-			On<REQ_WAKEUPCHECK>("WAKEUPCHECK", r => new RES_WAKEUPCHECK { WakeUpSender = WAKE_UP_SENDER.None.ToString() });
-			On<REQ_FRIENDSTATUSCHECK>("FRIENDSTATUSCHECK", r => new RES_FRIENDSTATUSCHECK { FriendStatusList = player.Friends.Select(f => new ActiveStatusData { Id = f.Id, WakeUpStatus = WAKE_UP_STATUS.Activity.ToString(), RewardItem = new ItemData() }).ToList() });
+			On<REQ_WAKEUP>("WAKEUP", WakeUp);
+			On<REQ_WAKEUPCHECK>("WAKEUPCHECK", r => WakeUpCheck());
+			On<REQ_FRIENDSTATUSCHECK>("FRIENDSTATUSCHECK", r => FriendStatus());
 		}
 
 		object Auth(REQ_AUTH r)
@@ -90,9 +93,11 @@ namespace GameServer
 		RES_INIT Init()
 		{
 			var p = player;
+			bool firstInWeek = TurnWeek(p);
 			var res = p.Fill(new RES_INIT
 			{
-				UserID = p.UserId, JoinDate = p.JoinDate, LastLogin = p.LastLogin, HighScoreDate = p.HighScoreDate, RecentDate = p.RecentDate, ResetDate = DateTime.Today,
+				UserID = p.UserId, JoinDate = p.JoinDate, LastLogin = p.LastLogin, HighScoreDate = p.HighScoreDate, RecentDate = p.RecentDate, ResetDate = ThisWeek.AddDays(7),
+				FirstLoginInWeek = firstInWeek, GradeReward = p.GradeReward,
 				MainFlightIDX = p.MainIdx, SubFlightIDX = p.SubIdx, FriendlyPoint = p.FriendlyPoint, GroupID = p.GroupId, GameOption = p.GameOption,
 				ItemScoreBonusExpire = p.ExpireSeconds(STOREITEM_VALUETYPE.ScoreBonus), ItemMagneticShieldExpire = p.ExpireSeconds(STOREITEM_VALUETYPE.MagneticRange),
 				ItemRiskControlExpire = p.ExpireSeconds(STOREITEM_VALUETYPE.SaveShield), ItemHyperBoosterExpire = p.ExpireSeconds(STOREITEM_VALUETYPE.HyperBooster),
@@ -101,9 +106,12 @@ namespace GameServer
 				ProudKing = p.ProudKing, RecentScore = p.RecentScore, LastRecentScore = p.LastRecentScore, WeekHighScoreFlight = p.WeekHighScoreFlight,
 				MainFlightInfoList = p.Mains, SubFlightInfoList = p.Subs, MsgCount = p.Messages.Count, MissionList = p.Missions, Mission = p.Missions.Count > 0,
 				CheckInCount = p.CheckInCount, CheckInReward = p.CheckInDate.Date != DateTime.Today, AcceptableMsg = p.AcceptMsg, AcceptableGroup = p.AcceptGroup, Review = p.Review,
-				EasyModeClear = p.EasyModeClear, NormalModeClear = p.NormalModeClear, TodayBoss = "", SeasonBoss = "", Code = p.Token,
+				EasyModeClear = p.EasyModeClear, NormalModeClear = p.NormalModeClear, IsTutorialReward = p.LobbyTutorial, TodayBoss = "", SeasonBoss = "", Code = p.Token,
 				InProgressEvent = new List<EventPopupInfo>(), CompleteEvent = new List<EventPopupInfo>(),
 			});
+			if (res.CheckInReward) res.CheckInCount++; // while the day's check-in is open, the count is that day's
+			res.GiveFlightReward = p.GiveFlight ? 1 : 0;
+			res.IsEasyModeReward = p.EasyModeReward;
 			WarpRecord easy = p.Warps[0], normal = p.Warps[1];
 			res.Easy_BossID = easy.BossID; res.Easy_EnemyID = easy.EnemyID; res.Easy_GetScore = easy.GetScore; res.Easy_GetCombo = easy.GetCombo; res.Easy_DestroyBossCount = easy.DestroyBossCount; res.Easy_StageLevel = easy.StageLevel;
 			res.BossID = normal.BossID; res.EnemyID = normal.EnemyID; res.GetScore = normal.GetScore; res.GetCombo = normal.GetCombo; res.DestroyBossCount = normal.DestroyBossCount; res.StageLevel = normal.StageLevel;
@@ -189,7 +197,7 @@ namespace GameServer
 			return p.Fill(new RES_FINISHWARP
 			{
 				HighScore = p.HighScore, HighScoreFlightID = p.HighScoreFlight, WeekHighScoreFlightID = p.WeekHighScoreFlight, RecentScore = p.RecentScore, LastRecentScore = p.LastRecentScore,
-				MessageCount = p.Messages.Count, Score = r.score, FriendScore = p.Friends, HashCode = "",
+				MessageCount = p.Messages.Count, Score = r.score, FriendScore = FriendScores(), HashCode = "",
 				BossID = w.BossID, EnemyID = w.EnemyID, GetScore = w.GetScore, GetCombo = w.GetCombo, DestroyBossCount = w.DestroyBossCount, StageLevel = w.StageLevel,
 				CompleteEvent = new List<EventPopupInfo>(), ConditionList = new List<ConditionData>(),
 			});
@@ -206,7 +214,7 @@ namespace GameServer
 		{
 			var msg = player.Messages.FirstOrDefault(m => m.MsgID == r.msgid);
 			if (msg == null) throw new Refusal(Malformed, "no such message");
-			if (r.accept && msg.RewardItem != null)
+			if (msg.RewardItem != null) // a gift gives its items; `accept` answers a party invitation
 				foreach (var item in msg.RewardItem) player.Give(item.ItemType, item.ItemNumber, item.ItemCount, data);
 			player.Messages.Remove(msg);
 			return player.Fill(new RES_ACCEPT_MSG { MsgID = msg.MsgID, GroupID = player.GroupId, Message = "", FlightData = new MainFlightInfo() });
@@ -406,11 +414,31 @@ namespace GameServer
 			if (player.CheckInDate.Date == DateTime.Today) throw new Refusal(Malformed, "already checked in today");
 			player.CheckInDate = DateTime.Now;
 			player.CheckInCount++;
+			return player.Fill(new RES_CHECKIN { GiftID = GiveGiftBox(b => b.NormalRate) });
+		}
+
+		// a gift box drawn by the given rate, its reward given; its id
+		int GiveGiftBox(Func<QDataGiftBox, float> rate)
+		{
 			var boxes = data.GiftBoxes.Values.ToList();
-			double pick = random.NextDouble() * boxes.Sum(b => b.NormalRate);
-			var box = boxes.First(b => (pick -= b.NormalRate) < 0 || b == boxes.Last());
+			double pick = random.NextDouble() * boxes.Sum(rate);
+			var box = boxes.First(b => (pick -= rate(b)) < 0 || b == boxes.Last());
 			player.Give(box.RewardType.ToString(), box.RewardValue, box.RewardType == GIFTBOX_REWARDTYPE.StoreItem ? box.Count : box.RewardValue, data);
-			return player.Fill(new RES_CHECKIN { GiftID = box.GiftID });
+			return box.GiftID;
+		}
+
+		// the planes of the plane gift (ePLANE_GIFT_TYPE), as the client's PlaneGift offers them
+		static readonly Dictionary<int, int> giftPlanes = new Dictionary<int, int> { { (int)ePLANE_GIFT_TYPE.ET_SAVER, 1002 }, { (int)ePLANE_GIFT_TYPE.ET_SHOOTER, 1011 }, { (int)ePLANE_GIFT_TYPE.ET_HUNTRESS, 1111 }, { (int)ePLANE_GIFT_TYPE.ET_SKYWING, 1102 } };
+
+		// a plane gift, once: the pre-registration gift (event 0), or the gift for the first easy-mode clear (event 1); a gift plane is unlocked
+		object GiveFlight(REQ_GIVEFLIGHT r)
+		{
+			if (r.event_type == 0 ? player.GiveFlight : r.event_type != 1 || !player.EasyModeClear || player.EasyModeReward) throw new Refusal(Malformed, "no plane gift");
+			if (r.event_type == 0) player.GiveFlight = true; else player.EasyModeReward = true;
+			int planeId;
+			var plane = giftPlanes.TryGetValue(r.reward_type, out planeId) ? player.Mains.FirstOrDefault(m => m.FlightID == planeId) : null;
+			if (plane != null) plane.IsLocked = false;
+			return new RES_GIVEFLIGHT { event_type = r.event_type, IsEasyModeReward = player.EasyModeReward, RewardType = plane != null ? 1 : 0, MainFlight = plane };
 		}
 
 		object UpFriend(REQ_UPFRIEND_V31 r)
@@ -419,7 +447,7 @@ namespace GameServer
 				if (!player.Friends.Any(f => f.Id == id)) player.Friends.Add(new ScoreData { Id = id });
 			foreach (var id in (r.delfriend ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
 				player.Friends.RemoveAll(f => f.Id == id);
-			return new RES_UPFRIEND { FriendScore = player.Friends };
+			return new RES_UPFRIEND { FriendScore = FriendScores() };
 		}
 
 		string PartsList()
@@ -472,12 +500,13 @@ namespace GameServer
 			return player.Fill(new RES_MISSIONCONFIRM { MissionItemList = items, RewardedMissionList = done });
 		}
 
-		// a capsule at the price the gacha shows (Price_Sale, Price10_Sale), in core; each draw a part or a gold-capsule item
+		// a capsule at the price the gacha shows (Price_Sale, Price10_Sale), in core (the gold cube) or crystals (CapsuleType 2,
+		// the crystal cube of CubeSelect); each draw a part or a gold-capsule item
 		object Gacha(REQ_GACHA r)
 		{
 			QDataCapsuleChance cap;
 			if (!data.Capsules.TryGetValue(r.capsuletype, out cap) || (r.consecutive != 1 && r.consecutive != 10)) throw new Refusal(Malformed, "no such capsule");
-			player.Pay(BUY_TYPE.Core, r.consecutive == 10 ? cap.Price10_Sale : cap.Price_Sale);
+			player.Pay(cap.CapsuleType == 2 ? BUY_TYPE.Crystal : BUY_TYPE.Core, r.consecutive == 10 ? cap.Price10_Sale : cap.Price_Sale);
 			var res = new RES_GACHA();
 			for (int i = 0; i < r.consecutive; i++)
 			{

@@ -19,9 +19,17 @@ namespace GameServer
 
 		public string UserId, Token, StartHash, GroupId = "", GroupName = "", GroupComment = "", GameOption = "";
 		public int Core = 5000, Crystal = 10, Star = StarCap, MainIdx, SubIdx, FriendlyPoint, CheckInCount, NextIdx = 1;
+		public int NextMsgId = 2;
+		public bool GradeReward;
+		public DateTime WeekSeen;
+		public WAKE_UP_SENDER SenderReward;
+		public readonly Dictionary<string, WAKE_UP_STATUS> WakeUp = new Dictionary<string, WAKE_UP_STATUS>();
+		public readonly Dictionary<string, DateTime> WakeUpUntil = new Dictionary<string, DateTime>();
+		public readonly Dictionary<string, DateTime> StarSentUntil = new Dictionary<string, DateTime>();
 		public int TotalPlayTime, TotalPlayCount, TotalCore, TotalBossKill, TotalKill, HighScoreFlight, WeekHighScoreFlight, HighBossKill, HighKill, ProudKing;
 		public long HighScore, WeekHighScore, RecentScore, LastRecentScore;
 		public bool AcceptMsg = true, AcceptGroup = true, Review, EasyModeClear, NormalModeClear, LobbyTutorial, GroupApplied;
+		public bool GiveFlight, EasyModeReward; // the plane gifts taken: the pre-registration gift, the easy-mode clear gift
 		public DateTime JoinDate = DateTime.Now, LastLogin = DateTime.Now, HighScoreDate, RecentDate, CheckInDate, GroupCreated, NextStarAt;
 		public readonly List<MainFlightInfo> Mains = new List<MainFlightInfo>();
 		public readonly List<SubFlightInfo> Subs = new List<SubFlightInfo>();
@@ -49,7 +57,8 @@ namespace GameServer
 			if (ids.Count == 0) ids = new List<string> { "friend1", "friend2", "friend3" };
 			for (int i = 0; i < ids.Count; i++)
 				Friends.Add(new ScoreData { Id = ids[i], HighScore = 50000 * (i + 1), RecentScore = 30000 * (i + 1), HighScoreFlightID = 1001, WeekHighScoreFlightID = 1001, SendMgs = true, SendGroup = true });
-			Messages.Add(new MsgData { MsgID = "1", FromUserID = ids[0], MsgType = (int)eMessageType.Gift, MsgValue = 1, Count = 1, Message = "A star for you.", SendTime = DateTime.Now,
+			if (ids.Count > 1) WakeUp[ids[1]] = WAKE_UP_STATUS.SleepLv1; // the second friend has been away
+			Messages.Add(new MsgData { MsgID = "1", FromUserID = ids[0], MsgType = (int)eMessageType.REQ_ASK, MsgValue = 1, Count = 1, Message = "A star for you.", SendTime = DateTime.Now,
 				RewardItem = new List<ItemData> { new ItemData { ItemType = "Star", ItemCount = 1 } } });
 		}
 

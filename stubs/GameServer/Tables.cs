@@ -23,6 +23,7 @@ namespace GameServer
 		public readonly Dictionary<int, QDataMission> Missions;
 		public readonly Dictionary<int, QDataContinue> Continues;
 		public readonly Dictionary<int, QDataGiftBox> GiftBoxes;
+		public readonly Dictionary<int, QDataPlayerRank> Ranks;
 
 		public Tables()
 		{
@@ -42,6 +43,7 @@ namespace GameServer
 			Missions = Rows<QDataMission>(g, GAME_DATA_TYPE.eMission);
 			Continues = Rows<QDataContinue>(g, GAME_DATA_TYPE.eContinue);
 			GiftBoxes = Rows<QDataGiftBox>(g, GAME_DATA_TYPE.eGiftBox);
+			Ranks = Rows<QDataPlayerRank>(g, GAME_DATA_TYPE.ePlayerRank);
 		}
 
 		static Dictionary<int, T> Rows<T>(GaldeVioDataMgr g, GAME_DATA_TYPE type)

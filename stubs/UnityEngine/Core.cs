@@ -44,7 +44,7 @@ namespace UnityEngine
 		public override bool Equals(object other)
 		{
 			var o = other as Object;
-			if (other != null && o == null) return false;
+			if (other != null && ReferenceEquals(o, null)) return false;
 			return this == o;
 		}
 
@@ -68,7 +68,13 @@ namespace UnityEngine
 		}
 
 		public static Object FindObjectOfType(Type type) { return Player.FindObjects(type).FirstOrDefault(); }
-		public static Object[] FindObjectsOfType(Type type) { return Player.FindObjects(type).ToArray(); }
+		public static Object[] FindObjectsOfType(Type type)	// an array of the type asked for, as the engine gives (callers cast it)
+		{
+			var found = Player.FindObjects(type).ToArray();
+			var typed = Array.CreateInstance(type, found.Length);
+			Array.Copy(found, typed, found.Length);
+			return (Object[])typed;
+		}
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return Player.FindObjects(typeof(T)).Cast<T>().ToArray(); }
 	}

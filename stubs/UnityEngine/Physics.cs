@@ -112,6 +112,17 @@ namespace UnityEngine
 	public static class Physics
 	{
 		static HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
+		static readonly HashSet<int> ignoredLayers = new HashSet<int>();	// the project's layer collision matrix: pairs that never touch
+
+		public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
+
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
+		{
+			int pair = System.Math.Min(layer1, layer2) * 32 + System.Math.Max(layer1, layer2);
+			if (ignore) ignoredLayers.Add(pair); else ignoredLayers.Remove(pair);
+		}
+
+		public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return ignoredLayers.Contains(System.Math.Min(layer1, layer2) * 32 + System.Math.Max(layer1, layer2)); }
 
 		static bool Live(Collider c) { return !c.destroyed && c.enabled && c.go.activeInHierarchy; }
 
@@ -135,7 +146,7 @@ namespace UnityEngine
 				for (int j = i + 1; j < live.Length; j++)
 				{
 					Collider a = live[i], b = live[j];
-					if ((a.isTrigger || b.isTrigger) && a.go != b.go && Overlap(a, b))
+					if ((a.isTrigger || b.isTrigger) && a.go != b.go && !GetIgnoreLayerCollision(a.go.layer, b.go.layer) && Overlap(a, b))
 						now.Add(new KeyValuePair<Collider, Collider>(a, b));
 				}
 			foreach (var pair in now)

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: WWW and WWWForm doing real HTTP with HttpClient, and
-// AndroidJavaClass/AndroidJavaObject answering as on a desktop (nothing Java is there).
+// AndroidJavaClass/AndroidJavaObject answering as on a desktop (nothing Java is there), but for the
+// activity's calls, which reach the Google billing stand-in (stubs/GoogleBilling).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -69,7 +70,10 @@ namespace UnityEngine
 			catch (Exception e) { failure = e.Message; }
 		}
 
-		public bool isDone { get { return request == null || request.IsCompleted; } }
+		// as in the engine, a request is done at the earliest in the frame after the one that made it
+		readonly int madeInFrame = Time.frameCount;
+
+		public bool isDone { get { return (request == null || request.IsCompleted) && Time.frameCount > madeInFrame; } }
 		public float progress { get { return isDone ? 1f : 0f; } }
 
 		void Finish()
@@ -110,13 +114,21 @@ namespace UnityEngine
 
 	public class AndroidJavaObject : IDisposable
 	{
-		public AndroidJavaObject(string className, params object[] args) { }
-		public void Call(string methodName, params object[] args) { }
+		// the player's activity (UnityPlayer.currentActivity): its calls go to the billing stand-in, the one Java part here
+		const string Activity = "com.unity3d.player.UnityPlayer.currentActivity";
+		readonly string className;
+
+		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+		public void Call(string methodName, params object[] args) { if (className == Activity) global::GoogleBillingPlugin.Call(methodName, args); }
 		public T Call<T>(string methodName, params object[] args) { return default(T); }
 		public void CallStatic(string methodName, params object[] args) { }
 		public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
 		public T Get<T>(string fieldName) { return default(T); }
-		public T GetStatic<T>(string fieldName) { return default(T); }
+		public T GetStatic<T>(string fieldName)
+		{
+			if (className + "." + fieldName == Activity && typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(Activity);
+			return default(T);
+		}
 		public void Dispose() { }
 	}
 

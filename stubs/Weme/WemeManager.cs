@@ -224,6 +224,7 @@ public class WemeManager : MonoBehaviour
 
 	public void showWebView(string url, WmInterfaceBroker.WmInterfaceBrokerDelegate callback)
 	{
+		Debug.Log("[WebView] " + url);
 		Answer(callback, Result(ErrorCanceledByUser, "closed by user", null));
 	}
 

@@ -20,6 +20,7 @@ namespace Game.Tests
 			NewRun();
 			// the network-wait overlay is kept for the whole run; a new engine has none yet
 			typeof(WaitNetworkMgr).GetField("m_This", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+			KakaoManager.Instance.bIsStartLogin = false;	// nor a sign-in under way
 		}
 
 		/// <summary>As a new start of the game: what it keeps (PlayerPrefs, the options) is read again from the data folder.</summary>

@@ -95,6 +95,7 @@ namespace Game.Tests
 		{
 			StartStage();
 			var enemy = NextWave()[0];
+			enemy.GetComponent<DamageInfo>().Unkillable = true;	// out of reach of the plane's shots: only its own flight is watched
 			var target = enemy.GetDisappearPosition();
 			var last = enemy.transform.position;
 			for (float t = 0f; t < 10f && enemy != null; t += Frame)
@@ -113,6 +114,7 @@ namespace Game.Tests
 		{
 			StartStage();
 			var enemy = NextWave()[0];
+			enemy.GetComponent<DamageInfo>().Unkillable = true;	// out of reach of the plane's shots: only its own flight is watched
 			var player = GameObject.FindWithTag("Player");
 			float cool = enemy.GetMoveHandler().GetFireDelayTime();
 			var shots = new List<float>();

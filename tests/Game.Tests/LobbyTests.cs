@@ -16,8 +16,8 @@ namespace Game.Tests
 			Global.Player.OnInit(new RES_INIT
 			{
 				UserID = "pilot-1", Core = 1500, Crystal = 20, Star = stars, StarNextSecond = 300, HighScore = 150000,
-				NormalModeClear = true, MainFlightIDX = 11,
-				MainFlightInfoList = new List<MainFlightInfo> { new MainFlightInfo { IDX = 11, FlightID = 1001 } },
+				NormalModeClear = true, MainFlightIDX = 11, CheckInReward = true,
+				MainFlightInfoList = new List<MainFlightInfo> { new MainFlightInfo { IDX = 11, FlightID = 1001, WeaponLevelID = 10011, AbilityLevelID = 10011, BombLevelID = 10011 } },
 				SubFlightInfoList = new List<SubFlightInfo>(),
 				MissionList = new List<MissionData>(),
 				InProgressEvent = new List<EventPopupInfo>(),
@@ -127,6 +127,7 @@ namespace Game.Tests
 
 			// the server's answer to the start request
 			QUseNetworkHelper.Get.res_start_success(new RES_START { Main = 11, Star = 2, NextStarSec = 300 });
+			for (int i = 0; i < 10 && Application.loadedLevelName != "MainGameScene"; i++) Player.Step(1f / 30f);	// through the lobby's loading view
 			Assert.Equal("MainGameScene", Application.loadedLevelName);
 			Assert.Equal(MODE_LEVEL_TYPE.Easy, SetupDataInfo.Get.m_eModeLevelType);
 			Assert.Equal((int)MODE_LEVEL_TYPE.Easy, DataSerializeMgr.GetInt("ModeLevel", -1));

@@ -65,6 +65,7 @@ public class GameInfo
 		mBoosterFlag = new Dictionary<STOREITEM_VALUETYPE, SafeBoolean>();
 		mBoosterFlagLootItem = new Dictionary<LootItemType, SafeBoolean>();
 		foreach (LootItemType lootItemType in System.Enum.GetValues(typeof(LootItemType))) ActiveItem(lootItemType, false);	// 획득 아이템 효과는 꺼진 채로 시작
+		foreach (STOREITEM_VALUETYPE storeItemType in System.Enum.GetValues(typeof(STOREITEM_VALUETYPE))) ActiveItem(storeItemType, false);	// 상점 아이템도 꺼진 채로 시작 (START 없이 들어가는 튜토리얼)
 		bombCount = new SafeInt();
 		mLeftPlayerPlanes = new List<MAIN_PLANE_TYPE>();
 		useBombCount = new SafeInt();

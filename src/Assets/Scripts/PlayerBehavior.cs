@@ -18,9 +18,43 @@ public class PlayerBehavior : MonoBehaviour
 	private PLAY_STATE m_PlayState = PLAY_STATE.PLAYING;
 	private bool m_IsSlow = false;
 
+	void Start()
+	{
+		ApplyPlane();
+		Global.Player.GameInfo.ContinueSuccessAction += OnContinue;
+	}
+
+	// 기체 테이블의 HP 를 이 기체의 DamageInfo 에
+	void ApplyPlane()
+	{
+		GetComponent<DamageInfo>().MaxHP = Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.MaxHP;
+	}
+
 	public void SetState(PLAY_STATE state)
 	{
 		m_PlayState = state;
+		Global.Player.GameInfo.m_bStopSpawn = state == PLAY_STATE.FAILED;	// 격추된 동안은 적이 나오지 않는다 (SpawnEnemyMgr)
+		if (state != PLAY_STATE.FAILED)
+			return;
+		// 격추 (PlayerDamageHandler): 아이템은 더 먹지 못하고, 죽음을 알리고, 이어하기 창을 연다
+		Global.Player.GameInfo.CanTakeItems = false;
+		if (Global.Player.GameInfo.OnPlayerDie != null) Global.Player.GameInfo.OnPlayerDie();
+		if (Global.Player.GameInfo.ContinueAction != null) Global.Player.GameInfo.ContinueAction();
+	}
+
+	// 이어하기 성공 (ContinueGameDialog): 고른 기체로 HP 를 채우고 잠시 보호막을 두르고 다시 플레이 (PlayerControlMgr.ContinueGame 처럼)
+	void OnContinue()
+	{
+		ApplyPlane();
+		SetState(PLAY_STATE.PLAYING);
+		BuffInfo.AddBuff(gameObject, BuffInfo.Buff_Type.ItemShield).fValue = 4.0f;
+		if (Global.Player.GameInfo.OnPlayerPlay != null) Global.Player.GameInfo.OnPlayerPlay();
+	}
+
+	// 튜토리얼은 메시지로 플레이를 시작시킨다 (TutorialCmdHelper.PlayerBullet): 그때부터 아이템을 먹는다
+	void OnPlayerPlay()
+	{
+		Global.Player.GameInfo.CanTakeItems = true;
 	}
 
 	public void SetSlow(bool isSlow)
@@ -28,17 +62,19 @@ public class PlayerBehavior : MonoBehaviour
 		m_IsSlow = isSlow;
 	}
 
+	public bool IsSlow { get { return m_IsSlow; } }	// 감속 구역 (SlowZone) 안
+
 	public GameObject GetStreamModeColiderObject()
 	{
 		return StreamModeColider;
 	}
 
-	// 보스를 모두 잡으면 보스 킬 수를 올린다.
+	// 보스를 모두 잡으면 잡은 보스 수와 다음 보스를 이어하기(워프) 정보에 남긴다. (킬 수는 GameController.OnBossDestroy 가 센다)
 	public static void IncreaseBossDestroyCount(bool isDestroyAllBoss)
 	{
 		if (isDestroyAllBoss)
 		{
-			Global.Player.GameInfo.BossKill += 1;
+			Global.Player.GameInfo.SaveNowContinueInfo();
 		}
 	}
 

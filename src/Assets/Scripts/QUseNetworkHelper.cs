@@ -1119,6 +1119,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 
 	// 기간제 아이템 구입 응답
 	public void res_buy_period_item_success(RES_BUY_PERIOD_ITEM res_buy_item) {
+        WaitNetworkMgr.Ins.Hide("StoreBuy");
         PlayerInfo player = Global.Player;
 		if(null != player) {
 

@@ -109,6 +109,8 @@ public class EnemyDamageHandler : MonoBehaviour
 
 		if (isReward)
 			Global.Player.GameInfo.Kill += 1;
+		if (isReward)
+			Global.Player.GameInfo.CurrentCombo += 1;	// 격추마다 콤보 (HUD 의 ComboUI, 정산의 kill / MaxCombo)
 
 		Transform explodeTransform = GetComponent<Transform>();
 		GameObject newParticle = Global.PrefabMgr.preloader.ShipExplodeFX;

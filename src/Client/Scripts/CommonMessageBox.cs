@@ -169,6 +169,7 @@ public class CommonMessageBox : MonoBehaviour
 
         // 해당 타입으로 출력 되도록 Active 설정 변경.
         NGUITools.SetActive(HideObject, false);   
+        NGUITools.SetActive(DisplayObject, true);
         messageType = msgType;
 
         // 메시지 라벨 설정.

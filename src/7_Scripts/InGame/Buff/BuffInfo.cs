@@ -247,7 +247,7 @@ public class BuffInfo : UnityEngine.MonoBehaviour {
             if( null != _BossSpawner ) {
                 BossSpawner _bossSpawner = _BossSpawner.GetComponent<BossSpawner>();
                 if( null != _bossSpawner ) {
-                    if( _bossSpawner.is_destroy_all_boss() ) {
+                    if( !_bossSpawner.is_destroy_all_boss() ) {
                         if( null != this.gameObject.GetComponent<BossAttackBehavior>() ) {
                             this.gameObject.SendMessage( "DisableStun" );
                         }

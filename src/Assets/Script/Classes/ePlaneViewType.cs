@@ -11,13 +11,15 @@ public enum ePlaneViewType
 	TYP_ALL = Basic,
 	Buy,
 	TYP_FIT = Buy,
-	Look,
-	TYP_UPGRADE = Look,
 	Sale,
 	TYP_SALE = Sale,
-	VIEW_HOLD,
-	VIEW_BUY,
-	VIEW_EVENT,
-	VIEW_ALL,
-	EuiStatic,
+	Look,
+	TYP_UPGRADE = Look,
+	// the hangar's view button (HangarUIManager) steps through the same kinds in this order
+	VIEW_HOLD = Basic,
+	VIEW_BUY = Buy,
+	VIEW_EVENT = Sale,
+	VIEW_ALL = Look,
+	// after a buy, an upgrade or a change the hangar lists the held planes again
+	EuiStatic = Basic,
 }

@@ -189,7 +189,7 @@ public class PlayerBombInfo : MonoBehaviour
         {
             if (_is_bomb_charge)
             {
-                return _is_player_playing && Global.Player.GameInfo.RemainLifeCount > 0;
+                return _is_player_playing && Global.Player.GameInfo.RemainBombCount > 0;
             }
             return _is_bomb_charge;
         }

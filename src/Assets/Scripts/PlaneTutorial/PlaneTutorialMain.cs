@@ -21,7 +21,9 @@ public class PlaneTutorialMain : MonoBehaviour
 
     void Start()
     {
+        AddMission(new PlaneTutorialMission_Start());
         AddMission(new PlaneTutorialMission_PlaneUpgrade());
+        AddMission(new PlaneTutorialMission_End());
         ChangeMission(m_listMission[0]);
 
         Global.m_TutorialButtonEvent    = OnButtonEvent;

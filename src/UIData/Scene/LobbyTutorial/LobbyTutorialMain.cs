@@ -17,7 +17,9 @@ public class LobbyTutorialMain : MonoBehaviour {
 
   void Start () {
 
+    AddMission(new LobbyTutorialMission_Start());
     AddMission(new LobbyTutorialMission_GameStart());
+    AddMission(new LobbyTutorialMission_End());
 
     ChangeMission(listMissionBase[0]);
 

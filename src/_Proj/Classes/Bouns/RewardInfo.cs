@@ -158,6 +158,9 @@ public class RewardInfo : MonoBehaviour
             new IngameItemData{itemPrefabs= Global.PrefabMgr.preloader.itemPrefabs_medal, id=INGAME_ITEM_ID.medal},
             new IngameItemData{itemPrefabs= Global.PrefabMgr.preloader.itemPrefabs_trophy, id=INGAME_ITEM_ID.trophy},
             new IngameItemData{itemPrefabs= Global.PrefabMgr.preloader.itemPrefabs_pointUp, id=INGAME_ITEM_ID.pointup},
+            new IngameItemData{itemPrefabs= Global.PrefabMgr.preloader.itemPrefabs_Tp, id=INGAME_ITEM_ID.TEN_SECOND_INVINCIBLE_SHIELD},
+            new IngameItemData{itemPrefabs= Global.PrefabMgr.preloader.itemPrefabs_scoreUp, id=INGAME_ITEM_ID.BULLET_INVINCIBLE},
+            new IngameItemData{itemPrefabs= Global.PrefabMgr.preloader.itemPrefabs_tShot, id=INGAME_ITEM_ID.BOMB_MISSILE},
         };
 
         foreach (IngameItemData data in datas)

@@ -66,11 +66,13 @@ public class BossSpawner : MonoBehaviour {
 	void OnPlayerPlays()
 	{
 		this.mPlaying = true;
+		Global.Player.GameInfo.m_bPlaying = true;		// 보스가 공격하는 동안 (BossAttackBehavior)
 	}
 	
 	void OnPlayerDied()
 	{
 		this.mPlaying = false;
+		Global.Player.GameInfo.m_bPlaying = false;
 	}
 	
 	private void NextAppearData()

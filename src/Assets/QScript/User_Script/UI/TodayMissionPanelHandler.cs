@@ -23,7 +23,7 @@ public class TodayMissionPanelHandler : MonoBehaviour
 		{
 			max = dataTable.Count;
 		}
-		missionIndex = UnityEngine.Random.Range(0, max + 1);
+		missionIndex = UnityEngine.Random.Range(1, max + 1);
 		Invoke("TodayMissionPop", 2f);
 	}
 	

@@ -1,3 +1,7 @@
+// 보스 기체 종류 : BossSpawner.mBossShips 의 순서 (BossAbility 의 BossType)
 public enum BOSS_TYPE
 {
+	IronCrab = 0,
+	SandWorm,
+	AbyssEye,
 }

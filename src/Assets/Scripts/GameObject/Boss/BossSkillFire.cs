@@ -11,7 +11,7 @@ public class BossSkillFire : MonoBehaviour
 
 	private bool mControl = false;
 	private int mSkillID = 0;
-	private GameObject mCurSkill = null;
+	private ArrayList mCurSkills = new ArrayList();	// 발사한 스킬 오브젝트 (파츠 스킬은 파츠마다 하나)
 
 	// 스킬을 발사해서 끝날 때까지 BossSkillManager 가 지켜보는 중인지
 	public bool Control
@@ -44,13 +44,6 @@ public class BossSkillFire : MonoBehaviour
 			return;
 		}
 
-		mCurSkill = Global.PrefabMgr.EnemySpawn(SkillPrefabs[__attackType].transform);
-		if(null == mCurSkill)
-		{
-			return;
-		}
-		mCurSkill.transform.position = transform.position;
-
 		ArrayList __partList = new ArrayList();
 		BossSkillManager __manager = GetComponent<BossSkillManager>();
 		if(null != __manager)
@@ -58,21 +51,63 @@ public class BossSkillFire : MonoBehaviour
 			__partList = __manager.GetPartObjectList();
 		}
 
-		// 스킬 스크립트마다 Init(SkillID, 보스) 또는 Init(SkillID, 보스, 파츠목록) 을 가진다
-		foreach(MonoBehaviour __skill in mCurSkill.GetComponents<MonoBehaviour>())
+		// 몸체의 스킬은 보스가, 파츠의 스킬은 그 종류의 살아 있는 파츠마다 파츠가 쏜다 (파츠가 부서지면 스킬도 같이 꺼진다)
+		ArrayList __owners = new ArrayList();
+		if(BOSS_PARTS_TYPE.None == info.mDestroyBlockPartsType)
+		{
+			__owners.Add(gameObject);
+		}
+		foreach(BossSkillManager.sBossPartsInfo __part in __partList)
+		{
+			if(BOSS_PARTS_TYPE.None != info.mDestroyBlockPartsType && false == __part.mPartDestroyed && null != __part.mPartBehavior && __part.mPartBehavior.mShotType == info.mDestroyBlockPartsType)
+			{
+				__part.mPartBehavior.mNowSkillID = mSkillID;
+				__owners.Add(__part.mParentObject);
+			}
+		}
+
+		foreach(GameObject __owner in __owners)
+		{
+			GameObject __skillObj = Global.PrefabMgr.EnemySpawn(SkillPrefabs[__attackType].transform);
+			if(null == __skillObj)
+			{
+				continue;
+			}
+			__skillObj.transform.position = __owner.transform.position;
+			if(__owner != gameObject)
+			{
+				__skillObj.transform.parent = __owner.transform;
+			}
+			mCurSkills.Add(__skillObj);
+			InitSkill(__skillObj, __owner, __partList);
+		}
+	}
+
+	// 스킬 스크립트마다 Init(SkillID, 쏘는 오브젝트) 또는 Init(SkillID, 보스, 파츠목록) 을 가진다
+	void InitSkill(GameObject skillObj, GameObject owner, ArrayList partList)
+	{
+		foreach(MonoBehaviour __skill in skillObj.GetComponents<MonoBehaviour>())
 		{
 			System.Type __type = __skill.GetType();
 			MethodInfo __init = __type.GetMethod("Init", new System.Type[] { typeof(int), typeof(GameObject), typeof(ArrayList) });
 			if(null != __init)
 			{
-				__init.Invoke(__skill, new object[] { mSkillID, gameObject, __partList });
+				__init.Invoke(__skill, new object[] { mSkillID, owner, partList });
 				continue;
 			}
 
 			__init = __type.GetMethod("Init", new System.Type[] { typeof(int), typeof(GameObject) });
 			if(null != __init)
 			{
-				__init.Invoke(__skill, new object[] { mSkillID, gameObject });
+				__init.Invoke(__skill, new object[] { mSkillID, owner });
+				continue;
+			}
+
+			// 스킬 ID 만 받는 스킬 : SetSkill(SkillID) 또는 SetBossSkill(SkillID)
+			__init = __type.GetMethod("SetSkill", new System.Type[] { typeof(int) }) ?? __type.GetMethod("SetBossSkill", new System.Type[] { typeof(int) });
+			if(null != __init)
+			{
+				__init.Invoke(__skill, new object[] { mSkillID });
 			}
 		}
 	}
@@ -80,15 +115,25 @@ public class BossSkillFire : MonoBehaviour
 	// 스킬 오브젝트는 끝나면 스스로 사라진다
 	public bool IsEnd()
 	{
-		return null == mCurSkill || false == mCurSkill.active;
+		foreach(GameObject __skill in mCurSkills)
+		{
+			if(null != __skill && __skill.active)
+			{
+				return false;
+			}
+		}
+		return true;
 	}
 
 	public void SkillDestroy()
 	{
-		if(false == IsEnd())
+		foreach(GameObject __skill in mCurSkills)
 		{
-			Destroy(mCurSkill);
+			if(null != __skill)
+			{
+				Destroy(__skill);
+			}
 		}
-		mCurSkill = null;
+		mCurSkills.Clear();
 	}
 }

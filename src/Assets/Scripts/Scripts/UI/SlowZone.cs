@@ -100,6 +100,12 @@ public class SlowZone : MonoBehaviour
 	}
 	
 	
+	// 켜진 구역에 들어온 플레이어를 감속 (구역의 TriggerDelegate 가 보낸다; 구역이 바뀌거나 끝나면 풀린다)
+	void OnSlowZone(Collider other)
+	{
+		if ( myPlayer && other.gameObject == myPlayer.gameObject ) myPlayer.SetSlow(true);
+	}
+	
 	// 슬로우 오브젝트 
 	public void SetActive(float fEndTime)
 	{

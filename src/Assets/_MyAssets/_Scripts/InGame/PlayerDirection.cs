@@ -66,6 +66,8 @@ public class PlayerDirection : MonoBehaviour
 			{
 				m_bFirst = false;
 				m_eState = PlayerDirectionState.NORMAL;
+				if (Global.Player.GameInfo.OnPlayerPlay != null) Global.Player.GameInfo.OnPlayerPlay();	// the plane is in: play starts
+				base.gameObject.BroadcastMessage("SetWeaponState", Weapon.WEAPON_STATE.TOUCH_CONTINUE, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 	}

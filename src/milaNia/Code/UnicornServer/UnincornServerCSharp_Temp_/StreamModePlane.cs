@@ -20,9 +20,11 @@ public class StreamModePlane : MonoBehaviour
 		SetAlpha( m_Alpha );
 	}
 
+	// 사라지는 동안 그 아래로 (바뀐) 스테이지 배경이 다시 보인다 (BackGroundControlMgr.ActiveBackground)
 	public void FadeOut()
 	{
 		m_TargetAlpha = 0.0f;
+		gameObject.SendMessageUpwards( "ActiveBackground", SendMessageOptions.DontRequireReceiver );
 	}
 
 	void Update()

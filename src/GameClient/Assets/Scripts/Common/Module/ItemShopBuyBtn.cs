@@ -39,7 +39,7 @@ public class ItemShopBuyBtn : MonoBehaviour {
 		{
 			if( null != chkbox )
 			{
-				if( chkbox.startsChecked == true )
+				if( chkbox.isChecked == true )
 				{
 					CheckBox = chkbox;
 					BuyItem( CheckBox.gameObject );

@@ -14,7 +14,7 @@ public class Google_Billing {
 	}
 
 	public static void plugin_null_check () {
-		if (Application.platform != RuntimePlatform.Android)
+		if (Application.isEditor)
 			return;
 		if (android_plugin == null) {
 			using (AndroidJavaClass UnityProcess = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
@@ -24,7 +24,7 @@ public class Google_Billing {
 	}
 
 	public static void Init () {
-		if (Application.platform != RuntimePlatform.Android)
+		if (Application.isEditor)
 			return;
 
 		plugin_null_check ();
@@ -32,7 +32,7 @@ public class Google_Billing {
 	}
 
 	public static void enable_logging (bool enable) {
-		if (Application.platform != RuntimePlatform.Android)
+		if (Application.isEditor)
 			return;
 
 		plugin_null_check ();
@@ -40,7 +40,7 @@ public class Google_Billing {
 	}
 
 	public static void purchaseProduct (string sku) {
-		if (Application.platform != RuntimePlatform.Android)
+		if (Application.isEditor)
 			return;
 
 		plugin_null_check ();
@@ -48,7 +48,7 @@ public class Google_Billing {
 	}
 
 	public static void queryInventory () {
-		if (Application.platform != RuntimePlatform.Android)
+		if (Application.isEditor)
 			return;
 
 		plugin_null_check ();

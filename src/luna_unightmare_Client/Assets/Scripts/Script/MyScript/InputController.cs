@@ -244,6 +244,19 @@ public class InputController : MonoBehaviour
 		bStun = On;
 	}
 
+	// 보스의 스턴탄에 맞으면 (BossBulletStun) time 초 동안 움직이지 못한다
+	void OnPlayerStun(float time)
+	{
+		OnStun(true);
+		CancelInvoke("EndStun");
+		Invoke("EndStun", time);
+	}
+
+	void EndStun()
+	{
+		OnStun(false);
+	}
+
 	void EnableInput (bool enable)
 	{
 		bEnableInput = enable;

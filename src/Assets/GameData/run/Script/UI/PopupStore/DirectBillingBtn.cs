@@ -54,7 +54,7 @@ public class DirectBillingBtn : MonoBehaviour {
         // encode data
         // game code
         tmp = "bk=1";           // 콘텐츠 국가 코드
-        tmp += "&gc=" + Global.Account.WMGameCode.ToString();        // 게임 코드
+        tmp += "&gc=" + Singleton<WemeInfo>.Instance.gameId;        // 게임 코드
 
         // payment code (direct payment)
         tmp += "&pc=7";         // 결재수단 코드 (7 => 다이렉트 결제)

@@ -1,0 +1,245 @@
+using System;
+using System.Linq;
+using System.Threading;
+using GameServer;
+using UnityEngine;
+using UnityEngine.Internal;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The lobby's gacha, attendance, events and missions as the host builds them, against the game-server stand-in.</summary>
+	public class GachaTests : EngineTest, IDisposable
+	{
+		const float Frame = 1f / 30f;
+		const string Missions = "CommonPanel/MissionPanel(Clone)";
+		readonly Server server;
+		readonly NetPlayManager net;
+
+		public GachaTests()
+		{
+			server = new Server(0, Host.Prefabs.DataKey);
+			server.Start();
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+			net = NetPlayManager.Instance;
+			Global.LobbyPanelType = TopMenuEvent.TopMenuPanelType.MODE_NONE;
+		}
+
+		void IDisposable.Dispose()
+		{
+			server.Stop();
+			Dispose();
+		}
+
+		static T Answer<T>(Action<Action<T>, Action<string, string>> send) where T : class
+		{
+			T res = null;
+			send(r => res = r, (code, msg) => Assert.Fail(code + " " + msg));
+			RunUntil(() => res != null);
+			Assert.NotNull(res);
+			return res;
+		}
+
+		// runs frames at the pace of the clock until the condition holds (the server answers on its own thread)
+		static void RunUntil(Func<bool> done, float seconds = 10f)
+		{
+			for (var until = DateTime.Now.AddSeconds(seconds); !done() && DateTime.Now < until; Thread.Sleep(2)) Player.Step(Frame);
+		}
+
+		RES_INIT Init()
+		{
+			return Answer<RES_INIT>((ok, fail) => net.RequestInit(new REQ_INIT_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, actionlist = "" }, ok, fail));
+		}
+
+		// signed in as "pilot": AUTH, then the player's state (INIT)
+		RES_INIT SignIn()
+		{
+			var auth = Answer<RES_AUTH>((ok, fail) => net.RequestAuth(new REQ_AUTH { userid = "pilot", kakaotoken = "t", clientversion = "1.0", friends = "", devicename = "", osinfo = "", appid = "", macaddr = "", playerKey = "" }, ok, fail));
+			Global.Account.AccessToken = auth.AccessToken;
+			return Init();
+		}
+
+		// a game flown to its end with the bosses it downed (START_V31, FINISH_V31), then the player's state again
+		RES_INIT FlyAGame(RES_INIT init, int bossKill)
+		{
+			var start = Answer<RES_START>((ok, fail) => net.RequestStart(new REQ_START_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = 1 }, ok, fail));
+			Answer<RES_FINISHWARP>((ok, fail) => net.RequestFinishWarp(new REQ_FINISH_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, starthash = start.HashCode, mode = 1, score = 1000, boss_kill = bossKill, flight = "", get_parts_list = "", playerkey = "" }, ok, fail));
+			return Init();
+		}
+
+		static void EnterLobby(RES_INIT init)
+		{
+			Global.Player.OnInit(init);
+			Application.LoadLevel("RenewalLobbyScene");
+			Player.Step(Frame);
+		}
+
+		static void Click(string path)
+		{
+			Find(path).SendMessage("OnClick");
+			Player.Step(Frame);
+		}
+
+		static GameObject Find(string path)
+		{
+			var go = GameObject.Find("LobbyPanel/" + path);
+			Assert.True(go != null, path + " is not shown");
+			return go;
+		}
+
+		static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
+
+		static bool Shown(string path) { return GameObject.Find("LobbyPanel/" + path) != null; }
+
+		static GachaResultBefor Opening() { return GameObject.Find("LobbyPanel").transform.Find("GachaResultPanel").GetComponent<GachaResultBefor>(); }
+
+		static string Message(string box) { return Text("CommonPanel/CommonMessageBox/" + box + "/Message"); }
+
+		[Fact]
+		public void AGachaRunThroughItsButtonShowsTheDrawnItemFromTheServersAnswer()
+		{
+			EnterLobby(SignIn());
+			Player.Run(3.1f);
+			Click("GachaButton");
+			Assert.Equal("3000", Text("CubeSelectPanel/GoldCubePanel/1RunButton/PriceLabel"));
+			Click("CubeSelectPanel/GoldCubePanel/1RunButton");
+			RunUntil(() => Shown("GachaResultPanel/GachaResult/OkButton") && Find("GachaResultPanel/GachaResult/OkButton").GetComponent<UIButton>().isEnabled);
+
+			var drawn = Assert.Single(Opening().m_GachaResultData.m_GachaResultConvert.CapsuleRewardList);
+			var item = Find("GachaResultPanel/GachaResult/ItemPanel/ItemGrid").transform.GetChild(0).GetComponent<GachaItem>();
+			if (drawn.RewardType == (int)Gacharesult.CapsuleReward.PARTS)
+				Assert.Equal(GaldeVioDataMgr.Get.FindPartsAbilityItem(drawn.RewardID).ScriptName, item.m_ItemInfo.text);
+			else
+				Assert.Equal(GaldeVioDataMgr.Get.FindGoldCapsule(drawn.RewardID).ScriptName, item.m_ItemInfo2.text);
+			Assert.Equal(5000 - 2700, Global.Player.Core);
+			Assert.Equal("2,300", Text("CommonBottomMenuPrefab/MoneyLabel"));
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void ACheckInOpensTheAttendanceCardOfItsDay()
+		{
+			EnterLobby(SignIn());
+			Assert.Equal("Receive", Text("AttendancePanel/CardButton/Label"));
+			Assert.Equal("ATTENDEVENT_BLUECARD_BACK", Find("AttendancePanel/Card/CardPanel/OpenBackground").GetComponent<UISprite>().spriteName);
+			Assert.False(Shown("AttendancePanel/Attendance/MiniCardGrid/MiniCard1/Label_Day"));
+			Assert.Equal("2", Text("AttendancePanel/Attendance/MiniCardGrid/MiniCard2/Label_Day"));
+
+			Click("AttendancePanel/CardButton");
+			RunUntil(() => Text("AttendancePanel/CardButton/Label") == "Received");
+			var title = Find("AttendancePanel/Card/CardPanel/Title").GetComponent<UILabel>();
+			var box = GaldeVioDataMgr.Get.GetDataTable(GAME_DATA_TYPE.eGiftBox).Values.Cast<QDataGiftBox>().Single(b => b.GiftName == title.text);
+			Assert.True(title.enabled);
+			Assert.Equal(box.Script, Text("AttendancePanel/Card/CardPanel/Description"));
+			Assert.Equal(box.RewardType == GIFTBOX_REWARDTYPE.Core ? 5000 + box.RewardValue : 5000, Global.Player.Core);
+			Assert.Equal(box.RewardType == GIFTBOX_REWARDTYPE.Crystal ? 10 + box.RewardValue : 10, Global.Player.Crystal);
+			Assert.False(Global.Player.CheckInReward);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void AFinishedMissionGivesItsRewardOnceAndNotTwice()
+		{
+			EnterLobby(FlyAGame(SignIn(), bossKill: 2));
+			int stars = Global.Player.GameTicket.TickCount;
+			var mission = GaldeVioDataMgr.Get.FindMission(2);
+			Click("MissionButton");
+			Player.Step(Frame);
+			Assert.Equal(mission.Name, Text(Missions + "/Scroll/Grid/Complet2/Title"));
+			Assert.Equal("2/2", Text(Missions + "/Scroll/Grid/Complet2/RewardCount"));
+
+			Click(Missions + "/Scroll/Grid/Complet2/RewardButton");
+			RunUntil(() => Shown(Missions + "/MissionRewardPopup(Clone)"));
+			Assert.Equal("Ticket 2", Text(Missions + "/MissionRewardPopup(Clone)/OneReward/Context"));
+			Assert.Equal(stars + mission.PlanTypeQuantity, Global.Player.GameTicket.TickCount);
+			Click(Missions + "/MissionRewardPopup(Clone)/OkButton");
+			Player.Step(Frame);
+
+			Click(Missions + "/Scroll/Grid/Reward2/RewardButton");
+			Player.Run(1f);
+			Assert.False(Shown(Missions + "/MissionRewardPopup(Clone)"));
+			Assert.Equal(stars + mission.PlanTypeQuantity, Global.Player.GameTicket.TickCount);
+			Assert.Equal(stars + mission.PlanTypeQuantity, Init().Star);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void TheEventCheckShowsTheServersEventsAndTheEventsInProgress()
+		{
+			server.Events.Add(new EventInfo { EventID = "E1", EventTitle = "Sky Festival", EventContent = "Fly in the festival for a prize.", AosMarketURL = "market://festival", GameURL = "http://festival.example/" });
+			var init = SignIn();
+			Answer<RES_LOBBYTUTORIAL>((ok, fail) => net.RequestLobbyTutorial(new REQ_LOBBYTUTORIAL { userid = "pilot", accesstoken = Global.Account.AccessToken }, ok, fail));
+			init = Init();
+			init.InProgressEvent.Add(new EventPopupInfo { EventTitle = "Double Gold", EventContent1 = "Gold x2 this week.", EventContent2 = "Until Sunday", RewardType = 1, RewardValue = 500 });
+			EnterLobby(init);
+
+			Assert.Equal("Double Gold", Text("CommonPanel/CommonEventInfoPopupPrefab(Clone)/ContextPanel/TitleLabel"));
+			Assert.Equal("Gold x500", Text("CommonPanel/CommonEventInfoPopupPrefab(Clone)/ContextPanel/RewardItemLabel"));
+			Click("CommonPanel/CommonEventInfoPopupPrefab(Clone)/ContextPanel/ConfirmationButton");
+			Assert.False(Shown("CommonPanel/CommonEventInfoPopupPrefab(Clone)"));
+
+			RunUntil(() => Shown("CommonPanel/CrossMarketingEvent(Clone)/TitleMessage"));
+			Assert.Equal("Sky Festival", Text("CommonPanel/CrossMarketingEvent(Clone)/TitleMessage"));
+			// the event's confirm (EVENTCONFIRM) opens its page (on a desktop, its game URL)
+			var log = new System.IO.StringWriter();
+			var output = Console.Out;
+			Console.SetOut(log);
+			try
+			{
+				Click("CommonPanel/CrossMarketingEvent(Clone)/NextButton");
+				RunUntil(() => log.ToString().Contains("[OpenURL]"));
+			}
+			finally { Console.SetOut(output); }
+			Assert.Contains("[OpenURL] http://festival.example/", log.ToString());
+			Assert.False(Shown("CommonPanel/CrossMarketingEvent(Clone)/TitleMessage"));
+		}
+
+		[Fact]
+		public void ARunWithoutItsPriceFailsWithTheShopOfferAndDoesNotBlockTheNextRun()
+		{
+			EnterLobby(SignIn());
+			Player.Run(3.1f);
+			Click("GachaButton");
+			Click("CubeSelectPanel/CrystalCubePanel/1RunButton");
+			RunUntil(() => Shown("CommonPanel/CommonMessageBox"));
+			Assert.Equal(GaldeVioDataMgr.Get.FindMessage(13).Context, Message("MBMessageBox"));
+			Assert.False(Shown("GachaResultPanel"));
+			Assert.Equal(10, Global.Player.Crystal);
+			Assert.Equal(5000, Global.Player.Core);
+
+			Player.Run(1.1f);
+			Click("CubeSelectPanel/GoldCubePanel/1RunButton");
+			RunUntil(() => Shown("GachaResultPanel"));
+			Assert.Equal(5000 - 2700, Global.Player.Core);
+		}
+
+		[Fact]
+		public void TheCheckInIsOnceADayAndTheSeventhDaysCardIsTheCrystalCard()
+		{
+			var init = SignIn();
+			init.CheckInCount = 7;
+			EnterLobby(init);
+			Assert.Equal("ATTENDEVENT_YOLLOWCARD_BACK", Find("AttendancePanel/Card/CardPanel/OpenBackground").GetComponent<UISprite>().spriteName);
+			Assert.False(Shown("AttendancePanel/Attendance/MiniCardGrid/MiniCard7/Label_Day"));
+			Click("AttendancePanel/CardButton");
+			RunUntil(() => !Global.Player.CheckInReward);
+
+			EnterLobby(Init());
+			Player.Step(Frame);
+			Assert.False(Shown("AttendancePanel"));
+		}
+
+		[Fact]
+		public void ReceivingAllWithNoMissionFinishedSaysThereIsNoReward()
+		{
+			EnterLobby(SignIn());
+			Player.Run(2.1f);
+			int core = Global.Player.Core;
+			Click("MissionButton");
+			Click(Missions + "/AllRecvButton");
+			RunUntil(() => Shown("CommonPanel/CommonMessageBox"));
+			Assert.Equal(GaldeVioDataMgr.Get.FindMessageString(eMessage.MSG_Mission_Rewards_non), Message("EmptyMessageBox"));
+			Assert.Equal(core, Global.Player.Core);
+		}
+	}
+}

@@ -1,0 +1,163 @@
+using System;
+using System.Linq;
+using System.Threading;
+using GameServer;
+using UnityEngine;
+using UnityEngine.Internal;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The lobby's hangar tab as the host builds it, signed in to the game-server stand-in (a new player:
+	// 5000 gold, the Saver and the Rocket wingman held).
+	public class HangarTests : EngineTest, IDisposable
+	{
+		const float Frame = 1f / 30f;
+		const string Hangar = "LobbyPanel/HangarPanelPrefab/HangarUIManager/";
+		const string WeaponItem = Hangar + "MainUpgradePanel/Grid_PartsUpgrade/UpgradePartsItem0/";
+		const string BombItem = Hangar + "MainUpgradePanel/Grid_PartsUpgrade/UpgradePartsItem1/";
+		readonly Server server;
+
+		public HangarTests()
+		{
+			server = new Server(0, Host.Prefabs.DataKey);
+			server.Start();
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+		}
+
+		void IDisposable.Dispose()
+		{
+			server.Stop();
+			Dispose();
+		}
+
+		static T Answer<T>(Action<Action<T>, Action<string, string>> send) where T : class
+		{
+			T res = null;
+			send(r => res = r, (code, msg) => Assert.Fail(code + " " + msg));
+			for (var until = DateTime.Now.AddSeconds(10); res == null && DateTime.Now < until; Thread.Sleep(5)) Player.Step(Frame);
+			Assert.NotNull(res);
+			return res;
+		}
+
+		// signed in to the server stand-in (after what the player did before, if given), in the lobby's hangar tab
+		static void EnterHangar(Action<NetPlayManager, string> before = null)
+		{
+			var net = NetPlayManager.Instance;
+			var auth = Answer<RES_AUTH>((ok, fail) => net.RequestAuth(new REQ_AUTH { userid = "pilot", kakaotoken = "t", clientversion = "1.0", friends = "", devicename = "", osinfo = "", appid = "", macaddr = "", playerKey = "" }, ok, fail));
+			Global.Account.AccessToken = auth.AccessToken;
+			if (before != null) before(net, auth.AccessToken);
+			Global.Player.OnInit(Answer<RES_INIT>((ok, fail) => net.RequestInit(new REQ_INIT_V31 { userid = "pilot", accesstoken = auth.AccessToken, actionlist = "" }, ok, fail)));
+			Global.LobbyPanelType = TopMenuEvent.TopMenuPanelType.MODE_NONE;
+			Application.LoadLevel("RenewalLobbyScene");
+			Player.Run(1f);
+			Click("01_Hanger");
+			Player.Run(0.5f);
+		}
+
+		static void Click(string path)
+		{
+			GameObject.Find(path).SendMessage("OnClick");
+			Player.Step(Frame);
+		}
+
+		// clicks a button that sends a request, and steps frames until its answer has been handled
+		static void ClickAndAwait(string path)
+		{
+			GameObject.Find(path).SendMessage("OnClick");
+			for (var until = DateTime.Now.AddSeconds(10); !string.IsNullOrEmpty(WaitNetworkMgr.Ins.GetKey()) && DateTime.Now < until; Thread.Sleep(5)) Player.Step(Frame);
+			Player.Step(Frame);
+		}
+
+		static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+
+		// the text of the message box: "MBMessageBox" (OK and cancel) or "EmptyMessageBox" (OK only)
+		static string Message(string box) { return Text("LobbyPanel/CommonPanel/CommonMessageBox/" + box + "/Message"); }
+
+		[Fact]
+		public void TheHangarListsTheHeldPlanesAndShowsTheCenteredOne()
+		{
+			EnterHangar();
+			var slots = GameObject.Find(Hangar + "PlaneListMainPanel/PlaneListMain").GetComponentsInChildren<PlaneItemUI>();
+			Assert.Equal(new[] { 1001 }, slots.Select(s => s._ItemID).ToArray());
+			Assert.Equal("PLANE_ICO_SAVER1", slots[0]._Icon.spriteName);
+			Assert.Equal("Saver", Text(Hangar + "_Planename/_PlaneName"));
+			Assert.Equal("Engine Lv.1 / Weapon Lv.1 / Hull Lv.1", Text(Hangar + "PriceAndLevelPanel/lblLevel"));
+			Assert.Equal(Event_BuyAndUpgrade.BuyAndUpgrade.MAIN_UPGRADE, HangarUIManager.Get._Event_BuyAndUpgrade.EventType);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void AnUpgradeThroughTheHangarsButtonRaisesTheLevelFromTheServersAnswer()
+		{
+			EnterHangar();
+			Click(Hangar + "Button_Upgrade");
+			Assert.Equal("Lv. 1", Text(WeaponItem + "m_LevelLabel"));
+			Assert.Equal("2,000", Text(WeaponItem + "m_Cost"));
+
+			ClickAndAwait(WeaponItem + "Button_PartsUpgrade");
+			Assert.Equal(2, Global.Player.mainShipInfo.aeBullet.WeaponData.PartsLevel);
+			Assert.Equal(3000, Global.Player.Core);
+			Assert.Equal("Lv. 2", Text(WeaponItem + "m_LevelLabel"));
+			Assert.Equal("Level 2 reached!", Message("EmptyMessageBox"));
+			Assert.Equal("3,000", Text("LobbyPanel/CommonBottomMenuPrefab/MoneyLabel"));
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void AnUpgradeWithoutTheGoldFailsWithTheShopOffer()
+		{
+			// the weapon taken to its top level before: 2000 and 3000 of the 5000 gold
+			EnterHangar((net, token) =>
+			{
+				foreach (var next in new[] { 10012, 10013 })
+					Answer<RES_UPGRADE_MAIN>((ok, fail) => net.RequestUpgradeMain(new REQ_UPGRADE_MAIN { userid = "pilot", accesstoken = token, flight_idx = 1, upgrade_type = 0, upgrade_id = next }, ok, fail));
+			});
+			Click(Hangar + "Button_Upgrade");
+			Assert.Equal(0, Global.Player.Core);
+			Assert.Equal("Lv. MAX", Text(WeaponItem + "m_LevelLabel"));
+
+			ClickAndAwait(BombItem + "Button_PartsUpgrade");
+			Assert.Equal("Not enough gold. Go to the gold shop?", Message("MBMessageBox"));
+			Assert.Equal(1, Global.Player.mainShipInfo.aeBomb.BombData.PartsLevel);
+			Click("MBOkButton");
+			Assert.NotNull(GameObject.Find("LobbyPanel/CommonBottomMenuPrefab/PaymentMenu"));
+		}
+
+		[Fact]
+		public void AnEquippedPartAddsItsAbilityToThePlanesInTheGame()
+		{
+			EnterHangar();
+			// the server's answer to EQUIPPARTS, as the hangar's parts panel takes it: the Gold Chip (BonusGold +10) in the left slot
+			QUseNetworkHelper.Get.m_PartsManagePanel.GetComponent<PanelPartsManage>().ResponseInstallParts(new RES_EQUIPPARTS { FlightID = 1001, Index = 0, PartsID = 302 });
+			HangarUIManager.Get.UpdateUI();
+			Assert.Equal("PARTS_ICO_302", GameObject.Find(Hangar + "InstalledParts0/Icon").GetComponent<UISprite>().spriteName);
+			Assert.Equal("PARTS_SLOT_EMPTY", GameObject.Find(Hangar + "InstalledParts1/Icon").GetComponent<UISprite>().spriteName);
+
+			// the flight started with it: the game's parts info takes the plane's parts when the player plays
+			var game = Global.Player.GameInfo = new GameInfo();
+			game.CurrentMainShipIndex = Global.Player.mainShipInfo.Idx;
+			game.InGamePartsInfo = new InGamePartsInfo();
+			game.OnPlayerPlay();
+			Assert.Equal(10, game.InGamePartsInfo.BonusGoldPercent);
+			Assert.Equal(0, game.InGamePartsInfo.BonusScorePercent);
+		}
+
+		[Fact]
+		public void AFavorSetInTheFavorPanelIsKeptAndReadBack()
+		{
+			EnterHangar();
+			Click(Hangar + "Button_Favor");
+			Assert.Equal("Saver", Text(Hangar + "FavorPanel/ParnetName"));
+			Click(Hangar + "FavorPanel/Button_SetFavor");
+			Assert.Equal(EventHandler_SetFavor.eState.Enable, GameObject.Find(Hangar + "FavorPanel/Button_SetFavor").GetComponent<EventHandler_SetFavor>().EventHanndlerState);
+			Click(Hangar + "FavorPanel/Button_FavorDone");
+			Assert.Null(GameObject.Find(Hangar + "FavorPanel"));
+
+			Assert.Equal(0, Global.Player.mainShipInfo.Favorite);
+			Assert.Equal(0, Global.FavorData.IsFavorData(Global.Player.mainShipInfo.Idx));
+			Assert.Equal(0, GameObject.Find(Hangar + "PlaneListMainPanel/PlaneListMain").GetComponentInChildren<PlaneItemUI>().BookMarkIndex);
+			Assert.Empty(Player.Exceptions);
+		}
+	}
+}

@@ -1,0 +1,355 @@
+using System;
+using System.Linq;
+using System.Threading;
+using GameServer;
+using UnityEngine;
+using UnityEngine.Internal;
+using Object = UnityEngine.Object;
+using Xunit;
+
+namespace Game.Tests
+{
+	// Damage, items and drops, the HUD, the continue and the result of a stage as MainGameScene builds it,
+	// started through START_V31 to the game-server stand-in.
+	public class HudTests : EngineTest, IDisposable
+	{
+		const float Frame = 1f / 30f;
+		readonly Server server;
+
+		public HudTests()
+		{
+			server = new Server(0, Host.Prefabs.DataKey);
+			server.Start();
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+		}
+
+		void IDisposable.Dispose()
+		{
+			server.Stop();
+			Dispose();
+		}
+
+		/// <summary>Runs frames until done (or the game time runs out), at a pace that lets the server answer.</summary>
+		static bool RunUntil(Func<bool> done, float seconds = 20f)
+		{
+			float end = Time.time + seconds;
+			for (var until = DateTime.Now.AddSeconds(20); !done() && Time.time < end && DateTime.Now < until; Thread.Sleep(1)) Player.Step(Frame);
+			return done();
+		}
+
+		static T Answer<T>(Action<Action<T>, Action<string, string>> send) where T : class
+		{
+			T res = null;
+			send(r => res = r, (code, msg) => Assert.Fail(code + " " + msg));
+			RunUntil(() => res != null);
+			Assert.NotNull(res);
+			return res;
+		}
+
+		// the player signed in as the login leaves them (the platform's key, the friends' scores), and the stage
+		// started as the lobby starts it; play begins when the plane is in
+		static GameObject StartStage()
+		{
+			var net = NetPlayManager.Instance;
+			var auth = Answer<RES_AUTH>((ok, fail) => net.RequestAuth(new REQ_AUTH { userid = "pilot", kakaotoken = "t", clientversion = "1.0", friends = "", devicename = "", osinfo = "", appid = "", macaddr = "", playerKey = "" }, ok, fail));
+			Global.Account.AccessToken = auth.AccessToken;
+			var init = Answer<RES_INIT>((ok, fail) => net.RequestInit(new REQ_INIT_V31 { userid = "pilot", accesstoken = auth.AccessToken, actionlist = "" }, ok, fail));
+			Global.Player.OnInit(init);
+			Global.Player.ScoreDataList = Answer<RES_LIST_FRIEND_SCORE>((ok, fail) => net.RequestListFriendScore(new REQ_LIST_FRIEND_SCORE_V31 { userid = "pilot", accesstoken = auth.AccessToken }, ok, fail)).FriendScore;
+			Global.PlatformHandler.wNetws = WemeManager.Instance;
+			SetupDataInfo.Get.i_ModeLevel = (int)MODE_LEVEL_TYPE.NORMAL;
+			QUseNetworkHelper.Get.SendStart(new REQ_START_V31 { accesstoken = auth.AccessToken, userid = "pilot", main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = (int)MODE_LEVEL_TYPE.NORMAL });
+			Assert.True(RunUntil(() => Application.loadedLevelName == "MainGameScene" && Global.Player.GameInfo.LeftPlayerPlanes.Count == 1));
+			return GameObject.FindWithTag("Player");
+		}
+
+		// the first wave, the plane holding its fire (as the tutorial holds it) so that only the test's shots hit
+		static EnemyBaseBehavior[] FirstWave(GameObject player)
+		{
+			player.BroadcastMessage("SetWeaponState", Weapon.WEAPON_STATE.TOUCH_WAIT, SendMessageOptions.DontRequireReceiver);
+			Assert.True(RunUntil(() => Object.FindObjectsOfType<EnemyBaseBehavior>().Length > 0));
+			return Object.FindObjectsOfType<EnemyBaseBehavior>().OrderBy(e => e.transform.position.x).ToArray();
+		}
+
+		static GameObject Spawn(string prefab, Vector3 position)
+		{
+			var go = Global.PrefabMgr.Spawn(((GameObject)Resources.Load(prefab)).transform);
+			go.transform.position = position;
+			return go;
+		}
+
+		// an enemy bullet on the plane (the fixed-aim kind, which hits what it touches)
+		static void Shoot(GameObject player)
+		{
+			Spawn("Enemy/EnemyMissileFixed", player.transform.position);
+			Player.Step(Frame);
+		}
+
+		static void ShootDown(GameObject player)
+		{
+			var hp = player.GetComponent<DamageInfo>();
+			Assert.True(RunUntil(() => { if (!BuffInfo.HasBuff(player, BuffInfo.Buff_Type.RiskShield)) Shoot(player); return hp.CurrentHP == 0; }));
+		}
+
+		// despawned back to the pool, or destroyed
+		static bool Gone(Object o) { return o == null || !(o is Component ? ((Component)o).gameObject : (GameObject)o).activeSelf; }
+
+		static GameObject Ui(string path) { return GameObject.Find("MainUICamera/" + path); }
+
+		static string Text(string path) { return Ui(path).GetComponent<tk2dTextMesh>().text; }
+
+		[Fact]
+		public void EachPlayerBulletHitTakesItsDamageFromTheEnemyAndTheLastKillsAndScoresIt()
+		{
+			var player = StartStage();
+			var enemy = FirstWave(player)[0];
+			Assert.True(RunUntil(() => enemy.transform.position.z < 500f));	// into the lower half of the screen, where shots reach (EnemyBehavior)
+			var hp = enemy.GetComponent<DamageInfo>();
+			int full = hp.CurrentHP, score = enemy.GetComponent<RewardInfo>().CoreReward;
+			Assert.Equal(GaldeVioDataMgr.Get.FindEnemyAbilityData(201).HP, full);
+
+			const int damage = 30;
+			int shots = (full + damage - 1) / damage;
+			for (int i = 1; i <= shots; i++)
+			{
+				var bullet = Spawn("Player/Bullet", enemy.transform.position - new Vector3(0f, 0f, 20f));
+				bullet.GetComponent<DamageInfo>().damage = damage;
+				Assert.True(RunUntil(() => Gone(bullet), 0.5f));
+				if (i < shots) Assert.Equal(full - i * damage, hp.CurrentHP);
+			}
+
+			Assert.True(Gone(enemy));
+			Assert.Equal(1, Global.Player.GameInfo.Kill);
+			Assert.Equal(score, Global.Player.GameInfo.Score);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void ASplashHitsTheEnemiesInItsRadiusOnly()
+		{
+			var player = StartStage();
+			var wave = FirstWave(player);
+			var splash = new GameObject("Splash");
+			splash.AddComponent<DamageInfo>();
+			var bullet = splash.AddComponent<SplashDamageBullet>();
+			bullet.splashPatern = SplashDamageCheckPatern.CIRCLE;
+			bullet.splashRadius = 100f;
+			bullet.splashDamage = 40;
+			var hp = wave.Select(e => e.GetComponent<DamageInfo>().CurrentHP).ToArray();
+
+			// on the first; the next is 150 away and its box reaches into the radius, the third 300 away does not
+			Global.PrefabMgr.Spawn(splash.transform).transform.position = wave[0].transform.position;
+			Player.Run(0.2f);
+
+			Assert.Equal(new[] { hp[0] - 40, hp[1] - 40, hp[2] }, wave.Select(e => e.GetComponent<DamageInfo>().CurrentHP));
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void AHitTakesALifeAndTheShieldItLeavesStopsTheNextUntilItWearsOff()
+		{
+			var player = StartStage();
+			var hp = player.GetComponent<DamageInfo>();
+			Assert.Equal(Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.MaxHP, hp.CurrentHP);
+
+			Shoot(player);
+			Assert.Equal(hp.MaxHP - 1, hp.CurrentHP);
+			Assert.True(BuffInfo.HasBuff(player, BuffInfo.Buff_Type.RiskShield));
+			Shoot(player);
+			Assert.Equal(hp.MaxHP - 1, hp.CurrentHP);
+
+			Player.Run(Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.HitSafetyTime * 0.001f);
+			Assert.False(BuffInfo.HasBuff(player, BuffInfo.Buff_Type.RiskShield));
+			Shoot(player);
+			Assert.Equal(hp.MaxHP - 2, hp.CurrentHP);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void ABulletPassingInsideTheRiskAreaTurnsTheRiskShotOnUntilItLeaves()
+		{
+			var player = StartStage();
+			var weapon = player.GetComponent<WeaponEquip>();
+			var risk = player.GetComponentInChildren<RiskArea>();
+
+			// beside the plane: inside the risk sphere, clear of the plane's own box
+			var bullet = Spawn("Enemy/EnemyMissileFixed", player.transform.position + new Vector3(44f, 0f, 0f));
+			Player.Run(0.1f);
+			Assert.True(risk.IsIn);
+			Assert.True(weapon.IsRiskMode);
+			Assert.Equal(player.GetComponent<DamageInfo>().MaxHP, player.GetComponent<DamageInfo>().CurrentHP);
+
+			Global.PrefabMgr.Despawn(bullet);
+			Player.Run(0.1f);
+			Assert.False(risk.IsIn);
+			Assert.False(weapon.IsRiskMode);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void ThePlaneInTheSlowZonesLitZoneIsSlowedUntilTheZonesEnd()
+		{
+			var player = StartStage();
+			var zones = new GameObject("SlowZone");
+			foreach (var name in new[] { "left", "mid", "right" })
+			{
+				var zone = new GameObject(name);
+				zone.transform.parent = zones.transform;
+				zone.transform.position = new Vector3(name == "left" ? -200f : name == "mid" ? 0f : 200f, 0f, 540f);
+				var box = zone.AddComponent<BoxCollider>();
+				box.isTrigger = true;
+				box.size = new Vector3(150f, 40f, 1080f);
+				var trigger = zone.AddComponent<TriggerDelegate>();
+				trigger.delegator = zones;
+				trigger.onTriggerEnterMethod = "OnSlowZone";
+				trigger.onTriggerStayMethod = "";
+				new GameObject("Particle").AddComponent<ParticleSystem>().transform.parent = zone.transform;
+			}
+			var slow = zones.AddComponent<SlowZone>();
+			Player.Step(Frame);
+
+			slow.SetActive(10f);
+			var lit = zones.transform.Cast<Transform>().Single(t => t.gameObject.activeSelf);
+			var behavior = player.GetComponent<PlayerBehavior>();
+			Assert.False(behavior.IsSlow);
+			player.transform.position = new Vector3(lit.position.x, 0f, player.transform.position.z);
+			Player.Run(0.1f);
+			Assert.True(behavior.IsSlow);
+
+			slow.DeActive();
+			Assert.False(behavior.IsSlow);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void AKilledEnemysDropFromItsLootTableIsPickedUpForItsShield()
+		{
+			var player = StartStage();
+			var enemy = FirstWave(player)[0];
+			UnityEngine.Random.seed = 66;	// the loot roll: an item (not a zem or a core), and of the loot table's row, the shield
+			enemy.GetComponent<DamageInfo>().OnDamage(enemy.GetComponent<DamageInfo>().CurrentHP, player);
+			var item = Object.FindObjectsOfType<ItemBehavior>().Single();
+			Assert.Equal(INGAME_ITEM_CATEGORY.Shield, item.InGameItemData.Category);
+
+			// the plane flies under it as it falls
+			Assert.True(RunUntil(() => Gone(item) || (player.transform.position = new Vector3(item.transform.position.x, 0f, Mathf.Min(item.transform.position.z, 700f))) == null, 5f));
+			BuffInfo shield = null;
+			Assert.True(BuffInfo.FindBuff(player, BuffInfo.Buff_Type.ItemShield, ref shield));
+			Shoot(player);
+			Assert.Equal(player.GetComponent<DamageInfo>().MaxHP, player.GetComponent<DamageInfo>().CurrentHP);
+			Player.Run(item.InGameItemData.BuffTime * 0.001f);
+			Assert.False(BuffInfo.HasBuff(player, BuffInfo.Buff_Type.ItemShield));
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void TheHudShowsTheScoreTheComboAndTheLives()
+		{
+			var player = StartStage();
+			var wave = FirstWave(player);
+			Assert.Equal("0", Text("ScoreText"));
+			Assert.False(Ui("ComboPanel").GetComponent<UIPanel>().enabled);
+
+			wave[0].GetComponent<DamageInfo>().OnDamage(wave[0].GetComponent<DamageInfo>().CurrentHP, player);
+			wave[1].GetComponent<DamageInfo>().OnDamage(wave[1].GetComponent<DamageInfo>().CurrentHP, player);
+			Shoot(player);
+
+			Assert.Equal(Global.Util.AddComaString(Global.Player.GameInfo.Score), Text("ScoreText"));
+			Assert.Equal("2", Text("ComboPanel/ComboNumber"));
+			Assert.True(Ui("ComboPanel").GetComponent<UIPanel>().enabled);
+			Assert.Equal(new[] { true, true, false, false, false, false }, Enumerable.Range(1, 6).Select(i => Ui("HPBar/Life" + i).GetComponent<UISprite>().enabled));
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void APaidContinueChargesItsPriceThroughTheServerAndRestoresThePlaneWithTheNextPlane()
+		{
+			var player = StartStage();
+			Global.Player.Inventory.FindMainShipByDataId(1002).IsLocked = false;	// a second plane to continue with
+			Global.Player.GameInfo.MaxComebackCount = 0;	// the free continues spent
+			int core = Global.Player.Core, price = GaldeVioDataMgr.Get.FindContinueData(1).Normal_Final_Core;
+
+			ShootDown(player);
+			Assert.True(RunUntil(() => Ui("ContinuePanel") != null && Ui("ContinuePanel/CancleButton") != null, 3f));
+			Assert.Equal(price.ToString(), Ui("ContinuePanel/CountLabel").GetComponent<UILabel>().text);
+			Ui("ContinuePanel/CancleButton").SendMessage("OnClick");
+
+			Assert.True(RunUntil(() => Global.Player.Core == core - price, 5f));
+			Assert.Null(Ui("ContinuePanel"));
+			Assert.Equal(MAIN_PLANE_TYPE.SkyWing1, Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.PlaneType);
+			Assert.Equal(new[] { MAIN_PLANE_TYPE.Saver1, MAIN_PLANE_TYPE.SkyWing1 }, Global.Player.GameInfo.LeftPlayerPlanes);
+			Assert.Equal(player.GetComponent<DamageInfo>().MaxHP, player.GetComponent<DamageInfo>().CurrentHP);
+			Assert.True(BuffInfo.HasBuff(player, BuffInfo.Buff_Type.ItemShield));
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void AShotDownWithoutAPlaneToContinueSendsTheFinishAndTheResultShowsTheScoreAndTheHighScore()
+		{
+			var player = StartStage();
+			var wave = FirstWave(player);
+			wave[0].GetComponent<DamageInfo>().OnDamage(wave[0].GetComponent<DamageInfo>().CurrentHP, player);
+
+			ShootDown(player);
+			Assert.True(RunUntil(() => Ui("IngameResultPanel/scoreText") != null));
+			long total = Global.Player.GameInfo.CalculateTotalScore();
+			Assert.True(total > 0);
+			Assert.Equal(total, Global.Player.RecentScore);
+			Assert.False(DataSerializeMgr.HasKey("FinishData"));
+			Assert.Equal(total, Global.Player.HighScore);
+			Assert.Equal(Global.Util.AddComaString(total), Ui("IngameResultPanel/scoreText").GetComponent<tk2dTextMesh>().text);
+			Assert.Equal(Global.Util.AddComaString(total), Ui("IngameHighScorePanel/highScoreLabal").GetComponent<UILabel>().text);
+
+			Ui("IngameResultPanel/lobbyButton").SendMessage("OnClick");
+			Assert.True(RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 2f));
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void AContinueWithoutTheCoresItCostsIsNotOfferedAndTheCountDownEndsTheGame()
+		{
+			var player = StartStage();
+			Global.Player.Inventory.FindMainShipByDataId(1002).IsLocked = false;
+			Global.Player.GameInfo.MaxComebackCount = 0;
+			int core = Global.Player.Core;
+			Global.Player.Core = GaldeVioDataMgr.Get.FindContinueData(1).Normal_Final_Core - 1;
+
+			ShootDown(player);
+			Assert.True(RunUntil(() => Ui("ContinuePanel") != null, 3f));
+			Assert.Null(Ui("ContinuePanel/CancleButton"));
+			Assert.NotNull(Ui("ContinuePanel/BackGroudSprite"));
+
+			Assert.True(RunUntil(() => Ui("IngameResultPanel/scoreText") != null));
+			Assert.Equal(new[] { MAIN_PLANE_TYPE.Saver1 }, Global.Player.GameInfo.LeftPlayerPlanes);
+			Assert.Equal(core + Global.Player.GameInfo.CalculateTotalCore(), Global.Player.Core);	// the finish's cores, nothing paid
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void AFinishTheServerDoesNotAnswerIsKeptAndTheBoxOffersToSendItAgainOrLeave()
+		{
+			var player = StartStage();
+			ShootDown(player);
+			server.Stop();
+
+			var box = GameObject.Find("MainUICamera").transform.Find("CommonPanel/CommonMessageBox/MBMessageBox/Message").GetComponent<UILabel>();
+			Assert.True(RunUntil(() => box.text == GaldeVioDataMgr.Get.FindMessageString(eMessage.MSG_ResultSyncFailed) && box.gameObject.activeInHierarchy, 5f));
+			Assert.True(DataSerializeMgr.HasKey("FinishData"));	// sent again at the next sign-in (QFinishPacketUtil)
+
+			Ui("CommonPanel/CommonMessageBox/MBMessageBox/MBCancleButton").SendMessage("OnClick");
+			Assert.True(RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 2f));
+			Assert.True(DataSerializeMgr.HasKey("FinishData"));
+		}
+
+		[Fact]
+		public void AGuestGameEndsWithoutTheServerBackAtTheLogin()
+		{
+			server.Stop();
+			new GameObject("GuestButton").AddComponent<GuestLoginEventHandler>().SendMessage("OnClick");
+			Assert.True(RunUntil(() => Global.Player.GameInfo != null && Global.Player.GameInfo.LeftPlayerPlanes.Count == 1));
+
+			ShootDown(GameObject.FindWithTag("Player"));
+			Assert.True(RunUntil(() => Application.loadedLevelName == "LoginScene", 6f));	// no finish was sent: its failure would have stopped here with a box
+		}
+	}
+}

@@ -1,0 +1,227 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using GameServer;
+using UnityEngine;
+using UnityEngine.Internal;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The player's plane in the stage as MainGameScene builds it: its control, its weapons and its bomb.
+	public class PlayerTests : EngineTest, IDisposable
+	{
+		const float Frame = 1f / 30f;
+		readonly Server server;
+		RES_INIT init;
+
+		public PlayerTests()
+		{
+			server = new Server(0, Host.Prefabs.DataKey);
+			server.Start();
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+		}
+
+		void IDisposable.Dispose()
+		{
+			server.Stop();
+			Dispose();
+		}
+
+		static T Answer<T>(Action<Action<T>, Action<string, string>> send) where T : class
+		{
+			T res = null;
+			send(r => res = r, (code, msg) => Assert.Fail(code + " " + msg));
+			for (var until = DateTime.Now.AddSeconds(10); res == null && DateTime.Now < until; Thread.Sleep(5)) Player.Step(Frame);
+			Assert.NotNull(res);
+			return res;
+		}
+
+		void SignIn()
+		{
+			var net = NetPlayManager.Instance;
+			var auth = Answer<RES_AUTH>((ok, fail) => net.RequestAuth(new REQ_AUTH { userid = "pilot", kakaotoken = "t", clientversion = "1.0", friends = "", devicename = "", osinfo = "", appid = "", macaddr = "", playerKey = "" }, ok, fail));
+			Global.Account.AccessToken = auth.AccessToken;
+			init = Answer<RES_INIT>((ok, fail) => net.RequestInit(new REQ_INIT_V31 { userid = "pilot", accesstoken = auth.AccessToken, actionlist = "" }, ok, fail));
+			Global.Player.OnInit(init);
+			SetupDataInfo.Get.i_ModeLevel = (int)MODE_LEVEL_TYPE.NORMAL;
+		}
+
+		// the lobby's start, and the plane flown in (its entry over, play started)
+		GameObject StartStage()
+		{
+			QUseNetworkHelper.Get.SendStart(new REQ_START_V31 { accesstoken = Global.Account.AccessToken, userid = "pilot", main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = (int)MODE_LEVEL_TYPE.NORMAL });
+			for (var until = DateTime.Now.AddSeconds(10); Application.loadedLevelName != "MainGameScene" && DateTime.Now < until; Thread.Sleep(5)) Player.Step(Frame);
+			Assert.Equal("MainGameScene", Application.loadedLevelName);
+			Player.Run(0.2f);
+			return GameObject.FindWithTag("Player");
+		}
+
+		// a bomb item bought in the shop (store goods 8), as the lobby does before a flight
+		void BuyBomb()
+		{
+			var res = Answer<RES_BUY_STORE_ITEM>((ok, fail) => NetPlayManager.Instance.RequestBuyStoreItem(new REQ_BUY_ITEM { userid = "pilot", store_item = "8", accesstoken = Global.Account.AccessToken }, ok, fail));
+			Global.Player.Inventory.SetStoreItem(STOREITEM_VALUETYPE.BombOn, res.Count);
+		}
+
+		static void Touch(float x, float y, TouchPhase phase)
+		{
+			Input.FeedTouch(new Vector2(x, y), phase);
+			Player.Step(Frame);
+		}
+
+		[Fact]
+		public void ATouchDragMovesThePlaneWhichStopsAtTheBoundAndItsSubPlanesFollow()
+		{
+			SignIn();
+			var ship = StartStage();
+			var left = ship.GetComponent<PlayerBehavior>().LeftWeapon.transform;
+			var start = ship.transform.position;
+			var wing = left.position - start;
+			float speed = SetupDataInfo.Get.GetSpeed();	// the option's control speed
+
+			Touch(300f, 500f, TouchPhase.Began);
+			Touch(340f, 520f, TouchPhase.Moved);
+			Touch(340f, 520f, TouchPhase.Stationary);
+
+			Assert.Equal(start.x + 40f * 720f / Camera.main.pixelWidth * speed, ship.transform.position.x, 3);
+			Assert.Equal(start.z + 20f * 1080f / Camera.main.pixelHeight * speed, ship.transform.position.z, 3);
+			Assert.InRange(Vector3.Distance(ship.transform.position + wing, left.position), 0f, 0.01f);
+
+			// far past the upper right corner: the plane stops inside the screen, its collider's width from the edge
+			Touch(3000f, 3000f, TouchPhase.Moved);
+			Touch(3000f, 3000f, TouchPhase.Ended);
+			var bounds = Global.Bound.worldBound;
+			float margin = ship.GetComponent<BoxCollider>().size.x * 2f;
+			Assert.Equal(bounds.max.x - margin, ship.transform.position.x);
+			Assert.Equal(bounds.max.z - 2f * margin, ship.transform.position.z);
+			Player.Step(Frame);
+			Assert.InRange(Vector3.Distance(ship.transform.position + wing, left.position), 0f, 0.01f);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void ThePlaneFiresItsUpgradedMainBulletsOnItsIntervalAndItsAddShotAndSubPlanesTheirOwnKinds()
+		{
+			SignIn();
+			var main = Global.Player.Inventory.FindMainShip(init.MainFlightIDX);
+			var up = Answer<RES_UPGRADE_MAIN>((ok, fail) => NetPlayManager.Instance.RequestUpgradeMain(new REQ_UPGRADE_MAIN { userid = "pilot", flight_idx = init.MainFlightIDX, upgrade_type = 0, upgrade_id = main.aeBullet.WeaponData.NextUpgrade, accesstoken = Global.Account.AccessToken }, ok, fail));
+			main.aeBullet.Id = up.UpgradeID;
+			var ship = StartStage();
+			GameObject.Find("SpawnEnemyMgr").SendMessage("OffSpawnEnemy");	// an empty sky: nothing in the way of the shots
+			var weapon = main.aeBullet.WeaponData;
+			Assert.Equal(2, weapon.PartsLevel);
+			var addShot = GaldeVioDataMgr.Get.FindWeaponAddShotData(main.Id, weapon.PartsLevel);
+			var sub = Global.Player.GameInfo.CurrentSubShip.LevelData;
+			var ids = new HashSet<int>();
+			var times = new List<float>();
+			var bullets = new List<string>();	// each shot as it left: its damage, size, sprite or heading
+			var sides = new List<string>();
+			var rockets = new List<string>();
+			var path = new Dictionary<int, Vector3>();
+			var steps = new List<bool>();	// each frame of an add-shot bullet: moved by its heading at its speed
+			for (float t = 0f; t < 6f; t += Frame)
+			{
+				Player.Step(Frame);
+				foreach (var b in UnityEngine.Object.FindObjectsOfType<MissileBullet>().Where(b => b.name == "Bullet(Clone)" && ids.Add(b.GetInstanceID())))
+				{
+					times.Add(Time.time);
+					var sprite = b.GetComponentInChildren<tk2dSprite>();
+					bullets.Add(b.GetComponent<DamageInfo>().damage + " " + b.GetComponent<SphereCollider>().radius + " " + sprite.Collection.spriteDefinitions[sprite.spriteId].name);
+				}
+				foreach (var b in UnityEngine.Object.FindObjectsOfType<SidePlayerSubBullet>().Where(b => ids.Add(b.GetInstanceID())))
+					sides.Add(b.attackDamage + " " + b.forwardVec.x);
+				foreach (var b in UnityEngine.Object.FindObjectsOfType<SidePlayerSubBullet>())
+				{
+					Vector3 last;
+					if (path.TryGetValue(b.GetInstanceID(), out last)) steps.Add(Vector3.Distance(b.transform.position - last, b.forwardVec * b.speed * Frame) < 0.01f);
+					path[b.GetInstanceID()] = b.transform.position;
+				}
+				foreach (var b in UnityEngine.Object.FindObjectsOfType<GuidedBullet>().Where(b => ids.Add(b.GetInstanceID())))
+					rockets.Add(b.GetComponent<DamageInfo>().damage + " " + b.strmBulletSpeed);
+			}
+
+			// the main weapon: a bullet of its level each interval
+			float interval = ship.GetComponentInChildren<Weapon>().m_DefaultBeam_NormalFireInterval;
+			Assert.InRange(times.Count, 5, 6);
+			for (int i = 1; i < times.Count; i++) Assert.InRange(times[i] - times[i - 1], interval - Frame, interval + Frame);
+			Assert.All(bullets, b => Assert.Equal(weapon.BulletDamage + " " + weapon.ColliderSize + " " + weapon.Bullet, b));
+
+			// the add shot at its level's cool time: a pair of the plane's side bullets, fanned out
+			Assert.Equal(PLAYER_SUBWEAPON_TYPE.SideShot, addShot.ShotType);
+			Assert.Equal(new[] { addShot.ShotDamage + " -0.2", addShot.ShotDamage + " 0.2" }, sides.OrderBy(x => x));
+			Assert.NotEmpty(steps);
+			Assert.All(steps, Assert.True);
+
+			// each sub plane: its sub's homing rocket with the sub's damage and speed
+			Assert.Equal(new[] { sub.ShotDamage + " " + sub.ShotSpeed, sub.ShotDamage + " " + sub.ShotSpeed }, rockets);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		// enemies of the first wave on screen, and their bullets out
+		static EnemyBaseBehavior[] EnemiesFiring()
+		{
+			for (float t = 0f; t < 10f && UnityEngine.Object.FindObjectsOfType<EnemyMissileBehavior>().Length == 0; t += Frame) Player.Step(Frame);
+			return UnityEngine.Object.FindObjectsOfType<EnemyBaseBehavior>().Where(e => Global.Util.ContainsCamera(e.transform.position, 0f)).ToArray();
+		}
+
+		[Fact]
+		public void ABombWithAFullGaugeClearsTheEnemyBulletsDamagesTheEnemiesOnScreenAndEmptiesTheGauge()
+		{
+			SignIn();
+			BuyBomb();
+			var ship = StartStage();
+			var gauge = ship.GetComponent<PlayerBombInfo>();
+			var enemies = EnemiesFiring();
+			Assert.NotEmpty(enemies);
+			var hp = enemies.Select(e => e.GetComponent<DamageInfo>().CurrentHP).ToArray();
+			var plane = Global.Player.GameInfo.CurrentMainShip;
+			int power = plane.FindPlaneAbilityData.BombPower + plane.aeBomb.BombData.AddBombPower;
+
+			var bullets = UnityEngine.Object.FindObjectsOfType<EnemyMissileBehavior>();
+			gauge.Increase(gauge._max_bp);	// hits fill it
+			Assert.True(gauge.IsFull);
+			GameObject.Find("Bomb Button").SendMessage("OnClick");
+			Player.Run(0.1f);
+
+			Assert.Equal(0, gauge.Bp);
+			Assert.Equal(1, Global.Player.GameInfo.UseBombCount);
+			Assert.All(bullets, b => Assert.True(b == null, "an enemy bullet outlived the bomb"));
+			Assert.All(hp, h => Assert.True(h <= power));
+			Assert.All(enemies, e => Assert.True(e == null, e + " outlived the bomb"));
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void ABombWithAShortGaugeDoesNothing()
+		{
+			SignIn();
+			BuyBomb();
+			var ship = StartStage();
+			var gauge = ship.GetComponent<PlayerBombInfo>();
+			gauge.Increase(gauge._max_bp - 1);
+
+			GameObject.Find("Bomb Button").SendMessage("OnClick");
+			Player.Step(Frame);
+
+			Assert.Equal(gauge._max_bp - 1, gauge.Bp);
+			Assert.Equal(0, Global.Player.GameInfo.UseBombCount);
+			Assert.Empty(UnityEngine.Object.FindObjectsOfType<PlayerBombExplosion>());
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void WithoutABombItemTheGaugeDoesNotCharge()
+		{
+			SignIn();
+			var ship = StartStage();
+			var gauge = ship.GetComponent<PlayerBombInfo>();
+
+			gauge.Increase(gauge._max_bp);
+
+			Assert.Equal(0, gauge.Bp);
+			Assert.Empty(Player.Exceptions);
+		}
+	}
+}

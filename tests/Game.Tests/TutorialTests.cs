@@ -1,0 +1,312 @@
+using System;
+using System.Linq;
+using System.Threading;
+using GameServer;
+using UnityEngine;
+using UnityEngine.Internal;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The tutorials as the host builds them (the game tutorial in TutorialGameScene, the lobby and plane
+	// tutorials in the lobby) and the stage's scrolling background, with the game-server stand-in.
+	public class TutorialTests : EngineTest, IDisposable
+	{
+		const float Frame = 1f / 30f;
+		readonly Server server;
+		RES_INIT init;
+
+		public TutorialTests()
+		{
+			server = new Server(0, Host.Prefabs.DataKey);
+			server.Start();
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+		}
+
+		void IDisposable.Dispose()
+		{
+			server.Stop();
+			Dispose();
+		}
+
+		static T Answer<T>(Action<Action<T>, Action<string, string>> send) where T : class
+		{
+			T res = null;
+			send(r => res = r, (code, msg) => Assert.Fail(code + " " + msg));
+			for (var until = DateTime.Now.AddSeconds(10); res == null && DateTime.Now < until; Thread.Sleep(5)) Player.Step(Frame);
+			Assert.NotNull(res);
+			return res;
+		}
+
+		RES_INIT Init()
+		{
+			return Answer<RES_INIT>((ok, fail) => NetPlayManager.Instance.RequestInit(new REQ_INIT_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, actionlist = "" }, ok, fail));
+		}
+
+		void SignIn()
+		{
+			var auth = Answer<RES_AUTH>((ok, fail) => NetPlayManager.Instance.RequestAuth(new REQ_AUTH { userid = "pilot", kakaotoken = "t", clientversion = "1.0", friends = "", devicename = "", osinfo = "", appid = "", macaddr = "", playerKey = "" }, ok, fail));
+			Global.Account.AccessToken = auth.AccessToken;
+			init = Init();
+			Global.Player.OnInit(init);
+		}
+
+		// a pilot who has checked in today (so that the notices go on past the attendance card)
+		void SignInCheckedIn()
+		{
+			SignIn();
+			Answer<RES_CHECKIN>((ok, fail) => NetPlayManager.Instance.RequestCheckIn(new REQ_CHECKIN { userid = "pilot", accesstoken = Global.Account.AccessToken }, ok, fail));
+			init = Init();
+			Global.Player.OnInit(init);
+		}
+
+		static void RunUntil(Func<bool> done, float seconds = 10f)
+		{
+			for (float t = 0f; t < seconds && !done(); t += Frame) Player.Step(Frame);
+		}
+
+		static void Click(string name)
+		{
+			GameObject.Find(name).SendMessage("OnClick");
+			Player.Step(Frame);
+		}
+
+		static string Text(eMessage message) { return GaldeVioDataMgr.Get.FindMessage((int)message).Context; }
+
+		// the text of the message box shown (the one-button box of the game, or the lobby's), or null
+		static string Shown(string box = "MainUICamera/CommonPanel/CommonMessageBox")
+		{
+			var go = GameObject.Find(box);
+			return go == null ? null : go.GetComponentsInChildren<UILabel>().First(l => l.name == "Message").text;
+		}
+
+		// answers the game's message box that says this, and goes on
+		static void Ok(eMessage message)
+		{
+			RunUntil(() => Shown() == Text(message), 3f);
+			Assert.Equal(Text(message), Shown());
+			Click("EmptyOkButton");
+		}
+
+		static Transform Plane { get { return GameObject.FindWithTag("Player").transform; } }
+
+		static EnemyBaseBehavior[] Enemies() { return UnityEngine.Object.FindObjectsOfType<EnemyBaseBehavior>(); }
+
+		static ItemBehavior[] Items() { return UnityEngine.Object.FindObjectsOfType<ItemBehavior>(); }
+
+		// the player's finger on the screen: each frame it drags the plane toward the point that steer gives
+		// (the plane follows the drag), until done
+		static void Drag(Func<Vector3?> steer, Func<bool> done, float seconds = 20f)
+		{
+			var finger = new Vector2(360f, 300f);
+			Input.FeedTouch(finger, TouchPhase.Began);
+			Player.Step(Frame);
+			for (float t = 0f; t < seconds && !done(); t += Frame)
+			{
+				var target = steer();
+				if (target != null)
+				{
+					var d = target.Value - Plane.position;
+					finger += Vector2.ClampMagnitude(new Vector2(d.x, d.z) * 0.5f, 20f);
+				}
+				Input.FeedTouch(finger, TouchPhase.Moved);
+				Player.Step(Frame);
+			}
+			Input.FeedTouch(finger, TouchPhase.Ended);
+			Player.Step(Frame);
+		}
+
+		// a place low on the screen under the lowest enemy (the plane's gun fires up)
+		static Vector3? UnderAnEnemy()
+		{
+			var enemy = Enemies().Where(e => e.transform.position.z > 250f && e.transform.position.z < 1000f).OrderBy(e => e.transform.position.z).FirstOrDefault();
+			return enemy == null ? (Vector3?)null : new Vector3(enemy.transform.position.x, 0f, 150f);
+		}
+
+		// the item to fly onto, else under an enemy
+		static Vector3? ItemOrEnemy()
+		{
+			var item = Items().FirstOrDefault();
+			return item != null ? item.transform.position : UnderAnEnemy();
+		}
+
+		// flies onto the one item of the category the tutorial put on the screen
+		static void TakeThe(INGAME_ITEM_CATEGORY category)
+		{
+			var item = Assert.Single(Items(), i => i.InGameItemData.Category == category);
+			Drag(() => item == null ? (Vector3?)null : item.transform.position, () => item == null, 10f);
+			Assert.True(item == null, "not taken");
+		}
+
+		[Fact]
+		public void TheGameTutorialGoesOnMissionByMissionAsThePlayerDoesWhatEachAsks()
+		{
+			SignIn();
+			Application.LoadLevel("TutorialGameScene");	// as the lobby's tutorial offer loads it
+
+			// the plane can be moved: it flies over the coins and picks them up
+			Ok(eMessage.MSG_TutorialHelp2);
+			var coins = GameObject.Find("GameCoinGroup").transform;
+			Assert.Equal(5, coins.childCount);
+			while (coins.childCount > 0)
+			{
+				var coin = coins.GetChild(0);
+				Drag(() => coin == null ? (Vector3?)null : coin.position, () => coin == null, 5f);
+			}
+			Ok(eMessage.MSG_TutorialHelp3);
+
+			// five enemies of the tutorial table shot down
+			int kills = 0;
+			Global.Player.GameInfo.OnMonsterKill += enemy => kills++;
+			Ok(eMessage.MSG_TutorialHelp4);
+			Drag(UnderAnEnemy, () => Shown() == Text(eMessage.MSG_TutorialHelp11), 40f);
+			Assert.InRange(kills, 5, 7);
+			Ok(eMessage.MSG_TutorialHelp11);
+
+			// an item an enemy drops, picked up
+			Ok(eMessage.MSG_TutorialHelp5);
+			Drag(ItemOrEnemy, () => Shown() == Text(eMessage.MSG_TutorialHelp15), 40f);
+			Ok(eMessage.MSG_TutorialHelp15);
+
+			// the super shot item the tutorial puts on the screen: taken, the shot is super for a while
+			Ok(eMessage.MSG_TutorialHelp16);
+			TakeThe(INGAME_ITEM_CATEGORY.SuperShot);
+			Assert.NotNull(Plane.GetComponents<BuffInfo>().FirstOrDefault(b => b.type == BuffInfo.Buff_Type.SuperShot));
+			Drag(UnderAnEnemy, () => Shown() == Text(eMessage.MSG_TutorialHelp17), 10f);
+			Ok(eMessage.MSG_TutorialHelp17);
+
+			// the shield item: taken, the shark missiles come, and the mission ends on the tutorial's delay
+			Ok(eMessage.MSG_TutorialHelp18);
+			TakeThe(INGAME_ITEM_CATEGORY.Shield);
+			Assert.NotNull(Plane.GetComponents<BuffInfo>().FirstOrDefault(b => b.type == BuffInfo.Buff_Type.ItemShield));
+			RunUntil(() => Shown() == Text(eMessage.MSG_TutorialHelp19));
+			Ok(eMessage.MSG_TutorialHelp19);
+
+			// the support bombing: its item waits on the screen while the enemies come
+			Ok(eMessage.MSG_TutorialHelp20);
+			Assert.Single(Items(), i => i.InGameItemData.Category == INGAME_ITEM_CATEGORY.CallBombard);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void TheLobbyTutorialStepsThroughItsMissionsAndTheServerKeepsItOnceFlown()
+		{
+			SignInCheckedIn();
+			Global.Player.IsInGameTutorial = true;	// back from the game tutorial
+			Global.LobbyPanelType = TopMenuEvent.TopMenuPanelType.MODE_NONE;	// a first lobby: its records tab
+			Application.LoadLevel("RenewalLobbyScene");
+			RunUntil(() => GameObject.Find("LobbyTutorialPanel") != null, 2f);
+
+			// the missions: each button it shows, then the message that explains it
+			foreach (var step in new[] { eMessage.MSG_LobbyTutorialHelp1, eMessage.MSG_LobbyTutorialHelp2, eMessage.MSG_LobbyTutorialHelp3, eMessage.MSG_LobbyTutorialHelp12 })
+			{
+				if (step != eMessage.MSG_LobbyTutorialHelp1) Click("StartLevelButton");
+				RunUntil(() => Shown("LobbyPanel/CommonPanel/CommonMessageBox") == Text(step), 2f);
+				Assert.Equal(Text(step), Shown("LobbyPanel/CommonPanel/CommonMessageBox"));
+				Click("OkButton");
+			}
+			Assert.Null(GameObject.Find("StartLevelButton"));
+			Click("ReturnHangarButton");
+			Player.Step(Frame);
+			Assert.Null(GameObject.Find("LobbyTutorialPanel"));
+			Assert.True(Global.Player.IsLobbyTutorial);
+
+			// a flight, then back in the lobby the plane tutorial is offered; yes tells the server
+			Fly();
+			Application.LoadLevel("RenewalLobbyScene");
+			Player.Run(0.5f);
+			Assert.Equal(Text(eMessage.MSG_LobbyTutorialHelp4), Shown("LobbyPanel/CommonPanel/CommonMessageBox"));
+			Assert.False(Init().IsTutorialReward);
+			Click("MBOkButton");
+			for (var until = DateTime.Now.AddSeconds(10); !Global.Player.IsTutorialReward && DateTime.Now < until; Thread.Sleep(5)) Player.Step(Frame);
+
+			Assert.True(Global.Player.IsTutorialReward);
+			Assert.True(Init().IsTutorialReward);
+			Player.Run(1f);
+			Assert.NotNull(GameObject.Find("LobbyPanel/CommonTopMenuPrefab/TutorialPopup/InviteButton"));	// the plane tutorial's first step
+		}
+
+		[Fact]
+		public void TheLobbyOffersTheGameTutorialToANewPilotAndNoTutorialOnceTheServerHasTheReward()
+		{
+			SignInCheckedIn();
+			Application.LoadLevel("RenewalLobbyScene");
+			RunUntil(() => Shown("LobbyPanel/CommonPanel/CommonMessageBox") == Text(eMessage.MSG_TutorialHelp1), 2f);
+			Assert.Equal(Text(eMessage.MSG_TutorialHelp1), Shown("LobbyPanel/CommonPanel/CommonMessageBox"));
+			Click("MBOkButton");
+			RunUntil(() => Application.loadedLevelName == "TutorialGameScene", 2f);
+			Assert.Equal("TutorialGameScene", Application.loadedLevelName);
+
+			Answer<RES_LOBBYTUTORIAL>((ok, fail) => NetPlayManager.Instance.RequestLobbyTutorial(new REQ_LOBBYTUTORIAL { userid = "pilot", accesstoken = Global.Account.AccessToken }, ok, fail));
+			Global.Player.OnInit(Init());
+			Application.LoadLevel("RenewalLobbyScene");
+			Player.Run(2.5f);
+			Assert.Null(GameObject.Find("LobbyTutorialPanel"));
+			Assert.NotEqual(Text(eMessage.MSG_TutorialHelp1), Shown("LobbyPanel/CommonPanel/CommonMessageBox"));
+		}
+
+		// START_V31 to the server, and the stage loaded on its answer
+		void Fly()
+		{
+			QUseNetworkHelper.Get.SendStart(new REQ_START_V31 { accesstoken = Global.Account.AccessToken, userid = "pilot", main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = (int)MODE_LEVEL_TYPE.NORMAL });
+			for (var until = DateTime.Now.AddSeconds(10); Application.loadedLevelName != "MainGameScene" && DateTime.Now < until; Thread.Sleep(5)) Player.Step(Frame);
+			Player.Step(Frame);
+		}
+
+		static Transform[] Planes(BackgroundControllerExtend controller)
+		{
+			return Enumerable.Range(0, controller.transform.childCount).Select(i => controller.transform.GetChild(i)).ToArray();
+		}
+
+		[Fact]
+		public void TheStageBackgroundScrollsByItsSpeedAndWrapsItsPlanesToTheTop()
+		{
+			SignIn();
+			Fly();
+			var controller = UnityEngine.Object.FindObjectOfType<BackgroundControllerExtend>();
+			var planes = Planes(controller);
+			Assert.Equal(2, planes.Length);
+			float height = planes[1].position.z - planes[0].position.z;
+			var bounds = Global.Bound.worldBound;
+
+			float before = planes[0].position.z;
+			Player.Run(0.5f);
+			Assert.Equal(controller.flowSpeed * bounds.size.z * 0.5f, before - planes[0].position.z, 1);	// flowSpeed screens a second
+
+			// the plane that leaves the bottom goes on top of the other
+			var low = planes.OrderBy(p => p.position.z).First();
+			var high = planes.First(p => p != low);
+			RunUntil(() => low.position.z > high.position.z, 5f);
+			Assert.Equal(height, low.position.z - high.position.z, 1);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void AStreamModeChangesTheBackgroundUnderItsPlaneAndGivesTheStageItBackScrollingWhenItEnds()
+		{
+			SignIn();
+			Fly();
+			var mgr = BackGroundControlMgr.Get;
+			var controller = UnityEngine.Object.FindObjectOfType<BackgroundControllerExtend>();
+			var stage = controller.transform.parent.gameObject;
+			var before = Planes(controller);
+
+			mgr.StartStreamMode();
+			Player.Run(mgr.StreamPlane.IntroTime + 0.1f);
+			Assert.False(stage.activeSelf);	// changed while the stream plane covers the screen
+			Assert.All(before, p => Assert.True(p == null));
+			Assert.Equal(2, controller.transform.childCount);
+
+			mgr.EndStreamMode();
+			Player.Step(Frame);
+			Assert.True(stage.activeInHierarchy);
+			var plane = Planes(controller)[0];
+			float z = plane.position.z;
+			Player.Run(0.5f);
+			Assert.True(plane.position.z < z, "the new background does not scroll");
+			Player.Run(mgr.StreamPlane.IntroTime);
+			Assert.False(mgr.StreamPlane.gameObject.activeSelf);
+			Assert.Empty(Player.Exceptions);
+		}
+	}
+}

@@ -58,6 +58,7 @@ namespace Host
 			var bomb = player.AddComponent<PlayerBomb>();
 			var group = Global.Util.GetPlayerGroup(type);
 			bomb.bigBomb = Prefabs.GamePrefabs(group == MAIN_PLANE_GROUP.Claymore ? "Player/ClaymoreBomb" : group == MAIN_PLANE_GROUP.SilverHawk ? "Player/ShiningBomb" : "Player/Bomb")[0];
+			bomb.deformedBomb_Trail = Prefabs.GamePrefabs("Player/Bomb")[0];	// the support bombing's blast over the screen (OnAirBombing)
 
 			// the sub planes at the wings (when a sub is equipped), and the places they come back to after chasing an enemy
 			var behavior = player.GetComponent<PlayerBehavior>();
@@ -92,13 +93,17 @@ namespace Host
 		}
 
 		/// <summary>The bomb's part of the in-game UI: the gauge (BoomGauge, BoomGaugeCharge) and the button,
-		/// which sends OnBomb to the plane (InputController fires the bomb when the gauge is full).</summary>
+		/// which sends OnBomb to the plane (InputController fires the bomb when the gauge is full) and then its click to the
+		/// panel (PlayerBombEventHandler: a bomb gone off, the plane under its shield, is told to the game).</summary>
 		static void GameBombUI(GameObject ui, GameObject player)
 		{
 			var panel = Child<PlayerBombEventHandler>(ui, "BombPanel").gameObject;
 			var button = Child<UIButtonMessage>(panel, "Bomb Button");
 			button.target = player;
 			button.functionName = "OnBomb";
+			var handOn = button.gameObject.AddComponent<UIButtonMessage>();
+			handOn.target = panel;
+			handOn.functionName = "OnClick";
 			var gauge = Child(panel, "Bomb Gauge");
 			gauge.AddComponent<UISlider>();
 			Child<UISprite>(gauge, "BombGauge");

@@ -33,6 +33,7 @@ namespace Host
 			var boss = Root("BossTutorialSpawner").AddComponent<BossTutorialSpawner>();
 			boss.transform.position = new Vector3(0f, 0f, 900f);
 			boss.m_TutorialBossShip = Prefabs.GamePrefabs("Boss/" + BOSS_TYPE.IronCrab)[0];
+			boss.m_TutorialBossID = 201;	// the Iron Crab's abilities (eBossAbility): its HP and skills
 			Root("PlayerSpawnPos").transform.position = player.transform.position;
 
 			var coins = Root("GameCoinGroup");
@@ -58,6 +59,7 @@ namespace Host
 			if (lobby.transform.Find("UILoadingView") == null) LoadingView(lobby);	// the offer of the game tutorial loads it through the loading view
 			var notices = Child(lobby, "EventNoticeChecker").AddComponent<EventNoticeChecker>();
 			notices.goTutorialPanel = panel;
+			notices.goEventCommonPopup = (GameObject)Resources.Load("Prefabs/UI/Rank/LastWeekRankPopup");	// added under CommonPanel on the week's first sign-in
 			Fill(notices, 0);
 
 			var popup = lobby.transform.Find("CommonTopMenuPrefab/TutorialPopup").gameObject;

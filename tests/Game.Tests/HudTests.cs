@@ -350,6 +350,7 @@ namespace Game.Tests
 
 			ShootDown(GameObject.FindWithTag("Player"));
 			Assert.True(RunUntil(() => Application.loadedLevelName == "LoginScene", 6f));	// no finish was sent: its failure would have stopped here with a box
+			Assert.Empty(Player.Exceptions);
 		}
 	}
 }

@@ -68,6 +68,15 @@ namespace Game.Tests
 			Answer<RES_FINISHWARP>((ok, fail) => net.RequestFinishWarp(new REQ_FINISH_V31 { userid = id, accesstoken = token, starthash = start.HashCode, mode = 1, score = score, flight = "", get_parts_list = "", playerkey = "" }, ok, fail));
 		}
 
+		// the day's check-in taken and the tutorials flown (CHECKIN, LOBBYTUTORIAL): at the next sign-in the notices go on past them
+		static void CheckInPastTheTutorials()
+		{
+			var net = NetPlayManager.Instance;
+			string id = Global.Player.UserID, token = Global.Account.AccessToken;
+			Answer<RES_CHECKIN>((ok, fail) => net.RequestCheckIn(new REQ_CHECKIN { userid = id, accesstoken = token }, ok, fail));
+			Answer<RES_LOBBYTUTORIAL>((ok, fail) => net.RequestLobbyTutorial(new REQ_LOBBYTUTORIAL { userid = id, accesstoken = token }, ok, fail));
+		}
+
 		static GameObject Find(string path)
 		{
 			var go = GameObject.Find("LobbyPanel/" + path);
@@ -262,12 +271,12 @@ namespace Game.Tests
 		{
 			SignIn();
 			FlyAGame(1000);
+			CheckInPastTheTutorials();
 			server.WeeksPassed = 1;
 			SignIn();
-			Assert.True(Global.Player.FirstLoginInWeek);
-			// last week's ranking, as the notices add it on the week's first sign-in (EventNoticeChecker's goEventCommonPopup)
-			var popup = NGUITools.AddChild(GameObject.FindWithTag("CommonPanel"), (GameObject)Resources.Load("Prefabs/UI/Rank/LastWeekRankPopup"));
-			Player.Run(0.2f);
+			// last week's ranking, which the notices add on the week's first sign-in (EventNoticeChecker's goEventCommonPopup)
+			Assert.False(Global.Player.FirstLoginInWeek);
+			var popup = Find("CommonPanel/LastWeekRankPopup(Clone)");
 			var rows = popup.GetComponentsInChildren<LastWeekUserItemScript>().Select(i => i.transform).OrderBy(i => RowText(i, "Label_Rank")).ToArray();
 			Assert.Equal(new[] { "Pilot 2", "Pilot 1", "" }, rows.Select(r => RowText(r, "Label_Name")));
 			Assert.Equal(new[] { "60,000", "30,000", "1,000" }, rows.Select(r => RowText(r, "Label_Score")));
@@ -275,7 +284,6 @@ namespace Game.Tests
 			Assert.False(Shown("CommonPanel/LastWeekRankPopup(Clone)"));
 
 			// the week's rank reward, asked for when the ranking or the hangar is opened by a pilot past the tutorial
-			Global.Player.IsTutorialReward = true;
 			Click("CommonTopMenuPrefab/ControlGrid/01_Hanger");
 			RunUntil(() => Shown("WeekRankRewardPopup/RewardItem"));
 			Assert.Equal("500 Gold", Text("WeekRankRewardPopup/RewardItem"));

@@ -94,6 +94,8 @@ namespace Game.Tests
 
 		static ItemBehavior[] Items() { return UnityEngine.Object.FindObjectsOfType<ItemBehavior>(); }
 
+		static GameObject[] EnemyBullets() { return GameObject.FindGameObjectsWithTag("EnemyBullet"); }
+
 		// the player's finger on the screen: each frame it drags the plane toward the point that steer gives
 		// (the plane follows the drag), until done
 		static void Drag(Func<Vector3?> steer, Func<bool> done, float seconds = 20f)
@@ -130,10 +132,10 @@ namespace Game.Tests
 			return item != null ? item.transform.position : UnderAnEnemy();
 		}
 
-		// flies onto the one item of the category the tutorial put on the screen
+		// flies onto the item of the category that the tutorial put on the screen (it stands still; an enemy's drop falls)
 		static void TakeThe(INGAME_ITEM_CATEGORY category)
 		{
-			var item = Assert.Single(Items(), i => i.InGameItemData.Category == category);
+			var item = Assert.Single(Items(), i => i.InGameItemData.Category == category && i.m_GravityYValue == 0f);
 			Drag(() => item == null ? (Vector3?)null : item.transform.position, () => item == null, 10f);
 			Assert.True(item == null, "not taken");
 		}
@@ -182,9 +184,48 @@ namespace Game.Tests
 			RunUntil(() => Shown() == Text(eMessage.MSG_TutorialHelp19));
 			Ok(eMessage.MSG_TutorialHelp19);
 
-			// the support bombing: its item waits on the screen while the enemies come
+			// the support bombing: its item waits on the screen while the enemies come (the plane holds its fire);
+			// taken as the second wave comes in, its blast over the screen shoots them down
 			Ok(eMessage.MSG_TutorialHelp20);
-			Assert.Single(Items(), i => i.InGameItemData.Category == INGAME_ITEM_CATEGORY.CallBombard);
+			Assert.Contains(Items(), i => i.InGameItemData.Category == INGAME_ITEM_CATEGORY.CallBombard);
+			RunUntil(() => Enemies().Length >= 4, 10f);
+			kills = 0;
+			TakeThe(INGAME_ITEM_CATEGORY.CallBombard);
+			RunUntil(() => Shown() == Text(eMessage.MSG_TutorialHelp21), 5f);
+			Assert.InRange(kills, 5, 6);
+			Ok(eMessage.MSG_TutorialHelp21);
+
+			// the boss comes and fights for a while; then the tutorial flies the plane under its fire until a risk shot
+			Ok(eMessage.MSG_TutorialHelp8);
+			var boss = Assert.Single(UnityEngine.Object.FindObjectsOfType<BossAttackBehavior>());
+			RunUntil(() => Shown() == Text(eMessage.MSG_TutorialHelp9), 15f);
+			Ok(eMessage.MSG_TutorialHelp9);
+			bool fired = false;
+			RunUntil(() => { fired |= EnemyBullets().Length > 0; return Shown() == Text(eMessage.MSG_TutorialHelp12); }, 30f);
+			Assert.True(fired, "the boss never fired");
+			Ok(eMessage.MSG_TutorialHelp12);
+
+			// now the player's own risk shot: flying close to the boss's fire
+			Drag(() => EnemyBullets().Select(b => (Vector3?)b.transform.position).OrderBy(p => Vector3.Distance(p.Value, Plane.position)).FirstOrDefault(),
+				() => Shown() == Text(eMessage.MSG_TutorialHelp10), 20f);
+			Ok(eMessage.MSG_TutorialHelp10);
+
+			// the bomb: the shots on the boss charge its gauge; tapped, it goes off, and the tutorial takes the boss away
+			Ok(eMessage.MSG_TutorialHelp22);
+			Ok(eMessage.MSG_TutorialHelp23);
+			var gauge = Plane.GetComponent<PlayerBombInfo>();
+			Drag(() => new Vector3(boss.transform.position.x, 0f, 150f), () => Shown() == Text(eMessage.MSG_TutorialHelp24), 20f);
+			Assert.True(gauge.IsFull);
+			Ok(eMessage.MSG_TutorialHelp24);
+			Click("Bomb Button");
+			Assert.Equal(1, Global.Player.GameInfo.UseBombCount);
+			RunUntil(() => Shown() == Text(eMessage.MSG_TutorialHelp13), 5f);
+			Assert.True(boss == null || !boss.gameObject.activeInHierarchy, "the boss stays");
+			Ok(eMessage.MSG_TutorialHelp13);
+
+			// the end: back in the lobby
+			RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 5f);
+			Assert.Equal("RenewalLobbyScene", Application.loadedLevelName);
 			Assert.Empty(Player.Exceptions);
 		}
 

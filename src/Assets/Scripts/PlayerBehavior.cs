@@ -51,10 +51,11 @@ public class PlayerBehavior : MonoBehaviour
 		if (Global.Player.GameInfo.OnPlayerPlay != null) Global.Player.GameInfo.OnPlayerPlay();
 	}
 
-	// 튜토리얼은 메시지로 플레이를 시작시킨다 (TutorialCmdHelper.PlayerBullet): 그때부터 아이템을 먹는다
+	// 튜토리얼은 메시지로 플레이를 시작시킨다 (TutorialCmdHelper.PlayerBullet): 그때부터 아이템을 먹고, 보스가 공격한다 (BossSpawner.OnPlayerPlays 처럼)
 	void OnPlayerPlay()
 	{
 		Global.Player.GameInfo.CanTakeItems = true;
+		Global.Player.GameInfo.m_bPlaying = true;
 	}
 
 	public void SetSlow(bool isSlow)

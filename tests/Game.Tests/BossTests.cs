@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Linq;
-using System.Threading;
-using GameServer;
 using UnityEngine;
 using UnityEngine.Internal;
 using Xunit;
@@ -10,50 +8,22 @@ using Xunit;
 namespace Game.Tests
 {
 	// The bosses of MainGameScene: a stage started through START_V31 runs its waves until its boss comes.
-	public class BossTests : EngineTest, IDisposable
+	public class BossTests : ServerTest
 	{
-		const float Frame = 1f / 30f;
-		readonly Server server;
 		RES_INIT init;
-
-		public BossTests()
-		{
-			server = new Server(0, Host.Prefabs.DataKey);
-			server.Start();
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-		}
-
-		void IDisposable.Dispose()
-		{
-			server.Stop();
-			Dispose();
-		}
-
-		static T Answer<T>(Action<Action<T>, Action<string, string>> send) where T : class
-		{
-			T res = null;
-			send(r => res = r, (code, msg) => Assert.Fail(code + " " + msg));
-			for (var until = DateTime.Now.AddSeconds(10); res == null && DateTime.Now < until; Thread.Sleep(5)) Player.Step(Frame);
-			Assert.NotNull(res);
-			return res;
-		}
 
 		// a normal stage as the lobby starts it (with boss stunners bought first, if asked), the plane made unkillable
 		void StartStage(int stunners = 0)
 		{
 			var net = NetPlayManager.Instance;
-			var auth = Answer<RES_AUTH>((ok, fail) => net.RequestAuth(new REQ_AUTH { userid = "pilot", kakaotoken = "t", clientversion = "1.0", friends = "", devicename = "", osinfo = "", appid = "", macaddr = "", playerKey = "" }, ok, fail));
-			Global.Account.AccessToken = auth.AccessToken;
-			init = Answer<RES_INIT>((ok, fail) => net.RequestInit(new REQ_INIT_V31 { userid = "pilot", accesstoken = auth.AccessToken, actionlist = "" }, ok, fail));
-			Global.Player.OnInit(init);
+			init = SignInAsPilot();
 			for (int i = 0; i < stunners; i++)
 			{
-				var bought = Answer<RES_BUY_STORE_ITEM>((ok, fail) => net.RequestBuyStoreItem(new REQ_BUY_ITEM { userid = "pilot", accesstoken = auth.AccessToken, store_item = "4" }, ok, fail));
+				var bought = Answer<RES_BUY_STORE_ITEM>((ok, fail) => net.RequestBuyStoreItem(new REQ_BUY_ITEM { userid = "pilot", accesstoken = Global.Account.AccessToken, store_item = "4" }, ok, fail));
 				Global.Player.Inventory.SetStoreItem(STOREITEM_VALUETYPE.BossStunner, bought.Count);
 			}
 			SetupDataInfo.Get.i_ModeLevel = (int)MODE_LEVEL_TYPE.NORMAL;
-			QUseNetworkHelper.Get.SendStart(new REQ_START_V31 { accesstoken = Global.Account.AccessToken, userid = "pilot", main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = (int)MODE_LEVEL_TYPE.NORMAL });
-			for (var until = DateTime.Now.AddSeconds(10); Application.loadedLevelName != "MainGameScene" && DateTime.Now < until; Thread.Sleep(5)) Player.Step(Frame);
+			SendStart(init);
 			Assert.Equal("MainGameScene", Application.loadedLevelName);
 			PlayerShip().GetComponent<DamageInfo>().Unkillable = true;
 		}

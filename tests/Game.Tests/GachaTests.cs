@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Threading;
 using GameServer;
 using UnityEngine;
 using UnityEngine.Internal;
@@ -9,53 +8,21 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>The lobby's gacha, attendance, events and missions as the host builds them, against the game-server stand-in.</summary>
-	public class GachaTests : EngineTest, IDisposable
+	public class GachaTests : ServerTest
 	{
-		const float Frame = 1f / 30f;
 		const string Missions = "CommonPanel/MissionPanel(Clone)";
-		readonly Server server;
 		readonly NetPlayManager net;
 
 		public GachaTests()
 		{
-			server = new Server(0, Host.Prefabs.DataKey);
-			server.Start();
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
 			net = NetPlayManager.Instance;
 			Global.LobbyPanelType = TopMenuEvent.TopMenuPanelType.MODE_NONE;
 		}
 
-		void IDisposable.Dispose()
+		// signed in as "pilot": AUTH, then the player's state (INIT), not yet taken in
+		static RES_INIT SignIn()
 		{
-			server.Stop();
-			Dispose();
-		}
-
-		static T Answer<T>(Action<Action<T>, Action<string, string>> send) where T : class
-		{
-			T res = null;
-			send(r => res = r, (code, msg) => Assert.Fail(code + " " + msg));
-			RunUntil(() => res != null);
-			Assert.NotNull(res);
-			return res;
-		}
-
-		// runs frames at the pace of the clock until the condition holds (the server answers on its own thread)
-		static void RunUntil(Func<bool> done, float seconds = 10f)
-		{
-			for (var until = DateTime.Now.AddSeconds(seconds); !done() && DateTime.Now < until; Thread.Sleep(2)) Player.Step(Frame);
-		}
-
-		RES_INIT Init()
-		{
-			return Answer<RES_INIT>((ok, fail) => net.RequestInit(new REQ_INIT_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, actionlist = "" }, ok, fail));
-		}
-
-		// signed in as "pilot": AUTH, then the player's state (INIT)
-		RES_INIT SignIn()
-		{
-			var auth = Answer<RES_AUTH>((ok, fail) => net.RequestAuth(new REQ_AUTH { userid = "pilot", kakaotoken = "t", clientversion = "1.0", friends = "", devicename = "", osinfo = "", appid = "", macaddr = "", playerKey = "" }, ok, fail));
-			Global.Account.AccessToken = auth.AccessToken;
+			AuthAsPilot();
 			return Init();
 		}
 

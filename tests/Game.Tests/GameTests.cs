@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
-using GameServer;
 using UnityEngine;
 using UnityEngine.Internal;
 using Xunit;
@@ -10,42 +8,14 @@ using Xunit;
 namespace Game.Tests
 {
 	// The stage as MainGameScene builds it, started through START_V31 to the game-server stand-in.
-	public class GameTests : EngineTest, IDisposable
+	public class GameTests : ServerTest
 	{
-		const float Frame = 1f / 30f;
-		readonly Server server;
 		RES_INIT init;
-
-		public GameTests()
-		{
-			server = new Server(0, Host.Prefabs.DataKey);
-			server.Start();
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-		}
-
-		void IDisposable.Dispose()
-		{
-			server.Stop();
-			Dispose();
-		}
-
-		static T Answer<T>(Action<Action<T>, Action<string, string>> send) where T : class
-		{
-			T res = null;
-			send(r => res = r, (code, msg) => Assert.Fail(code + " " + msg));
-			for (var until = DateTime.Now.AddSeconds(10); res == null && DateTime.Now < until; Thread.Sleep(5)) Player.Step(Frame);
-			Assert.NotNull(res);
-			return res;
-		}
 
 		// the player signed in, in the mode the lobby selected
 		void SignIn(MODE_LEVEL_TYPE mode)
 		{
-			var net = NetPlayManager.Instance;
-			var auth = Answer<RES_AUTH>((ok, fail) => net.RequestAuth(new REQ_AUTH { userid = "pilot", kakaotoken = "t", clientversion = "1.0", friends = "", devicename = "", osinfo = "", appid = "", macaddr = "", playerKey = "" }, ok, fail));
-			Global.Account.AccessToken = auth.AccessToken;
-			init = Answer<RES_INIT>((ok, fail) => net.RequestInit(new REQ_INIT_V31 { userid = "pilot", accesstoken = auth.AccessToken, actionlist = "" }, ok, fail));
-			Global.Player.OnInit(init);
+			init = SignInAsPilot();
 			SetupDataInfo.Get.i_ModeLevel = (int)mode;
 		}
 
@@ -53,8 +23,7 @@ namespace Game.Tests
 		void StartStage(MODE_LEVEL_TYPE mode = MODE_LEVEL_TYPE.NORMAL)
 		{
 			SignIn(mode);
-			QUseNetworkHelper.Get.SendStart(new REQ_START_V31 { accesstoken = Global.Account.AccessToken, userid = "pilot", main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = (int)mode });
-			for (var until = DateTime.Now.AddSeconds(10); Application.loadedLevelName != "MainGameScene" && DateTime.Now < until; Thread.Sleep(5)) Player.Step(Frame);
+			SendStart(init, mode);
 			Assert.Equal("MainGameScene", Application.loadedLevelName);
 		}
 

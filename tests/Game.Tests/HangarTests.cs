@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Threading;
-using GameServer;
 using UnityEngine;
 using UnityEngine.Internal;
 using Xunit;
@@ -10,44 +8,18 @@ namespace Game.Tests
 {
 	// The lobby's hangar tab as the host builds it, signed in to the game-server stand-in (a new player:
 	// 5000 gold, the Saver and the Rocket wingman held).
-	public class HangarTests : EngineTest, IDisposable
+	public class HangarTests : ServerTest
 	{
-		const float Frame = 1f / 30f;
 		const string Hangar = "LobbyPanel/HangarPanelPrefab/HangarUIManager/";
 		const string WeaponItem = Hangar + "MainUpgradePanel/Grid_PartsUpgrade/UpgradePartsItem0/";
 		const string BombItem = Hangar + "MainUpgradePanel/Grid_PartsUpgrade/UpgradePartsItem1/";
-		readonly Server server;
-
-		public HangarTests()
-		{
-			server = new Server(0, Host.Prefabs.DataKey);
-			server.Start();
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-		}
-
-		void IDisposable.Dispose()
-		{
-			server.Stop();
-			Dispose();
-		}
-
-		static T Answer<T>(Action<Action<T>, Action<string, string>> send) where T : class
-		{
-			T res = null;
-			send(r => res = r, (code, msg) => Assert.Fail(code + " " + msg));
-			for (var until = DateTime.Now.AddSeconds(10); res == null && DateTime.Now < until; Thread.Sleep(5)) Player.Step(Frame);
-			Assert.NotNull(res);
-			return res;
-		}
 
 		// signed in to the server stand-in (after what the player did before, if given), in the lobby's hangar tab
 		static void EnterHangar(Action<NetPlayManager, string> before = null)
 		{
-			var net = NetPlayManager.Instance;
-			var auth = Answer<RES_AUTH>((ok, fail) => net.RequestAuth(new REQ_AUTH { userid = "pilot", kakaotoken = "t", clientversion = "1.0", friends = "", devicename = "", osinfo = "", appid = "", macaddr = "", playerKey = "" }, ok, fail));
-			Global.Account.AccessToken = auth.AccessToken;
-			if (before != null) before(net, auth.AccessToken);
-			Global.Player.OnInit(Answer<RES_INIT>((ok, fail) => net.RequestInit(new REQ_INIT_V31 { userid = "pilot", accesstoken = auth.AccessToken, actionlist = "" }, ok, fail)));
+			AuthAsPilot();
+			if (before != null) before(NetPlayManager.Instance, Global.Account.AccessToken);
+			Global.Player.OnInit(Init());
 			Global.LobbyPanelType = TopMenuEvent.TopMenuPanelType.MODE_NONE;
 			Application.LoadLevel("RenewalLobbyScene");
 			Player.Run(1f);
@@ -65,7 +37,7 @@ namespace Game.Tests
 		static void ClickAndAwait(string path)
 		{
 			GameObject.Find(path).SendMessage("OnClick");
-			for (var until = DateTime.Now.AddSeconds(10); !string.IsNullOrEmpty(WaitNetworkMgr.Ins.GetKey()) && DateTime.Now < until; Thread.Sleep(5)) Player.Step(Frame);
+			RunUntil(() => string.IsNullOrEmpty(WaitNetworkMgr.Ins.GetKey()));
 			Player.Step(Frame);
 		}
 

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Threading;
-using GameServer;
 using UnityEngine;
 using UnityEngine.Internal;
 using Object = UnityEngine.Object;
@@ -11,54 +10,26 @@ namespace Game.Tests
 {
 	// Damage, items and drops, the HUD, the continue and the result of a stage as MainGameScene builds it,
 	// started through START_V31 to the game-server stand-in.
-	public class HudTests : EngineTest, IDisposable
+	public class HudTests : ServerTest
 	{
-		const float Frame = 1f / 30f;
-		readonly Server server;
-
-		public HudTests()
-		{
-			server = new Server(0, Host.Prefabs.DataKey);
-			server.Start();
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-		}
-
-		void IDisposable.Dispose()
-		{
-			server.Stop();
-			Dispose();
-		}
-
-		/// <summary>Runs frames until done (or the game time runs out), at a pace that lets the server answer.</summary>
-		static bool RunUntil(Func<bool> done, float seconds = 20f)
+		/// <summary>Runs frames until done (or the game time runs out), at a pace that lets the server answer
+		/// (unlike the base's, the game time bounds it too).</summary>
+		new static bool RunUntil(Func<bool> done, float seconds = 20f)
 		{
 			float end = Time.time + seconds;
 			for (var until = DateTime.Now.AddSeconds(20); !done() && Time.time < end && DateTime.Now < until; Thread.Sleep(1)) Player.Step(Frame);
 			return done();
 		}
 
-		static T Answer<T>(Action<Action<T>, Action<string, string>> send) where T : class
-		{
-			T res = null;
-			send(r => res = r, (code, msg) => Assert.Fail(code + " " + msg));
-			RunUntil(() => res != null);
-			Assert.NotNull(res);
-			return res;
-		}
-
 		// the player signed in as the login leaves them (the platform's key, the friends' scores), and the stage
 		// started as the lobby starts it; play begins when the plane is in
 		static GameObject StartStage()
 		{
-			var net = NetPlayManager.Instance;
-			var auth = Answer<RES_AUTH>((ok, fail) => net.RequestAuth(new REQ_AUTH { userid = "pilot", kakaotoken = "t", clientversion = "1.0", friends = "", devicename = "", osinfo = "", appid = "", macaddr = "", playerKey = "" }, ok, fail));
-			Global.Account.AccessToken = auth.AccessToken;
-			var init = Answer<RES_INIT>((ok, fail) => net.RequestInit(new REQ_INIT_V31 { userid = "pilot", accesstoken = auth.AccessToken, actionlist = "" }, ok, fail));
-			Global.Player.OnInit(init);
-			Global.Player.ScoreDataList = Answer<RES_LIST_FRIEND_SCORE>((ok, fail) => net.RequestListFriendScore(new REQ_LIST_FRIEND_SCORE_V31 { userid = "pilot", accesstoken = auth.AccessToken }, ok, fail)).FriendScore;
+			var init = SignInAsPilot();
+			Global.Player.ScoreDataList = Answer<RES_LIST_FRIEND_SCORE>((ok, fail) => NetPlayManager.Instance.RequestListFriendScore(new REQ_LIST_FRIEND_SCORE_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken }, ok, fail)).FriendScore;
 			Global.PlatformHandler.wNetws = WemeManager.Instance;
 			SetupDataInfo.Get.i_ModeLevel = (int)MODE_LEVEL_TYPE.NORMAL;
-			QUseNetworkHelper.Get.SendStart(new REQ_START_V31 { accesstoken = auth.AccessToken, userid = "pilot", main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = (int)MODE_LEVEL_TYPE.NORMAL });
+			SendStart(init);
 			Assert.True(RunUntil(() => Application.loadedLevelName == "MainGameScene" && Global.Player.GameInfo.LeftPlayerPlanes.Count == 1));
 			return GameObject.FindWithTag("Player");
 		}

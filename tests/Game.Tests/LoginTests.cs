@@ -1,6 +1,4 @@
 using System;
-using System.Threading;
-using GameServer;
 using LitJson;
 using UnityEngine;
 using UnityEngine.Internal;
@@ -8,29 +6,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-	public class LoginTests : EngineTest, IDisposable
+	public class LoginTests : ServerTest
 	{
-		readonly Server server;
-
-		public LoginTests()
-		{
-			server = new Server(0, Host.Prefabs.DataKey);
-			server.Start();
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-		}
-
-		void IDisposable.Dispose()
-		{
-			server.Stop();
-			Dispose();
-		}
-
-		// runs frames at the pace of the clock until the condition holds (the server answers on its own thread)
-		static void RunUntil(Func<bool> done, float seconds = 15f)
-		{
-			for (var until = DateTime.Now.AddSeconds(seconds); !done() && DateTime.Now < until; Thread.Sleep(5)) Player.Step(1f / 30f);
-		}
-
 		static UILabel MessageLabel(string box)
 		{
 			return GameObject.Find("Panel").transform.Find("CommonMessageBox/" + box + "/Message").GetComponent<UILabel>();
@@ -40,7 +17,7 @@ namespace Game.Tests
 		public void SignInGoesFromTheLoginToTheLobbyWithThePlayersInfoFromTheServer()
 		{
 			Application.LoadLevel("LoginScene");
-			RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene");
+			RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 15f);
 			Assert.Equal("RenewalLobbyScene", Application.loadedLevelName);
 			Assert.StartsWith("guest", Global.Player.UserID);
 			Assert.Equal(5000, Global.Player.Core);

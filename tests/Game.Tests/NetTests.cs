@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
-using System.Threading;
 using GameServer;
 using LitJson;
 using UnityEngine.Internal;
@@ -11,53 +10,23 @@ using Xunit;
 namespace Game.Tests
 {
 	// The client's NetPlayManager against the game-server stand-in on a free port, on the engine's frame loop.
-	public class NetTests : EngineTest, IDisposable
+	public class NetTests : ServerTest
 	{
-		readonly Server server;
 		readonly NetPlayManager net;
 
 		public NetTests()
 		{
-			server = new Server(0, Host.Prefabs.DataKey);
-			server.Start();
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
 			net = NetPlayManager.Instance;
-		}
-
-		void IDisposable.Dispose()
-		{
-			server.Stop();
-			Dispose();
-		}
-
-		// steps frames until the request's callback runs; the answer, or the failure as "ERRCODE ERRMSG"
-		static T Call<T>(Action<Action<T>, Action<string, string>> send, out string failure) where T : class
-		{
-			T res = null;
-			string error = null;
-			send(r => res = r, (code, msg) => error = code + " " + msg);
-			for (var until = DateTime.Now.AddSeconds(10); res == null && error == null && DateTime.Now < until; Thread.Sleep(5)) Player.Step(1f / 30f);
-			failure = error;
-			Assert.True(res != null || error != null, "no answer");
-			return res;
-		}
-
-		static T Call<T>(Action<Action<T>, Action<string, string>> send) where T : class
-		{
-			string failure;
-			T res = Call(send, out failure);
-			Assert.Null(failure);
-			return res;
 		}
 
 		RES_AUTH Auth()
 		{
-			return Call<RES_AUTH>((ok, fail) => net.RequestAuth(new REQ_AUTH { userid = "pilot", kakaotoken = "token", clientversion = "1.0", friends = "f1,f2", devicename = "", osinfo = "", appid = "", macaddr = "", playerKey = "" }, ok, fail));
+			return Answer<RES_AUTH>((ok, fail) => net.RequestAuth(new REQ_AUTH { userid = "pilot", kakaotoken = "token", clientversion = "1.0", friends = "f1,f2", devicename = "", osinfo = "", appid = "", macaddr = "", playerKey = "" }, ok, fail));
 		}
 
 		RES_INIT Init(RES_AUTH auth)
 		{
-			return Call<RES_INIT>((ok, fail) => net.RequestInit(new REQ_INIT_V31 { userid = "pilot", accesstoken = auth.AccessToken, actionlist = "" }, ok, fail));
+			return Answer<RES_INIT>((ok, fail) => net.RequestInit(new REQ_INIT_V31 { userid = "pilot", accesstoken = auth.AccessToken, actionlist = "" }, ok, fail));
 		}
 
 		[Fact]
@@ -79,7 +48,7 @@ namespace Game.Tests
 		{
 			var auth = Auth();
 			var main = Init(auth).MainFlightInfoList.First(m => m.FlightID == 1001);
-			var up = Call<RES_UPGRADE_MAIN>((ok, fail) => net.RequestUpgradeMain(new REQ_UPGRADE_MAIN { userid = "pilot", accesstoken = auth.AccessToken, flight_idx = main.IDX, upgrade_type = 0, upgrade_id = main.WeaponLevelID + 1 }, ok, fail));
+			var up = Answer<RES_UPGRADE_MAIN>((ok, fail) => net.RequestUpgradeMain(new REQ_UPGRADE_MAIN { userid = "pilot", accesstoken = auth.AccessToken, flight_idx = main.IDX, upgrade_type = 0, upgrade_id = main.WeaponLevelID + 1 }, ok, fail));
 			int price = GaldeVioDataMgr.Get.FindUpgradeWeaponData(main.WeaponLevelID + 1).RequireCore;
 			Assert.Equal(5000 - price, up.Core);
 			var init = Init(auth);
@@ -93,7 +62,7 @@ namespace Game.Tests
 			var auth = Auth();
 			var locked = Init(auth).MainFlightInfoList.First(m => m.FlightID == 1002);
 			string failure;
-			var res = Call<RES_UNLOCK_MAIN>((ok, fail) => net.RequestUnlockMain(new REQ_UNLOCK_MAIN { userid = "pilot", accesstoken = auth.AccessToken, flight_idx = locked.IDX }, ok, fail), out failure);
+			var res = Answer<RES_UNLOCK_MAIN>((ok, fail) => net.RequestUnlockMain(new REQ_UNLOCK_MAIN { userid = "pilot", accesstoken = auth.AccessToken, flight_idx = locked.IDX }, ok, fail), out failure);
 			Assert.Null(res);
 			Assert.StartsWith(Server.NoCore + " ", failure);
 			Assert.True(Init(auth).MainFlightInfoList.First(m => m.IDX == locked.IDX).IsLocked);

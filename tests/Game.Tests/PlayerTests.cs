@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
-using GameServer;
 using UnityEngine;
 using UnityEngine.Internal;
 using Xunit;
@@ -10,49 +8,20 @@ using Xunit;
 namespace Game.Tests
 {
 	// The player's plane in the stage as MainGameScene builds it: its control, its weapons and its bomb.
-	public class PlayerTests : EngineTest, IDisposable
+	public class PlayerTests : ServerTest
 	{
-		const float Frame = 1f / 30f;
-		readonly Server server;
 		RES_INIT init;
-
-		public PlayerTests()
-		{
-			server = new Server(0, Host.Prefabs.DataKey);
-			server.Start();
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-		}
-
-		void IDisposable.Dispose()
-		{
-			server.Stop();
-			Dispose();
-		}
-
-		static T Answer<T>(Action<Action<T>, Action<string, string>> send) where T : class
-		{
-			T res = null;
-			send(r => res = r, (code, msg) => Assert.Fail(code + " " + msg));
-			for (var until = DateTime.Now.AddSeconds(10); res == null && DateTime.Now < until; Thread.Sleep(5)) Player.Step(Frame);
-			Assert.NotNull(res);
-			return res;
-		}
 
 		void SignIn()
 		{
-			var net = NetPlayManager.Instance;
-			var auth = Answer<RES_AUTH>((ok, fail) => net.RequestAuth(new REQ_AUTH { userid = "pilot", kakaotoken = "t", clientversion = "1.0", friends = "", devicename = "", osinfo = "", appid = "", macaddr = "", playerKey = "" }, ok, fail));
-			Global.Account.AccessToken = auth.AccessToken;
-			init = Answer<RES_INIT>((ok, fail) => net.RequestInit(new REQ_INIT_V31 { userid = "pilot", accesstoken = auth.AccessToken, actionlist = "" }, ok, fail));
-			Global.Player.OnInit(init);
+			init = SignInAsPilot();
 			SetupDataInfo.Get.i_ModeLevel = (int)MODE_LEVEL_TYPE.NORMAL;
 		}
 
 		// the lobby's start, and the plane flown in (its entry over, play started)
 		GameObject StartStage()
 		{
-			QUseNetworkHelper.Get.SendStart(new REQ_START_V31 { accesstoken = Global.Account.AccessToken, userid = "pilot", main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = (int)MODE_LEVEL_TYPE.NORMAL });
-			for (var until = DateTime.Now.AddSeconds(10); Application.loadedLevelName != "MainGameScene" && DateTime.Now < until; Thread.Sleep(5)) Player.Step(Frame);
+			SendStart(init);
 			Assert.Equal("MainGameScene", Application.loadedLevelName);
 			Player.Run(0.2f);
 			return GameObject.FindWithTag("Player");

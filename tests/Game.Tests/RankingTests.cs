@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Threading;
 using GameServer;
 using UnityEngine;
 using UnityEngine.Internal;
@@ -11,29 +10,12 @@ namespace Game.Tests
 	/// <summary>The lobby's ranking, party, community and wake-up parts as the host builds them, signed in
 	/// through the login scene against the game-server stand-in (friends "Pilot 1" and "Pilot 2" of the
 	/// friend list, whose second friend is resting).</summary>
-	public class RankingTests : EngineTest, IDisposable
+	public class RankingTests : ServerTest
 	{
-		const float Frame = 1f / 30f;
-		readonly Server server;
-
-		public RankingTests()
+		public override void Dispose()
 		{
-			server = new Server(0, Host.Prefabs.DataKey);
-			server.Start();
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-		}
-
-		void IDisposable.Dispose()
-		{
-			server.Stop();
 			KakaoManager.Instance.InitKakaoInfo();	// as the game left: the next start signs in again
-			Dispose();
-		}
-
-		// runs frames at the pace of the clock until the condition holds (the server answers on its own thread)
-		static void RunUntil(Func<bool> done, float seconds = 10f)
-		{
-			for (var until = DateTime.Now.AddSeconds(seconds); !done() && DateTime.Now < until; Thread.Sleep(2)) Player.Step(Frame);
+			base.Dispose();
 		}
 
 		// the guest's sign-in, as a new start of the game: the friends are read again from the friend list
@@ -47,15 +29,6 @@ namespace Game.Tests
 			RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene");
 			Player.Run(0.5f);
 			Assert.Equal("RenewalLobbyScene", Application.loadedLevelName);
-		}
-
-		static T Answer<T>(Action<Action<T>, Action<string, string>> send) where T : class
-		{
-			T res = null;
-			send(r => res = r, (code, msg) => Assert.Fail(code + " " + msg));
-			RunUntil(() => res != null);
-			Assert.NotNull(res);
-			return res;
 		}
 
 		// a game of the signed-in player flown to its end with this score (START_V31, FINISH_V31)

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Threading;
-using GameServer;
 using UnityEngine;
 using UnityEngine.Internal;
 using Xunit;
@@ -10,27 +8,11 @@ namespace Game.Tests
 {
 	/// <summary>The shop as the host builds it in the lobby, signed in through the login against the server stand-in
 	/// (a new player: 5000 gold, 10 crystals, 5 stars).</summary>
-	public class ShopTests : EngineTest, IDisposable
+	public class ShopTests : ServerTest
 	{
-		readonly Server server;
-
 		public ShopTests()
 		{
-			server = new Server(0, Host.Prefabs.DataKey);
-			server.Start();
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
 			GoogleBillingPlugin.SetPurchaseResultForTest(false);
-		}
-
-		void IDisposable.Dispose()
-		{
-			server.Stop();
-			Dispose();
-		}
-
-		static void RunUntil(Func<bool> done, float seconds = 10f)
-		{
-			for (var until = DateTime.Now.AddSeconds(seconds); !done() && DateTime.Now < until; Thread.Sleep(5)) Player.Step(1f / 30f);
 		}
 
 		static void SignIn()

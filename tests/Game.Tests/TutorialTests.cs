@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Threading;
-using GameServer;
 using UnityEngine;
 using UnityEngine.Internal;
 using Xunit;
@@ -10,46 +8,11 @@ namespace Game.Tests
 {
 	// The tutorials as the host builds them (the game tutorial in TutorialGameScene, the lobby and plane
 	// tutorials in the lobby) and the stage's scrolling background, with the game-server stand-in.
-	public class TutorialTests : EngineTest, IDisposable
+	public class TutorialTests : ServerTest
 	{
-		const float Frame = 1f / 30f;
-		readonly Server server;
 		RES_INIT init;
 
-		public TutorialTests()
-		{
-			server = new Server(0, Host.Prefabs.DataKey);
-			server.Start();
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-		}
-
-		void IDisposable.Dispose()
-		{
-			server.Stop();
-			Dispose();
-		}
-
-		static T Answer<T>(Action<Action<T>, Action<string, string>> send) where T : class
-		{
-			T res = null;
-			send(r => res = r, (code, msg) => Assert.Fail(code + " " + msg));
-			for (var until = DateTime.Now.AddSeconds(10); res == null && DateTime.Now < until; Thread.Sleep(5)) Player.Step(Frame);
-			Assert.NotNull(res);
-			return res;
-		}
-
-		RES_INIT Init()
-		{
-			return Answer<RES_INIT>((ok, fail) => NetPlayManager.Instance.RequestInit(new REQ_INIT_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, actionlist = "" }, ok, fail));
-		}
-
-		void SignIn()
-		{
-			var auth = Answer<RES_AUTH>((ok, fail) => NetPlayManager.Instance.RequestAuth(new REQ_AUTH { userid = "pilot", kakaotoken = "t", clientversion = "1.0", friends = "", devicename = "", osinfo = "", appid = "", macaddr = "", playerKey = "" }, ok, fail));
-			Global.Account.AccessToken = auth.AccessToken;
-			init = Init();
-			Global.Player.OnInit(init);
-		}
+		void SignIn() { init = SignInAsPilot(); }
 
 		// a pilot who has checked in today (so that the notices go on past the attendance card)
 		void SignInCheckedIn()
@@ -60,7 +23,8 @@ namespace Game.Tests
 			Global.Player.OnInit(init);
 		}
 
-		static void RunUntil(Func<bool> done, float seconds = 10f)
+		// runs frames until the condition holds, for at most this game time (unlike the base's, not paced by the clock)
+		new static void RunUntil(Func<bool> done, float seconds = 10f)
 		{
 			for (float t = 0f; t < seconds && !done(); t += Frame) Player.Step(Frame);
 		}
@@ -259,7 +223,7 @@ namespace Game.Tests
 			Assert.Equal(Text(eMessage.MSG_LobbyTutorialHelp4), Shown("LobbyPanel/CommonPanel/CommonMessageBox"));
 			Assert.False(Init().IsTutorialReward);
 			Click("MBOkButton");
-			for (var until = DateTime.Now.AddSeconds(10); !Global.Player.IsTutorialReward && DateTime.Now < until; Thread.Sleep(5)) Player.Step(Frame);
+			ServerTest.RunUntil(() => Global.Player.IsTutorialReward);
 
 			Assert.True(Global.Player.IsTutorialReward);
 			Assert.True(Init().IsTutorialReward);
@@ -289,8 +253,7 @@ namespace Game.Tests
 		// START_V31 to the server, and the stage loaded on its answer
 		void Fly()
 		{
-			QUseNetworkHelper.Get.SendStart(new REQ_START_V31 { accesstoken = Global.Account.AccessToken, userid = "pilot", main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = (int)MODE_LEVEL_TYPE.NORMAL });
-			for (var until = DateTime.Now.AddSeconds(10); Application.loadedLevelName != "MainGameScene" && DateTime.Now < until; Thread.Sleep(5)) Player.Step(Frame);
+			SendStart(init);
 			Player.Step(Frame);
 		}
 

@@ -35,11 +35,6 @@ namespace LitJson
 		JsonType type;
 
 		public JsonData() { }
-		public JsonData(bool boolean) { type = JsonType.Boolean; inst_boolean = boolean; }
-		public JsonData(double number) { type = JsonType.Double; inst_double = number; }
-		public JsonData(int number) { type = JsonType.Int; inst_int = number; }
-		public JsonData(long number) { type = JsonType.Long; inst_long = number; }
-		public JsonData(string str) { type = JsonType.String; inst_string = str; }
 
 		public JsonData(object obj)
 		{
@@ -51,46 +46,11 @@ namespace LitJson
 			else throw new ArgumentException("Unable to wrap the given object with JsonData");
 		}
 
-		public int Count { get { return EnsureCollection().Count; } }
-		public bool IsArray { get { return type == JsonType.Array; } }
-		public bool IsBoolean { get { return type == JsonType.Boolean; } }
-		public bool IsDouble { get { return type == JsonType.Double; } }
-		public bool IsInt { get { return type == JsonType.Int; } }
-		public bool IsLong { get { return type == JsonType.Long; } }
-		public bool IsObject { get { return type == JsonType.Object; } }
-		public bool IsString { get { return type == JsonType.String; } }
-		public ICollection<string> Keys { get { EnsureDictionary(); return inst_object.Keys; } }
-
 		public JsonData this[string prop_name]
 		{
 			get { EnsureDictionary(); return inst_object[prop_name]; }
 			set { EnsureDictionary(); inst_object[prop_name] = value; }
 		}
-
-		public JsonData this[int index]
-		{
-			get
-			{
-				EnsureCollection();
-				if (type == JsonType.Array) return inst_array[index];
-				return inst_object.Values.ElementAt(index);
-			}
-			set
-			{
-				EnsureCollection();
-				if (type == JsonType.Array) inst_array[index] = value;
-				else inst_object[inst_object.Keys.ElementAt(index)] = value;
-			}
-		}
-
-		public int Add(object value)
-		{
-			EnsureList();
-			inst_array.Add(value == null ? null : value as JsonData ?? new JsonData(value));
-			return inst_array.Count - 1;
-		}
-
-		public JsonType GetJsonType() { return type; }
 
 		public void SetJsonType(JsonType type)
 		{
@@ -108,45 +68,6 @@ namespace LitJson
 			this.type = type;
 		}
 
-		public static implicit operator JsonData(bool data) { return new JsonData(data); }
-		public static implicit operator JsonData(double data) { return new JsonData(data); }
-		public static implicit operator JsonData(int data) { return new JsonData(data); }
-		public static implicit operator JsonData(long data) { return new JsonData(data); }
-		public static implicit operator JsonData(string data) { return new JsonData(data); }
-
-		public static explicit operator bool(JsonData data)
-		{
-			if (data.type != JsonType.Boolean) throw new InvalidCastException("Instance of JsonData doesn't hold a boolean");
-			return data.inst_boolean;
-		}
-
-		public static explicit operator double(JsonData data)
-		{
-			if (data.type != JsonType.Double) throw new InvalidCastException("Instance of JsonData doesn't hold a double");
-			return data.inst_double;
-		}
-
-		public static explicit operator float(JsonData data)
-		{
-			if (data.type == JsonType.Double) return (float)data.inst_double;
-			if (data.type == JsonType.Int) return data.inst_int;
-			if (data.type == JsonType.Long) return data.inst_long;
-			throw new InvalidCastException("Instance of JsonData doesn't hold a number");
-		}
-
-		public static explicit operator int(JsonData data)
-		{
-			if (data.type != JsonType.Int) throw new InvalidCastException("Instance of JsonData doesn't hold an int");
-			return data.inst_int;
-		}
-
-		public static explicit operator long(JsonData data)
-		{
-			if (data.type == JsonType.Int) return data.inst_int;
-			if (data.type != JsonType.Long) throw new InvalidCastException("Instance of JsonData doesn't hold a long");
-			return data.inst_long;
-		}
-
 		public static explicit operator string(JsonData data)
 		{
 			if (data.type != JsonType.String) throw new InvalidCastException("Instance of JsonData doesn't hold a string");
@@ -154,14 +75,6 @@ namespace LitJson
 		}
 
 		IEnumerator IEnumerable.GetEnumerator() { return EnsureCollection().GetEnumerator(); }
-
-		public string ToJson()
-		{
-			var sw = new StringWriter(CultureInfo.InvariantCulture);
-			using (var w = JsonMapper.NewWriter(sw))
-				Write(w, 0);
-			return sw.ToString();
-		}
 
 		public override string ToString()
 		{
@@ -236,13 +149,6 @@ namespace LitJson
 			if (type == JsonType.Object) return;
 			if (type != JsonType.None) throw new InvalidOperationException("Instance of JsonData is not a dictionary");
 			SetJsonType(JsonType.Object);
-		}
-
-		void EnsureList()
-		{
-			if (type == JsonType.Array) return;
-			if (type != JsonType.None) throw new InvalidOperationException("Instance of JsonData is not a list");
-			SetJsonType(JsonType.Array);
 		}
 	}
 }

@@ -6,25 +6,17 @@ using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
-	public enum ClickNotification { None, Always, BasedOnDelta }
+	public enum ClickNotification { None, Always }
 
 	public class MouseOrTouch
 	{
-		public Vector2 pos, lastPos, delta, totalDelta;
-		public Camera pressedCam;
-		public GameObject current, pressed, dragged;
-		public float clickTime;
 		public ClickNotification clickNotification = ClickNotification.Always;
-		public bool touchBegan = true, pressStarted, dragStarted;
 	}
 
 	// The touch whose event is being sent; the host may replace it. Never null here, so that scripts
 	// that change it from their event handlers run even when the host has not set one.
 	public static MouseOrTouch currentTouch = new MouseOrTouch();
-	public static int currentTouchID = -1;
-	public static Camera currentCamera;
 	public static GameObject hoveredObject;
-	public static GameObject selectedObject;
 
 	public static bool IsHighlighted(GameObject go) { return go != null && hoveredObject == go; }
 }
@@ -265,7 +257,7 @@ public class UICheckbox : MonoBehaviour
 
 public class UISlider : MonoBehaviour
 {
-	public enum Direction { Horizontal, Vertical }
+	public enum Direction { Horizontal }
 	public delegate void OnValueChange(float val);
 
 	public static UISlider current;
@@ -301,12 +293,6 @@ public class UISlider : MonoBehaviour
 	public float fInitValue { get { return sliderValue; } set { sliderValue = value; } }
 
 	public UIWidget foregroundWidget { get { return foreground != null ? foreground.GetComponent<UIWidget>() : null; } }
-
-	public Vector2 fullSize
-	{
-		get { return mSize; }
-		set { if (mSize != value) { mSize = value; ForceUpdate(); } }
-	}
 
 	void Init()
 	{
@@ -372,18 +358,13 @@ public class UISlider : MonoBehaviour
 		if (onValueChange != null) onValueChange(nextStep);
 		current = previous;
 	}
-
-	public void ForceUpdate() { Set(rawValue, true); }
 }
 
 public class UIInput : MonoBehaviour
 {
-	public static UIInput current;
-
 	public UILabel label;
 	public int characterLimit;
 	public GameObject eventReceiver;
-	public string functionName = "OnSubmit";
 	[SerializeField] string mText = "";
 
 	public string text
@@ -401,16 +382,6 @@ public class UIInput : MonoBehaviour
 	{
 		if (label == null) label = GetComponentInChildren<UILabel>();
 		if (label != null && string.IsNullOrEmpty(mText)) mText = label.text;
-	}
-
-	// Sends the text to the event receiver, as NGUI does when the player presses Return.
-	public void Submit()
-	{
-		var previous = current;
-		current = this;
-		var receiver = eventReceiver != null ? eventReceiver : gameObject;
-		if (!string.IsNullOrEmpty(functionName)) receiver.SendMessage(functionName, mText, SendMessageOptions.DontRequireReceiver);
-		current = previous;
 	}
 }
 

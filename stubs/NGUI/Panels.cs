@@ -12,10 +12,7 @@ public class UIDrawCall : MonoBehaviour
 
 public class UIPanel : MonoBehaviour
 {
-	public bool showInPanelTool = true;
 	public bool generateNormals;
-	public bool depthPass;
-	public bool widgetsAreStatic;
 	// Flags that the game's scripts save, clear and restore around rebuilding a panel's contents.
 	public bool releaseAnchors;
 	public bool panelEnabled = true;
@@ -35,8 +32,6 @@ public class UIPanel : MonoBehaviour
 	public Vector4 cachedClipRegion { get { return mClipRange; } set { mClipRange = value; } }
 	public Vector4 finalClipRegion { get { return mClipRange; } }
 	public Vector2 clipSoftness { get { return mClipSoftness; } set { mClipSoftness = value; } }
-
-	public Transform cachedTransform { get { return transform; } }
 
 	// Nothing is drawn here, so there is no geometry to rebuild.
 	public void Refresh() { }
@@ -136,7 +131,6 @@ public class UIDraggablePanel : MonoBehaviour
 	public bool disableDragIfFits;
 	public DragEffect dragEffect = DragEffect.MomentumAndSpring;
 	public Vector3 scale = new Vector3(1f, 0f, 0f);
-	public float momentumAmount = 35f;
 	public Vector2 relativePositionOnReset = Vector2.zero;
 	public OnDragFinished onDragFinished;
 	// Called when the panel stops after being moved by a spring (centering on a child, springing back).
@@ -149,8 +143,6 @@ public class UIDraggablePanel : MonoBehaviour
 
 	// Bounds of the panel's widgets, in the panel's local space.
 	public Bounds bounds { get { return NGUIMath.CalculateRelativeWidgetBounds(transform, transform); } }
-
-	public bool isDragging { get { return mPressed; } }
 
 	public bool shouldMove
 	{
@@ -228,13 +220,6 @@ public class UIDraggablePanel : MonoBehaviour
 			cr.y -= relative.y;
 			p.clipRange = cr;
 		}
-	}
-
-	public void MoveAbsolute(Vector3 absolute)
-	{
-		Vector3 a = transform.InverseTransformPoint(absolute);
-		Vector3 b = transform.InverseTransformPoint(Vector3.zero);
-		MoveRelative(a - b);
 	}
 
 	public void Press(bool pressed)

@@ -10,7 +10,6 @@ public static class NGUITools
 	// Plays the clip once on an AudioSource of the scene's AudioListener (or main camera); returns that
 	// source, or null when there is nothing to play it on.
 	public static AudioSource PlaySound(AudioClip clip) { return PlaySound(clip, 1f, 1f); }
-	public static AudioSource PlaySound(AudioClip clip, float volume) { return PlaySound(clip, volume, 1f); }
 
 	public static AudioSource PlaySound(AudioClip clip, float volume, float pitch)
 	{
@@ -26,21 +25,6 @@ public static class NGUITools
 		source.pitch = pitch;
 		source.PlayOneShot(clip, volume);
 		return source;
-	}
-
-	public static GameObject AddChild(GameObject parent)
-	{
-		var go = new GameObject();
-		if (parent != null)
-		{
-			Transform t = go.transform;
-			t.parent = parent.transform;
-			t.localPosition = Vector3.zero;
-			t.localRotation = Quaternion.identity;
-			t.localScale = Vector3.one;
-			go.layer = parent.layer;
-		}
-		return go;
 	}
 
 	// Instantiates the prefab under the parent, with an identity local transform and the parent's layer.
@@ -168,8 +152,6 @@ public static class NGUIMath
 		b.Encapsulate(vMax);
 		return b;
 	}
-
-	public static Bounds CalculateRelativeWidgetBounds(Transform trans) { return CalculateRelativeWidgetBounds(trans, trans); }
 
 	public static Vector2 ConstrainRect(Vector2 minRect, Vector2 maxRect, Vector2 minArea, Vector2 maxArea)
 	{

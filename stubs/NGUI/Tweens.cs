@@ -15,7 +15,6 @@ public abstract class UITweener : MonoBehaviour
 	public float delay;
 	public float duration = 1f;
 	public bool steeperCurves;
-	public int tweenGroup;
 	public OnFinished onFinished;
 	public GameObject eventReceiver;
 	public string callWhenFinished;
@@ -40,8 +39,6 @@ public abstract class UITweener : MonoBehaviour
 			return mAmountPerDelta;
 		}
 	}
-
-	public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
 
 	float Now { get { return ignoreTimeScale ? Time.realtimeSinceStartup : Time.time; } }
 
@@ -135,28 +132,12 @@ public abstract class UITweener : MonoBehaviour
 		return val;
 	}
 
-	public void Play(bool forward)
-	{
-		mAmountPerDelta = Mathf.Abs(amountPerDelta);
-		if (!forward) mAmountPerDelta = -mAmountPerDelta;
-		if (!mStarted) mBeginTime = Now;
-		enabled = true;
-	}
-
 	public void Reset()
 	{
 		mStarted = false;
 		mBeginTime = Now;
 		mFactor = mAmountPerDelta < 0f ? 1f : 0f;
 		Sample(mFactor, false);
-	}
-
-	public void Toggle()
-	{
-		if (mFactor > 0f) mAmountPerDelta = -amountPerDelta;
-		else mAmountPerDelta = Mathf.Abs(amountPerDelta);
-		if (!mStarted) mBeginTime = Now;
-		enabled = true;
 	}
 
 	protected abstract void OnUpdate(float factor, bool isFinished);

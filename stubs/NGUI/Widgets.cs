@@ -9,7 +9,6 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour
 {
 	[SerializeField] protected Color mColor = Color.white;
-	[SerializeField] protected int mDepth;
 	[SerializeField] protected Material mMat;
 
 	public Color color { get { return mColor; } set { mColor = value; } }
@@ -19,8 +18,6 @@ public class UIWidget : MonoBehaviour
 		get { return mColor.a; }
 		set { Color c = mColor; c.a = value; mColor = c; }
 	}
-
-	public int depth { get { return mDepth; } set { mDepth = value; } }
 
 	public virtual Material material { get { return mMat; } set { mMat = value; } }
 
@@ -40,8 +37,6 @@ public class UIWidget : MonoBehaviour
 		pos.y = Mathf.RoundToInt(pos.y);
 		transform.localPosition = pos;
 	}
-
-	public virtual void MarkAsChanged() { }
 }
 
 public class UILabel : UIWidget
@@ -60,9 +55,6 @@ public class UILabel : UIWidget
 
 	public string text { get { return mText; } set { mText = value ?? ""; } }
 	public UIFont font { get { return mFont; } set { mFont = value; } }
-	public int lineWidth { get { return mMaxLineWidth; } set { mMaxLineWidth = value; } }
-	public int maxLineCount { get { return mMaxLineCount; } set { mMaxLineCount = value; } }
-	public bool multiLine { get { return mMultiline; } set { mMultiline = value; } }
 	public bool supportEncoding { get { return mEncoding; } set { mEncoding = value; } }
 	public UIFont.SymbolStyle symbolStyle { get { return mSymbols; } set { mSymbols = value; } }
 	public Effect effectStyle { get { return mEffectStyle; } set { mEffectStyle = value; } }
@@ -171,20 +163,13 @@ public class UISprite : UIWidget
 
 public class UISlicedSprite : UISprite
 {
-	public bool fillCenter = true;
 }
 
 public class UIFilledSprite : UISprite
 {
-	public enum FillDirection { Horizontal, Vertical, Radial90, Radial180, Radial360 }
-
-	[SerializeField] FillDirection mFillDirection = FillDirection.Radial360;
 	[SerializeField] float mFillAmount = 1f;
-	[SerializeField] bool mInvert;
 
-	public FillDirection fillDirection { get { return mFillDirection; } set { mFillDirection = value; } }
 	public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01(value); } }
-	public bool invert { get { return mInvert; } set { mInvert = value; } }
 }
 
 public class UITexture : UIWidget
@@ -220,8 +205,6 @@ public class UIAtlas : MonoBehaviour
 	{
 		public string name = "Unity Bug";
 		public Rect outer = new Rect(0f, 0f, 1f, 1f);
-		public Rect inner = new Rect(0f, 0f, 1f, 1f);
-		public bool rotated;
 	}
 
 	[SerializeField] Material material;
@@ -230,8 +213,6 @@ public class UIAtlas : MonoBehaviour
 	[SerializeField] float mPixelSize = 1f;
 
 	public Material spriteMaterial { get { return material; } set { material = value; } }
-	public Texture texture { get { return material != null ? material.mainTexture : null; } }
-	public List<Sprite> spriteList { get { return sprites; } set { sprites = value ?? new List<Sprite>(); } }
 	public Coordinates coordinates { get { return mCoordinates; } set { mCoordinates = value; } }
 	public float pixelSize { get { return mPixelSize; } set { mPixelSize = Mathf.Clamp(value, 0.25f, 4f); } }
 
@@ -242,21 +223,13 @@ public class UIAtlas : MonoBehaviour
 			if (s != null && s.name == name) return s;
 		return null;
 	}
-
-	public List<string> GetListOfSprites()
-	{
-		var list = new List<string>();
-		foreach (var s in sprites)
-			if (s != null && !string.IsNullOrEmpty(s.name)) list.Add(s.name);
-		return list;
-	}
 }
 
 // A bitmap font. Glyph metrics are not loaded: a glyph's advance is the font size for wide (CJK,
 // Hangul, full-width) characters and half of it for the others.
 public class UIFont : MonoBehaviour
 {
-	public enum SymbolStyle { None, Uncolored, Colored }
+	public enum SymbolStyle { None, Uncolored }
 
 	[SerializeField] Material mMat;
 	[SerializeField] int mSize = 16;
@@ -264,10 +237,7 @@ public class UIFont : MonoBehaviour
 	[SerializeField] int mSpacingY;
 
 	public Material material { get { return mMat; } set { mMat = value; } }
-	public Texture2D texture { get { return mMat != null ? mMat.mainTexture as Texture2D : null; } }
 	public int size { get { return mSize; } set { mSize = value; } }
-	public int horizontalSpacing { get { return mSpacingX; } set { mSpacingX = value; } }
-	public int verticalSpacing { get { return mSpacingY; } set { mSpacingY = value; } }
 
 	public float GlyphWidth(char c)
 	{

@@ -79,11 +79,4 @@ public class SpawnPool : MonoBehaviour
 		if (!dontReparent && instance.parent != group) instance.parent = group;
 		instance.gameObject.SetActive(false);
 	}
-
-	public void DespawnAll()
-	{
-		var all = new List<Transform>();
-		foreach (var pool in pools.Values) all.AddRange(pool.spawned);
-		foreach (var inst in all) if (inst != null) Despawn(inst);
-	}
 }

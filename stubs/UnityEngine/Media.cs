@@ -17,8 +17,6 @@ namespace UnityEngine
 		public bool castShadows = true;
 		public bool receiveShadows = true;
 
-		public bool isVisible { get { return enabled && gameObject != null && gameObject.activeInHierarchy; } }
-
 		// Like Unity: reading `material(s)` gives this renderer its own copy of each shared material.
 		Material Own(int i)
 		{
@@ -57,12 +55,6 @@ namespace UnityEngine
 			get { for (int i = 0; i < mats.Length; i++) Own(i); return (Material[])mats.Clone(); }
 			set { mats = value == null ? new Material[0] : (Material[])value.Clone(); }
 		}
-
-		public Material[] sharedMaterials
-		{
-			get { return (Material[])mats.Clone(); }
-			set { mats = value == null ? new Material[0] : (Material[])value.Clone(); }
-		}
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -70,25 +62,12 @@ namespace UnityEngine
 	public class SkinnedMeshRenderer : Renderer
 	{
 		public Transform[] bones = new Transform[0];
-		public Transform rootBone;
-		public Mesh sharedMesh;
 	}
 
 	public class LineRenderer : Renderer
 	{
 		Vector3[] positions = new Vector3[0];
 		public float startWidth = 1f, endWidth = 1f;
-		public Color startColor = Color.white, endColor = Color.white;
-		public bool useWorldSpace = true;
-
-		public int positionCount { get { return positions.Length; } }
-
-		public void SetVertexCount(int count)
-		{
-			var a = new Vector3[Math.Max(0, count)];
-			Array.Copy(positions, a, Math.Min(a.Length, positions.Length));
-			positions = a;
-		}
 
 		public void SetPosition(int index, Vector3 position)
 		{
@@ -99,23 +78,12 @@ namespace UnityEngine
 			positions = a;
 		}
 
-		public Vector3 GetPosition(int index) { return positions[index]; }
 		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
-	}
-
-	public class TrailRenderer : Renderer
-	{
-		public float time = 5f, startWidth = 1f, endWidth = 1f;
-		public bool autodestruct;
 	}
 
 	public class Shader : Object
 	{
 		static readonly Dictionary<string, Shader> found = new Dictionary<string, Shader>();
-		public int maximumLOD = -1;
-
-		public bool isSupported { get { return true; } }
 
 		public static Shader Find(string name)
 		{
@@ -176,30 +144,14 @@ namespace UnityEngine
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
 
 		public void SetColor(string propertyName, Color value) { Props["c" + propertyName] = value; }
 		public Color GetColor(string propertyName) { return Get("c" + propertyName, default(Color)); }
 		public void SetFloat(string propertyName, float value) { Props["f" + propertyName] = value; }
-		public float GetFloat(string propertyName) { return Get("f" + propertyName, 0f); }
-		public void SetInt(string propertyName, int value) { SetFloat(propertyName, value); }
-		public int GetInt(string propertyName) { return (int)GetFloat(propertyName); }
-		public void SetVector(string propertyName, Vector4 value) { Props["v" + propertyName] = value; }
-		public Vector4 GetVector(string propertyName) { return Get("v" + propertyName, default(Vector4)); }
 		public void SetTexture(string propertyName, Texture value) { Props["t" + propertyName] = value; }
 		public Texture GetTexture(string propertyName) { return Get<Texture>("t" + propertyName, null); }
 		public void SetTextureOffset(string propertyName, Vector2 value) { Props["o" + propertyName] = value; }
 		public Vector2 GetTextureOffset(string propertyName) { return Get("o" + propertyName, Vector2.zero); }
-		public void SetTextureScale(string propertyName, Vector2 value) { Props["s" + propertyName] = value; }
-		public Vector2 GetTextureScale(string propertyName) { return Get("s" + propertyName, Vector2.one); }
-
-		public bool HasProperty(string propertyName)
-		{
-			if (propertyName == "_Color" || propertyName == "_MainTex") return true;
-			var p = Props;
-			return p.ContainsKey("c" + propertyName) || p.ContainsKey("f" + propertyName)
-				|| p.ContainsKey("v" + propertyName) || p.ContainsKey("t" + propertyName);
-		}
 	}
 
 	public class Texture : Object
@@ -207,62 +159,13 @@ namespace UnityEngine
 		internal int w, h;
 		public virtual int width { get { return w; } set { w = value; } }
 		public virtual int height { get { return h; } set { h = value; } }
-		public TextureWrapMode wrapMode;
-		public FilterMode filterMode = FilterMode.Bilinear;
-		public int anisoLevel = 1;
 	}
 
 	public class Texture2D : Texture
 	{
-		Color[] pixels;
-		int pixelsOf;
-		public TextureFormat format = TextureFormat.ARGB32;
-		public bool mipmap = true;
 		public byte[] imageBytes;
 
 		public Texture2D(int width, int height) { w = width; h = height; }
-
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
-		{
-			w = width; h = height; this.format = format; this.mipmap = mipmap;
-		}
-
-		// Sized to width*height; a copied Texture2D object gets its own buffer on first use.
-		Color[] Pixels
-		{
-			get
-			{
-				int n = Math.Max(0, w) * Math.Max(0, h);
-				if (pixels == null || pixels.Length != n || pixelsOf != GetInstanceID())
-				{
-					var a = new Color[n];
-					if (pixels != null) Array.Copy(pixels, a, Math.Min(n, pixels.Length));
-					pixels = a;
-					pixelsOf = GetInstanceID();
-				}
-				return pixels;
-			}
-		}
-
-		int Index(int x, int y)
-		{
-			if (wrapMode == TextureWrapMode.Repeat) { x = ((x % w) + w) % w; y = ((y % h) + h) % h; }
-			else { x = Math.Min(Math.Max(x, 0), w - 1); y = Math.Min(Math.Max(y, 0), h - 1); }
-			return y * w + x;
-		}
-
-		public void SetPixel(int x, int y, Color color) { if (w > 0 && h > 0) Pixels[Index(x, y)] = color; }
-		public Color GetPixel(int x, int y) { return w > 0 && h > 0 ? Pixels[Index(x, y)] : default(Color); }
-
-		public void SetPixels(Color[] colors)
-		{
-			var p = Pixels;
-			Array.Copy(colors, p, Math.Min(colors.Length, p.Length));
-		}
-
-		public Color[] GetPixels() { return (Color[])Pixels.Clone(); }
-		public void Apply() { }
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable = false) { }
 
 		// Keeps the bytes; a PNG also gives its width and height.
 		public bool LoadImage(byte[] data)
@@ -272,7 +175,6 @@ namespace UnityEngine
 			{
 				w = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
 				h = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
-				pixels = null;
 			}
 			return true;
 		}
@@ -282,20 +184,11 @@ namespace UnityEngine
 	{
 		public int depth;
 		public RenderTextureFormat format;
-		bool created;
-
-		public static RenderTexture active;
-
-		public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default) { }
 
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
 		{
 			w = width; h = height; this.depth = depth; this.format = format;
 		}
-
-		public bool Create() { created = true; return true; }
-		public void Release() { created = false; }
-		public bool IsCreated() { return created; }
 	}
 
 	public sealed class Mesh : Object
@@ -315,7 +208,6 @@ namespace UnityEngine
 		public Vector2[] uv { get { return Copy(uvs); } set { uvs = Copy(value); } }
 		public Vector2[] uv2 { get { return Copy(uvs2); } set { uvs2 = Copy(value); } }
 		public Color[] colors { get { return Copy(cols); } set { cols = Copy(value); } }
-		public int vertexCount { get { return verts.Length; } }
 
 		public int[] triangles
 		{
@@ -415,31 +307,9 @@ namespace UnityEngine
 		}
 	}
 
-	public class Font : Object
-	{
-		public Material material;
-		public Font() { }
-		public Font(string name) { this.name = name; }
-	}
-
-	public class TextMesh : Component
-	{
-		public string text = "";
-		public Font font;
-		public int fontSize;
-		public FontStyle fontStyle;
-		public float characterSize = 1f;
-		public TextAnchor anchor;
-		public TextAlignment alignment;
-		public Color color = Color.white;
-	}
-
 	public class Light : Behaviour
 	{
-		public LightType type = LightType.Point;
 		public Color color = Color.white;
-		public float intensity = 1f, range = 10f, spotAngle = 30f;
-		public int cullingMask = -1;
 	}
 
 	// ---------------------------------------------------------------- particles
@@ -447,16 +317,11 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		bool playing, paused;
-		public bool playOnAwake = true, loop = true, enableEmission = true;
-		public float duration = 5f, time, startDelay, startSize = 1f, startSpeed = 5f, startLifetime = 5f;
-		public float emissionRate = 10f, playbackSpeed = 1f, gravityModifier, startRotation;
-		public Color startColor = Color.white;
-		public int maxParticles = 1000;
+		public bool playOnAwake = true, loop = true;
+		public float duration = 5f, time, startLifetime = 5f;
+		public float playbackSpeed = 1f;
 
-		public bool isPlaying { get { return playing; } }
-		public bool isPaused { get { return paused; } }
 		public bool isStopped { get { return !playing && !paused; } }
-		public int particleCount { get { return 0; } }
 
 		IEnumerable<ParticleSystem> Family(bool withChildren)
 		{
@@ -479,32 +344,10 @@ namespace UnityEngine
 		public void Stop() { Stop(true); }
 		public void Stop(bool withChildren) { foreach (var p in Family(withChildren)) p.playing = p.paused = false; }
 
-		public void Pause() { Pause(true); }
-		public void Pause(bool withChildren)
-		{
-			foreach (var p in Family(withChildren))
-				if (p.playing) { p.playing = false; p.paused = true; }
-		}
-
 		public void Clear() { }
-		public void Clear(bool withChildren) { }
-		public void Emit(int count) { }
 
 		public bool IsAlive() { return IsAlive(true); }
 		public bool IsAlive(bool withChildren) { return Family(withChildren).Any(p => p.playing || p.paused); }
-
-		public void Simulate(float t) { Simulate(t, true, true); }
-		public void Simulate(float t, bool withChildren) { Simulate(t, withChildren, true); }
-		public void Simulate(float t, bool withChildren, bool restart)
-		{
-			foreach (var p in Family(withChildren))
-			{
-				if (restart) p.time = 0f;
-				p.playing = true;
-				p.Advance(t);
-				if (p.playing) { p.playing = false; p.paused = true; }
-			}
-		}
 
 		// A non-looping system stops once `time` reaches `duration`.
 		void Advance(float dt)
@@ -528,9 +371,7 @@ namespace UnityEngine
 	public class AnimationClip : Object
 	{
 		public float length;
-		public float frameRate = 60f;
 		public WrapMode wrapMode;
-		public bool legacy = true;
 	}
 
 	public sealed class AnimationState
@@ -541,21 +382,8 @@ namespace UnityEngine
 		public bool enabled;
 		public int layer;
 		public WrapMode wrapMode;
-		public AnimationBlendMode blendMode;
 
 		public float length { get { return clip != null ? clip.length : 0f; } }
-
-		public float normalizedTime
-		{
-			get { float l = length; return l > 0f ? time / l : 0f; }
-			set { time = value * length; }
-		}
-
-		public float normalizedSpeed
-		{
-			get { float l = length; return l > 0f ? speed / l : 0f; }
-			set { speed = value * length; }
-		}
 
 		internal AnimationState Copy() { return (AnimationState)MemberwiseClone(); }
 	}
@@ -567,7 +395,6 @@ namespace UnityEngine
 		WrapMode mode;
 		public AnimationClip clip;
 		public bool playAutomatically = true;
-		public bool animatePhysics;
 
 		// A copied Animation object gets its own states on first use.
 		List<AnimationState> States
@@ -593,12 +420,6 @@ namespace UnityEngine
 
 		public bool isPlaying { get { return States.Any(s => s.enabled); } }
 
-		public bool IsPlaying(string name)
-		{
-			var s = this[name];
-			return s != null && s.enabled;
-		}
-
 		public void AddClip(AnimationClip clip, string newName)
 		{
 			if (clip == null || newName == null) return;
@@ -611,9 +432,6 @@ namespace UnityEngine
 			s.clip = clip;
 			s.wrapMode = clip.wrapMode != WrapMode.Default ? clip.wrapMode : mode;
 		}
-
-		public void RemoveClip(string clipName) { States.RemoveAll(s => s.name == clipName); }
-		public void RemoveClip(AnimationClip clip) { States.RemoveAll(s => s.clip == clip); }
 
 		public AnimationClip GetClip(string name)
 		{
@@ -651,18 +469,6 @@ namespace UnityEngine
 			return true;
 		}
 
-		public void CrossFade(string animation) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
-
-		public void Blend(string animation) { Blend(animation, 1f, 0.3f); }
-		public void Blend(string animation, float targetWeight) { Blend(animation, targetWeight, 0.3f); }
-		public void Blend(string animation, float targetWeight, float fadeLength)
-		{
-			var s = this[animation];
-			if (s != null) { s.enabled = true; s.weight = targetWeight; }
-		}
-
 		public void Stop() { foreach (var s in States) { s.enabled = false; s.time = 0f; } }
 
 		public void Stop(string name)
@@ -678,8 +484,6 @@ namespace UnityEngine
 			var s = this[name];
 			if (s != null) s.time = 0f;
 		}
-
-		public void Sample() { }
 
 		public IEnumerator GetEnumerator() { return States.ToArray().GetEnumerator(); }
 
@@ -705,7 +509,6 @@ namespace UnityEngine
 	public class AudioClip : Object
 	{
 		public float length;
-		public int samples, frequency = 44100, channels = 1;
 	}
 
 	public class AudioSource : Behaviour
@@ -713,7 +516,7 @@ namespace UnityEngine
 		bool playing, paused;
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f, time;
-		public bool loop, mute, playOnAwake = true;
+		public bool loop, playOnAwake = true;
 
 		public bool isPlaying { get { return playing; } }
 
@@ -724,9 +527,6 @@ namespace UnityEngine
 			playing = true; paused = false;
 		}
 
-		public void Play(ulong delay) { Play(); }
-		public void PlayDelayed(float delay) { Play(); }
-		public void PlayOneShot(AudioClip clip) { }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 		public void Stop() { playing = paused = false; time = 0f; }
 		public void Pause() { if (playing) { playing = false; paused = true; } }
@@ -744,19 +544,14 @@ namespace UnityEngine
 
 	public class AudioListener : Behaviour
 	{
-		public static float volume = 1f;
-		public static bool pause;
 	}
 
 	// ---------------------------------------------------------------- camera
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, orthographicSize = 5f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
+		public float fieldOfView = 60f, orthographicSize = 5f;
 		public bool orthographic;
-		public int cullingMask = -1;
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public Color backgroundColor = new Color(0.192f, 0.302f, 0.475f, 0.02f);
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 		public RenderTexture targetTexture;
 		float fixedAspect;
@@ -773,7 +568,6 @@ namespace UnityEngine
 
 		public static Camera main { get { return Live().FirstOrDefault(c => c.gameObject.tag == "MainCamera"); } }
 		public static Camera mainCamera { get { return main; } }
-		public static Camera[] allCameras { get { return Live().OrderBy(c => c.depth).ToArray(); } }
 
 		public Rect pixelRect
 		{
@@ -801,7 +595,6 @@ namespace UnityEngine
 			set { fixedAspect = value; aspectSet = true; }
 		}
 
-		public void ResetAspect() { aspectSet = false; }
 		public void Render() { }
 
 		Vector3 Position { get { return gameObject != null ? transform.position : Vector3.zero; } }
@@ -816,20 +609,6 @@ namespace UnityEngine
 			return new Vector3(0.5f + 0.5f * l.x / hw, 0.5f + 0.5f * l.y / hh, l.z);
 		}
 
-		public Vector3 ViewportToWorldPoint(Vector3 position)
-		{
-			float hh = orthographic ? orthographicSize : position.z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-			float hw = hh * aspect;
-			var l = new Vector3((position.x * 2f - 1f) * hw, (position.y * 2f - 1f) * hh, position.z);
-			return Position + Rotation * l;
-		}
-
-		public Vector3 ScreenToViewportPoint(Vector3 position)
-		{
-			var r = pixelRect;
-			return new Vector3((position.x - r.x) / r.width, (position.y - r.y) / r.height, position.z);
-		}
-
 		public Vector3 ViewportToScreenPoint(Vector3 position)
 		{
 			var r = pixelRect;
@@ -837,16 +616,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 WorldToScreenPoint(Vector3 position) { return ViewportToScreenPoint(WorldToViewportPoint(position)); }
-		public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
-
-		public Ray ViewportPointToRay(Vector3 position)
-		{
-			var origin = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
-			var dir = orthographic ? Rotation * Vector3.forward : (origin - Position).normalized;
-			return new Ray(origin, dir);
-		}
-
-		public Ray ScreenPointToRay(Vector3 position) { return ViewportPointToRay(ScreenToViewportPoint(position)); }
 	}
 
 	// ---------------------------------------------------------------- GUI and gizmos
@@ -855,113 +624,12 @@ namespace UnityEngine
 	{
 		public static Color color = Color.white;
 		public static void DrawLine(Vector3 from, Vector3 to) { }
-		public static void DrawRay(Vector3 from, Vector3 direction) { }
-		public static void DrawWireSphere(Vector3 center, float radius) { }
-		public static void DrawSphere(Vector3 center, float radius) { }
-		public static void DrawWireCube(Vector3 center, Vector3 size) { }
-		public static void DrawCube(Vector3 center, Vector3 size) { }
-		public static void DrawIcon(Vector3 center, string name) { }
-		public static void DrawIcon(Vector3 center, string name, bool allowScaling) { }
-	}
-
-	public class GUIContent
-	{
-		public string text = "", tooltip = "";
-		public Texture image;
-		public GUIContent() { }
-		public GUIContent(string text) { this.text = text; }
-		public GUIContent(Texture image) { this.image = image; }
-		public GUIContent(string text, Texture image) { this.text = text; this.image = image; }
-		public GUIContent(string text, string tooltip) { this.text = text; this.tooltip = tooltip; }
-	}
-
-	public class GUIStyleState
-	{
-		public Texture2D background;
-		public Color textColor = Color.black;
-	}
-
-	public class GUIStyle
-	{
-		public string name = "";
-		public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState();
-		public Font font;
-		public int fontSize;
-		public FontStyle fontStyle;
-		public TextAnchor alignment;
-		public bool wordWrap, richText = true;
-		public float fixedWidth, fixedHeight;
-
-		public GUIStyle() { }
-
-		public GUIStyle(GUIStyle other)
-		{
-			if (other == null) return;
-			name = other.name; normal = other.normal; hover = other.hover; active = other.active;
-			font = other.font; fontSize = other.fontSize; fontStyle = other.fontStyle; alignment = other.alignment;
-			wordWrap = other.wordWrap; richText = other.richText; fixedWidth = other.fixedWidth; fixedHeight = other.fixedHeight;
-		}
-
-		public static GUIStyle none { get { return new GUIStyle(); } }
-	}
-
-	public class GUISkin : Object
-	{
-		public Font font;
-		public GUIStyle box = new GUIStyle(), button = new GUIStyle(), label = new GUIStyle();
-		public GUIStyle textField = new GUIStyle(), toggle = new GUIStyle(), window = new GUIStyle();
 	}
 
 	public static class GUI
 	{
-		static GUISkin currentSkin;
-		public static Color color = Color.white, backgroundColor = Color.white, contentColor = Color.white;
-		public static bool enabled = true, changed;
-		public static int depth;
-
-		public static GUISkin skin
-		{
-			get { return currentSkin ?? (currentSkin = new GUISkin()); }
-			set { currentSkin = value; }
-		}
-
 		public static void Label(Rect position, string text) { }
-		public static void Label(Rect position, Texture image) { }
-		public static void Label(Rect position, GUIContent content) { }
-		public static void Label(Rect position, string text, GUIStyle style) { }
-		public static void Label(Rect position, GUIContent content, GUIStyle style) { }
 		public static bool Button(Rect position, string text) { return false; }
-		public static bool Button(Rect position, Texture image) { return false; }
-		public static bool Button(Rect position, GUIContent content) { return false; }
-		public static bool Button(Rect position, string text, GUIStyle style) { return false; }
-		public static bool Button(Rect position, GUIContent content, GUIStyle style) { return false; }
-		public static void Box(Rect position, string text) { }
-		public static void Box(Rect position, Texture image) { }
-		public static void Box(Rect position, GUIContent content) { }
-		public static void Box(Rect position, string text, GUIStyle style) { }
-		public static void DrawTexture(Rect position, Texture image) { }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) { }
-	}
-
-	public sealed class GUILayoutOption { }
-
-	public static class GUILayout
-	{
-		public static void Label(string text, params GUILayoutOption[] options) { }
-		public static void Label(Texture image, params GUILayoutOption[] options) { }
-		public static bool Button(string text, params GUILayoutOption[] options) { return false; }
-		public static bool Button(Texture image, params GUILayoutOption[] options) { return false; }
-		public static void Box(string text, params GUILayoutOption[] options) { }
-		public static void Space(float pixels) { }
-		public static void FlexibleSpace() { }
-		public static void BeginHorizontal(params GUILayoutOption[] options) { }
-		public static void EndHorizontal() { }
-		public static void BeginVertical(params GUILayoutOption[] options) { }
-		public static void EndVertical() { }
-		public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
-		public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
 	}
 
 	public class GUIElement : Behaviour { }
@@ -970,13 +638,6 @@ namespace UnityEngine
 	{
 		Material mat;
 		public string text = "";
-		public Font font;
-		public int fontSize;
-		public FontStyle fontStyle;
-		public TextAnchor anchor;
-		public TextAlignment alignment;
-		public Vector2 pixelOffset;
-		public Color color = Color.white;
 
 		public Material material
 		{
@@ -985,27 +646,9 @@ namespace UnityEngine
 		}
 	}
 
-	public class GUITexture : GUIElement
-	{
-		public Texture texture;
-		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
-		public Rect pixelInset;
-	}
-
 	// ---------------------------------------------------------------- enums
 
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-	public enum AnimationBlendMode { Blend = 0, Additive = 1 }
-	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp }
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, RGBA4444 = 13 }
-	public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, RGB565 = 4, ARGB4444 = 5, ARGB1555 = 6, Default = 7 }
-	public enum LightType { Spot, Directional, Point, Area }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum TextAlignment { Left, Center, Right }
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+	public enum RenderTextureFormat { ARGB32 = 0 }
 }

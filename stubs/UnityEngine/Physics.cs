@@ -84,9 +84,6 @@ namespace UnityEngine
 
 	public class MeshCollider : Collider
 	{
-		public Mesh sharedMesh;
-		public bool convex;
-
 		public override Bounds bounds { get { return BoxBounds(transform, Vector3.zero, Vector3.one); } }
 	}
 
@@ -94,19 +91,13 @@ namespace UnityEngine
 	{
 		public bool useGravity = true;
 		public bool isKinematic;
-		public float mass = 1f;
-		public float drag;
-		public Vector3 velocity;
-		public Vector3 angularVelocity;
 	}
 
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public Vector3 normal;
 		public float distance;
 		public Collider collider;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
 	public static class Physics

@@ -445,12 +445,6 @@ namespace UnityEngine.Internal
 			return m;
 		}
 
-		internal static Type FindType(string name)
-		{
-			return AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch { return new Type[0]; } })
-				.FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t));
-		}
-
 		static void CallByName(MonoBehaviour mb, string name)
 		{
 			var m = FindMethod(mb.GetType(), name);
@@ -694,13 +688,10 @@ namespace UnityEngine
 	}
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
-		public bool allowSceneActivation = true;
-		public int priority;
 	}
 }

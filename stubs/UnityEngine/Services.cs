@@ -17,7 +17,6 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float fixedTime { get { return time; } }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad { get { return time; } }
 		public static int frameCount { get; private set; }
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1f;
@@ -39,7 +38,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+	public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
 	public static class Application
 	{
@@ -47,11 +46,8 @@ namespace UnityEngine
 		public static int loadedLevel { get; internal set; } = -1;
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
 		public static string absoluteURL { get { return ""; } }
 		public static string srcValue { get { return ""; } }
-		public static int targetFrameRate = -1;
-		public static bool runInBackground;
 		public static bool isQuitting { get; private set; }
 
 		static string dataPath;
@@ -71,7 +67,6 @@ namespace UnityEngine
 		public static void LoadLevel(string name) { Player.LoadLevel(name); }
 		public static void LoadLevel(int index) { Player.LoadLevel(index); }
 		public static AsyncOperation LoadLevelAsync(string name) { return Player.LoadLevel(name); }
-		public static AsyncOperation LoadLevelAsync(int index) { return Player.LoadLevel(index); }
 
 		public static void OpenURL(string url) { Debug.Log("[OpenURL] " + url); }
 
@@ -109,23 +104,13 @@ namespace UnityEngine
 		static readonly List<Touch> frameTouches = new List<Touch>();
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
-		static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
 
 		public static Vector3 mousePosition { get; private set; }
-		public static bool multiTouchEnabled = true;
-		public static Vector3 acceleration { get { return Vector3.zero; } }
 		public static int touchCount { get { return frameTouches.Count; } }
-		public static Touch[] touches { get { return frameTouches.ToArray(); } }
-		public static bool anyKey { get { return held.Count > 0; } }
-		public static bool anyKeyDown { get { return down.Count > 0; } }
 
 		public static Touch GetTouch(int index) { return frameTouches[index]; }
-		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 		public static bool GetMouseButton(int button) { return held.Contains(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonDown(int button) { return down.Contains(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonUp(int button) { return up.Contains(KeyCode.Mouse0 + button); }
 
 		public static float GetAxis(string axisName)
 		{
@@ -154,13 +139,12 @@ namespace UnityEngine
 		public static void FeedKey(KeyCode key, bool pressed)
 		{
 			if (pressed && held.Add(key)) down.Add(key);
-			if (!pressed && held.Remove(key)) up.Add(key);
+			if (!pressed) held.Remove(key);
 		}
 
 		internal static void EndFrame()
 		{
 			down.Clear();
-			up.Clear();
 			frameTouches.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
 			for (int i = 0; i < frameTouches.Count; i++)
 			{
@@ -176,17 +160,10 @@ namespace UnityEngine
 	{
 		public static bool isDebugBuild { get { return true; } }
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void Break() { }
 	}
 
 	public static class PlayerPrefs
@@ -219,13 +196,10 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void SetInt(string key, int value) { Set(key, value.ToString()); }
 		public static void SetFloat(string key, float value) { Set(key, value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
-		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { int v; return int.TryParse(Get(key), out v) ? v : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 
 		public static float GetFloat(string key, float defaultValue)
 		{
@@ -247,7 +221,6 @@ namespace UnityEngine
 	{
 		internal byte[] data;
 		public string text { get { return System.Text.Encoding.UTF8.GetString(data); } }
-		public byte[] bytes { get { return data; } }
 	}
 
 	public static class Resources
@@ -277,8 +250,6 @@ namespace UnityEngine
 			return blank;
 		}
 
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-
 		static string FindText(string path)
 		{
 			foreach (var dir in Directory.GetDirectories(AppContext.BaseDirectory, "Resources", SearchOption.AllDirectories))
@@ -303,7 +274,6 @@ namespace UnityEngine
 	{
 		public static int width = 720;
 		public static int height = 1280;
-		public static float dpi = 320f;
 		public static int sleepTimeout = SleepTimeout.SystemSetting;
 	}
 

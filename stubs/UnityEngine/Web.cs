@@ -15,7 +15,6 @@ namespace UnityEngine
 		readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 
 		public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 
 		public Dictionary<string, string> headers
 		{
@@ -48,7 +47,6 @@ namespace UnityEngine
 
 		public WWW(string url) : this(url, null, null) { }
 		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-		public WWW(string url, byte[] postData) : this(url, postData, null) { }
 
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
@@ -74,7 +72,6 @@ namespace UnityEngine
 		readonly int madeInFrame = Time.frameCount;
 
 		public bool isDone { get { return (request == null || request.IsCompleted) && Time.frameCount > madeInFrame; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
 
 		void Finish()
 		{
@@ -121,9 +118,7 @@ namespace UnityEngine
 		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
 		public void Call(string methodName, params object[] args) { if (className == Activity) global::GoogleBillingPlugin.Call(methodName, args); }
 		public T Call<T>(string methodName, params object[] args) { return default(T); }
-		public void CallStatic(string methodName, params object[] args) { }
 		public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
-		public T Get<T>(string fieldName) { return default(T); }
 		public T GetStatic<T>(string fieldName)
 		{
 			if (className + "." + fieldName == Activity && typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(Activity);

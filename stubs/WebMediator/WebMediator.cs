@@ -6,7 +6,6 @@ using System.Collections.Generic;
 public class WebMediatorMessage
 {
 	public string path;
-	public Dictionary<string, string> args = new Dictionary<string, string>();
 }
 
 public static class WebMediator

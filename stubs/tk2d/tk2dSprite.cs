@@ -19,8 +19,6 @@ public class tk2dSpriteCollectionData : MonoBehaviour
 	public tk2dSpriteDefinition[] spriteDefinitions = new tk2dSpriteDefinition[0];
 	public Material[] materials = new Material[0];
 
-	public int GetSpriteIdByName(string name) { return GetSpriteIdByName(name, 0); }
-
 	public int GetSpriteIdByName(string name, int defaultValue)
 	{
 		for (int i = 0; i < spriteDefinitions.Length; i++)
@@ -33,12 +31,8 @@ public class tk2dSprite : MonoBehaviour
 {
 	[SerializeField] tk2dSpriteCollectionData collection;
 	[SerializeField] int _spriteId;
-	[SerializeField] Color _color = Color.white;
-	[SerializeField] Vector3 _scale = Vector3.one;
 
 	public tk2dSpriteCollectionData Collection { get { return collection; } set { collection = value; } }
-	public Color color { get { return _color; } set { _color = value; } }
-	public Vector3 scale { get { return _scale; } set { _scale = value; } }
 
 	public int spriteId
 	{
@@ -57,8 +51,4 @@ public class tk2dSprite : MonoBehaviour
 		if (id < 0) { Debug.LogError("Sprite '" + name + "' not found in collection " + collection.name); return 0; }
 		return id;
 	}
-
-	public void SetSprite(int newSpriteId) { spriteId = newSpriteId; }
-
-	public void SetSprite(string spriteName) { spriteId = GetSpriteIdByName(spriteName); }
 }

@@ -61,22 +61,10 @@ namespace tk2dRuntime.TileMap
 	[Serializable]
 	public class Layer
 	{
-		public int hash;
-		public int width, height, divX, divY, numColumns, numRows;
+		public int divX, divY, numColumns, numRows;
 		public SpriteChunk[] chunks = new SpriteChunk[0];
 
 		public Layer() { }
-
-		public Layer(int hash, int width, int height, int divX, int divY)
-		{
-			this.hash = hash;
-			this.width = width; this.height = height;
-			this.divX = divX; this.divY = divY;
-			numColumns = (width + divX - 1) / divX;
-			numRows = (height + divY - 1) / divY;
-			chunks = new SpriteChunk[numColumns * numRows];
-			for (int i = 0; i < chunks.Length; i++) chunks[i] = new SpriteChunk();
-		}
 
 		public bool IsEmpty { get { return chunks.Length == 0; } }
 
@@ -90,7 +78,6 @@ namespace tk2dRuntime.TileMap
 		bool dirty;
 
 		public bool Dirty { get { return dirty; } set { dirty = value; } }
-		public bool Empty { get { return colors.Length == 0; } }
 	}
 
 	[Serializable]
@@ -101,14 +88,6 @@ namespace tk2dRuntime.TileMap
 		public ColorChunk[] chunks = new ColorChunk[0];
 
 		public ColorChannel() { }
-
-		public ColorChannel(int width, int height, int divX, int divY)
-		{
-			numColumns = (width + divX - 1) / divX;
-			numRows = (height + divY - 1) / divY;
-			chunks = new ColorChunk[numColumns * numRows];
-			for (int i = 0; i < chunks.Length; i++) chunks[i] = new ColorChunk();
-		}
 
 		public bool IsEmpty { get { return chunks.Length == 0; } }
 

@@ -133,34 +133,50 @@ namespace Game.Tests
 		[Fact]
 		public void AWarpStartBeginsAtTheWarpsWaveAndStageLevel()
 		{
-			SignIn(MODE_LEVEL_TYPE.NORMAL);
-			QUseNetworkHelper.Get.res_start_success(new RES_START { Main = init.MainFlightIDX, Sub = init.SubFlightIDX, Star = 3, Warp = 1, BossID = 1, EnemyID = 4, StageLevel = 2, HashCode = "h", PartsDropList = new List<PartsDropList>(), GunnerDropList = new List<int>() });
+			StartStage();
+			// the flight's finish keeps its warp: past the first boss, at wave 4, on stage level 2
+			var finish = new REQ_FINISH_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, starthash = Global.Player.GameInfo.StartCode, mode = 1, score = 1000, flight = "", get_parts_list = "", playerkey = "",
+				boss_id = 1, enemy_id = 4, stage_level = 2, get_score = 1000 };
+			Answer<RES_FINISHWARP>((ok, fail) => NetPlayManager.Instance.RequestFinishWarp(finish, ok, fail));
+			// the lobby's start with the warp
+			QUseNetworkHelper.Get.SendStart(new REQ_START_V31 { accesstoken = Global.Account.AccessToken, userid = "pilot", main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = (int)MODE_LEVEL_TYPE.NORMAL, warp = 1 });
+			RunUntil(() => Global.Player.warpMode);
 			Player.Step(Frame);
 			var row = GaldeVioDataMgr.Get.FindEnemyAppearData(4, ENEMY_APPEAR_TABLE_TYPE.NORMAL);
 
-			var wave = NextWave();
+			EnemyBaseBehavior[] wave = new EnemyBaseBehavior[0];
+			for (float t = 0f; t < 10f && wave.Length == 0; t += Frame)
+			{
+				Player.Step(Frame);
+				wave = Enemies().Where(e => !(e.GetMoveHandler() is MoveTopBeeLineStream)).ToArray();	// the warp's stream aside
+			}
 
 			Assert.Equal(2, SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetAllClearStageIndex());
+			Assert.Equal(2, UnityEngine.Object.FindObjectOfType<HUDStageInfoHandler>().GetCurrentStage());
 			Assert.All(wave, e => Assert.Equal(row.Enemy[0], e.GetEnemyPrefabNum()));
 			Assert.Equal(row.Enemy.Count(id => id != 0), wave.Length);
 			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
-		public void StreamModeSendsTheStreamTableDownPastTheScreenWhereItIsDespawned()
+		public void AClearedStagesStreamSendsTheStreamTableDownPastTheScreenAndEnds()
 		{
 			StartStage();
 			Player.Step(Frame);
-			Global.Player.GameInfo.IsStreamMode = true;
+			UnityEngine.Object.FindObjectOfType<AllClearHandler>().playingStageClearEffct = true;	// as the spawn manager flags a cleared stage
 			EnemyBaseBehavior[] wave = null;
-			for (float t = 0f; t < 3f && (wave == null || wave.Length == 0); t += Frame)
+			for (float t = 0f; t < 15f && (wave == null || wave.Length == 0); t += Frame)
 			{
 				Player.Step(Frame);
 				wave = Enemies().Where(e => e.GetMoveHandler() is MoveTopBeeLineStream).ToArray();
 			}
+			Assert.True(Global.Player.GameInfo.IsStreamMode);
 			Assert.Contains(wave, e => e.transform.position == GameObject.Find("SpawnStreamEnemyMgr/Spawn01").transform.position);
 			Player.Run(2f);
 			Assert.All(wave, e => Assert.True(e == null));
+			for (float t = 0f; t < 10f && Global.Player.GameInfo.IsStreamMode; t += Frame) Player.Step(Frame);
+			Assert.False(Global.Player.GameInfo.IsStreamMode);
+			Assert.False(SpawnStreamEnemyMgr.Get.isStreaming);
 			Assert.Empty(Player.Exceptions);
 		}
 	}

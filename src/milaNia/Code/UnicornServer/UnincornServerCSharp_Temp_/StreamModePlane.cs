@@ -18,12 +18,14 @@ public class StreamModePlane : MonoBehaviour
 		m_TargetAlpha = 1.0f;
 		m_Alpha = fade ? 0.0f : 1.0f;
 		SetAlpha( m_Alpha );
+		Global.Player.GameInfo.IsStreamMode = true;	// 스트림 시작 : 스트림 적 스폰 (SpawnStreamEnemyMgr.ReadyStreamMode)
 	}
 
 	// 사라지는 동안 그 아래로 (바뀐) 스테이지 배경이 다시 보인다 (BackGroundControlMgr.ActiveBackground)
 	public void FadeOut()
 	{
 		m_TargetAlpha = 0.0f;
+		Global.Player.GameInfo.IsStreamMode = false;	// 스트림 끝
 		gameObject.SendMessageUpwards( "ActiveBackground", SendMessageOptions.DontRequireReceiver );
 	}
 

@@ -107,6 +107,7 @@ namespace Host
 				weapon.shotObject = GamePrefabs("Boss/Laser")[0];
 				weapon.throwObject = GamePrefabs("Boss/Bullet")[0];
 			});
+			BossShip(BOSS_TYPE.HeavyGunner, BOSS_PARTS_TYPE.Claw, boss => boss.AddComponent<BossHeavyGunnerBehavior>());	// the hell mode's boss, which comes back each stage
 		}
 
 		/// <summary>The skill class of an attack type: BossNAMESkill, or BossNAME (BossSpreadMine), or BossNAMESpawner (BossVulcanSpawner).</summary>

@@ -134,9 +134,9 @@ namespace Game.Tests
 		public void AWarpStartBeginsAtTheWarpsWaveAndStageLevel()
 		{
 			StartStage();
-			// the flight's finish keeps its warp: past the first boss, at wave 4, on stage level 2
+			// the flight's finish keeps its warp: at the boss of stage 3, wave 4, on stage level 2 (stage 4)
 			var finish = new REQ_FINISH_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, starthash = Global.Player.GameInfo.StartCode, mode = 1, score = 1000, flight = "", get_parts_list = "", playerkey = "",
-				boss_id = 1, enemy_id = 4, stage_level = 2, get_score = 1000 };
+				boss_id = 3, enemy_id = 4, stage_level = 2, get_score = 1000 };
 			Answer<RES_FINISHWARP>((ok, fail) => NetPlayManager.Instance.RequestFinishWarp(finish, ok, fail));
 			// the lobby's start with the warp
 			QUseNetworkHelper.Get.SendStart(new REQ_START_V31 { accesstoken = Global.Account.AccessToken, userid = "pilot", main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = (int)MODE_LEVEL_TYPE.NORMAL, warp = 1 });
@@ -152,7 +152,7 @@ namespace Game.Tests
 			}
 
 			Assert.Equal(2, SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetAllClearStageIndex());
-			Assert.Equal(2, UnityEngine.Object.FindObjectOfType<HUDStageInfoHandler>().GetCurrentStage());
+			Assert.Equal(4, UnityEngine.Object.FindObjectOfType<HUDStageInfoHandler>().GetCurrentStage());
 			Assert.All(wave, e => Assert.Equal(row.Enemy[0], e.GetEnemyPrefabNum()));
 			Assert.Equal(row.Enemy.Count(id => id != 0), wave.Length);
 			Assert.Empty(Player.Exceptions);

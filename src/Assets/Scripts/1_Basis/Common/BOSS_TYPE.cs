@@ -4,4 +4,5 @@ public enum BOSS_TYPE
 	IronCrab = 0,
 	SandWorm,
 	AbyssEye,
+	HeavyGunner,	// 멸망전(Hell 모드) 보스 100610
 }

@@ -128,6 +128,24 @@ namespace Game.Tests
 			Assert.Empty(Player.Exceptions);
 		}
 
+		[Fact]
+		public void APowerUpPickedUpRaisesTheWeaponToItsNextUpgrade()
+		{
+			SignIn();
+			var ship = StartStage();
+			var bullet = Global.Player.GameInfo.CurrentMainShip.aeBullet;
+			int level = bullet.WeaponData.PartsLevel, next = bullet.WeaponData.NextUpgrade;
+
+			var item = RewardInfo.CreateItem(ship.transform.position, INGAME_ITEM_ID.magnet).GetComponent<ItemBehavior>();	// the loot's power-up (RewardInfo.DropItem)
+			Assert.Equal(INGAME_ITEM_CATEGORY.PowerUp, GaldeVioDataMgr.Get.FindInGameItemData(item.m_SpawnIndex).Category);
+			Player.Run(0.5f);
+
+			Assert.Equal(next, bullet.Id);
+			Assert.Equal(level + 1, bullet.WeaponData.PartsLevel);
+			Assert.Equal(next, ship.GetComponentInChildren<Weapon>().CurrentWeaponInfo.PartsID);
+			Assert.Empty(Player.Exceptions);
+		}
+
 		// enemies of the first wave on screen, and their bullets out
 		static EnemyBaseBehavior[] EnemiesFiring()
 		{

@@ -840,7 +840,6 @@ public class GameInfo
     public int IsCmpMemorialExp;
     public int RiskCount;
     public int RemainLifeCount;
-    public int PowerUpId;
 
     // 기체 효과
     public float EffectBonusRate_Air;

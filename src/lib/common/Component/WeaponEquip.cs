@@ -203,7 +203,7 @@ public class WeaponEquip : MonoBehaviour
         else
         {
             int currentId = Global.Player.GameInfo.CurrentMainShip.aeBullet.Id;
-            int powerUpId = Global.Player.GameInfo.PowerUpId;
+            int powerUpId = Global.Player.GameInfo.NextUpgrade;
 
             if (powerUpId == 0 || currentId == powerUpId) 
             {

@@ -40,6 +40,9 @@ namespace Host
 			var items = Child<ItemEventHandler>(ui, "ItemPanel");
 			Child(items.slowTimeEffect, "SlowTimeCount").AddComponent<UISlicedSprite>();
 			Child(items.slowTimeEffect, "SlowRemainTime").AddComponent<UIFilledSprite>();
+			var useSlow = items.buttonObject.AddComponent<UIButtonMessage>();	// the slow time's button uses the item
+			useSlow.target = items.gameObject;
+			useSlow.functionName = "UseSlowItem";
 			// the bought items' buttons, laid out in a column: the bomb, the slow time, the boss stunner
 			items.gameObject.AddComponent<ItemPositionHandler>().AvailableActiveItems = new[] { Child(items.gameObject, "BombButton"), items.buttonObject, Child(items.gameObject, "BossStunnerButton") };
 

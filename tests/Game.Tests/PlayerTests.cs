@@ -146,6 +146,24 @@ namespace Game.Tests
 			Assert.Empty(Player.Exceptions);
 		}
 
+		[Fact]
+		public void ABoughtSlowTimeIsUsedByItsButtonAndSlowsTheFlight()
+		{
+			SignIn();
+			var res = Answer<RES_BUY_STORE_ITEM>((ok, fail) => NetPlayManager.Instance.RequestBuyStoreItem(new REQ_BUY_ITEM { userid = "pilot", store_item = "5", accesstoken = Global.Account.AccessToken }, ok, fail));
+			Global.Player.Inventory.SetStoreItem(STOREITEM_VALUETYPE.SlowTime, res.Count);
+			StartStage();
+			var button = GameObject.Find("MainUICamera/ItemPanel/buttonObject");
+
+			button.SendMessage("OnClick");
+			Player.Run(1f);
+
+			Assert.Equal(1, Global.Player.GameInfo.SlowTimeUseCount);
+			Assert.False(button.activeSelf);
+			Assert.Equal(0.25f, Time.timeScale);
+			Assert.Empty(Player.Exceptions);
+		}
+
 		// enemies of the first wave on screen, and their bullets out
 		static EnemyBaseBehavior[] EnemiesFiring()
 		{

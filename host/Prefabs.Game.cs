@@ -84,7 +84,10 @@ namespace Host
 			var missile = go.AddComponent<T>() as EnemyMissileBehavior;
 			if (missile != null) missile.initialSpeed = 300f;
 			var damage = go.GetComponent<DamageInfo>() ?? go.AddComponent<DamageInfo>();
-			damage.damage = 1;	// a hit takes one of the plane's lives (its table HP)
+			// a bullet is a collision (damageType 1, as the fire code sets it), whose damage DamageInfo scales by the
+			// frame time: at 30 frames a second a hit takes one of the plane's lives (its table HP)
+			damage.damageType = (int)DamageInfo.DamageType.COLLISION;
+			damage.damage = 45;
 			var box = go.AddComponent<BoxCollider>();
 			box.isTrigger = true;
 			box.size = size ?? new Vector3(16f, 16f, 16f);

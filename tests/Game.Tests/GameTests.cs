@@ -159,6 +159,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AnEnemyBulletThatReachesThePlaneTakesOneOfItsLives()
+		{
+			StartStage();
+			var plane = GameObject.FindWithTag("Player").GetComponent<DamageInfo>();
+			for (float t = 0f; t < 10f && UnityEngine.Object.FindObjectsOfType<EnemyMissileBehavior>().Length == 0; t += Frame) Player.Step(Frame);
+			int lives = plane.CurrentHP;
+			Assert.Equal(Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.MaxHP, lives);
+
+			for (float t = 0f; t < 5f && plane.CurrentHP == lives; t += Frame) Player.Step(Frame);	// aimed at the plane, which stays where it is (a body's touch takes nothing)
+
+			Assert.Equal(lives - 1, plane.CurrentHP);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void AClearedStagesStreamSendsTheStreamTableDownPastTheScreenAndEnds()
 		{
 			StartStage();

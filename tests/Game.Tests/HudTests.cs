@@ -202,8 +202,8 @@ namespace Game.Tests
 			var item = Object.FindObjectsOfType<ItemBehavior>().Single();
 			Assert.Equal(INGAME_ITEM_CATEGORY.Shield, item.InGameItemData.Category);
 
-			// the plane flies under it as it falls
-			Assert.True(RunUntil(() => Gone(item) || (player.transform.position = new Vector3(item.transform.position.x, 0f, Mathf.Min(item.transform.position.z, 700f))) == null, 5f));
+			// the plane flies under it as it falls (the wave's bullets cleared as they come: only the item reaches it)
+			Assert.True(RunUntil(() => { BackGroundControlMgr.Get.ClearEnemyBullet(); return Gone(item) || (player.transform.position = new Vector3(item.transform.position.x, 0f, Mathf.Min(item.transform.position.z, 700f))) == null; }, 5f));
 			BuffInfo shield = null;
 			Assert.True(BuffInfo.FindBuff(player, BuffInfo.Buff_Type.ItemShield, ref shield));
 			Shoot(player);

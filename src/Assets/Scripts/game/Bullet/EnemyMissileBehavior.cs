@@ -76,6 +76,7 @@ public class EnemyMissileBehavior : MonoBehaviour
 		if (other.gameObject.CompareTag("Player"))
 		{
 			targetTransform = other.gameObject.transform;
+			other.GetComponent<DamageInfo>().OnDamage(GetComponent<DamageInfo>());	// 맞은 기체에 데미지 (EnemyMissileLevelingBehavior 와 같이)
 			DestroyGameObject();
 		}
 	}

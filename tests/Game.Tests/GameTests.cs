@@ -174,6 +174,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void APlaneShotDownDuringTheEasyClearSendsOneFinishWhichIsSaved()
+		{
+			SignIn(MODE_LEVEL_TYPE.EASY);
+			// as the login leaves it: the friends' scores that the result ranks, the platform's key that the finish carries
+			Global.Player.ScoreDataList = Answer<RES_LIST_FRIEND_SCORE>((ok, fail) => NetPlayManager.Instance.RequestListFriendScore(new REQ_LIST_FRIEND_SCORE_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken }, ok, fail)).FriendScore;
+			Global.PlatformHandler.wNetws = WemeManager.Instance;
+			SendStart(init, MODE_LEVEL_TYPE.EASY);
+			Player.Step(Frame);
+			var plane = GameObject.FindWithTag("Player").GetComponent<DamageInfo>();
+			UnityEngine.Object.FindObjectOfType<AllClearHandler>().playingStageClearEffct = true;	// as the spawn manager flags the easy stage cleared
+			Player.Run(1f);
+
+			plane.OnDamage(plane.CurrentHP, plane.gameObject);
+			float end = Time.time + 15f;
+			RunUntil(() => Time.time > end, 30f);	// past the clear's panels and the death's result
+
+			Assert.Equal(1, Init().TotalPlayCount);
+			Assert.Equal(Global.Player.GameInfo.CalculateTotalScore(), Global.Player.RecentScore);
+			Assert.Null(GameObject.Find("MainUICamera/CommonPanel/CommonMessageBox/MBMessageBox"));	// no "Could not save your result."
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void AClearedStagesStreamSendsTheStreamTableDownPastTheScreenAndEnds()
 		{
 			StartStage();

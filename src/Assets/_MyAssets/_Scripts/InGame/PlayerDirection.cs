@@ -350,6 +350,7 @@ public class PlayerDirection : MonoBehaviour
 
 	private void GameOver()
 	{
+		if (Global.Player.GameInfo.GameOver != null) Global.Player.GameInfo.GameOver();	// 게임 끝 : 올클리어 연출 등이 결과를 따로 보내지 않는다 (AllClearHandler)
 		GameObject gameObject = Global.PrefabMgr.ParticleSpawn(Global.PrefabMgr.preloader.playerDieEff.transform);
 		if (gameObject != null)
 		{

@@ -19,6 +19,14 @@ namespace Game.Tests
 			SetupDataInfo.Get.i_ModeLevel = (int)mode;
 		}
 
+		// signed in as the login leaves the player: the friends' scores that the result ranks, the platform's key that the finish carries
+		void SignInForTheResult(MODE_LEVEL_TYPE mode)
+		{
+			SignIn(mode);
+			Global.Player.ScoreDataList = Answer<RES_LIST_FRIEND_SCORE>((ok, fail) => NetPlayManager.Instance.RequestListFriendScore(new REQ_LIST_FRIEND_SCORE_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken }, ok, fail)).FriendScore;
+			Global.PlatformHandler.wNetws = WemeManager.Instance;
+		}
+
 		// the lobby's start: START_V31, and the game scene loaded on its answer
 		void StartStage(MODE_LEVEL_TYPE mode = MODE_LEVEL_TYPE.NORMAL)
 		{
@@ -176,10 +184,7 @@ namespace Game.Tests
 		[Fact]
 		public void APlaneShotDownDuringTheEasyClearSendsOneFinishWhichIsSaved()
 		{
-			SignIn(MODE_LEVEL_TYPE.EASY);
-			// as the login leaves it: the friends' scores that the result ranks, the platform's key that the finish carries
-			Global.Player.ScoreDataList = Answer<RES_LIST_FRIEND_SCORE>((ok, fail) => NetPlayManager.Instance.RequestListFriendScore(new REQ_LIST_FRIEND_SCORE_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken }, ok, fail)).FriendScore;
-			Global.PlatformHandler.wNetws = WemeManager.Instance;
+			SignInForTheResult(MODE_LEVEL_TYPE.EASY);
 			SendStart(init, MODE_LEVEL_TYPE.EASY);
 			Player.Step(Frame);
 			var plane = GameObject.FindWithTag("Player").GetComponent<DamageInfo>();
@@ -193,6 +198,35 @@ namespace Game.Tests
 			Assert.Equal(1, Init().TotalPlayCount);
 			Assert.Equal(Global.Player.GameInfo.CalculateTotalScore(), Global.Player.RecentScore);
 			Assert.Null(GameObject.Find("MainUICamera/CommonPanel/CommonMessageBox/MBMessageBox"));	// no "Could not save your result."
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void TheCoresPickedUpAreTheCoresTheResultShowsAndTheFinishCredits()
+		{
+			SignInForTheResult(MODE_LEVEL_TYPE.NORMAL);
+			SendStart(init);
+			Player.Step(Frame);
+			var plane = GameObject.FindWithTag("Player").GetComponent<DamageInfo>();
+			var enemy = NextWave()[0];
+			enemy.GetComponent<DamageInfo>().OnDamage(enemy.GetComponent<DamageInfo>().CurrentHP, plane.gameObject);	// one kill
+			foreach (var item in UnityEngine.Object.FindObjectsOfType<ItemBehavior>()) Global.PrefabMgr.Despawn(item.gameObject);
+			for (int i = 0; i < 3; i++)	// three cores dropped on the plane, as a shot-down enemy drops them (RewardInfo)
+			{
+				var core = Global.PrefabMgr.EnemySpawn(Global.PrefabMgr.preloader.itemPrefabs.transform);
+				core.GetComponent<ItemBehavior>().m_SpawnIndex = 1;
+				core.transform.position = plane.transform.position;
+				Player.Run(0.2f);
+			}
+			int cores = 3 * GaldeVioDataMgr.Get.FindInGameItemData(1).IntValue;
+			Assert.Equal(cores, Global.Player.GameInfo.CurrentCore);
+
+			plane.OnDamage(plane.CurrentHP, plane.gameObject);
+			string shown = string.Format(GaldeVioDataMgr.Get.FindUIText(eUIText.RESULT_COUNT_FORMAT).Context, "+" + cores);
+			Assert.True(RunUntil(() => GameObject.Find("MainUICamera/IngameResultPanel/coreLabel") != null && GameObject.Find("MainUICamera/IngameResultPanel/coreLabel").GetComponent<UILabel>().text == shown, 20f));
+
+			Assert.Equal(1, Global.Player.GameInfo.Kill);
+			Assert.Equal(init.Core + cores, Init().Core);	// no bonus cores on this plane
 			Assert.Empty(Player.Exceptions);
 		}
 

@@ -471,7 +471,7 @@ public class GameInfo
 	}
 	
 	public int BaseCore{
-        get { return safeValue_Kill.GetSafty(); }
+        get { return CurrentCore; }	// 이번 게임에서 먹은 코어 (결과창이 보여 주는 코어)
 	}
 
     public int bonusPer

@@ -63,6 +63,20 @@ namespace Host
 			PlayerAddShot<LaserPlayerSubBullet>("Laser", b => b.GetComponent<BoxCollider>().size = new Vector3(50f, 100f, 1000f));
 			PlayerAddShot<ReflectPlayerSubBullet>("Reflect");
 			PlayerAddShot<ReturnPlayerSubBullet>("Return");
+			Player.RegisterPrefab("Player/AddShot/CapsuleSplash", () =>	// the line grenade's burst: a strip ahead of it
+			{
+				var go = new GameObject("CapsuleSplash");
+				go.AddComponent<DamageInfo>();
+				go.AddComponent<CapsuleSplashSubBullet>();
+				return go;
+			});
+			PlayerAddShot<BombPlayerSubBullet>("LineGrenade", b =>
+			{
+				b.BombVisual = GamePrefabs("Player/AddShot/CapsuleSplash")[0];
+				b.DestroyTime = 0.5f;	// it bursts half-way up the screen
+			});
+			PlayerAddShot<PlayerSubBullet>("Target", b => b.gameObject.AddComponent<TargetPlayerSubBullet>());	// aimed at an enemy (HomingShot)
+			PlayerAddShot<WiperLaserPlayerSubBullet>("WiperLaser", b => b.GetComponent<BoxCollider>().size = new Vector3(9f, 10f, 1000f));
 
 			// the sub planes' weapon and its bullets, by the sub's ShotFx (WeaponChild.InstantiateBullet)
 			Player.RegisterPrefab("Player/Sub/Gun", () => PlayerMissile("SubGun", 900f, 8f));
@@ -93,6 +107,23 @@ namespace Host
 				go.AddComponent<DamageInfo>();
 				go.AddComponent<SubFlameBullet>().m_Lifetime = 0.4f;
 				go.AddComponent<CapsuleCollider>().isTrigger = true;
+				return go;
+			});
+			Player.RegisterPrefab("Player/Sub/BusterBlast", () =>	// the buster shell's burst, which hits each enemy in it once
+			{
+				var go = new GameObject("SubBusterBlast") { layer = PlayerBulletLayer };
+				go.AddComponent<DamageInfo>();
+				go.AddComponent<SplashDamageOnce>();
+				go.AddComponent<SphereCollider>().isTrigger = true;
+				return go;
+			});
+			Player.RegisterPrefab("Player/Sub/Buster", () =>
+			{
+				var go = PlayerBulletBase("SubBuster", 10f);
+				var shell = go.AddComponent<BusterBullet>();
+				shell.forwardVec = Vector3.forward;
+				shell.ExplosionObject = GamePrefabs("Player/Sub/BusterBlast")[0];
+				shell.ExcludeTagList = new List<string>(PlayerPassTags);
 				return go;
 			});
 			Player.RegisterPrefab("Player/WeaponChildLeft", () => PlayerWeaponChild("WeaponChildLeft", true));
@@ -217,6 +248,7 @@ namespace Host
 			child.HomingMissileGo = child.MissileGo = child.MissileGo_2 = GamePrefabs("Player/Sub/Rocket")[0];
 			child.RaserNormalGo = GamePrefabs("Player/Sub/Laser")[0];
 			child.FrameBulletGo = GamePrefabs("Player/Sub/Flame")[0];
+			child.BusterBullet = child.BusterBullet_2 = GamePrefabs("Player/Sub/Buster")[0];
 			return go;
 		}
 

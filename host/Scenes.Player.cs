@@ -32,6 +32,9 @@ namespace Host
 			preloader.addShotSilverHawk1 = Prefabs.GamePrefabs("Player/AddShot/Laser")[0];
 			preloader.addShotSaver2 = Prefabs.GamePrefabs("Player/AddShot/Reflect")[0];
 			preloader.addShotSkyWing2 = Prefabs.GamePrefabs("Player/AddShot/Return")[0];
+			preloader.addShotVolcano1 = Prefabs.GamePrefabs("Player/AddShot/LineGrenade")[0];
+			preloader.addShotTopGun1 = Prefabs.GamePrefabs("Player/AddShot/Target")[0];
+			preloader.addShotAngel1 = Prefabs.GamePrefabs("Player/AddShot/WiperLaser")[0];
 
 			var ship = Global.Player.GameInfo == null ? null : Global.Player.GameInfo.CurrentMainShip;
 			if (ship == null) return;	// the scene loaded without a started flight (START_V31): no plane to arm

@@ -1,160 +1,49 @@
-// Stand-in for the NGUI plug-in (Tasharen Entertainment, 2.x), written for this project: tweens. They
-// run in Update over their duration, by Time.deltaTime (or by unscaled time when ignoreTimeScale), and
-// a Once tween that reaches its end calls onFinished and sends callWhenFinished to eventReceiver.
+// Stand-in for the NGUI plug-in (Tasharen Entertainment, 2.x), written for this project: tweens. A tween
+// started by Begin moves from where its object is to the value given, over its duration in real time (so
+// it also ends while the game is paused), eased as its method asks; at its end it stops and calls onFinished.
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Method { Linear, EaseIn, EaseOut, EaseInOut, BounceIn, BounceOut }
-	public enum Style { Once, Loop, PingPong }
+	// The easings the game asks for: none (Linear, the default), a slow start (EaseIn), a slow start and end (EaseInOut).
+	public enum Method { Linear, EaseIn, EaseInOut }
 	public delegate void OnFinished(UITweener tween);
 
 	public Method method = Method.Linear;
-	public Style style = Style.Once;
-	public bool ignoreTimeScale = true;
-	public float delay;
 	public float duration = 1f;
-	public bool steeperCurves;
 	public OnFinished onFinished;
-	public GameObject eventReceiver;
-	public string callWhenFinished;
 
-	bool mStarted;
-	float mBeginTime = -1f;
-	float mStartTime;
-	float mAmountPerDelta = 1f;
-	float mDuration = -1f;
-	float mFactor;
-	int mLastFrame = -1;
-
-	public float amountPerDelta
-	{
-		get
-		{
-			if (mDuration != duration)
-			{
-				mDuration = duration;
-				mAmountPerDelta = Mathf.Abs(duration > 0f ? 1f / duration : 1000f) * Mathf.Sign(mAmountPerDelta);
-			}
-			return mAmountPerDelta;
-		}
-	}
-
-	float Now { get { return ignoreTimeScale ? Time.realtimeSinceStartup : Time.time; } }
-
-	void OnEnable() { if (!mStarted) mBeginTime = Now; }
-	void OnDisable() { mStarted = false; }
-	void Start() { Update(); }
+	float mElapsed;
 
 	void Update()
 	{
-		if (mLastFrame == Time.frameCount) return;
-		mLastFrame = Time.frameCount;
-		float time = Now;
-		if (!mStarted)
-		{
-			mStarted = true;
-			mStartTime = (mBeginTime >= 0f ? mBeginTime : time) + delay;
-		}
-		if (time < mStartTime) return;
-		float delta = Mathf.Min(ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime, time - mStartTime);
-		mFactor += amountPerDelta * delta;
-
-		if (style == Style.Loop)
-		{
-			if (mFactor > 1f) mFactor -= Mathf.Floor(mFactor);
-		}
-		else if (style == Style.PingPong)
-		{
-			if (mFactor > 1f)
-			{
-				mFactor = 1f - (mFactor - Mathf.Floor(mFactor));
-				mAmountPerDelta = -mAmountPerDelta;
-			}
-			else if (mFactor < 0f)
-			{
-				mFactor = -mFactor;
-				mFactor -= Mathf.Floor(mFactor);
-				mAmountPerDelta = -mAmountPerDelta;
-			}
-		}
-
-		if (style == Style.Once && (mFactor > 1f || mFactor < 0f || duration <= 0f))
-		{
-			if (duration <= 0f) mFactor = mAmountPerDelta < 0f ? 0f : 1f;
-			mFactor = Mathf.Clamp01(mFactor);
-			Sample(mFactor, true);
-			if (onFinished != null) onFinished(this);
-			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
-				eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
-			if ((mFactor == 1f && mAmountPerDelta > 0f) || (mFactor == 0f && mAmountPerDelta < 0f)) enabled = false;
-		}
-		else Sample(mFactor, false);
+		mElapsed += Time.unscaledDeltaTime;
+		bool done = duration <= 0f || mElapsed >= duration;
+		Sample(done ? 1f : mElapsed / duration, done);
+		if (!done) return;
+		// Stopped before the call, so that a receiver that begins this tween again keeps it running.
+		enabled = false;
+		if (onFinished != null) onFinished(this);
 	}
 
-	public void Sample(float factor, bool isFinished)
+	// Puts the object at the share of the way given (0 the start, 1 the end), after the easing.
+	public void Sample(float share, bool isFinished)
 	{
-		float val = Mathf.Clamp01(factor);
-		if (method == Method.EaseIn)
-		{
-			val = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - val));
-			if (steeperCurves) val *= val;
-		}
-		else if (method == Method.EaseOut)
-		{
-			val = Mathf.Sin(0.5f * Mathf.PI * val);
-			if (steeperCurves) { val = 1f - val; val = 1f - val * val; }
-		}
-		else if (method == Method.EaseInOut)
-		{
-			const float pi2 = Mathf.PI * 2f;
-			val = val - Mathf.Sin(val * pi2) / pi2;
-			if (steeperCurves)
-			{
-				val = val * 2f - 1f;
-				float sign = Mathf.Sign(val);
-				val = 1f - Mathf.Abs(val);
-				val = 1f - val * val;
-				val = sign * val * 0.5f + 0.5f;
-			}
-		}
-		else if (method == Method.BounceIn) val = BounceLogic(val);
-		else if (method == Method.BounceOut) val = 1f - BounceLogic(1f - val);
-		OnUpdate(val, isFinished);
-	}
-
-	static float BounceLogic(float val)
-	{
-		if (val < 0.363636f) val = 7.5685f * val * val;
-		else if (val < 0.727272f) { val -= 0.545454f; val = 7.5625f * val * val + 0.75f; }
-		else if (val < 0.90909f) { val -= 0.818181f; val = 7.5625f * val * val + 0.9375f; }
-		else { val -= 0.9545454f; val = 7.5625f * val * val + 0.984375f; }
-		return val;
-	}
-
-	public void Reset()
-	{
-		mStarted = false;
-		mBeginTime = Now;
-		mFactor = mAmountPerDelta < 0f ? 1f : 0f;
-		Sample(mFactor, false);
+		float t = Mathf.Clamp01(share);
+		if (method == Method.EaseIn) t = t * t;
+		else if (method == Method.EaseInOut) t = t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
+		OnUpdate(t, isFinished);
 	}
 
 	protected abstract void OnUpdate(float factor, bool isFinished);
 
+	// Starts (or starts again) the object's tween of this kind, from its start, with no receiver yet.
 	public static T Begin<T>(GameObject go, float duration) where T : UITweener
 	{
 		T comp = go.GetComponent<T>();
 		if (comp == null) comp = go.AddComponent<T>();
-		comp.mStarted = false;
-		comp.mBeginTime = comp.Now;
-		comp.mLastFrame = -1;
 		comp.duration = duration;
-		comp.mFactor = 0f;
-		comp.mAmountPerDelta = Mathf.Abs(comp.amountPerDelta);
-		comp.style = Style.Once;
-		comp.eventReceiver = null;
-		comp.callWhenFinished = null;
+		comp.mElapsed = 0f;
 		comp.onFinished = null;
 		comp.enabled = true;
 		return comp;

@@ -1,9 +1,12 @@
+// Stand-in for the iTween plug-in (Pixelplacement), written for this project, with the calls the game makes:
+// MoveTo, RotateTo, ScaleTo and Hash. A tween moves, turns or scales its object over "time" (or at "speed"),
+// after "delay", eased as "easeType" asks ("easeInOutQuad", else a fast start slowing to the end), in world
+// space or, with "islocal", its parent's; "orienttopath" turns the object along its way. At its end it sends
+// "oncomplete" (with "oncompleteparams") to "oncompletetarget", or to its own object. A new tween of the same
+// kind on an object replaces the one running.
 using UnityEngine;
 using System.Collections;
 
-// 오브젝트를 시간에 걸쳐 이동/회전/크기 변경한다 (iTween 의 MoveTo, RotateTo, ScaleTo, Hash).
-// 인자 : "position"(Vector3 또는 Transform), "time", "speed", "delay", "easeType", "islocal",
-//        "orienttopath", "oncomplete", "oncompletetarget", "oncompleteparams"
 public class iTween : MonoBehaviour
 {
 	private enum TweenType
@@ -22,7 +25,7 @@ public class iTween : MonoBehaviour
 	private float mElapsed = 0f;
 	private bool mIsLocal = false;
 	private bool mOrientToPath = false;
-	private string mEaseType = "easeOutExpo";
+	private string mEaseType = null;
 	private string mOnComplete = null;
 	private GameObject mOnCompleteTarget = null;
 	private object mOnCompleteParams = null;
@@ -70,7 +73,6 @@ public class iTween : MonoBehaviour
 			return;
 		}
 
-		// 같은 종류의 트윈이 돌고 있으면 새 트윈이 대신한다
 		foreach(iTween running in target.GetComponents<iTween>())
 		{
 			if(running.mType == type)
@@ -181,20 +183,14 @@ public class iTween : MonoBehaviour
 		}
 	}
 
+	// "easeInOutQuad": slow at both ends; any other: fast at the start, slowing to the end.
 	private float Ease(float t)
 	{
-		switch(mEaseType)
+		if(mEaseType == "easeInOutQuad")
 		{
-		case "linear":
-			return t;
-		case "easeInOutQuad":
-			if(t < 0.5f)
-			{
-				return 2f * t * t;
-			}
-			return -1f + (4f - 2f * t) * t;
-		default:	// easeOutExpo
-			return (t >= 1f) ? 1f : 1f - Mathf.Pow(2f, -10f * t);
+			return (t < 0.5f) ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
 		}
+		float rest = 1f - t;
+		return 1f - rest * rest * rest;
 	}
 }

@@ -250,12 +250,10 @@ namespace GameServer
 			return player.Fill(new RES_BUY_PERIOD_ITEM { StoreItem = s.m_StoreItemID, ExpireTime = player.ExpireSeconds(type) });
 		}
 
+		// A payment cannot be verified here (there is no store to ask whether it was paid), so each one is refused.
 		object Payment(REQ_PAYMENT r)
 		{
-			var b = data.Billing.Values.FirstOrDefault(x => x.ProductID == r.store_item_id || x.ID.ToString() == r.store_item_id);
-			if (b == null || string.IsNullOrEmpty(r.signature) || string.IsNullOrEmpty(r.signdata)) throw new Refusal(Malformed, "bad payment");
-			player.Crystal += b.Cash;
-			return new RES_PAYMENT { orderid = Guid.NewGuid().ToString("N"), storeid = b.ID, crystal = player.Crystal };
+			throw new Refusal(Malformed, "payment not verified");
 		}
 
 		object Select(REQ_SELECT r)

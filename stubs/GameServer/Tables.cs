@@ -19,7 +19,6 @@ namespace GameServer
 		public readonly Dictionary<int, QDataCapsuleChance> Capsules;
 		public readonly Dictionary<int, QDataGoldCapsule> GoldCapsules;
 		public readonly Dictionary<int, QDataPartsAbility> Parts;
-		public readonly Dictionary<int, QDataBilling> Billing;
 		public readonly Dictionary<int, QDataMission> Missions;
 		public readonly Dictionary<int, QDataContinue> Continues;
 		public readonly Dictionary<int, QDataGiftBox> GiftBoxes;
@@ -39,7 +38,6 @@ namespace GameServer
 			Capsules = Rows<QDataCapsuleChance>(g, GAME_DATA_TYPE.eGachaCapsuleChance);
 			GoldCapsules = Rows<QDataGoldCapsule>(g, GAME_DATA_TYPE.eGachaGoldCapsule);
 			Parts = Rows<QDataPartsAbility>(g, GAME_DATA_TYPE.ePartsAbility);
-			Billing = Rows<QDataBilling>(g, GAME_DATA_TYPE.eInAppBilling);
 			Missions = Rows<QDataMission>(g, GAME_DATA_TYPE.eMission);
 			Continues = Rows<QDataContinue>(g, GAME_DATA_TYPE.eContinue);
 			GiftBoxes = Rows<QDataGiftBox>(g, GAME_DATA_TYPE.eGiftBox);

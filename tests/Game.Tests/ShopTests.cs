@@ -212,16 +212,16 @@ namespace Game.Tests
 		// ---- the rules and error paths the buys rest on
 
 		[Fact]
-		public void APaidPurchaseSendsThePaymentAndAddsTheCrystalsTheServerAnswers()
+		public void APaidPurchaseSendsThePaymentWhichTheServerRefusesAndAddsNoCrystals()
 		{
 			SignIn();
 			OpenPayment("CrystalShopButton");
 			GoogleBillingPlugin.SetPurchaseResultForTest(true, "signed");
 			Click("CommonBottomMenuPrefab/PaymentMenu/OfferBuyButton");
 			Buy("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton", "Payment");
-			Assert.Equal(20, Global.Player.Crystal);
-			Assert.Equal("20", Text("CommonBottomMenuPrefab/CristalLabel"));
-			Assert.Equal("10 crystals added.", Box("EmptyMessageBox"));
+			Assert.Equal("An unknown error occurred. [1]", Box("EmptyMessageBox"));
+			Assert.Equal(10, Global.Player.Crystal);
+			Assert.Equal("10", Text("CommonBottomMenuPrefab/CristalLabel"));
 		}
 
 		[Fact]

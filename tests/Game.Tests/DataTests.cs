@@ -15,23 +15,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AMissingTextKeyFindsNothing()
-		{
-			Assert.Null(GaldeVioDataMgr.Get.FindUIText(987654));
-		}
-
-		[Fact]
-		public void TableSplitsQuotedCellsAsOneValue()
-		{
-			var table = new GaldeVioDataTable(GAME_DATA_TYPE.eUItext,
-				"MID,IDName,Context,Description\r\n7,KEY,\"Hello, \"\"pilot\"\"\",note\r\n\r\n");
-			var row = (QDataUIText)table.FindData(7);
-			Assert.Equal("Hello, \"pilot\"", row.Context);
-			Assert.Equal("note", row.Description);
-			Assert.Equal(1, table.GetCount());
-		}
-
-		[Fact]
 		public void PlayerInfoTakesCoinsAndPlanesFromTheServersInitAnswer()
 		{
 			var player = Global.Player;

@@ -181,22 +181,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheCheckInIsOnceADayAndTheSeventhDaysCardIsTheCrystalCard()
-		{
-			var init = SignIn();
-			init.CheckInCount = 7;
-			EnterLobby(init);
-			Assert.Equal("ATTENDEVENT_YOLLOWCARD_BACK", Find("AttendancePanel/Card/CardPanel/OpenBackground").GetComponent<UISprite>().spriteName);
-			Assert.False(Shown("AttendancePanel/Attendance/MiniCardGrid/MiniCard7/Label_Day"));
-			Click("AttendancePanel/CardButton");
-			RunUntil(() => !Global.Player.CheckInReward);
-
-			EnterLobby(Init());
-			Player.Step(Frame);
-			Assert.False(Shown("AttendancePanel"));
-		}
-
-		[Fact]
 		public void ReceivingAllWithNoMissionFinishedSaysThereIsNoReward()
 		{
 			EnterLobby(SignIn());

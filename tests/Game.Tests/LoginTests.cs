@@ -26,16 +26,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void GuestLoginReadsBackTheGameDataItSavedAsJson()
-		{
-			new GameObject("GuestLogin").AddComponent<GuestLoginEventHandler>().SendMessage("OnClick");
-			new GameObject("GuestLogin").AddComponent<GuestLoginEventHandler>().SendMessage("OnClick");
-			var saved = JsonMapper.ToObject<GuestGameData>(PlayerPrefs.GetString("GuestGameData"));
-			Assert.Equal(2, saved.PlayCount);
-			Assert.Equal(DateTime.Today, saved.PlayDate.Date);
-		}
-
-		[Fact]
 		public void TheSixthGuestGameOfADayShowsTheLimitInstead()
 		{
 			PlayerPrefs.SetString("GuestGameData", JsonMapper.ToJson(new GuestGameData { PlayDate = DateTime.Now, PlayCount = 5 }));

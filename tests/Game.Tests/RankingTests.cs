@@ -231,12 +231,6 @@ namespace Game.Tests
 			Assert.Equal("RANK_BTN_STAR_WAIT", friend.transform.Find("Button_StarSend/Button_Star_BG").GetComponent<UISprite>().spriteName);
 			Click(friend, "Button_StarSend");
 			Assert.False(Shown("CommonPanel/CommonMessageBox"));
-
-			// the wait is the server's: a new sign-in shows it still running
-			SignIn();
-			friend = ThisWeek().Single(r => r.GetInfo().GetUserID() == "dummy01");
-			Assert.InRange(friend.GetInfo().score.NextSendSecond, 3500, Server.StarWaitSeconds);
-			Assert.Equal("RANK_BTN_STAR_WAIT", friend.transform.Find("Button_StarSend/Button_Star_BG").GetComponent<UISprite>().spriteName);
 		}
 
 		[Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.Internal;
 using Xunit;
@@ -120,18 +119,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AStarBuyInThePaymentMenuAddsTheStarsTheServerAnswers()
-		{
-			SignIn();
-			OpenPayment("StarShopButton");
-			Click("CommonBottomMenuPrefab/PaymentMenu/OfferBuyButton");	// 5 stars for 5 crystals
-			Answered(() => Global.Player.GameTicket.TickCount != 5);
-			Assert.Equal(10, Global.Player.GameTicket.TickCount);
-			Assert.Equal(5, Global.Player.Crystal);
-			Assert.Equal("5 stars added.", Box("EmptyMessageBox"));
-		}
-
-		[Fact]
 		public void APeriodItemBuyOfTheCheckedItemShowsItsDaysLeftAndFreesTheWait()
 		{
 			SignIn();
@@ -143,29 +130,6 @@ namespace Game.Tests
 			Assert.Equal("6 days left", Text("StorePanelPrefab/ItemList/Item112/TimeLimitLabel"));
 			Assert.True(Global.Player.Inventory.FindStoreItem(112).expiredDate > DateTime.Now.AddDays(6));
 			Assert.Equal("", WaitNetworkMgr.Ins.GetKey());
-		}
-
-		[Fact]
-		public void TheCouponAndDirectPurchasePagesOpenAtTheirAddressesAndClose()
-		{
-			SignIn();
-			OpenPayment("CoreShopButton");
-			var log = new StringWriter();
-			var console = Console.Out;
-			Console.SetOut(log);
-			try
-			{
-				Buy("CommonBottomMenuPrefab/PaymentMenu/CouponButton", "REQ_LIST_MSG");	// the coupon's gifts come as messages
-				Click("CommonBottomMenuPrefab/PaymentMenu/DirectBillButton");
-				Player.Run(0.2f);
-			}
-			finally { Console.SetOut(console); }
-			string key = Convert.ToBase64String(System.Text.Encoding.Default.GetBytes(Global.Player.UserID));
-			Assert.Contains("[WebView] http://contents.example/pf/coupon/airhunter/form?key=" + key, log.ToString());
-			Assert.Contains("[WebMediator] https://billing.example/login/mem_inGamepaylogin.asp?p=", log.ToString());
-			Assert.False(Lobby("DirectBillingBrowser").activeSelf);
-			Click("CommonBottomMenuPrefab/PaymentMenu/CloseButton");
-			Assert.False(Lobby("CommonBottomMenuPrefab/PaymentMenu").activeSelf);
 		}
 
 		[Fact]

@@ -2,7 +2,7 @@
 // weekly ranking. A star goes to a friend once an hour (SENDSTAR; the friend's score row tells the wait).
 // A resting friend (WAKE_UP_STATUS SleepLv*) can be cheered once (WAKEUP): the friend is then waiting
 // (WakeUpByMe) for a day, the player's next WAKEUPCHECK reports the sender's reward once, and a wake-up
-// reward message (MsgType 16, opened in the message box) holds the cheer's rewards. The week turns on
+// reward message (MESSAGETYPE_WAKEUP_REWARD, opened in the message box) holds the cheer's rewards. The week turns on
 // Monday: a player's first INIT of a week moves this week's score to last week's (for the player and the
 // friends) and, when the player scored last week, holds the week's rank reward (GRADEREWARD, once).
 using System;
@@ -13,7 +13,7 @@ namespace GameServer
 {
 	public sealed partial class Server
 	{
-		public const int WakeUpMessage = 16, WakeUpWaitSeconds = 86400, StarWaitSeconds = 3600;
+		public const int WakeUpWaitSeconds = 86400, StarWaitSeconds = 3600;
 
 		/// <summary>Weeks the stand-in's calendar runs ahead of the clock (a test turns the week with it).</summary>
 		public int WeeksPassed;
@@ -82,7 +82,7 @@ namespace GameServer
 			player.SenderReward = WAKE_UP_SENDER.GoldCubeTicket;
 			player.Messages.Add(new MsgData
 			{
-				MsgID = (player.NextMsgId++).ToString(), FromUserID = f.Id, MsgType = WakeUpMessage, Count = 1, Message = "Your cheer woke a friend.", SendTime = DateTime.Now,
+				MsgID = (player.NextMsgId++).ToString(), FromUserID = f.Id, MsgType = (int)eMessageType.MESSAGETYPE_WAKEUP_REWARD, Count = 1, Message = "Your cheer woke a friend.", SendTime = DateTime.Now,
 				RewardItem = new List<ItemData> { new ItemData { ItemType = "Core", ItemCount = 500 }, CheerReward() },
 			});
 			return new RES_WAKEUP { WakeUpResult = true, NextWakeUpSec = WakeUpWaitSeconds, FriendID = f.Id, KakaoMsg = "" };

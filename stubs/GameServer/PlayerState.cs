@@ -58,7 +58,7 @@ namespace GameServer
 			for (int i = 0; i < ids.Count; i++)
 				Friends.Add(new ScoreData { Id = ids[i], HighScore = 50000 * (i + 1), RecentScore = 30000 * (i + 1), HighScoreFlightID = 1001, WeekHighScoreFlightID = 1001, SendMgs = true, SendGroup = true });
 			if (ids.Count > 1) WakeUp[ids[1]] = WAKE_UP_STATUS.SleepLv1; // the second friend has been away
-			Messages.Add(new MsgData { MsgID = "1", FromUserID = ids[0], MsgType = (int)eMessageType.REQ_ASK, MsgValue = 1, Count = 1, Message = "A star for you.", SendTime = DateTime.Now,
+			Messages.Add(new MsgData { MsgID = "1", FromUserID = ids[0], MsgType = (int)eMessageType.SendHeart, MsgValue = 1, Count = 1, Message = "A star for you.", SendTime = DateTime.Now,
 				RewardItem = new List<ItemData> { new ItemData { ItemType = "Star", ItemCount = 1 } } });
 		}
 

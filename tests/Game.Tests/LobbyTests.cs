@@ -136,6 +136,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void EveryMessageKindTheCodeNamesIsKeptAndPartyInvitationsCountApartFromGifts()
+		{
+			var kinds = System.Enum.GetValues(typeof(eMessageType)).Cast<int>().Distinct().ToList();
+			Global.Player.MsgList = kinds.Select(k => new MsgData { MsgID = k.ToString(), MsgType = k }).ToList();
+			Assert.Equal(kinds.Count, Global.Player.GetMsgCount());
+			Assert.Equal(1, Global.Player.GetPartyInviteCount());
+			Assert.Equal(kinds.Count - 1, Global.Player.GetGiftCount());
+		}
+
+		[Fact]
 		public void TheLobbyMusicStopsWithTheMusicOptionAndComesBack()
 		{
 			EnterLobby();

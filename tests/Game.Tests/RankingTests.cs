@@ -187,7 +187,7 @@ namespace Game.Tests
 			// the cheer's reward waits in the message box, and opens there
 			Click("CommonTopMenuPrefab/ControlGrid/03_Community");
 			RunUntil(() => Shown("CommunityPanelPrefab/GiftPanel/GiftGrid/GiftItem(Clone)"));
-			var reward = Find("CommunityPanelPrefab/GiftPanel/GiftGrid").GetComponentsInChildren<GiftItem>().Single(g => g.MsgData.MsgType == Server.WakeUpMessage);
+			var reward = Find("CommunityPanelPrefab/GiftPanel/GiftGrid").GetComponentsInChildren<GiftItem>().Single(g => g.MsgData.MsgType == (int)eMessageType.MESSAGETYPE_WAKEUP_REWARD);
 			Click(reward, "Button_Accept");
 			Assert.Equal("Open your cheer rewards?", Text("WakeUpUserSystem/WakeUpRewardOpen/Label_Message"));
 			Click("WakeUpUserSystem/WakeUpRewardOpen/OpenButton");
@@ -198,7 +198,7 @@ namespace Game.Tests
 			Assert.Equal("A silver reward box with a bonus.", Text("WakeUpUserSystem/WakeUpRewardOpenResult/Label_Message"));
 			Assert.Equal("WAKEUP_RECEIVE_REWARDS_GOLD", Find("WakeUpUserSystem/WakeUpRewardOpenResult/Sprite_Product1st").GetComponent<UISlicedSprite>().spriteName);
 			Assert.Equal("WAKEUP_RECEIVE_REWARDS_GOLDCUBETICKET", Find("WakeUpUserSystem/WakeUpRewardOpenResult/Sprite_Product2nd").GetComponent<UISlicedSprite>().spriteName);
-			Assert.DoesNotContain(Global.Player.MsgList, m => m.MsgType == Server.WakeUpMessage);
+			Assert.DoesNotContain(Global.Player.MsgList, m => m.MsgType == (int)eMessageType.MESSAGETYPE_WAKEUP_REWARD);
 			Assert.Empty(Player.Exceptions);
 		}
 

@@ -210,14 +210,20 @@ namespace GameServer
 			return player.Fill(new RES_INVITE { InvitedCount = player.Invited.Count, FriendID = f.Id, FriendlyPoint = player.FriendlyPoint, MainFlight = new MainFlightInfo(), InviteMsg = "", HashCode = "", KakaoMsg = "" });
 		}
 
+		// the kinds of gift that "ALL" takes at once (as the client's "receive all" clears them)
+		static readonly int[] giftKinds = { (int)eMessageType.Gift, (int)eMessageType.SendHeart, (int)eMessageType.RequestHeart, (int)eMessageType.Event };
+
 		object AcceptMsg(REQ_ACCEPT_MSG r)
 		{
-			var msg = player.Messages.FirstOrDefault(m => m.MsgID == r.msgid);
-			if (msg == null) throw new Refusal(Malformed, "no such message");
-			if (msg.RewardItem != null) // a gift gives its items; `accept` answers a party invitation
-				foreach (var item in msg.RewardItem) player.Give(item.ItemType, item.ItemNumber, item.ItemCount, data);
-			player.Messages.Remove(msg);
-			return player.Fill(new RES_ACCEPT_MSG { MsgID = msg.MsgID, GroupID = player.GroupId, Message = "", FlightData = new MainFlightInfo() });
+			var taken = player.Messages.Where(m => r.msgid == "ALL" ? giftKinds.Contains(m.MsgType) : m.MsgID == r.msgid).ToList();
+			if (taken.Count == 0 && r.msgid != "ALL") throw new Refusal(Malformed, "no such message");
+			foreach (var msg in taken)
+			{
+				if (msg.RewardItem != null) // a gift gives its items; `accept` answers a party invitation
+					foreach (var item in msg.RewardItem) player.Give(item.ItemType, item.ItemNumber, item.ItemCount, data);
+				player.Messages.Remove(msg);
+			}
+			return player.Fill(new RES_ACCEPT_MSG { MsgID = r.msgid, GroupID = player.GroupId, Message = "", FlightData = new MainFlightInfo() });
 		}
 
 		// a store row of the given kind, paid at the price the store shows

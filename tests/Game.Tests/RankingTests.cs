@@ -163,6 +163,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ReceiveAllTakesTheGiftsAndClearsThem()
+		{
+			SignIn();
+			int stars = Global.Player.GameTicket.TickCount;
+			Click("CommonTopMenuPrefab/ControlGrid/03_Community");
+			RunUntil(() => Shown("CommunityPanelPrefab/GiftPanel/GiftGrid/GiftItem(Clone)"));
+			Player.Run(0.5f);
+			Click("CommunityPanelPrefab/BtnAllGet");
+			Assert.Equal("Receive all gifts?", Message());
+			Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");
+			RunUntil(() => Global.Player.GameTicket.TickCount != stars);
+			Player.Step(Frame);
+			Assert.Equal(stars + 1, Global.Player.GameTicket.TickCount);
+			Assert.Empty(Global.Player.MsgList);
+			Assert.Empty(Find("CommunityPanelPrefab/GiftPanel/GiftGrid").GetComponentsInChildren<GiftItem>());
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void ACheerWakesARestingFriendAndItsRewardIsOpened()
 		{
 			SignIn();

@@ -86,7 +86,7 @@ namespace Host
 				return go;
 			});
 
-			// last week's ranking, shown once a week by the notices (EventNoticeChecker's goEventCommonPopup)
+			// last week's ranking, shown once a week by the notices (through the LastWeekRankChecker below)
 			Player.RegisterPrefab("Prefabs/UI/Rank/LastWeekRankPopup", () =>
 			{
 				var go = new GameObject("LastWeekRankPopup");
@@ -103,6 +103,14 @@ namespace Host
 				popup.m_objLastWeekRankObjectGrid = grid.gameObject;
 				popup.m_objLastWeekRankItem = (GameObject)Resources.Load("Prefabs/UI/Rank/LastWeekUserItem");
 				LobbyWidget<ButtonClickEventHelper>(go, "OK_Button");
+				return go;
+			});
+
+			// the notices add this under CommonPanel on the week's first sign-in (EventNoticeChecker's goEventCommonPopup): it adds last week's ranking there
+			Player.RegisterPrefab("Prefabs/UI/Rank/LastWeekRankChecker", () =>
+			{
+				var go = new GameObject("LastWeekRankChecker");
+				go.AddComponent<LastWeekRankChecker>().m_objLastWeekRankTabPrefab = (GameObject)Resources.Load("Prefabs/UI/Rank/LastWeekRankPopup");
 				return go;
 			});
 

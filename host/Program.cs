@@ -2,7 +2,9 @@
 // starts the game-server stand-in (port from GAME_SERVER_PORT, 0 = a free one; GAME_SERVER_URL is set
 // to its address unless already set), loads the logo scene (or the scene named on the command line)
 // and runs frames at a fixed step, reading commands from standard input, one a line:
-//   wait SECONDS | click NAME | touch X Y [X2 Y2 ...] (a tap, or a drag on through the further points) | key K | scene NAME | show | quit
+// The game server's events come from the setting GAME_SERVER_EVENTS (a JSON list, see stubs/GameServer/Events.cs).
+//   wait SECONDS | click NAME | type NAME TEXT (selects the input of that name and types the text into it)
+//   | touch X Y [X2 Y2 ...] (a tap, or a drag on through the further points) | key K | scene NAME | show | quit
 using System;
 using System.Globalization;
 using System.Linq;
@@ -22,6 +24,7 @@ namespace Host
 			int port;
 			int.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT"), out port);
 			var server = new GameServer.Server(port, Prefabs.DataKey);
+			server.AddEvents(Environment.GetEnvironmentVariable("GAME_SERVER_EVENTS"));
 			server.Start();
 			if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_URL"))) Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
 			Console.WriteLine("[host] game server at " + server.Url);
@@ -51,6 +54,17 @@ namespace Host
 					var target = GameObject.Find(arg);
 					if (target == null) Console.WriteLine("[host] no active object named " + arg);
 					else target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+					Player.Step(FrameStep);
+					break;
+				case "type":
+					var typed = arg.Split(new[] { ' ' }, 2);
+					var input = GameObject.Find(typed[0]);
+					if (input == null) Console.WriteLine("[host] no active object named " + typed[0]);
+					else
+					{
+						input.SendMessage("OnSelect", true, SendMessageOptions.DontRequireReceiver);
+						Input.FeedText(typed.Length > 1 ? typed[1] : "");
+					}
 					Player.Step(FrameStep);
 					break;
 				case "touch":

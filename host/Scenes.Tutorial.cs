@@ -59,7 +59,7 @@ namespace Host
 			if (lobby.transform.Find("UILoadingView") == null) LoadingView(lobby);	// the offer of the game tutorial loads it through the loading view
 			var notices = Child(lobby, "EventNoticeChecker").AddComponent<EventNoticeChecker>();
 			notices.goTutorialPanel = panel;
-			notices.goEventCommonPopup = (GameObject)Resources.Load("Prefabs/UI/Rank/LastWeekRankPopup");	// added under CommonPanel on the week's first sign-in
+			notices.goEventCommonPopup = (GameObject)Resources.Load("Prefabs/UI/Rank/LastWeekRankChecker");	// added under CommonPanel on the week's first sign-in
 			Fill(notices, 0);
 
 			var popup = lobby.transform.Find("CommonTopMenuPrefab/TutorialPopup").gameObject;

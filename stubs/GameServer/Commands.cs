@@ -13,9 +13,6 @@ namespace GameServer
 		static readonly Random random = new Random();
 		static readonly int[] combineCost = { 1000, 2000, 4000, 8000 };
 
-		/// <summary>The cross-marketing events the server runs (EVENTCHECK lists them); none unless its owner adds some.</summary>
-		public readonly List<EventInfo> Events = new List<EventInfo>();
-
 		void RegisterCommands()
 		{
 			On<REQ_AUTH>("AUTH", Auth);
@@ -62,8 +59,8 @@ namespace GameServer
 			On<REQ_UPFRIEND_V31>("UPFRIEND_V31", UpFriend);
 			On<REQ_PROUD>("PROUD", r => new RES_PROUD { FriendID = Friend(r.friendid).Id, ProudKing = player.ProudKing, HashCode = "", KakaoMsg = "" });
 			On<REQ_CONFIG_INFO>("CONFIG_INFO", r => new RES_CONFIG_INFO { Control = new List<ControlInfo> { new ControlInfo { Type = 2, Value = true }, new ControlInfo { Type = 4, Value = true } }, Shop = new List<ShopInfo>() }); // coupons and direct purchase on
-			On<REQ_EVENTCHECK>("EVENTCHECK", r => new RES_EVENTCHECK { IsEvent = Events.Count > 0, EventList = Events, LineMessage = "" });
-			On<REQ_EVENTCONFIRM>("EVENTCONFIRM", r => { if (!Events.Any(e => e.EventID == r.eventid)) throw new Refusal(Malformed, "no such event"); return new RES_EVENTCONFIRM { EventID = r.eventid }; });
+			On<REQ_EVENTCHECK>("EVENTCHECK", r => new RES_EVENTCHECK { IsEvent = Events.Count > 0, EventList = Events.Cast<EventInfo>().ToList(), LineMessage = "" });
+			On<REQ_EVENTCONFIRM>("EVENTCONFIRM", EventConfirm);
 			On<REQ_GIVEFLIGHT>("GIVEFLIGHT", GiveFlight);
 			On<REQ_GRADEREWARD>("GRADEREWARD", r => GradeReward());
 			On<REQ_LOBBYTUTORIAL>("LOBBYTUTORIAL", r => new RES_LOBBYTUTORIAL { result = player.LobbyTutorial = true });
@@ -84,7 +81,7 @@ namespace GameServer
 		object Auth(REQ_AUTH r)
 		{
 			if (string.IsNullOrEmpty(r.userid)) throw new Refusal(Malformed, "missing field userid");
-			if (player == null || player.UserId != r.userid) player = new PlayerState(r.userid, r.friends, data);
+			if (player == null || player.UserId != r.userid) WelcomeBack(player = new PlayerState(r.userid, r.friends, data));
 			player.Token = Guid.NewGuid().ToString("N");
 			player.LastLogin = DateTime.Now;
 			return new RES_AUTH { AccessToken = player.Token, GameServer = Url, Version = r.clientversion ?? "", WMGuid = "", WMAuth = "", Notice = new List<NoticeInfo>() };
@@ -107,7 +104,7 @@ namespace GameServer
 				MainFlightInfoList = p.Mains, SubFlightInfoList = p.Subs, MsgCount = p.Messages.Count, MissionList = p.Missions, Mission = p.Missions.Count > 0,
 				CheckInCount = p.CheckInCount, CheckInReward = p.CheckInDate.Date != DateTime.Today, AcceptableMsg = p.AcceptMsg, AcceptableGroup = p.AcceptGroup, Review = p.Review,
 				EasyModeClear = p.EasyModeClear, NormalModeClear = p.NormalModeClear, IsTutorialReward = p.LobbyTutorial, TodayBoss = "", SeasonBoss = "", Code = p.Token,
-				InProgressEvent = new List<EventPopupInfo>(), CompleteEvent = new List<EventPopupInfo>(),
+				InProgressEvent = InProgressEvents(), CompleteEvent = CompletedEvents(),
 			});
 			if (res.CheckInReward) res.CheckInCount++; // while the day's check-in is open, the count is that day's
 			res.GiveFlightReward = p.GiveFlight ? 1 : 0;
@@ -178,6 +175,7 @@ namespace GameServer
 			p.Core += r.core; p.TotalCore += r.core;
 			p.TotalKill += r.kill; p.TotalBossKill += r.boss_kill; p.TotalPlayTime += r.playtime; p.TotalPlayCount++;
 			p.HighKill = Math.Max(p.HighKill, r.kill); p.HighBossKill = Math.Max(p.HighBossKill, r.boss_kill);
+			var grade = Grade(p.HighScore);
 			if (r.score > p.HighScore) { p.HighScore = r.score; p.HighScoreFlight = flight; p.HighScoreDate = DateTime.Now; }
 			if (r.score > p.WeekHighScore) { p.WeekHighScore = r.score; p.WeekHighScoreFlight = flight; }
 			p.AddItem(STOREITEM_VALUETYPE.BossStunner, -r.bomb);
@@ -191,15 +189,15 @@ namespace GameServer
 			foreach (var m in p.Missions.Where(m => m.Status == 0))
 			{
 				var d = data.Missions[m.MissionID];
-				m.Count += d.Condition == "PlayCount" ? 1 : d.Condition == "KillCount" ? r.kill : d.Condition.EndsWith("BossKill") ? r.boss_kill : 0;
+				m.Count += d.Condition == "PlayCount" ? 1 : d.Condition == "KillCount" ? r.kill : d.Condition.EndsWith("BossKill") ? r.boss_kill : d.Condition == "StageClear" && r.end_stage >= d.Stage1 ? 1 : 0;
 				if (m.Count >= d.CompleteCount) m.Status = 1;
 			}
 			return p.Fill(new RES_FINISHWARP
 			{
 				HighScore = p.HighScore, HighScoreFlightID = p.HighScoreFlight, WeekHighScoreFlightID = p.WeekHighScoreFlight, RecentScore = p.RecentScore, LastRecentScore = p.LastRecentScore,
-				MessageCount = p.Messages.Count, Score = r.score, FriendScore = FriendScores(), HashCode = "",
+				MessageCount = p.Messages.Count, Score = r.score, FriendScore = FriendScores(), HashCode = "", IsGradeChange = Grade(p.HighScore) != grade,
 				BossID = w.BossID, EnemyID = w.EnemyID, GetScore = w.GetScore, GetCombo = w.GetCombo, DestroyBossCount = w.DestroyBossCount, StageLevel = w.StageLevel,
-				CompleteEvent = new List<EventPopupInfo>(), ConditionList = new List<ConditionData>(),
+				CompleteEvent = CompletedEvents(), ConditionList = new List<ConditionData>(),
 			});
 		}
 
@@ -511,8 +509,13 @@ namespace GameServer
 		object Gacha(REQ_GACHA r)
 		{
 			QDataCapsuleChance cap;
-			if (!data.Capsules.TryGetValue(r.capsuletype, out cap) || (r.consecutive != 1 && r.consecutive != 10)) throw new Refusal(Malformed, "no such capsule");
-			player.Pay(cap.CapsuleType == 2 ? BUY_TYPE.Crystal : BUY_TYPE.Core, r.consecutive == 10 ? cap.Price10_Sale : cap.Price_Sale);
+			if (r.capsuletype >= (int)eMessageType.MESSAGETYPE_WAKEUPME_REWARD && r.consecutive == 1 && player.GoldCubeTickets > 0)
+			{	// the run a wake-up reward's gold cube ticket pays for (asked with the reward message's type)
+				player.GoldCubeTickets--;
+				cap = data.Capsules.Values.First(c => c.CapsuleType == 1);
+			}
+			else if (!data.Capsules.TryGetValue(r.capsuletype, out cap) || (r.consecutive != 1 && r.consecutive != 10)) throw new Refusal(Malformed, "no such capsule");
+			else player.Pay(cap.CapsuleType == 2 ? BUY_TYPE.Crystal : BUY_TYPE.Core, r.consecutive == 10 ? cap.Price10_Sale : cap.Price_Sale);
 			var res = new RES_GACHA();
 			for (int i = 0; i < r.consecutive; i++)
 			{

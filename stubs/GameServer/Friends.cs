@@ -2,7 +2,10 @@
 // weekly ranking. A star goes to a friend once an hour (SENDSTAR; the friend's score row tells the wait).
 // A resting friend (WAKE_UP_STATUS SleepLv*) can be cheered once (WAKEUP): the friend is then waiting
 // (WakeUpByMe) for a day, the player's next WAKEUPCHECK reports the sender's reward once, and a wake-up
-// reward message (MESSAGETYPE_WAKEUP_REWARD, opened in the message box) holds the cheer's rewards. The week turns on
+// reward message (MESSAGETYPE_WAKEUP_REWARD, opened in the message box) holds the cheer's rewards. The
+// cheered friend, signing in next, is welcomed back (WAKEUPCHECK's WakeUpInvited and WakeUpReciver, once)
+// with a reward message of its own; the gold cube ticket of a reward pays for the gold cube run that the
+// client asks for when the reward is opened. The week turns on
 // Monday: a player's first INIT of a week moves this week's score to last week's (for the player and the
 // friends) and, when the player scored last week, holds the week's rank reward (GRADEREWARD, once).
 using System;
@@ -80,6 +83,7 @@ namespace GameServer
 			player.WakeUp[f.Id] = WAKE_UP_STATUS.WakeUpByMe;
 			player.WakeUpUntil[f.Id] = DateTime.Now.AddSeconds(WakeUpWaitSeconds);
 			player.SenderReward = WAKE_UP_SENDER.GoldCubeTicket;
+			cheered[f.Id] = player.UserId;
 			player.Messages.Add(new MsgData
 			{
 				MsgID = (player.NextMsgId++).ToString(), FromUserID = f.Id, MsgType = (int)eMessageType.MESSAGETYPE_WAKEUP_REWARD, Count = 1, Message = "Your cheer woke a friend.", SendTime = DateTime.Now,
@@ -92,7 +96,26 @@ namespace GameServer
 		{
 			var sender = player.SenderReward;
 			player.SenderReward = WAKE_UP_SENDER.None;
-			return new RES_WAKEUPCHECK { WakeUpSender = sender.ToString() };
+			var res = new RES_WAKEUPCHECK { WakeUpSender = sender.ToString(), WakeUpInvited = player.WakeUpInvited, WakeUpReciver = player.WakeUpReceiver };
+			player.WakeUpInvited = player.WakeUpReceiver = false;
+			return res;
+		}
+
+		// the friends cheered in this run of the server, each with the one who cheered
+		readonly Dictionary<string, string> cheered = new Dictionary<string, string>();
+
+		// a cheered friend's first sign-in: welcomed back, with the receiver's reward box from the one who cheered
+		void WelcomeBack(PlayerState p)
+		{
+			string by;
+			if (!cheered.TryGetValue(p.UserId, out by)) return;
+			cheered.Remove(p.UserId);
+			p.WakeUpInvited = p.WakeUpReceiver = true;
+			p.Messages.Add(new MsgData
+			{
+				MsgID = (p.NextMsgId++).ToString(), FromUserID = by, MsgType = (int)eMessageType.MESSAGETYPE_WAKEUP_REWARD, Count = 1, Message = "Your friends cheered for you.", SendTime = DateTime.Now,
+				RewardItem = new List<ItemData> { new ItemData { ItemType = "Core", ItemCount = 500 }, CheerReward() },
+			});
 		}
 
 		// the first INIT of a week: this week's scores become last week's
@@ -110,12 +133,15 @@ namespace GameServer
 			return true;
 		}
 
+		// the rank (ePlayerRank) a score reaches
+		QDataPlayerRank Grade(long score) { return data.Ranks.Values.Where(x => score >= x.MinScore).OrderBy(x => x.MinScore).Last(); }
+
 		// the keep reward of last week's rank (ePlayerRank), once
 		object GradeReward()
 		{
 			if (!player.GradeReward) return new RES_GRADEREWARD { result = false };
 			player.GradeReward = false;
-			var rank = data.Ranks.Values.Where(x => player.LastRecentScore >= x.MinScore).OrderBy(x => x.MinScore).Last();
+			var rank = Grade(player.LastRecentScore);
 			if (rank.KeepReward_Type == (int)GIFTBOX_REWARDTYPE.Crystal) player.Crystal += rank.Keep_Crystal;
 			else player.Core += rank.Keep_Core;
 			return new RES_GRADEREWARD { result = true };

@@ -23,6 +23,8 @@ namespace GameServer
 		public bool GradeReward;
 		public DateTime WeekSeen;
 		public WAKE_UP_SENDER SenderReward;
+		public bool WakeUpInvited, WakeUpReceiver; // cheered while away: the welcome and the receiver's reward, told once
+		public int GoldCubeTickets; // each pays for the gold cube run of a wake-up reward
 		public readonly Dictionary<string, WAKE_UP_STATUS> WakeUp = new Dictionary<string, WAKE_UP_STATUS>();
 		public readonly Dictionary<string, DateTime> WakeUpUntil = new Dictionary<string, DateTime>();
 		public readonly Dictionary<string, DateTime> StarSentUntil = new Dictionary<string, DateTime>();
@@ -40,6 +42,7 @@ namespace GameServer
 		public readonly List<MissionData> Missions = new List<MissionData>();
 		public readonly List<ScoreData> Friends = new List<ScoreData>();
 		public readonly List<string> Invited = new List<string>();
+		public readonly List<string> EventsTaken = new List<string>(), EventsToTell = new List<string>();
 		public readonly WarpRecord[] Warps = { new WarpRecord(), new WarpRecord(), new WarpRecord() };
 
 		// a new player: every plane of the data, unlocked where the data marks it so; subs but those reached by a class-up
@@ -88,12 +91,13 @@ namespace GameServer
 			Star -= count;
 		}
 
-		// a reward by its kind: Core, Crystal, Star, or a store item by its item id
+		// a reward by its kind: Core, Crystal, Star, a gold cube ticket, or a store item by its item id
 		public void Give(string kind, int itemId, int count, Tables data)
 		{
 			if (kind == "Core") Core += count;
 			else if (kind == "Crystal") Crystal += count;
 			else if (kind == "Star") Star += count;
+			else if (kind == WAKE_UP_SENDER.GoldCubeTicket.ToString()) GoldCubeTickets += count;
 			else if (data.StoreItems.ContainsKey(itemId)) AddItem(data.StoreItems[itemId].ValueType, count);
 		}
 

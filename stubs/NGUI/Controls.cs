@@ -378,10 +378,20 @@ public class UIInput : MonoBehaviour
 		}
 	}
 
+	bool selected;
+
 	void Awake()
 	{
 		if (label == null) label = GetComponentInChildren<UILabel>();
 		if (label != null && string.IsNullOrEmpty(mText)) mText = label.text;
+	}
+
+	// selected by a touch (the camera's OnSelect), it takes the text typed while selected
+	void OnSelect(bool isSelected) { selected = isSelected; }
+
+	void Update()
+	{
+		if (selected && Input.inputString.Length > 0) text = mText + Input.inputString;
 	}
 }
 

@@ -106,6 +106,8 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
 
 		public static Vector3 mousePosition { get; private set; }
+		/// <summary>The text typed in this frame.</summary>
+		public static string inputString { get; private set; } = "";
 		public static int touchCount { get { return frameTouches.Count; } }
 
 		public static Touch GetTouch(int index) { return frameTouches[index]; }
@@ -136,6 +138,9 @@ namespace UnityEngine
 			if (phase == TouchPhase.Ended) FeedKey(KeyCode.Mouse0, false);
 		}
 
+		/// <summary>The host's typed text for the next frame.</summary>
+		public static void FeedText(string text) { inputString = text ?? ""; }
+
 		public static void FeedKey(KeyCode key, bool pressed)
 		{
 			if (pressed && held.Add(key)) down.Add(key);
@@ -145,6 +150,7 @@ namespace UnityEngine
 		internal static void EndFrame()
 		{
 			down.Clear();
+			inputString = "";
 			frameTouches.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
 			for (int i = 0; i < frameTouches.Count; i++)
 			{

@@ -27,10 +27,10 @@ namespace Game.Tests
 		}
 
 		// a game flown to its end with the bosses it downed (START_V31, FINISH_V31), then the player's state again
-		RES_INIT FlyAGame(RES_INIT init, int bossKill)
+		RES_INIT FlyAGame(RES_INIT init, int bossKill, int endStage = 1)
 		{
 			var start = Answer<RES_START>((ok, fail) => net.RequestStart(new REQ_START_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = 1 }, ok, fail));
-			Answer<RES_FINISHWARP>((ok, fail) => net.RequestFinishWarp(new REQ_FINISH_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, starthash = start.HashCode, mode = 1, score = 1000, boss_kill = bossKill, flight = "", get_parts_list = "", playerkey = "" }, ok, fail));
+			Answer<RES_FINISHWARP>((ok, fail) => net.RequestFinishWarp(new REQ_FINISH_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, starthash = start.HashCode, mode = 1, score = 1000, boss_kill = bossKill, end_stage = endStage, flight = "", get_parts_list = "", playerkey = "" }, ok, fail));
 			return Init();
 		}
 
@@ -131,23 +131,37 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheEventCheckShowsTheServersEventsAndTheEventsInProgress()
+		public void AStageClearMissionCompletesAfterAFlightReachingItsStageAndPays()
 		{
-			server.Events.Add(new EventInfo { EventID = "E1", EventTitle = "Sky Festival", EventContent = "Fly in the festival for a prize.", AosMarketURL = "market://festival", GameURL = "http://festival.example/" });
-			var init = SignIn();
-			Answer<RES_LOBBYTUTORIAL>((ok, fail) => net.RequestLobbyTutorial(new REQ_LOBBYTUTORIAL { userid = "pilot", accesstoken = Global.Account.AccessToken }, ok, fail));
-			init = Init();
-			init.InProgressEvent.Add(new EventPopupInfo { EventTitle = "Double Gold", EventContent1 = "Gold x2 this week.", EventContent2 = "Until Sunday", RewardType = 1, RewardValue = 500 });
-			EnterLobby(init);
+			var init = FlyAGame(SignIn(), bossKill: 0, endStage: 2);
+			Assert.Equal(0, init.MissionList.Single(m => m.MissionID == 4).Status);
+			EnterLobby(FlyAGame(init, bossKill: 0, endStage: 3));
+			int core = Global.Player.Core;
+			Click("MissionButton");
+			Player.Step(Frame);
+			Click(Missions + "/SeasonMissionCheckbox");
+			Assert.Equal("Deep Diver", Text(Missions + "/Scroll/Grid/Complet2/Title"));
+			Click(Missions + "/Scroll/Grid/Complet2/RewardButton");
+			RunUntil(() => Global.Player.Core != core);
+			Assert.Equal(core + 5000, Global.Player.Core);
+		}
 
-			Assert.Equal("Double Gold", Text("CommonPanel/CommonEventInfoPopupPrefab(Clone)/ContextPanel/TitleLabel"));
+		[Fact]
+		public void AnEventOfTheSettingIsShownTakenAndToldComplete()
+		{
+			server.AddEvents("[{\"EventID\":\"E1\",\"EventTitle\":\"Sky Festival\",\"EventContent\":\"Fly in the festival for a prize.\",\"EventContent2\":\"Until Sunday\",\"AosMarketURL\":\"market://festival\",\"GameURL\":\"http://festival.example/\",\"RewardType\":1,\"RewardValue\":500}]");
+			SignIn();
+			Answer<RES_LOBBYTUTORIAL>((ok, fail) => net.RequestLobbyTutorial(new REQ_LOBBYTUTORIAL { userid = "pilot", accesstoken = Global.Account.AccessToken }, ok, fail));
+			EnterLobby(Init());
+
+			// the event in progress, then the cross-marketing offer of the event check
+			Assert.Equal("Sky Festival", Text("CommonPanel/CommonEventInfoPopupPrefab(Clone)/ContextPanel/TitleLabel"));
 			Assert.Equal("Gold x500", Text("CommonPanel/CommonEventInfoPopupPrefab(Clone)/ContextPanel/RewardItemLabel"));
 			Click("CommonPanel/CommonEventInfoPopupPrefab(Clone)/ContextPanel/ConfirmationButton");
 			Assert.False(Shown("CommonPanel/CommonEventInfoPopupPrefab(Clone)"));
-
 			RunUntil(() => Shown("CommonPanel/CrossMarketingEvent(Clone)/TitleMessage"));
 			Assert.Equal("Sky Festival", Text("CommonPanel/CrossMarketingEvent(Clone)/TitleMessage"));
-			// the event's confirm (EVENTCONFIRM) opens its page (on a desktop, its game URL)
+			// taking part (EVENTCONFIRM) opens its page (on a desktop, its game URL) and gives the reward
 			var log = new System.IO.StringWriter();
 			var output = Console.Out;
 			Console.SetOut(log);
@@ -159,6 +173,13 @@ namespace Game.Tests
 			finally { Console.SetOut(output); }
 			Assert.Contains("[OpenURL] http://festival.example/", log.ToString());
 			Assert.False(Shown("CommonPanel/CrossMarketingEvent(Clone)/TitleMessage"));
+
+			// the next sign-in tells it complete, once, and no longer in progress
+			EnterLobby(Init());
+			Assert.Equal(5500, Global.Player.Core);
+			Assert.Equal("Sky Festival", Text("CommonPanel/CommonEventInfoResultPopupPrefab(Clone)/ContextPanel/TitleLabel"));
+			Assert.False(Shown("CommonPanel/CommonEventInfoPopupPrefab(Clone)"));
+			Assert.Empty(Init().CompleteEvent);
 		}
 
 		[Fact]

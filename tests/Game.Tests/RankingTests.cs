@@ -76,6 +76,8 @@ namespace Game.Tests
 		// the common message box's text: the two-button box, or the OK-only one
 		static string Message(string box = "MBMessageBox") { return Text("CommonPanel/CommonMessageBox/" + box + "/Message"); }
 
+		static GachaResultBefor Opening() { return GameObject.Find("LobbyPanel").transform.Find("GachaResultPanel").GetComponent<GachaResultBefor>(); }
+
 		static ThisweekRankItemScript[] ThisWeek()
 		{
 			return Find("RankingPanelPrefab/ThisweekRankList/ThisweekRankGrid").GetComponentsInChildren<ThisweekRankItemScript>()
@@ -219,6 +221,37 @@ namespace Game.Tests
 			Assert.Equal("WAKEUP_RECEIVE_REWARDS_GOLDCUBETICKET", Find("WakeUpUserSystem/WakeUpRewardOpenResult/Sprite_Product2nd").GetComponent<UISlicedSprite>().spriteName);
 			Assert.DoesNotContain(Global.Player.MsgList, m => m.MsgType == (int)eMessageType.MESSAGETYPE_WAKEUP_REWARD);
 			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void ACheeredFriendIsWelcomedBackAndItsTicketPaysAGoldCubeRun()
+		{
+			SignIn();
+			var resting = ThisWeek().Single(r => r.GetInfo().friend.WakeUpStatus == WAKE_UP_STATUS.SleepLv1);
+			Click(resting, "Button_WakeUp");
+			Click("WakeUpUserSystem/WakeUpSendMessage/SendButton");
+			Assert.True(RunUntil(() => resting.GetInfo().friend.WakeUpStatus == WAKE_UP_STATUS.WakeUpByMe));
+
+			// the cheered friend signs in: welcomed back, with a reward box of its own
+			LocalUserID.Get.m_szUserID = resting.GetInfo().GetUserID();
+			SignIn();
+			LocalUserID.Get.m_szUserID = "";	// the next start signs in a new guest
+			Global.Player.IsTutorialReward = true;
+			Click("CommonTopMenuPrefab/ControlGrid/01_Hanger");
+			Assert.True(RunUntil(() => Shown("WakeUpUserSystem/WakeUpWelcome")));
+			Assert.Equal("Welcome back! Your friends cheered for you.", Text("WakeUpUserSystem/WakeUpWelcome/Label_Message"));
+			Assert.Equal("You received cheer rewards.", Text("WakeUpUserSystem/WakeUpReceiverReward/Label_Message"));
+			Click("CommonTopMenuPrefab/ControlGrid/03_Community");
+			Assert.True(RunUntil(() => Shown("CommunityPanelPrefab/GiftPanel/GiftGrid/GiftItem(Clone)")));
+			int core = Global.Player.Core;
+			Click(Find("CommunityPanelPrefab/GiftPanel/GiftGrid").GetComponentsInChildren<GiftItem>().Single(g => g.MsgData.MsgType == (int)eMessageType.MESSAGETYPE_WAKEUP_REWARD), "Button_Accept");
+			Click("WakeUpUserSystem/WakeUpRewardOpen/OpenButton");
+			Assert.True(RunUntil(() => Global.Player.Core == core + 500));
+
+			// the box's gold cube ticket pays for the gold cube run that opening it asks for
+			Assert.True(RunUntil(() => Shown("GachaResultPanel/GachaResult/OkButton")));
+			Assert.Single(Opening().m_GachaResultData.m_GachaResultConvert.CapsuleRewardList);
+			Assert.Equal(core + 500, Global.Player.Core);
 		}
 
 		// ---- the rules the jobs rest on ----

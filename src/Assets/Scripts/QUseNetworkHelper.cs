@@ -1797,6 +1797,7 @@ public class QUseNetworkHelper : MonoBehaviour {
     // 편대 정보
 	public void res_group_info_game(RES_GROUP_INFO res_group_info) {
 		Global.Group.SetGroupData (res_group_info);
+		Global.Instance.RecentPlayGroupRecord = new PlayGroupRecord(res_group_info);
         WaitNetworkMgr.Ins.Hide("REQ_GROUP_INFO_GAME");
 	}
 
@@ -2613,6 +2614,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 
 		Global.Player.FirstLoginInWeek = res_finish.RefreshWeekRecord;
 		Global.Player.GradeReward = res_finish.GradeReward;
+		Global.Player.IsGradeChange = res_finish.IsGradeChange;
 		Global.Player.LastRecentScore = res_finish.LastRecentScore;
 
 		// 주간 최고 기록 

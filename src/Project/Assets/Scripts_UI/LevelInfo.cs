@@ -33,10 +33,11 @@ public class LevelInfo : MonoBehaviour
     void Update()
     {
         foreach (QDataPlayerRank rank in GaldeVioDataMgr.Get.GetDataTable(GAME_DATA_TYPE.ePlayerRank).Values)
-            if (Global.Player.HighScore >= rank.MinScore)
+            if (Global.Player.HighScore >= rank.MinScore)	// the ranks run from the highest down
             {
-                level = rank.RankValue;
+                level = rank.RankID;
                 number = (int)((Global.Player.HighScore - rank.MinScore) * 100 / (rank.MaxScore - rank.MinScore + 1));
+                break;
             }
         ExpInfo = number.ToString() + "%";
         LevelText = level.ToString();

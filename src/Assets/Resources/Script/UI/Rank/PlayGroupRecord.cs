@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 // 최근에 플레이한 파티(그룹)의 기록
 public class PlayGroupRecord
@@ -12,4 +13,18 @@ public class PlayGroupRecord
 	public int LastTurnWin;			// 마지막 승리 수
 	public long TotalGroupScore;	// 총 득점
 	public int TotalPlayCount;		// 총 플레이 횟수
+
+	// the record of the party just flown with, from the party's answer after the game; its rank among the friends' parties
+	public PlayGroupRecord(RES_GROUP_INFO info)
+	{
+		Rank = RankTextUtil.ConvertRankText(1 + Global.Player.ScoreDataList.Count(s => !string.IsNullOrEmpty(s.GroupName) && s.GroupWeekHighScore > info.WeekHighScore));
+		PlayDate = DateTime.Now;
+		GroupHighScore = info.HighScore;
+		GroupHighKill = info.KillCount;
+		GroupHighRecord = info.HighKeepWin;
+		TotalTurnWin = info.WinScore;
+		LastTurnWin = info.WeekKeepWin;
+		TotalGroupScore = info.Score;
+		TotalPlayCount = info.PlayCount;
+	}
 }

@@ -434,7 +434,8 @@ namespace GameServer
 		// the planes of the plane gift (ePLANE_GIFT_TYPE), as the client's PlaneGift offers them
 		static readonly Dictionary<int, int> giftPlanes = new Dictionary<int, int> { { (int)ePLANE_GIFT_TYPE.ET_SAVER, 1002 }, { (int)ePLANE_GIFT_TYPE.ET_SHOOTER, 1011 }, { (int)ePLANE_GIFT_TYPE.ET_HUNTRESS, 1111 }, { (int)ePLANE_GIFT_TYPE.ET_SKYWING, 1102 } };
 
-		// a plane gift, once: the pre-registration gift (event 0), or the gift for the first easy-mode clear (event 1); a gift plane is unlocked
+		// a plane gift, once: the pre-registration gift (event 0), or the gift for the first easy-mode clear (event 1); a gift plane is
+		// unlocked, the gold gives the core a plane for sale costs
 		object GiveFlight(REQ_GIVEFLIGHT r)
 		{
 			if (r.event_type == 0 ? player.GiveFlight : r.event_type != 1 || !player.EasyModeClear || player.EasyModeReward) throw new Refusal(Malformed, "no plane gift");
@@ -442,7 +443,9 @@ namespace GameServer
 			int planeId;
 			var plane = giftPlanes.TryGetValue(r.reward_type, out planeId) ? player.Mains.FirstOrDefault(m => m.FlightID == planeId) : null;
 			if (plane != null) plane.IsLocked = false;
-			return new RES_GIVEFLIGHT { event_type = r.event_type, IsEasyModeReward = player.EasyModeReward, RewardType = plane != null ? 1 : 0, MainFlight = plane };
+			int gold = r.reward_type == (int)ePLANE_GIFT_TYPE.ET_GOLD ? data.Planes.Values.Where(x => x.BuyType == BUY_TYPE.Core).Max(x => x.UnLockPrice) : 0; // gold worth a plane for sale
+			player.Core += gold;
+			return new RES_GIVEFLIGHT { event_type = r.event_type, IsEasyModeReward = player.EasyModeReward, RewardType = plane != null ? 1 : 0, RewardCore = gold, MainFlight = plane };
 		}
 
 		object UpFriend(REQ_UPFRIEND_V31 r)

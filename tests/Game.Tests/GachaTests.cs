@@ -147,6 +147,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheGoldOfThePlaneGiftIsSentAndGranted()
+		{
+			EnterLobby(SignIn());
+			var gift = GameObject.FindWithTag("PlaneGift").GetComponent<PlaneGift>();
+			gift.type = PlaneGift.FlightReward;
+			gift.Open();
+			Player.Step(Frame);
+			Click("PlaneGift/PlaneGroup/04_Gold");
+			Assert.Equal("Gold", Text("PlaneGift/ItemName"));
+			Click("PlaneGift/RecvButton");
+			Assert.Equal("Take the gold?", Message("MBMessageBox"));
+			Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");
+			Assert.True(RunUntil(() => Global.Player.GiveFlightReward == 1));
+			Assert.False(Shown("PlaneGift/RecvButton"));
+			var init = Init();
+			Assert.Equal(5000 + 30000, init.Core);
+			Assert.Equal(1, init.GiveFlightReward);
+		}
+
+		[Fact]
 		public void AnEventOfTheSettingIsShownTakenAndToldComplete()
 		{
 			server.AddEvents("[{\"EventID\":\"E1\",\"EventTitle\":\"Sky Festival\",\"EventContent\":\"Fly in the festival for a prize.\",\"EventContent2\":\"Until Sunday\",\"AosMarketURL\":\"market://festival\",\"GameURL\":\"http://festival.example/\",\"RewardType\":1,\"RewardValue\":500}]");

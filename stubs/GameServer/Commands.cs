@@ -45,7 +45,7 @@ namespace GameServer
 			On<REQ_CHANGE_MAIN_FORCE>("CHANGE_MAIN_FORCE", ChangeMain);
 			On<REQ_CHANGE_SUB_FORCE>("CHANGE_SUB_FORCE", ChangeSub);
 			On<REQ_GROUP_CREATE>("GROUP_CREATE", GroupCreate);
-			On<REQ_GROUP_INVITE>("GROUP_INVITE", r => new RES_GROUP_INVITE { FriendID = Friend(r.friendid).Id });
+			On<REQ_GROUP_INVITE>("GROUP_INVITE", GroupInvite);
 			On<REQ_GROUP_INFO>("GROUP_INFO", r => GroupInfo());
 			On<REQ_GROUP_REQUEST>("GROUP_REQUEST", r => new RES_GROUP_REQUEST { Applied = player.GroupApplied = true });
 			On<REQ_GROUP_LEAVE>("GROUP_LEAVE", r => new RES_GROUP_LEAVE { GroupPenalty = LeaveGroup() });
@@ -81,7 +81,7 @@ namespace GameServer
 		object Auth(REQ_AUTH r)
 		{
 			if (string.IsNullOrEmpty(r.userid)) throw new Refusal(Malformed, "missing field userid");
-			if (player == null || player.UserId != r.userid) WelcomeBack(player = new PlayerState(r.userid, r.friends, data));
+			if (player == null || player.UserId != r.userid) Deliver(player = new PlayerState(r.userid, r.friends, data));
 			player.Token = Guid.NewGuid().ToString("N");
 			player.LastLogin = DateTime.Now;
 			return new RES_AUTH { AccessToken = player.Token, GameServer = Url, Version = r.clientversion ?? "", WMGuid = "", WMAuth = "", Notice = new List<NoticeInfo>() };
@@ -217,6 +217,7 @@ namespace GameServer
 			if (taken.Count == 0 && r.msgid != "ALL") throw new Refusal(Malformed, "no such message");
 			foreach (var msg in taken)
 			{
+				if (msg.MsgType == (int)eMessageType.PartyInvite && r.accept) JoinGroup(msg);
 				if (msg.RewardItem != null) // a gift gives its items; `accept` answers a party invitation
 					foreach (var item in msg.RewardItem) player.Give(item.ItemType, item.ItemNumber, item.ItemCount, data);
 				player.Messages.Remove(msg);
@@ -386,12 +387,44 @@ namespace GameServer
 			return new RES_GROUP_CREATE { GroupID = player.GroupId };
 		}
 
+		// mail for the players who sign in later in this run of the server: party invitations by their id
+		readonly Dictionary<string, List<MsgData>> mail = new Dictionary<string, List<MsgData>>();
+
+		// an invitation to the player's party, held for the friend's next sign-in
+		object GroupInvite(REQ_GROUP_INVITE r)
+		{
+			Group();
+			var f = Friend(r.friendid);
+			if (!mail.ContainsKey(f.Id)) mail[f.Id] = new List<MsgData>();
+			mail[f.Id].Add(new MsgData { FromUserID = player.UserId, MsgType = (int)eMessageType.PartyInvite, Count = 1, Message = player.GroupName, SendTime = DateTime.Now, EndDate = DateTime.Now.AddDays(1) });
+			return new RES_GROUP_INVITE { FriendID = f.Id };
+		}
+
+		// a new player's sign-in: the mail held for it, and its welcome back if it was cheered
+		void Deliver(PlayerState p)
+		{
+			List<MsgData> held;
+			if (mail.TryGetValue(p.UserId, out held))
+				foreach (var m in held) { m.MsgID = (p.NextMsgId++).ToString(); p.Messages.Add(m); }
+			mail.Remove(p.UserId);
+			WelcomeBack(p);
+		}
+
+		// an accepted invitation: the player leaves any party and joins the inviter's (named in the invitation)
+		void JoinGroup(MsgData invitation)
+		{
+			player.GroupId = "G" + invitation.FromUserID;
+			player.GroupName = invitation.Message;
+			player.GroupCaptain = invitation.FromUserID;
+			player.GroupCreated = DateTime.Now;
+		}
+
 		void Group()
 		{
 			if (player.GroupId == "") throw new Refusal(Malformed, "no party");
 		}
 
-		// the player's party, with the player as its one member
+		// the player's party: the player, or the captain who invited the player and the player
 		object GroupInfo()
 		{
 			Group();
@@ -400,7 +433,7 @@ namespace GameServer
 			{
 				GroupID = p.GroupId, Name = p.GroupName, Comment = p.GroupComment, CreateDate = p.GroupCreated, HighScore = p.HighScore, WeekHighScore = p.WeekHighScore,
 				BossKillCount = p.TotalBossKill, KillCount = p.TotalKill, PlayCount = p.TotalPlayCount, Score = p.WeekHighScore, MemberPlayCount = p.TotalPlayCount, MemberScore = p.WeekHighScore,
-				Member01 = p.UserId, MemberScore01 = p.WeekHighScore, Flight01 = p.Main(p.MainIdx).FlightID, Member02 = "", Member03 = "", EnemyName = "", Applied = p.GroupApplied,
+				Member01 = p.GroupCaptain ?? p.UserId, MemberScore01 = p.WeekHighScore, Flight01 = p.Main(p.MainIdx).FlightID, Member02 = p.GroupCaptain == null ? "" : p.UserId, Member03 = "", EnemyName = "", Applied = p.GroupApplied,
 			};
 		}
 
@@ -408,6 +441,7 @@ namespace GameServer
 		{
 			Group();
 			player.GroupId = "";
+			player.GroupCaptain = null;
 			player.GroupApplied = false;
 			return DateTime.Now;
 		}

@@ -2,7 +2,9 @@
 // GAME_SERVER_EVENTS (a JSON list; each event has EventInfo's fields and the reward of its popup:
 // EventContent2, RewardType 1 core, 2 crystal or 3 a plane whose PlaneID is RewardValue, RewardValue,
 // RewardCount). EVENTCHECK lists them; INIT tells each one the player has not yet taken as in progress;
-// EVENTCONFIRM takes part in one and gives its reward, and the next INIT or FINISH tells it complete, once.
+// EVENTCONFIRM takes part in one, gives its reward with a GM message (type 8) that says so, and the next
+// INIT or FINISH tells it complete, once.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using LitJson;
@@ -55,6 +57,7 @@ namespace GameServer
 				player.EventsToTell.Add(e.EventID);
 				if (e.RewardType == 3) { var plane = player.Mains.FirstOrDefault(m => m.FlightID == e.RewardValue); if (plane != null) plane.IsLocked = false; }
 				else player.Give(e.RewardType == 2 ? "Crystal" : "Core", 0, e.RewardValue, data);
+				player.Messages.Add(new MsgData { MsgID = (player.NextMsgId++).ToString(), FromUserID = "GM", MsgType = (int)eMessageType.REQ_SEND_GIFT, Count = 1, Message = e.EventTitle + ": thank you for taking part. Your reward is given.", SendTime = DateTime.Now });
 			}
 			return new RES_EVENTCONFIRM { EventID = e.EventID };
 		}

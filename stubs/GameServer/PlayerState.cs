@@ -17,7 +17,7 @@ namespace GameServer
 	{
 		public const int StarCap = 5, StarSeconds = 300;
 
-		public string UserId, Token, StartHash, GroupId = "", GroupName = "", GroupComment = "", GameOption = "";
+		public string UserId, Token, StartHash, GroupId = "", GroupName = "", GroupComment = "", GameOption = "", GroupCaptain; // the captain, in a party joined by invitation
 		public int Core = 5000, Crystal = 10, Star = StarCap, MainIdx, SubIdx, FriendlyPoint, CheckInCount, NextIdx = 1;
 		public int NextMsgId = 2;
 		public bool GradeReward;

@@ -254,6 +254,43 @@ namespace Game.Tests
 			Assert.Equal(core + 500, Global.Player.Core);
 		}
 
+		[Fact]
+		public void ANamedPartysInvitationIsListedToTheFriendAndAccepted()
+		{
+			SignIn();
+			string captain = Global.Player.UserID;
+			Click("CommonTopMenuPrefab/ControlGrid/04_Formation");
+			Click("PartyPanelPrefab/PartyInitPanel/Button_Create");
+			Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");
+			// the name typed as the host types it: the input selected, then the text
+			Find("CommonPanel/CommonMessageBox/MBMessageBox/Input").SendMessage("OnSelect", true);
+			Input.FeedText("Aces");
+			Player.Step(Frame);
+			Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");
+			Assert.True(RunUntil(() => Shown("PartyPanelPrefab/PartyMainPanel")));
+			Assert.Equal("Aces", Text("PartyPanelPrefab/PartyMainPanel/Label_PartyName"));
+			Click("CommonPanel/CommonMessageBox/MBMessageBox/OkButton");
+			var friends = Find("PartyInvitePopupPanel").GetComponentsInChildren<PopupPartyInviteItem>();
+			Click(friends[0], "Button_Invite");
+			Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");
+			Assert.True(RunUntil(() => Shown("CommonPanel/CommonMessageBox/EmptyMessageBox")));
+
+			// the invited friend signs in: the invitation is listed, and accepting it joins the party
+			LocalUserID.Get.m_szUserID = "dummy01";
+			SignIn();
+			LocalUserID.Get.m_szUserID = "";	// the next start signs in a new guest
+			Click("CommonTopMenuPrefab/ControlGrid/03_Community");
+			Assert.True(RunUntil(() => Shown("CommunityPanelPrefab/TabPanel/Checkbox_PartyInvite")));
+			Click("CommunityPanelPrefab/TabPanel/Checkbox_PartyInvite");
+			Assert.True(RunUntil(() => Shown("CommunityPanelPrefab/PartyInvitePanel/PartyInviteGrid/PartyInviteItem(Clone)")));
+			Assert.Equal("01", Text("CommunityPanelPrefab/InviteCountPanel/Label_Count"));
+			Click(Find("CommunityPanelPrefab/PartyInvitePanel/PartyInviteGrid").GetComponentInChildren<PartyInviteItem>(), "Button_Accept");
+			Assert.True(RunUntil(() => Global.Group.groupData != null));
+			Assert.Equal("Aces", Global.Group.groupData.Name);
+			Assert.Equal(captain, Global.Group.groupData.Member01);
+			Assert.Equal("dummy01", Global.Group.groupData.Member02);
+		}
+
 		// ---- the rules the jobs rest on ----
 
 		[Fact]

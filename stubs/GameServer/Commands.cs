@@ -13,9 +13,6 @@ namespace GameServer
 		static readonly Random random = new Random();
 		static readonly int[] combineCost = { 1000, 2000, 4000, 8000 };
 
-		/// <summary>The cross-marketing events the server runs (EVENTCHECK lists them); none unless its owner adds some.</summary>
-		public readonly List<EventInfo> Events = new List<EventInfo>();
-
 		void RegisterCommands()
 		{
 			On<REQ_AUTH>("AUTH", Auth);
@@ -48,7 +45,7 @@ namespace GameServer
 			On<REQ_CHANGE_MAIN_FORCE>("CHANGE_MAIN_FORCE", ChangeMain);
 			On<REQ_CHANGE_SUB_FORCE>("CHANGE_SUB_FORCE", ChangeSub);
 			On<REQ_GROUP_CREATE>("GROUP_CREATE", GroupCreate);
-			On<REQ_GROUP_INVITE>("GROUP_INVITE", r => new RES_GROUP_INVITE { FriendID = Friend(r.friendid).Id });
+			On<REQ_GROUP_INVITE>("GROUP_INVITE", GroupInvite);
 			On<REQ_GROUP_INFO>("GROUP_INFO", r => GroupInfo());
 			On<REQ_GROUP_REQUEST>("GROUP_REQUEST", r => new RES_GROUP_REQUEST { Applied = player.GroupApplied = true });
 			On<REQ_GROUP_LEAVE>("GROUP_LEAVE", r => new RES_GROUP_LEAVE { GroupPenalty = LeaveGroup() });
@@ -62,8 +59,8 @@ namespace GameServer
 			On<REQ_UPFRIEND_V31>("UPFRIEND_V31", UpFriend);
 			On<REQ_PROUD>("PROUD", r => new RES_PROUD { FriendID = Friend(r.friendid).Id, ProudKing = player.ProudKing, HashCode = "", KakaoMsg = "" });
 			On<REQ_CONFIG_INFO>("CONFIG_INFO", r => new RES_CONFIG_INFO { Control = new List<ControlInfo> { new ControlInfo { Type = 2, Value = true }, new ControlInfo { Type = 4, Value = true } }, Shop = new List<ShopInfo>() }); // coupons and direct purchase on
-			On<REQ_EVENTCHECK>("EVENTCHECK", r => new RES_EVENTCHECK { IsEvent = Events.Count > 0, EventList = Events, LineMessage = "" });
-			On<REQ_EVENTCONFIRM>("EVENTCONFIRM", r => { if (!Events.Any(e => e.EventID == r.eventid)) throw new Refusal(Malformed, "no such event"); return new RES_EVENTCONFIRM { EventID = r.eventid }; });
+			On<REQ_EVENTCHECK>("EVENTCHECK", r => new RES_EVENTCHECK { IsEvent = Events.Count > 0, EventList = Events.Cast<EventInfo>().ToList(), LineMessage = "" });
+			On<REQ_EVENTCONFIRM>("EVENTCONFIRM", EventConfirm);
 			On<REQ_GIVEFLIGHT>("GIVEFLIGHT", GiveFlight);
 			On<REQ_GRADEREWARD>("GRADEREWARD", r => GradeReward());
 			On<REQ_LOBBYTUTORIAL>("LOBBYTUTORIAL", r => new RES_LOBBYTUTORIAL { result = player.LobbyTutorial = true });
@@ -84,7 +81,7 @@ namespace GameServer
 		object Auth(REQ_AUTH r)
 		{
 			if (string.IsNullOrEmpty(r.userid)) throw new Refusal(Malformed, "missing field userid");
-			if (player == null || player.UserId != r.userid) player = new PlayerState(r.userid, r.friends, data);
+			if (player == null || player.UserId != r.userid) Deliver(player = new PlayerState(r.userid, r.friends, data));
 			player.Token = Guid.NewGuid().ToString("N");
 			player.LastLogin = DateTime.Now;
 			return new RES_AUTH { AccessToken = player.Token, GameServer = Url, Version = r.clientversion ?? "", WMGuid = "", WMAuth = "", Notice = new List<NoticeInfo>() };
@@ -107,7 +104,7 @@ namespace GameServer
 				MainFlightInfoList = p.Mains, SubFlightInfoList = p.Subs, MsgCount = p.Messages.Count, MissionList = p.Missions, Mission = p.Missions.Count > 0,
 				CheckInCount = p.CheckInCount, CheckInReward = p.CheckInDate.Date != DateTime.Today, AcceptableMsg = p.AcceptMsg, AcceptableGroup = p.AcceptGroup, Review = p.Review,
 				EasyModeClear = p.EasyModeClear, NormalModeClear = p.NormalModeClear, IsTutorialReward = p.LobbyTutorial, TodayBoss = "", SeasonBoss = "", Code = p.Token,
-				InProgressEvent = new List<EventPopupInfo>(), CompleteEvent = new List<EventPopupInfo>(),
+				InProgressEvent = InProgressEvents(), CompleteEvent = CompletedEvents(),
 			});
 			if (res.CheckInReward) res.CheckInCount++; // while the day's check-in is open, the count is that day's
 			res.GiveFlightReward = p.GiveFlight ? 1 : 0;
@@ -178,6 +175,7 @@ namespace GameServer
 			p.Core += r.core; p.TotalCore += r.core;
 			p.TotalKill += r.kill; p.TotalBossKill += r.boss_kill; p.TotalPlayTime += r.playtime; p.TotalPlayCount++;
 			p.HighKill = Math.Max(p.HighKill, r.kill); p.HighBossKill = Math.Max(p.HighBossKill, r.boss_kill);
+			var grade = Grade(p.HighScore);
 			if (r.score > p.HighScore) { p.HighScore = r.score; p.HighScoreFlight = flight; p.HighScoreDate = DateTime.Now; }
 			if (r.score > p.WeekHighScore) { p.WeekHighScore = r.score; p.WeekHighScoreFlight = flight; }
 			p.AddItem(STOREITEM_VALUETYPE.BossStunner, -r.bomb);
@@ -191,15 +189,15 @@ namespace GameServer
 			foreach (var m in p.Missions.Where(m => m.Status == 0))
 			{
 				var d = data.Missions[m.MissionID];
-				m.Count += d.Condition == "PlayCount" ? 1 : d.Condition == "KillCount" ? r.kill : d.Condition.EndsWith("BossKill") ? r.boss_kill : 0;
+				m.Count += d.Condition == "PlayCount" ? 1 : d.Condition == "KillCount" ? r.kill : d.Condition.EndsWith("BossKill") ? r.boss_kill : d.Condition == "StageClear" && r.end_stage >= d.Stage1 ? 1 : 0;
 				if (m.Count >= d.CompleteCount) m.Status = 1;
 			}
 			return p.Fill(new RES_FINISHWARP
 			{
 				HighScore = p.HighScore, HighScoreFlightID = p.HighScoreFlight, WeekHighScoreFlightID = p.WeekHighScoreFlight, RecentScore = p.RecentScore, LastRecentScore = p.LastRecentScore,
-				MessageCount = p.Messages.Count, Score = r.score, FriendScore = FriendScores(), HashCode = "",
+				MessageCount = p.Messages.Count, Score = r.score, FriendScore = FriendScores(), HashCode = "", IsGradeChange = Grade(p.HighScore) != grade,
 				BossID = w.BossID, EnemyID = w.EnemyID, GetScore = w.GetScore, GetCombo = w.GetCombo, DestroyBossCount = w.DestroyBossCount, StageLevel = w.StageLevel,
-				CompleteEvent = new List<EventPopupInfo>(), ConditionList = new List<ConditionData>(),
+				CompleteEvent = CompletedEvents(), ConditionList = new List<ConditionData>(),
 			});
 		}
 
@@ -210,14 +208,21 @@ namespace GameServer
 			return player.Fill(new RES_INVITE { InvitedCount = player.Invited.Count, FriendID = f.Id, FriendlyPoint = player.FriendlyPoint, MainFlight = new MainFlightInfo(), InviteMsg = "", HashCode = "", KakaoMsg = "" });
 		}
 
+		// the kinds of gift that "ALL" takes at once (as the client's "receive all" clears them)
+		static readonly int[] giftKinds = { (int)eMessageType.Gift, (int)eMessageType.SendHeart, (int)eMessageType.RequestHeart, (int)eMessageType.Event };
+
 		object AcceptMsg(REQ_ACCEPT_MSG r)
 		{
-			var msg = player.Messages.FirstOrDefault(m => m.MsgID == r.msgid);
-			if (msg == null) throw new Refusal(Malformed, "no such message");
-			if (msg.RewardItem != null) // a gift gives its items; `accept` answers a party invitation
-				foreach (var item in msg.RewardItem) player.Give(item.ItemType, item.ItemNumber, item.ItemCount, data);
-			player.Messages.Remove(msg);
-			return player.Fill(new RES_ACCEPT_MSG { MsgID = msg.MsgID, GroupID = player.GroupId, Message = "", FlightData = new MainFlightInfo() });
+			var taken = player.Messages.Where(m => r.msgid == "ALL" ? giftKinds.Contains(m.MsgType) : m.MsgID == r.msgid).ToList();
+			if (taken.Count == 0 && r.msgid != "ALL") throw new Refusal(Malformed, "no such message");
+			foreach (var msg in taken)
+			{
+				if (msg.MsgType == (int)eMessageType.PartyInvite && r.accept) JoinGroup(msg);
+				if (msg.RewardItem != null) // a gift gives its items; `accept` answers a party invitation
+					foreach (var item in msg.RewardItem) player.Give(item.ItemType, item.ItemNumber, item.ItemCount, data);
+				player.Messages.Remove(msg);
+			}
+			return player.Fill(new RES_ACCEPT_MSG { MsgID = r.msgid, GroupID = player.GroupId, Message = "", FlightData = new MainFlightInfo() });
 		}
 
 		// a store row of the given kind, paid at the price the store shows
@@ -380,12 +385,44 @@ namespace GameServer
 			return new RES_GROUP_CREATE { GroupID = player.GroupId };
 		}
 
+		// mail for the players who sign in later in this run of the server: party invitations by their id
+		readonly Dictionary<string, List<MsgData>> mail = new Dictionary<string, List<MsgData>>();
+
+		// an invitation to the player's party, held for the friend's next sign-in
+		object GroupInvite(REQ_GROUP_INVITE r)
+		{
+			Group();
+			var f = Friend(r.friendid);
+			if (!mail.ContainsKey(f.Id)) mail[f.Id] = new List<MsgData>();
+			mail[f.Id].Add(new MsgData { FromUserID = player.UserId, MsgType = (int)eMessageType.PartyInvite, Count = 1, Message = player.GroupName, SendTime = DateTime.Now, EndDate = DateTime.Now.AddDays(1) });
+			return new RES_GROUP_INVITE { FriendID = f.Id };
+		}
+
+		// a new player's sign-in: the mail held for it, and its welcome back if it was cheered
+		void Deliver(PlayerState p)
+		{
+			List<MsgData> held;
+			if (mail.TryGetValue(p.UserId, out held))
+				foreach (var m in held) { m.MsgID = (p.NextMsgId++).ToString(); p.Messages.Add(m); }
+			mail.Remove(p.UserId);
+			WelcomeBack(p);
+		}
+
+		// an accepted invitation: the player leaves any party and joins the inviter's (named in the invitation)
+		void JoinGroup(MsgData invitation)
+		{
+			player.GroupId = "G" + invitation.FromUserID;
+			player.GroupName = invitation.Message;
+			player.GroupCaptain = invitation.FromUserID;
+			player.GroupCreated = DateTime.Now;
+		}
+
 		void Group()
 		{
 			if (player.GroupId == "") throw new Refusal(Malformed, "no party");
 		}
 
-		// the player's party, with the player as its one member
+		// the player's party: the player, or the captain who invited the player and the player
 		object GroupInfo()
 		{
 			Group();
@@ -394,7 +431,7 @@ namespace GameServer
 			{
 				GroupID = p.GroupId, Name = p.GroupName, Comment = p.GroupComment, CreateDate = p.GroupCreated, HighScore = p.HighScore, WeekHighScore = p.WeekHighScore,
 				BossKillCount = p.TotalBossKill, KillCount = p.TotalKill, PlayCount = p.TotalPlayCount, Score = p.WeekHighScore, MemberPlayCount = p.TotalPlayCount, MemberScore = p.WeekHighScore,
-				Member01 = p.UserId, MemberScore01 = p.WeekHighScore, Flight01 = p.Main(p.MainIdx).FlightID, Member02 = "", Member03 = "", EnemyName = "", Applied = p.GroupApplied,
+				Member01 = p.GroupCaptain ?? p.UserId, MemberScore01 = p.WeekHighScore, Flight01 = p.Main(p.MainIdx).FlightID, Member02 = p.GroupCaptain == null ? "" : p.UserId, Member03 = "", EnemyName = "", Applied = p.GroupApplied,
 			};
 		}
 
@@ -402,6 +439,7 @@ namespace GameServer
 		{
 			Group();
 			player.GroupId = "";
+			player.GroupCaptain = null;
 			player.GroupApplied = false;
 			return DateTime.Now;
 		}
@@ -428,7 +466,8 @@ namespace GameServer
 		// the planes of the plane gift (ePLANE_GIFT_TYPE), as the client's PlaneGift offers them
 		static readonly Dictionary<int, int> giftPlanes = new Dictionary<int, int> { { (int)ePLANE_GIFT_TYPE.ET_SAVER, 1002 }, { (int)ePLANE_GIFT_TYPE.ET_SHOOTER, 1011 }, { (int)ePLANE_GIFT_TYPE.ET_HUNTRESS, 1111 }, { (int)ePLANE_GIFT_TYPE.ET_SKYWING, 1102 } };
 
-		// a plane gift, once: the pre-registration gift (event 0), or the gift for the first easy-mode clear (event 1); a gift plane is unlocked
+		// a plane gift, once: the pre-registration gift (event 0), or the gift for the first easy-mode clear (event 1); a gift plane is
+		// unlocked, the gold gives the core a plane for sale costs
 		object GiveFlight(REQ_GIVEFLIGHT r)
 		{
 			if (r.event_type == 0 ? player.GiveFlight : r.event_type != 1 || !player.EasyModeClear || player.EasyModeReward) throw new Refusal(Malformed, "no plane gift");
@@ -436,7 +475,9 @@ namespace GameServer
 			int planeId;
 			var plane = giftPlanes.TryGetValue(r.reward_type, out planeId) ? player.Mains.FirstOrDefault(m => m.FlightID == planeId) : null;
 			if (plane != null) plane.IsLocked = false;
-			return new RES_GIVEFLIGHT { event_type = r.event_type, IsEasyModeReward = player.EasyModeReward, RewardType = plane != null ? 1 : 0, MainFlight = plane };
+			int gold = r.reward_type == (int)ePLANE_GIFT_TYPE.ET_GOLD ? data.Planes.Values.Where(x => x.BuyType == BUY_TYPE.Core).Max(x => x.UnLockPrice) : 0; // gold worth a plane for sale
+			player.Core += gold;
+			return new RES_GIVEFLIGHT { event_type = r.event_type, IsEasyModeReward = player.EasyModeReward, RewardType = plane != null ? 1 : 0, RewardCore = gold, MainFlight = plane };
 		}
 
 		object UpFriend(REQ_UPFRIEND_V31 r)
@@ -503,8 +544,13 @@ namespace GameServer
 		object Gacha(REQ_GACHA r)
 		{
 			QDataCapsuleChance cap;
-			if (!data.Capsules.TryGetValue(r.capsuletype, out cap) || (r.consecutive != 1 && r.consecutive != 10)) throw new Refusal(Malformed, "no such capsule");
-			player.Pay(cap.CapsuleType == 2 ? BUY_TYPE.Crystal : BUY_TYPE.Core, r.consecutive == 10 ? cap.Price10_Sale : cap.Price_Sale);
+			if (r.capsuletype >= (int)eMessageType.MESSAGETYPE_WAKEUPME_REWARD && r.consecutive == 1 && player.GoldCubeTickets > 0)
+			{	// the run a wake-up reward's gold cube ticket pays for (asked with the reward message's type)
+				player.GoldCubeTickets--;
+				cap = data.Capsules.Values.First(c => c.CapsuleType == 1);
+			}
+			else if (!data.Capsules.TryGetValue(r.capsuletype, out cap) || (r.consecutive != 1 && r.consecutive != 10)) throw new Refusal(Malformed, "no such capsule");
+			else player.Pay(cap.CapsuleType == 2 ? BUY_TYPE.Crystal : BUY_TYPE.Core, r.consecutive == 10 ? cap.Price10_Sale : cap.Price_Sale);
 			var res = new RES_GACHA();
 			for (int i = 0; i < r.consecutive; i++)
 			{

@@ -76,6 +76,8 @@ namespace Game.Tests
 		// the common message box's text: the two-button box, or the OK-only one
 		static string Message(string box = "MBMessageBox") { return Text("CommonPanel/CommonMessageBox/" + box + "/Message"); }
 
+		static GachaResultBefor Opening() { return GameObject.Find("LobbyPanel").transform.Find("GachaResultPanel").GetComponent<GachaResultBefor>(); }
+
 		static ThisweekRankItemScript[] ThisWeek()
 		{
 			return Find("RankingPanelPrefab/ThisweekRankList/ThisweekRankGrid").GetComponentsInChildren<ThisweekRankItemScript>()
@@ -163,6 +165,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ReceiveAllTakesTheGiftsAndClearsThem()
+		{
+			SignIn();
+			int stars = Global.Player.GameTicket.TickCount;
+			Click("CommonTopMenuPrefab/ControlGrid/03_Community");
+			RunUntil(() => Shown("CommunityPanelPrefab/GiftPanel/GiftGrid/GiftItem(Clone)"));
+			Player.Run(0.5f);
+			Click("CommunityPanelPrefab/BtnAllGet");
+			Assert.Equal("Receive all gifts?", Message());
+			Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");
+			RunUntil(() => Global.Player.GameTicket.TickCount != stars);
+			Player.Step(Frame);
+			Assert.Equal(stars + 1, Global.Player.GameTicket.TickCount);
+			Assert.Empty(Global.Player.MsgList);
+			Assert.Empty(Find("CommunityPanelPrefab/GiftPanel/GiftGrid").GetComponentsInChildren<GiftItem>());
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void ACheerWakesARestingFriendAndItsRewardIsOpened()
 		{
 			SignIn();
@@ -187,7 +208,7 @@ namespace Game.Tests
 			// the cheer's reward waits in the message box, and opens there
 			Click("CommonTopMenuPrefab/ControlGrid/03_Community");
 			RunUntil(() => Shown("CommunityPanelPrefab/GiftPanel/GiftGrid/GiftItem(Clone)"));
-			var reward = Find("CommunityPanelPrefab/GiftPanel/GiftGrid").GetComponentsInChildren<GiftItem>().Single(g => g.MsgData.MsgType == Server.WakeUpMessage);
+			var reward = Find("CommunityPanelPrefab/GiftPanel/GiftGrid").GetComponentsInChildren<GiftItem>().Single(g => g.MsgData.MsgType == (int)eMessageType.MESSAGETYPE_WAKEUP_REWARD);
 			Click(reward, "Button_Accept");
 			Assert.Equal("Open your cheer rewards?", Text("WakeUpUserSystem/WakeUpRewardOpen/Label_Message"));
 			Click("WakeUpUserSystem/WakeUpRewardOpen/OpenButton");
@@ -198,8 +219,76 @@ namespace Game.Tests
 			Assert.Equal("A silver reward box with a bonus.", Text("WakeUpUserSystem/WakeUpRewardOpenResult/Label_Message"));
 			Assert.Equal("WAKEUP_RECEIVE_REWARDS_GOLD", Find("WakeUpUserSystem/WakeUpRewardOpenResult/Sprite_Product1st").GetComponent<UISlicedSprite>().spriteName);
 			Assert.Equal("WAKEUP_RECEIVE_REWARDS_GOLDCUBETICKET", Find("WakeUpUserSystem/WakeUpRewardOpenResult/Sprite_Product2nd").GetComponent<UISlicedSprite>().spriteName);
-			Assert.DoesNotContain(Global.Player.MsgList, m => m.MsgType == Server.WakeUpMessage);
+			Assert.DoesNotContain(Global.Player.MsgList, m => m.MsgType == (int)eMessageType.MESSAGETYPE_WAKEUP_REWARD);
 			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void ACheeredFriendIsWelcomedBackAndItsTicketPaysAGoldCubeRun()
+		{
+			SignIn();
+			var resting = ThisWeek().Single(r => r.GetInfo().friend.WakeUpStatus == WAKE_UP_STATUS.SleepLv1);
+			Click(resting, "Button_WakeUp");
+			Click("WakeUpUserSystem/WakeUpSendMessage/SendButton");
+			Assert.True(RunUntil(() => resting.GetInfo().friend.WakeUpStatus == WAKE_UP_STATUS.WakeUpByMe));
+
+			// the cheered friend signs in: welcomed back, with a reward box of its own
+			LocalUserID.Get.m_szUserID = resting.GetInfo().GetUserID();
+			SignIn();
+			LocalUserID.Get.m_szUserID = "";	// the next start signs in a new guest
+			Global.Player.IsTutorialReward = true;
+			Click("CommonTopMenuPrefab/ControlGrid/01_Hanger");
+			Assert.True(RunUntil(() => Shown("WakeUpUserSystem/WakeUpWelcome")));
+			Assert.Equal("Welcome back! Your friends cheered for you.", Text("WakeUpUserSystem/WakeUpWelcome/Label_Message"));
+			Assert.Equal("You received cheer rewards.", Text("WakeUpUserSystem/WakeUpReceiverReward/Label_Message"));
+			Click("CommonTopMenuPrefab/ControlGrid/03_Community");
+			Assert.True(RunUntil(() => Shown("CommunityPanelPrefab/GiftPanel/GiftGrid/GiftItem(Clone)")));
+			int core = Global.Player.Core;
+			Click(Find("CommunityPanelPrefab/GiftPanel/GiftGrid").GetComponentsInChildren<GiftItem>().Single(g => g.MsgData.MsgType == (int)eMessageType.MESSAGETYPE_WAKEUP_REWARD), "Button_Accept");
+			Click("WakeUpUserSystem/WakeUpRewardOpen/OpenButton");
+			Assert.True(RunUntil(() => Global.Player.Core == core + 500));
+
+			// the box's gold cube ticket pays for the gold cube run that opening it asks for
+			Assert.True(RunUntil(() => Shown("GachaResultPanel/GachaResult/OkButton")));
+			Assert.Single(Opening().m_GachaResultData.m_GachaResultConvert.CapsuleRewardList);
+			Assert.Equal(core + 500, Global.Player.Core);
+		}
+
+		[Fact]
+		public void ANamedPartysInvitationIsListedToTheFriendAndAccepted()
+		{
+			SignIn();
+			string captain = Global.Player.UserID;
+			Click("CommonTopMenuPrefab/ControlGrid/04_Formation");
+			Click("PartyPanelPrefab/PartyInitPanel/Button_Create");
+			Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");
+			// the name typed as the host types it: the input selected, then the text
+			Find("CommonPanel/CommonMessageBox/MBMessageBox/Input").SendMessage("OnSelect", true);
+			Input.FeedText("Aces");
+			Player.Step(Frame);
+			Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");
+			Assert.True(RunUntil(() => Shown("PartyPanelPrefab/PartyMainPanel")));
+			Assert.Equal("Aces", Text("PartyPanelPrefab/PartyMainPanel/Label_PartyName"));
+			Click("CommonPanel/CommonMessageBox/MBMessageBox/OkButton");
+			var friends = Find("PartyInvitePopupPanel").GetComponentsInChildren<PopupPartyInviteItem>();
+			Click(friends[0], "Button_Invite");
+			Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");
+			Assert.True(RunUntil(() => Shown("CommonPanel/CommonMessageBox/EmptyMessageBox")));
+
+			// the invited friend signs in: the invitation is listed, and accepting it joins the party
+			LocalUserID.Get.m_szUserID = "dummy01";
+			SignIn();
+			LocalUserID.Get.m_szUserID = "";	// the next start signs in a new guest
+			Click("CommonTopMenuPrefab/ControlGrid/03_Community");
+			Assert.True(RunUntil(() => Shown("CommunityPanelPrefab/TabPanel/Checkbox_PartyInvite")));
+			Click("CommunityPanelPrefab/TabPanel/Checkbox_PartyInvite");
+			Assert.True(RunUntil(() => Shown("CommunityPanelPrefab/PartyInvitePanel/PartyInviteGrid/PartyInviteItem(Clone)")));
+			Assert.Equal("01", Text("CommunityPanelPrefab/InviteCountPanel/Label_Count"));
+			Click(Find("CommunityPanelPrefab/PartyInvitePanel/PartyInviteGrid").GetComponentInChildren<PartyInviteItem>(), "Button_Accept");
+			Assert.True(RunUntil(() => Global.Group.groupData != null));
+			Assert.Equal("Aces", Global.Group.groupData.Name);
+			Assert.Equal(captain, Global.Group.groupData.Member01);
+			Assert.Equal("dummy01", Global.Group.groupData.Member02);
 		}
 
 		// ---- the rules the jobs rest on ----

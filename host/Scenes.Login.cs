@@ -46,6 +46,7 @@ namespace Host
 			notices.goNoticePopup = panel.transform.Find("NoticePopup").gameObject;
 			notices.goTermsAndConditionsPanelPopup = terms;
 			Fill(notices, 0);
+			notices.goNoticePopup.transform.Find("CloseButton").GetComponent<NoticePopupCloser>().goNoticeHelper = notices.gameObject;	// closed, the next notice or the lobby
 			var webNotices = Child(panel, "WebNoticeHelper").AddComponent<WebNoticeHelper>();
 			var webPopup = Child(panel, "WebNoticePopup").AddComponent<WebNoticePopup>();
 			var web = Child(panel, "WebNotification").AddComponent<WebNotification>();

@@ -2,7 +2,8 @@
 // TutorialMain and its tooltip (its missions ask through the HUD's message box), the tutorial spawner of
 // the tutorial appear tables, the tutorial boss spawner, the player's start point and the coins of the first
 // mission ("GameCoinGroup"). In the lobby: the lobby tutorial ("LobbyTutorialPanel", shut until the
-// notices ("EventNoticeChecker") open it for a pilot back from the game tutorial) and the plane tutorial
+// notices ("EventNoticeChecker", showing the sign-in's notices in "EventNoticePopup" first) open it for a
+// pilot back from the game tutorial) and the plane tutorial
 // in the top menu's "TutorialPopup" (opened once the server has the lobby tutorial), whose buttons call
 // the running mission (PlaneTutorial_EventHandler).
 using System.Linq;
@@ -60,6 +61,12 @@ namespace Host
 			var notices = Child(lobby, "EventNoticeChecker").AddComponent<EventNoticeChecker>();
 			notices.goTutorialPanel = panel;
 			notices.goEventCommonPopup = (GameObject)Resources.Load("Prefabs/UI/Rank/LastWeekRankPopup");	// added under CommonPanel on the week's first sign-in
+			var notice = Child(lobby.transform.Find("CommonPanel").gameObject, "EventNoticePopup", false);	// the dated notices of the sign-in, one after another
+			notice.AddComponent<EventNoticePopup>();
+			LobbyLabel(notice, "LabelTitle");
+			LobbyLabel(notice, "LabelMessage");
+			Child(notice, "CloseButton").AddComponent<EventNoticePopupCloser>().goEventDataChecker = notices.gameObject;
+			notices.goEventNoticePopup = notice;
 			Fill(notices, 0);
 
 			var popup = lobby.transform.Find("CommonTopMenuPrefab/TutorialPopup").gameObject;

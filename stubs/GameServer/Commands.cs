@@ -87,7 +87,15 @@ namespace GameServer
 			if (player == null || player.UserId != r.userid) player = new PlayerState(r.userid, r.friends, data);
 			player.Token = Guid.NewGuid().ToString("N");
 			player.LastLogin = DateTime.Now;
-			return new RES_AUTH { AccessToken = player.Token, GameServer = Url, Version = r.clientversion ?? "", WMGuid = "", WMAuth = "", Notice = new List<NoticeInfo>() };
+			return new RES_AUTH { AccessToken = player.Token, GameServer = Url, Version = r.clientversion ?? "", WMGuid = "", WMAuth = "", Notice = Notices() };
+		}
+
+		// the day's notice of the setting GAME_SERVER_NOTICE (its text), shown in the lobby after the sign-in; none when unset
+		static List<NoticeInfo> Notices()
+		{
+			var text = Environment.GetEnvironmentVariable("GAME_SERVER_NOTICE");
+			if (string.IsNullOrEmpty(text)) return new List<NoticeInfo>();
+			return new List<NoticeInfo> { new NoticeInfo { ID = "1", StartTime = DateTime.Today, EndTime = DateTime.Today.AddDays(1), Type = NoticeType.DEFAULT, Show = NoticeShowType.EVERY_TIME, Target = NoticeTarget.ALL, Message = text } };
 		}
 
 		RES_INIT Init()

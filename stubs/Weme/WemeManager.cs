@@ -2,7 +2,8 @@
 // types), written for this project. There is no Weme service here: start answers success with a
 // client in normal service, login signs the player in (as the provider's user, or as a guest with a
 // generated id), the terms and agreement views answer done, web and platform views answer as closed
-// by the user, promotions answer shown and closed. Like the native SDK, answers come back to the
+// by the user, promotions answer shown and closed. The gate info holds a maintenance that a caller schedules
+// and the day's notice of the setting WEME_NOTICE. Like the native SDK, answers come back to the
 // callback on a later frame (WemeManager's Update delivers them), never inside the call itself.
 // The answers are the stand-in's own JSON: {"error":{"code":0,"message":"success"}, ...fields}.
 using System;
@@ -136,6 +137,14 @@ public class WemeManager : MonoBehaviour
 		maintenance = reason == null ? new JObject() : new JObject { ["beginTime"] = begin.ToString("yyyyMMddHHmmss"), ["endTime"] = end.ToString("yyyyMMddHHmmss"), ["reason"] = reason, ["style"] = "notice" };
 	}
 
+	// the notice of the day, from the setting WEME_NOTICE (its text); none when unset
+	static JObject Notice()
+	{
+		var text = Environment.GetEnvironmentVariable("WEME_NOTICE");
+		if (string.IsNullOrEmpty(text)) return new JObject();
+		return new JObject { ["beginTime"] = DateTime.Today.ToString("yyyyMMddHHmmss"), ["endTime"] = DateTime.Today.AddDays(1).ToString("yyyyMMddHHmmss"), ["contents"] = "1<>" + text, ["showType"] = "always", ["noticeID"] = "1" };
+	}
+
 	public string gateInfo()
 	{
 		if (!started) return Result(1, "not started", null);
@@ -143,7 +152,7 @@ public class WemeManager : MonoBehaviour
 		{
 			["client"] = new JObject { ["clientStatus"] = "normal" },
 			["maintenance"] = maintenance,
-			["notice"] = new JObject()
+			["notice"] = Notice()
 		};
 		return Success(new JObject { ["gateInfo"] = gate });
 	}

@@ -48,6 +48,28 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheDaysNoticesShowAtSignInAndInTheLobby()
+		{
+			Environment.SetEnvironmentVariable("WEME_NOTICE", "Double coins this weekend");
+			Environment.SetEnvironmentVariable("GAME_SERVER_NOTICE", "Boss rush starts Friday");
+			try
+			{
+				Application.LoadLevel("LoginScene");
+				RunUntil(() => GameObject.Find("Panel/NoticePopup") != null, 15f);
+				Assert.Equal("Double coins this weekend", GameObject.Find("Panel/NoticePopup/LabelMessage").GetComponent<UILabel>().text);
+				GameObject.Find("Panel/NoticePopup/CloseButton").SendMessage("OnClick");
+				RunUntil(() => GameObject.Find("LobbyPanel/CommonPanel/EventNoticePopup") != null);
+				Assert.Equal("Boss rush starts Friday", GameObject.Find("LobbyPanel/CommonPanel/EventNoticePopup/LabelMessage").GetComponent<UILabel>().text);
+				Assert.Empty(Player.Exceptions);
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("WEME_NOTICE", null);
+				Environment.SetEnvironmentVariable("GAME_SERVER_NOTICE", null);
+			}
+		}
+
+		[Fact]
 		public void AMaintenanceShowsItsReasonAndGoesNoFurther()
 		{
 			WemeManager.ScheduleMaintenance(DateTime.Now.AddHours(-1), DateTime.Now.AddHours(1), "Engine overhaul until noon");

@@ -438,6 +438,7 @@ public class QUseNetworkHelper : MonoBehaviour {
         Global.Player.EventNotice = true;
 
         // 공지사항 리스트 삭제
+        Global.Account.NoticeList = res_auth.Notice;
         Global.Account.NoticeListNormal.Clear();
         Global.Account.formColorBoard.Clear();
         Global.Account.formCircleBoard.Clear();

@@ -137,7 +137,10 @@ namespace Host
 			face.title = LobbyLabel(face.gameObject, "Title");
 			face.description = LobbyLabel(face.gameObject, "Description");
 			Fill(card, 0);
-			LobbyWidget<CloseEventHandle>(go, "CloseButton").m_HideObject = go;
+			var close = Child(go, "CloseButton");
+			LobbyMessage(close, null, "OnAttendanceClick");	// the card and the close tell the notices' chain (EventNoticeChecker) before the close hides the panel
+			close.AddComponent<CloseEventHandle>().m_HideObject = go;
+			LobbyMessage(button, null, "OnAttendanceClick");
 			Child(lobby, "AttendanceChecker").AddComponent<AttendanceChecker>().panel = attendance;
 
 			var giftObject = Child(lobby, "PlaneGift");

@@ -68,6 +68,8 @@ namespace Host
 			Child(notice, "CloseButton").AddComponent<EventNoticePopupCloser>().goEventDataChecker = notices.gameObject;
 			notices.goEventNoticePopup = notice;
 			Fill(notices, 0);
+			foreach (var message in lobby.transform.Find("AttendancePanel").GetComponentsInChildren<UIButtonMessage>(true))
+				if (message.functionName == "OnAttendanceClick") message.target = notices.gameObject;
 
 			var popup = lobby.transform.Find("CommonTopMenuPrefab/TutorialPopup").gameObject;
 			var plane = popup.AddComponent<PlaneTutorialMain>();

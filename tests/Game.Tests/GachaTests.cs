@@ -105,6 +105,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheCheckedInCardLeadsOnToTheNextPopupOfTheSignIn()
+		{
+			EnterLobby(SignIn());
+			Click("AttendancePanel/CardButton");
+			RunUntil(() => Text("AttendancePanel/CardButton/Label") == "Received");
+			Click("AttendancePanel/CardButton");
+			Assert.False(Shown("AttendancePanel"));
+			Assert.Equal(GaldeVioDataMgr.Get.FindMessageString(eMessage.MSG_TutorialHelp1), Message("MBMessageBox"));	// the game tutorial's offer
+		}
+
+		[Fact]
 		public void AFinishedMissionGivesItsRewardOnceAndNotTwice()
 		{
 			EnterLobby(FlyAGame(SignIn(), bossKill: 2));

@@ -30,7 +30,7 @@ namespace Host
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{
-				if (!Run(line.Trim())) break;
+				if (!Run(line.Trim()) || Application.isQuitting) break;	// the game's own quit ends the run too
 			}
 			server.Stop();
 			return 0;

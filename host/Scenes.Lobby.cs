@@ -3,8 +3,8 @@
 // panels), the bottom menu with the player's cores, crystals and stars ("CommonBottomMenuPrefab"),
 // the player's summary ("UserInfoPanel"), the start button and the mode select ("Button_StartAndHangar",
 // "SelectModeLevelPanel", "LobbyWarpModePanel"), the settings ("SetupPanel" and its button) and the
-// common panel with the message box and notices ("CommonPanel"); the lobby's music plays from the
-// camera. The other parts of the lobby are added in their own files through the hooks below, once these
+// common panel with the message box and notices ("CommonPanel"), the quit dialog ("ApplicationQuit");
+// the lobby's music plays from the camera. The other parts of the lobby are added in their own files through the hooks below, once these
 // exist; the tab panels they fill are, under LobbyPanel: "RankingPanelPrefab", "HangarPanelPrefab",
 // "StorePanelPrefab", "CommunityPanelPrefab" and "PartyPanelPrefab"; the shop's payment and refill
 // menus are "PaymentMenu" and "RefillMenu" under the bottom menu.
@@ -54,6 +54,28 @@ namespace Host
 			LobbyRanking(lobby);
 			LobbyParty(lobby);
 			LobbyTutorial(lobby);
+			QuitDialog();
+		}
+
+		/// <summary>The quit dialog ("ApplicationQuit", tagged so), whose children the back key shows and hides:
+		/// the labels of its fields and the buttons that ApplicationQuitButtonEvent tells by their names.</summary>
+		static void QuitDialog()
+		{
+			var quit = Root("ApplicationQuit");
+			quit.tag = "ApplicationQuit";
+			var dialog = quit.AddComponent<ApplicationQuit>();
+			dialog.QuitPanel = LobbyLabel(quit, "QuitPanel").gameObject;
+			dialog.QuitNotice = LobbyLabel(quit, "QuitNotice").gameObject;
+			dialog.QuitDiscription = LobbyLabel(quit, "QuitDiscription").gameObject;
+			dialog.FlyingPandaDescription = LobbyLabel(quit, "FlyingPandaDescription").gameObject;
+			dialog.SkyBangbangDescription = LobbyLabel(quit, "SkyBangbangDescription").gameObject;
+			dialog.QuitSubDescription = LobbyLabel(quit, "QuitSubDescription").gameObject;
+			foreach (var name in new[] { "QuitButton", "CancelButton", "FlyingPandaButton", "SkyBangbangButton" })
+			{
+				var button = Child(quit, name);
+				button.AddComponent<BoxCollider>();
+				button.AddComponent<ApplicationQuitButtonEvent>();
+			}
 		}
 
 		static partial void LobbyShop(GameObject lobby);

@@ -10,9 +10,7 @@ namespace Host
 		{
 			Add<SystemSetting>(Root("SystemSetting"));
 			Add<QKakaoDummyMgr>(Root("QKakaoDummyMgr"));
-			var quit = Root("ApplicationQuit");
-			quit.tag = "ApplicationQuit";
-			Add<ApplicationQuit>(quit);
+			QuitDialog();
 
 			var panel = Root("Panel");
 			panel.tag = "CommonPanel";

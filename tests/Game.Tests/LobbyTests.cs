@@ -146,6 +146,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheBackKeyOpensTheQuitDialogWhoseQuitButtonQuits()
+		{
+			EnterLobby();
+			Input.FeedKey(KeyCode.Escape, true);
+			Player.Step(1f / 30f);
+			Input.FeedKey(KeyCode.Escape, false);
+			Player.Step(1f / 30f);
+			Assert.Equal("Do you want to quit the game?", GameObject.Find("ApplicationQuit/QuitNotice").GetComponent<UILabel>().text);
+			Assert.Equal(0f, Time.timeScale);
+			Click("QuitButton");
+			Assert.True(Application.isQuitting);
+		}
+
+		[Fact]
 		public void TheLobbyMusicStopsWithTheMusicOptionAndComesBack()
 		{
 			EnterLobby();

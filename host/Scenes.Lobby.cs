@@ -282,6 +282,8 @@ namespace Host
 			select.mChkEasy = LobbyModeCheckbox(modes, "Checkbox1Easy", go);
 			select.mChkNormal = LobbyModeCheckbox(modes, "Checkbox2Normal", go);
 			select.mChkHell = LobbyModeCheckbox(modes, "Checkbox3Hell", go);
+			LobbyMessage(select.mChkNormal.gameObject, go, "NormalModeBlockMsg");	// a locked mode says why
+			LobbyMessage(select.mChkHell.gameObject, go, "HellModeBlockMsg");
 			var warp = Child(go, "WarpButton");
 			select.mWarpBtControl = warp.AddComponent<UIButton>();
 			warp.AddComponent<UIButtonOffset>();

@@ -160,6 +160,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ALockedModeSaysWhatOpensIt()
+		{
+			EnterLobby();
+			Global.Player.IsNormalModeClear = false;
+			Click("01_Hanger");
+			Click("Button_StartAndHangar");
+			Click("Checkbox2Normal");
+			Assert.Equal("Clear easy mode to open normal mode.", Text("CommonPanel/CommonMessageBox/EmptyMessageBox/Message"));
+		}
+
+		[Fact]
 		public void TheLobbyMusicStopsWithTheMusicOptionAndComesBack()
 		{
 			EnterLobby();

@@ -303,7 +303,7 @@ namespace Host
 			var startButton = Child(go, "Button_Start");
 			startButton.AddComponent<UIButton>();
 			startButton.AddComponent<ButtonTimeLocker>().time = 3f;
-			LobbyMessage(startButton, go, "OnNormalStart");
+			LobbyMessage(startButton, go, "OnStart");	// through the start button's choice: the warp offer, or the flight
 			LobbyMessage(Child(go, "Button_Close"), go, "ClosePanel");
 			Fill(select, 1);
 		}

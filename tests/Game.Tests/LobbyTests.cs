@@ -115,27 +115,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheStartButtonStartsTheGameInTheChosenMode()
-		{
-			EnterLobby();
-			Click("01_Hanger");
-			Click("Button_StartAndHangar");
-			Assert.True(Shown("SelectModeLevelPanel/ModeGroup/Checkbox2Normal"));
-			Click("Checkbox1Easy");
-			GameObject.Find("Button_Start").SendMessage("OnClick");
-			Assert.Equal("REQ_START", WaitNetworkMgr.Ins.GetKey());
-
-			// the server's answer to the start request
-			QUseNetworkHelper.Get.res_start_success(new RES_START { Main = 11, Star = 2, NextStarSec = 300 });
-			for (int i = 0; i < 10 && Application.loadedLevelName != "MainGameScene"; i++) Player.Step(1f / 30f);	// through the lobby's loading view
-			Assert.Equal("MainGameScene", Application.loadedLevelName);
-			Assert.Equal(MODE_LEVEL_TYPE.Easy, SetupDataInfo.Get.m_eModeLevelType);
-			Assert.Equal((int)MODE_LEVEL_TYPE.Easy, DataSerializeMgr.GetInt("ModeLevel", -1));
-			Assert.Equal(2, Global.Player.GameTicket.TickCount);
-			Assert.Empty(Player.Exceptions);
-		}
-
-		[Fact]
 		public void EveryMessageKindTheCodeNamesIsKeptAndPartyInvitationsCountApartFromGifts()
 		{
 			var kinds = System.Enum.GetValues(typeof(eMessageType)).Cast<int>().Distinct().ToList();
@@ -204,6 +183,58 @@ namespace Game.Tests
 			var sound = QSoundMgr.instance.Play(silent);
 			Assert.False(sound.GetComponent<AudioSource>().isPlaying);
 			Assert.Null(QSoundMgr.instance.Play("Sound/Sound/NoSuch_Obj"));
+		}
+	}
+	/// <summary>The lobby's start, signed in as "pilot" against the game-server stand-in.</summary>
+	public class LobbyStartTests : ServerTest
+	{
+		static void Click(string name)
+		{
+			GameObject.Find(name).SendMessage("OnClick");
+			Player.Step(Frame);
+		}
+
+		// the start of the lobby in easy mode: the hangar's start, the mode select, its start button
+		static void StartInEasyMode()
+		{
+			Application.LoadLevel("RenewalLobbyScene");
+			Player.Run(2.5f);
+			Click("01_Hanger");
+			Click("Button_StartAndHangar");
+			Click("Checkbox1Easy");
+			Click("Button_Start");
+		}
+
+		[Fact]
+		public void TheStartButtonStartsTheGameInTheChosenMode()
+		{
+			SignInAsPilot();
+			StartInEasyMode();
+			RunUntil(() => Application.loadedLevelName == "MainGameScene");
+			Assert.Equal("MainGameScene", Application.loadedLevelName);
+			Assert.Equal(MODE_LEVEL_TYPE.Easy, SetupDataInfo.Get.m_eModeLevelType);
+			Assert.Equal((int)MODE_LEVEL_TYPE.Easy, DataSerializeMgr.GetInt("ModeLevel", -1));
+			Assert.Equal(4, Global.Player.GameTicket.TickCount);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void WithAWarpRecordTheStartOffersTheWarp()
+		{
+			var init = SignInAsPilot();
+			var net = NetPlayManager.Instance;
+			var start = Answer<RES_START>((ok, fail) => net.RequestStart(new REQ_START_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = 0 }, ok, fail));
+			Answer<RES_FINISHWARP>((ok, fail) => net.RequestFinishWarp(new REQ_FINISH_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, starthash = start.HashCode, mode = 0, score = 3000, get_score = 1200, stage_level = 2, flight = "", get_parts_list = "", playerkey = "" }, ok, fail));
+			Global.Player.OnInit(Init());
+			StartInEasyMode();
+			Player.Run(0.5f);
+			Assert.NotNull(GameObject.Find("LobbyPanel/LobbyWarpModePanel"));
+			Assert.Equal("RenewalLobbyScene", Application.loadedLevelName);
+			Click("Button_OnWarpStart");
+			RunUntil(() => Application.loadedLevelName == "MainGameScene");
+			Assert.Equal("MainGameScene", Application.loadedLevelName);
+			Assert.Equal(2, Global.Player.GameTicket.TickCount);	// a warp costs two stars
+			Assert.Empty(Player.Exceptions);
 		}
 	}
 }

@@ -217,6 +217,7 @@ public class EventStartAndReady : MonoBehaviour {
 
         switch((MODE_LEVEL_TYPE)SetupDataInfo.Get.i_ModeLevel)
         {
+            case MODE_LEVEL_TYPE.EASY:
             case MODE_LEVEL_TYPE.NORMAL:
             case MODE_LEVEL_TYPE.HARD:
             case MODE_LEVEL_TYPE.HELL:

@@ -4,8 +4,8 @@
 // the player's summary ("UserInfoPanel"), the start button and the mode select ("Button_StartAndHangar",
 // "SelectModeLevelPanel", "LobbyWarpModePanel"), the settings ("SetupPanel" and its button) and the
 // common panel with the message box and notices ("CommonPanel"), the quit dialog ("ApplicationQuit");
-// the lobby's music plays from the camera. The other parts of the lobby are added in their own files through the hooks below, once these
-// exist; the tab panels they fill are, under LobbyPanel: "RankingPanelPrefab", "HangarPanelPrefab",
+// the lobby's music plays from the camera. The other parts of the lobby are added in their own files
+// through the hooks below, once these exist; the tab panels they fill are, under LobbyPanel: "RankingPanelPrefab", "HangarPanelPrefab",
 // "StorePanelPrefab", "CommunityPanelPrefab" and "PartyPanelPrefab"; the shop's payment and refill
 // menus are "PaymentMenu" and "RefillMenu" under the bottom menu.
 using UnityEngine;

@@ -2,9 +2,10 @@
 // weekly ranking. A star goes to a friend once an hour (SENDSTAR; the friend's score row tells the wait).
 // A resting friend (WAKE_UP_STATUS SleepLv*) can be cheered once (WAKEUP): the friend is then waiting
 // (WakeUpByMe) for a day, the player's next WAKEUPCHECK reports the sender's reward once, and a wake-up
-// reward message (MESSAGETYPE_WAKEUP_REWARD, opened in the message box) holds the cheer's rewards. The week turns on
-// Monday: a player's first INIT of a week moves this week's score to last week's (for the player and the
-// friends) and, when the player scored last week, holds the week's rank reward (GRADEREWARD, once).
+// reward message (MESSAGETYPE_WAKEUP_REWARD, opened in the message box) holds the cheer's rewards. The
+// week turns on Monday: a player's first INIT of a week moves this week's score to last week's (for the
+// player and the friends) and, when the player scored last week, holds the week's rank reward
+// (GRADEREWARD, once).
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -96,6 +96,46 @@ namespace Game.Tests
 			Assert.NotNull(GameObject.Find("LobbyPanel/CommonBottomMenuPrefab/PaymentMenu"));
 		}
 
+		// a game flown for the gold the upgrades cost, then the Saver and the Rocket taken to their top levels
+		static void UpgradeAllToTheTop(NetPlayManager net, string token)
+		{
+			var init = Init();
+			var start = Answer<RES_START>((ok, fail) => net.RequestStart(new REQ_START_V31 { userid = "pilot", accesstoken = token, main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = 1 }, ok, fail));
+			Answer<RES_FINISHWARP>((ok, fail) => net.RequestFinishWarp(new REQ_FINISH_V31 { userid = "pilot", accesstoken = token, starthash = start.HashCode, mode = 1, core = 60000, flight = "", get_parts_list = "", playerkey = "" }, ok, fail));
+			for (int type = 0; type < 3; type++)
+				foreach (var next in new[] { 10012, 10013 })
+					Answer<RES_UPGRADE_MAIN>((ok, fail) => net.RequestUpgradeMain(new REQ_UPGRADE_MAIN { userid = "pilot", accesstoken = token, flight_idx = init.MainFlightIDX, upgrade_type = type, upgrade_id = next }, ok, fail));
+			foreach (var next in new[] { 20012, 20013 })
+				Answer<RES_UPGRADE_SUB>((ok, fail) => net.RequestUpgradeSub(new REQ_UPGRADE_SUB { userid = "pilot", accesstoken = token, flight_idx = init.SubFlightIDX, upgrade_id = next }, ok, fail));
+		}
+
+		[Fact]
+		public void AClassUpOfTheMainAndOfTheSubEndsWithTheNewPlaneReady()
+		{
+			EnterHangar(UpgradeAllToTheTop);
+			Click(Hangar + "Button_Upgrade");
+			Click(Hangar + "MainUpgradePanel/ClassUpgradeItems/ClassUpgradeItem(Clone)/Button_ClassUp");
+			ClickAndAwait("MBOkButton");
+			Player.Run(0.5f);
+			Assert.Equal(1005, Global.Player.mainShipInfo.Id);
+			Assert.Equal(1, Global.Player.Inventory.FindMainShipByDataId(1001).aeBullet.WeaponData.PartsLevel);	// the Saver starts again
+			Assert.Equal("Saver is ready to fly!", Message("EmptyMessageBox"));
+			Assert.Equal("Saver Mk.II", Text(Hangar + "_Planename/_PlaneName"));
+
+			Player.Run(2f);	// the box shuts itself
+			Click(Hangar + "PlaneTabs/Button_Sub");
+			Player.Run(0.5f);
+			Click(Hangar + "Button_Upgrade");
+			Click(Hangar + "SubUpgradePanel/ClassUpgradeItems/ClassUpgradeItem(Clone)/Button_ClassUp");
+			ClickAndAwait("MBOkButton");
+			Assert.Equal(2004, Global.Player.subShipInfo.Id);
+			Assert.Equal(20041, Global.Player.subShipInfo.LevelId);
+			Assert.Equal("Rocket is ready to fly!", Message("EmptyMessageBox"));
+			Assert.Equal(60000 + 5000 - 15000 - 20000 - 4000 - 15000, Global.Player.Core);
+			Assert.True(string.IsNullOrEmpty(WaitNetworkMgr.Ins.GetKey()));	// the hangar answers on
+			Assert.Empty(Player.Exceptions);
+		}
+
 		[Fact]
 		public void AnEquippedPartAddsItsAbilityToThePlanesInTheGame()
 		{

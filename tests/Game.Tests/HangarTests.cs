@@ -66,6 +66,7 @@ namespace Game.Tests
 			Click(Hangar + "Button_Upgrade");
 			Assert.Equal("Lv. 1", Text(WeaponItem + "m_LevelLabel"));
 			Assert.Equal("2,000", Text(WeaponItem + "m_Cost"));
+			Assert.Equal("Upgrade", Text(WeaponItem + "Button_PartsUpgrade/Label"));
 
 			ClickAndAwait(WeaponItem + "Button_PartsUpgrade");
 			Assert.Equal(2, Global.Player.mainShipInfo.aeBullet.WeaponData.PartsLevel);

@@ -115,6 +115,7 @@ namespace Game.Tests
 		{
 			EnterHangar(UpgradeAllToTheTop);
 			Click(Hangar + "Button_Upgrade");
+			Assert.True(GameObject.Find(Hangar + "MainUpgradePanel/ClassUpgradeItems/ClassUpgradeItem(Clone)/Button_ClassUp").GetComponent<UIButton>().isEnabled);
 			Click(Hangar + "MainUpgradePanel/ClassUpgradeItems/ClassUpgradeItem(Clone)/Button_ClassUp");
 			ClickAndAwait("MBOkButton");
 			Player.Run(0.5f);

@@ -171,6 +171,14 @@ namespace Game.Tests
 			Assert.Equal(0, Global.Player.mainShipInfo.Favorite);
 			Assert.Equal(0, Global.FavorData.IsFavorData(Global.Player.mainShipInfo.Idx));
 			Assert.Equal(0, GameObject.Find(Hangar + "PlaneListMainPanel/PlaneListMain").GetComponentInChildren<PlaneItemUI>().BookMarkIndex);
+
+			// the next start, with the same data folder: the plane is marked, and the panel opened again keeps it
+			NewRun();
+			EnterHangar();
+			Assert.Equal(0, GameObject.Find(Hangar + "PlaneListMainPanel/PlaneListMain").GetComponentInChildren<PlaneItemUI>().BookMarkIndex);
+			Click(Hangar + "Button_Favor");
+			Click(Hangar + "FavorPanel/Button_FavorDone");
+			Assert.Equal(0, Global.FavorData.IsFavorData(Global.Player.mainShipInfo.Idx));
 			Assert.Empty(Player.Exceptions);
 		}
 	}

@@ -1097,6 +1097,7 @@ public class PlayerInfo
                 aeAbility = new AbilityInfo() { Id = info.AbilityLevelID},// 움직임이나 왼쪽 중앙 1개
                 aeBomb = new BombInfo() { Id = info.BombLevelID},
                 IsLocked = info.IsLocked,
+                Favorite = Global.FavorData.IsFavorData(info.IDX),
             };
     
             var mainShip = main;

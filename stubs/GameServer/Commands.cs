@@ -154,14 +154,30 @@ namespace GameServer
 			player.MainIdx = main.IDX;
 			player.SubIdx = sub.IDX;
 			player.StartHash = Guid.NewGuid().ToString("N");
+			var drops = Drops(data.Planes[main.FlightID], r.mode);
 			return player.Fill(new RES_START
 			{
 				Main = main.IDX, Sub = sub.IDX, Warp = r.warp, RandNum = random.Next(1000), HashCode = player.StartHash, TodayBoss = "", SeasonBoss = "",
 				BossID = w.BossID, EnemyID = w.EnemyID, GetScore = w.GetScore, GetCombo = w.GetCombo, DestroyBossCount = w.DestroyBossCount, StageLevel = w.StageLevel,
 				ActiveScoreBonus = player.ExpireSeconds(STOREITEM_VALUETYPE.ScoreBonus) > 0, ActiveMagneticShield = player.ExpireSeconds(STOREITEM_VALUETYPE.MagneticRange) > 0,
 				ActiveRiskControl = player.ExpireSeconds(STOREITEM_VALUETYPE.SaveShield) > 0, ActiveHyperBooster = player.ExpireSeconds(STOREITEM_VALUETYPE.HyperBooster) > 0,
-				PartsDropList = new List<PartsDropList>(), GunnerDropList = new List<int>(),
+				PartsDropList = drops, GunnerDropList = new List<int>(),
 			});
+		}
+
+		// a part for each boss of the mode's stages (the main boss of stage n is step 2n-1, its sub boss 2n), of those the plane
+		// can fit (its own line's or every plane's); kept as the game's drops until its finish
+		List<PartsDropList> Drops(QDataPlaneAbility plane, int mode)
+		{
+			player.Drops.Clear();
+			var drops = new List<PartsDropList>();
+			for (int step = 1; step <= 2 * data.BossStages[mode]; step++)
+			{
+				int part = DrawPart(x => (x.BaseGroup == 99 || x.BaseGroup == plane.BaseGroup) && x.BaseGroupForbidden != plane.BaseGroup);
+				player.Drops[part] = (player.Drops.ContainsKey(part) ? player.Drops[part] : 0) + 1;
+				drops.Add(new PartsDropList { StageID = step, PartsIDs = new List<int> { part } });
+			}
+			return drops;
 		}
 
 		// the game's result: score, kills and core, the items used, the highs, the warp record and mission counts
@@ -171,6 +187,12 @@ namespace GameServer
 			if (p.StartHash == null || r.starthash != p.StartHash) throw new Refusal(NoGame, "no game started");
 			p.StartHash = null;
 			var w = Warp(r.mode);
+			// the parts taken in the game, as many of each as its bosses dropped
+			foreach (var taken in JsonMapper.ToObject<Dictionary<string, int>>(string.IsNullOrEmpty(r.get_parts_list) ? "{}" : r.get_parts_list))
+			{
+				int id = int.Parse(taken.Key);
+				if (p.Drops.ContainsKey(id)) p.Parts[id] = PartsCount(id) + Math.Min(taken.Value, p.Drops[id]);
+			}
 			int flight = p.Main(p.MainIdx).FlightID;
 			p.LastRecentScore = p.RecentScore;
 			p.RecentScore = r.score;
@@ -485,6 +507,16 @@ namespace GameServer
 			return ids[random.Next(ids.Count)];
 		}
 
+		// a part of the table (of those the filter lets through), each grade half as likely as the grade below it, as two of a
+		// grade combine into one of the next
+		int DrawPart(Func<QDataPartsAbility, bool> filter)
+		{
+			var parts = data.Parts.Values.Where(filter).ToList();
+			Func<QDataPartsAbility, double> weight = x => Math.Pow(0.5, (int)x.GetPartsGrade());
+			double pick = random.NextDouble() * parts.Sum(weight);
+			return parts.First(x => (pick -= weight(x)) < 0 || x == parts.Last()).PartsID;
+		}
+
 		object MissionConfirm(REQ_MISSIONCONFIRM_V31 r)
 		{
 			var done = player.Missions.Where(m => m.Status == 1 && (r.missionid == 0 ? data.Missions[m.MissionID].MissionType == r.type : m.MissionID == r.missionid)).ToList();
@@ -512,7 +544,7 @@ namespace GameServer
 			{
 				if (random.Next(100) < cap.PartsChance)
 				{
-					int part = RandomPart(data.Parts.Values.Min(x => x.GetPartsGrade()));
+					int part = DrawPart(x => true);
 					player.Parts[part] = PartsCount(part) + 1;
 					res.CapsuleRewardList.Add(new CapsuleRewardInfo { RewardType = 2, RewardID = part, TotalCount = PartsCount(part) });
 					continue;

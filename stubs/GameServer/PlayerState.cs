@@ -36,6 +36,7 @@ namespace GameServer
 		public readonly Dictionary<STOREITEM_VALUETYPE, int> Items = new Dictionary<STOREITEM_VALUETYPE, int>();
 		public readonly Dictionary<STOREITEM_VALUETYPE, DateTime> Expires = new Dictionary<STOREITEM_VALUETYPE, DateTime>();
 		public readonly Dictionary<int, int> Parts = new Dictionary<int, int>();
+		public readonly Dictionary<int, int> Drops = new Dictionary<int, int>();	// the parts the bosses of the game under way drop
 		public readonly List<MsgData> Messages = new List<MsgData>();
 		public readonly List<MissionData> Missions = new List<MissionData>();
 		public readonly List<ScoreData> Friends = new List<ScoreData>();

@@ -24,6 +24,7 @@ namespace GameServer
 		public readonly Dictionary<int, QDataContinue> Continues;
 		public readonly Dictionary<int, QDataGiftBox> GiftBoxes;
 		public readonly Dictionary<int, QDataPlayerRank> Ranks;
+		public readonly int[] BossStages;	// the stages of the boss table of each mode (easy, normal, hell)
 
 		public Tables()
 		{
@@ -44,6 +45,7 @@ namespace GameServer
 			Continues = Rows<QDataContinue>(g, GAME_DATA_TYPE.eContinue);
 			GiftBoxes = Rows<QDataGiftBox>(g, GAME_DATA_TYPE.eGiftBox);
 			Ranks = Rows<QDataPlayerRank>(g, GAME_DATA_TYPE.ePlayerRank);
+			BossStages = new[] { GAME_DATA_TYPE.eBossAppearEasy, GAME_DATA_TYPE.eBossAppear, GAME_DATA_TYPE.eBossAppearHell }.Select(t => Rows<QDataBossApper>(g, t).Values.Max(b => b.Stage)).ToArray();
 		}
 
 		static Dictionary<int, T> Rows<T>(GaldeVioDataMgr g, GAME_DATA_TYPE type)

@@ -84,6 +84,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void GoldCubeRunsDrawDifferentPartsOfTheTableWhichTheServerKeeps()
+		{
+			var init = SignIn();
+			var start = Answer<RES_START>((ok, fail) => net.RequestStart(new REQ_START_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = 1 }, ok, fail));
+			Answer<RES_FINISHWARP>((ok, fail) => net.RequestFinishWarp(new REQ_FINISH_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, starthash = start.HashCode, mode = 1, core = 10 * 24300, flight = "", get_parts_list = "", playerkey = "" }, ok, fail));
+			var drawn = new System.Collections.Generic.List<int>();
+			for (int i = 0; i < 10 && drawn.Distinct().Count() < 2; i++)	// ten runs of ten at most, of which about three in ten are parts
+				drawn.AddRange(Answer<RES_GACHA>((ok, fail) => net.RequestGachaRandomCapSule(new REQ_GACHA { userid = "pilot", accesstoken = Global.Account.AccessToken, capsuletype = 1, consecutive = 10 }, ok, fail))
+					.CapsuleRewardList.Where(r => r.RewardType == (int)Gacharesult.CapsuleReward.PARTS).Select(r => r.RewardID));
+
+			Assert.True(drawn.Distinct().Count() >= 2, "always " + drawn.FirstOrDefault());
+			var kept = Answer<RES_PARTSLIST>((ok, fail) => net.RequestPartsList(new REQ_PARTSLIST { userid = "pilot", accesstoken = Global.Account.AccessToken }, ok, fail));
+			Assert.Equal(drawn.Count, LitJson.JsonMapper.ToObject<System.Collections.Generic.Dictionary<string, int>>(kept.PartsList).Values.Sum());
+		}
+
+		[Fact]
 		public void ACheckInOpensTheAttendanceCardOfItsDay()
 		{
 			EnterLobby(SignIn());

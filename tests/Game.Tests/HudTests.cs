@@ -214,6 +214,30 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void APartABossDropsIsTakenShownInTheResultAndKeptByTheServer()
+		{
+			var player = StartStage();
+			var dropped = Global.Player.GameInfo.PartsDropList.Single(d => d.StageID == 1).PartsIDs.Single();	// the first stage's boss
+			player.GetComponent<DamageInfo>().Unkillable = true;	// until the boss comes and fights
+			Assert.True(RunUntil(() => Object.FindObjectOfType<BossAttackBehavior>() != null && Object.FindObjectOfType<BossAttackBehavior>().IsBossWarState(), 60f));
+			player.GetComponent<DamageInfo>().Unkillable = false;
+			var boss = Object.FindObjectOfType<BossAttackBehavior>().GetComponent<DamageInfo>();
+			boss.OnDamage(boss.CurrentHP, player);
+			var part = Object.FindObjectsOfType<PartsBehavior>().Single(p => p.gameObject.activeSelf);
+			Assert.Equal(dropped, part.PartsID);
+			player.transform.position = part.transform.position;
+			Assert.True(RunUntil(() => Gone(part), 1f));
+
+			ShootDown(player);
+			Func<Transform> shown = () => Object.FindObjectOfType<GetPartsPanelHandler>() == null ? null : Object.FindObjectOfType<GetPartsPanelHandler>().mItemDragablePanel.transform.Find(dropped.ToString());
+			Assert.True(RunUntil(() => shown() != null));
+			Assert.Equal(GaldeVioDataMgr.Get.FindPartsAbilityItem(dropped).ScriptName, shown().Find("PartsName").GetComponent<UILabel>().text);
+			var kept = Answer<RES_PARTSLIST>((ok, fail) => NetPlayManager.Instance.RequestPartsList(new REQ_PARTSLIST { userid = "pilot", accesstoken = Global.Account.AccessToken }, ok, fail));
+			Assert.Equal("{\"" + dropped + "\":1}", kept.PartsList);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void TheHudShowsTheScoreTheComboAndTheLives()
 		{
 			var player = StartStage();

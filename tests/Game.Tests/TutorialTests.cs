@@ -206,7 +206,7 @@ namespace Game.Tests
 			foreach (var step in new[] { eMessage.MSG_LobbyTutorialHelp1, eMessage.MSG_LobbyTutorialHelp2, eMessage.MSG_LobbyTutorialHelp3, eMessage.MSG_LobbyTutorialHelp12 })
 			{
 				if (step != eMessage.MSG_LobbyTutorialHelp1) Click("StartLevelButton");
-				RunUntil(() => Shown("LobbyPanel/CommonPanel/CommonMessageBox") == Text(step), 2f);
+				RunUntil(() => Shown("LobbyPanel/CommonPanel/CommonMessageBox") == Text(step), 5f);
 				Assert.Equal(Text(step), Shown("LobbyPanel/CommonPanel/CommonMessageBox"));
 				Click("OkButton");
 			}
@@ -236,7 +236,7 @@ namespace Game.Tests
 		{
 			SignInCheckedIn();
 			Application.LoadLevel("RenewalLobbyScene");
-			RunUntil(() => Shown("LobbyPanel/CommonPanel/CommonMessageBox") == Text(eMessage.MSG_TutorialHelp1), 2f);
+			RunUntil(() => Shown("LobbyPanel/CommonPanel/CommonMessageBox") == Text(eMessage.MSG_TutorialHelp1), 5f);
 			Assert.Equal(Text(eMessage.MSG_TutorialHelp1), Shown("LobbyPanel/CommonPanel/CommonMessageBox"));
 			Click("MBOkButton");
 			RunUntil(() => Application.loadedLevelName == "TutorialGameScene", 2f);

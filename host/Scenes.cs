@@ -12,12 +12,22 @@ namespace Host
 	{
 		public static void Register()
 		{
-			Scene("LogoScene", () => Add<LogoFadeOut>(Root("Logo")));
+			Scene("LogoScene", BuildLogo);
 			Scene("LoginScene", BuildLogin);
 			Scene("LoadingScene", BuildLoading);
 			Scene("RenewalLobbyScene", BuildLobby);
 			Scene("MainGameScene", BuildMainGame);
 			Scene("TutorialGameScene", BuildTutorialGame);
+		}
+
+		/// <summary>The logo: the publisher's and the developer's pictures (blank), which LogoFadeOut shows in turn,
+		/// its sound with the second, before the login.</summary>
+		static void BuildLogo()
+		{
+			var logo = Root("Logo");
+			Child<UITexture>(logo, "PublisherLogo");
+			Child<UITexture>(logo, "DeveloperLogo");
+			Add<LogoFadeOut>(logo).startSound = new AudioClip { name = "startSound" };
 		}
 
 		/// <summary>Registers a scene whose roots are built inactive, so that their fields are

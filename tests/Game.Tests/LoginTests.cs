@@ -14,6 +14,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheLogoShowsThePublisherThenTheDeveloperThenTheLogin()
+		{
+			Application.LoadLevel("LogoScene");
+			Player.Run(1f);
+			var logo = GameObject.Find("Logo").transform;
+			Assert.True(logo.Find("PublisherLogo").gameObject.activeSelf);
+			Assert.False(logo.Find("DeveloperLogo").gameObject.activeSelf);
+			Player.Run(0.7f);
+			Assert.False(logo.Find("PublisherLogo").gameObject.activeSelf);
+			Assert.True(logo.Find("DeveloperLogo").gameObject.activeSelf);
+			Player.Run(0.5f);
+			Assert.Equal("LoginScene", Application.loadedLevelName);
+		}
+
+		[Fact]
 		public void SignInGoesFromTheLoginToTheLobbyWithThePlayersInfoFromTheServer()
 		{
 			Application.LoadLevel("LoginScene");

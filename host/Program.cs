@@ -1,6 +1,7 @@
 // The start: does the engine's part for the game's scripts. It registers the scenes and prefabs,
 // starts the game-server stand-in (port from GAME_SERVER_PORT, 0 = a free one; GAME_SERVER_URL is set
-// to its address unless already set), loads the logo scene (or the scene named on the command line)
+// to its address unless already set; GAME_MAINTENANCE, when set, is the reason of a maintenance the sign-in
+// service announces from an hour ago to an hour on), loads the logo scene (or the scene named on the command line)
 // and runs frames at a fixed step, reading commands from standard input, one a line:
 //   wait SECONDS | click NAME | touch X Y [X2 Y2 ...] (a tap, or a drag on through the further points) | key K | scene NAME | show | quit
 using System;
@@ -25,6 +26,8 @@ namespace Host
 			server.Start();
 			if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_URL"))) Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
 			Console.WriteLine("[host] game server at " + server.Url);
+			string maintenance = Environment.GetEnvironmentVariable("GAME_MAINTENANCE");
+			if (!string.IsNullOrEmpty(maintenance)) WemeManager.ScheduleMaintenance(DateTime.Now.AddHours(-1), DateTime.Now.AddHours(1), maintenance);
 			if (args.Length > 0) Application.LoadLevel(args[0]);
 			else Application.LoadLevel(0);
 			string line;

@@ -79,6 +79,7 @@ namespace UnityEngine.Internal
 			Input.EndFrame();
 			Application.loadedLevel = -1;
 			Application.loadedLevelName = "";
+			Application.isQuitting = false;
 		}
 
 		static void Broadcast(string method)

@@ -48,7 +48,7 @@ namespace UnityEngine
 		public static bool isEditor { get { return false; } }
 		public static string absoluteURL { get { return ""; } }
 		public static string srcValue { get { return ""; } }
-		public static bool isQuitting { get; private set; }
+		public static bool isQuitting { get; internal set; }
 
 		static string dataPath;
 

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: WWW and WWWForm doing real HTTP with HttpClient, and
-// AndroidJavaClass/AndroidJavaObject answering as on a desktop (nothing Java is there), but for the
-// activity's calls, which reach the Google billing stand-in (stubs/GoogleBilling).
+// AndroidJavaClass/AndroidJavaObject answering as on a desktop (nothing Java is there: plain objects
+// whose calls do nothing), but for the activity's calls, which reach the Google billing stand-in (stubs/GoogleBilling).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -119,9 +119,10 @@ namespace UnityEngine
 		public void Call(string methodName, params object[] args) { if (className == Activity) global::GoogleBillingPlugin.Call(methodName, args); }
 		public T Call<T>(string methodName, params object[] args) { return default(T); }
 		public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
+		// a static object field is a plain Java object that answers calls (the player's activity among them)
 		public T GetStatic<T>(string fieldName)
 		{
-			if (className + "." + fieldName == Activity && typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(Activity);
+			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(className + "." + fieldName);
 			return default(T);
 		}
 		public void Dispose() { }

@@ -63,7 +63,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AMaintenanceShowsItsReasonAndGoesNoFurther()
+		public void AMaintenanceShowsItsReasonAndItsOkQuits()
 		{
 			WemeManager.ScheduleMaintenance(DateTime.Now.AddHours(-1), DateTime.Now.AddHours(1), "Engine overhaul until noon");
 			Global.Account.AccessToken = null;
@@ -75,6 +75,9 @@ namespace Game.Tests
 				Assert.Equal("Engine overhaul until noon", MessageLabel("MBMessageBox").text);
 				Assert.Equal("LoginScene", Application.loadedLevelName);
 				Assert.Null(Global.Account.AccessToken);
+				GameObject.Find("OkButton").SendMessage("OnClick");
+				Assert.True(Application.isQuitting);
+				Assert.Empty(Player.Exceptions);
 			}
 			finally
 			{

@@ -63,6 +63,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheLoadingViewShowsATipOfTheTableForEachItDraws()
+		{
+			Application.LoadLevel("LoginScene");
+			Player.Step(1f / 30f);
+			var view = GameObject.Find("UILoadingView").GetComponent<UILoadingView>();
+			for (int i = 0; i < 300; i++)
+			{
+				view.LoadingPop("");
+				Assert.DoesNotContain("보조 기체", view.m_NotifyMsgLabel.text);	// the view's own text, where the table has no tip
+			}
+		}
+
+		[Fact]
 		public void AMaintenanceShowsItsReasonAndItsOkQuits()
 		{
 			WemeManager.ScheduleMaintenance(DateTime.Now.AddHours(-1), DateTime.Now.AddHours(1), "Engine overhaul until noon");

@@ -13,6 +13,9 @@ namespace GameServer
 		static readonly Random random = new Random();
 		static readonly int[] combineCost = { 1000, 2000, 4000, 8000 };
 
+		/// <summary>The player's key on the sign-in platform, as the last request that carries it gave it (LISTMSG_V31, FINISH_V31).</summary>
+		public string PlayerKey { get; private set; }
+
 		/// <summary>The cross-marketing events the server runs (EVENTCHECK lists them); none unless its owner adds some.</summary>
 		public readonly List<EventInfo> Events = new List<EventInfo>();
 
@@ -24,7 +27,7 @@ namespace GameServer
 			On<REQ_FINISH_V31>("FINISH_V31", Finish);
 			On<REQ_SEND_STAR>("SENDSTAR", SendStar);
 			On<REQ_INVITE>("INVITE", Invite);
-			On<REQ_LIST_MSG_V31>("LISTMSG_V31", r => new RES_LIST_MSG { MsgList = player.Messages });
+			On<REQ_LIST_MSG_V31>("LISTMSG_V31", r => { PlayerKey = r.playerkey; return new RES_LIST_MSG { MsgList = player.Messages }; });
 			On<REQ_ACCEPT_MSG>("ACCEPTMSG", AcceptMsg);
 			On<REQ_BUY_ITEM>("BUY_CORE", r => { var s = Buy(r, STORE_RETURN_TYPE.Core); player.Core += s.m_TotalCount; return player.Fill(new RES_BUY_CORE_ITEM { StoreItem = s.m_StoreID }); });
 			On<REQ_BUY_ITEM>("BUY_STAR", r => { var s = Buy(r, STORE_RETURN_TYPE.Star); player.Star += s.m_TotalCount; return player.Fill(new RES_BUY_STAR_ITEM { StoreItem = s.m_StoreID }); });
@@ -170,6 +173,7 @@ namespace GameServer
 			var p = player;
 			if (p.StartHash == null || r.starthash != p.StartHash) throw new Refusal(NoGame, "no game started");
 			p.StartHash = null;
+			PlayerKey = r.playerkey;
 			var w = Warp(r.mode);
 			int flight = p.Main(p.MainIdx).FlightID;
 			p.LastRecentScore = p.RecentScore;

@@ -30,6 +30,7 @@ namespace Game.Tests
 		{
 			Application.persistentDataPath = Application.persistentDataPath;
 			typeof(SetupDataInfo).GetField("m_Instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+			typeof(LocalUserID).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		}
 
 		public virtual void Dispose() { Player.Reset(); }

@@ -29,14 +29,30 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SignInGoesFromTheLoginToTheLobbyWithThePlayersInfoFromTheServer()
+		public void AStoredPlayerSignsInThroughWemeToTheLobbyAndItsRequestsCarryThePlayerKey()
 		{
+			LocalUserID.Get.m_szUserID = "pilot";
+			LocalUserID.Get.SaveInfo();
 			Application.LoadLevel("LoginScene");
 			RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 15f);
 			Assert.Equal("RenewalLobbyScene", Application.loadedLevelName);
-			Assert.StartsWith("guest", Global.Player.UserID);
+			Assert.Equal("pilot", Global.Player.UserID);
 			Assert.Equal(5000, Global.Player.Core);
 			Assert.NotEmpty(Global.Player.Inventory.MainShipList);
+			Assert.Equal("kakao_pilot", server.PlayerKey);	// the key the Weme sign-in handed out, in LISTMSG_V31
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void ANewPlayerIsNotSignedInAtTheStartAndItsGuestButtonPlaysAGuestGame()
+		{
+			Global.Account.AccessToken = null;
+			Application.LoadLevel("LoginScene");
+			Assert.False(RunUntil(() => !string.IsNullOrEmpty(Global.Account.AccessToken), 2f));
+			GameObject.Find("GuestButton").SendMessage("OnClick");
+			Assert.True(RunUntil(() => Application.loadedLevelName == "MainGameScene"));
+			Assert.True(RunUntil(() => Global.Player.GameInfo != null && GameObject.FindWithTag("Player") != null));
+			Assert.Null(Global.Account.AccessToken);
 			Assert.Empty(Player.Exceptions);
 		}
 

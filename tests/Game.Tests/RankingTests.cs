@@ -26,6 +26,8 @@ namespace Game.Tests
 			Global.Group.SetGroupData(null);
 			Global.LobbyPanelType = TopMenuEvent.TopMenuPanelType.MODE_NONE;
 			Application.LoadLevel("LoginScene");
+			Player.Step(Frame);
+			if (string.IsNullOrEmpty(LocalUserID.Get.m_szUserID)) GameObject.Find("LoginButton").SendMessage("OnClick");	// a new player signs in with the login button, a stored one at the start
 			RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene");
 			Player.Run(0.5f);
 			Assert.Equal("RenewalLobbyScene", Application.loadedLevelName);

@@ -18,6 +18,8 @@ namespace Game.Tests
 		static void SignIn()
 		{
 			Application.LoadLevel("LoginScene");
+			Player.Step(Frame);
+			if (string.IsNullOrEmpty(LocalUserID.Get.m_szUserID)) GameObject.Find("LoginButton").SendMessage("OnClick");	// a new player signs in with the login button, a stored one at the start
 			RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 15f);
 			Player.Run(1f);
 		}

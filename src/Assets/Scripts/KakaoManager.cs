@@ -27,15 +27,20 @@ public class KakaoManager
 		QKakaoDummyMgr.isLogin	= false;
 	}
 
-	// 카카오 로그인 시작
+	// 카카오 로그인 시작 : 이 기기에 저장된 아이디가 있을 때만 바로 로그인하고,
+	// 처음이면 로그인 버튼(LoginSendEventHandler.OnClick)을 기다린다.
 	public void InitLogin()
 	{
 		InitKakaoInfo();
-		Connect();
+		if (!string.IsNullOrEmpty(LocalUserID.Get.m_szUserID))
+		{
+			Connect();
+		}
 	}
 
 	// 카카오 로그인 : 카카오 토큰을 받고 (Global.Player.KakaoToken),
-	// 로그인 버튼의 PC 로그인(LoginSendEventHandler.LoginPC)으로 서버 인증을 보낸다.
+	// 로그인 버튼의 PC 로그인(LoginSendEventHandler.LoginPC)으로 서버 인증을 보낸 뒤,
+	// 그 토큰과 아이디로 Weme 에 로그인한다 (Global.PlatformHandler.PlayerKey).
 	public void Connect()
 	{
 		bIsStartLogin = true;
@@ -46,6 +51,7 @@ public class KakaoManager
 		{
 			SignInGuest(loginButton);
 			loginButton.SendMessage("LoginPC");
+			Global.PlatformHandler.CheckAuthorized();
 		}
 	}
 

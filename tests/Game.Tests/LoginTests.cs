@@ -14,14 +14,45 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SignInGoesFromTheLoginToTheLobbyWithThePlayersInfoFromTheServer()
+		public void TheLogoShowsThePublisherThenTheDeveloperThenTheLogin()
 		{
+			Application.LoadLevel("LogoScene");
+			Player.Run(1f);
+			var logo = GameObject.Find("Logo").transform;
+			Assert.True(logo.Find("PublisherLogo").gameObject.activeSelf);
+			Assert.False(logo.Find("DeveloperLogo").gameObject.activeSelf);
+			Player.Run(0.7f);
+			Assert.False(logo.Find("PublisherLogo").gameObject.activeSelf);
+			Assert.True(logo.Find("DeveloperLogo").gameObject.activeSelf);
+			Player.Run(0.5f);
+			Assert.Equal("LoginScene", Application.loadedLevelName);
+		}
+
+		[Fact]
+		public void AStoredPlayerSignsInThroughWemeToTheLobbyAndItsRequestsCarryThePlayerKey()
+		{
+			LocalUserID.Get.m_szUserID = "pilot";
+			LocalUserID.Get.SaveInfo();
 			Application.LoadLevel("LoginScene");
 			RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 15f);
 			Assert.Equal("RenewalLobbyScene", Application.loadedLevelName);
-			Assert.StartsWith("guest", Global.Player.UserID);
+			Assert.Equal("pilot", Global.Player.UserID);
 			Assert.Equal(5000, Global.Player.Core);
 			Assert.NotEmpty(Global.Player.Inventory.MainShipList);
+			Assert.Equal("kakao_pilot", server.PlayerKey);	// the key the Weme sign-in handed out, in LISTMSG_V31
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void ANewPlayerIsNotSignedInAtTheStartAndItsGuestButtonPlaysAGuestGame()
+		{
+			Global.Account.AccessToken = null;
+			Application.LoadLevel("LoginScene");
+			Assert.False(RunUntil(() => !string.IsNullOrEmpty(Global.Account.AccessToken), 2f));
+			GameObject.Find("GuestButton").SendMessage("OnClick");
+			Assert.True(RunUntil(() => Application.loadedLevelName == "MainGameScene"));
+			Assert.True(RunUntil(() => Global.Player.GameInfo != null && GameObject.FindWithTag("Player") != null));
+			Assert.Null(Global.Account.AccessToken);
 			Assert.Empty(Player.Exceptions);
 		}
 
@@ -60,7 +91,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AMaintenanceShowsItsReasonAndGoesNoFurther()
+		public void TheLoadingViewShowsATipOfTheTableForEachItDraws()
+		{
+			Application.LoadLevel("LoginScene");
+			Player.Step(1f / 30f);
+			var view = GameObject.Find("UILoadingView").GetComponent<UILoadingView>();
+			for (int i = 0; i < 300; i++)
+			{
+				view.LoadingPop("");
+				Assert.DoesNotContain("보조 기체", view.m_NotifyMsgLabel.text);	// the view's own text, where the table has no tip
+			}
+		}
+
+		[Fact]
+		public void AMaintenanceShowsItsReasonAndItsOkQuits()
 		{
 			WemeManager.ScheduleMaintenance(DateTime.Now.AddHours(-1), DateTime.Now.AddHours(1), "Engine overhaul until noon");
 			Global.Account.AccessToken = null;
@@ -72,6 +116,9 @@ namespace Game.Tests
 				Assert.Equal("Engine overhaul until noon", MessageLabel("MBMessageBox").text);
 				Assert.Equal("LoginScene", Application.loadedLevelName);
 				Assert.Null(Global.Account.AccessToken);
+				GameObject.Find("OkButton").SendMessage("OnClick");
+				Assert.True(Application.isQuitting);
+				Assert.Empty(Player.Exceptions);
 			}
 			finally
 			{

@@ -76,6 +76,8 @@ namespace Game.Tests
 			try
 			{
 				Application.LoadLevel("LoginScene");
+				Player.Step(1f / 30f);
+				GameObject.Find("LoginButton").SendMessage("OnClick");
 				RunUntil(() => GameObject.Find("Panel/NoticePopup") != null, 15f);
 				Assert.Equal("Double coins this weekend", GameObject.Find("Panel/NoticePopup/LabelMessage").GetComponent<UILabel>().text);
 				GameObject.Find("Panel/NoticePopup/CloseButton").SendMessage("OnClick");

@@ -121,7 +121,7 @@ namespace Game.Tests
 			Player.Run(0.5f);
 			Assert.Equal(1005, Global.Player.mainShipInfo.Id);
 			Assert.Equal(1, Global.Player.Inventory.FindMainShipByDataId(1001).aeBullet.WeaponData.PartsLevel);	// the Saver starts again
-			Assert.Equal("Saver is ready to fly!", Message("EmptyMessageBox"));
+			Assert.Equal("Saver is remodelled: its next class is ready to fly!", Message("EmptyMessageBox"));
 			Assert.Equal("Saver Mk.II", Text(Hangar + "_Planename/_PlaneName"));
 
 			Player.Run(2f);	// the box shuts itself
@@ -132,7 +132,7 @@ namespace Game.Tests
 			ClickAndAwait("MBOkButton");
 			Assert.Equal(2004, Global.Player.subShipInfo.Id);
 			Assert.Equal(20041, Global.Player.subShipInfo.LevelId);
-			Assert.Equal("Rocket is ready to fly!", Message("EmptyMessageBox"));
+			Assert.Equal("Rocket is remodelled: its next class is ready to fly!", Message("EmptyMessageBox"));
 			Assert.Equal(60000 + 5000 - 15000 - 20000 - 4000 - 15000, Global.Player.Core);
 			Assert.True(string.IsNullOrEmpty(WaitNetworkMgr.Ins.GetKey()));	// the hangar answers on
 			Assert.Empty(Player.Exceptions);

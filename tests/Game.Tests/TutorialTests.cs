@@ -232,6 +232,48 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ThePlaneTutorialEndsOnceTheWeaponIsAtItsMaxLevel()
+		{
+			const string Hangar = "LobbyPanel/HangarPanelPrefab/HangarUIManager/", Box = "LobbyPanel/CommonPanel/CommonMessageBox";
+			SignInCheckedIn();
+			Global.Player.IsInGameTutorial = Global.Player.IsLobbyTutorial = Global.Player.IsGamePlayLobbyTutorial = true;	// flown after the lobby tutorial
+			Global.LobbyPanelType = TopMenuEvent.TopMenuPanelType.MODE_HANGER;	// back in the hangar tab, which offers the plane tutorial
+			Application.LoadLevel("RenewalLobbyScene");
+			Player.Run(0.5f);
+			Assert.Equal(Text(eMessage.MSG_LobbyTutorialHelp4), Shown(Box));
+			Click("MBOkButton");	// yes to the plane tutorial
+			ServerTest.RunUntil(() => Global.Player.IsTutorialReward);
+			Player.Run(1f);
+
+			// each button it shows, then the messages that explain it
+			foreach (var step in new object[] { "InviteButton", eMessage.MSG_LobbyTutorialHelp5, "BtnAllGet", eMessage.MSG_LobbyTutorialHelp6, "PlaneButton", eMessage.MSG_LobbyTutorialHelp7,
+				"UpgradeButton", eMessage.MSG_LobbyTutorialHelp8, eMessage.MSG_LobbyTutorialHelp9, eMessage.MSG_LobbyTutorialHelp10 })
+			{
+				if (step is string) { Click((string)step); continue; }
+				RunUntil(() => Shown(Box) == Text((eMessage)step), 2f);
+				Assert.Equal(Text((eMessage)step), Shown(Box));
+				Click("OkButton");
+			}
+
+			// the weapon upgraded twice, to its max level (the bomb and the ability stay at 1): the last message, and the tutorial is over
+			Click(Hangar + "Button_Upgrade");
+			for (int i = 0; i < 2; i++)
+			{
+				GameObject.Find(Hangar + "MainUpgradePanel/Grid_PartsUpgrade/UpgradePartsItem0/Button_PartsUpgrade").SendMessage("OnClick");
+				ServerTest.RunUntil(() => string.IsNullOrEmpty(WaitNetworkMgr.Ins.GetKey()));
+				Player.Step(Frame);
+			}
+			Assert.False(Global.Player.mainShipInfo.IsMaxLevel);
+			RunUntil(() => Shown(Box) == Text(eMessage.MSG_LobbyTutorialHelp11), 2f);
+			Assert.Equal(Text(eMessage.MSG_LobbyTutorialHelp11), Shown(Box));
+			Click("OkButton");
+			Player.Run(0.5f);
+			Assert.Null(GameObject.Find("LobbyPanel/CommonTopMenuPrefab/TutorialPopup"));
+			Assert.False(Global.Player.IsTutorialPlay);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void TheLobbyOffersTheGameTutorialToANewPilotAndNoTutorialOnceTheServerHasTheReward()
 		{
 			SignInCheckedIn();

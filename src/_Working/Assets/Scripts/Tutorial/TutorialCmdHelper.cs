@@ -247,6 +247,6 @@ public class TutorialCmdHelper
 
     public bool IsWeaponMaxLevel()
     {
-        return Global.Player.mainShipInfo.IsMaxLevel;
+        return Global.Player.mainShipInfo.aeBullet.IsMaxUpgrade;
     }
 }

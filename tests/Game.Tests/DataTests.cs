@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 
 namespace Game.Tests
@@ -29,6 +30,16 @@ namespace Game.Tests
 			Assert.Equal("Hello, \"pilot\"", row.Context);
 			Assert.Equal("note", row.Description);
 			Assert.Equal(1, table.GetCount());
+		}
+
+		[Fact]
+		public void EachTutorialHelpRowHasATextOfItsOwn()
+		{
+			// the help texts that the tutorials' steps show (MSG_TutorialHelp*, MSG_LobbyTutorialHelp*)
+			var texts = Enum.GetValues(typeof(eMessage)).Cast<eMessage>().Where(m => m.ToString().Contains("TutorialHelp"))
+				.Select(m => GaldeVioDataMgr.Get.FindMessage((int)m)).Where(row => row != null).Select(row => row.Context).ToList();
+			Assert.Equal(33, texts.Count);
+			Assert.Equal(texts.Count, texts.Distinct().Count());
 		}
 
 		[Fact]

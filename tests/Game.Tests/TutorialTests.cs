@@ -187,9 +187,12 @@ namespace Game.Tests
 			Assert.True(boss == null || !boss.gameObject.activeInHierarchy, "the boss stays");
 			Ok(eMessage.MSG_TutorialHelp13);
 
-			// the end: back in the lobby
+			// the end: back in the lobby, whose bombs are the pilot's own (the tutorial's bomb was not one of them)
 			RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 5f);
 			Assert.Equal("RenewalLobbyScene", Application.loadedLevelName);
+			Player.Run(0.5f);
+			var bombs = UnityEngine.Object.FindObjectsOfType<Iphone5TopMenuItem>().Single(i => i.itemType == STOREITEM_VALUETYPE.BombOn);
+			Assert.Equal(init.ItemBomb, bombs.ItemCount);
 			Assert.Empty(Player.Exceptions);
 		}
 

@@ -2,7 +2,7 @@
 // with its own behaviour (its move state is chosen at spawn from the appear table), EnemyBehavior (hits and
 // the out-of-bounds check), DamageInfo, EnemyDamageHandler, EnemyInfo, RewardInfo and a trigger collider;
 // its model with the attack animations (and a named part beside it), its firing point, and the bullets it fires;
-// and the score text shown over a shot-down enemy.
+// and the score text shown over a shot-down enemy, which fades out and grows.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -28,7 +28,16 @@ namespace Host
 			{
 				var go = new GameObject("ScoreText");
 				go.AddComponent<TimeDespawner>().LifeTime = 1f;
-				GamePart(go, "Text", Vector3.zero).AddComponent<tk2dTextMesh>();
+				var text = GamePart(go, "Text", Vector3.zero);
+				text.AddComponent<tk2dTextMesh>();
+				// over its life the text fades out and grows (animTween)
+				var fade = text.AddComponent<animTweenFadeOutTk2dTextmesh>();
+				fade.duration = 1f;
+				fade.startAlpha = 1f;
+				var grow = text.AddComponent<animTweenScale>();
+				grow.duration = 1f;
+				grow.startScale = 1f;
+				grow.endScale = 1.5f;
 				return go;
 			});
 

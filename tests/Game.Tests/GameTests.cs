@@ -131,6 +131,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheScoreOverAShotDownEnemyFadesOutAndGrowsOverItsLife()
+		{
+			StartStage();
+			var enemy = NextWave()[0];
+			int reward = enemy.GetComponent<RewardInfo>().CoreReward;
+			enemy.GetComponent<DamageInfo>().OnDamage(enemy.GetComponent<EnemyInfo>().m_enemyInfo.HP, GameObject.FindWithTag("Player"));
+			Player.Step(Frame);
+			var text = UnityEngine.Object.FindObjectsOfType<tk2dTextMesh>().Single(t => t.transform.parent != null && t.transform.parent.name.StartsWith("ScoreText"));
+			Assert.Equal(reward.ToString(), text.text);
+
+			Player.Run(0.5f);
+			Assert.InRange(text.color.a, 0.4f, 0.6f);
+			Assert.InRange(text.transform.localScale.x, 1.2f, 1.3f);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void AWarpStartBeginsAtTheWarpsWaveAndStageLevel()
 		{
 			SignIn(MODE_LEVEL_TYPE.NORMAL);

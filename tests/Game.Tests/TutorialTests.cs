@@ -340,9 +340,13 @@ namespace Game.Tests
 			var stage = controller.transform.parent.gameObject;
 			var before = Planes(controller);
 
+			var picture = mgr.StreamPlane.transform.Find("StreamPicture");
+			float top = picture.position.z;
+
 			mgr.StartStreamMode();
 			Player.Run(mgr.StreamPlane.IntroTime + 0.1f);
 			Assert.False(stage.activeSelf);	// changed while the stream plane covers the screen
+			Assert.True(picture.position.z < top, "the stream's picture does not stream down");
 			Assert.All(before, p => Assert.True(p == null));
 			Assert.Equal(2, controller.transform.childCount);
 

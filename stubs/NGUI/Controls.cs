@@ -191,7 +191,7 @@ public class UICheckbox : MonoBehaviour
 	bool mChecked = true;
 	bool mStarted;
 
-	public bool isStartChecked { get { return startsChecked; } set { startsChecked = value; } }
+	public bool isStartChecked { get { return startsChecked; } set { startsChecked = value; if (mStarted) isChecked = value; } }	// the tutorials check a tab by it once started
 
 	public bool isChecked
 	{

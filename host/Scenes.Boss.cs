@@ -24,6 +24,8 @@ namespace Host
 			for (int i = 1; i <= 5; i++) Child(lanes, "Spawn" + i).transform.position = new Vector3(-240f + 120f * (i - 1), 0f, 795f);
 
 			roots.First(r => r.name == "preloader").GetComponent<Preloader>().frn = Prefabs.GamePrefabs("Boss/Flash")[0];	// BossChaserLaserSkill
+			// the shark missiles of each minute of a normal stage's flight (SpawnEnemyMgr.ShootShorkMissile): one a salvo at first, up to five
+			roots.First(r => r.name == "SpawnEnemyMgr").GetComponent<SpawnEnemyMgr>().m_nSharkMissileByStage = new[] { 1, 2, 3, 4, 5 };
 
 			var ui = roots.First(r => r.name == "MainUICamera");
 			spawner.mHUDStageInfo = ui.transform.Find("StageInfoPanel").gameObject;

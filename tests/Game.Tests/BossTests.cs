@@ -83,6 +83,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ANormalStagesFlightSendsItsSharkMissilesDownThePlanesLane()
+		{
+			StartStage();
+			ShorkMissileBehavior shark = null;
+			for (float t = 0f; t < 12f && shark == null; t += Frame)
+			{
+				Player.Step(Frame);
+				shark = UnityEngine.Object.FindObjectOfType<ShorkMissileBehavior>();
+			}
+
+			Assert.NotNull(shark);		// the first salvo of the first minute, before the boss comes
+			Assert.Equal(601, shark.GetComponent<RewardInfo>().EnemyID);
+			var at = shark.transform.position;
+			Player.Run(1.5f);			// the warning lane first, then it runs down the screen
+			Assert.True(!shark.gameObject.activeSelf || shark.transform.position.z < at.z - 300f);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void APartTakesDamageAndBreaksAtZeroHP()
 		{
 			StartStage();

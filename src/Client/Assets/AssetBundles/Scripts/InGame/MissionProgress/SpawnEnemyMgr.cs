@@ -667,6 +667,8 @@ public class SpawnEnemyMgr : MonoBehaviour
 		case 317:
 		case 318:
 			return Global.PrefabMgr.preloader.NamedPrefabEnemy[5];
+		case 601:
+			return pbShorkMissile;
 		case 101:
 		case 102:
 		case 103:

@@ -50,6 +50,7 @@ namespace Host
 			Add<HellNextStagePanel>(allClear.pnlHellNextStage);
 
 			LoadingView(ui);
+			HudBooster(ui);
 
 			// the message box (CommonMessageBox.Instance finds it by the tag): a finish to send again waits for the answer
 			var common = Child(ui, "CommonPanel");
@@ -88,6 +89,15 @@ namespace Host
 			parts.mItemDragablePanel.AddComponent<UIGrid>();
 			parts.mPartsItemTemplate = (GameObject)Resources.Load("UI/GetPartsItem");
 			return result;
+		}
+
+		/// <summary>The booster choice at a flight's start (HyperBoosterPanel): its label, the place a lone button takes, and the
+		/// hyper and giga boosters' buttons; when it closes it shows the stage-start pop-up.</summary>
+		static void HudBooster(GameObject ui)
+		{
+			var booster = Child<HyperBoosterPanel>(ui, "HyperBoosterPanel");
+			LobbyMessage(booster.hyperBoosterButton.gameObject, booster.gameObject, "OnHyperBooster");
+			LobbyMessage(booster.gigaBoosterButton.gameObject, booster.gameObject, "OnGigaBooster");
 		}
 
 		/// <summary>The continue dialog: a panel of its own (shut until it shows), with the grid of the planes to

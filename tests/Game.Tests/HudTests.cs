@@ -233,6 +233,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ABoughtHyperBoosterIsUsedFromItsPanelAndItsFlightEndsOnTheNextStagesStart()
+		{
+			AuthAsPilot();
+			Answer<RES_BUY_STORE_ITEM>((ok, fail) => NetPlayManager.Instance.RequestBuyStoreItem(new REQ_BUY_ITEM { userid = "pilot", accesstoken = Global.Account.AccessToken, store_item = "3" }, ok, fail));
+			var player = StartStage();
+			player.GetComponent<DamageInfo>().Unkillable = true;
+			Assert.Null(Ui("HyperBoosterPanel/gigaBoosterButton"));		// only the booster bought
+
+			Ui("HyperBoosterPanel/hyperBoosterButton").SendMessage("OnClick");
+			Assert.Null(Ui("HyperBoosterPanel"));
+			Assert.True(Global.Player.GameInfo.UseBooster);
+			Assert.True(RunUntil(() => Ui("IngameStageStartPanel/stageText") != null, 60f));	// its flight over, the stage it lands on starts
+			int stage = Ui("StageInfoPanel").GetComponent<HUDStageInfoHandler>().GetCurrentStage();
+			Assert.True(stage > 1);
+			Assert.Equal(stage.ToString(), Text("IngameStageStartPanel/stageText"));
+			Assert.Equal("[FFCD00]" + stage, Ui("StageInfoPanel/viewStartStageLabel").GetComponent<UILabel>().text);
+			Assert.True(RunUntil(() => SpawnEnemyMgr.Instance.m_nCurrentSpawnIndex > 1, 10f));	// and its waves from the table's first row
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void APaidContinueChargesItsPriceThroughTheServerAndRestoresThePlaneWithTheNextPlane()
 		{
 			var player = StartStage();

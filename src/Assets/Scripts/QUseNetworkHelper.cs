@@ -687,12 +687,12 @@ public class QUseNetworkHelper : MonoBehaviour {
             isShopItemActive = true;
         }
         
-        if(null != player.Inventory.FindStoreItem(GaldeVioDataMgr.Get.FindStoreItemData(STORE_RETURN_TYPE.StorageItem, STOREITEM_VALUETYPE.GigaBooster).ItemID))
+        if(0 < res_start.ItemGigaBooster)
         {
             player.GameInfo.ActiveItem(STOREITEM_VALUETYPE.GigaBooster, true);
         }
         
-        if(null != player.Inventory.FindStoreItem(GaldeVioDataMgr.Get.FindStoreItemData(STORE_RETURN_TYPE.StorageItem, STOREITEM_VALUETYPE.HyperBooster).ItemID))
+        if(0 < res_start.ItemHyperBooster || res_start.ActiveHyperBooster)
         {
             player.GameInfo.ActiveItem(STOREITEM_VALUETYPE.HyperBooster, true);
         }

@@ -112,6 +112,7 @@ public class SpawnStreamEnemyMgr : MonoBehaviour
         }
 
         index++;
+        if (null == GaldeVioDataMgr.Get.FindEnemyAppearData(index)) index = 1;	// 테이블 끝이면 처음부터 (SpawnEnemyMgr 처럼)
 
         
     }

@@ -9,6 +9,7 @@ public class ShowStageStartHandler : MonoBehaviour
 	{
 		gameObject.SetActiveRecursively(false);
 		gameObject.active = true;
+		Global.Player.GameInfo.StreamModeEndEvent += ShowStageInfo;	// 스트림 모드(부스터)가 끝나면 다음 스테이지 시작
 	}
 	
 	// Update is called once per frame

@@ -2,7 +2,7 @@
 // starts the game-server stand-in (port from GAME_SERVER_PORT, 0 = a free one; GAME_SERVER_URL is set
 // to its address unless already set), loads the logo scene (or the scene named on the command line)
 // and runs frames at a fixed step, reading commands from standard input, one a line:
-//   wait SECONDS | click NAME | touch X Y [X2 Y2 ...] (a tap, or a drag on through the further points) | key K | scene NAME | show | quit
+//   wait SECONDS | click NAME | touch X Y [X2 Y2 ...] (a tap, or a drag on through the further points) | key K | scene NAME | show (with the texts of labels and text meshes) | quit
 using System;
 using System.Globalization;
 using System.Linq;
@@ -114,7 +114,9 @@ namespace Host
 		{
 			if (!t.gameObject.activeSelf) return;
 			var label = t.GetComponent<UILabel>();
-			Console.WriteLine("[show] " + new string(' ', depth * 2) + t.name + (label != null && !string.IsNullOrEmpty(label.text) ? ": " + label.text : ""));
+			var mesh = t.GetComponent<tk2dTextMesh>();	// the HUD's texts (score, distance, stage)
+			string text = label != null ? label.text : mesh != null ? mesh.text : null;
+			Console.WriteLine("[show] " + new string(' ', depth * 2) + t.name + (!string.IsNullOrEmpty(text) ? ": " + text : ""));
 			for (int i = 0; i < t.childCount; i++) Show(t.GetChild(i), depth + 1);
 		}
 	}

@@ -233,6 +233,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheDistanceGrowsInFlight()
+		{
+			StartStage();
+			float before = Global.FlyDistance;
+			Player.Run(2f);
+			Assert.True(Global.FlyDistance > before + 500f);		// the background's scroll, about half a screen a second
+			Assert.Equal(Mathf.Floor(Global.FlyDistance).ToString(), Text("FlightDistance"));
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void ABoughtHyperBoosterIsUsedFromItsPanelAndItsFlightEndsOnTheNextStagesStart()
 		{
 			AuthAsPilot();

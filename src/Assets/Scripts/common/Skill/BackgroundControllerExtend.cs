@@ -203,6 +203,7 @@ public class BackgroundControllerExtend : MonoBehaviour
 		{
 			return;
 		}
+		Global.FlyDistance += realOffset;	// 背景が流れた分だけ飛んだ距離 (GameController が 0 にする)
 		
 		if(m_TextureNumber==1)
 		{

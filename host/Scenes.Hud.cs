@@ -111,6 +111,7 @@ namespace Host
 			dialog.RankInfoObj1 = rankChange;
 			Fill(dialog, 1);
 			LobbyMessage(dialog.CancleButton.gameObject, panel, "ContinueTurningPoint");	// continue now (at the price shown when no free one is left)
+			LobbyMessage(Child(panel, "ResultButton"), panel, "OnRequestResult");	// or decline it: the plane goes down and the result follows
 			var planes = Child(panel, "PlanePanel");
 			planes.AddComponent<UIPanel>();
 			planes.AddComponent<UIDraggablePanel>();

@@ -287,6 +287,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AFreeContinueCanBeDeclinedForTheResult()
+		{
+			var player = StartStage();
+			Global.Player.Inventory.FindMainShipByDataId(1002).IsLocked = false;	// a second plane to continue with
+			int core = Global.Player.Core;
+
+			ShootDown(player);
+			Assert.True(RunUntil(() => Ui("ContinuePanel/HaveCoreTitleLabel") != null, 3f));
+			Assert.Equal("Continue?", Ui("ContinuePanel/HaveCoreTitleLabel").GetComponent<UILabel>().text);
+			Ui("ContinuePanel/ResultButton").SendMessage("OnClick");
+			Assert.Null(Ui("ContinuePanel"));
+
+			Assert.True(RunUntil(() => Ui("IngameResultPanel/scoreText") != null));
+			Assert.Equal(new[] { MAIN_PLANE_TYPE.Saver1 }, Global.Player.GameInfo.LeftPlayerPlanes);
+			Assert.Equal(core + Global.Player.GameInfo.CalculateTotalCore(), Global.Player.Core);	// the finish's cores
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void AShotDownWithoutAPlaneToContinueSendsTheFinishAndTheResultShowsTheScoreAndTheHighScore()
 		{
 			var player = StartStage();

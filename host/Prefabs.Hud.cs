@@ -35,6 +35,16 @@ namespace Host
 				foreach (var label in new[] { "PartsCount", "PartsGrade", "PartsInstallType", "PartsName" }) HudWidget<UILabel>(go, label);
 				return go;
 			});
+			// the blast of a hit on the plane (the preloader's DamageBoomObj): a short burst that shakes the cameras while it lasts
+			Player.RegisterPrefab("FX/DamageBoom", () =>
+			{
+				var go = new GameObject("DamageBoom");
+				var particle = go.AddComponent<ParticleSystem>();
+				particle.duration = 1f;
+				particle.loop = false;
+				go.AddComponent<CameraShake>().m_ShakeTime = 0.5f;
+				return go;
+			});
 		}
 
 		/// <summary>The items of the preloader, by its fields (zemPrefabs_S.., itemPrefabs_scoreUp.., eItemEquipCommon..).</summary>

@@ -1,7 +1,9 @@
 // The stage's look (BackGroundControlMgr's backgrounds): each stage background ("Background01") scrolls
 // its textured planes with BackgroundControllerExtend, spawns the clouds that BackGroundFlowObjectController
-// flows past, and loops its fog layers (BackGroundFogController).
+// flows past, and loops its fog layers (BackGroundFogController). The background's camera ("BgCamera") beside the
+// main one, which the blast of a hit on the plane shakes with it (CameraShake).
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Host
@@ -11,6 +13,9 @@ namespace Host
 		static partial void GameVisual(GameObject background)
 		{
 			foreach (var stage in background.GetComponent<BackGroundControlMgr>().BackGrounds_List) VisualStage(stage);
+			// the background's camera beside the main one; a hit's blast shakes both (CameraShake)
+			Root("BgCamera").AddComponent<Camera>();
+			roots.First(r => r.name == "preloader").GetComponent<Preloader>().DamageBoomObj = Prefabs.GamePrefabs("FX/DamageBoom")[0];
 		}
 
 		/// <summary>A stage background: two textured planes one after the other, clouds at two depths, two fog layers.</summary>

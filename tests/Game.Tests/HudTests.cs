@@ -137,6 +137,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AHitShakesTheCamerasForAMoment()
+		{
+			var player = StartStage();
+			var cameras = new[] { Camera.main, GameObject.Find("BgCamera").GetComponent<Camera>() };
+			float y = cameras[0].rect.y;
+
+			Shoot(player);
+			Player.Run(0.1f);
+			Assert.All(cameras, c => Assert.NotEqual(y, c.rect.y));
+			Player.Run(1f);
+			Assert.All(cameras, c => Assert.Equal(y, c.rect.y, 2));		// back as it was
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void ABulletPassingInsideTheRiskAreaTurnsTheRiskShotOnUntilItLeaves()
 		{
 			var player = StartStage();

@@ -26,6 +26,7 @@ public class CameraShake : UnityEngine.MonoBehaviour {
     
     // Update is called once per frame
     private void Update () {
+        Shake();
     }
     
     private void Shake() {

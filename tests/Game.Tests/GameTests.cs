@@ -133,34 +133,65 @@ namespace Game.Tests
 		[Fact]
 		public void AWarpStartBeginsAtTheWarpsWaveAndStageLevel()
 		{
-			SignIn(MODE_LEVEL_TYPE.NORMAL);
-			QUseNetworkHelper.Get.res_start_success(new RES_START { Main = init.MainFlightIDX, Sub = init.SubFlightIDX, Star = 3, Warp = 1, BossID = 1, EnemyID = 4, StageLevel = 2, HashCode = "h", PartsDropList = new List<PartsDropList>(), GunnerDropList = new List<int>() });
+			StartStage();
+			// the flight's finish keeps its warp: at the boss of stage 3, wave 4, on stage level 2 (stage 4)
+			var finish = new REQ_FINISH_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, starthash = Global.Player.GameInfo.StartCode, mode = 1, score = 1000, flight = "", get_parts_list = "", playerkey = "",
+				boss_id = 3, enemy_id = 4, stage_level = 2, get_score = 1000 };
+			Answer<RES_FINISHWARP>((ok, fail) => NetPlayManager.Instance.RequestFinishWarp(finish, ok, fail));
+			// the lobby's start with the warp
+			QUseNetworkHelper.Get.SendStart(new REQ_START_V31 { accesstoken = Global.Account.AccessToken, userid = "pilot", main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = (int)MODE_LEVEL_TYPE.NORMAL, warp = 1 });
+			RunUntil(() => Global.Player.warpMode);
 			Player.Step(Frame);
 			var row = GaldeVioDataMgr.Get.FindEnemyAppearData(4, ENEMY_APPEAR_TABLE_TYPE.NORMAL);
 
-			var wave = NextWave();
+			EnemyBaseBehavior[] wave = new EnemyBaseBehavior[0];
+			for (float t = 0f; t < 10f && wave.Length == 0; t += Frame)
+			{
+				Player.Step(Frame);
+				wave = Enemies().Where(e => !(e.GetMoveHandler() is MoveTopBeeLineStream)).ToArray();	// the warp's stream aside
+			}
 
 			Assert.Equal(2, SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetAllClearStageIndex());
+			Assert.Equal(4, UnityEngine.Object.FindObjectOfType<HUDStageInfoHandler>().GetCurrentStage());
 			Assert.All(wave, e => Assert.Equal(row.Enemy[0], e.GetEnemyPrefabNum()));
 			Assert.Equal(row.Enemy.Count(id => id != 0), wave.Length);
 			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
-		public void StreamModeSendsTheStreamTableDownPastTheScreenWhereItIsDespawned()
+		public void AnEnemyBulletThatReachesThePlaneTakesOneOfItsLives()
+		{
+			StartStage();
+			var plane = GameObject.FindWithTag("Player").GetComponent<DamageInfo>();
+			for (float t = 0f; t < 10f && UnityEngine.Object.FindObjectsOfType<EnemyMissileBehavior>().Length == 0; t += Frame) Player.Step(Frame);
+			int lives = plane.CurrentHP;
+			Assert.Equal(Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.MaxHP, lives);
+
+			for (float t = 0f; t < 5f && plane.CurrentHP == lives; t += Frame) Player.Step(Frame);	// aimed at the plane, which stays where it is (a body's touch takes nothing)
+
+			Assert.Equal(lives - 1, plane.CurrentHP);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void AClearedStagesStreamSendsTheStreamTableDownPastTheScreenAndEnds()
 		{
 			StartStage();
 			Player.Step(Frame);
-			Global.Player.GameInfo.IsStreamMode = true;
+			UnityEngine.Object.FindObjectOfType<AllClearHandler>().playingStageClearEffct = true;	// as the spawn manager flags a cleared stage
 			EnemyBaseBehavior[] wave = null;
-			for (float t = 0f; t < 3f && (wave == null || wave.Length == 0); t += Frame)
+			for (float t = 0f; t < 15f && (wave == null || wave.Length == 0); t += Frame)
 			{
 				Player.Step(Frame);
 				wave = Enemies().Where(e => e.GetMoveHandler() is MoveTopBeeLineStream).ToArray();
 			}
+			Assert.True(Global.Player.GameInfo.IsStreamMode);
 			Assert.Contains(wave, e => e.transform.position == GameObject.Find("SpawnStreamEnemyMgr/Spawn01").transform.position);
 			Player.Run(2f);
 			Assert.All(wave, e => Assert.True(e == null));
+			for (float t = 0f; t < 10f && Global.Player.GameInfo.IsStreamMode; t += Frame) Player.Step(Frame);
+			Assert.False(Global.Player.GameInfo.IsStreamMode);
+			Assert.False(SpawnStreamEnemyMgr.Get.isStreaming);
 			Assert.Empty(Player.Exceptions);
 		}
 	}

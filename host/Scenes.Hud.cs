@@ -135,6 +135,7 @@ namespace Host
 		{
 			preloader.itemPrefabs = Prefabs.GamePrefabs("Item/Core")[0];
 			preloader.eItemCrystal1 = Prefabs.GamePrefabs("Item/Crystal")[0];
+			Root("StreamModeCoinDroper").AddComponent<StreamModeCoinDroper>();	// the cores that fall during a stream
 			foreach (var name in Prefabs.HudItems)
 				typeof(Preloader).GetField(name.StartsWith("Zem") ? "zemPrefabs_" + name.Substring(3) : name.StartsWith("Parts") ? "eItemEquip" + name.Substring(5) : "itemPrefabs_" + name)
 					.SetValue(preloader, Prefabs.GamePrefabs("Item/" + name)[0]);

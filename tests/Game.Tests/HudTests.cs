@@ -229,6 +229,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AStreamDropsCoresUntilItEnds()
+		{
+			StartStage();
+			Object.FindObjectOfType<AllClearHandler>().playingStageClearEffct = true;	// a cleared stage: its stream follows
+			Func<ItemBehavior[]> falling = () => Object.FindObjectsOfType<ItemBehavior>().Where(i => i.IsTakeOrLooseItem && i.gameObject.activeSelf).ToArray();
+			Assert.True(RunUntil(() => falling().Length > 0, 15f));
+			Assert.True(Global.Player.GameInfo.IsStreamMode);
+			Assert.All(falling(), i => Assert.Equal(INGAME_ITEM_CATEGORY.Core, i.InGameItemData.Category));
+
+			Assert.True(RunUntil(() => !Global.Player.GameInfo.IsStreamMode, 30f));
+			Player.Run(2f);
+			Assert.Empty(falling());
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void TheHudShowsTheScoreTheComboAndTheLives()
 		{
 			var player = StartStage();

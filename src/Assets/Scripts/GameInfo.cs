@@ -110,6 +110,7 @@ public class GameInfo
 			
 			//어쩔수 없이 여기서 체크 당
 			SpawnStreamEnemyMgr.Get.ReadyStreamMode() ;
+			StreamModeCoinDroper.Get.isDropping = StreamMode;	// 스트림 동안 코인이 떨어진다
             
 			//착착 충돌 제어 ㅠㅠ 코드는 코드 대로 구조는 구조대로 망가지고 있잖아..
 			GameObject player = GameObject.FindWithTag("Player");

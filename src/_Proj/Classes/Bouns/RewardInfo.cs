@@ -161,6 +161,7 @@ public class RewardInfo : MonoBehaviour
             new IngameItemData{itemPrefabs= Global.PrefabMgr.preloader.itemPrefabs_Tp, id=INGAME_ITEM_ID.TEN_SECOND_INVINCIBLE_SHIELD},
             new IngameItemData{itemPrefabs= Global.PrefabMgr.preloader.itemPrefabs_scoreUp, id=INGAME_ITEM_ID.BULLET_INVINCIBLE},
             new IngameItemData{itemPrefabs= Global.PrefabMgr.preloader.itemPrefabs_tShot, id=INGAME_ITEM_ID.BOMB_MISSILE},
+            new IngameItemData{itemPrefabs= Global.PrefabMgr.preloader.itemPrefabs, id=INGAME_ITEM_ID.eCOIN},	// 스트림 코인 (StreamModeCoinDroper)
         };
 
         foreach (IngameItemData data in datas)

@@ -113,19 +113,21 @@ namespace Game.Tests
 			for (int index = 1; GaldeVioDataMgr.Get.FindEnemyAppearData(index, ENEMY_APPEAR_TABLE_TYPE.NORMAL).AppearPattern[0] != (int)SPAWN_ENEMY_TYPE.SKIP_INDEX; index++)
 				inStage += GaldeVioDataMgr.Get.FindEnemyAppearData(index, ENEMY_APPEAR_TABLE_TYPE.NORMAL).Enemy.Count(id => id != 0);
 			var player = GameObject.FindWithTag("Player");
+			int sharks = 0;	// the shark missiles of the stage's first minute, shot down with the rest
 
 			for (float t = 0f; t < 40f && leveling.GetAllClearStageIndex() == level; t += Frame)
 			{
 				Player.Step(Frame);
 				foreach (var enemy in Enemies())
 				{
+					if (enemy is ShorkMissileBehavior) sharks++;
 					var ability = enemy.GetComponent<EnemyInfo>().m_enemyInfo;
 					enemy.GetComponent<DamageInfo>().OnDamage(ability.HP, player);	// one shot of the enemy's table HP
 				}
 			}
 
 			Assert.Equal(level + 1, leveling.GetAllClearStageIndex());
-			Assert.Equal(inStage, Global.Player.GameInfo.Kill);
+			Assert.Equal(inStage + sharks, Global.Player.GameInfo.Kill);
 			Assert.Empty(Enemies());
 			Assert.Empty(Player.Exceptions);
 		}

@@ -5,7 +5,7 @@
 // and runs frames at a fixed step, reading commands from standard input, one a line:
 // The game server's events come from the setting GAME_SERVER_EVENTS (a JSON list, see stubs/GameServer/Events.cs).
 //   wait SECONDS | click NAME | type NAME TEXT (selects the input of that name and types the text into it)
-//   | touch X Y [X2 Y2 ...] (a tap, or a drag on through the further points) | key K | scene NAME | show | quit
+//   | touch X Y [X2 Y2 ...] (a tap, or a drag on through the further points) | key K | scene NAME | show (with the texts of labels and text meshes) | quit
 using System;
 using System.Globalization;
 using System.Linq;
@@ -131,7 +131,9 @@ namespace Host
 		{
 			if (!t.gameObject.activeSelf) return;
 			var label = t.GetComponent<UILabel>();
-			Console.WriteLine("[show] " + new string(' ', depth * 2) + t.name + (label != null && !string.IsNullOrEmpty(label.text) ? ": " + label.text : ""));
+			var mesh = t.GetComponent<tk2dTextMesh>();	// the HUD's texts (score, distance, stage)
+			string text = label != null ? label.text : mesh != null ? mesh.text : null;
+			Console.WriteLine("[show] " + new string(' ', depth * 2) + t.name + (!string.IsNullOrEmpty(text) ? ": " + text : ""));
 			for (int i = 0; i < t.childCount; i++) Show(t.GetChild(i), depth + 1);
 		}
 	}

@@ -40,6 +40,9 @@ namespace Host
 			var items = Child<ItemEventHandler>(ui, "ItemPanel");
 			Child(items.slowTimeEffect, "SlowTimeCount").AddComponent<UISlicedSprite>();
 			Child(items.slowTimeEffect, "SlowRemainTime").AddComponent<UIFilledSprite>();
+			var useSlow = items.buttonObject.AddComponent<UIButtonMessage>();	// the slow time's button uses the item
+			useSlow.target = items.gameObject;
+			useSlow.functionName = "UseSlowItem";
 			// the bought items' buttons, laid out in a column: the bomb, the slow time, the boss stunner
 			items.gameObject.AddComponent<ItemPositionHandler>().AvailableActiveItems = new[] { Child(items.gameObject, "BombButton"), items.buttonObject, Child(items.gameObject, "BossStunnerButton") };
 
@@ -50,6 +53,7 @@ namespace Host
 			Add<HellNextStagePanel>(allClear.pnlHellNextStage);
 
 			LoadingView(ui);
+			HudBooster(ui);
 
 			// the message box (CommonMessageBox.Instance finds it by the tag): a finish to send again waits for the answer
 			var common = Child(ui, "CommonPanel");
@@ -90,6 +94,15 @@ namespace Host
 			return result;
 		}
 
+		/// <summary>The booster choice at a flight's start (HyperBoosterPanel): its label, the place a lone button takes, and the
+		/// hyper and giga boosters' buttons; when it closes it shows the stage-start pop-up.</summary>
+		static void HudBooster(GameObject ui)
+		{
+			var booster = Child<HyperBoosterPanel>(ui, "HyperBoosterPanel");
+			LobbyMessage(booster.hyperBoosterButton.gameObject, booster.gameObject, "OnHyperBooster");
+			LobbyMessage(booster.gigaBoosterButton.gameObject, booster.gameObject, "OnGigaBooster");
+		}
+
 		/// <summary>The continue dialog: a panel of its own (shut until it shows), with the grid of the planes to
 		/// continue with in a draggable panel, centred on the chosen one; its answer goes to the result panel.</summary>
 		static ContinueGameDialog HudContinue(GameObject ui, ResultPanelHandler result, GameObject rankChange)
@@ -101,6 +114,7 @@ namespace Host
 			dialog.RankInfoObj1 = rankChange;
 			Fill(dialog, 1);
 			LobbyMessage(dialog.CancleButton.gameObject, panel, "ContinueTurningPoint");	// continue now (at the price shown when no free one is left)
+			LobbyMessage(Child(panel, "ResultButton"), panel, "OnRequestResult");	// or decline it: the plane goes down and the result follows
 			var planes = Child(panel, "PlanePanel");
 			planes.AddComponent<UIPanel>();
 			planes.AddComponent<UIDraggablePanel>();
@@ -121,6 +135,7 @@ namespace Host
 		{
 			preloader.itemPrefabs = Prefabs.GamePrefabs("Item/Core")[0];
 			preloader.eItemCrystal1 = Prefabs.GamePrefabs("Item/Crystal")[0];
+			Root("StreamModeCoinDroper").AddComponent<StreamModeCoinDroper>();	// the cores that fall during a stream
 			foreach (var name in Prefabs.HudItems)
 				typeof(Preloader).GetField(name.StartsWith("Zem") ? "zemPrefabs_" + name.Substring(3) : name.StartsWith("Parts") ? "eItemEquip" + name.Substring(5) : "itemPrefabs_" + name)
 					.SetValue(preloader, Prefabs.GamePrefabs("Item/" + name)[0]);

@@ -137,6 +137,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AHitShakesTheCamerasForAMoment()
+		{
+			var player = StartStage();
+			var cameras = new[] { Camera.main, GameObject.Find("BgCamera").GetComponent<Camera>() };
+			float y = cameras[0].rect.y;
+
+			Shoot(player);
+			Player.Run(0.1f);
+			Assert.All(cameras, c => Assert.NotEqual(y, c.rect.y));
+			Player.Run(1f);
+			Assert.All(cameras, c => Assert.Equal(y, c.rect.y, 2));		// back as it was
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void ABulletPassingInsideTheRiskAreaTurnsTheRiskShotOnUntilItLeaves()
 		{
 			var player = StartStage();
@@ -202,8 +217,8 @@ namespace Game.Tests
 			var item = Object.FindObjectsOfType<ItemBehavior>().Single();
 			Assert.Equal(INGAME_ITEM_CATEGORY.Shield, item.InGameItemData.Category);
 
-			// the plane flies under it as it falls
-			Assert.True(RunUntil(() => Gone(item) || (player.transform.position = new Vector3(item.transform.position.x, 0f, Mathf.Min(item.transform.position.z, 700f))) == null, 5f));
+			// the plane flies under it as it falls (the wave's bullets cleared as they come: only the item reaches it)
+			Assert.True(RunUntil(() => { BackGroundControlMgr.Get.ClearEnemyBullet(); return Gone(item) || (player.transform.position = new Vector3(item.transform.position.x, 0f, Mathf.Min(item.transform.position.z, 700f))) == null; }, 5f));
 			BuffInfo shield = null;
 			Assert.True(BuffInfo.FindBuff(player, BuffInfo.Buff_Type.ItemShield, ref shield));
 			Shoot(player);
@@ -238,6 +253,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AStreamDropsCoresUntilItEnds()
+		{
+			StartStage();
+			Object.FindObjectOfType<AllClearHandler>().playingStageClearEffct = true;	// a cleared stage: its stream follows
+			Func<ItemBehavior[]> falling = () => Object.FindObjectsOfType<ItemBehavior>().Where(i => i.IsTakeOrLooseItem && i.gameObject.activeSelf).ToArray();
+			Assert.True(RunUntil(() => falling().Length > 0, 15f));
+			Assert.True(Global.Player.GameInfo.IsStreamMode);
+			Assert.All(falling(), i => Assert.Equal(INGAME_ITEM_CATEGORY.Core, i.InGameItemData.Category));
+
+			Assert.True(RunUntil(() => !Global.Player.GameInfo.IsStreamMode, 30f));
+			Player.Run(2f);
+			Assert.Empty(falling());
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void TheHudShowsTheScoreTheComboAndTheLives()
 		{
 			var player = StartStage();
@@ -253,6 +284,38 @@ namespace Game.Tests
 			Assert.Equal("2", Text("ComboPanel/ComboNumber"));
 			Assert.True(Ui("ComboPanel").GetComponent<UIPanel>().enabled);
 			Assert.Equal(new[] { true, true, false, false, false, false }, Enumerable.Range(1, 6).Select(i => Ui("HPBar/Life" + i).GetComponent<UISprite>().enabled));
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void TheDistanceGrowsInFlight()
+		{
+			StartStage();
+			float before = Global.FlyDistance;
+			Player.Run(2f);
+			Assert.True(Global.FlyDistance > before + 500f);		// the background's scroll, about half a screen a second
+			Assert.Equal(Mathf.Floor(Global.FlyDistance).ToString(), Text("FlightDistance"));
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void ABoughtHyperBoosterIsUsedFromItsPanelAndItsFlightEndsOnTheNextStagesStart()
+		{
+			AuthAsPilot();
+			Answer<RES_BUY_STORE_ITEM>((ok, fail) => NetPlayManager.Instance.RequestBuyStoreItem(new REQ_BUY_ITEM { userid = "pilot", accesstoken = Global.Account.AccessToken, store_item = "3" }, ok, fail));
+			var player = StartStage();
+			player.GetComponent<DamageInfo>().Unkillable = true;
+			Assert.Null(Ui("HyperBoosterPanel/gigaBoosterButton"));		// only the booster bought
+
+			Ui("HyperBoosterPanel/hyperBoosterButton").SendMessage("OnClick");
+			Assert.Null(Ui("HyperBoosterPanel"));
+			Assert.True(Global.Player.GameInfo.UseBooster);
+			Assert.True(RunUntil(() => Ui("IngameStageStartPanel/stageText") != null, 60f));	// its flight over, the stage it lands on starts
+			int stage = Ui("StageInfoPanel").GetComponent<HUDStageInfoHandler>().GetCurrentStage();
+			Assert.True(stage > 1);
+			Assert.Equal(stage.ToString(), Text("IngameStageStartPanel/stageText"));
+			Assert.Equal("[FFCD00]" + stage, Ui("StageInfoPanel/viewStartStageLabel").GetComponent<UILabel>().text);
+			Assert.True(RunUntil(() => SpawnEnemyMgr.Instance.m_nCurrentSpawnIndex > 1, 10f));	// and its waves from the table's first row
 			Assert.Empty(Player.Exceptions);
 		}
 
@@ -275,6 +338,25 @@ namespace Game.Tests
 			Assert.Equal(new[] { MAIN_PLANE_TYPE.Saver1, MAIN_PLANE_TYPE.SkyWing1 }, Global.Player.GameInfo.LeftPlayerPlanes);
 			Assert.Equal(player.GetComponent<DamageInfo>().MaxHP, player.GetComponent<DamageInfo>().CurrentHP);
 			Assert.True(BuffInfo.HasBuff(player, BuffInfo.Buff_Type.ItemShield));
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void AFreeContinueCanBeDeclinedForTheResult()
+		{
+			var player = StartStage();
+			Global.Player.Inventory.FindMainShipByDataId(1002).IsLocked = false;	// a second plane to continue with
+			int core = Global.Player.Core;
+
+			ShootDown(player);
+			Assert.True(RunUntil(() => Ui("ContinuePanel/HaveCoreTitleLabel") != null, 3f));
+			Assert.Equal("Continue?", Ui("ContinuePanel/HaveCoreTitleLabel").GetComponent<UILabel>().text);
+			Ui("ContinuePanel/ResultButton").SendMessage("OnClick");
+			Assert.Null(Ui("ContinuePanel"));
+
+			Assert.True(RunUntil(() => Ui("IngameResultPanel/scoreText") != null));
+			Assert.Equal(new[] { MAIN_PLANE_TYPE.Saver1 }, Global.Player.GameInfo.LeftPlayerPlanes);
+			Assert.Equal(core + Global.Player.GameInfo.CalculateTotalCore(), Global.Player.Core);	// the finish's cores
 			Assert.Empty(Player.Exceptions);
 		}
 

@@ -1,8 +1,11 @@
 // The start: does the engine's part for the game's scripts. It registers the scenes and prefabs,
 // starts the game-server stand-in (port from GAME_SERVER_PORT, 0 = a free one; GAME_SERVER_URL is set
-// to its address unless already set), loads the logo scene (or the scene named on the command line)
+// to its address unless already set; GAME_MAINTENANCE, when set, is the reason of a maintenance the sign-in
+// service announces from an hour ago to an hour on), loads the logo scene (or the scene named on the command line)
 // and runs frames at a fixed step, reading commands from standard input, one a line:
-//   wait SECONDS | click NAME | touch X Y [X2 Y2 ...] (a tap, or a drag on through the further points) | key K | scene NAME | show | quit
+// The game server's events come from the setting GAME_SERVER_EVENTS (a JSON list, see stubs/GameServer/Events.cs).
+//   wait SECONDS | click NAME | type NAME TEXT (selects the input of that name and types the text into it)
+//   | touch X Y [X2 Y2 ...] (a tap, or a drag on through the further points) | key K | scene NAME | show (with the texts of labels and text meshes) | quit
 using System;
 using System.Globalization;
 using System.Linq;
@@ -22,15 +25,18 @@ namespace Host
 			int port;
 			int.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT"), out port);
 			var server = new GameServer.Server(port, Prefabs.DataKey);
+			server.AddEvents(Environment.GetEnvironmentVariable("GAME_SERVER_EVENTS"));
 			server.Start();
 			if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_URL"))) Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
 			Console.WriteLine("[host] game server at " + server.Url);
+			string maintenance = Environment.GetEnvironmentVariable("GAME_MAINTENANCE");
+			if (!string.IsNullOrEmpty(maintenance)) WemeManager.ScheduleMaintenance(DateTime.Now.AddHours(-1), DateTime.Now.AddHours(1), maintenance);
 			if (args.Length > 0) Application.LoadLevel(args[0]);
 			else Application.LoadLevel(0);
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{
-				if (!Run(line.Trim())) break;
+				if (!Run(line.Trim()) || Application.isQuitting) break;	// the game's own quit ends the run too
 			}
 			server.Stop();
 			return 0;
@@ -51,6 +57,17 @@ namespace Host
 					var target = GameObject.Find(arg);
 					if (target == null) Console.WriteLine("[host] no active object named " + arg);
 					else target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+					Player.Step(FrameStep);
+					break;
+				case "type":
+					var typed = arg.Split(new[] { ' ' }, 2);
+					var input = GameObject.Find(typed[0]);
+					if (input == null) Console.WriteLine("[host] no active object named " + typed[0]);
+					else
+					{
+						input.SendMessage("OnSelect", true, SendMessageOptions.DontRequireReceiver);
+						Input.FeedText(typed.Length > 1 ? typed[1] : "");
+					}
 					Player.Step(FrameStep);
 					break;
 				case "touch":
@@ -114,7 +131,9 @@ namespace Host
 		{
 			if (!t.gameObject.activeSelf) return;
 			var label = t.GetComponent<UILabel>();
-			Console.WriteLine("[show] " + new string(' ', depth * 2) + t.name + (label != null && !string.IsNullOrEmpty(label.text) ? ": " + label.text : ""));
+			var mesh = t.GetComponent<tk2dTextMesh>();	// the HUD's texts (score, distance, stage)
+			string text = label != null ? label.text : mesh != null ? mesh.text : null;
+			Console.WriteLine("[show] " + new string(' ', depth * 2) + t.name + (!string.IsNullOrEmpty(text) ? ": " + text : ""));
 			for (int i = 0; i < t.childCount; i++) Show(t.GetChild(i), depth + 1);
 		}
 	}

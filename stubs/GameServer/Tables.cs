@@ -19,11 +19,11 @@ namespace GameServer
 		public readonly Dictionary<int, QDataCapsuleChance> Capsules;
 		public readonly Dictionary<int, QDataGoldCapsule> GoldCapsules;
 		public readonly Dictionary<int, QDataPartsAbility> Parts;
-		public readonly Dictionary<int, QDataBilling> Billing;
 		public readonly Dictionary<int, QDataMission> Missions;
 		public readonly Dictionary<int, QDataContinue> Continues;
 		public readonly Dictionary<int, QDataGiftBox> GiftBoxes;
 		public readonly Dictionary<int, QDataPlayerRank> Ranks;
+		public readonly int[] BossStages;	// the stages of the boss table of each mode (easy, normal, hell)
 
 		public Tables()
 		{
@@ -39,11 +39,11 @@ namespace GameServer
 			Capsules = Rows<QDataCapsuleChance>(g, GAME_DATA_TYPE.eGachaCapsuleChance);
 			GoldCapsules = Rows<QDataGoldCapsule>(g, GAME_DATA_TYPE.eGachaGoldCapsule);
 			Parts = Rows<QDataPartsAbility>(g, GAME_DATA_TYPE.ePartsAbility);
-			Billing = Rows<QDataBilling>(g, GAME_DATA_TYPE.eInAppBilling);
 			Missions = Rows<QDataMission>(g, GAME_DATA_TYPE.eMission);
 			Continues = Rows<QDataContinue>(g, GAME_DATA_TYPE.eContinue);
 			GiftBoxes = Rows<QDataGiftBox>(g, GAME_DATA_TYPE.eGiftBox);
 			Ranks = Rows<QDataPlayerRank>(g, GAME_DATA_TYPE.ePlayerRank);
+			BossStages = new[] { GAME_DATA_TYPE.eBossAppearEasy, GAME_DATA_TYPE.eBossAppear, GAME_DATA_TYPE.eBossAppearHell }.Select(t => Rows<QDataBossApper>(g, t).Values.Max(b => b.Stage)).ToArray();
 		}
 
 		static Dictionary<int, T> Rows<T>(GaldeVioDataMgr g, GAME_DATA_TYPE type)

@@ -191,7 +191,7 @@ public class UICheckbox : MonoBehaviour
 	bool mChecked = true;
 	bool mStarted;
 
-	public bool isStartChecked { get { return startsChecked; } set { startsChecked = value; } }
+	public bool isStartChecked { get { return startsChecked; } set { startsChecked = value; if (mStarted) isChecked = value; } }	// the tutorials check a tab by it once started
 
 	public bool isChecked
 	{
@@ -378,10 +378,20 @@ public class UIInput : MonoBehaviour
 		}
 	}
 
+	bool selected;
+
 	void Awake()
 	{
 		if (label == null) label = GetComponentInChildren<UILabel>();
 		if (label != null && string.IsNullOrEmpty(mText)) mText = label.text;
+	}
+
+	// selected by a touch (the camera's OnSelect), it takes the text typed while selected
+	void OnSelect(bool isSelected) { selected = isSelected; }
+
+	void Update()
+	{
+		if (selected && Input.inputString.Length > 0) text = mText + Input.inputString;
 	}
 }
 

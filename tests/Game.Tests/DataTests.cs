@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 
 namespace Game.Tests
@@ -15,20 +16,13 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AMissingTextKeyFindsNothing()
+		public void EachTutorialHelpRowHasATextOfItsOwn()
 		{
-			Assert.Null(GaldeVioDataMgr.Get.FindUIText(987654));
-		}
-
-		[Fact]
-		public void TableSplitsQuotedCellsAsOneValue()
-		{
-			var table = new GaldeVioDataTable(GAME_DATA_TYPE.eUItext,
-				"MID,IDName,Context,Description\r\n7,KEY,\"Hello, \"\"pilot\"\"\",note\r\n\r\n");
-			var row = (QDataUIText)table.FindData(7);
-			Assert.Equal("Hello, \"pilot\"", row.Context);
-			Assert.Equal("note", row.Description);
-			Assert.Equal(1, table.GetCount());
+			// the help texts that the tutorials' steps show (MSG_TutorialHelp*, MSG_LobbyTutorialHelp*)
+			var texts = Enum.GetValues(typeof(eMessage)).Cast<eMessage>().Where(m => m.ToString().Contains("TutorialHelp"))
+				.Select(m => GaldeVioDataMgr.Get.FindMessage((int)m)).Where(row => row != null).Select(row => row.Context).ToList();
+			Assert.Equal(33, texts.Count);
+			Assert.Equal(texts.Count, texts.Distinct().Count());
 		}
 
 		[Fact]

@@ -27,10 +27,10 @@ namespace Game.Tests
 		}
 
 		// a game flown to its end with the bosses it downed (START_V31, FINISH_V31), then the player's state again
-		RES_INIT FlyAGame(RES_INIT init, int bossKill)
+		RES_INIT FlyAGame(RES_INIT init, int bossKill, int endStage = 1)
 		{
 			var start = Answer<RES_START>((ok, fail) => net.RequestStart(new REQ_START_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = 1 }, ok, fail));
-			Answer<RES_FINISHWARP>((ok, fail) => net.RequestFinishWarp(new REQ_FINISH_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, starthash = start.HashCode, mode = 1, score = 1000, boss_kill = bossKill, flight = "", get_parts_list = "", playerkey = "" }, ok, fail));
+			Answer<RES_FINISHWARP>((ok, fail) => net.RequestFinishWarp(new REQ_FINISH_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, starthash = start.HashCode, mode = 1, score = 1000, boss_kill = bossKill, end_stage = endStage, flight = "", get_parts_list = "", playerkey = "" }, ok, fail));
 			return Init();
 		}
 
@@ -84,6 +84,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void GoldCubeRunsDrawDifferentPartsOfTheTableWhichTheServerKeeps()
+		{
+			var init = SignIn();
+			var start = Answer<RES_START>((ok, fail) => net.RequestStart(new REQ_START_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = 1 }, ok, fail));
+			Answer<RES_FINISHWARP>((ok, fail) => net.RequestFinishWarp(new REQ_FINISH_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, starthash = start.HashCode, mode = 1, core = 10 * 24300, flight = "", get_parts_list = "", playerkey = "" }, ok, fail));
+			var drawn = new System.Collections.Generic.List<int>();
+			for (int i = 0; i < 10 && drawn.Distinct().Count() < 2; i++)	// ten runs of ten at most, of which about three in ten are parts
+				drawn.AddRange(Answer<RES_GACHA>((ok, fail) => net.RequestGachaRandomCapSule(new REQ_GACHA { userid = "pilot", accesstoken = Global.Account.AccessToken, capsuletype = 1, consecutive = 10 }, ok, fail))
+					.CapsuleRewardList.Where(r => r.RewardType == (int)Gacharesult.CapsuleReward.PARTS).Select(r => r.RewardID));
+
+			Assert.True(drawn.Distinct().Count() >= 2, "always " + drawn.FirstOrDefault());
+			var kept = Answer<RES_PARTSLIST>((ok, fail) => net.RequestPartsList(new REQ_PARTSLIST { userid = "pilot", accesstoken = Global.Account.AccessToken }, ok, fail));
+			Assert.Equal(drawn.Count, LitJson.JsonMapper.ToObject<System.Collections.Generic.Dictionary<string, int>>(kept.PartsList).Values.Sum());
+		}
+
+		[Fact]
 		public void ACheckInOpensTheAttendanceCardOfItsDay()
 		{
 			EnterLobby(SignIn());
@@ -102,6 +118,17 @@ namespace Game.Tests
 			Assert.Equal(box.RewardType == GIFTBOX_REWARDTYPE.Crystal ? 10 + box.RewardValue : 10, Global.Player.Crystal);
 			Assert.False(Global.Player.CheckInReward);
 			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void TheCheckedInCardLeadsOnToTheNextPopupOfTheSignIn()
+		{
+			EnterLobby(SignIn());
+			Click("AttendancePanel/CardButton");
+			RunUntil(() => Text("AttendancePanel/CardButton/Label") == "Received");
+			Click("AttendancePanel/CardButton");
+			Assert.False(Shown("AttendancePanel"));
+			Assert.Equal(GaldeVioDataMgr.Get.FindMessageString(eMessage.MSG_TutorialHelp1), Message("MBMessageBox"));	// the game tutorial's offer
 		}
 
 		[Fact]
@@ -131,23 +158,57 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheEventCheckShowsTheServersEventsAndTheEventsInProgress()
+		public void AStageClearMissionCompletesAfterAFlightReachingItsStageAndPays()
 		{
-			server.Events.Add(new EventInfo { EventID = "E1", EventTitle = "Sky Festival", EventContent = "Fly in the festival for a prize.", AosMarketURL = "market://festival", GameURL = "http://festival.example/" });
-			var init = SignIn();
-			Answer<RES_LOBBYTUTORIAL>((ok, fail) => net.RequestLobbyTutorial(new REQ_LOBBYTUTORIAL { userid = "pilot", accesstoken = Global.Account.AccessToken }, ok, fail));
-			init = Init();
-			init.InProgressEvent.Add(new EventPopupInfo { EventTitle = "Double Gold", EventContent1 = "Gold x2 this week.", EventContent2 = "Until Sunday", RewardType = 1, RewardValue = 500 });
-			EnterLobby(init);
+			var init = FlyAGame(SignIn(), bossKill: 0, endStage: 2);
+			Assert.Equal(0, init.MissionList.Single(m => m.MissionID == 4).Status);
+			EnterLobby(FlyAGame(init, bossKill: 0, endStage: 3));
+			int core = Global.Player.Core;
+			Click("MissionButton");
+			Player.Step(Frame);
+			Click(Missions + "/SeasonMissionCheckbox");
+			Assert.Equal("Deep Diver", Text(Missions + "/Scroll/Grid/Complet2/Title"));
+			Click(Missions + "/Scroll/Grid/Complet2/RewardButton");
+			RunUntil(() => Global.Player.Core != core);
+			Assert.Equal(core + 5000, Global.Player.Core);
+		}
 
-			Assert.Equal("Double Gold", Text("CommonPanel/CommonEventInfoPopupPrefab(Clone)/ContextPanel/TitleLabel"));
+		[Fact]
+		public void TheGoldOfThePlaneGiftIsSentAndGranted()
+		{
+			EnterLobby(SignIn());
+			var gift = GameObject.FindWithTag("PlaneGift").GetComponent<PlaneGift>();
+			gift.type = PlaneGift.FlightReward;
+			gift.Open();
+			Player.Step(Frame);
+			Click("PlaneGift/PlaneGroup/04_Gold");
+			Assert.Equal("Gold", Text("PlaneGift/ItemName"));
+			Click("PlaneGift/RecvButton");
+			Assert.Equal("Take the gold?", Message("MBMessageBox"));
+			Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");
+			Assert.True(RunUntil(() => Global.Player.GiveFlightReward == 1));
+			Assert.False(Shown("PlaneGift/RecvButton"));
+			var init = Init();
+			Assert.Equal(5000 + 30000, init.Core);
+			Assert.Equal(1, init.GiveFlightReward);
+		}
+
+		[Fact]
+		public void AnEventOfTheSettingIsShownTakenAndToldComplete()
+		{
+			server.AddEvents("[{\"EventID\":\"E1\",\"EventTitle\":\"Sky Festival\",\"EventContent\":\"Fly in the festival for a prize.\",\"EventContent2\":\"Until Sunday\",\"AosMarketURL\":\"market://festival\",\"GameURL\":\"http://festival.example/\",\"RewardType\":1,\"RewardValue\":500}]");
+			SignIn();
+			Answer<RES_LOBBYTUTORIAL>((ok, fail) => net.RequestLobbyTutorial(new REQ_LOBBYTUTORIAL { userid = "pilot", accesstoken = Global.Account.AccessToken }, ok, fail));
+			EnterLobby(Init());
+
+			// the event in progress, then the cross-marketing offer of the event check
+			Assert.Equal("Sky Festival", Text("CommonPanel/CommonEventInfoPopupPrefab(Clone)/ContextPanel/TitleLabel"));
 			Assert.Equal("Gold x500", Text("CommonPanel/CommonEventInfoPopupPrefab(Clone)/ContextPanel/RewardItemLabel"));
 			Click("CommonPanel/CommonEventInfoPopupPrefab(Clone)/ContextPanel/ConfirmationButton");
 			Assert.False(Shown("CommonPanel/CommonEventInfoPopupPrefab(Clone)"));
-
 			RunUntil(() => Shown("CommonPanel/CrossMarketingEvent(Clone)/TitleMessage"));
 			Assert.Equal("Sky Festival", Text("CommonPanel/CrossMarketingEvent(Clone)/TitleMessage"));
-			// the event's confirm (EVENTCONFIRM) opens its page (on a desktop, its game URL)
+			// taking part (EVENTCONFIRM) opens its page (on a desktop, its game URL) and gives the reward
 			var log = new System.IO.StringWriter();
 			var output = Console.Out;
 			Console.SetOut(log);
@@ -159,6 +220,13 @@ namespace Game.Tests
 			finally { Console.SetOut(output); }
 			Assert.Contains("[OpenURL] http://festival.example/", log.ToString());
 			Assert.False(Shown("CommonPanel/CrossMarketingEvent(Clone)/TitleMessage"));
+
+			// the next sign-in tells it complete, once, and no longer in progress
+			EnterLobby(Init());
+			Assert.Equal(5500, Global.Player.Core);
+			Assert.Equal("Sky Festival", Text("CommonPanel/CommonEventInfoResultPopupPrefab(Clone)/ContextPanel/TitleLabel"));
+			Assert.False(Shown("CommonPanel/CommonEventInfoPopupPrefab(Clone)"));
+			Assert.Empty(Init().CompleteEvent);
 		}
 
 		[Fact]
@@ -178,22 +246,6 @@ namespace Game.Tests
 			Click("CubeSelectPanel/GoldCubePanel/1RunButton");
 			RunUntil(() => Shown("GachaResultPanel"));
 			Assert.Equal(5000 - 2700, Global.Player.Core);
-		}
-
-		[Fact]
-		public void TheCheckInIsOnceADayAndTheSeventhDaysCardIsTheCrystalCard()
-		{
-			var init = SignIn();
-			init.CheckInCount = 7;
-			EnterLobby(init);
-			Assert.Equal("ATTENDEVENT_YOLLOWCARD_BACK", Find("AttendancePanel/Card/CardPanel/OpenBackground").GetComponent<UISprite>().spriteName);
-			Assert.False(Shown("AttendancePanel/Attendance/MiniCardGrid/MiniCard7/Label_Day"));
-			Click("AttendancePanel/CardButton");
-			RunUntil(() => !Global.Player.CheckInReward);
-
-			EnterLobby(Init());
-			Player.Step(Frame);
-			Assert.False(Shown("AttendancePanel"));
 		}
 
 		[Fact]

@@ -121,20 +121,39 @@ namespace Game.Tests
 			for (int index = 1; GaldeVioDataMgr.Get.FindEnemyAppearData(index, ENEMY_APPEAR_TABLE_TYPE.NORMAL).AppearPattern[0] != (int)SPAWN_ENEMY_TYPE.SKIP_INDEX; index++)
 				inStage += GaldeVioDataMgr.Get.FindEnemyAppearData(index, ENEMY_APPEAR_TABLE_TYPE.NORMAL).Enemy.Count(id => id != 0);
 			var player = GameObject.FindWithTag("Player");
+			int sharks = 0;	// the shark missiles of the stage's first minute, shot down with the rest
 
 			for (float t = 0f; t < 40f && leveling.GetAllClearStageIndex() == level; t += Frame)
 			{
 				Player.Step(Frame);
 				foreach (var enemy in Enemies())
 				{
+					if (enemy is ShorkMissileBehavior) sharks++;
 					var ability = enemy.GetComponent<EnemyInfo>().m_enemyInfo;
 					enemy.GetComponent<DamageInfo>().OnDamage(ability.HP, player);	// one shot of the enemy's table HP
 				}
 			}
 
 			Assert.Equal(level + 1, leveling.GetAllClearStageIndex());
-			Assert.Equal(inStage, Global.Player.GameInfo.Kill);
+			Assert.Equal(inStage + sharks, Global.Player.GameInfo.Kill);
 			Assert.Empty(Enemies());
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void TheScoreOverAShotDownEnemyFadesOutAndGrowsOverItsLife()
+		{
+			StartStage();
+			var enemy = NextWave()[0];
+			int reward = enemy.GetComponent<RewardInfo>().CoreReward;
+			enemy.GetComponent<DamageInfo>().OnDamage(enemy.GetComponent<EnemyInfo>().m_enemyInfo.HP, GameObject.FindWithTag("Player"));
+			Player.Step(Frame);
+			var text = UnityEngine.Object.FindObjectsOfType<tk2dTextMesh>().Single(t => t.transform.parent != null && t.transform.parent.name.StartsWith("ScoreText"));
+			Assert.Equal(reward.ToString(), text.text);
+
+			Player.Run(0.5f);
+			Assert.InRange(text.color.a, 0.4f, 0.6f);
+			Assert.InRange(text.transform.localScale.x, 1.2f, 1.3f);
 			Assert.Empty(Player.Exceptions);
 		}
 

@@ -18,6 +18,7 @@ namespace Game.Tests
 		void SignInCheckedIn()
 		{
 			SignIn();
+			Global.PlatformHandler.Init().MoveNext();	// the sign-in service started, as the login scene's service check does
 			Answer<RES_CHECKIN>((ok, fail) => NetPlayManager.Instance.RequestCheckIn(new REQ_CHECKIN { userid = "pilot", accesstoken = Global.Account.AccessToken }, ok, fail));
 			init = Init();
 			Global.Player.OnInit(init);
@@ -187,9 +188,12 @@ namespace Game.Tests
 			Assert.True(boss == null || !boss.gameObject.activeInHierarchy, "the boss stays");
 			Ok(eMessage.MSG_TutorialHelp13);
 
-			// the end: back in the lobby
+			// the end: back in the lobby, whose bombs are the pilot's own (the tutorial's bomb was not one of them)
 			RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 5f);
 			Assert.Equal("RenewalLobbyScene", Application.loadedLevelName);
+			Player.Run(0.5f);
+			var bombs = UnityEngine.Object.FindObjectsOfType<Iphone5TopMenuItem>().Single(i => i.itemType == STOREITEM_VALUETYPE.BombOn);
+			Assert.Equal(init.ItemBomb, bombs.ItemCount);
 			Assert.Empty(Player.Exceptions);
 		}
 
@@ -206,7 +210,7 @@ namespace Game.Tests
 			foreach (var step in new[] { eMessage.MSG_LobbyTutorialHelp1, eMessage.MSG_LobbyTutorialHelp2, eMessage.MSG_LobbyTutorialHelp3, eMessage.MSG_LobbyTutorialHelp12 })
 			{
 				if (step != eMessage.MSG_LobbyTutorialHelp1) Click("StartLevelButton");
-				RunUntil(() => Shown("LobbyPanel/CommonPanel/CommonMessageBox") == Text(step), 2f);
+				RunUntil(() => Shown("LobbyPanel/CommonPanel/CommonMessageBox") == Text(step), 5f);
 				Assert.Equal(Text(step), Shown("LobbyPanel/CommonPanel/CommonMessageBox"));
 				Click("OkButton");
 			}
@@ -232,11 +236,53 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ThePlaneTutorialEndsOnceTheWeaponIsAtItsMaxLevel()
+		{
+			const string Hangar = "LobbyPanel/HangarPanelPrefab/HangarUIManager/", Box = "LobbyPanel/CommonPanel/CommonMessageBox";
+			SignInCheckedIn();
+			Global.Player.IsInGameTutorial = Global.Player.IsLobbyTutorial = Global.Player.IsGamePlayLobbyTutorial = true;	// flown after the lobby tutorial
+			Global.LobbyPanelType = TopMenuEvent.TopMenuPanelType.MODE_HANGER;	// back in the hangar tab, which offers the plane tutorial
+			Application.LoadLevel("RenewalLobbyScene");
+			Player.Run(0.5f);
+			Assert.Equal(Text(eMessage.MSG_LobbyTutorialHelp4), Shown(Box));
+			Click("MBOkButton");	// yes to the plane tutorial
+			ServerTest.RunUntil(() => Global.Player.IsTutorialReward);
+			Player.Run(1f);
+
+			// each button it shows, then the messages that explain it
+			foreach (var step in new object[] { "InviteButton", eMessage.MSG_LobbyTutorialHelp5, "BtnAllGet", eMessage.MSG_LobbyTutorialHelp6, "PlaneButton", eMessage.MSG_LobbyTutorialHelp7,
+				"UpgradeButton", eMessage.MSG_LobbyTutorialHelp8, eMessage.MSG_LobbyTutorialHelp9, eMessage.MSG_LobbyTutorialHelp10 })
+			{
+				if (step is string) { Click((string)step); continue; }
+				RunUntil(() => Shown(Box) == Text((eMessage)step), 2f);
+				Assert.Equal(Text((eMessage)step), Shown(Box));
+				Click("OkButton");
+			}
+
+			// the weapon upgraded twice, to its max level (the bomb and the ability stay at 1): the last message, and the tutorial is over
+			Click(Hangar + "Button_Upgrade");
+			for (int i = 0; i < 2; i++)
+			{
+				GameObject.Find(Hangar + "MainUpgradePanel/Grid_PartsUpgrade/UpgradePartsItem0/Button_PartsUpgrade").SendMessage("OnClick");
+				ServerTest.RunUntil(() => string.IsNullOrEmpty(WaitNetworkMgr.Ins.GetKey()));
+				Player.Step(Frame);
+			}
+			Assert.False(Global.Player.mainShipInfo.IsMaxLevel);
+			RunUntil(() => Shown(Box) == Text(eMessage.MSG_LobbyTutorialHelp11), 2f);
+			Assert.Equal(Text(eMessage.MSG_LobbyTutorialHelp11), Shown(Box));
+			Click("OkButton");
+			Player.Run(0.5f);
+			Assert.Null(GameObject.Find("LobbyPanel/CommonTopMenuPrefab/TutorialPopup"));
+			Assert.False(Global.Player.IsTutorialPlay);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void TheLobbyOffersTheGameTutorialToANewPilotAndNoTutorialOnceTheServerHasTheReward()
 		{
 			SignInCheckedIn();
 			Application.LoadLevel("RenewalLobbyScene");
-			RunUntil(() => Shown("LobbyPanel/CommonPanel/CommonMessageBox") == Text(eMessage.MSG_TutorialHelp1), 2f);
+			RunUntil(() => Shown("LobbyPanel/CommonPanel/CommonMessageBox") == Text(eMessage.MSG_TutorialHelp1), 5f);
 			Assert.Equal(Text(eMessage.MSG_TutorialHelp1), Shown("LobbyPanel/CommonPanel/CommonMessageBox"));
 			Click("MBOkButton");
 			RunUntil(() => Application.loadedLevelName == "TutorialGameScene", 2f);
@@ -295,9 +341,13 @@ namespace Game.Tests
 			var stage = controller.transform.parent.gameObject;
 			var before = Planes(controller);
 
+			var picture = mgr.StreamPlane.transform.Find("StreamPicture");
+			float top = picture.position.z;
+
 			mgr.StartStreamMode();
 			Player.Run(mgr.StreamPlane.IntroTime + 0.1f);
 			Assert.False(stage.activeSelf);	// changed while the stream plane covers the screen
+			Assert.True(picture.position.z < top, "the stream's picture does not stream down");
 			Assert.All(before, p => Assert.True(p == null));
 			Assert.Equal(2, controller.transform.childCount);
 

@@ -438,6 +438,7 @@ public class QUseNetworkHelper : MonoBehaviour {
         Global.Player.EventNotice = true;
 
         // 공지사항 리스트 삭제
+        Global.Account.NoticeList = res_auth.Notice;
         Global.Account.NoticeListNormal.Clear();
         Global.Account.formColorBoard.Clear();
         Global.Account.formCircleBoard.Clear();
@@ -687,12 +688,12 @@ public class QUseNetworkHelper : MonoBehaviour {
             isShopItemActive = true;
         }
         
-        if(null != player.Inventory.FindStoreItem(GaldeVioDataMgr.Get.FindStoreItemData(STORE_RETURN_TYPE.StorageItem, STOREITEM_VALUETYPE.GigaBooster).ItemID))
+        if(0 < res_start.ItemGigaBooster)
         {
             player.GameInfo.ActiveItem(STOREITEM_VALUETYPE.GigaBooster, true);
         }
         
-        if(null != player.Inventory.FindStoreItem(GaldeVioDataMgr.Get.FindStoreItemData(STORE_RETURN_TYPE.StorageItem, STOREITEM_VALUETYPE.HyperBooster).ItemID))
+        if(0 < res_start.ItemHyperBooster || res_start.ActiveHyperBooster)
         {
             player.GameInfo.ActiveItem(STOREITEM_VALUETYPE.HyperBooster, true);
         }
@@ -1797,6 +1798,7 @@ public class QUseNetworkHelper : MonoBehaviour {
     // 편대 정보
 	public void res_group_info_game(RES_GROUP_INFO res_group_info) {
 		Global.Group.SetGroupData (res_group_info);
+		Global.Instance.RecentPlayGroupRecord = new PlayGroupRecord(res_group_info);
         WaitNetworkMgr.Ins.Hide("REQ_GROUP_INFO_GAME");
 	}
 
@@ -2613,6 +2615,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 
 		Global.Player.FirstLoginInWeek = res_finish.RefreshWeekRecord;
 		Global.Player.GradeReward = res_finish.GradeReward;
+		Global.Player.IsGradeChange = res_finish.IsGradeChange;
 		Global.Player.LastRecentScore = res_finish.LastRecentScore;
 
 		// 주간 최고 기록 

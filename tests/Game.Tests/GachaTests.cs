@@ -174,23 +174,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheGoldOfThePlaneGiftIsSentAndGranted()
+		public void APlaneOfThePlaneGiftNotYetOwnedIsSentAndGranted()
 		{
 			EnterLobby(SignIn());
 			var gift = GameObject.FindWithTag("PlaneGift").GetComponent<PlaneGift>();
 			gift.type = PlaneGift.FlightReward;
 			gift.Open();
 			Player.Step(Frame);
-			Click("PlaneGift/PlaneGroup/04_Gold");
-			Assert.Equal("Gold", Text("PlaneGift/ItemName"));
+			Click("PlaneGift/PlaneGroup/01_Shooter");
+			Assert.Equal("Shooter", Text("PlaneGift/ItemName"));
 			Click("PlaneGift/RecvButton");
-			Assert.Equal("Take the gold?", Message("MBMessageBox"));
+			Assert.Equal("Take the Shooter?", Message("MBMessageBox"));
 			Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");
 			Assert.True(RunUntil(() => Global.Player.GiveFlightReward == 1));
 			Assert.False(Shown("PlaneGift/RecvButton"));
-			var init = Init();
-			Assert.Equal(5000 + 30000, init.Core);
-			Assert.Equal(1, init.GiveFlightReward);
+			Assert.False(Global.Player.Inventory.FindMainShipByDataId(1011).IsLocked);
+			Assert.Equal(1011, Global.Player.mainShipInfo.Id);
+			Assert.False(Init().MainFlightInfoList.Single(m => m.FlightID == 1011).IsLocked);
 		}
 
 		[Fact]

@@ -44,7 +44,7 @@ public class PlaneGiftButtonevent : MonoBehaviour {
 					return;
 				}
 				
-				if (maintship.IsLocked)
+				if (!maintship.IsLocked)
 				{
 					CommonMessageBox.Instance.SendMsg(eMessage.MSG_CareEventText1, CommonMessageBox.MessageType.OK_MODE, CareReceive);
 				} 

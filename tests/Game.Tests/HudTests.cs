@@ -301,6 +301,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AFinishPastARankShowsItsRewardInTheLobbyWhereThePartyRecordHoldsTheFlight()
+		{
+			var net = NetPlayManager.Instance;
+			AuthAsPilot();
+			Answer<RES_LOBBYTUTORIAL>((ok, fail) => net.RequestLobbyTutorial(new REQ_LOBBYTUTORIAL { userid = "pilot", accesstoken = Global.Account.AccessToken }, ok, fail));
+			Answer<RES_GROUP_CREATE>((ok, fail) => net.RequestGroupCreate(new REQ_GROUP_CREATE { userid = "pilot", accesstoken = Global.Account.AccessToken, groupname = "Aces", comment = "" }, ok, fail));
+			var player = StartStage();
+			Global.Player.GameInfo.Score = 100000;	// as the score items add to it: the Pilot rank's least
+			ShootDown(player);
+			Assert.True(RunUntil(() => Ui("IngameResultPanel/rankButton") != null));
+			Ui("IngameResultPanel/rankButton").SendMessage("OnClick");
+			Assert.True(RunUntil(() => GameObject.Find("LobbyPanel/CommonPanel/LevelupRankRewardPopupPrefab(Clone)/Contents/Title") != null, 5f));
+			Assert.Equal("Rank up: Pilot!", GameObject.Find("LobbyPanel/CommonPanel/LevelupRankRewardPopupPrefab(Clone)/Contents/Title").GetComponent<UILabel>().text);
+
+			GameObject.Find("LobbyPanel/RankingPanelPrefab/TabGroup/Checkbox_PartyRecord").SendMessage("OnClick");
+			Player.Step(Frame);
+			var rows = GameObject.Find("LobbyPanel/RankingPanelPrefab/PartyRecordList").GetComponentsInChildren<UILabel>().Select(l => l.text).ToList();
+			Assert.Equal("100,000", rows[rows.IndexOf("Party high score") + 1]);
+		}
+
+		[Fact]
 		public void AContinueWithoutTheCoresItCostsIsNotOfferedAndTheCountDownEndsTheGame()
 		{
 			var player = StartStage();

@@ -318,7 +318,7 @@ namespace Game.Tests
 			GameObject.Find("LobbyPanel/RankingPanelPrefab/TabGroup/Checkbox_PartyRecord").SendMessage("OnClick");
 			Player.Step(Frame);
 			var rows = GameObject.Find("LobbyPanel/RankingPanelPrefab/PartyRecordList").GetComponentsInChildren<UILabel>().Select(l => l.text).ToList();
-			Assert.Equal("100,000", rows[rows.IndexOf("Party high score") + 1]);
+			Assert.Equal(ScoreTextUtil.ScoreToText(Global.Player.RecentScore), rows[rows.IndexOf("Party high score") + 1]);	// the flight's score
 		}
 
 		[Fact]

@@ -4,7 +4,7 @@
 // the stage-start and perfect-clear pop-ups, the hit flash (ScreenEffect); the continue dialog
 // ("ContinuePanel": its own panel, the plane grid to continue with and the count-down), the game-over
 // dialog, the result panel ("IngameResultPanel": score, buttons back to the lobby, the parts panel, the item
-// grid), the high-score and rank-change pop-ups, the message box and the loading view ("UILoadingView"); the
+// grid), the high-score and rank-change pop-ups with the boast to the passed friend, the message box and the loading view ("UILoadingView"); the
 // hell-mode pop-ups of the all-clear panel. And the item and drop prefabs that the preloader holds (host/Prefabs.Hud.cs).
 using System.Linq;
 using UnityEngine;
@@ -59,7 +59,7 @@ namespace Host
 			box.gameObject.SetActive(false);
 
 			var result = HudResult(ui);
-			var rankChange = Child<RankChangeHandler>(ui, "IngameRankChangePanel");
+			var rankChange = HudRankChange(ui);
 			var highScore = Child<HighScoreHandler>(ui, "IngameHighScorePanel");
 			LobbyMessage(Child<UIButton>(highScore.gameObject, "OkButton").gameObject, highScore.gameObject, "OnOK");
 			var dialog = HudContinue(ui, result, rankChange.gameObject);
@@ -88,6 +88,32 @@ namespace Host
 			parts.mItemDragablePanel.AddComponent<UIGrid>();
 			parts.mPartsItemTemplate = (GameObject)Resources.Load("UI/GetPartsItem");
 			return result;
+		}
+
+		/// <summary>The pop-up of a flight that passed a friend (RankChangeHandler): its OK, and its boast button (OnBoast), which
+		/// also shows the "Boast" banner (BoastEventHandler: "BoastLable", the passed friend's name read from "friendName");
+		/// the boast's check ("IngameBoastCheckPanel": OK sends the boast, Cancel) and its message ("IngameBoastMessagePanel").</summary>
+		static RankChangeHandler HudRankChange(GameObject ui)
+		{
+			var panel = Child(ui, "IngameRankChangePanel");
+			var rankChange = panel.AddComponent<RankChangeHandler>();
+			rankChange.value5 = LobbyLabel(panel, "friendName");
+			rankChange.okButtonMessage = LobbyLabel(LobbyMessage(Child(panel, "OkButton"), panel, "OnOK").gameObject, "okButtonMessage");
+			rankChange.rankChangebtnBoast = LobbyWidget<UIButton>(panel, "rankChangebtnBoast");
+			LobbyMessage(rankChange.rankChangebtnBoast.gameObject, panel, "OnBoast");
+			rankChange.rankChangebtnBoast.gameObject.AddComponent<BoastEventHandler>();
+			rankChange.boastButtonMessage = LobbyLabel(rankChange.rankChangebtnBoast.gameObject, "boastButtonMessage");
+			Fill(rankChange, 1);
+			rankChange.value1.font = rankChange.value5.font = Prefabs.RankFont();	// the names are cut to the width they fit
+			LobbyLabel(Child(ui, "Boast"), "BoastLable");
+
+			var check = Child(ui, "IngameBoastCheckPanel");
+			var boastCheck = check.AddComponent<BoastCheckHandler>();
+			boastCheck.okLabel = LobbyLabel(LobbyMessage(Child(check, "OkButton"), check, "OnOK").gameObject, "okLabel");
+			boastCheck.cancelLabel = LobbyLabel(LobbyMessage(Child(check, "CancelButton"), check, "OnCancel").gameObject, "cancelLabel");
+			Fill(boastCheck, 1);
+			Child<BoastMessageHandler>(ui, "IngameBoastMessagePanel");
+			return rankChange;
 		}
 
 		/// <summary>The continue dialog: a panel of its own (shut until it shows), with the grid of the planes to

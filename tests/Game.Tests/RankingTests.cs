@@ -293,6 +293,37 @@ namespace Game.Tests
 			Assert.Equal("dummy01", Global.Group.groupData.Member02);
 		}
 
+		[Fact]
+		public void AFlightPastAFriendOffersABoastAndTheServerCountsIt()
+		{
+			SignIn();
+			Global.Player.IsNormalModeClear = true;	// easy mode cleared: normal mode, whose result ranks the flight, is open
+			Click("CommonTopMenuPrefab/ControlGrid/01_Hanger");
+			foreach (var button in new[] { "Button_StartAndHangar", "Checkbox2Normal", "Button_Start" }) { GameObject.Find(button).SendMessage("OnClick"); Player.Step(Frame); }
+			Assert.True(RunUntil(() => Application.loadedLevelName == "MainGameScene" && Global.Player.GameInfo.LeftPlayerPlanes.Count == 1));
+			Global.Player.GameInfo.Score = 40000;	// as the score items add to it: past Pilot 1's 30,000 of the week
+			var player = GameObject.FindWithTag("Player");
+			Assert.True(RunUntil(() =>
+			{
+				if (!BuffInfo.HasBuff(player, BuffInfo.Buff_Type.RiskShield))
+					Global.PrefabMgr.Spawn(((GameObject)Resources.Load("Enemy/EnemyMissileFixed")).transform).transform.position = player.transform.position;	// an enemy bullet on the plane
+				return player.GetComponent<DamageInfo>().CurrentHP == 0;
+			}, 20f));
+
+			Func<string, GameObject> ui = path => GameObject.Find("MainUICamera/" + path);
+			Assert.True(RunUntil(() => ui("IngameHighScorePanel/OkButton") != null));
+			ui("IngameHighScorePanel/OkButton").SendMessage("OnClick");
+			Player.Step(Frame);
+			ui("IngameRankChangePanel/rankChangebtnBoast").SendMessage("OnClick");
+			Player.Step(Frame);
+			Assert.Equal("You passed Pilot 1!", ui("Boast/BoastLable").GetComponent<UILabel>().text);
+			Assert.Equal("Boast to Pilot 1?", ui("IngameBoastCheckPanel/checkTitleLabel").GetComponent<UILabel>().text);
+			ui("IngameBoastCheckPanel/OkButton").SendMessage("OnClick");
+			Assert.Equal("You boasted to Pilot 1!", ui("IngameBoastMessagePanel/boastMessageLabel").GetComponent<UILabel>().text);
+			Assert.True(RunUntil(() => Global.Player.ProudKing == 1));
+			Assert.Empty(Player.Exceptions);
+		}
+
 		// ---- the rules the jobs rest on ----
 
 		[Fact]

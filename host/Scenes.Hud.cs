@@ -105,7 +105,7 @@ namespace Host
 			rankChange.boastButtonMessage = LobbyLabel(rankChange.rankChangebtnBoast.gameObject, "boastButtonMessage");
 			Fill(rankChange, 1);
 			rankChange.value1.font = rankChange.value5.font = Prefabs.RankFont();	// the names are cut to the width they fit
-			LobbyLabel(Child(ui, "Boast"), "BoastLable");
+			LobbyLabel(Child(panel, "Boast"), "BoastLable");	// shut with the pop-up
 
 			var check = Child(ui, "IngameBoastCheckPanel");
 			var boastCheck = check.AddComponent<BoastCheckHandler>();

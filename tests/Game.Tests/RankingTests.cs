@@ -316,7 +316,7 @@ namespace Game.Tests
 			Player.Step(Frame);
 			ui("IngameRankChangePanel/rankChangebtnBoast").SendMessage("OnClick");
 			Player.Step(Frame);
-			Assert.Equal("You passed Pilot 1!", ui("Boast/BoastLable").GetComponent<UILabel>().text);
+			Assert.Equal("You passed Pilot 1!", ui("IngameRankChangePanel/Boast/BoastLable").GetComponent<UILabel>().text);
 			Assert.Equal("Boast to Pilot 1?", ui("IngameBoastCheckPanel/checkTitleLabel").GetComponent<UILabel>().text);
 			ui("IngameBoastCheckPanel/OkButton").SendMessage("OnClick");
 			Assert.Equal("You boasted to Pilot 1!", ui("IngameBoastMessagePanel/boastMessageLabel").GetComponent<UILabel>().text);

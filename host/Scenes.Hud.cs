@@ -4,8 +4,9 @@
 // the stage-start and perfect-clear pop-ups, the hit flash (ScreenEffect); the continue dialog
 // ("ContinuePanel": its own panel, the plane grid to continue with and the count-down), the game-over
 // dialog, the result panel ("IngameResultPanel": score, buttons back to the lobby, the parts panel, the item
-// grid), the high-score and rank-change pop-ups with the boast to the passed friend, the message box and the loading view ("UILoadingView"); the
-// hell-mode pop-ups of the all-clear panel. And the item and drop prefabs that the preloader holds (host/Prefabs.Hud.cs).
+// grid), the high-score and rank-change pop-ups (with the boast to the passed friend), the message box and
+// the loading view ("UILoadingView"); the hell-mode pop-ups of the all-clear panel. And the item and drop
+// prefabs that the preloader holds (host/Prefabs.Hud.cs).
 using System.Linq;
 using UnityEngine;
 

@@ -5,11 +5,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UIDrawCall : MonoBehaviour
-{
-	public enum Clipping { None, HardClip, AlphaClip, SoftClip }
-}
-
 public class UIPanel : MonoBehaviour
 {
 	public bool generateNormals;
@@ -19,19 +14,12 @@ public class UIPanel : MonoBehaviour
 	public bool allowClipping = true;
 	public bool SourceClipRender = true;
 
-	[SerializeField] float mAlpha = 1f;
-	[SerializeField] UIDrawCall.Clipping mClipping = UIDrawCall.Clipping.None;
 	[SerializeField] Vector4 mClipRange = Vector4.zero;
-	[SerializeField] Vector2 mClipSoftness = new Vector2(40f, 40f);
-
-	public float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
-	public UIDrawCall.Clipping clipping { get { return mClipping; } set { mClipping = value; } }
 
 	// Center (x, y) and size (z, w) of the clipped area, in the panel's local space.
 	public Vector4 clipRange { get { return mClipRange; } set { mClipRange = value; } }
 	public Vector4 cachedClipRegion { get { return mClipRange; } set { mClipRange = value; } }
 	public Vector4 finalClipRegion { get { return mClipRange; } }
-	public Vector2 clipSoftness { get { return mClipSoftness; } set { mClipSoftness = value; } }
 
 	// Nothing is drawn here, so there is no geometry to rebuild.
 	public void Refresh() { }
@@ -43,13 +31,6 @@ public class UIPanel : MonoBehaviour
 		float offsetY = mClipRange.w * 0.5f;
 		Vector2 minArea = new Vector2(mClipRange.x - offsetX, mClipRange.y - offsetY);
 		Vector2 maxArea = new Vector2(mClipRange.x + offsetX, mClipRange.y + offsetY);
-		if (mClipping == UIDrawCall.Clipping.SoftClip)
-		{
-			minArea.x += mClipSoftness.x;
-			minArea.y += mClipSoftness.y;
-			maxArea.x -= mClipSoftness.x;
-			maxArea.y -= mClipSoftness.y;
-		}
 		return NGUIMath.ConstrainRect(min, max, minArea, maxArea);
 	}
 }
@@ -59,12 +40,10 @@ public class UIGrid : MonoBehaviour
 	public enum Arrangement { Horizontal, Vertical }
 
 	public Arrangement arrangement = Arrangement.Horizontal;
-	public int maxPerLine;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
 	public bool repositionNow;
 	public bool sorted;
-	public bool hideInactive = true;
 	// Set each time the grid lays out its children (the game's scripts read and clear it).
 	public bool repositionDone;
 
@@ -87,8 +66,8 @@ public class UIGrid : MonoBehaviour
 
 	public static int SortByName(Transform a, Transform b) { return string.CompareOrdinal(a.name, b.name); }
 
-	// Puts the (active) children in cells from the grid's origin: rows of maxPerLine going right and
-	// down (Horizontal) or columns going down and right (Vertical).
+	// Puts the (active) children in cells from the grid's origin: a row going right (Horizontal) or a
+	// column going down (Vertical).
 	public void Reposition()
 	{
 		if (!mStarted)
@@ -100,21 +79,17 @@ public class UIGrid : MonoBehaviour
 		for (int i = 0; i < transform.childCount; i++)
 		{
 			Transform t = transform.GetChild(i);
-			if (t != null && (!hideInactive || NGUITools.GetActive(t.gameObject))) list.Add(t);
+			if (t != null && NGUITools.GetActive(t.gameObject)) list.Add(t);
 		}
 		if (sorted) list.Sort(SortByName);
-		int x = 0, y = 0;
+		int x = 0;
 		foreach (var t in list)
 		{
 			float depth = t.localPosition.z;
 			t.localPosition = arrangement == Arrangement.Horizontal
-				? new Vector3(cellWidth * x, -cellHeight * y, depth)
-				: new Vector3(cellWidth * y, -cellHeight * x, depth);
-			if (++x >= maxPerLine && maxPerLine > 0)
-			{
-				x = 0;
-				++y;
-			}
+				? new Vector3(cellWidth * x, 0f, depth)
+				: new Vector3(0f, -cellHeight * x, depth);
+			++x;
 		}
 		repositionDone = true;
 		var drag = NGUITools.FindInParents<UIDraggablePanel>(gameObject);
@@ -122,40 +97,22 @@ public class UIGrid : MonoBehaviour
 	}
 }
 
+// It scrolls sideways only (NGUI's drag scale of 1, 0, 0).
 public class UIDraggablePanel : MonoBehaviour
 {
-	public enum DragEffect { None, Momentum, MomentumAndSpring }
 	public delegate void OnDragFinished();
 
-	public bool restrictWithinPanel = true;
-	public bool disableDragIfFits;
-	public DragEffect dragEffect = DragEffect.MomentumAndSpring;
-	public Vector3 scale = new Vector3(1f, 0f, 0f);
-	public Vector2 relativePositionOnReset = Vector2.zero;
+	// The game's scripts add to it; drags are not sent here, so none ends.
 	public OnDragFinished onDragFinished;
 	// Called when the panel stops after being moved by a spring (centering on a child, springing back).
 	public OnDragFinished OnFinished;
 
 	UIPanel mPanel;
-	bool mPressed;
 
 	public UIPanel panel { get { return mPanel != null ? mPanel : (mPanel = GetComponent<UIPanel>()); } }
 
 	// Bounds of the panel's widgets, in the panel's local space.
 	public Bounds bounds { get { return NGUIMath.CalculateRelativeWidgetBounds(transform, transform); } }
-
-	public bool shouldMove
-	{
-		get
-		{
-			if (!disableDragIfFits) return true;
-			var p = panel;
-			if (p == null) return false;
-			Bounds b = bounds;
-			Vector4 clip = p.clipRange;
-			return (scale.x != 0f && b.size.x > clip.z) || (scale.y != 0f && b.size.y > clip.w);
-		}
-	}
 
 	public bool RestrictWithinBounds(bool instant)
 	{
@@ -163,10 +120,9 @@ public class UIDraggablePanel : MonoBehaviour
 		if (p == null) return false;
 		Bounds b = bounds;
 		Vector3 constraint = p.CalculateConstrainOffset(b.min, b.max);
-		if (scale.x == 0f) constraint.x = 0f;
-		if (scale.y == 0f) constraint.y = 0f;
+		constraint.y = 0f;
 		if (constraint.magnitude <= 0.001f) return false;
-		if (!instant && dragEffect == DragEffect.MomentumAndSpring) SpringPanel.Begin(gameObject, transform.localPosition + constraint, 13f);
+		if (!instant) SpringPanel.Begin(gameObject, transform.localPosition + constraint, 13f);
 		else MoveRelative(constraint);
 		return true;
 	}
@@ -189,25 +145,16 @@ public class UIDraggablePanel : MonoBehaviour
 		Bounds b = bounds;
 		if (b.min.x == b.max.x || b.min.y == b.max.y) return;
 		Vector4 cr = p.clipRange;
-		float hx = cr.z * 0.5f, hy = cr.w * 0.5f;
-		float left = b.min.x + hx, right = b.max.x - hx, bottom = b.min.y + hy, top = b.max.y - hy;
-		if (p.clipping == UIDrawCall.Clipping.SoftClip)
-		{
-			left -= p.clipSoftness.x;
-			right += p.clipSoftness.x;
-			bottom -= p.clipSoftness.y;
-			top += p.clipSoftness.y;
-		}
-		float ox = Mathf.Lerp(left, right, x);
-		float oy = Mathf.Lerp(top, bottom, y);
+		float hx = cr.z * 0.5f;
+		float ox = Mathf.Lerp(b.min.x + hx, b.max.x - hx, x);
 		Vector3 pos = transform.localPosition;
-		if (scale.x != 0f) { pos.x += cr.x - ox; cr.x = ox; }
-		if (scale.y != 0f) { pos.y += cr.y - oy; cr.y = oy; }
+		pos.x += cr.x - ox;
+		cr.x = ox;
 		transform.localPosition = pos;
 		p.clipRange = cr;
 	}
 
-	public void ResetPosition() { SetDragAmount(relativePositionOnReset.x, relativePositionOnReset.y, true); }
+	public void ResetPosition() { SetDragAmount(0f, 0f, true); }
 
 	public void MoveRelative(Vector3 relative)
 	{
@@ -221,54 +168,16 @@ public class UIDraggablePanel : MonoBehaviour
 			p.clipRange = cr;
 		}
 	}
-
-	public void Press(bool pressed)
-	{
-		if (!enabled || !NGUITools.GetActive(gameObject) || !shouldMove) return;
-		mPressed = pressed;
-		if (pressed) { DisableSpring(); return; }
-		var p = panel;
-		if (restrictWithinPanel && p != null && p.clipping != UIDrawCall.Clipping.None && dragEffect == DragEffect.MomentumAndSpring)
-			RestrictWithinBounds(false);
-		if (onDragFinished != null) onDragFinished();
-	}
-
-	// Moves the content by a drag of delta (in the panel's local units), along the axes of `scale`.
-	public void Drag(Vector2 delta)
-	{
-		if (!enabled || !NGUITools.GetActive(gameObject) || !shouldMove) return;
-		MoveRelative(new Vector3(delta.x * scale.x, delta.y * scale.y, 0f));
-		var p = panel;
-		if (restrictWithinPanel && p != null && p.clipping != UIDrawCall.Clipping.None && dragEffect != DragEffect.MomentumAndSpring)
-			RestrictWithinBounds(true);
-	}
 }
 
+// Its draggable panel is set by the game's scripts; drags are not sent here.
 public class UIDragPanelContents : MonoBehaviour
 {
 	public UIDraggablePanel draggablePanel;
-
-	void Start()
-	{
-		if (draggablePanel == null) draggablePanel = NGUITools.FindInParents<UIDraggablePanel>(gameObject);
-	}
-
-	void OnPress(bool pressed)
-	{
-		if (enabled && NGUITools.GetActive(gameObject) && draggablePanel != null) draggablePanel.Press(pressed);
-	}
-
-	void OnDrag(Vector2 delta)
-	{
-		if (enabled && NGUITools.GetActive(gameObject) && draggablePanel != null) draggablePanel.Drag(delta);
-	}
 }
 
 public class UICenterOnChild : MonoBehaviour
 {
-	public float springStrength = 8f;
-	public SpringPanel.OnFinished onFinished;
-
 	UIDraggablePanel mDrag;
 	GameObject mCenteredObject;
 
@@ -276,7 +185,6 @@ public class UICenterOnChild : MonoBehaviour
 	public GameObject CenteredObject { get { return mCenteredObject; } }
 
 	void OnEnable() { Recenter(); }
-	void OnDragFinished() { if (enabled) Recenter(); }
 
 	// Springs the draggable panel above so that the (active) child nearest the clip center is centered.
 	public void Recenter()
@@ -287,8 +195,6 @@ public class UICenterOnChild : MonoBehaviour
 			// NGUI also turns itself off here; this one stays on, as a scene built by code may add the
 			// draggable panel after it, and tries again on the next Recenter.
 			if (mDrag == null) return;
-			mDrag.onDragFinished -= OnDragFinished;
-			mDrag.onDragFinished += OnDragFinished;
 		}
 		var panel = mDrag.panel;
 		if (panel == null) return;
@@ -321,10 +227,9 @@ public class UICenterOnChild : MonoBehaviour
 		}
 		mCenteredObject = closest.gameObject;
 		Vector3 offset = dt.InverseTransformPoint(closest.position) - dt.InverseTransformPoint(center);
-		if (mDrag.scale.x == 0f) offset.x = 0f;
-		if (mDrag.scale.y == 0f) offset.y = 0f;
-		if (mDrag.scale.z == 0f) offset.z = 0f;
-		SpringPanel.Begin(mDrag.gameObject, dt.localPosition - offset, springStrength).onFinished = onFinished;
+		offset.y = 0f;
+		offset.z = 0f;
+		SpringPanel.Begin(mDrag.gameObject, dt.localPosition - offset, 8f);
 	}
 }
 

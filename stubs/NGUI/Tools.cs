@@ -1,19 +1,15 @@
 // Stand-in for the NGUI plug-in (Tasharen Entertainment, 2.x), written for this project: NGUITools,
 // NGUIMath and NGUIDebug helpers.
-using System.Collections.Generic;
 using UnityEngine;
 
 public static class NGUITools
 {
-	public static float soundVolume = 1f;
-
 	// Plays the clip once on an AudioSource of the scene's AudioListener (or main camera); returns that
 	// source, or null when there is nothing to play it on.
 	public static AudioSource PlaySound(AudioClip clip) { return PlaySound(clip, 1f, 1f); }
 
 	public static AudioSource PlaySound(AudioClip clip, float volume, float pitch)
 	{
-		volume *= soundVolume;
 		if (clip == null || volume <= 0.01f) return null;
 		GameObject host = null;
 		var listener = Object.FindObjectOfType(typeof(AudioListener)) as AudioListener;
@@ -100,28 +96,7 @@ public static class NGUITools
 
 public static class NGUIMath
 {
-	// Turns a rectangle in texture coordinates (0..1) into pixels of a width x height texture.
-	public static Rect ConvertToPixels(Rect rect, int width, int height, bool round)
-	{
-		Rect final = rect;
-		if (round)
-		{
-			final.xMin = Mathf.RoundToInt(rect.xMin * width);
-			final.xMax = Mathf.RoundToInt(rect.xMax * width);
-			final.yMin = Mathf.RoundToInt((1f - rect.yMax) * height);
-			final.yMax = Mathf.RoundToInt((1f - rect.yMin) * height);
-		}
-		else
-		{
-			final.xMin = rect.xMin * width;
-			final.xMax = rect.xMax * width;
-			final.yMin = (1f - rect.yMax) * height;
-			final.yMax = (1f - rect.yMin) * height;
-		}
-		return final;
-	}
-
-	// The same for a size relative to the texture (a sprite's relativeSize): a rectangle at 0, 0.
+	// A size relative to the texture (a sprite's relativeSize) in pixels of a width x height texture: a rectangle at 0, 0.
 	public static Rect ConvertToPixels(Vector2 relativeSize, int width, int height, bool round)
 	{
 		float w = relativeSize.x * width, h = relativeSize.y * height;
@@ -196,13 +171,9 @@ public static class NGUIMath
 
 public class NGUIDebug : MonoBehaviour
 {
-	static readonly List<string> mLines = new List<string>();
-
-	// Keeps the last 50 lines (NGUI shows them on screen) and writes each to the log.
+	// NGUI shows the lines on screen; here each goes to the log.
 	public static void Log(string text)
 	{
-		if (mLines.Count > 50) mLines.RemoveAt(0);
-		mLines.Add(text);
 		Debug.Log(text);
 	}
 }

@@ -59,7 +59,7 @@ public class TweenPosition : UITweener
 	public Vector3 aak { get { return to; } set { to = value; } }
 	public float abr { get { return duration; } set { duration = value; } }
 
-	public Vector3 position { get { return transform.localPosition; } set { transform.localPosition = value; } }
+	public Vector3 position { get { return transform.localPosition; } }
 
 	protected override void OnUpdate(float factor, bool isFinished) { transform.localPosition = from * (1f - factor) + to * factor; }
 
@@ -77,18 +77,12 @@ public class TweenScale : UITweener
 {
 	public Vector3 from = Vector3.one;
 	public Vector3 to = Vector3.one;
-	public bool updateTable;
 
-	public Vector3 scale { get { return transform.localScale; } set { transform.localScale = value; } }
+	public Vector3 scale { get { return transform.localScale; } }
 
 	protected override void OnUpdate(float factor, bool isFinished)
 	{
 		transform.localScale = from * (1f - factor) + to * factor;
-		if (updateTable)
-		{
-			var grid = NGUITools.FindInParents<UIGrid>(gameObject);
-			if (grid != null) grid.repositionNow = true;
-		}
 	}
 
 	public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
@@ -106,7 +100,7 @@ public class TweenRotation : UITweener
 	public Vector3 from;
 	public Vector3 to;
 
-	public Quaternion rotation { get { return transform.localRotation; } set { transform.localRotation = value; } }
+	public Quaternion rotation { get { return transform.localRotation; } }
 
 	protected override void OnUpdate(float factor, bool isFinished)
 	{
@@ -154,41 +148,6 @@ public class TweenColor : UITweener
 		var comp = Begin<TweenColor>(go, duration);
 		comp.from = comp.color;
 		comp.to = color;
-		if (duration <= 0f) { comp.Sample(1f, true); comp.enabled = false; }
-		return comp;
-	}
-}
-
-public class TweenAlpha : UITweener
-{
-	public float from = 1f;
-	public float to = 1f;
-
-	public float alpha
-	{
-		get
-		{
-			var w = GetComponent<UIWidget>();
-			if (w != null) return w.alpha;
-			var p = GetComponent<UIPanel>();
-			return p != null ? p.alpha : 0f;
-		}
-		set
-		{
-			var w = GetComponent<UIWidget>();
-			if (w != null) { w.alpha = value; return; }
-			var p = GetComponent<UIPanel>();
-			if (p != null) p.alpha = value;
-		}
-	}
-
-	protected override void OnUpdate(float factor, bool isFinished) { alpha = Mathf.Lerp(from, to, factor); }
-
-	public static TweenAlpha Begin(GameObject go, float duration, float alpha)
-	{
-		var comp = Begin<TweenAlpha>(go, duration);
-		comp.from = comp.alpha;
-		comp.to = alpha;
 		if (duration <= 0f) { comp.Sample(1f, true); comp.enabled = false; }
 		return comp;
 	}

@@ -45,9 +45,6 @@ public class UILabel : UIWidget
 
 	[SerializeField] UIFont mFont;
 	[SerializeField] string mText = "";
-	[SerializeField] int mMaxLineWidth;
-	[SerializeField] int mMaxLineCount;
-	[SerializeField] bool mMultiline = true;
 	[SerializeField] bool mEncoding = true;
 	[SerializeField] UIFont.SymbolStyle mSymbols = UIFont.SymbolStyle.Uncolored;
 	[SerializeField] Effect mEffectStyle = Effect.None;
@@ -60,39 +57,21 @@ public class UILabel : UIWidget
 	public Effect effectStyle { get { return mEffectStyle; } set { mEffectStyle = value; } }
 	public Color effectColor { get { return mEffectColor; } set { mEffectColor = value; } }
 
-	// The label draws with its font's material; without a font it keeps one of its own.
+	// Without a material of its own, the label keeps one (its font has none here).
 	public override Material material
 	{
-		get
-		{
-			if (mFont != null && mFont.material != null) return mFont.material;
-			return mMat != null ? mMat : (mMat = new Material { name = "Label Material" });
-		}
+		get { return mMat != null ? mMat : (mMat = new Material { name = "Label Material" }); }
 		set { mMat = value; }
 	}
 
-	// The text as it is printed: wrapped to lineWidth (in pixels of the label's scale) and maxLineCount.
-	public string processedText
-	{
-		get
-		{
-			if (mFont == null) return mText;
-			float scale = transform.localScale.x;
-			float width = mMaxLineWidth > 0 && scale > 0f ? mMaxLineWidth / scale : 100000f;
-			int lines = mMultiline ? mMaxLineCount : 1;
-			return mFont.WrapText(mText, width, lines, mEncoding, mSymbols);
-		}
-	}
-
+	// The text is printed unwrapped.
 	public override Vector2 relativeSize
 	{
 		get
 		{
 			if (mFont == null || mFont.size <= 0) return Vector2.one;
-			Vector2 v = mFont.CalculatePrintedSize(processedText, mEncoding, mSymbols);
+			Vector2 v = mFont.CalculatePrintedSize(mText, mEncoding, mSymbols);
 			v /= mFont.size;
-			float scale = transform.localScale.x;
-			if (mMaxLineWidth > 1 && scale > 0f) v.x = Mathf.Max(v.x, mMaxLineWidth / scale);
 			return new Vector2(Mathf.Max(v.x, 1f), Mathf.Max(v.y, 1f));
 		}
 	}
@@ -119,46 +98,12 @@ public class UISprite : UIWidget
 	public UIAtlas atlas { get { return mAtlas; } set { mAtlas = value; } }
 	public string spriteName { get { return mSpriteName; } set { mSpriteName = value ?? ""; } }
 
-	public UIAtlas.Sprite sprite { get { return mAtlas != null ? mAtlas.GetSprite(mSpriteName) : null; } }
-
 	public override Material material
 	{
 		get { return mAtlas != null ? mAtlas.spriteMaterial : mMat; }
 		set { mMat = value; }
 	}
 
-	// The sprite's size relative to its atlas texture (NGUIMath.ConvertToPixels turns it into pixels).
-	public override Vector2 relativeSize
-	{
-		get
-		{
-			var s = sprite;
-			var tex = mainTexture;
-			if (s == null) return Vector2.one;
-			if (mAtlas.coordinates == UIAtlas.Coordinates.TexCoords) return new Vector2(s.outer.width, s.outer.height);
-			if (tex == null || tex.width <= 0 || tex.height <= 0) return Vector2.one;
-			return new Vector2(s.outer.width / tex.width, s.outer.height / tex.height);
-		}
-	}
-
-	// Scales the sprite to the pixel size of its sprite in the atlas.
-	public override void MakePixelPerfect()
-	{
-		var s = sprite;
-		if (s != null)
-		{
-			Rect outer = s.outer;
-			var tex = mainTexture;
-			if (mAtlas.coordinates == UIAtlas.Coordinates.TexCoords && tex != null)
-				outer = NGUIMath.ConvertToPixels(outer, tex.width, tex.height, true);
-			Vector3 scale = transform.localScale;
-			scale.x = Mathf.RoundToInt(Mathf.Abs(outer.width) * mAtlas.pixelSize);
-			scale.y = Mathf.RoundToInt(Mathf.Abs(outer.height) * mAtlas.pixelSize);
-			scale.z = 1f;
-			transform.localScale = scale;
-		}
-		base.MakePixelPerfect();
-	}
 }
 
 public class UISlicedSprite : UISprite
@@ -196,33 +141,14 @@ public class UITexture : UIWidget
 	}
 }
 
+// An atlas without sprites (its sprites' sizes are not loaded): a sprite fills its scale.
 public class UIAtlas : MonoBehaviour
 {
-	public enum Coordinates { Pixels, TexCoords }
-
-	[System.Serializable]
-	public class Sprite
-	{
-		public string name = "Unity Bug";
-		public Rect outer = new Rect(0f, 0f, 1f, 1f);
-	}
-
 	[SerializeField] Material material;
-	[SerializeField] List<Sprite> sprites = new List<Sprite>();
-	[SerializeField] Coordinates mCoordinates = Coordinates.Pixels;
 	[SerializeField] float mPixelSize = 1f;
 
 	public Material spriteMaterial { get { return material; } set { material = value; } }
-	public Coordinates coordinates { get { return mCoordinates; } set { mCoordinates = value; } }
-	public float pixelSize { get { return mPixelSize; } set { mPixelSize = Mathf.Clamp(value, 0.25f, 4f); } }
-
-	public Sprite GetSprite(string name)
-	{
-		if (string.IsNullOrEmpty(name)) return null;
-		foreach (var s in sprites)
-			if (s != null && s.name == name) return s;
-		return null;
-	}
+	public float pixelSize { get { return mPixelSize; } }
 }
 
 // A bitmap font. Glyph metrics are not loaded: a glyph's advance is the font size for wide (CJK,
@@ -231,19 +157,15 @@ public class UIFont : MonoBehaviour
 {
 	public enum SymbolStyle { None, Uncolored }
 
-	[SerializeField] Material mMat;
 	[SerializeField] int mSize = 16;
-	[SerializeField] int mSpacingX;
-	[SerializeField] int mSpacingY;
 
-	public Material material { get { return mMat; } set { mMat = value; } }
 	public int size { get { return mSize; } set { mSize = value; } }
 
 	public float GlyphWidth(char c)
 	{
 		bool wide = c >= 0x1100 && (c <= 0x115F || (c >= 0x2E80 && c <= 0xA4CF) || (c >= 0xAC00 && c <= 0xD7A3)
 			|| (c >= 0xF900 && c <= 0xFAFF) || (c >= 0xFE30 && c <= 0xFE4F) || (c >= 0xFF00 && c <= 0xFF60) || (c >= 0xFFE0 && c <= 0xFFE6));
-		return (wide ? mSize : mSize * 0.5f) + mSpacingX;
+		return wide ? mSize : mSize * 0.5f;
 	}
 
 	// Length of an encoded color symbol ([RRGGBB] or [-]) at index i, or 0.
@@ -274,7 +196,7 @@ public class UIFont : MonoBehaviour
 			x += GlyphWidth(c);
 		}
 		maxX = Mathf.Max(maxX, x);
-		return new Vector2(maxX, lines * mSize + (lines - 1) * mSpacingY);
+		return new Vector2(maxX, lines * mSize);
 	}
 
 	// Wraps the text to lines no wider than maxWidth, breaking at spaces where it can; with

@@ -351,7 +351,7 @@ namespace UnityEngine
 	{
 		internal bool awoken, started, running;
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Player.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Player.StartCoroutine(this, routine); }
 
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 
@@ -360,7 +360,7 @@ namespace UnityEngine
 			var m = Player.FindMethod(GetType(), methodName);
 			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
 			var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
-			return Player.StartCoroutine(this, routine, methodName);
+			return Player.StartCoroutine(this, routine);
 		}
 
 		public void Invoke(string methodName, float time) { Player.AddInvoke(this, methodName, time, -1f); }

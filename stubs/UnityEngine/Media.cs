@@ -47,7 +47,6 @@ namespace UnityEngine
 		public Material sharedMaterial
 		{
 			get { return mats.Length == 0 ? null : mats[0]; }
-			set { SetFirst(value); }
 		}
 
 		public Material[] materials
@@ -163,14 +162,11 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public byte[] imageBytes;
-
 		public Texture2D(int width, int height) { w = width; h = height; }
 
-		// Keeps the bytes; a PNG also gives its width and height.
+		// A PNG gives its width and height.
 		public bool LoadImage(byte[] data)
 		{
-			imageBytes = data;
 			if (data != null && data.Length >= 24 && data[0] == 0x89 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G')
 			{
 				w = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
@@ -182,12 +178,9 @@ namespace UnityEngine
 
 	public class RenderTexture : Texture
 	{
-		public int depth;
-		public RenderTextureFormat format;
-
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
 		{
-			w = width; h = height; this.depth = depth; this.format = format;
+			w = width; h = height;
 		}
 	}
 
@@ -319,7 +312,6 @@ namespace UnityEngine
 		bool playing, paused;
 		public bool playOnAwake = true, loop = true;
 		public float duration = 5f, time, startLifetime = 5f;
-		public float playbackSpeed = 1f;
 
 		public bool isStopped { get { return !playing && !paused; } }
 
@@ -362,7 +354,7 @@ namespace UnityEngine
 		// For the frame loop: advances a playing system by dt seconds.
 		internal void Tick(float dt)
 		{
-			if (playing && !paused) Advance(dt * playbackSpeed);
+			if (playing && !paused) Advance(dt);
 		}
 	}
 
@@ -371,16 +363,14 @@ namespace UnityEngine
 	public class AnimationClip : Object
 	{
 		public float length;
-		public WrapMode wrapMode;
 	}
 
 	public sealed class AnimationState
 	{
 		public string name;
 		public AnimationClip clip;
-		public float speed = 1f, time, weight;
+		public float speed = 1f, time;
 		public bool enabled;
-		public int layer;
 		public WrapMode wrapMode;
 
 		public float length { get { return clip != null ? clip.length : 0f; } }
@@ -394,7 +384,6 @@ namespace UnityEngine
 		int statesOf;
 		WrapMode mode;
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 
 		// A copied Animation object gets its own states on first use.
 		List<AnimationState> States
@@ -430,7 +419,7 @@ namespace UnityEngine
 				States.Add(s);
 			}
 			s.clip = clip;
-			s.wrapMode = clip.wrapMode != WrapMode.Default ? clip.wrapMode : mode;
+			s.wrapMode = mode;
 		}
 
 		public AnimationClip GetClip(string name)
@@ -463,9 +452,8 @@ namespace UnityEngine
 			var s = this[animation];
 			if (s == null) return false;
 			foreach (var o in States)
-				if (o != s && (mode == PlayMode.StopAll || o.layer == s.layer)) { o.enabled = false; o.time = 0f; }
+				if (o != s) { o.enabled = false; o.time = 0f; }	// all states are on one layer here
 			s.enabled = true;
-			s.weight = 1f;
 			return true;
 		}
 
@@ -495,8 +483,7 @@ namespace UnityEngine
 			{
 				if (!s.enabled) continue;
 				s.time += dt * s.speed;
-				var wm = s.wrapMode != WrapMode.Default ? s.wrapMode
-					: s.clip != null && s.clip.wrapMode != WrapMode.Default ? s.clip.wrapMode : mode;
+				var wm = s.wrapMode != WrapMode.Default ? s.wrapMode : mode;
 				if (wm == WrapMode.Loop || wm == WrapMode.PingPong) continue;
 				if (wm == WrapMode.ClampForever) s.time = Math.Max(0f, Math.Min(s.time, s.length));
 				else if (s.time >= s.length || s.time < 0f) { s.enabled = false; s.time = 0f; }
@@ -554,8 +541,6 @@ namespace UnityEngine
 		public bool orthographic;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 		public RenderTexture targetTexture;
-		float fixedAspect;
-		bool aspectSet;
 
 		static IEnumerable<Camera> Live()
 		{
@@ -588,11 +573,9 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (aspectSet) return fixedAspect;
 				var r = pixelRect;
 				return r.height > 0f ? r.width / r.height : 1f;
 			}
-			set { fixedAspect = value; aspectSet = true; }
 		}
 
 		public void Render() { }
@@ -648,7 +631,7 @@ namespace UnityEngine
 
 	// ---------------------------------------------------------------- enums
 
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 	public enum RenderTextureFormat { ARGB32 = 0 }
 }

@@ -30,8 +30,6 @@ namespace UnityEngine
 			float d;
 			if (!bounds.IntersectRay(ray, out d) || d > distance) return false;
 			hitInfo.point = ray.GetPoint(d);
-			hitInfo.distance = d;
-			hitInfo.collider = this;
 			return true;
 		}
 	}
@@ -96,8 +94,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public float distance;
-		public Collider collider;
 	}
 
 	public static class Physics

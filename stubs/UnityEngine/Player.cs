@@ -77,7 +77,6 @@ namespace UnityEngine.Internal
 			pendingLevel = -1;
 			Time.Reset();
 			Input.EndFrame();
-			Application.loadedLevel = -1;
 			Application.loadedLevelName = "";
 			Application.isQuitting = false;
 		}
@@ -113,7 +112,7 @@ namespace UnityEngine.Internal
 			var sound = c as AudioSource;
 			if (sound != null && sound.playOnAwake && sound.clip != null) sound.Play();
 			var animation = c as Animation;
-			if (animation != null && animation.playAutomatically && animation.clip != null) animation.Play();
+			if (animation != null && animation.clip != null) animation.Play();
 		}
 
 		static void RunStarts()
@@ -468,7 +467,7 @@ namespace UnityEngine.Internal
 			{
 				var result = m.Invoke(mb, args);
 				var routine = result as IEnumerator;
-				if (routine != null) StartCoroutine(mb, routine, m.Name);
+				if (routine != null) StartCoroutine(mb, routine);
 				return result;
 			}
 			catch (TargetInvocationException e)
@@ -503,7 +502,7 @@ namespace UnityEngine.Internal
 
 		// ---- coroutines and Invoke ----
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null) return null;
 			if (!owner.go.activeInHierarchy)
@@ -511,7 +510,7 @@ namespace UnityEngine.Internal
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var c = new Coroutine { owner = owner, routine = routine, methodName = name };
+			var c = new Coroutine { owner = owner, routine = routine };
 			Advance(c);
 			if (!c.done) coroutines.Add(c);
 			return c;
@@ -533,7 +532,7 @@ namespace UnityEngine.Internal
 			var seconds = c.wait as WaitForSeconds;
 			if (seconds != null) c.resumeAt = Time.time + seconds.seconds;
 			var nested = c.wait as IEnumerator;
-			if (nested != null) c.wait = StartCoroutine(c.owner, nested, null);
+			if (nested != null) c.wait = StartCoroutine(c.owner, nested);
 		}
 
 		static bool Ready(Coroutine c, bool endOfFrame)
@@ -636,12 +635,10 @@ namespace UnityEngine.Internal
 			foreach (var root in Roots().ToArray())
 				if (!root.keep) DestroyNow(root);
 			RunDestroys();
-			Application.loadedLevel = index;
 			Application.loadedLevelName = scenes[index].Key;
 			Debug.Log("[scene] " + scenes[index].Key);
 			scenes[index].Value();
 			op.isDone = true;
-			op.progress = 1f;
 			SendToAll("OnLevelWasLoaded", index);
 		}
 
@@ -675,7 +672,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string methodName;
 		internal bool done;
 		internal object wait;
 		internal float resumeAt;
@@ -693,6 +689,5 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get; internal set; }
 	}
 }

@@ -43,7 +43,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string loadedLevelName { get; internal set; } = "";
-		public static int loadedLevel { get; internal set; } = -1;
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static bool isEditor { get { return false; } }
 		public static string absoluteURL { get { return ""; } }
@@ -85,18 +84,12 @@ namespace UnityEngine
 	{
 		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
-		public float deltaTime;
-		public int tapCount;
 		public TouchPhase phase;
 	}
 
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow, Mouse0 = 323, Mouse1, Mouse2
+		Escape = 27, Mouse0 = 323
 	}
 
 	public static class Input
@@ -118,21 +111,16 @@ namespace UnityEngine
 		{
 			switch (axisName)
 			{
-				case "Horizontal": return (Held(KeyCode.RightArrow, KeyCode.D) ? 1f : 0f) - (Held(KeyCode.LeftArrow, KeyCode.A) ? 1f : 0f);
-				case "Vertical": return (Held(KeyCode.UpArrow, KeyCode.W) ? 1f : 0f) - (Held(KeyCode.DownArrow, KeyCode.S) ? 1f : 0f);
 				case "Fire1": return GetMouseButton(0) ? 1f : 0f;
 				default: return 0f;
 			}
 		}
 
-		static bool Held(KeyCode a, KeyCode b) { return held.Contains(a) || held.Contains(b); }
-
 		/// <summary>The host's touch for the next frame (the mouse follows the first finger).</summary>
 		public static void FeedTouch(Vector2 position, TouchPhase phase)
 		{
-			var last = frameTouches.Count > 0 ? frameTouches[0].position : (Vector2)mousePosition;
 			frameTouches.Clear();
-			frameTouches.Add(new Touch { position = position, deltaPosition = position - last, phase = phase, tapCount = 1, deltaTime = Time.deltaTime });
+			frameTouches.Add(new Touch { position = position, phase = phase });
 			mousePosition = position;
 			if (phase == TouchPhase.Began) FeedKey(KeyCode.Mouse0, true);
 			if (phase == TouchPhase.Ended) FeedKey(KeyCode.Mouse0, false);
@@ -156,7 +144,6 @@ namespace UnityEngine
 			{
 				var t = frameTouches[i];
 				t.phase = TouchPhase.Stationary;
-				t.deltaPosition = Vector2.zero;
 				frameTouches[i] = t;
 			}
 		}
@@ -213,7 +200,6 @@ namespace UnityEngine
 			return float.TryParse(Get(key), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out v) ? v : defaultValue;
 		}
 
-		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Get(key) ?? defaultValue; }
 
 		public static void Save()
@@ -267,7 +253,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
 	}
 
 	public static class SleepTimeout
@@ -283,7 +269,7 @@ namespace UnityEngine
 		public static int sleepTimeout = SleepTimeout.SystemSetting;
 	}
 
-	public enum DeviceType { Unknown, Handheld, Console, Desktop }
+	public enum DeviceType { Desktop }
 
 	public static class SystemInfo
 	{

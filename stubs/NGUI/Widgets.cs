@@ -41,7 +41,7 @@ public class UIWidget : MonoBehaviour
 
 public class UILabel : UIWidget
 {
-	public enum Effect { None, Shadow, Outline }
+	public enum Effect { None, Outline }
 
 	[SerializeField] UIFont mFont;
 	[SerializeField] string mText = "";
@@ -155,7 +155,7 @@ public class UIAtlas : MonoBehaviour
 // Hangul, full-width) characters and half of it for the others.
 public class UIFont : MonoBehaviour
 {
-	public enum SymbolStyle { None, Uncolored }
+	public enum SymbolStyle { Uncolored }
 
 	[SerializeField] int mSize = 16;
 

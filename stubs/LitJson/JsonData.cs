@@ -68,12 +68,6 @@ namespace LitJson
 			this.type = type;
 		}
 
-		public static explicit operator string(JsonData data)
-		{
-			if (data.type != JsonType.String) throw new InvalidCastException("Instance of JsonData doesn't hold a string");
-			return data.inst_string;
-		}
-
 		IEnumerator IEnumerable.GetEnumerator() { return EnsureCollection().GetEnumerator(); }
 
 		public override string ToString()

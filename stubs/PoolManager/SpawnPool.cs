@@ -8,7 +8,6 @@ using UnityEngine;
 public class SpawnPool : MonoBehaviour
 {
 	public string poolName = "";
-	public bool dontReparent;
 
 	sealed class PrefabPool
 	{
@@ -46,7 +45,7 @@ public class SpawnPool : MonoBehaviour
 			inst.gameObject.SetActive(true);
 		}
 		pool.spawned.Add(inst);
-		if (!dontReparent && inst.parent != group) inst.parent = group;
+		if (inst.parent != group) inst.parent = group;
 		inst.gameObject.BroadcastMessage("OnSpawned", SendMessageOptions.DontRequireReceiver);
 		return inst;
 	}
@@ -76,7 +75,7 @@ public class SpawnPool : MonoBehaviour
 		pool.spawned.Remove(instance);
 		pool.despawned.Add(instance);
 		instance.gameObject.BroadcastMessage("OnDespawned", SendMessageOptions.DontRequireReceiver);
-		if (!dontReparent && instance.parent != group) instance.parent = group;
+		if (instance.parent != group) instance.parent = group;
 		instance.gameObject.SetActive(false);
 	}
 }

@@ -28,12 +28,10 @@ namespace tk2dRuntime.TileMap
 {
 	public class TileMapData : UnityEngine.Object
 	{
-		public enum TileType { Rectangular, Isometric }
 		public enum SortMethod { BottomLeft, TopLeft, BottomRight, TopRight }
 
 		public Vector3 tileSize = Vector3.one;
 		public SortMethod tileOrigin = SortMethod.BottomLeft;
-		public TileType tileType = TileType.Rectangular;
 		public GameObject[] tilePrefabs = new GameObject[0];
 		public List<LayerInfo> layers = new List<LayerInfo>();
 
@@ -41,7 +39,7 @@ namespace tk2dRuntime.TileMap
 
 		public void GetTileOffset(out float x, out float y)
 		{
-			x = tileType == TileType.Isometric ? 0.5f : 0f;
+			x = 0f;	// rectangular tiles
 			y = 0f;
 		}
 	}

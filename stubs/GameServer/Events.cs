@@ -26,7 +26,7 @@ namespace GameServer
 	public sealed partial class Server
 	{
 		/// <summary>The events the server runs; none unless the setting or its owner adds some.</summary>
-		public readonly List<ServerEvent> Events = new List<ServerEvent>();
+		readonly List<ServerEvent> Events = new List<ServerEvent>();
 
 		/// <summary>Adds the events of a JSON list (the setting GAME_SERVER_EVENTS); nothing for an empty setting.</summary>
 		public void AddEvents(string json)

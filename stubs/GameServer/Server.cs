@@ -130,7 +130,7 @@ namespace GameServer
 			catch (Exception e) { return Error(Malformed, e.Message); }
 		}
 
-		public static string Error(int code, string message)
+		static string Error(int code, string message)
 		{
 			return JsonMapper.ToJson(new Dictionary<string, object> { { "ERRCODE", code.ToString() }, { "ERRMSG", message } });
 		}
@@ -174,7 +174,7 @@ namespace GameServer
 			return req;
 		}
 
-		public static string Md5(string s)
+		static string Md5(string s)
 		{
 			using (var md5 = MD5.Create())
 				return BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(s))).Replace("-", "").ToLowerInvariant();
@@ -202,7 +202,7 @@ namespace GameServer
 		}
 
 		// A list as NetPlayManager.unzippedList reads it: base64 of a 4-byte little-endian length and BZip2 data of the JSON.
-		public static string Pack(string json)
+		static string Pack(string json)
 		{
 			byte[] raw = Encoding.UTF8.GetBytes(json);
 			var ms = new MemoryStream();

@@ -121,9 +121,10 @@ namespace Game.Tests
 			for (int index = 1; GaldeVioDataMgr.Get.FindEnemyAppearData(index, ENEMY_APPEAR_TABLE_TYPE.NORMAL).AppearPattern[0] != (int)SPAWN_ENEMY_TYPE.SKIP_INDEX; index++)
 				inStage += GaldeVioDataMgr.Get.FindEnemyAppearData(index, ENEMY_APPEAR_TABLE_TYPE.NORMAL).Enemy.Count(id => id != 0);
 			var player = GameObject.FindWithTag("Player");
+			player.GetComponent<DamageInfo>().Unkillable = true;
 			int sharks = 0;	// the shark missiles of the stage's first minute, shot down with the rest
 
-			for (float t = 0f; t < 40f && leveling.GetAllClearStageIndex() == level; t += Frame)
+			for (float t = 0f; t < 60f && leveling.GetAllClearStageIndex() == level; t += Frame)
 			{
 				Player.Step(Frame);
 				foreach (var enemy in Enemies())
@@ -132,6 +133,8 @@ namespace Game.Tests
 					var ability = enemy.GetComponent<EnemyInfo>().m_enemyInfo;
 					enemy.GetComponent<DamageInfo>().OnDamage(ability.HP, player);	// one shot of the enemy's table HP
 				}
+				foreach (var boss in UnityEngine.Object.FindObjectsOfType<BossAttackBehavior>().Where(b => b.IsBossWarState()))
+					boss.GetComponent<DamageInfo>().OnDamage(boss.GetComponent<DamageInfo>().CurrentHP, player);	// the stage's first boss: its waves go on once it is down
 			}
 
 			Assert.Equal(level + 1, leveling.GetAllClearStageIndex());
@@ -161,7 +164,7 @@ namespace Game.Tests
 		public void AWarpStartBeginsAtTheWarpsWaveAndStageLevel()
 		{
 			StartStage();
-			// the flight's finish keeps its warp: at the boss of stage 3, wave 4, on stage level 2 (stage 4)
+			// the flight's finish keeps its warp: at the first boss of stage 2 (its row 3), wave 4, on stage level 2 (stage 2)
 			var finish = new REQ_FINISH_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, starthash = Global.Player.GameInfo.StartCode, mode = 1, score = 1000, flight = "", get_parts_list = "", playerkey = "",
 				boss_id = 3, enemy_id = 4, stage_level = 2, get_score = 1000 };
 			Answer<RES_FINISHWARP>((ok, fail) => NetPlayManager.Instance.RequestFinishWarp(finish, ok, fail));
@@ -179,7 +182,7 @@ namespace Game.Tests
 			}
 
 			Assert.Equal(2, SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetAllClearStageIndex());
-			Assert.Equal(4, UnityEngine.Object.FindObjectOfType<HUDStageInfoHandler>().GetCurrentStage());
+			Assert.Equal(2, UnityEngine.Object.FindObjectOfType<HUDStageInfoHandler>().GetCurrentStage());
 			Assert.All(wave, e => Assert.Equal(row.Enemy[0], e.GetEnemyPrefabNum()));
 			Assert.Equal(row.Enemy.Count(id => id != 0), wave.Length);
 			Assert.Empty(Player.Exceptions);

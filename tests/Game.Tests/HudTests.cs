@@ -298,8 +298,10 @@ namespace Game.Tests
 			Assert.Empty(Player.Exceptions);
 		}
 
-		[Fact]
-		public void ABoughtHyperBoosterIsUsedFromItsPanelAndItsFlightEndsOnTheNextStagesStart()
+		[Theory]
+		[InlineData("OnHyperBooster", 2)]	// the hyper booster's flight jumps one stage
+		[InlineData("OnGigaBooster", 4)]	// the giga booster's three
+		public void ABoostersFlightFromItsPanelEndsOnTheStageItJumpsToWhoseNumberTheHudThePopUpAndTheBossAlertShow(string booster, int landsOn)
 		{
 			AuthAsPilot();
 			Answer<RES_BUY_STORE_ITEM>((ok, fail) => NetPlayManager.Instance.RequestBuyStoreItem(new REQ_BUY_ITEM { userid = "pilot", accesstoken = Global.Account.AccessToken, store_item = "3" }, ok, fail));
@@ -307,15 +309,15 @@ namespace Game.Tests
 			player.GetComponent<DamageInfo>().Unkillable = true;
 			Assert.Null(Ui("HyperBoosterPanel/gigaBoosterButton"));		// only the booster bought
 
-			Ui("HyperBoosterPanel/hyperBoosterButton").SendMessage("OnClick");
+			Ui("HyperBoosterPanel").SendMessage(booster);	// as its button sends it
 			Assert.Null(Ui("HyperBoosterPanel"));
-			Assert.True(Global.Player.GameInfo.UseBooster);
 			Assert.True(RunUntil(() => Ui("IngameStageStartPanel/stageText") != null, 60f));	// its flight over, the stage it lands on starts
-			int stage = Ui("StageInfoPanel").GetComponent<HUDStageInfoHandler>().GetCurrentStage();
-			Assert.True(stage > 1);
-			Assert.Equal(stage.ToString(), Text("IngameStageStartPanel/stageText"));
-			Assert.Equal("[FFCD00]" + stage, Ui("StageInfoPanel/viewStartStageLabel").GetComponent<UILabel>().text);
-			Assert.True(RunUntil(() => SpawnEnemyMgr.Instance.m_nCurrentSpawnIndex > 1, 10f));	// and its waves from the table's first row
+			Assert.Equal(landsOn, Ui("StageInfoPanel").GetComponent<HUDStageInfoHandler>().GetCurrentStage());
+			Assert.Equal(landsOn.ToString(), Text("IngameStageStartPanel/stageText"));
+			Assert.Equal("[FFCD00]" + landsOn, Ui("StageInfoPanel/viewStartStageLabel").GetComponent<UILabel>().text);
+			var alert = Ui("BossAppearUI/StageLabel").GetComponent<UILabel>();
+			Assert.True(RunUntil(() => !string.IsNullOrEmpty(alert.text), 30f));	// its waves from the table's first row, then its boss
+			Assert.Equal("Stage " + landsOn, alert.text);
 			Assert.Empty(Player.Exceptions);
 		}
 

@@ -199,6 +199,10 @@ namespace Host
 			preloader.addShotClaymore1 = Prefabs.GamePrefabs("Player/AddShot/Bomb")[0];
 			preloader.addShotSilverHawk1 = Prefabs.GamePrefabs("Player/AddShot/Laser")[0];
 			preloader.addShotSaver2 = Prefabs.GamePrefabs("Player/AddShot/Reflect")[0];
+			preloader.addShotSkyWing2 = Prefabs.GamePrefabs("Player/AddShot/Return")[0];
+			preloader.addShotVolcano1 = Prefabs.GamePrefabs("Player/AddShot/LineGrenade")[0];
+			preloader.addShotTopGun1 = Prefabs.GamePrefabs("Player/AddShot/Target")[0];
+			preloader.addShotAngel1 = Prefabs.GamePrefabs("Player/AddShot/WiperLaser")[0];
 		}
 
 		static GameObject AnimatedChild(GameObject parent, string name, string[] clips)

@@ -60,6 +60,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void APlaneOfTheHangarsBuyViewIsUnlockedForItsPriceThroughTheServer()
+		{
+			EnterHangar();
+			Click(Hangar + "Button_PlaneView");	// from the held planes to those to buy
+			Player.Run(0.5f);	// the list centred on its first
+			Assert.Equal("Volcano", Text(Hangar + "_Planename/_PlaneName"));
+			Click(Hangar + "Button_Upgrade");
+			Assert.Equal("Buy Volcano for 500 gold?", Message("MBMessageBox"));
+
+			ClickAndAwait("LobbyPanel/CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");
+			Player.Run(5f);	// shown in the hangar, its add shot firing
+			Assert.False(Global.Player.Inventory.FindMainShipByDataId(1211).IsLocked);
+			Assert.Equal(4500, Global.Player.Core);
+			Assert.Equal("Upgrade", Text(Hangar + "Button_Upgrade/Label"));
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void AnUpgradeThroughTheHangarsButtonRaisesTheLevelFromTheServersAnswer()
 		{
 			EnterHangar();

@@ -112,7 +112,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ShootingDownAStagesEnemiesClearsItAndRaisesTheStageLevel()
+		public void ShootingDownAStagesEnemiesClearsItRaisesTheStageLevelAndStartsTheNextStageWithItsNumber()
 		{
 			StartStage();
 			var leveling = SpawnEnemyMgr.Instance._YSpawnStageLeveling;
@@ -140,6 +140,12 @@ namespace Game.Tests
 			Assert.Equal(level + 1, leveling.GetAllClearStageIndex());
 			Assert.Equal(inStage + sharks, Global.Player.GameInfo.Kill);
 			Assert.Empty(Enemies());
+
+			// the clear's stream over, the next stage starts with its number on the HUD and in its pop-up
+			var popup = UnityEngine.Object.FindObjectOfType<ShowStageStartHandler>().stageText;
+			for (float t = 0f; t < 40f && !popup.gameObject.activeInHierarchy; t += Frame) Player.Step(Frame);
+			Assert.Equal("2", popup.text);
+			Assert.Equal(2, UnityEngine.Object.FindObjectOfType<HUDStageInfoHandler>().GetCurrentStage());
 			Assert.Empty(Player.Exceptions);
 		}
 

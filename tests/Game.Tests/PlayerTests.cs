@@ -174,12 +174,14 @@ namespace Game.Tests
 				Tuple.Create(1311, 2006, (Func<bool>)(() => Seen<TargetPlayerSubBullet>()), (Func<bool>)(() => Seen<SplashDamageOnce>())),
 				Tuple.Create(1401, 2005, (Func<bool>)(() => Seen<WiperLaserPlayerSubBullet>()), (Func<bool>)(() => true)),
 				Tuple.Create(1001, 2001, (Func<bool>)(() => Seen<PlayerLaserMainBullet>()), (Func<bool>)(() => true)),	// with the Dark Soul Core: its main shot the beam
+				Tuple.Create(1111, 2001, (Func<bool>)(() => Seen<GuidePlayerSubBullet>()), (Func<bool>)(() => true)),	// the Huntress of the plane gift
 			};
 			foreach (var flight in flights)
 			{
 				var main = Global.Player.Inventory.FindMainShipByDataId(flight.Item1);
 				var sub = Global.Player.Inventory.FindSubShipByDataId(flight.Item2);
-				if (main.IsLocked) Answer<RES_UNLOCK_MAIN>((ok, fail) => NetPlayManager.Instance.RequestUnlockMain(new REQ_UNLOCK_MAIN { userid = "pilot", flight_idx = main.Idx, accesstoken = Global.Account.AccessToken }, ok, fail));
+				if (main.IsLocked && flight.Item1 == 1111) Answer<RES_GIVEFLIGHT>((ok, fail) => NetPlayManager.Instance.RequestGiveFlight(new REQ_GIVEFLIGHT { userid = "pilot", reward_type = (int)ePLANE_GIFT_TYPE.ET_HUNTRESS, accesstoken = Global.Account.AccessToken }, ok, fail));
+				else if (main.IsLocked) Answer<RES_UNLOCK_MAIN>((ok, fail) => NetPlayManager.Instance.RequestUnlockMain(new REQ_UNLOCK_MAIN { userid = "pilot", flight_idx = main.Idx, accesstoken = Global.Account.AccessToken }, ok, fail));
 				if (sub.IsLocked) Answer<RES_UNLOCK_SUB>((ok, fail) => NetPlayManager.Instance.RequestUnlockSub(new REQ_UNLOCK_SUB { userid = "pilot", flight_idx = sub.Idx, accesstoken = Global.Account.AccessToken }, ok, fail));
 				main.IsLocked = sub.IsLocked = false;
 				if (flight.Item1 == 1001) main.SetInstalledParts(0, new PartsAbilityInfo(309));	// as the hangar installs a part the server equipped

@@ -218,7 +218,7 @@ namespace GameServer
 			p.AddItem(STOREITEM_VALUETYPE.GigaBooster, -r.gigabooster);
 			p.AddItem(STOREITEM_VALUETYPE.SlowTime, -r.slowtime);
 			if (r.get_score > w.GetScore) w = p.Warps[r.mode] = new WarpRecord { BossID = r.boss_id, EnemyID = r.enemy_id, GetScore = r.get_score, GetCombo = r.get_combo, DestroyBossCount = r.boss_count, StageLevel = r.stage_level };
-			if (r.mode_clear && r.mode == 0) p.EasyModeClear = true;
+			if (r.mode_clear && r.mode == 0) p.EasyModeClear = p.NormalModeClear = true;	// the easy clear opens normal mode, as the client's clear does
 			if (r.mode_clear && r.mode == 1) p.NormalModeClear = true;
 			foreach (var m in p.Missions.Where(m => m.Status == 0))
 			{

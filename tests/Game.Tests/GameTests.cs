@@ -221,6 +221,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AnEasyClearOpensNormalModeWhichTheNextSignInKeeps()
+		{
+			SignInForTheResult(MODE_LEVEL_TYPE.EASY);
+			SendStart(init, MODE_LEVEL_TYPE.EASY);
+			Player.Step(Frame);
+			UnityEngine.Object.FindObjectOfType<AllClearHandler>().playingStageClearEffct = true;	// as the spawn manager flags the easy stage cleared
+			Assert.True(RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 30f));	// past the clear's panels and its finish
+			Assert.True(Global.Player.IsNormalModeClear);
+
+			SignInAsPilot();
+			Assert.True(Global.Player.IsNormalModeClear);
+			Assert.Equal((int)MODE_LEVEL_TYPE.NORMAL, SetupDataInfo.Get.i_ModeLevel);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void TheCoresPickedUpAreTheCoresTheResultShowsAndTheFinishCredits()
 		{
 			SignInForTheResult(MODE_LEVEL_TYPE.NORMAL);

@@ -207,7 +207,7 @@ public class GameInfo
  
 	public bool IsActive( STOREITEM_VALUETYPE valueType)
 	{
-		return mBoosterFlag.ContainsKey(valueType) && (mBoosterFlag[valueType].GetSafty() == 1);	// 켠 적 없는 아이템은 꺼져 있다
+		return (mBoosterFlag[valueType].GetSafty() == 1);
 	}
 	
 	public void ActiveItem( STOREITEM_VALUETYPE valueType, bool active )

@@ -192,17 +192,7 @@ namespace Host
 		{
 			Add<SpawnPool>(Root("ObjectPool")).poolName = "ObjectPool";
 			var preloader = Add<Preloader>(Root("preloader"));
-			preloader.weaponChildPrefabLeft = Prefabs.GamePrefabs("Player/WeaponChildLeft")[0];
-			preloader.weaponChildPrefabRight = Prefabs.GamePrefabs("Player/WeaponChildRight")[0];
-			preloader.addShotSaver1 = Prefabs.GamePrefabs("Player/AddShot/Side")[0];
-			preloader.addShotSkyWing1 = preloader.flm = Prefabs.GamePrefabs("Player/AddShot/Guide")[0];
-			preloader.addShotClaymore1 = Prefabs.GamePrefabs("Player/AddShot/Bomb")[0];
-			preloader.addShotSilverHawk1 = Prefabs.GamePrefabs("Player/AddShot/Laser")[0];
-			preloader.addShotSaver2 = Prefabs.GamePrefabs("Player/AddShot/Reflect")[0];
-			preloader.addShotSkyWing2 = Prefabs.GamePrefabs("Player/AddShot/Return")[0];
-			preloader.addShotVolcano1 = Prefabs.GamePrefabs("Player/AddShot/LineGrenade")[0];
-			preloader.addShotTopGun1 = Prefabs.GamePrefabs("Player/AddShot/Target")[0];
-			preloader.addShotAngel1 = Prefabs.GamePrefabs("Player/AddShot/WiperLaser")[0];
+			ArmPlanes(preloader);
 		}
 
 		static GameObject AnimatedChild(GameObject parent, string name, string[] clips)

@@ -11,6 +11,23 @@ namespace Host
 {
 	public static partial class Scenes
 	{
+		/// <summary>The preloader's prefabs of the planes' wing children and add shots, by plane type (the stage's
+		/// and the lobby's 3D view alike).</summary>
+		static void ArmPlanes(Preloader preloader)
+		{
+			preloader.weaponChildPrefabLeft = Prefabs.GamePrefabs("Player/WeaponChildLeft")[0];
+			preloader.weaponChildPrefabRight = Prefabs.GamePrefabs("Player/WeaponChildRight")[0];
+			preloader.addShotSaver1 = preloader.addShotShooter1 = Prefabs.GamePrefabs("Player/AddShot/Side")[0];
+			preloader.addShotSkyWing1 = preloader.addShotHuntress1 = preloader.flm = Prefabs.GamePrefabs("Player/AddShot/Guide")[0];
+			preloader.addShotClaymore1 = Prefabs.GamePrefabs("Player/AddShot/Bomb")[0];
+			preloader.addShotSilverHawk1 = preloader.addShotSkyWing3 = Prefabs.GamePrefabs("Player/AddShot/Laser")[0];
+			preloader.addShotSaver2 = Prefabs.GamePrefabs("Player/AddShot/Reflect")[0];
+			preloader.addShotSkyWing2 = Prefabs.GamePrefabs("Player/AddShot/Return")[0];
+			preloader.addShotVolcano1 = Prefabs.GamePrefabs("Player/AddShot/LineGrenade")[0];
+			preloader.addShotTopGun1 = Prefabs.GamePrefabs("Player/AddShot/Target")[0];
+			preloader.addShotAngel1 = Prefabs.GamePrefabs("Player/AddShot/WiperLaser")[0];
+		}
+
 		static partial void GamePlayer(GameObject player)
 		{
 			var preloader = roots.Find(r => r.name == "preloader").GetComponent<Preloader>();
@@ -24,17 +41,7 @@ namespace Host
 			preloader.superShotSound = Prefabs.GamePrefabs("Sound/Sound/SuperShot_Obj")[0];
 			preloader.WeaponOverheat = Prefabs.GamePrefabs("Player/Overheat")[0];
 			preloader.UpgradeEffectParticle = Prefabs.GamePrefabs("Player/UpgradeEffect")[0];
-			preloader.weaponChildPrefabLeft = Prefabs.GamePrefabs("Player/WeaponChildLeft")[0];
-			preloader.weaponChildPrefabRight = Prefabs.GamePrefabs("Player/WeaponChildRight")[0];
-			preloader.addShotSaver1 = preloader.addShotShooter1 = Prefabs.GamePrefabs("Player/AddShot/Side")[0];
-			preloader.addShotSkyWing1 = preloader.addShotHuntress1 = preloader.flm = Prefabs.GamePrefabs("Player/AddShot/Guide")[0];
-			preloader.addShotClaymore1 = Prefabs.GamePrefabs("Player/AddShot/Bomb")[0];
-			preloader.addShotSilverHawk1 = preloader.addShotSkyWing3 = Prefabs.GamePrefabs("Player/AddShot/Laser")[0];
-			preloader.addShotSaver2 = Prefabs.GamePrefabs("Player/AddShot/Reflect")[0];
-			preloader.addShotSkyWing2 = Prefabs.GamePrefabs("Player/AddShot/Return")[0];
-			preloader.addShotVolcano1 = Prefabs.GamePrefabs("Player/AddShot/LineGrenade")[0];
-			preloader.addShotTopGun1 = Prefabs.GamePrefabs("Player/AddShot/Target")[0];
-			preloader.addShotAngel1 = Prefabs.GamePrefabs("Player/AddShot/WiperLaser")[0];
+			ArmPlanes(preloader);
 
 			var ship = Global.Player.GameInfo == null ? null : Global.Player.GameInfo.CurrentMainShip;
 			if (ship == null) return;	// the scene loaded without a started flight (START_V31): no plane to arm

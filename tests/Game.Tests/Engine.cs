@@ -23,6 +23,9 @@ namespace Game.Tests
 			// the network-wait overlay is kept for the whole run; a new engine has none yet
 			typeof(WaitNetworkMgr).GetField("m_This", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 			KakaoManager.Instance.bIsStartLogin = false;	// nor a sign-in under way
+			Global.Player.Reset();	// nor an earlier player's planes and warp
+			foreach (var platform in new[] { typeof(Singleton<CyronexHandler>), typeof(Singleton<WemeInfo>) })	// nor a sign-in service started
+				platform.GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		}
 
 		/// <summary>As a new start of the game: what it keeps (PlayerPrefs, the options) is read again from the data folder.</summary>
@@ -87,6 +90,7 @@ namespace Game.Tests
 		// AUTH as "pilot"; its access token is kept (Global.Account.AccessToken) for the requests after it
 		protected static void AuthAsPilot()
 		{
+			Global.PlatformHandler.Init().MoveNext();	// the sign-in service started, as the login scene's service check does
 			var auth = Answer<RES_AUTH>((ok, fail) => NetPlayManager.Instance.RequestAuth(new REQ_AUTH { userid = "pilot", kakaotoken = "t", clientversion = "1.0", friends = "", devicename = "", osinfo = "", appid = "", macaddr = "", playerKey = "" }, ok, fail));
 			Global.Account.AccessToken = auth.AccessToken;
 		}

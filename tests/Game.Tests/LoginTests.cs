@@ -46,7 +46,6 @@ namespace Game.Tests
 		[Fact]
 		public void ANewPlayerIsNotSignedInAtTheStartAndItsGuestButtonPlaysAGuestGame()
 		{
-			Global.Player.Reset();	// a new start: no planes of an earlier player
 			Global.Account.AccessToken = null;
 			Application.LoadLevel("LoginScene");
 			Assert.False(RunUntil(() => !string.IsNullOrEmpty(Global.Account.AccessToken), 2f));

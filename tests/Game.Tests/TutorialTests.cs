@@ -18,7 +18,6 @@ namespace Game.Tests
 		void SignInCheckedIn()
 		{
 			SignIn();
-			Global.PlatformHandler.Init().MoveNext();	// the sign-in service started, as the login scene's service check does
 			Answer<RES_CHECKIN>((ok, fail) => NetPlayManager.Instance.RequestCheckIn(new REQ_CHECKIN { userid = "pilot", accesstoken = Global.Account.AccessToken }, ok, fail));
 			init = Init();
 			Global.Player.OnInit(init);

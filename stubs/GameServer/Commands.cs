@@ -32,21 +32,16 @@ namespace GameServer
 			On<REQ_BUY_ITEM>("BUY_EXPIRE", BuyPeriodItem);
 			On<REQ_PAYMENT>("PAYMENT", Payment);
 			On<REQ_LEAVE>("LEAVE", r => { player = null; return new RES_LEAVE { Success = true }; });
-			On<REQ_SELECT>("SELECT", Select);
 			On<REQ_GIFTBOX>("GIFTBOX", r => player.Fill(new RES_GIFTBOX { GiftID = GiveGiftBox(b => b.SpecialRate) }));
-			On<REQ_DECOMPOSE>("DECOMPOS", r => player.Fill(new RES_DECOMPOSE { FlightIdx = r.flight_idx }));
 			On<REQ_INVITED_LIST>("INVITEDLIST", r => new RES_INVITED_LIST { InvitedList = player.Invited });
 			On<REQ_LIST_FRIEND_SCORE_V31>("LIST_FRIEND_SCORE_V31", r => new RES_LIST_FRIEND_SCORE { FriendScore = FriendScores() });
 			On<REQ_OPTION>("OPTION", r => { player.AcceptMsg = r.acceptmsg; player.AcceptGroup = r.acceptgroup; return new RES_OPTION { AcceptableMsg = r.acceptmsg, AcceptableGroup = r.acceptgroup }; });
-			On<REQ_CONTINUE>("CONTINUE", r => player.Fill(new RES_CONTINUE()));
 			On<REQ_UNLOCK_MAIN>("UNLOCK_MAIN", UnlockMain);
 			On<REQ_UNLOCK_SUB>("UNLOCK_SUB", UnlockSub);
 			On<REQ_UPGRADE_MAIN>("UPGRADE_MAIN", UpgradeMain);
 			On<REQ_UPGRADE_SUB>("UPGRADE_SUB", UpgradeSub);
 			On<REQ_CHANGE_MAIN>("CHANGE_MAIN", ChangeMain);
 			On<REQ_CHANGE_SUB>("CHANGE_SUB", ChangeSub);
-			On<REQ_CHANGE_MAIN_FORCE>("CHANGE_MAIN_FORCE", ChangeMain);
-			On<REQ_CHANGE_SUB_FORCE>("CHANGE_SUB_FORCE", ChangeSub);
 			On<REQ_GROUP_CREATE>("GROUP_CREATE", GroupCreate);
 			On<REQ_GROUP_INVITE>("GROUP_INVITE", GroupInvite);
 			On<REQ_GROUP_INFO>("GROUP_INFO", r => GroupInfo());
@@ -56,10 +51,8 @@ namespace GameServer
 			On<REQ_GROUP_COMMENT>("GROUP_COMMENT", r => { Group(); player.GroupComment = r.comment ?? ""; return new RES_GROUP_COMMENT { Result = true }; });
 			On<REQ_GROUP_RESULT>("GROUP_RESULT", r => { Group(); return new RES_GROUP_RESULT { Name = "", EnemyName = "" }; }); // no party battle has ended: no result
 			On<REQ_CHECKIN>("CHECKIN", CheckIn);
-			On<REQ_COUPON>("COUPON", r => player.Fill(new RES_COUPON()));
 			On<REQ_STARTICK>("STARTICK", r => player.Fill(new RES_STARTICK()));
 			On<REQ_REVIEW>("REVIEW", r => { player.Review = true; return player.Fill(new RES_REVIEW()); });
-			On<REQ_UPFRIEND_V31>("UPFRIEND_V31", UpFriend);
 			On<REQ_PROUD>("PROUD", r => new RES_PROUD { FriendID = Friend(r.friendid).Id, ProudKing = ++player.ProudKing, HashCode = "", KakaoMsg = "" });	// a boast to a passed friend, counted
 			On<REQ_CONFIG_INFO>("CONFIG_INFO", r => new RES_CONFIG_INFO { Control = new List<ControlInfo> { new ControlInfo { Type = 2, Value = true }, new ControlInfo { Type = 4, Value = true } }, Shop = new List<ShopInfo>() }); // coupons and direct purchase on
 			On<REQ_EVENTCHECK>("EVENTCHECK", r => new RES_EVENTCHECK { IsEvent = Events.Count > 0, EventList = Events.Cast<EventInfo>().ToList(), LineMessage = "" });
@@ -68,10 +61,7 @@ namespace GameServer
 			On<REQ_GRADEREWARD>("GRADEREWARD", r => GradeReward());
 			On<REQ_LOBBYTUTORIAL>("LOBBYTUTORIAL", r => new RES_LOBBYTUTORIAL { result = player.LobbyTutorial = true });
 			On<REQ_PACKAGEITEM_V31>("PACKAGEITEM_V31", r => new RES_PACKAGEITEM());
-			On<REQ_BUYPACKAGEITEM_V31>("BUYPACKAGEITEM_V31", r => { throw new Refusal(Malformed, "no such package"); });
 			On<REQ_PARTSLIST>("PARTSLIST", r => new RES_PARTSLIST { CombineCostB = combineCost[0], CombineCostA = combineCost[1], CombineCostS = combineCost[2], CombineCostR = combineCost[3], PartsList = PartsList() });
-			On<REQ_EQUIPPARTS>("EQUIPPARTS", EquipParts);
-			On<REQ_COMBINEPARTS>("COMBINEPARTS", CombineParts);
 			On<REQ_MISSIONCHECK_V31>("MISSIONCHECK_V31", r => new RES_MISSIONCHECK { MissionList = player.Missions });
 			On<REQ_MISSIONCONFIRM_V31>("MISSIONCONFIRM_V31", MissionConfirm);
 			On<REQ_GACHA>("RANDOMCAPSULE_V31", Gacha);
@@ -295,16 +285,6 @@ namespace GameServer
 			throw new Refusal(Malformed, "payment not verified");
 		}
 
-		object Select(REQ_SELECT r)
-		{
-			var main = OwnedMain(r.main);
-			var sub = OwnedSub(r.rsub);
-			if (r.lsub != 0) OwnedSub(r.lsub);
-			player.MainIdx = main.IDX;
-			player.SubIdx = sub.IDX;
-			return player.Fill(new RES_SELECT { Main = main.IDX, RSub = sub.IDX, LSub = r.lsub });
-		}
-
 		object UnlockMain(REQ_UNLOCK_MAIN r)
 		{
 			var m = player.Main(r.flight_idx);
@@ -379,7 +359,7 @@ namespace GameServer
 			var target = player.Mains.FirstOrDefault(x => x.FlightID == r.change_id);
 			if (i < 0 || r.change_id == 0 || plane.StepUPType[i] == STEPUP_TYPE.None || target == null || !target.IsLocked || !MaxLevel(m)) throw new Refusal(Malformed, "cannot change");
 			player.Pay(BUY_TYPE.Core, plane.StepUpPrice[i]);
-			var res = r is REQ_CHANGE_MAIN_FORCE ? new RES_CHANGE_MAIN_FORCE() : new RES_CHANGE_MAIN();
+			var res = new RES_CHANGE_MAIN();
 			if (plane.StepUpResult == STEPUP_RESULT_TYPE.Lock) { m.IsLocked = true; ResetLevels(m); res.LockIDX = m.IDX; }
 			else if (plane.StepUpResult == STEPUP_RESULT_TYPE.Remove) { m.leftparts = m.rightparts = 0; res.DelFIDX = m.IDX; }
 			else if (plane.StepUpResult == STEPUP_RESULT_TYPE.Reset) { ResetLevels(m); res.ResetIDX = m.IDX; }
@@ -397,7 +377,7 @@ namespace GameServer
 			if (sub.StepUpSub == 0 || sub.StepUpSub != r.change_id || sub.StepUPType == STEPUP_TYPE.None || player.Subs.Any(x => x.FlightID == r.change_id) || cur.Level < sub.MaxUpgradeSub)
 				throw new Refusal(Malformed, "cannot change");
 			player.Pay(BUY_TYPE.Core, sub.StepUpPrice);
-			var res = r is REQ_CHANGE_SUB_FORCE ? new RES_CHANGE_SUB_FORCE() : new RES_CHANGE_SUB();
+			var res = new RES_CHANGE_SUB();
 			if (sub.StepUpResult == STEPUP_RESULT_TYPE.Lock) { s.IsLocked = true; s.LevelID = data.FirstSubLevel(s.FlightID); res.LockIDX = s.IDX; }
 			else if (sub.StepUpResult == STEPUP_RESULT_TYPE.Remove) { player.Subs.Remove(s); res.DelFIDX = s.IDX; }
 			else if (sub.StepUpResult == STEPUP_RESULT_TYPE.Reset) { s.LevelID = data.FirstSubLevel(s.FlightID); res.ResetIDX = s.IDX; }
@@ -514,49 +494,12 @@ namespace GameServer
 			return new RES_GIVEFLIGHT { event_type = r.event_type, IsEasyModeReward = player.EasyModeReward, RewardType = plane != null ? 1 : 0, RewardCore = gold, MainFlight = plane };
 		}
 
-		object UpFriend(REQ_UPFRIEND_V31 r)
-		{
-			foreach (var id in (r.addfriend ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
-				if (!player.Friends.Any(f => f.Id == id)) player.Friends.Add(new ScoreData { Id = id });
-			foreach (var id in (r.delfriend ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
-				player.Friends.RemoveAll(f => f.Id == id);
-			return new RES_UPFRIEND { FriendScore = FriendScores() };
-		}
-
 		string PartsList()
 		{
 			return JsonMapper.ToJson(player.Parts.Where(kv => kv.Value > 0).ToDictionary(kv => kv.Key.ToString(), kv => kv.Value));
 		}
 
 		int PartsCount(int id) { int n; return player.Parts.TryGetValue(id, out n) ? n : 0; }
-
-		object EquipParts(REQ_EQUIPPARTS r)
-		{
-			var m = player.Mains.FirstOrDefault(x => x.FlightID == r.flightid && !x.IsLocked);
-			if (m == null || r.index < 0 || r.index > 1 || (r.partsid != 0 && PartsCount(r.partsid) == 0)) throw new Refusal(Malformed, "cannot equip");
-			if (r.index == 0) m.leftparts = r.partsid; else m.rightparts = r.partsid;
-			return new RES_EQUIPPARTS { FlightID = m.FlightID, Index = r.index, PartsID = r.partsid };
-		}
-
-		// two parts of one grade (B, A, S, R) make a part of the next grade, at the combine cost PARTSLIST gave
-		object CombineParts(REQ_COMBINEPARTS r)
-		{
-			QDataPartsAbility a, b;
-			if (!data.Parts.TryGetValue(r.partsa, out a) || !data.Parts.TryGetValue(r.partsb, out b) || a.GetPartsGrade() != b.GetPartsGrade() || a.GetPartsGrade() > PARTS_GRADE.R
-				|| PartsCount(r.partsa) < (r.partsa == r.partsb ? 2 : 1) || PartsCount(r.partsb) < 1) throw new Refusal(Malformed, "cannot combine");
-			player.Pay(BUY_TYPE.Core, combineCost[(int)a.GetPartsGrade()]);
-			player.Parts[r.partsa]--;
-			player.Parts[r.partsb]--;
-			var made = RandomPart((PARTS_GRADE)Math.Min((int)a.GetPartsGrade() + 1, (int)data.Parts.Values.Max(x => x.GetPartsGrade())));
-			player.Parts[made] = PartsCount(made) + 1;
-			return player.Fill(new RES_COMBINEPARTS { NewPartsID = made, PartsList = PartsList() });
-		}
-
-		int RandomPart(PARTS_GRADE grade)
-		{
-			var ids = data.Parts.Values.Where(x => x.GetPartsGrade() == grade).Select(x => x.PartsID).ToList();
-			return ids[random.Next(ids.Count)];
-		}
 
 		// a part of the table (of those the filter lets through), each grade half as likely as the grade below it, as two of a
 		// grade combine into one of the next

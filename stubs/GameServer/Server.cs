@@ -1,6 +1,6 @@
 // Stand-in for the game's server, written for this project: an HTTP server on 127.0.0.1 that answers
-// each `cmd` NetPlayManager posts (raiders/auth.aspx and raiders/game.aspx) and each .aspx of
-// NetModuleMgr, with the JSON of the game's own RES_ classes, from one player's state kept in memory.
+// each `cmd` NetPlayManager posts (raiders/auth.aspx and raiders/game.aspx) with the JSON of the
+// game's own RES_ classes, from one player's state kept in memory.
 // Requests are checked as the client makes them: the form fields, `ahcd` (the [QCrypt] fields, DES
 // with the game's data key) and `code` (MD5 of the [QHash] values).
 using System;
@@ -94,7 +94,6 @@ namespace GameServer
 			lock (gate)
 			{
 				if (path == "/raiders/auth.aspx" || path == "/raiders/game.aspx") json = Command(ctx.Request.QueryString["cmd"], form);
-				else if (path.StartsWith("/raiders/") && path.EndsWith(".aspx")) json = Module(path.Substring(9, path.Length - 14), form);
 			}
 			var bytes = Encoding.UTF8.GetBytes(json ?? "not found");
 			ctx.Response.StatusCode = json == null ? 404 : 200;

@@ -132,13 +132,6 @@ public class UITexture : UIWidget
 			mMat.mainTexture = value;
 		}
 	}
-
-	public override void MakePixelPerfect()
-	{
-		var tex = mainTexture;
-		if (tex != null) transform.localScale = new Vector3(tex.width, tex.height, 1f);
-		base.MakePixelPerfect();
-	}
 }
 
 // An atlas without sprites (its sprites' sizes are not loaded): a sprite fills its scale.

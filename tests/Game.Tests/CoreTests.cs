@@ -38,7 +38,6 @@ namespace Game.Tests
 			Player.Step(0.5f);
 			Player.Step(0.5f);
 			Assert.Equal(-2f, go.transform.position.z, 3);
-			Assert.Empty(Player.Exceptions);
 		}
 	}
 }

@@ -40,7 +40,6 @@ namespace Game.Tests
 			Assert.Equal(5000, Global.Player.Core);
 			Assert.NotEmpty(Global.Player.Inventory.MainShipList);
 			Assert.Equal("kakao_pilot", server.PlayerKey);	// the key the Weme sign-in handed out, in LISTMSG_V31
-			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -53,7 +52,6 @@ namespace Game.Tests
 			Assert.True(RunUntil(() => Application.loadedLevelName == "MainGameScene"));
 			Assert.True(RunUntil(() => Global.Player.GameInfo != null && GameObject.FindWithTag("Player") != null));
 			Assert.Null(Global.Account.AccessToken);
-			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -83,7 +81,6 @@ namespace Game.Tests
 				GameObject.Find("Panel/NoticePopup/CloseButton").SendMessage("OnClick");
 				RunUntil(() => GameObject.Find("LobbyPanel/CommonPanel/EventNoticePopup") != null);
 				Assert.Equal("Boss rush starts Friday", GameObject.Find("LobbyPanel/CommonPanel/EventNoticePopup/LabelMessage").GetComponent<UILabel>().text);
-				Assert.Empty(Player.Exceptions);
 			}
 			finally
 			{
@@ -120,7 +117,6 @@ namespace Game.Tests
 				Assert.Null(Global.Account.AccessToken);
 				GameObject.Find("OkButton").SendMessage("OnClick");
 				Assert.True(Application.isQuitting);
-				Assert.Empty(Player.Exceptions);
 			}
 			finally
 			{

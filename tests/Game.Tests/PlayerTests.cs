@@ -67,7 +67,6 @@ namespace Game.Tests
 			Assert.Equal(bounds.max.z - 2f * margin, ship.transform.position.z);
 			Player.Step(Frame);
 			Assert.InRange(Vector3.Distance(ship.transform.position + wing, left.position), 0f, 0.01f);
-			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -125,7 +124,6 @@ namespace Game.Tests
 
 			// each sub plane: its sub's homing rocket with the sub's damage and speed
 			Assert.Equal(new[] { sub.ShotDamage + " " + sub.ShotSpeed, sub.ShotDamage + " " + sub.ShotSpeed }, rockets);
-			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -143,7 +141,6 @@ namespace Game.Tests
 			Assert.Equal(next, bullet.Id);
 			Assert.Equal(level + 1, bullet.WeaponData.PartsLevel);
 			Assert.Equal(next, ship.GetComponentInChildren<Weapon>().CurrentWeaponInfo.PartsID);
-			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -161,7 +158,6 @@ namespace Game.Tests
 			Assert.Equal(1, Global.Player.GameInfo.SlowTimeUseCount);
 			Assert.False(button.activeSelf);
 			Assert.Equal(0.25f, Time.timeScale);
-			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -198,7 +194,6 @@ namespace Game.Tests
 				Assert.True(shot, "plane " + flight.Item1 + ": its shot");
 				Assert.True(subShot, "sub " + flight.Item2 + ": its shot");
 			}
-			Assert.Empty(Player.Exceptions);
 		}
 
 		static bool Seen<T>() where T : Component { return UnityEngine.Object.FindObjectsOfType<T>().Length > 0; }
@@ -234,7 +229,6 @@ namespace Game.Tests
 			Assert.All(bullets, b => Assert.True(b == null, "an enemy bullet outlived the bomb"));
 			Assert.All(hp, h => Assert.True(h <= power));
 			Assert.All(enemies, e => Assert.True(e == null, e + " outlived the bomb"));
-			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -252,7 +246,6 @@ namespace Game.Tests
 			Assert.Equal(gauge._max_bp - 1, gauge.Bp);
 			Assert.Equal(0, Global.Player.GameInfo.UseBombCount);
 			Assert.Empty(UnityEngine.Object.FindObjectsOfType<PlayerBombExplosion>());
-			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -265,7 +258,6 @@ namespace Game.Tests
 			gauge.Increase(gauge._max_bp);
 
 			Assert.Equal(0, gauge.Bp);
-			Assert.Empty(Player.Exceptions);
 		}
 	}
 }

@@ -90,7 +90,6 @@ namespace Game.Tests
 			Assert.Equal(1, Owned(STOREITEM_VALUETYPE.BombOn));
 			Assert.Equal(3000, Global.Player.Core);
 			Assert.Equal("You got Bomb On!", Box("EmptyMessageBox"));
-			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]

@@ -213,6 +213,7 @@ namespace GameServer
 			foreach (var m in p.Missions.Where(m => m.Status == 0))
 			{
 				var d = data.Missions[m.MissionID];
+				if (d.Mode != "All" && d.Mode != new[] { "Easy", "Normal", "Hell" }[r.mode]) continue;	// a mission counts only the games of its mode (the table's Mode)
 				m.Count += d.Condition == "PlayCount" ? 1 : d.Condition == "KillCount" ? r.kill : d.Condition.EndsWith("BossKill") ? r.boss_kill : d.Condition == "StageClear" && r.end_stage >= d.Stage1 ? 1 : 0;
 				if (m.Count >= d.CompleteCount) m.Status = 1;
 			}

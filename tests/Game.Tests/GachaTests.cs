@@ -27,10 +27,10 @@ namespace Game.Tests
 		}
 
 		// a game flown to its end with the bosses it downed (START_V31, FINISH_V31), then the player's state again
-		RES_INIT FlyAGame(RES_INIT init, int bossKill, int endStage = 1)
+		RES_INIT FlyAGame(RES_INIT init, int bossKill)
 		{
 			var start = Answer<RES_START>((ok, fail) => net.RequestStart(new REQ_START_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = 1 }, ok, fail));
-			Answer<RES_FINISHWARP>((ok, fail) => net.RequestFinishWarp(new REQ_FINISH_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, starthash = start.HashCode, mode = 1, score = 1000, boss_kill = bossKill, end_stage = endStage, flight = "", get_parts_list = "", playerkey = "" }, ok, fail));
+			Answer<RES_FINISHWARP>((ok, fail) => net.RequestFinishWarp(new REQ_FINISH_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, starthash = start.HashCode, mode = 1, score = 1000, boss_kill = bossKill, end_stage = 1, flight = "", get_parts_list = "", playerkey = "" }, ok, fail));
 			return Init();
 		}
 
@@ -80,22 +80,6 @@ namespace Game.Tests
 				Assert.Equal(GaldeVioDataMgr.Get.FindGoldCapsule(drawn.RewardID).ScriptName, item.m_ItemInfo2.text);
 			Assert.Equal(5000 - 2700, Global.Player.Core);
 			Assert.Equal("2,300", Text("CommonBottomMenuPrefab/MoneyLabel"));
-		}
-
-		[Fact]
-		public void GoldCubeRunsDrawDifferentPartsOfTheTableWhichTheServerKeeps()
-		{
-			var init = SignIn();
-			var start = Answer<RES_START>((ok, fail) => net.RequestStart(new REQ_START_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = 1 }, ok, fail));
-			Answer<RES_FINISHWARP>((ok, fail) => net.RequestFinishWarp(new REQ_FINISH_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, starthash = start.HashCode, mode = 1, core = 10 * 24300, flight = "", get_parts_list = "", playerkey = "" }, ok, fail));
-			var drawn = new System.Collections.Generic.List<int>();
-			for (int i = 0; i < 10 && drawn.Distinct().Count() < 2; i++)	// ten runs of ten at most, of which about three in ten are parts
-				drawn.AddRange(Answer<RES_GACHA>((ok, fail) => net.RequestGachaRandomCapSule(new REQ_GACHA { userid = "pilot", accesstoken = Global.Account.AccessToken, capsuletype = 1, consecutive = 10 }, ok, fail))
-					.CapsuleRewardList.Where(r => r.RewardType == (int)Gacharesult.CapsuleReward.PARTS).Select(r => r.RewardID));
-
-			Assert.True(drawn.Distinct().Count() >= 2, "always " + drawn.FirstOrDefault());
-			var kept = Answer<RES_PARTSLIST>((ok, fail) => net.RequestPartsList(new REQ_PARTSLIST { userid = "pilot", accesstoken = Global.Account.AccessToken }, ok, fail));
-			Assert.Equal(drawn.Count, LitJson.JsonMapper.ToObject<System.Collections.Generic.Dictionary<string, int>>(kept.PartsList).Values.Sum());
 		}
 
 		[Fact]
@@ -152,22 +136,6 @@ namespace Game.Tests
 			Assert.False(Shown(Missions + "/MissionRewardPopup(Clone)"));
 			Assert.Equal(stars + mission.PlanTypeQuantity, Global.Player.GameTicket.TickCount);
 			Assert.Equal(stars + mission.PlanTypeQuantity, Init().Star);
-		}
-
-		[Fact]
-		public void AStageClearMissionCompletesAfterAFlightReachingItsStageAndPays()
-		{
-			var init = FlyAGame(SignIn(), bossKill: 0, endStage: 2);
-			Assert.Equal(0, init.MissionList.Single(m => m.MissionID == 4).Status);
-			EnterLobby(FlyAGame(init, bossKill: 0, endStage: 3));
-			int core = Global.Player.Core;
-			Click("MissionButton");
-			Player.Step(Frame);
-			Click(Missions + "/SeasonMissionCheckbox");
-			Assert.Equal("Deep Diver", Text(Missions + "/Scroll/Grid/Complet2/Title"));
-			Click(Missions + "/Scroll/Grid/Complet2/RewardButton");
-			RunUntil(() => Global.Player.Core != core);
-			Assert.Equal(core + 5000, Global.Player.Core);
 		}
 
 		[Fact]

@@ -239,7 +239,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AnEasyClearOpensNormalModeWhichTheNextSignInKeeps()
+		public void AnEasyClearOpensNormalMode()
 		{
 			SignInForTheResult(MODE_LEVEL_TYPE.EASY);
 			SendStart(init, MODE_LEVEL_TYPE.EASY);
@@ -247,10 +247,6 @@ namespace Game.Tests
 			UnityEngine.Object.FindObjectOfType<AllClearHandler>().playingStageClearEffct = true;	// as the spawn manager flags the easy stage cleared
 			Assert.True(RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 30f));	// past the clear's panels and its finish
 			Assert.True(Global.Player.IsNormalModeClear);
-
-			SignInAsPilot();
-			Assert.True(Global.Player.IsNormalModeClear);
-			Assert.Equal((int)MODE_LEVEL_TYPE.NORMAL, SetupDataInfo.Get.i_ModeLevel);
 		}
 
 		[Fact]

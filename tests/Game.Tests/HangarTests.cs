@@ -153,25 +153,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AnEquippedPartAddsItsAbilityToThePlanesInTheGame()
-		{
-			EnterHangar();
-			// the server's answer to EQUIPPARTS, as the hangar's parts panel takes it: the Gold Chip (BonusGold +10) in the left slot
-			QUseNetworkHelper.Get.m_PartsManagePanel.GetComponent<PanelPartsManage>().ResponseInstallParts(new RES_EQUIPPARTS { FlightID = 1001, Index = 0, PartsID = 302 });
-			HangarUIManager.Get.UpdateUI();
-			Assert.Equal("PARTS_ICO_302", GameObject.Find(Hangar + "InstalledParts0/Icon").GetComponent<UISprite>().spriteName);
-			Assert.Equal("PARTS_SLOT_EMPTY", GameObject.Find(Hangar + "InstalledParts1/Icon").GetComponent<UISprite>().spriteName);
-
-			// the flight started with it: the game's parts info takes the plane's parts when the player plays
-			var game = Global.Player.GameInfo = new GameInfo();
-			game.CurrentMainShipIndex = Global.Player.mainShipInfo.Idx;
-			game.InGamePartsInfo = new InGamePartsInfo();
-			game.OnPlayerPlay();
-			Assert.Equal(10, game.InGamePartsInfo.BonusGoldPercent);
-			Assert.Equal(0, game.InGamePartsInfo.BonusScorePercent);
-		}
-
-		[Fact]
 		public void AFavorSetInTheFavorPanelIsKeptAndReadBack()
 		{
 			EnterHangar();

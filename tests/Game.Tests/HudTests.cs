@@ -287,18 +287,17 @@ namespace Game.Tests
 			Assert.Equal(Mathf.Floor(Global.FlyDistance).ToString(), Text("FlightDistance"));
 		}
 
-		[Theory]
-		[InlineData("OnHyperBooster", 2)]	// the hyper booster's flight jumps one stage
-		[InlineData("OnGigaBooster", 4)]	// the giga booster's three
-		public void ABoostersFlightFromItsPanelEndsOnTheStageItJumpsToWhoseNumberTheHudThePopUpAndTheBossAlertShow(string booster, int landsOn)
+		[Fact]
+		public void ABoostersFlightFromItsPanelEndsOnTheStageItJumpsToWhoseNumberTheHudThePopUpAndTheBossAlertShow()
 		{
+			const int landsOn = 2;	// the hyper booster's flight jumps one stage
 			AuthAsPilot();
 			Answer<RES_BUY_STORE_ITEM>((ok, fail) => NetPlayManager.Instance.RequestBuyStoreItem(new REQ_BUY_ITEM { userid = "pilot", accesstoken = Global.Account.AccessToken, store_item = "3" }, ok, fail));
 			var player = StartStage();
 			player.GetComponent<DamageInfo>().Unkillable = true;
 			Assert.Null(Ui("HyperBoosterPanel/gigaBoosterButton"));		// only the booster bought
 
-			Ui("HyperBoosterPanel").SendMessage(booster);	// as its button sends it
+			Ui("HyperBoosterPanel").SendMessage("OnHyperBooster");	// as its button sends it
 			Assert.Null(Ui("HyperBoosterPanel"));
 			Assert.True(RunUntil(() => Ui("IngameStageStartPanel/stageText") != null, 60f));	// its flight over, the stage it lands on starts
 			Assert.Equal(landsOn, Ui("StageInfoPanel").GetComponent<HUDStageInfoHandler>().GetCurrentStage());

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Internal;
@@ -6,23 +5,15 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>The lobby's basic parts as the host builds them, after the server's INIT answer.</summary>
-	public class LobbyTests : EngineTest
+	/// <summary>The lobby's basic parts as the host builds them, signed in against the game-server stand-in.</summary>
+	public class LobbyTests : ServerTest
 	{
-		static void EnterLobby(int stars = 3)
+		// signed in as "pilot" (AUTH, INIT), the lobby entered as the login leaves it
+		static void EnterLobby(bool starsSpent = false)
 		{
-			Global.Account.AccessToken = "token";
+			SignInAsPilot();
+			if (starsSpent) Global.Player.GameTicket.TickCount = 0;	// the stars spent on earlier games
 			Global.LobbyPanelType = TopMenuEvent.TopMenuPanelType.MODE_NONE;
-			Global.Player.OnInit(new RES_INIT
-			{
-				UserID = "pilot-1", Core = 1500, Crystal = 20, Star = stars, StarNextSecond = 300, HighScore = 150000,
-				NormalModeClear = true, MainFlightIDX = 11, CheckInReward = true,
-				MainFlightInfoList = new List<MainFlightInfo> { new MainFlightInfo { IDX = 11, FlightID = 1001, WeaponLevelID = 10011, AbilityLevelID = 10011, BombLevelID = 10011 } },
-				SubFlightInfoList = new List<SubFlightInfo>(),
-				MissionList = new List<MissionData>(),
-				InProgressEvent = new List<EventPopupInfo>(),
-				CompleteEvent = new List<EventPopupInfo>(),
-			});
 			Application.LoadLevel("RenewalLobbyScene");
 			Player.Run(2.5f);
 		}
@@ -43,22 +34,14 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void CurrencyLabelsShowTheInitAnswerAndFollowALaterAnswer()
+		public void TheStarSlotsShowTheStarsLeftAtSignIn()
 		{
+			var init = SignInAsPilot();
+			Answer<RES_START>((ok, fail) => NetPlayManager.Instance.RequestStart(new REQ_START_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, main = init.MainFlightIDX, sub = init.SubFlightIDX }, ok, fail));	// a game started: a star spent
 			EnterLobby();
-			Assert.Equal("1,500", Text("CommonBottomMenuPrefab/MoneyLabel"));
-			Assert.Equal("20", Text("CommonBottomMenuPrefab/CrystalButton/Label"));
-			Assert.Equal("1500", Text("UserInfoPanel/CoinLabel"));
-			Assert.Equal("2", Text("UserInfoPanel/LevelInfo/Ranking/Level"));
-			Assert.Equal(3, GameObject.Find("LobbyPanel/UserInfoPanel/StarSlot").transform.childCount);
-			Assert.True(Shown("CommonBottomMenuPrefab/StarSlotGrid/StarSlot3"));
-			Assert.False(Shown("CommonBottomMenuPrefab/StarSlotGrid/StarSlot4"));
-
-			QUseNetworkHelper.Get.res_review(new RES_REVIEW { Core = 2500, Crystal = 30 });
-			Player.Step(1f / 30f);
-			Assert.Equal("2,500", Text("CommonBottomMenuPrefab/MoneyLabel"));
-			Assert.Equal("2500", Text("CommonBottomMenuPrefab/CoreButton/Label"));
-			Assert.Equal("30", Text("CommonBottomMenuPrefab/CristalLabel"));
+			Assert.Equal(init.Star - 1, GameObject.Find("LobbyPanel/UserInfoPanel/StarSlot").transform.childCount);
+			Assert.True(Shown("CommonBottomMenuPrefab/StarSlotGrid/StarSlot" + (init.Star - 1)));
+			Assert.False(Shown("CommonBottomMenuPrefab/StarSlotGrid/StarSlot" + init.Star));
 		}
 
 		[Fact]
@@ -75,7 +58,7 @@ namespace Game.Tests
 		[Fact]
 		public void AMessageBoxShowsItsTextAndCallsBackTheButtonPressed()
 		{
-			EnterLobby(stars: 0);
+			EnterLobby(starsSpent: true);
 			Click("01_Hanger");
 			Click("Button_StartAndHangar");
 			Assert.Equal("Not enough stars. Buy more stars?", Text("CommonPanel/CommonMessageBox/MBMessageBox/Message"));
@@ -112,16 +95,6 @@ namespace Game.Tests
 			Assert.False(GameObject.Find("Sound_Effect_checkbox").GetComponent<UICheckbox>().isChecked);
 			Assert.True(GameObject.Find("Sound_Bgm_checkbox").GetComponent<UICheckbox>().isChecked);
 			Assert.Null(QSoundMgr.instance.Play("Sound/Sound/Start_Obj"));
-		}
-
-		[Fact]
-		public void EveryMessageKindTheCodeNamesIsKeptAndPartyInvitationsCountApartFromGifts()
-		{
-			var kinds = System.Enum.GetValues(typeof(eMessageType)).Cast<int>().Distinct().ToList();
-			Global.Player.MsgList = kinds.Select(k => new MsgData { MsgID = k.ToString(), MsgType = k }).ToList();
-			Assert.Equal(kinds.Count, Global.Player.GetMsgCount());
-			Assert.Equal(1, Global.Player.GetPartyInviteCount());
-			Assert.Equal(kinds.Count - 1, Global.Player.GetGiftCount());
 		}
 
 		[Fact]

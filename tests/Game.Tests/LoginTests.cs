@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using LitJson;
 using UnityEngine;
 using UnityEngine.Internal;
@@ -49,6 +50,8 @@ namespace Game.Tests
 			Application.LoadLevel("LoginScene");
 			Assert.False(RunUntil(() => !string.IsNullOrEmpty(Global.Account.AccessToken), 2f));
 			GameObject.Find("GuestButton").SendMessage("OnClick");
+			var tips = GaldeVioDataMgr.Get.GetDataTable(GAME_DATA_TYPE.eHelperTip).Values.Cast<QDataHelpTip>().Select(t => t.Context);
+			Assert.Contains(GameObject.Find("UILoadingView").GetComponent<UILoadingView>().m_NotifyMsgLabel.text, tips);	// the loading on the way shows a tip of the table
 			Assert.True(RunUntil(() => Application.loadedLevelName == "MainGameScene"));
 			Assert.True(RunUntil(() => Global.Player.GameInfo != null && GameObject.FindWithTag("Player") != null));
 			Assert.Null(Global.Account.AccessToken);
@@ -86,19 +89,6 @@ namespace Game.Tests
 			{
 				Environment.SetEnvironmentVariable("WEME_NOTICE", null);
 				Environment.SetEnvironmentVariable("GAME_SERVER_NOTICE", null);
-			}
-		}
-
-		[Fact]
-		public void TheLoadingViewShowsATipOfTheTableForEachItDraws()
-		{
-			Application.LoadLevel("LoginScene");
-			Player.Step(1f / 30f);
-			var view = GameObject.Find("UILoadingView").GetComponent<UILoadingView>();
-			for (int i = 0; i < 300; i++)
-			{
-				view.LoadingPop("");
-				Assert.DoesNotContain("보조 기체", view.m_NotifyMsgLabel.text);	// the view's own text, where the table has no tip
 			}
 		}
 

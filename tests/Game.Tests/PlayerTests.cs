@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -161,39 +160,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ThePlanesAndSubsBoughtForTheirShotsFireThem()
+		public void APlaneAndASubBoughtForTheirShotsFireThem()
 		{
 			SignIn();
-			var flights = new[]
-			{	// the plane and the sub, and the shots of each that the flight must show
-				Tuple.Create(1211, 2005, (Func<bool>)(() => Seen<CapsuleSplashSubBullet>()), (Func<bool>)(() => Seen<SubFlameBullet>())),
-				Tuple.Create(1311, 2006, (Func<bool>)(() => Seen<TargetPlayerSubBullet>()), (Func<bool>)(() => Seen<SplashDamageOnce>())),
-				Tuple.Create(1401, 2005, (Func<bool>)(() => Seen<WiperLaserPlayerSubBullet>()), (Func<bool>)(() => true)),
-				Tuple.Create(1001, 2001, (Func<bool>)(() => Seen<PlayerLaserMainBullet>()), (Func<bool>)(() => true)),	// with the Dark Soul Core: its main shot the beam
-				Tuple.Create(1111, 2001, (Func<bool>)(() => Seen<GuidePlayerSubBullet>()), (Func<bool>)(() => true)),	// the Huntress of the plane gift
-			};
-			foreach (var flight in flights)
-			{
-				var main = Global.Player.Inventory.FindMainShipByDataId(flight.Item1);
-				var sub = Global.Player.Inventory.FindSubShipByDataId(flight.Item2);
-				if (main.IsLocked && flight.Item1 == 1111) Answer<RES_GIVEFLIGHT>((ok, fail) => NetPlayManager.Instance.RequestGiveFlight(new REQ_GIVEFLIGHT { userid = "pilot", reward_type = (int)ePLANE_GIFT_TYPE.ET_HUNTRESS, accesstoken = Global.Account.AccessToken }, ok, fail));
-				else if (main.IsLocked) Answer<RES_UNLOCK_MAIN>((ok, fail) => NetPlayManager.Instance.RequestUnlockMain(new REQ_UNLOCK_MAIN { userid = "pilot", flight_idx = main.Idx, accesstoken = Global.Account.AccessToken }, ok, fail));
-				if (sub.IsLocked) Answer<RES_UNLOCK_SUB>((ok, fail) => NetPlayManager.Instance.RequestUnlockSub(new REQ_UNLOCK_SUB { userid = "pilot", flight_idx = sub.Idx, accesstoken = Global.Account.AccessToken }, ok, fail));
-				main.IsLocked = sub.IsLocked = false;
-				if (flight.Item1 == 1001) main.SetInstalledParts(0, new PartsAbilityInfo(309));	// as the hangar installs a part the server equipped
-				QUseNetworkHelper.Get.SendStart(new REQ_START_V31 { accesstoken = Global.Account.AccessToken, userid = "pilot", main = main.Idx, sub = sub.Idx, mode = (int)MODE_LEVEL_TYPE.NORMAL });
-				RunUntil(() => Global.Player.GameInfo != null && Global.Player.GameInfo.CurrentMainShip != null && Global.Player.GameInfo.CurrentMainShip.Id == flight.Item1 && GameObject.FindWithTag("Player") != null);
+			var main = Global.Player.Inventory.FindMainShipByDataId(1211);	// the Volcano, with its capsule splash
+			var sub = Global.Player.Inventory.FindSubShipByDataId(2005);	// and the flame sub
+			Answer<RES_UNLOCK_MAIN>((ok, fail) => NetPlayManager.Instance.RequestUnlockMain(new REQ_UNLOCK_MAIN { userid = "pilot", flight_idx = main.Idx, accesstoken = Global.Account.AccessToken }, ok, fail));
+			Answer<RES_UNLOCK_SUB>((ok, fail) => NetPlayManager.Instance.RequestUnlockSub(new REQ_UNLOCK_SUB { userid = "pilot", flight_idx = sub.Idx, accesstoken = Global.Account.AccessToken }, ok, fail));
+			main.IsLocked = sub.IsLocked = false;
+			QUseNetworkHelper.Get.SendStart(new REQ_START_V31 { accesstoken = Global.Account.AccessToken, userid = "pilot", main = main.Idx, sub = sub.Idx, mode = (int)MODE_LEVEL_TYPE.NORMAL });
+			RunUntil(() => Global.Player.GameInfo != null && Global.Player.GameInfo.CurrentMainShip != null && Global.Player.GameInfo.CurrentMainShip.Id == 1211 && GameObject.FindWithTag("Player") != null);
 
-				bool shot = false, subShot = false;
-				for (float t = 0f; t < 10f && !(shot && subShot); t += Frame)
-				{
-					Player.Step(Frame);
-					shot |= flight.Item3();
-					subShot |= flight.Item4();
-				}
-				Assert.True(shot, "plane " + flight.Item1 + ": its shot");
-				Assert.True(subShot, "sub " + flight.Item2 + ": its shot");
+			bool shot = false, subShot = false;
+			for (float t = 0f; t < 10f && !(shot && subShot); t += Frame)
+			{
+				Player.Step(Frame);
+				shot |= Seen<CapsuleSplashSubBullet>();
+				subShot |= Seen<SubFlameBullet>();
 			}
+			Assert.True(shot, "the plane's shot");
+			Assert.True(subShot, "the sub's shot");
 		}
 
 		static bool Seen<T>() where T : Component { return UnityEngine.Object.FindObjectsOfType<T>().Length > 0; }

@@ -112,7 +112,10 @@ namespace Game.Tests
 			Assert.True(Shown("PartyPanelPrefab/PartyInitPanel"));
 			Click("PartyPanelPrefab/PartyInitPanel/Button_Create");
 			Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");
-			Find("CommonPanel/CommonMessageBox/MBMessageBox/Input").GetComponent<UIInput>().text = "Aces";
+			// the name typed as the host types it: the input selected, then the text
+			Find("CommonPanel/CommonMessageBox/MBMessageBox/Input").SendMessage("OnSelect", true);
+			Input.FeedText("Aces");
+			Player.Step(Frame);
 			Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");
 			RunUntil(() => Shown("PartyPanelPrefab/PartyMainPanel"));
 			Assert.Equal("Aces", Text("PartyPanelPrefab/PartyMainPanel/Label_PartyName"));
@@ -252,25 +255,13 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ANamedPartysInvitationIsListedToTheFriendAndAccepted()
+		public void APartysInvitationIsListedToTheInvitedFriendAndAccepted()
 		{
 			SignIn();
-			string captain = Global.Player.UserID;
-			Click("CommonTopMenuPrefab/ControlGrid/04_Formation");
-			Click("PartyPanelPrefab/PartyInitPanel/Button_Create");
-			Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");
-			// the name typed as the host types it: the input selected, then the text
-			Find("CommonPanel/CommonMessageBox/MBMessageBox/Input").SendMessage("OnSelect", true);
-			Input.FeedText("Aces");
-			Player.Step(Frame);
-			Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");
-			Assert.True(RunUntil(() => Shown("PartyPanelPrefab/PartyMainPanel")));
-			Assert.Equal("Aces", Text("PartyPanelPrefab/PartyMainPanel/Label_PartyName"));
-			Click("CommonPanel/CommonMessageBox/MBMessageBox/OkButton");
-			var friends = Find("PartyInvitePopupPanel").GetComponentsInChildren<PopupPartyInviteItem>();
-			Click(friends[0], "Button_Invite");
-			Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");
-			Assert.True(RunUntil(() => Shown("CommonPanel/CommonMessageBox/EmptyMessageBox")));
+			string captain = Global.Player.UserID, token = Global.Account.AccessToken;
+			// the captain's party and its invitation to Pilot 1, as the party panel sends them
+			Answer<RES_GROUP_CREATE>((ok, fail) => NetPlayManager.Instance.RequestGroupCreate(new REQ_GROUP_CREATE { userid = captain, accesstoken = token, groupname = "Aces", comment = "" }, ok, fail));
+			Answer<RES_GROUP_INVITE>((ok, fail) => NetPlayManager.Instance.RequestGroupInvite(new REQ_GROUP_INVITE { userid = captain, accesstoken = token, friendid = "dummy01" }, ok, fail));
 
 			// the invited friend signs in: the invitation is listed, and accepting it joins the party
 			LocalUserID.Get.m_szUserID = "dummy01";

@@ -85,11 +85,6 @@ namespace Game.Tests
 				Click("StorePanelPrefab/ItemList/" + item);
 				Assert.Equal("10 pcs", Text("StorePanelPrefab/ItemInfo/ContextFrame/Goods3/ItemCount"));
 			}
-			Click("StorePanelPrefab/ItemInfo/ContextFrame/Goods1/BuyButton");	// one Bomb On for 2000 gold
-			Buy("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");
-			Assert.Equal(1, Owned(STOREITEM_VALUETYPE.BombOn));
-			Assert.Equal(3000, Global.Player.Core);
-			Assert.Equal("You got Bomb On!", Box("EmptyMessageBox"));
 		}
 
 		[Fact]

@@ -14,7 +14,7 @@ public class PlayGroupRecord
 	public long TotalGroupScore;	// 총 득점
 	public int TotalPlayCount;		// 총 플레이 횟수
 
-	// the record of the party just flown with, from the party's answer after the game; its rank among the friends' parties
+	// 게임 후 받은 파티 정보로 만드는 방금 플레이한 파티의 기록 (순위: 친구 파티들 중 순위)
 	public PlayGroupRecord(RES_GROUP_INFO info)
 	{
 		Rank = RankTextUtil.ConvertRankText(1 + Global.Player.ScoreDataList.Count(s => !string.IsNullOrEmpty(s.GroupName) && s.GroupWeekHighScore > info.WeekHighScore));

@@ -27,6 +27,9 @@ namespace UnityEngine.Internal
 
 		internal static bool BuildingAsset;
 
+		/// <summary>Exceptions thrown by scripts; the loop logs them and goes on, as the engine does.</summary>
+		public static readonly List<Exception> Exceptions = new List<Exception>();
+
 		class InvokeEntry
 		{
 			public MonoBehaviour owner;
@@ -70,7 +73,7 @@ namespace UnityEngine.Internal
 		{
 			foreach (var go in objects.ToArray()) DestroyNow(go);
 			objects.Clear(); behaviours.Clear(); colliders.Clear(); pendingStart.Clear();
-			coroutines.Clear(); invokes.Clear(); destroys.Clear();
+			coroutines.Clear(); invokes.Clear(); destroys.Clear(); Exceptions.Clear();
 			pendingLevel = -1;
 			Time.Reset();
 			Input.EndFrame();
@@ -469,6 +472,7 @@ namespace UnityEngine.Internal
 			}
 			catch (TargetInvocationException e)
 			{
+				Exceptions.Add(e.InnerException);
 				Debug.LogException(e.InnerException);
 				return null;
 			}
@@ -518,6 +522,7 @@ namespace UnityEngine.Internal
 			try { more = c.routine.MoveNext(); }
 			catch (Exception e)
 			{
+				Exceptions.Add(e);
 				Debug.LogException(e);
 				more = false;
 			}

@@ -79,6 +79,7 @@ namespace Game.Tests
 			var attack = GaldeVioDataMgr.Get.FindBossSkillData(fired).AttackType;
 			var skill = ((GameObject)Resources.Load("Boss/Skill/" + attack)).GetComponent<MonoBehaviour>().GetType();
 			Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType(skill));
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -97,6 +98,7 @@ namespace Game.Tests
 			var at = shark.transform.position;
 			Player.Run(1.5f);			// the warning lane first, then it runs down the screen
 			Assert.True(!shark.gameObject.activeSelf || shark.transform.position.z < at.z - 300f);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -117,6 +119,7 @@ namespace Game.Tests
 			Assert.False(part.gameObject.active);
 			Assert.True(((BossSkillManager.sBossPartsInfo)list[0]).mPartDestroyed);
 			Assert.False(((BossSkillManager.sBossPartsInfo)list[1]).mPartDestroyed);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -147,6 +150,7 @@ namespace Game.Tests
 			button.SendMessage("OnClick");			// the last stunner: the stunner goes
 			Player.Step(Frame);
 			Assert.False(panel.Find("BossStunnerGauge").gameObject.active);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -168,6 +172,7 @@ namespace Game.Tests
 			gauge.ReceiveDamage(gauge.PerLineHP, true);		// a line's worth of the boss's HP
 			Player.Step(Frame);
 			Assert.Equal(lines - 1, gauge.CurrentBossLine);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -192,6 +197,7 @@ namespace Game.Tests
 				wave = UnityEngine.Object.FindObjectsOfType<EnemyBaseBehavior>();
 			}
 			Assert.NotEmpty(wave);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		// rules the jobs rest on
@@ -214,6 +220,7 @@ namespace Game.Tests
 				var name = GaldeVioDataMgr.Get.FindBossAbilityData(came[i]).BossName;
 				Assert.DoesNotContain(name, came.Skip(Math.Max(0, i - 4)).Take(Math.Min(i, 4)).Select(id => GaldeVioDataMgr.Get.FindBossAbilityData(id).BossName));
 			}
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -240,6 +247,7 @@ namespace Game.Tests
 			Assert.Equal(loose, fired[0]);		// the loosed skill first, then the body's others in turn; the parts' own no more
 			Assert.DoesNotContain(fired[1], parts.SkillIDs);
 			Assert.Equal(BOSS_PARTS_TYPE.None, GaldeVioDataMgr.Get.FindBossSkillData(fired[1]).DestroyParts);
+			Assert.Empty(Player.Exceptions);
 		}
 	}
 }

@@ -80,6 +80,7 @@ namespace Game.Tests
 				Assert.Equal(GaldeVioDataMgr.Get.FindGoldCapsule(drawn.RewardID).ScriptName, item.m_ItemInfo2.text);
 			Assert.Equal(5000 - 2700, Global.Player.Core);
 			Assert.Equal("2,300", Text("CommonBottomMenuPrefab/MoneyLabel"));
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -100,6 +101,7 @@ namespace Game.Tests
 			Assert.Equal(box.RewardType == GIFTBOX_REWARDTYPE.Core ? 5000 + box.RewardValue : 5000, Global.Player.Core);
 			Assert.Equal(box.RewardType == GIFTBOX_REWARDTYPE.Crystal ? 10 + box.RewardValue : 10, Global.Player.Crystal);
 			Assert.False(Global.Player.CheckInReward);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -136,6 +138,7 @@ namespace Game.Tests
 			Assert.False(Shown(Missions + "/MissionRewardPopup(Clone)"));
 			Assert.Equal(stars + mission.PlanTypeQuantity, Global.Player.GameTicket.TickCount);
 			Assert.Equal(stars + mission.PlanTypeQuantity, Init().Star);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]

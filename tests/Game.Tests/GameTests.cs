@@ -64,6 +64,7 @@ namespace Game.Tests
 				Assert.IsType<MoveTopBeeLine>(wave[i].GetMoveHandler());
 				Assert.Equal(Point("DisappearPos10").z, wave[i].GetDisappearPosition().z);
 			}
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -82,6 +83,7 @@ namespace Game.Tests
 			Assert.True(enemy == null, "still flying at " + last);
 			// it arrives within 10 of the point; the last frame seen was at most one frame's flight (about 12) before
 			Assert.InRange(Vector3.Distance(last, target), 0f, 25f);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -106,6 +108,7 @@ namespace Game.Tests
 			}
 			Assert.True(shots.Count >= 2, shots.Count + " shots");
 			Assert.InRange(shots[1] - shots[0], cool - 2 * Frame, cool + 2 * Frame);	// its timer, give or take a frame of each of its three delays
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -143,6 +146,7 @@ namespace Game.Tests
 			for (float t = 0f; t < 40f && !popup.gameObject.activeInHierarchy; t += Frame) Player.Step(Frame);
 			Assert.Equal("2", popup.text);
 			Assert.Equal(2, UnityEngine.Object.FindObjectOfType<HUDStageInfoHandler>().GetCurrentStage());
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -159,6 +163,7 @@ namespace Game.Tests
 			Player.Run(0.5f);
 			Assert.InRange(text.color.a, 0.4f, 0.6f);
 			Assert.InRange(text.transform.localScale.x, 1.2f, 1.3f);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -186,6 +191,7 @@ namespace Game.Tests
 			Assert.Equal(2, UnityEngine.Object.FindObjectOfType<HUDStageInfoHandler>().GetCurrentStage());
 			Assert.All(wave, e => Assert.Equal(row.Enemy[0], e.GetEnemyPrefabNum()));
 			Assert.Equal(row.Enemy.Count(id => id != 0), wave.Length);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -200,6 +206,7 @@ namespace Game.Tests
 			for (float t = 0f; t < 5f && plane.CurrentHP == lives; t += Frame) Player.Step(Frame);	// aimed at the plane, which stays where it is (a body's touch takes nothing)
 
 			Assert.Equal(lives - 1, plane.CurrentHP);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -219,6 +226,7 @@ namespace Game.Tests
 			Assert.Equal(1, Init().TotalPlayCount);
 			Assert.Equal(Global.Player.GameInfo.CalculateTotalScore(), Global.Player.RecentScore);
 			Assert.Null(GameObject.Find("MainUICamera/CommonPanel/CommonMessageBox/MBMessageBox"));	// no "Could not save your result."
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -247,6 +255,7 @@ namespace Game.Tests
 			UnityEngine.Object.FindObjectOfType<AllClearHandler>().playingStageClearEffct = true;	// as the spawn manager flags the easy stage cleared
 			Assert.True(RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 30f));	// past the clear's panels and its finish
 			Assert.True(Global.Player.IsNormalModeClear);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -275,6 +284,7 @@ namespace Game.Tests
 
 			Assert.Equal(1, Global.Player.GameInfo.Kill);
 			Assert.Equal(init.Core + cores, Init().Core);	// no bonus cores on this plane
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -296,6 +306,7 @@ namespace Game.Tests
 			for (float t = 0f; t < 10f && Global.Player.GameInfo.IsStreamMode; t += Frame) Player.Step(Frame);
 			Assert.False(Global.Player.GameInfo.IsStreamMode);
 			Assert.False(SpawnStreamEnemyMgr.Get.isStreaming);
+			Assert.Empty(Player.Exceptions);
 		}
 	}
 }

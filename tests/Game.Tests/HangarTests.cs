@@ -56,6 +56,7 @@ namespace Game.Tests
 			Assert.Equal("Saver", Text(Hangar + "_Planename/_PlaneName"));
 			Assert.Equal("Engine Lv.1 / Weapon Lv.1 / Hull Lv.1", Text(Hangar + "PriceAndLevelPanel/lblLevel"));
 			Assert.Equal(Event_BuyAndUpgrade.BuyAndUpgrade.MAIN_UPGRADE, HangarUIManager.Get._Event_BuyAndUpgrade.EventType);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -73,6 +74,7 @@ namespace Game.Tests
 			Assert.False(Global.Player.Inventory.FindMainShipByDataId(1211).IsLocked);
 			Assert.Equal(4500, Global.Player.Core);
 			Assert.Equal("Upgrade", Text(Hangar + "Button_Upgrade/Label"));
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -90,6 +92,7 @@ namespace Game.Tests
 			Assert.Equal("Lv. 2", Text(WeaponItem + "m_LevelLabel"));
 			Assert.Equal("Level 2 reached!", Message("EmptyMessageBox"));
 			Assert.Equal("3,000", Text("LobbyPanel/CommonBottomMenuPrefab/MoneyLabel"));
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -150,6 +153,7 @@ namespace Game.Tests
 			Assert.Equal("Rocket is remodelled: its next class is ready to fly!", Message("EmptyMessageBox"));
 			Assert.Equal(60000 + 5000 - 15000 - 20000 - 4000 - 15000, Global.Player.Core);
 			Assert.True(string.IsNullOrEmpty(WaitNetworkMgr.Ins.GetKey()));	// the hangar answers on
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -174,6 +178,7 @@ namespace Game.Tests
 			Click(Hangar + "Button_Favor");
 			Click(Hangar + "FavorPanel/Button_FavorDone");
 			Assert.Equal(0, Global.FavorData.IsFavorData(Global.Player.mainShipInfo.Idx));
+			Assert.Empty(Player.Exceptions);
 		}
 	}
 }

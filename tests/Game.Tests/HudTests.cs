@@ -92,6 +92,7 @@ namespace Game.Tests
 			Assert.True(Gone(enemy));
 			Assert.Equal(1, Global.Player.GameInfo.Kill);
 			Assert.Equal(score, Global.Player.GameInfo.Score);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -112,6 +113,7 @@ namespace Game.Tests
 			Player.Run(0.2f);
 
 			Assert.Equal(new[] { hp[0] - 40, hp[1] - 40, hp[2] }, wave.Select(e => e.GetComponent<DamageInfo>().CurrentHP));
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -131,6 +133,7 @@ namespace Game.Tests
 			Assert.False(BuffInfo.HasBuff(player, BuffInfo.Buff_Type.RiskShield));
 			Shoot(player);
 			Assert.Equal(hp.MaxHP - 2, hp.CurrentHP);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -145,6 +148,7 @@ namespace Game.Tests
 			Assert.All(cameras, c => Assert.NotEqual(y, c.rect.y));
 			Player.Run(1f);
 			Assert.All(cameras, c => Assert.Equal(y, c.rect.y, 2));		// back as it was
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -165,6 +169,7 @@ namespace Game.Tests
 			Player.Run(0.1f);
 			Assert.False(risk.IsIn);
 			Assert.False(weapon.IsRiskMode);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -199,6 +204,7 @@ namespace Game.Tests
 
 			slow.DeActive();
 			Assert.False(behavior.IsSlow);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -219,6 +225,7 @@ namespace Game.Tests
 			Assert.Equal(player.GetComponent<DamageInfo>().MaxHP, player.GetComponent<DamageInfo>().CurrentHP);
 			Player.Run(item.InGameItemData.BuffTime * 0.001f);
 			Assert.False(BuffInfo.HasBuff(player, BuffInfo.Buff_Type.ItemShield));
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -242,6 +249,7 @@ namespace Game.Tests
 			Assert.Equal(GaldeVioDataMgr.Get.FindPartsAbilityItem(dropped).ScriptName, shown().Find("PartsName").GetComponent<UILabel>().text);
 			var kept = Answer<RES_PARTSLIST>((ok, fail) => NetPlayManager.Instance.RequestPartsList(new REQ_PARTSLIST { userid = "pilot", accesstoken = Global.Account.AccessToken }, ok, fail));
 			Assert.Equal("{\"" + dropped + "\":1}", kept.PartsList);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -257,6 +265,7 @@ namespace Game.Tests
 			Assert.True(RunUntil(() => !Global.Player.GameInfo.IsStreamMode, 30f));
 			Player.Run(2f);
 			Assert.Empty(falling());
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -275,6 +284,7 @@ namespace Game.Tests
 			Assert.Equal("2", Text("ComboPanel/ComboNumber"));
 			Assert.True(Ui("ComboPanel").GetComponent<UIPanel>().enabled);
 			Assert.Equal(new[] { true, true, false, false, false, false }, Enumerable.Range(1, 6).Select(i => Ui("HPBar/Life" + i).GetComponent<UISprite>().enabled));
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -285,6 +295,7 @@ namespace Game.Tests
 			Player.Run(2f);
 			Assert.True(Global.FlyDistance > before + 500f);		// the background's scroll, about half a screen a second
 			Assert.Equal(Mathf.Floor(Global.FlyDistance).ToString(), Text("FlightDistance"));
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -306,6 +317,7 @@ namespace Game.Tests
 			var alert = Ui("BossAppearUI/StageLabel").GetComponent<UILabel>();
 			Assert.True(RunUntil(() => !string.IsNullOrEmpty(alert.text), 30f));	// its waves from the table's first row, then its boss
 			Assert.Equal("Stage " + landsOn, alert.text);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -327,6 +339,7 @@ namespace Game.Tests
 			Assert.Equal(new[] { MAIN_PLANE_TYPE.Saver1, MAIN_PLANE_TYPE.SkyWing1 }, Global.Player.GameInfo.LeftPlayerPlanes);
 			Assert.Equal(player.GetComponent<DamageInfo>().MaxHP, player.GetComponent<DamageInfo>().CurrentHP);
 			Assert.True(BuffInfo.HasBuff(player, BuffInfo.Buff_Type.ItemShield));
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -345,6 +358,7 @@ namespace Game.Tests
 			Assert.True(RunUntil(() => Ui("IngameResultPanel/scoreText") != null));
 			Assert.Equal(new[] { MAIN_PLANE_TYPE.Saver1 }, Global.Player.GameInfo.LeftPlayerPlanes);
 			Assert.Equal(core + Global.Player.GameInfo.CalculateTotalCore(), Global.Player.Core);	// the finish's cores
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -366,6 +380,7 @@ namespace Game.Tests
 
 			Ui("IngameResultPanel/lobbyButton").SendMessage("OnClick");
 			Assert.True(RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 2f));
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -406,6 +421,7 @@ namespace Game.Tests
 			Assert.True(RunUntil(() => Ui("IngameResultPanel/scoreText") != null));
 			Assert.Equal(new[] { MAIN_PLANE_TYPE.Saver1 }, Global.Player.GameInfo.LeftPlayerPlanes);
 			Assert.Equal(core + Global.Player.GameInfo.CalculateTotalCore(), Global.Player.Core);	// the finish's cores, nothing paid
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -433,6 +449,7 @@ namespace Game.Tests
 
 			ShootDown(GameObject.FindWithTag("Player"));
 			Assert.True(RunUntil(() => Application.loadedLevelName == "LoginScene", 6f));	// no finish was sent: its failure would have stopped here with a box
+			Assert.Empty(Player.Exceptions);
 		}
 	}
 }

@@ -188,6 +188,7 @@ namespace Game.Tests
 			Assert.Equal(MODE_LEVEL_TYPE.Easy, SetupDataInfo.Get.m_eModeLevelType);
 			Assert.Equal((int)MODE_LEVEL_TYPE.Easy, DataSerializeMgr.GetInt("ModeLevel", -1));
 			Assert.Equal(4, Global.Player.GameTicket.TickCount);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -206,6 +207,7 @@ namespace Game.Tests
 			RunUntil(() => Application.loadedLevelName == "MainGameScene");
 			Assert.Equal("MainGameScene", Application.loadedLevelName);
 			Assert.Equal(2, Global.Player.GameTicket.TickCount);	// a warp costs two stars
+			Assert.Empty(Player.Exceptions);
 		}
 	}
 }

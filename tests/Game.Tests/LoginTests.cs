@@ -41,6 +41,7 @@ namespace Game.Tests
 			Assert.Equal(5000, Global.Player.Core);
 			Assert.NotEmpty(Global.Player.Inventory.MainShipList);
 			Assert.Equal("kakao_pilot", server.PlayerKey);	// the key the Weme sign-in handed out, in LISTMSG_V31
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -55,6 +56,7 @@ namespace Game.Tests
 			Assert.True(RunUntil(() => Application.loadedLevelName == "MainGameScene"));
 			Assert.True(RunUntil(() => Global.Player.GameInfo != null && GameObject.FindWithTag("Player") != null));
 			Assert.Null(Global.Account.AccessToken);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -84,6 +86,7 @@ namespace Game.Tests
 				GameObject.Find("Panel/NoticePopup/CloseButton").SendMessage("OnClick");
 				RunUntil(() => GameObject.Find("LobbyPanel/CommonPanel/EventNoticePopup") != null);
 				Assert.Equal("Boss rush starts Friday", GameObject.Find("LobbyPanel/CommonPanel/EventNoticePopup/LabelMessage").GetComponent<UILabel>().text);
+				Assert.Empty(Player.Exceptions);
 			}
 			finally
 			{
@@ -107,6 +110,7 @@ namespace Game.Tests
 				Assert.Null(Global.Account.AccessToken);
 				GameObject.Find("OkButton").SendMessage("OnClick");
 				Assert.True(Application.isQuitting);
+				Assert.Empty(Player.Exceptions);
 			}
 			finally
 			{

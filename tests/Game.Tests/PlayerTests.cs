@@ -66,6 +66,7 @@ namespace Game.Tests
 			Assert.Equal(bounds.max.z - 2f * margin, ship.transform.position.z);
 			Player.Step(Frame);
 			Assert.InRange(Vector3.Distance(ship.transform.position + wing, left.position), 0f, 0.01f);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -123,6 +124,7 @@ namespace Game.Tests
 
 			// each sub plane: its sub's homing rocket with the sub's damage and speed
 			Assert.Equal(new[] { sub.ShotDamage + " " + sub.ShotSpeed, sub.ShotDamage + " " + sub.ShotSpeed }, rockets);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -140,6 +142,7 @@ namespace Game.Tests
 			Assert.Equal(next, bullet.Id);
 			Assert.Equal(level + 1, bullet.WeaponData.PartsLevel);
 			Assert.Equal(next, ship.GetComponentInChildren<Weapon>().CurrentWeaponInfo.PartsID);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -157,6 +160,7 @@ namespace Game.Tests
 			Assert.Equal(1, Global.Player.GameInfo.SlowTimeUseCount);
 			Assert.False(button.activeSelf);
 			Assert.Equal(0.25f, Time.timeScale);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -180,6 +184,7 @@ namespace Game.Tests
 			}
 			Assert.True(shot, "the plane's shot");
 			Assert.True(subShot, "the sub's shot");
+			Assert.Empty(Player.Exceptions);
 		}
 
 		static bool Seen<T>() where T : Component { return UnityEngine.Object.FindObjectsOfType<T>().Length > 0; }
@@ -215,6 +220,7 @@ namespace Game.Tests
 			Assert.All(bullets, b => Assert.True(b == null, "an enemy bullet outlived the bomb"));
 			Assert.All(hp, h => Assert.True(h <= power));
 			Assert.All(enemies, e => Assert.True(e == null, e + " outlived the bomb"));
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -232,6 +238,7 @@ namespace Game.Tests
 			Assert.Equal(gauge._max_bp - 1, gauge.Bp);
 			Assert.Equal(0, Global.Player.GameInfo.UseBombCount);
 			Assert.Empty(UnityEngine.Object.FindObjectsOfType<PlayerBombExplosion>());
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -244,6 +251,7 @@ namespace Game.Tests
 			gauge.Increase(gauge._max_bp);
 
 			Assert.Equal(0, gauge.Bp);
+			Assert.Empty(Player.Exceptions);
 		}
 	}
 }

@@ -102,6 +102,7 @@ namespace Game.Tests
 			Assert.Equal("30,000", RowText(rows[2], "Label_Score"));
 			Assert.Equal("RANK_LIST_BG_MY", rows[1].transform.Find("Sprite_Background").GetComponent<UISprite>().spriteName);
 			Assert.Equal(2, RankScoreMgr.Instance.GetRankByThisweek(Global.Player.UserID));
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -138,6 +139,7 @@ namespace Game.Tests
 			Assert.False(Shown("PartyPanelPrefab/PartyMainPanel"));
 			Assert.Null(Global.Group.groupData);
 			Assert.Equal("", Global.Player.GroupID);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -164,6 +166,7 @@ namespace Game.Tests
 			RunUntil(() => Shown("CommunityPanelPrefab/Label_GiftEmpty"));
 			Assert.Empty(Global.Player.MsgList);
 			Assert.Equal(stars + 1, Global.Player.GameTicket.TickCount);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -182,6 +185,7 @@ namespace Game.Tests
 			Assert.Equal(stars + 1, Global.Player.GameTicket.TickCount);
 			Assert.Empty(Global.Player.MsgList);
 			Assert.Empty(Find("CommunityPanelPrefab/GiftPanel/GiftGrid").GetComponentsInChildren<GiftItem>());
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -221,6 +225,7 @@ namespace Game.Tests
 			Assert.Equal("WAKEUP_RECEIVE_REWARDS_GOLD", Find("WakeUpUserSystem/WakeUpRewardOpenResult/Sprite_Product1st").GetComponent<UISlicedSprite>().spriteName);
 			Assert.Equal("WAKEUP_RECEIVE_REWARDS_GOLDCUBETICKET", Find("WakeUpUserSystem/WakeUpRewardOpenResult/Sprite_Product2nd").GetComponent<UISlicedSprite>().spriteName);
 			Assert.DoesNotContain(Global.Player.MsgList, m => m.MsgType == (int)eMessageType.MESSAGETYPE_WAKEUP_REWARD);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -307,6 +312,7 @@ namespace Game.Tests
 			ui("IngameBoastCheckPanel/OkButton").SendMessage("OnClick");
 			Assert.Equal("You boasted to Pilot 1!", ui("IngameBoastMessagePanel/boastMessageLabel").GetComponent<UILabel>().text);
 			Assert.True(RunUntil(() => Global.Player.ProudKing == 1));
+			Assert.Empty(Player.Exceptions);
 		}
 
 		// ---- the rules the jobs rest on ----
@@ -373,6 +379,7 @@ namespace Game.Tests
 			Assert.False(Global.Player.FirstLoginInWeek);
 			Assert.False(Global.Player.GradeReward);
 			Assert.Equal(core + 500, Global.Player.Core);
+			Assert.Empty(Player.Exceptions);
 		}
 	}
 }

@@ -193,6 +193,7 @@ namespace Game.Tests
 			Player.Run(0.5f);
 			var bombs = UnityEngine.Object.FindObjectsOfType<Iphone5TopMenuItem>().Single(i => i.itemType == STOREITEM_VALUETYPE.BombOn);
 			Assert.Equal(init.ItemBomb, bombs.ItemCount);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -272,6 +273,7 @@ namespace Game.Tests
 			Player.Run(0.5f);
 			Assert.Null(GameObject.Find("LobbyPanel/CommonTopMenuPrefab/TutorialPopup"));
 			Assert.False(Global.Player.IsTutorialPlay);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -325,6 +327,7 @@ namespace Game.Tests
 			var high = planes.First(p => p != low);
 			RunUntil(() => low.position.z > high.position.z, 5f);
 			Assert.Equal(height, low.position.z - high.position.z, 1);
+			Assert.Empty(Player.Exceptions);
 		}
 
 		[Fact]
@@ -356,6 +359,7 @@ namespace Game.Tests
 			Assert.True(plane.position.z < z, "the new background does not scroll");
 			Player.Run(mgr.StreamPlane.IntroTime);
 			Assert.False(mgr.StreamPlane.gameObject.activeSelf);
+			Assert.Empty(Player.Exceptions);
 		}
 	}
 }

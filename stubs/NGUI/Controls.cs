@@ -18,67 +18,39 @@ public class UICamera : MonoBehaviour
 	public static MouseOrTouch currentTouch = new MouseOrTouch();
 }
 
+// A button takes touches while its collider is on; while off, its target widget shows greyed.
 public class UIButton : MonoBehaviour
 {
+	// The widget that shows the button's state (the button's own object when none is set).
 	public GameObject tweenTarget;
 	// Child objects of the button that the game's prefabs name (its background and icon sprites).
 	public GameObject defaultSprite;
 	public GameObject background;
 	public GameObject mChild;
 
-	Color mColor;
-	bool mStarted;
+	Color mLit;
+	bool mLitKept;
 
-	// As NGUI: a button is enabled while its collider is, so a disabled button gets no touches.
 	public bool isEnabled
 	{
-		get { var col = collider; return col != null && col.enabled; }
+		get { return collider != null && collider.enabled; }
 		set
 		{
-			var col = collider;
-			if (col == null || col.enabled == value) return;
-			col.enabled = value;
-			UpdateColor(value, false);
+			if (collider == null || collider.enabled == value) return;
+			collider.enabled = value;
+			UpdateColor(value);
 		}
 	}
 
-	void Start() { if (!mStarted) Init(); }
+	public void UpdateColor(bool shouldBeEnabled) { UpdateColor(shouldBeEnabled, true); }
 
-	void OnEnable()
-	{
-		if (!isEnabled) UpdateColor(false, true);
-	}
-
-	void OnDisable()
-	{
-		if (mStarted && tweenTarget != null)
-		{
-			var tc = tweenTarget.GetComponent<TweenColor>();
-			if (tc != null) { tc.color = mColor; tc.enabled = false; }
-		}
-	}
-
-	void Init()
-	{
-		mStarted = true;
-		if (tweenTarget == null) tweenTarget = gameObject;
-		var widget = tweenTarget.GetComponent<UIWidget>();
-		if (widget != null) mColor = widget.color;
-		else if (tweenTarget.renderer != null && tweenTarget.renderer.sharedMaterial != null) mColor = tweenTarget.renderer.sharedMaterial.color;
-		else if (tweenTarget.light != null) mColor = tweenTarget.light.color;
-		else mColor = Color.white;
-		OnEnable();
-	}
-
-	public void UpdateColor(bool shouldBeEnabled) { UpdateColor(shouldBeEnabled, false); }
-
+	// Nothing is drawn here, so the colour changes at once whether or not it is asked to be immediate.
 	public void UpdateColor(bool shouldBeEnabled, bool immediate)
 	{
-		if (!mStarted) Init();
-		if (tweenTarget == null) return;
-		Color c = shouldBeEnabled ? mColor : Color.grey;
-		var tc = TweenColor.Begin(tweenTarget, 0.15f, c);
-		if (immediate) { tc.color = c; tc.enabled = false; }
+		var widget = (tweenTarget != null ? tweenTarget : gameObject).GetComponent<UIWidget>();
+		if (widget == null) return;
+		if (!mLitKept) { mLit = widget.color; mLitKept = true; }
+		widget.color = shouldBeEnabled ? mLit : Color.grey;
 	}
 }
 
@@ -87,86 +59,88 @@ public class UIImageButton : MonoBehaviour
 {
 }
 
+// A checkbox turns over on a click and tells its change to onStateChange and, by a message, to its
+// event receiver. The checkboxes that share a radio button root are one group: checking one unchecks the
+// others, and a checked one goes off only so.
 public class UICheckbox : MonoBehaviour
 {
 	public delegate void OnStateChange(bool state);
 
-	// The checkbox whose change is being reported (during onStateChange and the event message only).
+	// The checkbox whose change is being told (while onStateChange and the message run).
 	public static UICheckbox current;
 
 	public bool startsChecked = true;
 	public Transform radioButtonRoot;
 	public GameObject eventReceiver;
-	public string functionName = "OnActivate";
+	// The message sent on a change; the game's receivers take it as OnActivate when none is named.
+	public string functionName;
 	public OnStateChange onStateChange;
 
-	bool mChecked = true;
-	bool mStarted;
+	bool mChecked;
+	bool mLive;	// from Start on; before it, a change only sets how the checkbox starts
 
-	public bool isStartChecked { get { return startsChecked; } set { startsChecked = value; if (mStarted) isChecked = value; } }	// the tutorials check a tab by it once started
+	public bool isStartChecked { get { return startsChecked; } set { startsChecked = value; if (mLive) isChecked = value; } }	// the tutorials check a tab by it once started
 
 	public bool isChecked
 	{
-		get { return mChecked; }
-		set { if (radioButtonRoot == null || value || !mStarted) Set(value); }
+		get { return mLive ? mChecked : startsChecked; }
+		set
+		{
+			if (!mLive) startsChecked = value;
+			else if (value != mChecked && (value || radioButtonRoot == null)) Turn(value);
+		}
 	}
 
+	// It starts by telling its first state, checked or not.
 	void Start()
 	{
-		if (eventReceiver == null) eventReceiver = gameObject;
-		mChecked = !startsChecked;
-		mStarted = true;
-		Set(startsChecked);
+		mLive = true;
+		Turn(startsChecked);
 	}
 
 	void OnClick() { if (enabled) isChecked = !isChecked; }
 
-	void Set(bool state)
+	void Turn(bool state)
 	{
-		if (!mStarted)
-		{
-			mChecked = state;
-			startsChecked = state;
-			return;
-		}
-		if (mChecked == state) return;
-
-		// A radio button unchecks the others under the same root.
-		if (radioButtonRoot != null && state)
-		{
-			foreach (var cb in radioButtonRoot.GetComponentsInChildren<UICheckbox>(true))
-				if (cb != this && cb.radioButtonRoot == radioButtonRoot) cb.Set(false);
-		}
-
+		if (state && radioButtonRoot != null)
+			foreach (var other in radioButtonRoot.GetComponentsInChildren<UICheckbox>(true))
+			{
+				if (other == this || other.radioButtonRoot != radioButtonRoot || !other.isChecked) continue;
+				if (other.mLive) other.Turn(false);
+				else other.startsChecked = false;
+			}
 		mChecked = state;
-
-		var previous = current;
+		var telling = current;
 		current = this;
-		if (onStateChange != null) onStateChange(mChecked);
-		if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
-			eventReceiver.SendMessage(functionName, mChecked, SendMessageOptions.DontRequireReceiver);
-		current = previous;
+		if (onStateChange != null) onStateChange(state);
+		GameObject receiver = eventReceiver != null ? eventReceiver : gameObject;
+		receiver.SendMessage(string.IsNullOrEmpty(functionName) ? "OnActivate" : functionName, state, SendMessageOptions.DontRequireReceiver);
+		current = telling;
 	}
 }
 
+// A slider: its value (0 to 1) fills its foreground from the left, as a filled sprite's fill or else as a
+// share of the foreground's width, and each change of it is told to the event receiver (OnSliderChange).
 public class UISlider : MonoBehaviour
 {
-	public static UISlider current;
-
 	public Transform foreground;
 	public GameObject eventReceiver;
-	[HideInInspector] [SerializeField] float rawValue = 1f;
 
-	BoxCollider mCol;
-	UIWidget mFGWidget;
-	UIFilledSprite mFGFilled;
-	bool mInitDone;
-	Vector2 mSize = Vector2.zero;
+	[SerializeField] float mValue = 1f;
+	Vector3 mFull;
+	bool mFullKept;
 
 	public float sliderValue
 	{
-		get { return rawValue; }
-		set { Set(value, false); }
+		get { return mValue; }
+		set
+		{
+			float v = Mathf.Clamp01(value);
+			if (v == mValue) return;
+			mValue = v;
+			Fill();
+			if (eventReceiver != null) eventReceiver.SendMessage("OnSliderChange", v, SendMessageOptions.DontRequireReceiver);
+		}
 	}
 
 	// Other names that the game's scripts use for sliderValue.
@@ -175,53 +149,15 @@ public class UISlider : MonoBehaviour
 
 	public UIWidget foregroundWidget { get { return foreground != null ? foreground.GetComponent<UIWidget>() : null; } }
 
-	void Init()
+	void Start() { Fill(); }
+
+	void Fill()
 	{
-		mInitDone = true;
-		mCol = collider as BoxCollider;
-		if (foreground != null)
-		{
-			mFGWidget = foreground.GetComponent<UIWidget>();
-			mFGFilled = mFGWidget as UIFilledSprite;
-			if (mSize == Vector2.zero) mSize = foreground.localScale;
-		}
-		else if (mCol != null)
-		{
-			if (mSize == Vector2.zero) mSize = mCol.size;
-		}
-	}
-
-	void Start()
-	{
-		Init();
-		Set(rawValue, true);
-	}
-
-	void Set(float input, bool force)
-	{
-		if (!mInitDone) Init();
-		float val = Mathf.Clamp01(input);
-		if (val < 0.001f) val = 0f;
-		float prevStep = sliderValue;
-		rawValue = val;
-		float nextStep = sliderValue;
-		if (!force && prevStep == nextStep) return;
-
-		Vector3 scale = mSize;
-		scale.x *= nextStep;
-
-		if (mFGFilled != null) mFGFilled.fillAmount = nextStep;
-		else if (foreground != null)
-		{
-			scale.z = foreground.localScale.z;
-			foreground.localScale = scale;
-			if (mFGWidget != null) mFGWidget.enabled = nextStep > 0.001f;
-		}
-
-		var previous = current;
-		current = this;
-		if (eventReceiver != null) eventReceiver.SendMessage("OnSliderChange", nextStep, SendMessageOptions.DontRequireReceiver);
-		current = previous;
+		if (foreground == null) return;
+		var filled = foreground.GetComponent<UIFilledSprite>();
+		if (filled != null) { filled.fillAmount = mValue; return; }
+		if (!mFullKept) { mFull = foreground.localScale; mFullKept = true; }
+		foreground.localScale = new Vector3(mFull.x * mValue, mFull.y, mFull.z);
 	}
 }
 

@@ -1,7 +1,7 @@
-// Stand-in for the NGUI plug-in (Tasharen Entertainment, 2.x), written for this project: panels and
-// their clipping, grids, draggable (scroll) panels, centering on a child and the spring that moves a
-// panel. As in NGUI 2, a panel scrolls by moving its transform and shifting its clip range back by
-// the same amount, so the clip range stays over the same area of the screen.
+// Stand-in for the NGUI plug-in's panels, written for this project from the game's calls: panels and
+// their clipped area, grids, scroll (draggable) panels, centering on a child and the spring that carries a
+// panel there. A panel scrolls by moving its transform and moving its clipped area back as far, so that
+// the area stays over the same part of the screen.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -16,7 +16,7 @@ public class UIPanel : MonoBehaviour
 
 	[SerializeField] Vector4 mClipRange = Vector4.zero;
 
-	// Center (x, y) and size (z, w) of the clipped area, in the panel's local space.
+	// The clipped area in the panel's own space: its middle (x, y) and its width and height (z, w).
 	public Vector4 clipRange { get { return mClipRange; } set { mClipRange = value; } }
 	public Vector4 cachedClipRegion { get { return mClipRange; } set { mClipRange = value; } }
 	public Vector4 finalClipRegion { get { return mClipRange; } }
@@ -24,14 +24,12 @@ public class UIPanel : MonoBehaviour
 	// Nothing is drawn here, so there is no geometry to rebuild.
 	public void Refresh() { }
 
-	// Offset that brings the rectangle (min, max) within the clip range, in local space.
-	public Vector3 CalculateConstrainOffset(Vector2 min, Vector2 max)
+	// Moves the panel by the offset, its clipped area staying where it was on the screen.
+	internal void Scroll(Vector3 offset)
 	{
-		float offsetX = mClipRange.z * 0.5f;
-		float offsetY = mClipRange.w * 0.5f;
-		Vector2 minArea = new Vector2(mClipRange.x - offsetX, mClipRange.y - offsetY);
-		Vector2 maxArea = new Vector2(mClipRange.x + offsetX, mClipRange.y + offsetY);
-		return NGUIMath.ConstrainRect(min, max, minArea, maxArea);
+		transform.localPosition += offset;
+		mClipRange.x -= offset.x;
+		mClipRange.y -= offset.y;
 	}
 }
 
@@ -57,116 +55,84 @@ public class UIGrid : MonoBehaviour
 
 	void Update()
 	{
-		if (repositionNow)
-		{
-			repositionNow = false;
-			Reposition();
-		}
+		if (!repositionNow) return;
+		repositionNow = false;
+		Reposition();
 	}
 
-	public static int SortByName(Transform a, Transform b) { return string.CompareOrdinal(a.name, b.name); }
-
-	// Puts the (active) children in cells from the grid's origin: a row going right (Horizontal) or a
-	// column going down (Vertical).
+	// Puts the active children one a cell from the grid's origin: a row to the right (Horizontal) or a
+	// column downward (Vertical), in their order or, when sorted, by name. Before Start it waits for it.
 	public void Reposition()
 	{
-		if (!mStarted)
+		if (!mStarted) { repositionNow = true; return; }
+		var cells = new List<Transform>();
+		foreach (Transform t in transform)
+			if (NGUITools.GetActive(t.gameObject)) cells.Add(t);
+		if (sorted) cells.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
+		for (int i = 0; i < cells.Count; i++)
 		{
-			repositionNow = true;
-			return;
-		}
-		var list = new List<Transform>();
-		for (int i = 0; i < transform.childCount; i++)
-		{
-			Transform t = transform.GetChild(i);
-			if (t != null && NGUITools.GetActive(t.gameObject)) list.Add(t);
-		}
-		if (sorted) list.Sort(SortByName);
-		int x = 0;
-		foreach (var t in list)
-		{
-			float depth = t.localPosition.z;
-			t.localPosition = arrangement == Arrangement.Horizontal
-				? new Vector3(cellWidth * x, 0f, depth)
-				: new Vector3(0f, -cellHeight * x, depth);
-			++x;
+			float z = cells[i].localPosition.z;
+			cells[i].localPosition = arrangement == Arrangement.Vertical ? new Vector3(0f, -cellHeight * i, z) : new Vector3(cellWidth * i, 0f, z);
 		}
 		repositionDone = true;
-		var drag = NGUITools.FindInParents<UIDraggablePanel>(gameObject);
-		if (drag != null) drag.UpdateScrollbars(true);
 	}
 }
 
-// It scrolls sideways only (NGUI's drag scale of 1, 0, 0).
+// A scroll panel. Drags are not sent here; it moves sideways only, when the game or a spring moves it.
 public class UIDraggablePanel : MonoBehaviour
 {
 	public delegate void OnDragFinished();
 
-	// The game's scripts add to it; drags are not sent here, so none ends.
+	// The game's scripts add to it; as no drag is sent, none ends.
 	public OnDragFinished onDragFinished;
-	// Called when the panel stops after being moved by a spring (centering on a child, springing back).
+	// Told when a spring (centering on a child) has brought the panel to rest.
 	public OnDragFinished OnFinished;
 
-	UIPanel mPanel;
+	public UIPanel panel { get { return GetComponent<UIPanel>(); } }
 
-	public UIPanel panel { get { return mPanel != null ? mPanel : (mPanel = GetComponent<UIPanel>()); } }
+	// Left and right edges of the content and of the clipped area, in the panel's space; false when it has no content.
+	bool Edges(out float left, out float right, out float areaLeft, out float areaRight)
+	{
+		Bounds content = NGUIMath.CalculateRelativeWidgetBounds(transform, transform);
+		Vector4 clip = panel != null ? panel.clipRange : Vector4.zero;
+		left = content.min.x;
+		right = content.max.x;
+		areaLeft = clip.x - clip.z * 0.5f;
+		areaRight = clip.x + clip.z * 0.5f;
+		return panel != null && right > left;
+	}
 
-	// Bounds of the panel's widgets, in the panel's local space.
-	public Bounds bounds { get { return NGUIMath.CalculateRelativeWidgetBounds(transform, transform); } }
-
+	// Moves the content at once, as far as it has strayed: content narrower than the clipped area comes
+	// within it, wider content comes to cover it. True when it had to move.
 	public bool RestrictWithinBounds(bool instant)
 	{
-		var p = panel;
-		if (p == null) return false;
-		Bounds b = bounds;
-		Vector3 constraint = p.CalculateConstrainOffset(b.min, b.max);
-		constraint.y = 0f;
-		if (constraint.magnitude <= 0.001f) return false;
-		if (!instant) SpringPanel.Begin(gameObject, transform.localPosition + constraint, 13f);
-		else MoveRelative(constraint);
+		float left, right, areaLeft, areaRight;
+		if (!Edges(out left, out right, out areaLeft, out areaRight)) return false;
+		bool wide = right - left > areaRight - areaLeft;
+		float move = 0f;
+		if (wide ? left > areaLeft : left < areaLeft) move = areaLeft - left;
+		else if (wide ? right < areaRight : right > areaRight) move = areaRight - right;
+		if (Mathf.Abs(move) < 0.001f) return false;
+		MoveRelative(new Vector3(move, 0f, 0f));
 		return true;
 	}
 
-	public void DisableSpring()
-	{
-		var sp = GetComponent<SpringPanel>();
-		if (sp != null) sp.enabled = false;
-	}
-
-	// No scroll bars are kept here; the bounds are measured anew whenever they are read.
+	// No scroll bars are kept here; the content is measured anew whenever it is needed.
 	public void UpdateScrollbars(bool recalculateBounds) { }
 
-	// Scrolls so that the content's (x, y) fraction (0 = left / top, 1 = right / bottom) is in view.
-	public void SetDragAmount(float x, float y, bool updateScrollbars)
+	// Stops any spring and puts the content's left edge at the clipped area's left edge.
+	public void ResetPosition()
 	{
-		var p = panel;
-		if (p == null) return;
-		DisableSpring();
-		Bounds b = bounds;
-		if (b.min.x == b.max.x || b.min.y == b.max.y) return;
-		Vector4 cr = p.clipRange;
-		float hx = cr.z * 0.5f;
-		float ox = Mathf.Lerp(b.min.x + hx, b.max.x - hx, x);
-		Vector3 pos = transform.localPosition;
-		pos.x += cr.x - ox;
-		cr.x = ox;
-		transform.localPosition = pos;
-		p.clipRange = cr;
+		var spring = GetComponent<SpringPanel>();
+		if (spring != null) spring.enabled = false;
+		float left, right, areaLeft, areaRight;
+		if (Edges(out left, out right, out areaLeft, out areaRight)) MoveRelative(new Vector3(areaLeft - left, 0f, 0f));
 	}
-
-	public void ResetPosition() { SetDragAmount(0f, 0f, true); }
 
 	public void MoveRelative(Vector3 relative)
 	{
-		transform.localPosition += relative;
-		var p = panel;
-		if (p != null)
-		{
-			Vector4 cr = p.clipRange;
-			cr.x -= relative.x;
-			cr.y -= relative.y;
-			p.clipRange = cr;
-		}
+		if (panel != null) panel.Scroll(relative);
+		else transform.localPosition += relative;
 	}
 }
 
@@ -176,121 +142,73 @@ public class UIDragPanelContents : MonoBehaviour
 	public UIDraggablePanel draggablePanel;
 }
 
+// Centers its scroll panel (the draggable panel above it) on the active child nearest the middle of the
+// clipped area, sideways, through a spring.
 public class UICenterOnChild : MonoBehaviour
 {
-	UIDraggablePanel mDrag;
-	GameObject mCenteredObject;
+	GameObject mCentered;
 
-	public GameObject centeredObject { get { return mCenteredObject; } }
-	public GameObject CenteredObject { get { return mCenteredObject; } }
+	public GameObject centeredObject { get { return mCentered; } }
+	public GameObject CenteredObject { get { return mCentered; } }
 
 	void OnEnable() { Recenter(); }
 
-	// Springs the draggable panel above so that the (active) child nearest the clip center is centered.
+	// A scene built by code may add the draggable panel after this, so it is looked for at each call.
 	public void Recenter()
 	{
-		if (mDrag == null)
-		{
-			mDrag = NGUITools.FindInParents<UIDraggablePanel>(gameObject);
-			// NGUI also turns itself off here; this one stays on, as a scene built by code may add the
-			// draggable panel after it, and tries again on the next Recenter.
-			if (mDrag == null) return;
-		}
-		var panel = mDrag.panel;
+		var drag = NGUITools.FindInParents<UIDraggablePanel>(gameObject);
+		UIPanel panel = drag != null ? drag.panel : null;
 		if (panel == null) return;
-
+		Transform pt = panel.transform;
 		Vector4 clip = panel.clipRange;
-		Transform dt = panel.transform;
-		Vector3 center = dt.localPosition;
-		center.x += clip.x;
-		center.y += clip.y;
-		center = dt.parent != null ? dt.parent.TransformPoint(center) : center;
+		Vector3 middle = pt.TransformPoint(new Vector3(clip.x, clip.y, 0f));
 
-		float min = float.MaxValue;
-		Transform closest = null;
-		for (int i = 0; i < transform.childCount; i++)
+		mCentered = null;
+		float nearest = float.MaxValue;
+		foreach (Transform child in transform)
 		{
-			Transform t = transform.GetChild(i);
-			if (!t.gameObject.activeInHierarchy) continue;
-			float sqrDist = Vector3.SqrMagnitude(t.position - center);
-			if (sqrDist < min)
-			{
-				min = sqrDist;
-				closest = t;
-			}
+			if (!child.gameObject.activeInHierarchy) continue;
+			float d = (child.position - middle).sqrMagnitude;
+			if (d < nearest) { nearest = d; mCentered = child.gameObject; }
 		}
-
-		if (closest == null)
-		{
-			mCenteredObject = null;
-			return;
-		}
-		mCenteredObject = closest.gameObject;
-		Vector3 offset = dt.InverseTransformPoint(closest.position) - dt.InverseTransformPoint(center);
-		offset.y = 0f;
-		offset.z = 0f;
-		SpringPanel.Begin(mDrag.gameObject, dt.localPosition - offset, 8f);
+		if (mCentered == null) return;
+		float off = pt.InverseTransformPoint(mCentered.transform.position).x - clip.x;
+		SpringPanel.Toward(drag.gameObject, pt.localPosition - new Vector3(off * pt.localScale.x, 0f, 0f));
 	}
 }
 
+// Carries a panel to its target place, closing most of the way quickly and the rest ever more slowly;
+// once within a unit it settles on the target, stops and tells the draggable panel's OnFinished.
 public class SpringPanel : MonoBehaviour
 {
-	public delegate void OnFinished();
+	// The share of the remaining way closed in each second is 1 - e^(-Pull).
+	const float Pull = 12f;
 
 	public Vector3 target = Vector3.zero;
-	public float strength = 10f;
-	public OnFinished onFinished;
-
-	float mThreshold;
 
 	public Vector3 targetPos { get { return target; } set { target = value; } }
 
-	// Moves the panel's transform toward the target (shifting its clip range back by as much) until it
-	// is within 0.5% of the starting distance, then puts it on the target and ends.
 	void Update()
 	{
-		float delta = Time.unscaledDeltaTime;
-		Transform t = transform;
-		if (mThreshold == 0f) mThreshold = (target - t.localPosition).magnitude * 0.005f;
-		bool finished = false;
-		Vector3 before = t.localPosition;
-		Vector3 after = NGUIMath.SpringLerp(before, target, strength, delta);
-		if (mThreshold >= Vector3.Magnitude(after - target))
-		{
-			after = target;
-			enabled = false;
-			finished = true;
-		}
-		t.localPosition = after;
-		Vector3 offset = after - before;
+		Vector3 at = transform.localPosition;
+		Vector3 next = Vector3.Lerp(at, target, 1f - (float)System.Math.Exp(-Pull * Time.unscaledDeltaTime));
+		bool done = (next - target).magnitude < 1f;
+		if (done) next = target;
 		var panel = GetComponent<UIPanel>();
-		if (panel != null)
-		{
-			Vector4 cr = panel.clipRange;
-			cr.x -= offset.x;
-			cr.y -= offset.y;
-			panel.clipRange = cr;
-		}
-		if (finished)
-		{
-			if (onFinished != null) onFinished();
-			var drag = GetComponent<UIDraggablePanel>();
-			if (drag != null && drag.OnFinished != null) drag.OnFinished();
-		}
+		if (panel != null) panel.Scroll(next - at);
+		else transform.localPosition = next;
+		if (!done) return;
+		enabled = false;
+		var drag = GetComponent<UIDraggablePanel>();
+		if (drag != null && drag.OnFinished != null) drag.OnFinished();
 	}
 
-	public static SpringPanel Begin(GameObject go, Vector3 pos, float strength)
+	// Sets the object's spring (added when it has none) on its way to the place.
+	internal static void Toward(GameObject go, Vector3 place)
 	{
-		SpringPanel sp = go.GetComponent<SpringPanel>();
-		if (sp == null) sp = go.AddComponent<SpringPanel>();
-		sp.target = pos;
-		sp.strength = strength;
-		sp.onFinished = null;
-		if (!sp.enabled)
-		{
-			sp.mThreshold = 0f;
-			sp.enabled = true;
-		}
-		return sp;
+		var spring = go.GetComponent<SpringPanel>();
+		if (spring == null) spring = go.AddComponent<SpringPanel>();
+		spring.target = place;
+		spring.enabled = true;
 	}
 }

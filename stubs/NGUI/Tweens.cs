@@ -1,11 +1,11 @@
-// Stand-in for the NGUI plug-in (Tasharen Entertainment, 2.x), written for this project: tweens. A tween
-// started by Begin moves from where its object is to the value given, over its duration in real time (so
-// it also ends while the game is paused), eased as its method asks; at its end it stops and calls onFinished.
+// Stand-in for the NGUI plug-in's tweens, written for this project from the game's calls: a tween takes
+// its object from where it stands to the place, size or turn given, over its duration in real time (so it
+// also ends while the game is paused), eased as its method asks; at the end it stops and tells onFinished.
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	// The easings the game asks for: none (Linear, the default), a slow start (EaseIn), a slow start and end (EaseInOut).
+	// The easings the game asks for: even (Linear, the default), slow away (EaseIn), slow away and in (EaseInOut).
 	public enum Method { Linear, EaseIn, EaseInOut }
 	public delegate void OnFinished(UITweener tween);
 
@@ -13,142 +13,91 @@ public abstract class UITweener : MonoBehaviour
 	public float duration = 1f;
 	public OnFinished onFinished;
 
-	float mElapsed;
+	// Seconds run; below zero until the start is taken (at Begin, or on the first frame of a tween added bare).
+	float mRun = -1f;
+
+	// Keeps where the object stands now as the start of the way.
+	protected abstract void TakeStart();
+
+	// Puts the object at this share of its way (0 the start, 1 the end).
+	protected abstract void Place(float share);
 
 	void Update()
 	{
-		mElapsed += Time.unscaledDeltaTime;
-		bool done = duration <= 0f || mElapsed >= duration;
-		Sample(done ? 1f : mElapsed / duration, done);
-		if (!done) return;
-		// Stopped before the call, so that a receiver that begins this tween again keeps it running.
+		if (mRun < 0f) { TakeStart(); mRun = 0f; }
+		mRun += Time.unscaledDeltaTime;
+		float share = duration > 0f ? Mathf.Clamp01(mRun / duration) : 1f;
+		if (method == Method.EaseIn) Place(share * share);
+		else if (method == Method.EaseInOut) Place(share * share * (3f - 2f * share));
+		else Place(share);
+		if (share < 1f) return;
+		// Off before the call, so that a receiver that begins this tween again leaves it running.
 		enabled = false;
 		if (onFinished != null) onFinished(this);
 	}
 
-	// Puts the object at the share of the way given (0 the start, 1 the end), after the easing.
-	public void Sample(float share, bool isFinished)
+	// The object's tween of this kind (added when it has none), run anew from where the object stands.
+	protected static T Restart<T>(GameObject go, float duration) where T : UITweener
 	{
-		float t = Mathf.Clamp01(share);
-		if (method == Method.EaseIn) t = t * t;
-		else if (method == Method.EaseInOut) t = t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
-		OnUpdate(t, isFinished);
-	}
-
-	protected abstract void OnUpdate(float factor, bool isFinished);
-
-	// Starts (or starts again) the object's tween of this kind, from its start, with no receiver yet.
-	public static T Begin<T>(GameObject go, float duration) where T : UITweener
-	{
-		T comp = go.GetComponent<T>();
-		if (comp == null) comp = go.AddComponent<T>();
-		comp.duration = duration;
-		comp.mElapsed = 0f;
-		comp.onFinished = null;
-		comp.enabled = true;
-		return comp;
+		T tween = go.GetComponent<T>();
+		if (tween == null) tween = go.AddComponent<T>();
+		tween.TakeStart();
+		tween.mRun = 0f;
+		tween.duration = duration;
+		tween.onFinished = null;
+		tween.enabled = true;
+		return tween;
 	}
 }
 
 public class TweenPosition : UITweener
 {
-	public Vector3 from;
-	public Vector3 to;
+	Vector3 mStart;
+	Vector3 mEnd;
 
-	// The names that one obfuscated build of the plug-in gave to `to` and `duration`.
-	public Vector3 aak { get { return to; } set { to = value; } }
+	// The names that one obfuscated build of the plug-in gave to the end place and the duration.
+	public Vector3 aak { get { return mEnd; } set { mEnd = value; } }
 	public float abr { get { return duration; } set { duration = value; } }
 
-	public Vector3 position { get { return transform.localPosition; } }
-
-	protected override void OnUpdate(float factor, bool isFinished) { transform.localPosition = from * (1f - factor) + to * factor; }
+	protected override void TakeStart() { mStart = transform.localPosition; }
+	protected override void Place(float share) { transform.localPosition = Vector3.Lerp(mStart, mEnd, share); }
 
 	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
 	{
-		var comp = Begin<TweenPosition>(go, duration);
-		comp.from = comp.position;
-		comp.to = pos;
-		if (duration <= 0f) { comp.Sample(1f, true); comp.enabled = false; }
-		return comp;
+		var tween = Restart<TweenPosition>(go, duration);
+		tween.mEnd = pos;
+		return tween;
 	}
 }
 
 public class TweenScale : UITweener
 {
-	public Vector3 from = Vector3.one;
-	public Vector3 to = Vector3.one;
+	Vector3 mStart;
+	Vector3 mEnd;
 
-	public Vector3 scale { get { return transform.localScale; } }
-
-	protected override void OnUpdate(float factor, bool isFinished)
-	{
-		transform.localScale = from * (1f - factor) + to * factor;
-	}
+	protected override void TakeStart() { mStart = transform.localScale; }
+	protected override void Place(float share) { transform.localScale = Vector3.Lerp(mStart, mEnd, share); }
 
 	public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
 	{
-		var comp = Begin<TweenScale>(go, duration);
-		comp.from = comp.scale;
-		comp.to = scale;
-		if (duration <= 0f) { comp.Sample(1f, true); comp.enabled = false; }
-		return comp;
+		var tween = Restart<TweenScale>(go, duration);
+		tween.mEnd = scale;
+		return tween;
 	}
 }
 
 public class TweenRotation : UITweener
 {
-	public Vector3 from;
-	public Vector3 to;
+	Quaternion mStart;
+	Quaternion mEnd;
 
-	public Quaternion rotation { get { return transform.localRotation; } }
-
-	protected override void OnUpdate(float factor, bool isFinished)
-	{
-		transform.localRotation = Quaternion.Slerp(Quaternion.Euler(from), Quaternion.Euler(to), factor);
-	}
+	protected override void TakeStart() { mStart = transform.localRotation; }
+	protected override void Place(float share) { transform.localRotation = Quaternion.Slerp(mStart, mEnd, share); }
 
 	public static TweenRotation Begin(GameObject go, float duration, Quaternion rot)
 	{
-		var comp = Begin<TweenRotation>(go, duration);
-		comp.from = comp.rotation.eulerAngles;
-		comp.to = rot.eulerAngles;
-		if (duration <= 0f) { comp.Sample(1f, true); comp.enabled = false; }
-		return comp;
-	}
-}
-
-public class TweenColor : UITweener
-{
-	public Color from = Color.white;
-	public Color to = Color.white;
-
-	public Color color
-	{
-		get
-		{
-			var w = GetComponent<UIWidget>();
-			if (w != null) return w.color;
-			if (renderer != null && renderer.sharedMaterial != null) return renderer.sharedMaterial.color;
-			if (light != null) return light.color;
-			return Color.black;
-		}
-		set
-		{
-			var w = GetComponent<UIWidget>();
-			if (w != null) w.color = value;
-			else if (renderer != null && renderer.material != null) renderer.material.color = value;
-			else if (light != null) light.color = value;
-		}
-	}
-
-	protected override void OnUpdate(float factor, bool isFinished) { color = Color.Lerp(from, to, factor); }
-
-	public static TweenColor Begin(GameObject go, float duration, Color color)
-	{
-		var comp = Begin<TweenColor>(go, duration);
-		comp.from = comp.color;
-		comp.to = color;
-		if (duration <= 0f) { comp.Sample(1f, true); comp.enabled = false; }
-		return comp;
+		var tween = Restart<TweenRotation>(go, duration);
+		tween.mEnd = rot;
+		return tween;
 	}
 }

@@ -121,16 +121,11 @@ public class UITexture : UIWidget
 {
 	[SerializeField] Texture mTexture;
 
-	// Like NGUI: a texture set without a material gets a material of its own.
+	// The texture set on it is kept by the widget itself, with or without a material.
 	public override Texture mainTexture
 	{
 		get { return mTexture != null ? mTexture : base.mainTexture; }
-		set
-		{
-			mTexture = value;
-			if (mMat == null) mMat = new Material(Shader.Find("Unlit/Transparent Colored"));
-			mMat.mainTexture = value;
-		}
+		set { mTexture = value; }
 	}
 
 	public override void MakePixelPerfect()

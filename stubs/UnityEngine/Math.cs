@@ -1,181 +1,119 @@
-// Stand-in for the Unity engine (math types: vectors, quaternion, Mathf, Random, colors, Rect, Bounds,
-// Ray), written for this project so that old Unity 4.x game scripts compile and run on plain .NET.
-// It is not Unity's code; the behaviour follows Unity's documented/observed behaviour.
+// Stand-in for the Unity engine's math types (vectors, quaternion, Mathf, Random, colours, Rect, Bounds,
+// Ray), written for this project from what the game's scripts and the other stand-ins call. It is not
+// Unity's code: the sums are plain float arithmetic, with Unity's conventions (a left-handed space; an
+// Euler turn is roll about z, then pitch about x, then yaw about y; angles in degrees).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
-    internal static class MathFormat
-    {
-        public static string F(float v, string fmt)
-        {
-            string s = v.ToString(fmt ?? "F1", CultureInfo.InvariantCulture);
-            if (s.Length > 1 && s[0] == '-')
-            {
-                bool zero = true;
-                for (int i = 1; i < s.Length; i++) if (s[i] != '0' && s[i] != '.') { zero = false; break; }
-                if (zero) s = s.Substring(1);
-            }
-            return s;
-        }
-    }
-
     public static class Mathf
     {
-        public const float PI = 3.14159274f;
+        public const float PI = (float)Math.PI;
         public const float Deg2Rad = PI / 180f;
         public const float Rad2Deg = 180f / PI;
-        public static readonly float Epsilon = float.Epsilon;
 
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Tan(float f) { return (float)Math.Tan(f); }
-        public static float Asin(float f) { return (float)Math.Asin(f); }
         public static float Acos(float f) { return (float)Math.Acos(f); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-        public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Abs(float f) { return Math.Abs(f); }
-        public static float Min(float a, float b) { return a < b ? a : b; }
-        public static int Min(int a, int b) { return a < b ? a : b; }
-        public static float Max(float a, float b) { return a > b ? a : b; }
-        public static int Max(int a, int b) { return a > b ? a : b; }
-        public static float Max(params float[] values)
-        {
-            if (values.Length == 0) return 0f;
-            float m = values[0];
-            for (int i = 1; i < values.Length; i++) if (values[i] > m) m = values[i];
-            return m;
-        }
+        public static int Abs(int i) { return Math.Abs(i); }
+        public static float Min(float a, float b) { return Math.Min(a, b); }
+        public static int Min(int a, int b) { return Math.Min(a, b); }
+        public static float Max(float a, float b) { return Math.Max(a, b); }
+        public static int Max(int a, int b) { return Math.Max(a, b); }
+        public static float Max(params float[] values) { float most = values[0]; foreach (float v in values) most = Math.Max(most, v); return most; }
         public static float Ceil(float f) { return (float)Math.Ceiling(f); }
         public static float Floor(float f) { return (float)Math.Floor(f); }
+        // Halves go to the even neighbour, as in Unity.
         public static int RoundToInt(float f) { return (int)Math.Round(f); }
-        public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
-        public static float Clamp(float value, float min, float max) { return value < min ? min : (value > max ? max : value); }
-        public static int Clamp(int value, int min, int max) { return value < min ? min : (value > max ? max : value); }
-        public static float Clamp01(float value) { return value < 0f ? 0f : (value > 1f ? 1f : value); }
+        public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
+        public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
+        public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
         public static float Lerp(float from, float to, float t) { return from + (to - from) * Clamp01(t); }
+
+        // As Lerp, along the shorter way round the circle.
         public static float LerpAngle(float a, float b, float t)
         {
-            float d = Repeat(b - a, 360f);
+            float d = (b - a) % 360f;
             if (d > 180f) d -= 360f;
+            else if (d < -180f) d += 360f;
             return a + d * Clamp01(t);
         }
+
+        // A step of at most maxDelta from current toward target, never past it.
         public static float MoveTowards(float current, float target, float maxDelta)
         {
-            if (Abs(target - current) <= maxDelta) return target;
-            return current + Sign(target - current) * maxDelta;
+            float gap = target - current;
+            return Math.Abs(gap) <= maxDelta ? target : current + Math.Sign(gap) * maxDelta;
         }
-        public static float Repeat(float t, float length) { return t - Floor(t / length) * length; }
     }
 
-    public sealed class Random
+    public static class Random
     {
-        private static System.Random rng = new System.Random(Environment.TickCount);
-        private static int currentSeed = Environment.TickCount;
+        static System.Random source = new System.Random();
+        static int lastSeed;
 
-        private Random() { }
-
+        // Setting it starts the numbers over from that seed, so that a run can be repeated.
         public static int seed
         {
-            get { return currentSeed; }
-            set { currentSeed = value; rng = new System.Random(value); }
+            get { return lastSeed; }
+            set { lastSeed = value; source = new System.Random(value); }
         }
 
-        public static float value { get { return rng.Next(0, (1 << 24) + 1) / (float)(1 << 24); } }
+        // From 0 to 1.
+        public static float value { get { return (float)source.NextDouble(); } }
 
         public static float Range(float min, float max) { return min + (max - min) * value; }
 
+        // From min up to, but not including, max (or from max, not included, up to min when min is the larger).
         public static int Range(int min, int max)
         {
-            if (min < max) return rng.Next(min, max);
-            if (min > max) return (int)(min - (long)(rng.NextDouble() * ((long)min - max)));
-            return min;
+            if (min == max) return min;
+            return min < max ? source.Next(min, max) : source.Next(max + 1, min + 1);
         }
     }
 
     public struct Vector2
     {
-        public const float kEpsilon = 1E-05f;
         public float x;
         public float y;
 
         public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-        public void Set(float new_x, float new_y) { x = new_x; y = new_y; }
-
         public static Vector2 zero { get { return new Vector2(0f, 0f); } }
         public static Vector2 one { get { return new Vector2(1f, 1f); } }
 
-        public float magnitude { get { return Mathf.Sqrt(x * x + y * y); } }
+        public void Set(float newX, float newY) { x = newX; y = newY; }
+
         public float sqrMagnitude { get { return x * x + y * y; } }
-        public Vector2 normalized { get { Vector2 v = this; v.Normalize(); return v; } }
+        public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
+        public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 
-        public void Normalize()
-        {
-            float m = magnitude;
-            if (m > kEpsilon) this = this / m; else this = zero;
-        }
-
-        public static Vector2 ClampMagnitude(Vector2 vector, float maxLength)
-        {
-            if (vector.sqrMagnitude > maxLength * maxLength) return vector.normalized * maxLength;
-            return vector;
-        }
-        public static float SqrMagnitude(Vector2 a) { return a.x * a.x + a.y * a.y; }
+        public static Vector2 ClampMagnitude(Vector2 v, float most) { return v.magnitude > most ? v.normalized * most : v; }
 
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
         public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
         public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-        public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
+        public static Vector2 operator *(float d, Vector2 a) { return a * d; }
         public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
-        public static bool operator ==(Vector2 lhs, Vector2 rhs) { return SqrMagnitude(lhs - rhs) < 9.99999944E-11f; }
-        public static bool operator !=(Vector2 lhs, Vector2 rhs) { return SqrMagnitude(lhs - rhs) >= 9.99999944E-11f; }
+        // Equal when closer than a hundred-thousandth.
+        public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 1e-5f * 1e-5f; }
+        public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
-
-        public override bool Equals(object other)
-        {
-            if (!(other is Vector2)) return false;
-            Vector2 v = (Vector2)other;
-            return x.Equals(v.x) && y.Equals(v.y);
-        }
-        public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
-        public override string ToString() { return ToString("F1"); }
-        public string ToString(string format) { return "(" + MathFormat.F(x, format) + ", " + MathFormat.F(y, format) + ")"; }
     }
 
     public struct Vector3
     {
-        public const float kEpsilon = 1E-05f;
         public float x;
         public float y;
         public float z;
 
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) { this.x = x; this.y = y; z = 0f; }
-
-        public float this[int index]
-        {
-            get
-            {
-                switch (index) { case 0: return x; case 1: return y; case 2: return z; }
-                throw new IndexOutOfRangeException("Invalid Vector3 index!");
-            }
-            set
-            {
-                switch (index)
-                {
-                    case 0: x = value; break;
-                    case 1: y = value; break;
-                    case 2: z = value; break;
-                    default: throw new IndexOutOfRangeException("Invalid Vector3 index!");
-                }
-            }
-        }
-
-        public void Set(float new_x, float new_y, float new_z) { x = new_x; y = new_y; z = new_z; }
+        public Vector3(float x, float y) : this(x, y, 0f) { }
 
         public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
         public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
@@ -183,66 +121,45 @@ namespace UnityEngine
         public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
         public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
 
-        public float magnitude { get { return Mathf.Sqrt(x * x + y * y + z * z); } }
-        public float sqrMagnitude { get { return x * x + y * y + z * z; } }
-        public Vector3 normalized { get { return Normalize(this); } }
+        public void Set(float newX, float newY, float newZ) { x = newX; y = newY; z = newZ; }
 
-        public void Normalize() { this = Normalize(this); }
+        // x, y, z by their number (0, 1, 2).
+        public float this[int axis]
+        {
+            get { return axis == 0 ? x : axis == 1 ? y : axis == 2 ? z : throw new IndexOutOfRangeException("a Vector3 has axes 0 to 2, not " + axis); }
+            set
+            {
+                if (axis == 0) x = value;
+                else if (axis == 1) y = value;
+                else if (axis == 2) z = value;
+                else throw new IndexOutOfRangeException("a Vector3 has axes 0 to 2, not " + axis);
+            }
+        }
 
-        public static Vector3 Normalize(Vector3 value)
-        {
-            float m = Magnitude(value);
-            if (m > kEpsilon) return value / m;
-            return zero;
-        }
-        public static float Magnitude(Vector3 a) { return Mathf.Sqrt(a.x * a.x + a.y * a.y + a.z * a.z); }
-        public static float SqrMagnitude(Vector3 a) { return a.x * a.x + a.y * a.y + a.z * a.z; }
-        public static float Distance(Vector3 a, Vector3 b) { return Magnitude(a - b); }
-        public static float Dot(Vector3 lhs, Vector3 rhs) { return lhs.x * rhs.x + lhs.y * rhs.y + lhs.z * rhs.z; }
-        public static Vector3 Cross(Vector3 lhs, Vector3 rhs)
-        {
-            return new Vector3(lhs.y * rhs.z - lhs.z * rhs.y, lhs.z * rhs.x - lhs.x * rhs.z, lhs.x * rhs.y - lhs.y * rhs.x);
-        }
+        public float sqrMagnitude { get { return Dot(this, this); } }
+        public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
+        // The same way at length 1; zero for a vector too short to have a way.
+        public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
+        public void Normalize() { this = normalized; }
+
+        public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
+        public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
+        public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-        public static Vector3 Min(Vector3 lhs, Vector3 rhs) { return new Vector3(Mathf.Min(lhs.x, rhs.x), Mathf.Min(lhs.y, rhs.y), Mathf.Min(lhs.z, rhs.z)); }
-        public static Vector3 Max(Vector3 lhs, Vector3 rhs) { return new Vector3(Mathf.Max(lhs.x, rhs.x), Mathf.Max(lhs.y, rhs.y), Mathf.Max(lhs.z, rhs.z)); }
-        public static float Angle(Vector3 from, Vector3 to)
-        {
-            return Mathf.Acos(Mathf.Clamp(Dot(from.normalized, to.normalized), -1f, 1f)) * Mathf.Rad2Deg;
-        }
-        public static Vector3 Lerp(Vector3 from, Vector3 to, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return new Vector3(from.x + (to.x - from.x) * t, from.y + (to.y - from.y) * t, from.z + (to.z - from.z) * t);
-        }
-        internal static Vector3 OrthoNormalVector(Vector3 n)
-        {
-            Vector3 v = Cross(n, right);
-            if (v.sqrMagnitude < 1E-06f) v = Cross(n, up);
-            return v.normalized;
-        }
+        public static Vector3 Lerp(Vector3 from, Vector3 to, float t) { return from + (to - from) * Mathf.Clamp01(t); }
+        public static float Angle(Vector3 from, Vector3 to) { return Mathf.Acos(Mathf.Clamp(Dot(from.normalized, to.normalized), -1f, 1f)) * Mathf.Rad2Deg; }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
+        public static Vector3 operator *(float d, Vector3 a) { return a * d; }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-        public static bool operator ==(Vector3 lhs, Vector3 rhs) { return SqrMagnitude(lhs - rhs) < 9.99999944E-11f; }
-        public static bool operator !=(Vector3 lhs, Vector3 rhs) { return SqrMagnitude(lhs - rhs) >= 9.99999944E-11f; }
+        // Equal when closer than a hundred-thousandth.
+        public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 1e-5f * 1e-5f; }
+        public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 
-        public override bool Equals(object other)
-        {
-            if (!(other is Vector3)) return false;
-            Vector3 v = (Vector3)other;
-            return x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z);
-        }
-        public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
-        public override string ToString() { return ToString("F1"); }
-        public string ToString(string format)
-        {
-            return "(" + MathFormat.F(x, format) + ", " + MathFormat.F(y, format) + ", " + MathFormat.F(z, format) + ")";
-        }
+        public override string ToString() { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z); }
     }
 
     public struct Vector4
@@ -254,35 +171,15 @@ namespace UnityEngine
 
         public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
-        public void Set(float new_x, float new_y, float new_z, float new_w) { x = new_x; y = new_y; z = new_z; w = new_w; }
-
         public static Vector4 zero { get { return new Vector4(0f, 0f, 0f, 0f); } }
 
-        public static float SqrMagnitude(Vector4 a) { return Dot(a, a); }
-        public static float Dot(Vector4 a, Vector4 b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
+        public void Set(float newX, float newY, float newZ, float newW) { x = newX; y = newY; z = newZ; w = newW; }
 
         public static Vector4 operator +(Vector4 a, Vector4 b) { return new Vector4(a.x + b.x, a.y + b.y, a.z + b.z, a.w + b.w); }
-        public static Vector4 operator -(Vector4 a, Vector4 b) { return new Vector4(a.x - b.x, a.y - b.y, a.z - b.z, a.w - b.w); }
-        public static bool operator ==(Vector4 lhs, Vector4 rhs) { return SqrMagnitude(lhs - rhs) < 9.99999944E-11f; }
-        public static bool operator !=(Vector4 lhs, Vector4 rhs) { return SqrMagnitude(lhs - rhs) >= 9.99999944E-11f; }
-
-        public override bool Equals(object other)
-        {
-            if (!(other is Vector4)) return false;
-            Vector4 v = (Vector4)other;
-            return x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z) && w.Equals(v.w);
-        }
-        public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
-        public override string ToString() { return ToString("F1"); }
-        public string ToString(string format)
-        {
-            return "(" + MathFormat.F(x, format) + ", " + MathFormat.F(y, format) + ", " + MathFormat.F(z, format) + ", " + MathFormat.F(w, format) + ")";
-        }
     }
 
     public struct Quaternion
     {
-        public const float kEpsilon = 1E-06f;
         public float x;
         public float y;
         public float z;
@@ -292,21 +189,12 @@ namespace UnityEngine
 
         public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
 
-        public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
-
-        private static Quaternion Norm(Quaternion q)
-        {
-            float m = Mathf.Sqrt(Dot(q, q));
-            if (m < Mathf.Epsilon) return identity;
-            return new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
-        }
-
+        // A turn of angle degrees about the axis (none about a zero axis).
         public static Quaternion AngleAxis(float angle, Vector3 axis)
         {
             Vector3 n = axis.normalized;
-            if (n.sqrMagnitude < kEpsilon) return identity;
-            float half = angle * Mathf.Deg2Rad * 0.5f;
-            float s = Mathf.Sin(half);
+            if (n == Vector3.zero) return identity;
+            float half = angle * Mathf.Deg2Rad * 0.5f, s = Mathf.Sin(half);
             return new Quaternion(n.x * s, n.y * s, n.z * s, Mathf.Cos(half));
         }
 
@@ -316,113 +204,66 @@ namespace UnityEngine
         }
         public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
 
+        // The pitch, yaw and roll (each from 0 to 360) that make this turn.
         public Vector3 eulerAngles
         {
             get
             {
-                Quaternion q = Norm(this);
-                float m12 = 2f * (q.y * q.z - q.w * q.x);
-                float ex, ey, ez;
-                if (m12 < 0.999999f && m12 > -0.999999f)
-                {
-                    ex = Mathf.Asin(-m12);
-                    ey = Mathf.Atan2(2f * (q.x * q.z + q.w * q.y), 1f - 2f * (q.x * q.x + q.y * q.y));
-                    ez = Mathf.Atan2(2f * (q.x * q.y + q.w * q.z), 1f - 2f * (q.x * q.x + q.z * q.z));
-                }
-                else
-                {
-                    ex = m12 < 0f ? Mathf.PI * 0.5f : -Mathf.PI * 0.5f;
-                    ey = Mathf.Atan2(-2f * (q.x * q.z - q.w * q.y), 1f - 2f * (q.y * q.y + q.z * q.z));
-                    ez = 0f;
-                }
-                return new Vector3(MakePositive(ex * Mathf.Rad2Deg), MakePositive(ey * Mathf.Rad2Deg), MakePositive(ez * Mathf.Rad2Deg));
+                Vector3 e = Angles(this * Vector3.right, this * Vector3.up, this * Vector3.forward);
+                return new Vector3(Around(e.x), Around(e.y), Around(e.z));
             }
             set { this = Euler(value); }
         }
 
-        private static float MakePositive(float a)
+        // Into 0 up to 360; a hair below 0 (a rounding) comes to 360 in floats and so to 0.
+        static float Around(float degrees) { degrees %= 360f; return degrees < 0f ? (degrees + 360f) % 360f : degrees; }
+
+        // Pitch, yaw and roll in degrees of the turn whose right, up and forward axes are given. The forward
+        // axis gives pitch and yaw; the roll is how far the right axis leans up. Looking straight up or down,
+        // roll and yaw turn about the same axis, so the turn is read as yaw alone.
+        static Vector3 Angles(Vector3 right, Vector3 up, Vector3 forward)
         {
-            a %= 360f;
-            if (a < 0f) a += 360f;
-            if (a >= 360f || a > 359.9999f || a < 0.0001f) a = 0f;
-            return a;
+            float flat = (float)Math.Sqrt(forward.x * forward.x + forward.z * forward.z);
+            float pitch = Mathf.Atan2(-forward.y, flat) * Mathf.Rad2Deg;
+            if (flat < 3e-4f) return new Vector3(pitch, Mathf.Atan2(-right.z, right.x) * Mathf.Rad2Deg, 0f);
+            return new Vector3(pitch, Mathf.Atan2(forward.x, forward.z) * Mathf.Rad2Deg, Mathf.Atan2(right.y, up.y) * Mathf.Rad2Deg);
         }
 
-        public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
-        {
-            Vector3 f = fromDirection.normalized, t = toDirection.normalized;
-            if (f.sqrMagnitude < kEpsilon || t.sqrMagnitude < kEpsilon) return identity;
-            float d = Vector3.Dot(f, t);
-            if (d >= 1f - kEpsilon) return identity;
-            if (d <= -1f + kEpsilon) return AngleAxis(180f, Vector3.OrthoNormalVector(f));
-            Vector3 c = Vector3.Cross(f, t);
-            float s = Mathf.Sqrt((1f + d) * 2f);
-            return Norm(new Quaternion(c.x / s, c.y / s, c.z / s, s * 0.5f));
-        }
-
+        // The turn that points forward along the given way, with its up as near the given up as it can be.
         public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
         {
-            Vector3 zA = forward.normalized;
-            if (zA.sqrMagnitude < kEpsilon) return identity;
-            Vector3 xA = Vector3.Cross(upwards, zA);
-            if (xA.sqrMagnitude < 1E-10f) return FromToRotation(Vector3.forward, zA);
-            xA = xA.normalized;
-            Vector3 yA = Vector3.Cross(zA, xA);
-            float m00 = xA.x, m10 = xA.y, m20 = xA.z;
-            float m01 = yA.x, m11 = yA.y, m21 = yA.z;
-            float m02 = zA.x, m12 = zA.y, m22 = zA.z;
-            float tr = m00 + m11 + m22;
-            Quaternion q;
-            if (tr > 0f)
-            {
-                float s = Mathf.Sqrt(tr + 1f) * 2f;
-                q = new Quaternion((m21 - m12) / s, (m02 - m20) / s, (m10 - m01) / s, 0.25f * s);
-            }
-            else if (m00 > m11 && m00 > m22)
-            {
-                float s = Mathf.Sqrt(1f + m00 - m11 - m22) * 2f;
-                q = new Quaternion(0.25f * s, (m01 + m10) / s, (m02 + m20) / s, (m21 - m12) / s);
-            }
-            else if (m11 > m22)
-            {
-                float s = Mathf.Sqrt(1f + m11 - m00 - m22) * 2f;
-                q = new Quaternion((m01 + m10) / s, 0.25f * s, (m12 + m21) / s, (m02 - m20) / s);
-            }
-            else
-            {
-                float s = Mathf.Sqrt(1f + m22 - m00 - m11) * 2f;
-                q = new Quaternion((m02 + m20) / s, (m12 + m21) / s, 0.25f * s, (m10 - m01) / s);
-            }
-            return Norm(q);
+            Vector3 f = forward.normalized;
+            if (f == Vector3.zero) return identity;
+            Vector3 r = Vector3.Cross(upwards, f).normalized;
+            if (r == Vector3.zero) r = Vector3.right;
+            return Euler(Angles(r, Vector3.Cross(f, r), f));
         }
+
         public void SetLookRotation(Vector3 view, Vector3 up) { this = LookRotation(view, up); }
 
-        public static Quaternion Slerp(Quaternion from, Quaternion to, float t) { return SlerpUnclamped(from, to, Mathf.Clamp01(t)); }
-
-        private static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
+        // Part of the way from one turn to another (t from 0 to 1), the shorter way round, at an even pace.
+        public static Quaternion Slerp(Quaternion from, Quaternion to, float t)
         {
-            float cos = Dot(a, b);
-            if (cos < 0f) { cos = -cos; b = new Quaternion(-b.x, -b.y, -b.z, -b.w); }
-            float k0, k1;
-            if (cos > 0.9999f) { k0 = 1f - t; k1 = t; }
-            else
+            t = Mathf.Clamp01(t);
+            float cos = from.x * to.x + from.y * to.y + from.z * to.z + from.w * to.w;
+            if (cos < 0f) { cos = -cos; to = new Quaternion(-to.x, -to.y, -to.z, -to.w); }
+            float a = 1f - t, b = t;
+            if (cos < 0.9995f)	// near turns are mixed straight, as the sines would lose their precision
             {
-                float sin = Mathf.Sqrt(1f - cos * cos);
-                float ang = Mathf.Atan2(sin, cos);
-                k0 = Mathf.Sin((1f - t) * ang) / sin;
-                k1 = Mathf.Sin(t * ang) / sin;
+                double angle = Math.Acos(cos), sin = Math.Sin(angle);
+                a = (float)(Math.Sin(a * angle) / sin);
+                b = (float)(Math.Sin(t * angle) / sin);
             }
-            return Norm(new Quaternion(a.x * k0 + b.x * k1, a.y * k0 + b.y * k1, a.z * k0 + b.z * k1, a.w * k0 + b.w * k1));
+            var q = new Quaternion(from.x * a + to.x * b, from.y * a + to.y * b, from.z * a + to.z * b, from.w * a + to.w * b);
+            float len = (float)Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+            return new Quaternion(q.x / len, q.y / len, q.z / len, q.w / len);
         }
 
-        public static Quaternion Inverse(Quaternion rotation)
-        {
-            float n = Dot(rotation, rotation);
-            if (n < Mathf.Epsilon) return rotation;
-            return new Quaternion(-rotation.x / n, -rotation.y / n, -rotation.z / n, rotation.w / n);
-        }
+        // The turn back (the turns here are of length 1).
+        public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
+        // The turn rhs, then lhs.
         public static Quaternion operator *(Quaternion lhs, Quaternion rhs)
         {
             return new Quaternion(
@@ -432,32 +273,18 @@ namespace UnityEngine
                 lhs.w * rhs.w - lhs.x * rhs.x - lhs.y * rhs.y - lhs.z * rhs.z);
         }
 
-        public static Vector3 operator *(Quaternion rotation, Vector3 point)
+        // The same turn within a tenth of a degree (q and -q are one turn).
+        public static bool operator ==(Quaternion a, Quaternion b)
         {
-            float x2 = rotation.x * 2f, y2 = rotation.y * 2f, z2 = rotation.z * 2f;
-            float xx = rotation.x * x2, yy = rotation.y * y2, zz = rotation.z * z2;
-            float xy = rotation.x * y2, xz = rotation.x * z2, yz = rotation.y * z2;
-            float wx = rotation.w * x2, wy = rotation.w * y2, wz = rotation.w * z2;
-            return new Vector3(
-                (1f - (yy + zz)) * point.x + (xy - wz) * point.y + (xz + wy) * point.z,
-                (xy + wz) * point.x + (1f - (xx + zz)) * point.y + (yz - wx) * point.z,
-                (xz - wy) * point.x + (yz + wx) * point.y + (1f - (xx + yy)) * point.z);
+            return Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w) > Math.Cos(0.05 * Math.PI / 180.0);
         }
+        public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
 
-        public static bool operator ==(Quaternion lhs, Quaternion rhs) { return Dot(lhs, rhs) > 0.999999f; }
-        public static bool operator !=(Quaternion lhs, Quaternion rhs) { return Dot(lhs, rhs) <= 0.999999f; }
-
-        public override bool Equals(object other)
+        public static Vector3 operator *(Quaternion q, Vector3 v)
         {
-            if (!(other is Quaternion)) return false;
-            Quaternion q = (Quaternion)other;
-            return x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w);
-        }
-        public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
-        public override string ToString() { return ToString("F1"); }
-        public string ToString(string format)
-        {
-            return "(" + MathFormat.F(x, format) + ", " + MathFormat.F(y, format) + ", " + MathFormat.F(z, format) + ", " + MathFormat.F(w, format) + ")";
+            var u = new Vector3(q.x, q.y, q.z);
+            Vector3 t = 2f * Vector3.Cross(u, v);
+            return v + q.w * t + Vector3.Cross(u, t);
         }
     }
 
@@ -469,45 +296,36 @@ namespace UnityEngine
         public float a;
 
         public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-        public Color(float r, float g, float b) { this.r = r; this.g = g; this.b = b; a = 1f; }
+        public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
-        public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
-        public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
-        public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
-        public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
-        public static Color yellow { get { return new Color(1f, 0.921568632f, 0.0156862754f, 1f); } }
-        public static Color cyan { get { return new Color(0f, 1f, 1f, 1f); } }
-        public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-        public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
+        public static Color red { get { return new Color(1f, 0f, 0f); } }
+        public static Color green { get { return new Color(0f, 1f, 0f); } }
+        public static Color white { get { return new Color(1f, 1f, 1f); } }
+        public static Color black { get { return new Color(0f, 0f, 0f); } }
+        public static Color yellow { get { return new Color(1f, 235f / 255f, 4f / 255f); } }
+        public static Color cyan { get { return new Color(0f, 1f, 1f); } }
+        public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f); } }
+        public static Color grey { get { return gray; } }
 
-        public static Color Lerp(Color a, Color b, float t)
+        public static Color Lerp(Color from, Color to, float t)
         {
             t = Mathf.Clamp01(t);
-            return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
+            return from + (to - from) * t;
         }
 
-        public static Color operator +(Color a, Color b) { return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
-        public static Color operator -(Color a, Color b) { return new Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a); }
-        public static Color operator *(Color a, float b) { return new Color(a.r * b, a.g * b, a.b * b, a.a * b); }
-        public static Color operator /(Color a, float b) { return new Color(a.r / b, a.g / b, a.b / b, a.a / b); }
-        public static bool operator ==(Color lhs, Color rhs) { return (Vector4)lhs == (Vector4)rhs; }
-        public static bool operator !=(Color lhs, Color rhs) { return (Vector4)lhs != (Vector4)rhs; }
-        public static implicit operator Vector4(Color c) { return new Vector4(c.r, c.g, c.b, c.a); }
-
-        public override bool Equals(object other)
+        public static Color operator +(Color p, Color q) { return new Color(p.r + q.r, p.g + q.g, p.b + q.b, p.a + q.a); }
+        public static Color operator -(Color p, Color q) { return new Color(p.r - q.r, p.g - q.g, p.b - q.b, p.a - q.a); }
+        public static Color operator *(Color p, float k) { return new Color(p.r * k, p.g * k, p.b * k, p.a * k); }
+        public static Color operator /(Color p, float k) { return p * (1f / k); }
+        // Equal when each channel is within a hundred-thousandth.
+        public static bool operator ==(Color p, Color q)
         {
-            if (!(other is Color)) return false;
-            Color c = (Color)other;
-            return r.Equals(c.r) && g.Equals(c.g) && b.Equals(c.b) && a.Equals(c.a);
+            return Math.Abs(p.r - q.r) < 1e-5f && Math.Abs(p.g - q.g) < 1e-5f && Math.Abs(p.b - q.b) < 1e-5f && Math.Abs(p.a - q.a) < 1e-5f;
         }
-        public override int GetHashCode() { return ((Vector4)this).GetHashCode(); }
-        public override string ToString() { return ToString("F3"); }
-        public string ToString(string format)
-        {
-            return "RGBA(" + MathFormat.F(r, format) + ", " + MathFormat.F(g, format) + ", " + MathFormat.F(b, format) + ", " + MathFormat.F(a, format) + ")";
-        }
+        public static bool operator !=(Color p, Color q) { return !(p == q); }
     }
 
+    // A colour in bytes (0 to 255 each), as the game's scripts write some colours; it reads as a Color.
     public struct Color32
     {
         public byte r;
@@ -517,126 +335,97 @@ namespace UnityEngine
 
         public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
-        public static implicit operator Color32(Color c)
-        {
-            return new Color32((byte)(Mathf.Clamp01(c.r) * 255f), (byte)(Mathf.Clamp01(c.g) * 255f),
-                               (byte)(Mathf.Clamp01(c.b) * 255f), (byte)(Mathf.Clamp01(c.a) * 255f));
-        }
         public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
+        public static implicit operator Color32(Color c) { return new Color32(Byte(c.r), Byte(c.g), Byte(c.b), Byte(c.a)); }
 
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "RGBA({0}, {1}, {2}, {3})", r, g, b, a); }
+        static byte Byte(float channel) { return (byte)(Mathf.Clamp01(channel) * 255f); }
     }
 
     public struct Rect
     {
-        private float m_XMin;
-        private float m_YMin;
-        private float m_Width;
-        private float m_Height;
+        float left;
+        float top;
+        float wide;
+        float high;
 
-        public Rect(float left, float top, float width, float height) { m_XMin = left; m_YMin = top; m_Width = width; m_Height = height; }
+        public Rect(float left, float top, float width, float height) { this.left = left; this.top = top; wide = width; high = height; }
 
-        public float x { get { return m_XMin; } }
-        public float y { get { return m_YMin; } set { m_YMin = value; } }
-        public float width { get { return m_Width; } set { m_Width = value; } }
-        public float height { get { return m_Height; } set { m_Height = value; } }
-        public float xMin { get { return m_XMin; } set { float old = xMax; m_XMin = value; m_Width = old - m_XMin; } }
-        public float yMin { get { return m_YMin; } set { float old = yMax; m_YMin = value; m_Height = old - m_YMin; } }
-        public float xMax { get { return m_Width + m_XMin; } set { m_Width = value - m_XMin; } }
-        public float yMax { get { return m_Height + m_YMin; } set { m_Height = value - m_YMin; } }
-
-        public override bool Equals(object other)
-        {
-            if (!(other is Rect)) return false;
-            Rect r = (Rect)other;
-            return x.Equals(r.x) && y.Equals(r.y) && width.Equals(r.width) && height.Equals(r.height);
-        }
-        public override int GetHashCode() { return x.GetHashCode() ^ (width.GetHashCode() << 2) ^ (y.GetHashCode() >> 2) ^ (height.GetHashCode() >> 1); }
-        public override string ToString() { return ToString("F2"); }
-        public string ToString(string format)
-        {
-            return "(x:" + MathFormat.F(x, format) + ", y:" + MathFormat.F(y, format) + ", width:" + MathFormat.F(width, format) + ", height:" + MathFormat.F(height, format) + ")";
-        }
+        public float x { get { return left; } }
+        public float y { get { return top; } }
+        public float width { get { return wide; } }
+        public float height { get { return high; } }
+        public float xMin { get { return left; } }
+        public float yMin { get { return top; } }
+        public float xMax { get { return left + wide; } }
+        public float yMax { get { return top + high; } }
     }
 
     public struct Ray
     {
-        private Vector3 m_Origin;
-        private Vector3 m_Direction;
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
 
-        public Ray(Vector3 origin, Vector3 direction) { m_Origin = origin; m_Direction = direction.normalized; }
+        public Vector3 origin { get; private set; }
+        public Vector3 direction { get; private set; }
 
-        public Vector3 origin { get { return m_Origin; } }
-        public Vector3 direction { get { return m_Direction; } }
-
-        public Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
-
-        public override string ToString() { return "Origin: " + m_Origin + ", Dir: " + m_Direction; }
+        public Vector3 GetPoint(float distance) { return origin + direction * distance; }
     }
 
     public struct Bounds
     {
-        private Vector3 m_Center;
-        private Vector3 m_Extents;
+        Vector3 mid;
+        Vector3 half;
 
-        public Bounds(Vector3 center, Vector3 size) { m_Center = center; m_Extents = size * 0.5f; }
+        public Bounds(Vector3 center, Vector3 size) { mid = center; half = size * 0.5f; }
 
-        public Vector3 center { get { return m_Center; } }
-        public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
-        public Vector3 extents { get { return m_Extents; } }
-        public Vector3 min { get { return m_Center - m_Extents; } set { SetMinMax(value, max); } }
-        public Vector3 max { get { return m_Center + m_Extents; } set { SetMinMax(min, value); } }
+        public Vector3 center { get { return mid; } }
+        public Vector3 size { get { return half * 2f; } }
+        public Vector3 min { get { return mid - half; } set { Span(value, max); } }
+        public Vector3 max { get { return mid + half; } set { Span(min, value); } }
 
-        public void SetMinMax(Vector3 min, Vector3 max)
+        void Span(Vector3 lo, Vector3 hi)
         {
-            m_Extents = (max - min) * 0.5f;
-            m_Center = min + m_Extents;
+            mid = (lo + hi) * 0.5f;
+            half = (hi - lo) * 0.5f;
         }
 
-        public void Encapsulate(Vector3 point) { SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point)); }
-        public void Encapsulate(Bounds bounds)
+        // Grows to take the point in.
+        public void Encapsulate(Vector3 point)
         {
-            Encapsulate(bounds.center - bounds.extents);
-            Encapsulate(bounds.center + bounds.extents);
+            Vector3 lo = min, hi = max;
+            Span(new Vector3(Math.Min(lo.x, point.x), Math.Min(lo.y, point.y), Math.Min(lo.z, point.z)),
+                new Vector3(Math.Max(hi.x, point.x), Math.Max(hi.y, point.y), Math.Max(hi.z, point.z)));
         }
 
-        public bool Intersects(Bounds bounds)
+        public void Encapsulate(Bounds other) { Encapsulate(other.min); Encapsulate(other.max); }
+
+        // True when the two boxes overlap or touch.
+        public bool Intersects(Bounds other)
         {
-            Vector3 lo = min, hi = max, blo = bounds.min, bhi = bounds.max;
-            return lo.x <= bhi.x && hi.x >= blo.x && lo.y <= bhi.y && hi.y >= blo.y && lo.z <= bhi.z && hi.z >= blo.z;
+            Vector3 gap = other.mid - mid, reach = half + other.half;
+            return Math.Abs(gap.x) <= reach.x && Math.Abs(gap.y) <= reach.y && Math.Abs(gap.z) <= reach.z;
         }
 
+        // Where the ray first meets the box (0 when it starts inside); false when it passes by or points away.
         public bool IntersectRay(Ray ray, out float distance)
         {
+            float near = float.NegativeInfinity, far = float.PositiveInfinity;
+            Vector3 o = ray.origin, d = ray.direction, lo = min, hi = max;
+            float[] os = { o.x, o.y, o.z }, ds = { d.x, d.y, d.z }, los = { lo.x, lo.y, lo.z }, his = { hi.x, hi.y, hi.z };
             distance = 0f;
-            Vector3 o = ray.origin, dir = ray.direction, lo = min, hi = max;
-            float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
             for (int i = 0; i < 3; i++)
             {
-                if (Mathf.Abs(dir[i]) < 1E-08f)
+                if (Math.Abs(ds[i]) < 1e-8f)
                 {
-                    if (o[i] < lo[i] || o[i] > hi[i]) return false;
+                    if (os[i] < los[i] || os[i] > his[i]) return false;	// running alongside this pair of faces, outside them
                     continue;
                 }
-                float inv = 1f / dir[i];
-                float t1 = (lo[i] - o[i]) * inv, t2 = (hi[i] - o[i]) * inv;
-                if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
-                if (t1 > tmin) tmin = t1;
-                if (t2 < tmax) tmax = t2;
-                if (tmin > tmax) return false;
+                float t1 = (los[i] - os[i]) / ds[i], t2 = (his[i] - os[i]) / ds[i];
+                near = Math.Max(near, Math.Min(t1, t2));
+                far = Math.Min(far, Math.Max(t1, t2));
             }
-            if (tmax < 0f) return false;
-            distance = tmin;
+            if (near > far || far < 0f) return false;
+            distance = Math.Max(near, 0f);
             return true;
         }
-
-        public override bool Equals(object other)
-        {
-            if (!(other is Bounds)) return false;
-            Bounds b = (Bounds)other;
-            return center.Equals(b.center) && extents.Equals(b.extents);
-        }
-        public override int GetHashCode() { return center.GetHashCode() ^ (extents.GetHashCode() << 2); }
-        public override string ToString() { return "Center: " + m_Center + ", Extents: " + m_Extents; }
     }
 }

@@ -75,19 +75,6 @@ public class UILabel : UIWidget
 			return new Vector2(Mathf.Max(v.x, 1f), Mathf.Max(v.y, 1f));
 		}
 	}
-
-	public override void MakePixelPerfect()
-	{
-		if (mFont != null)
-		{
-			Vector3 scale = transform.localScale;
-			scale.x = mFont.size;
-			scale.y = mFont.size;
-			scale.z = 1f;
-			transform.localScale = scale;
-		}
-		base.MakePixelPerfect();
-	}
 }
 
 public class UISprite : UIWidget

@@ -275,6 +275,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ACoreCountTamperedInMemoryIsNotCredited()
+		{
+			SignInForTheResult(MODE_LEVEL_TYPE.NORMAL);
+			SendStart(init);
+			Player.Step(Frame);
+			var plane = GameObject.FindWithTag("Player").GetComponent<DamageInfo>();
+			var cores = (SafeInt)typeof(GameInfo).GetField("safeValue_CurrentCore", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Global.Player.GameInfo);
+			cores.Secure.Value = 50000;	// a memory cheat on the flight's core count
+
+			plane.OnDamage(plane.CurrentHP, plane.gameObject);
+			Assert.True(RunUntil(() => GameObject.Find("MainUICamera/IngameResultPanel/coreLabel") != null, 20f));
+			Assert.Equal(init.Core, Init().Core);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void AClearedStagesStreamSendsTheStreamTableDownPastTheScreenAndEnds()
 		{
 			StartStage();

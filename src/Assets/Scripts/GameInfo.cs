@@ -472,7 +472,7 @@ public class GameInfo
 	}
 	
 	public int BaseCore{
-        get { return CurrentCore; }	// 이번 게임에서 먹은 코어 (결과창이 보여 주는 코어)
+        get { return safeValue_CurrentCore.GetSafty(); }	// 이번 게임에서 먹은 코어: 메모리가 변조되면 0
 	}
 
     public int bonusPer

@@ -345,7 +345,7 @@ public void WarpRefreshPop()
 			pureScoreSprite.enabled = false;
 		}
 		
-		long CoreCount = Global.Player.GameInfo.CurrentCore;
+		long CoreCount = Global.Player.GameInfo.BaseCore;	// 정산되는 코어 (변조되면 0)
 		coreLabel.text = string.Format(FindUIText(eUIText.RESULT_COUNT_FORMAT), "+" + Global.Util.AddComaString(CoreCount));
 		
 		// 스테이지가 진행이 되었다는 것은 보상이 발생하였다는 것.

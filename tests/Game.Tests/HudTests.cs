@@ -363,6 +363,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheContinuesLeftCountThePlanesOwned()
+		{
+			var player = StartStage();
+			Global.Player.Inventory.FindMainShipByDataId(1002).IsLocked = false;	// one other plane owned: one continue, fewer than the mode's two
+
+			ShootDown(player);
+			Assert.True(RunUntil(() => Ui("ContinuePanel/LeftContinueCount_Label") != null, 3f));
+			Assert.Equal("1", Ui("ContinuePanel/LeftContinueCount_Label").GetComponent<UILabel>().text);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void AShotDownWithoutAPlaneToContinueSendsTheFinishAndTheResultShowsTheScoreAndTheHighScore()
 		{
 			var player = StartStage();

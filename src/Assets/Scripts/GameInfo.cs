@@ -330,7 +330,7 @@ public class GameInfo
     {
 		get
         {
-			int max = Global.Player.Inventory.MainShipList.Count - 1;
+			int max = Global.Player.Inventory.MainShipList.FindAll(ship => !ship.IsLocked).Count - 1;	// 가진 기체 수
 			return Mathf.Min( max , mMaxComebackCount );
 		}
 		set{mMaxComebackCount = value;}

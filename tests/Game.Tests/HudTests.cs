@@ -34,6 +34,14 @@ namespace Game.Tests
 			return GameObject.FindWithTag("Player");
 		}
 
+		// goods of the item shop bought before the flight (the pilot signed in first), as the lobby buys them
+		static void Buy(params int[] storeIds)
+		{
+			AuthAsPilot();
+			foreach (int id in storeIds)
+				Answer<RES_BUY_STORE_ITEM>((ok, fail) => NetPlayManager.Instance.RequestBuyStoreItem(new REQ_BUY_ITEM { userid = "pilot", store_item = id.ToString(), accesstoken = Global.Account.AccessToken }, ok, fail));
+		}
+
 		// the first wave, the plane holding its fire (as the tutorial holds it) so that only the test's shots hit
 		static EnemyBaseBehavior[] FirstWave(GameObject player)
 		{
@@ -371,6 +379,26 @@ namespace Game.Tests
 			ShootDown(player);
 			Assert.True(RunUntil(() => Ui("ContinuePanel/LeftContinueCount_Label") != null, 3f));
 			Assert.Equal("1", Ui("ContinuePanel/LeftContinueCount_Label").GetComponent<UILabel>().text);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void TheLobbyShowsTheBombsLeftAfterAFlightThatUsedOne()
+		{
+			Buy(8);	// one Bomb On
+			var player = StartStage();
+			var gauge = player.GetComponent<PlayerBombInfo>();
+			gauge.Increase(gauge._max_bp);
+			GameObject.Find("Bomb Button").SendMessage("OnClick");
+			Player.Step(Frame);
+			Assert.Equal(1, Global.Player.GameInfo.UseBombCount);
+
+			ShootDown(player);
+			Assert.True(RunUntil(() => Ui("IngameResultPanel/lobbyButton") != null));
+			Ui("IngameResultPanel/lobbyButton").SendMessage("OnClick");
+			Assert.True(RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 2f));
+			Player.Run(1f);
+			Assert.Equal(0, Object.FindObjectsOfType<Iphone5TopMenuItem>().Single(i => i.itemType == STOREITEM_VALUETYPE.BombOn).ItemCount);
 			Assert.Empty(Player.Exceptions);
 		}
 

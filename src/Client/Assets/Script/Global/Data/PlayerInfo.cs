@@ -1355,6 +1355,9 @@ public class PlayerInfo
                 TotalCore += (res_finish.Core - oldCore); // 서버에서 온 값으로 locally 저장된 core를 대체할 수 없기때문에 원래 updateBuyResult에서는 서버에서 온 core가 전체 획득 코어값이었음. 
             }
             TotalKill += Global.Player.GameInfo.Kill;
+            // 이번 게임에서 쓴 아이템은 아래 FINISH 수량에 이미 빠져 있다 (Iphone5TopMenuItem 이 다시 빼지 않게)
+            GameInfo.UseBombCount = GameInfo.BombCount = 0;
+            GameInfo.UseBooster = GameInfo.UseGigaBooster = false;
         }
 
         HighScoreFlight = res_finish.HighScoreFlightID; 

@@ -80,7 +80,7 @@ namespace Host
 			player.transform.position = new Vector3(0f, 0f, 150f);
 			Add<PlayerBehavior>(player);
 			player.AddComponent<PlayerBombInfo>();
-			player.AddComponent<DamageInfo>();
+			player.AddComponent<DamageInfo>().activeCrisisAvoid = true;	// a Save Shield's buff (CrisisManagement) keeps it from a fatal hit
 			player.AddComponent<PlayerDamageHandler>();	// a hit takes its HP or is stopped by a shield; at zero the plane fails
 			Child<RiskArea>(player, "RiskArea").gameObject.AddComponent<SphereCollider>().isTrigger = true;	// enemies close by: risk shot
 			player.AddComponent<BoxCollider>().size = new Vector3(60f, 40f, 60f);

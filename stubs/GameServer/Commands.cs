@@ -163,6 +163,8 @@ namespace GameServer
 			player.SubIdx = sub.IDX;
 			player.StartHash = Guid.NewGuid().ToString("N");
 			var drops = Drops(data.Planes[main.FlightID], r.mode);
+			foreach (var item in new[] { STOREITEM_VALUETYPE.ScoreBonus, STOREITEM_VALUETYPE.MagneticRange, STOREITEM_VALUETYPE.SaveShield })
+				player.AddItem(item, -1);	// one of each held goes with the flight (the client turns it on where START's count is lower)
 			return player.Fill(new RES_START
 			{
 				Main = main.IDX, Sub = sub.IDX, Warp = r.warp, RandNum = random.Next(1000), HashCode = player.StartHash, TodayBoss = "", SeasonBoss = "",

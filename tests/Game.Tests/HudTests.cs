@@ -145,6 +145,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheMagnetSaveShieldAndScoreBonusBoughtAreTakenByTheStartAndTakeEffect()
+		{
+			Buy(1, 2, 9);	// a Magnet, a Save Shield, a Score Bonus
+			var player = StartStage();
+			var init = Init();
+			Assert.Equal(new[] { 0, 0, 0 }, new[] { init.ItemMagneticShield, init.ItemRiskControl, init.ItemScoreBonus });
+			Assert.True(Global.Player.GameInfo.MagneticRange > Object.FindObjectOfType<GameController>().CalculateDefaultPickupShip_Air);	// the pick-up widened
+			Assert.True(Global.Player.GameInfo.IsActive(STOREITEM_VALUETYPE.ScoreBonus));
+
+			var hp = player.GetComponent<DamageInfo>();
+			Assert.True(RunUntil(() => { if (!BuffInfo.HasBuff(player, BuffInfo.Buff_Type.RiskShield)) Shoot(player); return hp.CurrentHP == 1; }));
+			Assert.True(RunUntil(() => !BuffInfo.HasBuff(player, BuffInfo.Buff_Type.RiskShield)));
+			Shoot(player);	// a fatal hit: the shield keeps the plane, once
+			Player.Step(Frame);
+			Assert.Equal(1, hp.CurrentHP);
+			Assert.False(BuffInfo.HasBuff(player, BuffInfo.Buff_Type.CrisisManagement));
+			ShootDown(player);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void AHitShakesTheCamerasForAMoment()
 		{
 			var player = StartStage();

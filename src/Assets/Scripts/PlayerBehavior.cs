@@ -58,6 +58,13 @@ public class PlayerBehavior : MonoBehaviour
 		Global.Player.GameInfo.m_bPlaying = true;
 	}
 
+	// 세이브 실드가 격추를 막았다 (DamageInfo 가 HP 1 로 살린다): 한 번만 막고, 맞았을 때처럼 잠시 보호막 (PlayerDamageHandler.OnDamaged)
+	void OnCrisisAvoid(GameObject attacker)
+	{
+		BuffInfo.RemoveBuff(gameObject, BuffInfo.Buff_Type.CrisisManagement);
+		BuffInfo.AddBuff(gameObject, BuffInfo.Buff_Type.RiskShield).fValue = Global.Player.GameInfo.CurrentMainShip.FindPlaneAbilityData.HitSafetyTime * 0.001f;
+	}
+
 	public void SetSlow(bool isSlow)
 	{
 		m_IsSlow = isSlow;

@@ -51,7 +51,7 @@ namespace Host
 
 			var list = LobbyWidget<UIGrid>(store, "ItemList").gameObject;
 			var periodInfo = Child(store, "PeriodInfo");
-			foreach (int id in new[] { 102, 103, 105, 106, 107, 112, 114, 116 })
+			foreach (int id in new[] { 101, 102, 103, 105, 106, 107, 111, 112, 114, 116 })
 			{
 				bool period = GaldeVioDataMgr.Get.FindStoreItemData(id).ReturnType == STORE_RETURN_TYPE.PeriodItem;
 				var go = Child(list, "Item" + id);

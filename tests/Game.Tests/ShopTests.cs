@@ -94,6 +94,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheScoreBonusIsSoldInItsThreeGoodsAndItsPass()
+		{
+			SignIn();
+			Click("CommonTopMenuPrefab/ControlGrid/02_Store");
+			Assert.NotNull(Lobby("StorePanelPrefab/ItemList/Item111"));
+			Click("StorePanelPrefab/ItemList/Item101");
+			Assert.Equal("10 pcs", Text("StorePanelPrefab/ItemInfo/ContextFrame/Goods3/ItemCount"));
+			Click("StorePanelPrefab/ItemInfo/ContextFrame/Goods1/BuyButton");
+			Buy("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");
+			Assert.Equal(1, Owned(STOREITEM_VALUETYPE.ScoreBonus));
+			Assert.Equal("You got Score Bonus!", Box("EmptyMessageBox"));
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void ABuyWithoutEnoughCoinsShowsTheMessageChangesNothingAndOffersTheGoldShop()
 		{
 			SignIn();

@@ -153,6 +153,11 @@ public class GameController : MonoBehaviour
         }
     }
 
+    void Update()
+    {
+        if (Global.Player.GameInfo.m_bPlaying) Global.Player.GameInfo.GameTime += Time.deltaTime;    // 플레이 시간 (일시정지 중에는 멈춘다)
+    }
+
     void OnBossDestroy( GameObject boss)
     {
         BossAttackBehavior bo = boss.GetComponent<BossAttackBehavior>();

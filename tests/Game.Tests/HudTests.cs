@@ -404,6 +404,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheFinishSendsThePlayTimeOfTheFlight()
+		{
+			var player = StartStage();
+			Player.Run(3f);
+			ShootDown(player);
+			Assert.True(RunUntil(() => Ui("IngameResultPanel/scoreText") != null));
+			Assert.True(Global.Player.GameInfo.GameTime >= 3f);
+			Assert.Equal((int)Global.Player.GameInfo.GameTime, Init().TotalPlayTime);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void TheLobbyShowsTheBombsLeftAfterAFlightThatUsedOne()
 		{
 			Buy(8);	// one Bomb On

@@ -47,6 +47,7 @@ public class GameController : MonoBehaviour
 
         Global.Player.GameInfo.HandlerBossBreakUp              = new System.Action<GameObject>( OnBossDestroy );
         Global.Player.GameInfo.OnPlayerPlay                  += new System.Action( OnPlayerPlay );
+        Global.Player.GameInfo.OnPlayerDie                   += OnPlayerDie;
 
         //부품 드랍 - Init Data
         Global.Player.GameInfo.InGamePartsInfo = new InGamePartsInfo();
@@ -151,6 +152,13 @@ public class GameController : MonoBehaviour
             BuffInfo mag = BuffInfo.AddBuff(player, BuffInfo.Buff_Type.Magnetic);
             Global.Player.GameInfo.MagneticRange   = CalculateDefaultpickupShip_Sea;
         }
+
+        if (Global.Player.GameInfo.OnPauseActive != null) Global.Player.GameInfo.OnPauseActive();     // 플레이 중에만 일시정지 버튼
+    }
+
+    void OnPlayerDie()
+    {
+        if (Global.Player.GameInfo.OnPauseDeactive != null) Global.Player.GameInfo.OnPauseDeactive();
     }
 
     void Update()

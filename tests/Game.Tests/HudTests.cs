@@ -404,6 +404,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ThePauseButtonShowsInPlayPausesTheGameAndThePauseDialogResumesIt()
+		{
+			var player = StartStage();
+			Assert.NotNull(Ui("PauseButton"));
+			Ui("PauseButton").SendMessage("OnClick");
+			Assert.Equal(0f, Time.timeScale);
+			float time = Global.Player.GameInfo.GameTime;
+			Player.Run(1f);
+			Assert.Equal(time, Global.Player.GameInfo.GameTime);	// the play time stands too
+
+			Ui("PauseDialog").SendMessage("OnClick");
+			Assert.Equal(1f, Time.timeScale);
+			Assert.Null(Ui("PauseDialog"));
+			ShootDown(player);
+			Assert.Null(Ui("PauseButton"));	// no longer in play
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void TheFinishSendsThePlayTimeOfTheFlight()
 		{
 			var player = StartStage();

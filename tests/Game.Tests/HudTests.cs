@@ -34,6 +34,14 @@ namespace Game.Tests
 			return GameObject.FindWithTag("Player");
 		}
 
+		// goods of the item shop bought before the flight (the pilot signed in first), as the lobby buys them
+		static void Buy(params int[] storeIds)
+		{
+			AuthAsPilot();
+			foreach (int id in storeIds)
+				Answer<RES_BUY_STORE_ITEM>((ok, fail) => NetPlayManager.Instance.RequestBuyStoreItem(new REQ_BUY_ITEM { userid = "pilot", store_item = id.ToString(), accesstoken = Global.Account.AccessToken }, ok, fail));
+		}
+
 		// the first wave, the plane holding its fire (as the tutorial holds it) so that only the test's shots hit
 		static EnemyBaseBehavior[] FirstWave(GameObject player)
 		{
@@ -133,6 +141,27 @@ namespace Game.Tests
 			Assert.False(BuffInfo.HasBuff(player, BuffInfo.Buff_Type.RiskShield));
 			Shoot(player);
 			Assert.Equal(hp.MaxHP - 2, hp.CurrentHP);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void TheMagnetSaveShieldAndScoreBonusBoughtAreTakenByTheStartAndTakeEffect()
+		{
+			Buy(1, 2, 9);	// a Magnet, a Save Shield, a Score Bonus
+			var player = StartStage();
+			var init = Init();
+			Assert.Equal(new[] { 0, 0, 0 }, new[] { init.ItemMagneticShield, init.ItemRiskControl, init.ItemScoreBonus });
+			Assert.True(Global.Player.GameInfo.MagneticRange > Object.FindObjectOfType<GameController>().CalculateDefaultPickupShip_Air);	// the pick-up widened
+			Assert.True(Global.Player.GameInfo.IsActive(STOREITEM_VALUETYPE.ScoreBonus));
+
+			var hp = player.GetComponent<DamageInfo>();
+			Assert.True(RunUntil(() => { if (!BuffInfo.HasBuff(player, BuffInfo.Buff_Type.RiskShield)) Shoot(player); return hp.CurrentHP == 1; }));
+			Assert.True(RunUntil(() => !BuffInfo.HasBuff(player, BuffInfo.Buff_Type.RiskShield)));
+			Shoot(player);	// a fatal hit: the shield keeps the plane, once
+			Player.Step(Frame);
+			Assert.Equal(1, hp.CurrentHP);
+			Assert.False(BuffInfo.HasBuff(player, BuffInfo.Buff_Type.CrisisManagement));
+			ShootDown(player);
 			Assert.Empty(Player.Exceptions);
 		}
 
@@ -358,6 +387,69 @@ namespace Game.Tests
 			Assert.True(RunUntil(() => Ui("IngameResultPanel/scoreText") != null));
 			Assert.Equal(new[] { MAIN_PLANE_TYPE.Saver1 }, Global.Player.GameInfo.LeftPlayerPlanes);
 			Assert.Equal(core + Global.Player.GameInfo.CalculateTotalCore(), Global.Player.Core);	// the finish's cores
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void TheContinuesLeftCountThePlanesOwned()
+		{
+			var player = StartStage();
+			Global.Player.Inventory.FindMainShipByDataId(1002).IsLocked = false;	// one other plane owned: one continue, fewer than the mode's two
+
+			ShootDown(player);
+			Assert.True(RunUntil(() => Ui("ContinuePanel/LeftContinueCount_Label") != null, 3f));
+			Assert.Equal("1", Ui("ContinuePanel/LeftContinueCount_Label").GetComponent<UILabel>().text);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void ThePauseButtonShowsInPlayPausesTheGameAndThePauseDialogResumesIt()
+		{
+			var player = StartStage();
+			Assert.NotNull(Ui("PauseButton"));
+			Ui("PauseButton").SendMessage("OnClick");
+			Assert.Equal(0f, Time.timeScale);
+			float time = Global.Player.GameInfo.GameTime;
+			Player.Run(1f);
+			Assert.Equal(time, Global.Player.GameInfo.GameTime);	// the play time stands too
+
+			Ui("PauseDialog").SendMessage("OnClick");
+			Assert.Equal(1f, Time.timeScale);
+			Assert.Null(Ui("PauseDialog"));
+			ShootDown(player);
+			Assert.Null(Ui("PauseButton"));	// no longer in play
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void TheFinishSendsThePlayTimeOfTheFlight()
+		{
+			var player = StartStage();
+			Player.Run(3f);
+			ShootDown(player);
+			Assert.True(RunUntil(() => Ui("IngameResultPanel/scoreText") != null));
+			Assert.True(Global.Player.GameInfo.GameTime >= 3f);
+			Assert.Equal((int)Global.Player.GameInfo.GameTime, Init().TotalPlayTime);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
+		public void TheLobbyShowsTheBombsLeftAfterAFlightThatUsedOne()
+		{
+			Buy(8);	// one Bomb On
+			var player = StartStage();
+			var gauge = player.GetComponent<PlayerBombInfo>();
+			gauge.Increase(gauge._max_bp);
+			GameObject.Find("Bomb Button").SendMessage("OnClick");
+			Player.Step(Frame);
+			Assert.Equal(1, Global.Player.GameInfo.UseBombCount);
+
+			ShootDown(player);
+			Assert.True(RunUntil(() => Ui("IngameResultPanel/lobbyButton") != null));
+			Ui("IngameResultPanel/lobbyButton").SendMessage("OnClick");
+			Assert.True(RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 2f));
+			Player.Run(1f);
+			Assert.Equal(0, Object.FindObjectsOfType<Iphone5TopMenuItem>().Single(i => i.itemType == STOREITEM_VALUETYPE.BombOn).ItemCount);
 			Assert.Empty(Player.Exceptions);
 		}
 

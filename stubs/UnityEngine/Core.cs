@@ -368,6 +368,7 @@ namespace UnityEngine
 		public void CancelInvoke() { Player.CancelInvokes(this, null); }
 		public void CancelInvoke(string methodName) { Player.CancelInvokes(this, methodName); }
 		public bool IsInvoking(string methodName) { return Player.IsInvoking(this, methodName); }
+		public void StopAllCoroutines() { Player.StopCoroutines(this, c => true); }
 	}
 
 	public class Transform : Component, IEnumerable

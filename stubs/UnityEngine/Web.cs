@@ -116,7 +116,8 @@ namespace UnityEngine
 		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
 		public void Call(string methodName, params object[] args) { if (className == Activity) global::GoogleBillingPlugin.Call(methodName, args); }
 		public T Call<T>(string methodName, params object[] args) { return default(T); }
-		public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
+		// a device without a push registration has an empty GCM registration id
+		public T CallStatic<T>(string methodName, params object[] args) { return methodName == "getGCMRegId" ? (T)(object)string.Empty : default(T); }
 		// a static object field is a plain Java object that answers calls (the player's activity among them)
 		public T GetStatic<T>(string fieldName)
 		{

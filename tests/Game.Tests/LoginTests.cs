@@ -57,6 +57,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AGuestPressDuringAStoredPlayersSignInEndsItAndPlaysAGuestGame()
+		{
+			LocalUserID.Get.m_szUserID = "pilot";
+			LocalUserID.Get.SaveInfo();
+			Application.LoadLevel("LoginScene");
+			Assert.True(RunUntil(() => KakaoManager.Instance.bIsStartLogin));
+			GameObject.Find("GuestButton").SendMessage("OnClick");
+			Assert.True(RunUntil(() => GameObject.FindWithTag("Player") != null));
+			Assert.False(RunUntil(() => Global.Account.AccessToken != null, 3f));	// the sign-in's AUTH answer does not come back
+			Assert.Equal("MainGameScene", Application.loadedLevelName);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void TheSixthGuestGameOfADayShowsTheLimitInstead()
 		{
 			PlayerPrefs.SetString("GuestGameData", JsonMapper.ToJson(new GuestGameData { PlayDate = DateTime.Now, PlayCount = 5 }));

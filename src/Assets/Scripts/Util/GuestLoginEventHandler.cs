@@ -12,6 +12,7 @@ public class GuestLoginEventHandler : MonoBehaviour
 
 	void OnClick ()
 	{
+		NetPlayManager.Instance.StopAllCoroutines();	// 진행 중인 로그인(AUTH, INIT ...) 요청을 끝낸다
 		Global.Account.AccessToken = null;
 		Global.Player.GameInfo = null;
 

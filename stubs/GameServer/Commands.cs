@@ -156,7 +156,7 @@ namespace GameServer
 		object StartGame(REQ_START_V31 r)
 		{
 			var main = OwnedMain(r.main);
-			var sub = OwnedSub(r.sub);
+			var sub = r.sub == 0 ? new SubFlightInfo() : OwnedSub(r.sub);	// sub 0: a flight without a wingman
 			var w = Warp(r.mode);
 			player.SpendStars(r.warp == 1 ? 2 : 1);
 			player.MainIdx = main.IDX;

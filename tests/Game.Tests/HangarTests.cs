@@ -157,6 +157,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AFlightWithNoWingmanStartsAndPlays()
+		{
+			EnterHangar();
+			Click(Hangar + "PlaneTabs/Button_Sub");
+			Player.Run(0.5f);
+			Click(Hangar + "Button_Prev");
+			Player.Run(0.5f);
+			Assert.Equal("No Wingman", Text(Hangar + "_Planename/_PlaneName"));
+			foreach (var button in new[] { "Button_StartAndHangar", "Checkbox2Normal", "Button_Start" }) Click(button);
+			Assert.True(RunUntil(() => Application.loadedLevelName == "MainGameScene" && GameObject.FindWithTag("Player") != null));
+			Assert.Null(Global.Player.subShipInfo);
+			Player.Run(2f);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void AnEquippedPartAddsItsAbilityToThePlanesInTheGame()
 		{
 			EnterHangar();

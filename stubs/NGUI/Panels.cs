@@ -229,7 +229,8 @@ public class UICenterOnChild : MonoBehaviour
 		Vector3 offset = dt.InverseTransformPoint(closest.position) - dt.InverseTransformPoint(center);
 		offset.y = 0f;
 		offset.z = 0f;
-		SpringPanel.Begin(mDrag.gameObject, dt.localPosition - offset, 8f);
+		// the centering ends as a drag does: the panel's drag-finished listeners hear of it when the spring lands
+		SpringPanel.Begin(mDrag.gameObject, dt.localPosition - offset, 8f).onFinished = () => { if (mDrag.onDragFinished != null) mDrag.onDragFinished(); };
 	}
 }
 

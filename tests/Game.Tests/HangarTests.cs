@@ -211,6 +211,8 @@ namespace Game.Tests
 			EnterHangar();
 			Assert.Equal(0, GameObject.Find(Hangar + "PlaneListMainPanel/PlaneListMain").GetComponentInChildren<PlaneItemUI>().BookMarkIndex);
 			Click(Hangar + "Button_Favor");
+			Player.Run(0.5f);
+			Assert.Equal("Remove Favorite", Text(Hangar + "FavorPanel/Button_SetFavor/Label"));	// a favorite: its button takes it off
 			Click(Hangar + "FavorPanel/Button_FavorDone");
 			Assert.Equal(0, Global.FavorData.IsFavorData(Global.Player.mainShipInfo.Idx));
 			Assert.Empty(Player.Exceptions);

@@ -102,7 +102,7 @@ public class UIDraggablePanel : MonoBehaviour
 {
 	public delegate void OnDragFinished();
 
-	// The game's scripts add to it; drags are not sent here, so none ends.
+	// The game's scripts add to it; drags are not sent here: it is raised when a centering's spring lands (UICenterOnChild).
 	public OnDragFinished onDragFinished;
 	// Called when the panel stops after being moved by a spring (centering on a child, springing back).
 	public OnDragFinished OnFinished;

@@ -63,7 +63,7 @@ namespace Host
 				item.ItemID = id;
 				item.UIType = STORE_UITYPE.FUNC_SHOP;
 				item.PanelObj = period ? periodInfo : info;
-				foreach (var name in new[] { "CountLabel", "MoneyLabel", "ItemName", "ItemCountLabel", "TimeLimitLabel" }) LobbyLabel(go, name);
+				foreach (var name in new[] { "ItemName", "ItemCountLabel", "TimeLimitLabel" }) LobbyLabel(go, name);
 				LobbyWidget<UISlicedSprite>(go, "ItemSprite");
 				LobbyWidget<UISprite>(go, "PlusSprite");
 				LobbyWidget<UISprite>(go, "TimeBGSprite");

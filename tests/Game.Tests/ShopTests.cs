@@ -116,6 +116,7 @@ namespace Game.Tests
 			SignIn();
 			OpenPayment("CrystalShopButton");
 			Assert.Equal("1,100", Text("CommonBottomMenuPrefab/PaymentMenu/OfferPage/Offer1/PriceLabel"));
+			Assert.Equal("Buy", Text("CommonBottomMenuPrefab/PaymentMenu/OfferBuyButton/Label"));
 			Click("CommonBottomMenuPrefab/PaymentMenu/OfferBuyButton");
 			Assert.Equal("Buy 10 crystals?", Box("MBMessageBox"));
 			Lobby("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton").SendMessage("OnClick");

@@ -25,7 +25,6 @@ public enum eUIText
     TextAtID125 = 125,
     TextAtID150 = 150,
     TextAtID151 = 151,
-    Text_151 = 151,
     TextAtID157 = 157,
     eUIText_162 = 162,
     UI_TEXT_185 = 185,

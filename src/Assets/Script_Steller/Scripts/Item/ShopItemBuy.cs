@@ -26,7 +26,7 @@ public class ShopItemBuy : MonoBehaviour
             UILabel _Label = label.GetComponent<UILabel>();
             if (null != _Label)
             {
-                QDataUIText data = GaldeVioDataMgr.Get.FindUIText(eUIText.Text_151);
+                QDataUIText data = GaldeVioDataMgr.Get.FindUIText(eUIText.STORE_BUY);
                 if(data != null)
                     _Label.text = data.Context;
             }

@@ -62,7 +62,7 @@ namespace GameServer
 			On<REQ_UPFRIEND_V31>("UPFRIEND_V31", UpFriend);
 			On<REQ_PROUD>("PROUD", r => new RES_PROUD { FriendID = Friend(r.friendid).Id, ProudKing = ++player.ProudKing, HashCode = "", KakaoMsg = "" });	// a boast to a passed friend, counted
 			On<REQ_CONFIG_INFO>("CONFIG_INFO", r => new RES_CONFIG_INFO { Control = new List<ControlInfo> { new ControlInfo { Type = 2, Value = true }, new ControlInfo { Type = 4, Value = true } }, Shop = new List<ShopInfo>() }); // coupons and direct purchase on
-			On<REQ_EVENTCHECK>("EVENTCHECK", r => new RES_EVENTCHECK { IsEvent = Events.Count > 0, EventList = Events.Cast<EventInfo>().ToList(), LineMessage = "" });
+			On<REQ_EVENTCHECK>("EVENTCHECK", r => EventCheck());
 			On<REQ_EVENTCONFIRM>("EVENTCONFIRM", EventConfirm);
 			On<REQ_GIVEFLIGHT>("GIVEFLIGHT", GiveFlight);
 			On<REQ_GRADEREWARD>("GRADEREWARD", r => GradeReward());

@@ -1,7 +1,7 @@
 // Stand-in for the game's server, written for this project: the events the server runs, from the setting
 // GAME_SERVER_EVENTS (a JSON list; each event has EventInfo's fields and the reward of its popup:
 // EventContent2, RewardType 1 core, 2 crystal or 3 a plane whose PlaneID is RewardValue, RewardValue,
-// RewardCount). EVENTCHECK lists them; INIT tells each one the player has not yet taken as in progress;
+// RewardCount). EVENTCHECK lists those not yet taken, to be shown once a sign-in; INIT tells each one the player has not yet taken as in progress;
 // EVENTCONFIRM takes part in one, gives its reward with a GM message (type 8) that says so, and the next
 // INIT or FINISH tells it complete, once.
 using System;
@@ -45,6 +45,19 @@ namespace GameServer
 			var done = player.EventsToTell.Select(id => Events.First(e => e.EventID == id).Popup()).ToList();
 			player.EventsToTell.Clear();
 			return done;
+		}
+
+		// the events listed since the player's sign-in (its access token): the client shows a panel for each event of a listing
+		readonly HashSet<string> listed = new HashSet<string>();
+		string listedFor;
+
+		// the events not yet taken; IsEvent (show them) only when one of them is not yet listed since the sign-in
+		object EventCheck()
+		{
+			if (listedFor != player.Token) { listed.Clear(); listedFor = player.Token; }
+			var open = Events.Where(e => !player.EventsTaken.Contains(e.EventID)).ToList();
+			bool fresh = open.Count(e => listed.Add(e.EventID)) > 0;
+			return new RES_EVENTCHECK { IsEvent = fresh, EventList = open.Cast<EventInfo>().ToList(), LineMessage = "" };
 		}
 
 		object EventConfirm(REQ_EVENTCONFIRM r)

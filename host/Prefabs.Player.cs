@@ -45,7 +45,7 @@ namespace Host
 			Player.RegisterPrefab("Player/SuperLaser", () => PlayerLaser("SuperLaser"));
 			foreach (var name in new[] { "ShotParticle", "Overheat", "UpgradeEffect", "HitParticle", "LevelVisual", "SplashEffect" })
 				PlayerEffect(name);
-			foreach (var name in new[] { "MainShot", "RiskShot", "SuperShot" }) LobbySound("Sound/Sound/" + name + "_Obj");	// the weapon's shot sounds
+			foreach (var name in new[] { "MainShot", "RiskShot", "SuperShot", "PlayerDamage", "PlayerInvincible" }) LobbySound("Sound/Sound/" + name + "_Obj");	// the weapon's shot sounds, the plane's hit sounds
 
 			// add shots: the plane's own sub-bullet, one kind for each PLAYER_SUBWEAPON_TYPE its table names
 			PlayerAddShot<SidePlayerSubBullet>("Side");

@@ -39,6 +39,8 @@ namespace Host
 			preloader.MainShotSound = Prefabs.GamePrefabs("Sound/Sound/MainShot_Obj")[0];
 			preloader.riskShotSound = Prefabs.GamePrefabs("Sound/Sound/RiskShot_Obj")[0];
 			preloader.superShotSound = Prefabs.GamePrefabs("Sound/Sound/SuperShot_Obj")[0];
+			preloader.soundFXDamageObj = Prefabs.GamePrefabs("Sound/Sound/PlayerDamage_Obj")[0];	// a hit, and a hit the shield takes
+			preloader.soundFXInvincibleObj = Prefabs.GamePrefabs("Sound/Sound/PlayerInvincible_Obj")[0];
 			preloader.WeaponOverheat = Prefabs.GamePrefabs("Player/Overheat")[0];
 			preloader.UpgradeEffectParticle = Prefabs.GamePrefabs("Player/UpgradeEffect")[0];
 			ArmPlanes(preloader);

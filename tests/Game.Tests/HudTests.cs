@@ -137,6 +137,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AHitPlaysItsSound()
+		{
+			var player = StartStage();
+			Func<bool> played = () => Object.FindObjectsOfType<AudioSource>().Any(s => s.name == "PlayerDamage_Obj(Clone)" && s.clip != null);	// the sound object the sound manager plays
+			Assert.False(played());
+			Shoot(player);
+			Assert.True(played());
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void AHitShakesTheCamerasForAMoment()
 		{
 			var player = StartStage();

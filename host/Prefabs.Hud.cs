@@ -40,9 +40,9 @@ namespace Host
 			{
 				var go = new GameObject("DamageBoom");
 				var particle = go.AddComponent<ParticleSystem>();
-				particle.duration = 1f;
+				particle.duration = 2f;	// as long as the shake (CameraShake's own 2 s)
 				particle.loop = false;
-				go.AddComponent<CameraShake>().m_ShakeTime = 0.5f;
+				go.AddComponent<CameraShake>();
 				return go;
 			});
 		}

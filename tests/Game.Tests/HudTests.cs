@@ -152,12 +152,12 @@ namespace Game.Tests
 		{
 			var player = StartStage();
 			var cameras = new[] { Camera.main, GameObject.Find("BgCamera").GetComponent<Camera>() };
-			float y = cameras[0].rect.y;
+			float y = cameras[0].rect.y, most = 0f;
 
 			Shoot(player);
-			Player.Run(0.1f);
-			Assert.All(cameras, c => Assert.NotEqual(y, c.rect.y));
-			Player.Run(1f);
+			for (int i = 0; i < 10; i++) { Player.Step(Frame); most = Mathf.Max(most, Mathf.Abs(cameras[0].rect.y - y)); }
+			Assert.True(most > 0.02f, "shaken by " + most);	// a shake that can be seen
+			Player.Run(2f);
 			Assert.All(cameras, c => Assert.Equal(y, c.rect.y, 2));		// back as it was
 			Assert.Empty(Player.Exceptions);
 		}

@@ -28,9 +28,8 @@ namespace Host
 			var backgrounds = background.AddComponent<BackGroundControlMgr>();
 			backgrounds.BackGrounds_List = new System.Collections.Generic.List<GameObject> { stageBackground };
 			backgrounds.StreamPlane = Child<StreamModePlane>(background, "StreamBackGround");
-			var streaming = Child(backgrounds.StreamPlane.gameObject, "StreamPicture");	// the picture it fades, streaming down the screen while shown
+			var streaming = Child(backgrounds.StreamPlane.gameObject, "StreamPicture");	// the picture it fades
 			streaming.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Unlit/Texture"));
-			streaming.AddComponent<BGMover>().speed = 300f;
 			backgrounds.FXBackObject = Child(background, "FXBackObject");
 			backgrounds.FXBackObject.AddComponent<ParticleSystem>();
 

@@ -346,7 +346,7 @@ namespace Game.Tests
 			mgr.StartStreamMode();
 			Player.Run(mgr.StreamPlane.IntroTime + 0.1f);
 			Assert.False(stage.activeSelf);	// changed while the stream plane covers the screen
-			Assert.True(picture.position.z < top, "the stream's picture does not stream down");
+			Assert.Equal(top, picture.position.z);	// the stream's picture stays on the screen
 			Assert.All(before, p => Assert.True(p == null));
 			Assert.Equal(2, controller.transform.childCount);
 

@@ -65,6 +65,7 @@ namespace Game.Tests
 			Assert.True(RunUntil(() => KakaoManager.Instance.bIsStartLogin));
 			GameObject.Find("GuestButton").SendMessage("OnClick");
 			Assert.True(RunUntil(() => GameObject.FindWithTag("Player") != null));
+			GameObject.FindWithTag("Player").GetComponent<DamageInfo>().Unkillable = true;	// the guest game goes on while the test waits
 			Assert.False(RunUntil(() => Global.Account.AccessToken != null, 3f));	// the sign-in's AUTH answer does not come back
 			Assert.Equal("MainGameScene", Application.loadedLevelName);
 			Assert.Empty(Player.Exceptions);

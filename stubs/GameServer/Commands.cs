@@ -55,7 +55,7 @@ namespace GameServer
 			On<REQ_REVIEW>("REVIEW", r => { player.Review = true; return player.Fill(new RES_REVIEW()); });
 			On<REQ_PROUD>("PROUD", r => new RES_PROUD { FriendID = Friend(r.friendid).Id, ProudKing = ++player.ProudKing, HashCode = "", KakaoMsg = "" });	// a boast to a passed friend, counted
 			On<REQ_CONFIG_INFO>("CONFIG_INFO", r => new RES_CONFIG_INFO { Control = new List<ControlInfo> { new ControlInfo { Type = 2, Value = true }, new ControlInfo { Type = 4, Value = true } }, Shop = new List<ShopInfo>() }); // coupons and direct purchase on
-			On<REQ_EVENTCHECK>("EVENTCHECK", r => new RES_EVENTCHECK { IsEvent = Events.Count > 0, EventList = Events.Cast<EventInfo>().ToList(), LineMessage = "" });
+			On<REQ_EVENTCHECK>("EVENTCHECK", r => EventCheck());
 			On<REQ_EVENTCONFIRM>("EVENTCONFIRM", EventConfirm);
 			On<REQ_GIVEFLIGHT>("GIVEFLIGHT", GiveFlight);
 			On<REQ_GRADEREWARD>("GRADEREWARD", r => GradeReward());
@@ -146,7 +146,7 @@ namespace GameServer
 		object StartGame(REQ_START_V31 r)
 		{
 			var main = OwnedMain(r.main);
-			var sub = OwnedSub(r.sub);
+			var sub = r.sub == 0 ? new SubFlightInfo() : OwnedSub(r.sub);	// sub 0: a flight without a wingman
 			var w = Warp(r.mode);
 			player.SpendStars(r.warp == 1 ? 2 : 1);
 			player.MainIdx = main.IDX;

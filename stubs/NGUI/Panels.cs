@@ -83,7 +83,7 @@ public class UIDraggablePanel : MonoBehaviour
 {
 	public delegate void OnDragFinished();
 
-	// The game's scripts add to it; as no drag is sent, none ends.
+	// The game's scripts add to it; drags are not sent here: it is raised when a centering's spring lands (SpringPanel).
 	public OnDragFinished onDragFinished;
 	// Told when a spring (centering on a child) has brought the panel to rest.
 	public OnDragFinished OnFinished;
@@ -178,7 +178,8 @@ public class UICenterOnChild : MonoBehaviour
 }
 
 // Carries a panel to its target place, closing most of the way quickly and the rest ever more slowly;
-// once within a unit it settles on the target, stops and tells the draggable panel's OnFinished.
+// once within a unit it settles on the target, stops and tells the draggable panel's OnFinished, and its
+// onDragFinished, as a drag's end (only a centering starts a spring here).
 public class SpringPanel : MonoBehaviour
 {
 	// The share of the remaining way closed in each second is 1 - e^(-Pull).
@@ -201,6 +202,7 @@ public class SpringPanel : MonoBehaviour
 		enabled = false;
 		var drag = GetComponent<UIDraggablePanel>();
 		if (drag != null && drag.OnFinished != null) drag.OnFinished();
+		if (drag != null && drag.onDragFinished != null) drag.onDragFinished();
 	}
 
 	// Sets the object's spring (added when it has none) on its way to the place.

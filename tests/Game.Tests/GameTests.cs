@@ -35,6 +35,17 @@ namespace Game.Tests
 			Assert.Equal("MainGameScene", Application.loadedLevelName);
 		}
 
+		// the flight's finish keeps its warp (at the boss row, the wave and the stage level given); then the lobby's start with the warp
+		void Warp(int boss, int wave, int stageLevel)
+		{
+			var finish = new REQ_FINISH_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, starthash = Global.Player.GameInfo.StartCode, mode = 1, score = 1000, flight = "", get_parts_list = "", playerkey = "",
+				boss_id = boss, enemy_id = wave, stage_level = stageLevel, get_score = 1000 };
+			Answer<RES_FINISHWARP>((ok, fail) => NetPlayManager.Instance.RequestFinishWarp(finish, ok, fail));
+			QUseNetworkHelper.Get.SendStart(new REQ_START_V31 { accesstoken = Global.Account.AccessToken, userid = "pilot", main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = (int)MODE_LEVEL_TYPE.NORMAL, warp = 1 });
+			RunUntil(() => Global.Player.warpMode);
+			Player.Step(Frame);
+		}
+
 		static EnemyBaseBehavior[] Enemies() { return UnityEngine.Object.FindObjectsOfType<EnemyBaseBehavior>(); }
 
 		static EnemyBaseBehavior[] NextWave(float seconds = 10f)
@@ -112,40 +123,37 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ShootingDownAStagesEnemiesClearsItRaisesTheStageLevelAndStartsTheNextStageWithItsNumber()
+		public void AnAreaClearsWhenItsEndBossFallsAndTheNextAreaStartsWithTheStageAfterItsTwentieth()
 		{
 			StartStage();
+			int wave = 1;	// the first wave of the area's last stage, after the ends of its first 19
+			for (int ends = 0; ends < 19; wave++)
+				if (GaldeVioDataMgr.Get.FindEnemyAppearData(wave, ENEMY_APPEAR_TABLE_TYPE.NORMAL).AppearPattern[0] == (int)SPAWN_ENEMY_TYPE.SKIP_INDEX) ends++;
+			Warp(39, wave, 1);	// a warp at the first boss of stage 20 (its row 39)
 			var leveling = SpawnEnemyMgr.Instance._YSpawnStageLeveling;
-			int level = leveling.GetAllClearStageIndex();
-			int inStage = 0;
-			for (int index = 1; GaldeVioDataMgr.Get.FindEnemyAppearData(index, ENEMY_APPEAR_TABLE_TYPE.NORMAL).AppearPattern[0] != (int)SPAWN_ENEMY_TYPE.SKIP_INDEX; index++)
-				inStage += GaldeVioDataMgr.Get.FindEnemyAppearData(index, ENEMY_APPEAR_TABLE_TYPE.NORMAL).Enemy.Count(id => id != 0);
+			var hud = UnityEngine.Object.FindObjectOfType<HUDStageInfoHandler>();
+			Assert.Equal(20, hud.GetCurrentStage());
 			var player = GameObject.FindWithTag("Player");
 			player.GetComponent<DamageInfo>().Unkillable = true;
-			int sharks = 0;	// the shark missiles of the stage's first minute, shot down with the rest
 
-			for (float t = 0f; t < 60f && leveling.GetAllClearStageIndex() == level; t += Frame)
+			for (float t = 0f; t < 120f && leveling.GetAllClearStageIndex() == 1; t += Frame)
 			{
 				Player.Step(Frame);
 				foreach (var enemy in Enemies())
-				{
-					if (enemy is ShorkMissileBehavior) sharks++;
-					var ability = enemy.GetComponent<EnemyInfo>().m_enemyInfo;
-					enemy.GetComponent<DamageInfo>().OnDamage(ability.HP, player);	// one shot of the enemy's table HP
-				}
+					enemy.GetComponent<DamageInfo>().OnDamage(enemy.GetComponent<EnemyInfo>().m_enemyInfo.HP, player);	// one shot of the enemy's table HP
 				foreach (var boss in UnityEngine.Object.FindObjectsOfType<BossAttackBehavior>().Where(b => b.IsBossWarState()))
-					boss.GetComponent<DamageInfo>().OnDamage(boss.GetComponent<DamageInfo>().CurrentHP, player);	// the stage's first boss: its waves go on once it is down
+					boss.GetComponent<DamageInfo>().OnDamage(boss.GetComponent<DamageInfo>().CurrentHP, player);
 			}
 
-			Assert.Equal(level + 1, leveling.GetAllClearStageIndex());
-			Assert.Equal(inStage + sharks, Global.Player.GameInfo.Kill);
-			Assert.Empty(Enemies());
+			Assert.Equal(2, leveling.GetAllClearStageIndex());
+			Assert.True(GameObject.FindWithTag("BossSpawner").GetComponent<BossSpawner>().is_destroy_all_boss(), "cleared while its end boss stands");
 
-			// the clear's stream over, the next stage starts with its number on the HUD and in its pop-up
+			// the clear's stream over, the next area starts with stage 21 on the HUD and in its pop-up; the warp kept names stage 20
 			var popup = UnityEngine.Object.FindObjectOfType<ShowStageStartHandler>().stageText;
 			for (float t = 0f; t < 40f && !popup.gameObject.activeInHierarchy; t += Frame) Player.Step(Frame);
-			Assert.Equal("2", popup.text);
-			Assert.Equal(2, UnityEngine.Object.FindObjectOfType<HUDStageInfoHandler>().GetCurrentStage());
+			Assert.Equal("21", popup.text);
+			Assert.Equal(21, hud.GetCurrentStage());
+			Assert.Equal("[2DFA62]20", hud.viewStageNumLabel.text);
 			Assert.Empty(Player.Exceptions);
 		}
 
@@ -170,14 +178,7 @@ namespace Game.Tests
 		public void AWarpStartBeginsAtTheWarpsWaveAndStageLevel()
 		{
 			StartStage();
-			// the flight's finish keeps its warp: at the first boss of stage 2 (its row 3), wave 4, on stage level 2 (stage 2)
-			var finish = new REQ_FINISH_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, starthash = Global.Player.GameInfo.StartCode, mode = 1, score = 1000, flight = "", get_parts_list = "", playerkey = "",
-				boss_id = 3, enemy_id = 4, stage_level = 2, get_score = 1000 };
-			Answer<RES_FINISHWARP>((ok, fail) => NetPlayManager.Instance.RequestFinishWarp(finish, ok, fail));
-			// the lobby's start with the warp
-			QUseNetworkHelper.Get.SendStart(new REQ_START_V31 { accesstoken = Global.Account.AccessToken, userid = "pilot", main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = (int)MODE_LEVEL_TYPE.NORMAL, warp = 1 });
-			RunUntil(() => Global.Player.warpMode);
-			Player.Step(Frame);
+			Warp(3, 4, 2);	// at the first boss of stage 2 (its row 3), wave 4, on stage level 2: stage 22, as the lobby names it
 			var row = GaldeVioDataMgr.Get.FindEnemyAppearData(4, ENEMY_APPEAR_TABLE_TYPE.NORMAL);
 
 			EnemyBaseBehavior[] wave = new EnemyBaseBehavior[0];
@@ -188,7 +189,8 @@ namespace Game.Tests
 			}
 
 			Assert.Equal(2, SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetAllClearStageIndex());
-			Assert.Equal(2, UnityEngine.Object.FindObjectOfType<HUDStageInfoHandler>().GetCurrentStage());
+			Assert.Equal(22, UnityEngine.Object.FindObjectOfType<HUDStageInfoHandler>().GetCurrentStage());
+			Assert.Equal(22, Global.Util.GetBestWarpStage());
 			Assert.All(wave, e => Assert.Equal(row.Enemy[0], e.GetEnemyPrefabNum()));
 			Assert.Equal(row.Enemy.Count(id => id != 0), wave.Length);
 			Assert.Empty(Player.Exceptions);

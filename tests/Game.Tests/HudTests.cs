@@ -301,7 +301,7 @@ namespace Game.Tests
 		[Theory]
 		[InlineData("OnHyperBooster", 2)]	// the hyper booster's flight jumps one stage
 		[InlineData("OnGigaBooster", 4)]	// the giga booster's three
-		public void ABoostersFlightFromItsPanelEndsOnTheStageItJumpsToWhoseNumberTheHudThePopUpAndTheBossAlertShow(string booster, int landsOn)
+		public void ABoostersFlightFromItsPanelEndsOnTheStageItJumpsToWhoseNumberTheHudAndThePopUpShowAndWhoseBossComes(string booster, int landsOn)
 		{
 			AuthAsPilot();
 			Answer<RES_BUY_STORE_ITEM>((ok, fail) => NetPlayManager.Instance.RequestBuyStoreItem(new REQ_BUY_ITEM { userid = "pilot", accesstoken = Global.Account.AccessToken, store_item = "3" }, ok, fail));
@@ -317,7 +317,7 @@ namespace Game.Tests
 			Assert.Equal("[FFCD00]" + landsOn, Ui("StageInfoPanel/viewStartStageLabel").GetComponent<UILabel>().text);
 			var alert = Ui("BossAppearUI/StageLabel").GetComponent<UILabel>();
 			Assert.True(RunUntil(() => !string.IsNullOrEmpty(alert.text), 30f));	// its waves from the table's first row, then its boss
-			Assert.Equal("Stage " + landsOn, alert.text);
+			Assert.Equal(GaldeVioDataMgr.Get.FindBossAppearData(2 * landsOn - 1).StageScript, alert.text);	// the first of its two boss rows
 			Assert.Empty(Player.Exceptions);
 		}
 

@@ -69,8 +69,8 @@ public class AllClearHandler : MonoBehaviour
 
 	void Update() 
 	{
-		// 스폰 매니저가 클리어를 알리면 (playingStageClearEffct) 한 번 처리한다 : 처리 중에는 playingDialogEffct 가 꺼진다
-		if (playingStageClearEffct && playingDialogEffct)
+		// 스폰 매니저가 클리어를 알리면 (playingStageClearEffct) 그 구역의 마지막 보스가 쓰러진 뒤 한 번 처리한다 : 처리 중에는 playingDialogEffct 가 꺼진다
+		if (playingStageClearEffct && playingDialogEffct && GameObject.FindWithTag("BossSpawner").GetComponent<BossSpawner>().is_destroy_all_boss())
 			CheckClearForMode();
     }
 	

@@ -123,21 +123,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AnAreaClearsWhenItsEndBossFallsAndTheNextAreaStartsWithTheStageAfterItsTwentieth()
+		public void TheHudGoesOnStageByStageAndTheAreaClearsWhenItsEndBossFallsThenTheNextAreaStartsWithStage21()
 		{
 			StartStage();
-			int wave = 1;	// the first wave of the area's last stage, after the ends of its first 19
-			for (int ends = 0; ends < 19; wave++)
+			int wave = 1;	// the first wave of stage 19, after the ends of the first 18
+			for (int ends = 0; ends < 18; wave++)
 				if (GaldeVioDataMgr.Get.FindEnemyAppearData(wave, ENEMY_APPEAR_TABLE_TYPE.NORMAL).AppearPattern[0] == (int)SPAWN_ENEMY_TYPE.SKIP_INDEX) ends++;
-			Warp(39, wave, 1);	// a warp at the first boss of stage 20 (its row 39)
+			Warp(37, wave, 1);	// a warp at the first boss of stage 19 (its row 37)
 			var leveling = SpawnEnemyMgr.Instance._YSpawnStageLeveling;
 			var hud = UnityEngine.Object.FindObjectOfType<HUDStageInfoHandler>();
-			Assert.Equal(20, hud.GetCurrentStage());
+			var shown = new List<int>();
 			var player = GameObject.FindWithTag("Player");
 			player.GetComponent<DamageInfo>().Unkillable = true;
 
-			for (float t = 0f; t < 120f && leveling.GetAllClearStageIndex() == 1; t += Frame)
+			for (float t = 0f; t < 240f && leveling.GetAllClearStageIndex() == 1; t += Frame)
 			{
+				if (shown.LastOrDefault() != hud.GetCurrentStage()) shown.Add(hud.GetCurrentStage());
 				Player.Step(Frame);
 				foreach (var enemy in Enemies())
 					enemy.GetComponent<DamageInfo>().OnDamage(enemy.GetComponent<EnemyInfo>().m_enemyInfo.HP, player);	// one shot of the enemy's table HP
@@ -145,6 +146,7 @@ namespace Game.Tests
 					boss.GetComponent<DamageInfo>().OnDamage(boss.GetComponent<DamageInfo>().CurrentHP, player);
 			}
 
+			Assert.Equal(new[] { 19, 20 }, shown);
 			Assert.Equal(2, leveling.GetAllClearStageIndex());
 			Assert.True(GameObject.FindWithTag("BossSpawner").GetComponent<BossSpawner>().is_destroy_all_boss(), "cleared while its end boss stands");
 

@@ -331,7 +331,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ABoostersFlightFromItsPanelEndsOnTheStageItJumpsToWhoseNumberTheHudThePopUpAndTheBossAlertShow()
+		public void ABoostersFlightFromItsPanelEndsOnTheStageItJumpsToWhoseNumberTheHudAndThePopUpShowAndWhoseBossComes()
 		{
 			const int landsOn = 2;	// the hyper booster's flight jumps one stage
 			AuthAsPilot();
@@ -348,7 +348,7 @@ namespace Game.Tests
 			Assert.Equal("[FFCD00]" + landsOn, Ui("StageInfoPanel/viewStartStageLabel").GetComponent<UILabel>().text);
 			var alert = Ui("BossAppearUI/StageLabel").GetComponent<UILabel>();
 			Assert.True(RunUntil(() => !string.IsNullOrEmpty(alert.text), 30f));	// its waves from the table's first row, then its boss
-			Assert.Equal("Stage " + landsOn, alert.text);
+			Assert.Equal(GaldeVioDataMgr.Get.FindBossAppearData(2 * landsOn - 1).StageScript, alert.text);	// the first of its two boss rows
 			Assert.Empty(Player.Exceptions);
 		}
 

@@ -377,8 +377,9 @@ public class BossSpawner : MonoBehaviour {
 	void BossDisappeared()
 	{
 		BossAppearing = false;
-		// 보스가 모두 사라지면 다음 보스의 스테이지를 HUD 에 보인다 (스테이지 끝의 보스 뒤에는 다음 스테이지)
-		Global.Util.GetChild_AtMainGame("StageInfoPanel").GetComponent<HUDStageInfoHandler>().UpdateCurrentStageInfo();
+		// 보스가 모두 사라지면 다음 보스의 스테이지를 HUD 에 보인다 (스테이지 끝의 보스 뒤에는 다음 스테이지) : 클리어 중이면 그 스트림이 끝날 때 보인다
+		if (!Global.Util.GetChild_AtMainGame("IngameAllClearPanel").GetComponent<AllClearHandler>().playingStageClearEffct)
+			Global.Util.GetChild_AtMainGame("StageInfoPanel").GetComponent<HUDStageInfoHandler>().UpdateCurrentStageInfo();
 	}
 	
 	void ShowBossAppearUI(int bossspawnID)

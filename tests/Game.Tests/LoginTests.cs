@@ -75,6 +75,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AGuestPressBeforeAStoredPlayersSignInStartsKeepsItFromStarting()
+		{
+			LocalUserID.Get.m_szUserID = "pilot";
+			LocalUserID.Get.SaveInfo();
+			Application.LoadLevel("LoginScene");
+			Player.Step(1f / 30f);
+			Assert.False(KakaoManager.Instance.bIsStartLogin);
+			GameObject.Find("GuestButton").SendMessage("OnClick");
+			Assert.True(RunUntil(() => GameObject.FindWithTag("Player") != null));
+			GameObject.FindWithTag("Player").GetComponent<DamageInfo>().Unkillable = true;
+			Assert.False(RunUntil(() => Global.Account.AccessToken != null, 3f));	// no AUTH is sent
+			Assert.Equal("MainGameScene", Application.loadedLevelName);
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void TheSixthGuestGameOfADayShowsTheLimitInstead()
 		{
 			PlayerPrefs.SetString("GuestGameData", JsonMapper.ToJson(new GuestGameData { PlayDate = DateTime.Now, PlayCount = 5 }));

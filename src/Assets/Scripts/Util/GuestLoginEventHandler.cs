@@ -13,6 +13,7 @@ public class GuestLoginEventHandler : MonoBehaviour
 	void OnClick ()
 	{
 		NetPlayManager.Instance.StopAllCoroutines();	// 진행 중인 로그인(AUTH, INIT ...) 요청을 끝낸다
+		KakaoManager.Instance.bIsStartLogin = true;	// 아직 시작 전인 자동 로그인도 시작하지 않는다
 		Global.Account.AccessToken = null;
 		Global.Player.GameInfo = null;
 

@@ -15,7 +15,9 @@ namespace Host
 			var camera = Root("Main Camera");
 			camera.tag = "MainCamera";
 			camera.AddComponent<Camera>();
-			camera.AddComponent<QBgm>();	// the stage's music, which a boss's destruction turns back on (QBgmMgr.PlayGameBGM)
+			var music = camera.AddComponent<QBgm>();	// the stage's music, which a boss's destruction turns back on (QBgmMgr.PlayGameBGM)
+			music.bgmClip = (AudioClip)Resources.Load("Sound/BGM/Stage", typeof(AudioClip));
+			music.bgmBossRushClip = (AudioClip)Resources.Load("Sound/BGM/BossRush", typeof(AudioClip));	// mode 2's
 			camera.transform.position = new Vector3(0f, 1000f, 540f);
 
 			// the scrolling background (one, without art) and the stream mode's plane, which the stage clear and
@@ -29,6 +31,7 @@ namespace Host
 			backgrounds.BackGrounds_List = new System.Collections.Generic.List<GameObject> { stageBackground };
 			backgrounds.StreamPlane = Child<StreamModePlane>(background, "StreamBackGround");
 			var streaming = Child(backgrounds.StreamPlane.gameObject, "StreamPicture");	// the picture it fades
+			streaming.transform.position = new Vector3(0f, 0f, 540f);	// at the view's centre
 			streaming.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Unlit/Texture"));
 			backgrounds.FXBackObject = Child(background, "FXBackObject");
 			backgrounds.FXBackObject.AddComponent<ParticleSystem>();

@@ -210,6 +210,7 @@ namespace Host
 				var item = Child(items, "Item_" + type).AddComponent<Iphone5TopMenuItem>();
 				item.itemType = type;
 				item.m_ItemCountLabel = LobbyLabel(item.gameObject, "Count");
+				item.m_ItemCountLabel.text = "0";	// a count of 0, which the item's count leaves as it is
 			}
 		}
 

@@ -176,11 +176,14 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ADestroyedBossIsCountedAndTheStageGoesOn()
+		public void ADestroyedBossIsCountedAndTheStageGoesOnWithItsMusic()
 		{
 			StartStage();
+			Func<string> music = () => string.Join(",", UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(s => s.isPlaying && s.loop).Select(s => s.clip.name));
+			Assert.Equal("Stage", music());
 			var boss = NextBoss();
 			UntilFighting(boss);
+			Assert.Equal("BossBGM", music());	// the boss's music in place of the stage's
 			HoldFire();
 
 			boss.GetComponent<DamageInfo>().OnDamage(boss.GetComponent<DamageInfo>().CurrentHP, PlayerShip());
@@ -197,6 +200,7 @@ namespace Game.Tests
 				wave = UnityEngine.Object.FindObjectsOfType<EnemyBaseBehavior>();
 			}
 			Assert.NotEmpty(wave);
+			Assert.Equal("Stage", music());
 			Assert.Empty(Player.Exceptions);
 		}
 

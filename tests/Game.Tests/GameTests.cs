@@ -123,7 +123,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheHudGoesOnStageByStageAndTheAreaClearsWhenItsEndBossFallsThenTheNextAreaStartsWithStage21()
+		public void TheHudGoesOnStageByStageAndTheAreaClearsWhenItsEndBossFallsThenTheNextAreaStartsWithStage21AndItsFirstBoss()
 		{
 			StartStage();
 			int wave = 1;	// the first wave of stage 19, after the ends of the first 18
@@ -156,6 +156,14 @@ namespace Game.Tests
 			Assert.Equal("21", popup.text);
 			Assert.Equal(21, hud.GetCurrentStage());
 			Assert.Equal("[2DFA62]20", hud.viewStageNumLabel.text);
+
+			// and on to the next area's first boss: each boss row, also row 1 after row 40, leaves one not among the last four shown
+			BossAttackBehavior next = null;
+			var frames = new System.Threading.Thread(() => { for (float t = 0f; t < 60f && next == null; t += Frame) { Player.Step(Frame); next = UnityEngine.Object.FindObjectOfType<BossAttackBehavior>(); } }) { IsBackground = true };
+			frames.Start();
+			Assert.True(frames.Join(TimeSpan.FromSeconds(60)), "a frame never ended");
+			Assert.NotNull(next);
+			Assert.Equal(21, hud.GetCurrentStage());
 			Assert.Empty(Player.Exceptions);
 		}
 

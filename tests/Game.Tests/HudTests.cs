@@ -23,13 +23,13 @@ namespace Game.Tests
 
 		// the player signed in as the login leaves them (the platform's key, the friends' scores), and the stage
 		// started as the lobby starts it; play begins when the plane is in
-		static GameObject StartStage()
+		static GameObject StartStage(MODE_LEVEL_TYPE mode = MODE_LEVEL_TYPE.NORMAL)
 		{
 			var init = SignInAsPilot();
 			Global.Player.ScoreDataList = Answer<RES_LIST_FRIEND_SCORE>((ok, fail) => NetPlayManager.Instance.RequestListFriendScore(new REQ_LIST_FRIEND_SCORE_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken }, ok, fail)).FriendScore;
 			Global.PlatformHandler.wNetws = WemeManager.Instance;
-			SetupDataInfo.Get.i_ModeLevel = (int)MODE_LEVEL_TYPE.NORMAL;
-			SendStart(init);
+			SetupDataInfo.Get.i_ModeLevel = (int)mode;
+			SendStart(init, mode);
 			Assert.True(RunUntil(() => Application.loadedLevelName == "MainGameScene" && Global.Player.GameInfo.LeftPlayerPlanes.Count == 1));
 			return GameObject.FindWithTag("Player");
 		}
@@ -331,12 +331,12 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ABoostersFlightFromItsPanelEndsOnTheStageItJumpsToWhoseNumberTheHudAndThePopUpShowAndWhoseBossComes()
+		public void ABoostersEasyFlightFromItsPanelEndsOnTheStageItJumpsToWhoseNumberTheHudAndThePopUpShowAndWhoseBossComesThenPlaysOnToTheEasyClear()
 		{
 			const int landsOn = 2;	// the hyper booster's flight jumps one stage
 			AuthAsPilot();
 			Answer<RES_BUY_STORE_ITEM>((ok, fail) => NetPlayManager.Instance.RequestBuyStoreItem(new REQ_BUY_ITEM { userid = "pilot", accesstoken = Global.Account.AccessToken, store_item = "3" }, ok, fail));
-			var player = StartStage();
+			var player = StartStage(MODE_LEVEL_TYPE.EASY);
 			player.GetComponent<DamageInfo>().Unkillable = true;
 			Assert.Null(Ui("HyperBoosterPanel/gigaBoosterButton"));		// only the booster bought
 
@@ -349,6 +349,22 @@ namespace Game.Tests
 			var alert = Ui("BossAppearUI/StageLabel").GetComponent<UILabel>();
 			Assert.True(RunUntil(() => !string.IsNullOrEmpty(alert.text), 30f));	// its waves from the table's first row, then its boss
 			Assert.Equal(GaldeVioDataMgr.Get.FindBossAppearData(2 * landsOn - 1).StageScript, alert.text);	// the first of its two boss rows
+
+			// on through the easy table's later stages, each wave and boss shot down, to the easy clear and its finish
+			var clear = Object.FindObjectOfType<AllClearHandler>().pnlEasyModeClear;
+			var hud = Ui("StageInfoPanel").GetComponent<HUDStageInfoHandler>();
+			for (float t = 0f; t < 300f && !clear.activeSelf; t += Frame)
+			{
+				Player.Step(Frame);
+				foreach (var enemy in Object.FindObjectsOfType<EnemyBaseBehavior>())
+					enemy.GetComponent<DamageInfo>().OnDamage(enemy.GetComponent<EnemyInfo>().m_enemyInfo.HP, player);
+				foreach (var boss in Object.FindObjectsOfType<BossAttackBehavior>().Where(b => b.IsBossWarState()))
+					boss.GetComponent<DamageInfo>().OnDamage(boss.GetComponent<DamageInfo>().CurrentHP, player);
+			}
+			Assert.True(clear.activeSelf);
+			Assert.Equal(4, hud.GetCurrentStage());	// the easy table's last stage
+			Assert.True(RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 30f));
+			Assert.True(Global.Player.IsNormalModeClear);
 			Assert.Empty(Player.Exceptions);
 		}
 
@@ -452,7 +468,9 @@ namespace Game.Tests
 			Ui("IngameResultPanel/lobbyButton").SendMessage("OnClick");
 			Assert.True(RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 2f));
 			Player.Run(1f);
-			Assert.Equal(0, Object.FindObjectsOfType<Iphone5TopMenuItem>().Single(i => i.itemType == STOREITEM_VALUETYPE.BombOn).ItemCount);
+			var bombs = Object.FindObjectsOfType<Iphone5TopMenuItem>().Single(i => i.itemType == STOREITEM_VALUETYPE.BombOn);
+			Assert.Equal(0, bombs.ItemCount);
+			Assert.Equal("0", bombs.m_ItemCountLabel.text);
 			Assert.Empty(Player.Exceptions);
 		}
 

@@ -204,7 +204,7 @@ public class HUDStageInfoHandler : MonoBehaviour
         if (null != boss)
         {
             QDataBossApper bossAppearData = Global.GameData.FindBossAppearData(boss.get_data_index());
-            if (bossAppearData != null)
+            if (bossAppearData != null && boss.is_destroy_all_boss())	// 보스가 살아 있는 동안은 그 보스의 스테이지를 그대로 보인다
             {
                 int viewStage = SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetCurrentStage(bossAppearData.Stage);
                 viewStartStageLabel.text =string.Format( "[FFCD00]{0}", viewStage);

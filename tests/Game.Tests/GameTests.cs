@@ -38,8 +38,13 @@ namespace Game.Tests
 		// the flight's finish keeps its warp (at the boss row, the wave and the stage level given); then the lobby's start with the warp
 		void Warp(int boss, int wave, int stageLevel)
 		{
-			var finish = new REQ_FINISH_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, starthash = Global.Player.GameInfo.StartCode, mode = 1, score = 1000, flight = "", get_parts_list = "", playerkey = "",
-				boss_id = boss, enemy_id = wave, stage_level = stageLevel, get_score = 1000 };
+			Warp(new REQ_FINISH_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, starthash = Global.Player.GameInfo.StartCode, mode = 1, score = 1000, flight = "", get_parts_list = "", playerkey = "",
+				boss_id = boss, enemy_id = wave, stage_level = stageLevel, get_score = 1000 });
+		}
+
+		// the finish given, then the lobby's start with the warp it keeps
+		void Warp(REQ_FINISH_V31 finish)
+		{
 			Answer<RES_FINISHWARP>((ok, fail) => NetPlayManager.Instance.RequestFinishWarp(finish, ok, fail));
 			QUseNetworkHelper.Get.SendStart(new REQ_START_V31 { accesstoken = Global.Account.AccessToken, userid = "pilot", main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = (int)MODE_LEVEL_TYPE.NORMAL, warp = 1 });
 			RunUntil(() => Global.Player.warpMode);
@@ -130,32 +135,41 @@ namespace Game.Tests
 			for (int ends = 0; ends < 18; wave++)
 				if (GaldeVioDataMgr.Get.FindEnemyAppearData(wave, ENEMY_APPEAR_TABLE_TYPE.NORMAL).AppearPattern[0] == (int)SPAWN_ENEMY_TYPE.SKIP_INDEX) ends++;
 			Warp(37, wave, 1);	// a warp at the first boss of stage 19 (its row 37)
-			var leveling = SpawnEnemyMgr.Instance._YSpawnStageLeveling;
-			var hud = UnityEngine.Object.FindObjectOfType<HUDStageInfoHandler>();
-			var shown = new List<int>();
-			var player = GameObject.FindWithTag("Player");
-			player.GetComponent<DamageInfo>().Unkillable = true;
+			HUDStageInfoHandler hud = null;
 
-			for (float t = 0f; t < 240f && leveling.GetAllClearStageIndex() == 1; t += Frame)
+			// the stages the HUD shows until the area clears, each wave and boss shot down
+			Func<List<int>> flyToTheClear = () =>
 			{
-				if (shown.LastOrDefault() != hud.GetCurrentStage()) shown.Add(hud.GetCurrentStage());
-				Player.Step(Frame);
-				foreach (var enemy in Enemies())
-					enemy.GetComponent<DamageInfo>().OnDamage(enemy.GetComponent<EnemyInfo>().m_enemyInfo.HP, player);	// one shot of the enemy's table HP
-				foreach (var boss in UnityEngine.Object.FindObjectsOfType<BossAttackBehavior>().Where(b => b.IsBossWarState()))
-					boss.GetComponent<DamageInfo>().OnDamage(boss.GetComponent<DamageInfo>().CurrentHP, player);
-			}
+				var leveling = SpawnEnemyMgr.Instance._YSpawnStageLeveling;
+				hud = UnityEngine.Object.FindObjectOfType<HUDStageInfoHandler>();
+				var shown = new List<int>();
+				var player = GameObject.FindWithTag("Player");
+				player.GetComponent<DamageInfo>().Unkillable = true;
+				for (float t = 0f; t < 240f && leveling.GetAllClearStageIndex() == 1; t += Frame)
+				{
+					if (shown.LastOrDefault() != hud.GetCurrentStage()) shown.Add(hud.GetCurrentStage());
+					Player.Step(Frame);
+					foreach (var enemy in Enemies())
+						enemy.GetComponent<DamageInfo>().OnDamage(enemy.GetComponent<EnemyInfo>().m_enemyInfo.HP, player);	// one shot of the enemy's table HP
+					foreach (var boss in UnityEngine.Object.FindObjectsOfType<BossAttackBehavior>().Where(b => b.IsBossWarState()))
+						boss.GetComponent<DamageInfo>().OnDamage(boss.GetComponent<DamageInfo>().CurrentHP, player);
+				}
+				Assert.Equal(2, leveling.GetAllClearStageIndex());
+				Assert.True(GameObject.FindWithTag("BossSpawner").GetComponent<BossSpawner>().is_destroy_all_boss(), "cleared while its end boss stands");
+				return shown;
+			};
+			// the clear's stream over, the next area starts with stage 21 on the HUD and in its pop-up
+			Func<string> popUp = () =>
+			{
+				var text = UnityEngine.Object.FindObjectOfType<ShowStageStartHandler>().stageText;
+				for (float t = 0f; t < 40f && !text.gameObject.activeInHierarchy; t += Frame) Player.Step(Frame);
+				Assert.Equal(21, hud.GetCurrentStage());
+				return text.text;
+			};
 
-			Assert.Equal(new[] { 19, 20 }, shown);
-			Assert.Equal(2, leveling.GetAllClearStageIndex());
-			Assert.True(GameObject.FindWithTag("BossSpawner").GetComponent<BossSpawner>().is_destroy_all_boss(), "cleared while its end boss stands");
-
-			// the clear's stream over, the next area starts with stage 21 on the HUD and in its pop-up; the warp kept names stage 20
-			var popup = UnityEngine.Object.FindObjectOfType<ShowStageStartHandler>().stageText;
-			for (float t = 0f; t < 40f && !popup.gameObject.activeInHierarchy; t += Frame) Player.Step(Frame);
-			Assert.Equal("21", popup.text);
-			Assert.Equal(21, hud.GetCurrentStage());
-			Assert.Equal("[2DFA62]20", hud.viewStageNumLabel.text);
+			Assert.Equal(new[] { 19, 20 }, flyToTheClear());
+			Assert.Equal("21", popUp());
+			Assert.Equal("[2DFA62]20", hud.viewStageNumLabel.text);	// the warp kept names stage 20
 
 			// and on to the next area's first boss: each boss row, also row 1 after row 40, leaves one not among the last four shown
 			BossAttackBehavior next = null;
@@ -164,6 +178,16 @@ namespace Game.Tests
 			Assert.True(frames.Join(TimeSpan.FromSeconds(60)), "a frame never ended");
 			Assert.NotNull(next);
 			Assert.Equal(21, hud.GetCurrentStage());
+
+			// the plane lost there, the finish keeps the warp at stage 20's area boss; its warp reads 20 while that boss lives
+			// (also when the warp's stream ends with it on the screen), then 21
+			var finish = Global.Player.GameInfo.MakeFinishWarpRequest();
+			Assert.Equal(40, finish.boss_id);
+			Warp(finish);
+			Assert.True(RunUntil(() => hud == null));	// the game scene started again
+			Player.Step(Frame);
+			Assert.Equal(new[] { 20 }, flyToTheClear());
+			Assert.Equal("21", popUp());
 			Assert.Empty(Player.Exceptions);
 		}
 

@@ -399,8 +399,12 @@ namespace GameServer
 			player.GroupName = r.groupname;
 			player.GroupComment = r.comment ?? "";
 			player.GroupCreated = DateTime.Now;
+			parties[player.GroupId] = player;
 			return new RES_GROUP_CREATE { GroupID = player.GroupId };
 		}
+
+		// the parties made in this run of the server, by their id: the captain's state, which holds the party's comment
+		readonly Dictionary<string, PlayerState> parties = new Dictionary<string, PlayerState>();
 
 		// mail for the players who sign in later in this run of the server: party invitations by their id
 		readonly Dictionary<string, List<MsgData>> mail = new Dictionary<string, List<MsgData>>();
@@ -425,12 +429,14 @@ namespace GameServer
 			WelcomeBack(p);
 		}
 
-		// an accepted invitation: the player leaves any party and joins the inviter's (named in the invitation)
+		// an accepted invitation: the player leaves any party and joins the inviter's (named in the invitation, with its comment)
 		void JoinGroup(MsgData invitation)
 		{
 			player.GroupId = "G" + invitation.FromUserID;
 			player.GroupName = invitation.Message;
 			player.GroupCaptain = invitation.FromUserID;
+			PlayerState captain;
+			player.GroupComment = parties.TryGetValue(player.GroupId, out captain) ? captain.GroupComment : "";
 			player.GroupCreated = DateTime.Now;
 		}
 

@@ -262,10 +262,11 @@ namespace Game.Tests
 		[Fact]
 		public void APartysInvitationIsListedToTheInvitedFriendAndAccepted()
 		{
+			LocalUserID.Get.m_szUserID = "dummy02";	// the captain is Pilot 2, a friend of Pilot 1
 			SignIn();
 			string captain = Global.Player.UserID, token = Global.Account.AccessToken;
 			// the captain's party and its invitation to Pilot 1, as the party panel sends them
-			Answer<RES_GROUP_CREATE>((ok, fail) => NetPlayManager.Instance.RequestGroupCreate(new REQ_GROUP_CREATE { userid = captain, accesstoken = token, groupname = "Aces", comment = "" }, ok, fail));
+			Answer<RES_GROUP_CREATE>((ok, fail) => NetPlayManager.Instance.RequestGroupCreate(new REQ_GROUP_CREATE { userid = captain, accesstoken = token, groupname = "Aces", comment = "Fly with us" }, ok, fail));
 			Answer<RES_GROUP_INVITE>((ok, fail) => NetPlayManager.Instance.RequestGroupInvite(new REQ_GROUP_INVITE { userid = captain, accesstoken = token, friendid = "dummy01" }, ok, fail));
 
 			// the invited friend signs in: the invitation is listed, and accepting it joins the party
@@ -277,9 +278,12 @@ namespace Game.Tests
 			Click("CommunityPanelPrefab/TabPanel/Checkbox_PartyInvite");
 			Assert.True(RunUntil(() => Shown("CommunityPanelPrefab/PartyInvitePanel/PartyInviteGrid/PartyInviteItem(Clone)")));
 			Assert.Equal("01", Text("CommunityPanelPrefab/InviteCountPanel/Label_Count"));
-			Click(Find("CommunityPanelPrefab/PartyInvitePanel/PartyInviteGrid").GetComponentInChildren<PartyInviteItem>(), "Button_Accept");
+			var invitation = Find("CommunityPanelPrefab/PartyInvitePanel/PartyInviteGrid").GetComponentInChildren<PartyInviteItem>();
+			Assert.Equal("Pilot 2 invites you to a party.", RowText(invitation, "Label_String"));
+			Click(invitation, "Button_Accept");
 			Assert.True(RunUntil(() => Global.Group.groupData != null));
 			Assert.Equal("Aces", Global.Group.groupData.Name);
+			Assert.Equal("Fly with us", Global.Group.groupData.Comment);
 			Assert.Equal(captain, Global.Group.groupData.Member01);
 			Assert.Equal("dummy01", Global.Group.groupData.Member02);
 		}

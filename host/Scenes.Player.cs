@@ -17,7 +17,7 @@ namespace Host
 		{
 			preloader.weaponChildPrefabLeft = Prefabs.GamePrefabs("Player/WeaponChildLeft")[0];
 			preloader.weaponChildPrefabRight = Prefabs.GamePrefabs("Player/WeaponChildRight")[0];
-			preloader.addShotSaver1 = preloader.addShotShooter1 = Prefabs.GamePrefabs("Player/AddShot/Side")[0];
+			preloader.addShotSaver1 = preloader.addShotSaver3 = preloader.addShotShooter1 = Prefabs.GamePrefabs("Player/AddShot/Side")[0];
 			preloader.addShotSkyWing1 = preloader.addShotHuntress1 = preloader.flm = Prefabs.GamePrefabs("Player/AddShot/Guide")[0];
 			preloader.addShotClaymore1 = Prefabs.GamePrefabs("Player/AddShot/Bomb")[0];
 			preloader.addShotSilverHawk1 = preloader.addShotSkyWing3 = Prefabs.GamePrefabs("Player/AddShot/Laser")[0];

@@ -149,16 +149,18 @@ namespace Game.Tests
 			gift.type = PlaneGift.FlightReward;
 			gift.Open();
 			Player.Step(Frame);
-			Click("PlaneGift/PlaneGroup/01_Shooter");
-			Assert.Equal("Shooter", Text("PlaneGift/ItemName"));
+			Click("PlaneGift/PlaneGroup/00_Saver");
+			Assert.Equal("Saver", Text("PlaneGift/ItemName"));
 			Click("PlaneGift/RecvButton");
-			Assert.Equal("Take the Shooter?", Message("MBMessageBox"));
+			Assert.Equal("Take the Saver?", Message("MBMessageBox"));
 			Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");
 			Assert.True(RunUntil(() => Global.Player.GiveFlightReward == 1));
 			Assert.False(Shown("PlaneGift/RecvButton"));
-			Assert.False(Global.Player.Inventory.FindMainShipByDataId(1011).IsLocked);
-			Assert.Equal(1011, Global.Player.mainShipInfo.Id);
-			Assert.False(Init().MainFlightInfoList.Single(m => m.FlightID == 1011).IsLocked);
+			Assert.False(Global.Player.Inventory.FindMainShipByDataId(1002).IsLocked);
+			Assert.Equal(1002, Global.Player.mainShipInfo.Id);
+			Player.Run(0.2f);
+			Assert.Equal("Saver", Text("HangarPanelPrefab/HangarUIManager/_Planename/_PlaneName"));	// the hangar names the plane taken as the gift did
+			Assert.False(Init().MainFlightInfoList.Single(m => m.FlightID == 1002).IsLocked);
 		}
 
 		[Fact]

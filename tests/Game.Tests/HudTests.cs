@@ -356,7 +356,7 @@ namespace Game.Tests
 		public void APaidContinueChargesItsPriceThroughTheServerAndRestoresThePlaneWithTheNextPlane()
 		{
 			var player = StartStage();
-			Global.Player.Inventory.FindMainShipByDataId(1002).IsLocked = false;	// a second plane to continue with
+			Global.Player.Inventory.FindMainShipByDataId(1101).IsLocked = false;	// a second plane to continue with
 			Global.Player.GameInfo.MaxComebackCount = 0;	// the free continues spent
 			int core = Global.Player.Core, price = GaldeVioDataMgr.Get.FindContinueData(1).Normal_Final_Core;
 
@@ -378,7 +378,7 @@ namespace Game.Tests
 		public void AFreeContinueCanBeDeclinedForTheResult()
 		{
 			var player = StartStage();
-			Global.Player.Inventory.FindMainShipByDataId(1002).IsLocked = false;	// a second plane to continue with
+			Global.Player.Inventory.FindMainShipByDataId(1101).IsLocked = false;	// a second plane to continue with
 			int core = Global.Player.Core;
 
 			ShootDown(player);
@@ -397,7 +397,7 @@ namespace Game.Tests
 		public void TheContinuesLeftCountThePlanesOwned()
 		{
 			var player = StartStage();
-			Global.Player.Inventory.FindMainShipByDataId(1002).IsLocked = false;	// one other plane owned: one continue, fewer than the mode's two
+			Global.Player.Inventory.FindMainShipByDataId(1101).IsLocked = false;	// one other plane owned: one continue, fewer than the mode's two
 
 			ShootDown(player);
 			Assert.True(RunUntil(() => Ui("ContinuePanel/LeftContinueCount_Label") != null, 3f));
@@ -503,7 +503,7 @@ namespace Game.Tests
 		public void AContinueWithoutTheCoresItCostsIsNotOfferedAndTheCountDownEndsTheGame()
 		{
 			var player = StartStage();
-			Global.Player.Inventory.FindMainShipByDataId(1002).IsLocked = false;
+			Global.Player.Inventory.FindMainShipByDataId(1101).IsLocked = false;
 			Global.Player.GameInfo.MaxComebackCount = 0;
 			int core = Global.Player.Core;
 			Global.Player.Core = GaldeVioDataMgr.Get.FindContinueData(1).Normal_Final_Core - 1;

@@ -47,7 +47,7 @@ public class GameController : MonoBehaviour
 
         Global.Player.GameInfo.HandlerBossBreakUp              = new System.Action<GameObject>( OnBossDestroy );
         Global.Player.GameInfo.OnPlayerPlay                  += new System.Action( OnPlayerPlay );
-        Global.Player.GameInfo.OnPlayerDie                   += OnPlayerDie;
+        Global.Player.GameInfo.OnPlayerDie                   += new System.Action( OnPlayerDie );
 
         //부품 드랍 - Init Data
         Global.Player.GameInfo.InGamePartsInfo = new InGamePartsInfo();

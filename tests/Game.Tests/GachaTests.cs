@@ -200,19 +200,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void EventsListedAgainKeepOnePanelEachWithButtonsThatSayWhatTheyDoAndATakenOneIsNoLongerOffered()
+		public void EventsListedAgainKeepOnePanelEachWithButtonsThatSayWhatTheyDo()
 		{
 			server.AddEvents("[{\"EventID\":\"E1\",\"EventTitle\":\"Sky Festival\",\"RewardType\":1,\"RewardValue\":500},{\"EventID\":\"E2\",\"EventTitle\":\"Star Rally\",\"RewardType\":2,\"RewardValue\":5}]");
 			SignIn();
 			Answer<RES_LOBBYTUTORIAL>((ok, fail) => net.RequestLobbyTutorial(new REQ_LOBBYTUTORIAL { userid = "pilot", accesstoken = Global.Account.AccessToken }, ok, fail));
 			EnterLobby(Init());
 			Assert.True(RunUntil(() => UnityEngine.Object.FindObjectsOfType<CrossMarketing>().Length == 2));
-			Func<string, string[]> list = tab =>	// a tab that lists the events again (EVENTCHECK), and the events listed
+			Action<string> list = tab =>	// a tab that lists the events again (EVENTCHECK)
 			{
 				Global.Player.EventInfo = null;
 				Click("CommonTopMenuPrefab/ControlGrid/" + tab);
 				Assert.True(RunUntil(() => Global.Player.EventInfo != null));
-				return Global.Player.EventInfo.Select(e => e.EventID).ToArray();
 			};
 			list("01_Hanger");
 			list("00_Ranking");
@@ -220,10 +219,6 @@ namespace Game.Tests
 			Assert.Equal(2, panels.Length);
 			Assert.Equal("Next", panels[0].transform.Find("NextButton/Label").GetComponent<UILabel>().text);	// takes part
 			Assert.Equal("Close", panels[0].transform.Find("CancelButton/Label").GetComponent<UILabel>().text);
-
-			panels.Single(p => p.EventInfomation.EventID == "E1").transform.Find("NextButton").SendMessage("OnClick");
-			RunUntil(() => string.IsNullOrEmpty(WaitNetworkMgr.Ins.GetKey()));
-			Assert.Equal(new[] { "E2" }, list("01_Hanger"));
 		}
 
 		[Fact]

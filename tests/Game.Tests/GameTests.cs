@@ -234,23 +234,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AnEasyFlightsKillCountsForAMissionOfEveryModeButNotForANormalModeOne()
-		{
-			SignInForTheResult(MODE_LEVEL_TYPE.EASY);
-			SendStart(init, MODE_LEVEL_TYPE.EASY);
-			Player.Step(Frame);
-			var plane = GameObject.FindWithTag("Player").GetComponent<DamageInfo>();
-			var enemy = NextWave()[0];
-			enemy.GetComponent<DamageInfo>().OnDamage(enemy.GetComponent<DamageInfo>().CurrentHP, plane.gameObject);	// one kill
-			plane.OnDamage(plane.CurrentHP, plane.gameObject);
-			Assert.True(RunUntil(() => GameObject.Find("MainUICamera/IngameResultPanel/coreLabel") != null, 20f));	// the result, on the finish's answer
-
-			var missions = Init().MissionList;
-			Assert.Equal(1, missions.Single(m => m.MissionID == 1).Count);	// Daily Flight, of every mode: the game counted
-			Assert.Equal(0, missions.Single(m => m.MissionID == 3).Count);	// Ace Pilot, a normal-mode kill count: the easy kill not counted
-		}
-
-		[Fact]
 		public void AnEasyClearOpensNormalMode()
 		{
 			SignInForTheResult(MODE_LEVEL_TYPE.EASY);

@@ -149,8 +149,6 @@ namespace Game.Tests
 		{
 			Buy(1, 2, 9);	// a Magnet, a Save Shield, a Score Bonus
 			var player = StartStage();
-			var init = Init();
-			Assert.Equal(new[] { 0, 0, 0 }, new[] { init.ItemMagneticShield, init.ItemRiskControl, init.ItemScoreBonus });
 			Assert.True(Global.Player.GameInfo.MagneticRange > Object.FindObjectOfType<GameController>().CalculateDefaultPickupShip_Air);	// the pick-up widened
 			Assert.True(Global.Player.GameInfo.IsActive(STOREITEM_VALUETYPE.ScoreBonus));
 

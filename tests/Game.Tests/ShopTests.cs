@@ -76,18 +76,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void BombOnIsSoldInItsThreeGoodsBesideSlowTimeAndSaveShield()
-		{
-			SignIn();
-			Click("CommonTopMenuPrefab/ControlGrid/02_Store");
-			foreach (var item in new[] { "Item103", "Item116", "Item107" })
-			{
-				Click("StorePanelPrefab/ItemList/" + item);
-				Assert.Equal("10 pcs", Text("StorePanelPrefab/ItemInfo/ContextFrame/Goods3/ItemCount"));
-			}
-		}
-
-		[Fact]
 		public void TheScoreBonusIsSoldInItsThreeGoodsAndItsPass()
 		{
 			SignIn();

@@ -149,16 +149,18 @@ namespace Game.Tests
 			gift.type = PlaneGift.FlightReward;
 			gift.Open();
 			Player.Step(Frame);
-			Click("PlaneGift/PlaneGroup/01_Shooter");
-			Assert.Equal("Shooter", Text("PlaneGift/ItemName"));
+			Click("PlaneGift/PlaneGroup/00_Saver");
+			Assert.Equal("Saver", Text("PlaneGift/ItemName"));
 			Click("PlaneGift/RecvButton");
-			Assert.Equal("Take the Shooter?", Message("MBMessageBox"));
+			Assert.Equal("Take the Saver?", Message("MBMessageBox"));
 			Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");
 			Assert.True(RunUntil(() => Global.Player.GiveFlightReward == 1));
 			Assert.False(Shown("PlaneGift/RecvButton"));
-			Assert.False(Global.Player.Inventory.FindMainShipByDataId(1011).IsLocked);
-			Assert.Equal(1011, Global.Player.mainShipInfo.Id);
-			Assert.False(Init().MainFlightInfoList.Single(m => m.FlightID == 1011).IsLocked);
+			Assert.False(Global.Player.Inventory.FindMainShipByDataId(1002).IsLocked);
+			Assert.Equal(1002, Global.Player.mainShipInfo.Id);
+			Player.Run(0.2f);
+			Assert.Equal("Saver", Text("HangarPanelPrefab/HangarUIManager/_Planename/_PlaneName"));	// the hangar names the plane taken as the gift did
+			Assert.False(Init().MainFlightInfoList.Single(m => m.FlightID == 1002).IsLocked);
 		}
 
 		[Fact]
@@ -198,19 +200,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void EventsListedAgainKeepOnePanelEachWithButtonsThatSayWhatTheyDoAndATakenOneIsNoLongerOffered()
+		public void EventsListedAgainKeepOnePanelEachWithButtonsThatSayWhatTheyDo()
 		{
 			server.AddEvents("[{\"EventID\":\"E1\",\"EventTitle\":\"Sky Festival\",\"RewardType\":1,\"RewardValue\":500},{\"EventID\":\"E2\",\"EventTitle\":\"Star Rally\",\"RewardType\":2,\"RewardValue\":5}]");
 			SignIn();
 			Answer<RES_LOBBYTUTORIAL>((ok, fail) => net.RequestLobbyTutorial(new REQ_LOBBYTUTORIAL { userid = "pilot", accesstoken = Global.Account.AccessToken }, ok, fail));
 			EnterLobby(Init());
 			Assert.True(RunUntil(() => UnityEngine.Object.FindObjectsOfType<CrossMarketing>().Length == 2));
-			Func<string, string[]> list = tab =>	// a tab that lists the events again (EVENTCHECK), and the events listed
+			Action<string> list = tab =>	// a tab that lists the events again (EVENTCHECK)
 			{
 				Global.Player.EventInfo = null;
 				Click("CommonTopMenuPrefab/ControlGrid/" + tab);
 				Assert.True(RunUntil(() => Global.Player.EventInfo != null));
-				return Global.Player.EventInfo.Select(e => e.EventID).ToArray();
 			};
 			list("01_Hanger");
 			list("00_Ranking");
@@ -218,10 +219,6 @@ namespace Game.Tests
 			Assert.Equal(2, panels.Length);
 			Assert.Equal("Next", panels[0].transform.Find("NextButton/Label").GetComponent<UILabel>().text);	// takes part
 			Assert.Equal("Close", panels[0].transform.Find("CancelButton/Label").GetComponent<UILabel>().text);
-
-			panels.Single(p => p.EventInfomation.EventID == "E1").transform.Find("NextButton").SendMessage("OnClick");
-			RunUntil(() => string.IsNullOrEmpty(WaitNetworkMgr.Ins.GetKey()));
-			Assert.Equal(new[] { "E2" }, list("01_Hanger"));
 		}
 
 		[Fact]

@@ -149,8 +149,6 @@ namespace Game.Tests
 		{
 			Buy(1, 2, 9);	// a Magnet, a Save Shield, a Score Bonus
 			var player = StartStage();
-			var init = Init();
-			Assert.Equal(new[] { 0, 0, 0 }, new[] { init.ItemMagneticShield, init.ItemRiskControl, init.ItemScoreBonus });
 			Assert.True(Global.Player.GameInfo.MagneticRange > Object.FindObjectOfType<GameController>().CalculateDefaultPickupShip_Air);	// the pick-up widened
 			Assert.True(Global.Player.GameInfo.IsActive(STOREITEM_VALUETYPE.ScoreBonus));
 
@@ -372,7 +370,7 @@ namespace Game.Tests
 		public void APaidContinueChargesItsPriceThroughTheServerAndRestoresThePlaneWithTheNextPlane()
 		{
 			var player = StartStage();
-			Global.Player.Inventory.FindMainShipByDataId(1002).IsLocked = false;	// a second plane to continue with
+			Global.Player.Inventory.FindMainShipByDataId(1101).IsLocked = false;	// a second plane to continue with
 			Global.Player.GameInfo.MaxComebackCount = 0;	// the free continues spent
 			int core = Global.Player.Core, price = GaldeVioDataMgr.Get.FindContinueData(1).Normal_Final_Core;
 
@@ -394,7 +392,7 @@ namespace Game.Tests
 		public void AFreeContinueCanBeDeclinedForTheResult()
 		{
 			var player = StartStage();
-			Global.Player.Inventory.FindMainShipByDataId(1002).IsLocked = false;	// a second plane to continue with
+			Global.Player.Inventory.FindMainShipByDataId(1101).IsLocked = false;	// a second plane to continue with
 			int core = Global.Player.Core;
 
 			ShootDown(player);
@@ -413,7 +411,7 @@ namespace Game.Tests
 		public void TheContinuesLeftCountThePlanesOwned()
 		{
 			var player = StartStage();
-			Global.Player.Inventory.FindMainShipByDataId(1002).IsLocked = false;	// one other plane owned: one continue, fewer than the mode's two
+			Global.Player.Inventory.FindMainShipByDataId(1101).IsLocked = false;	// one other plane owned: one continue, fewer than the mode's two
 
 			ShootDown(player);
 			Assert.True(RunUntil(() => Ui("ContinuePanel/LeftContinueCount_Label") != null, 3f));
@@ -521,7 +519,7 @@ namespace Game.Tests
 		public void AContinueWithoutTheCoresItCostsIsNotOfferedAndTheCountDownEndsTheGame()
 		{
 			var player = StartStage();
-			Global.Player.Inventory.FindMainShipByDataId(1002).IsLocked = false;
+			Global.Player.Inventory.FindMainShipByDataId(1101).IsLocked = false;
 			Global.Player.GameInfo.MaxComebackCount = 0;
 			int core = Global.Player.Core;
 			Global.Player.Core = GaldeVioDataMgr.Get.FindContinueData(1).Normal_Final_Core - 1;

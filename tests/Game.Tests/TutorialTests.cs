@@ -342,6 +342,8 @@ namespace Game.Tests
 
 			var picture = mgr.StreamPlane.transform.Find("StreamPicture");
 			float top = picture.position.z;
+			var eye = Camera.main.transform.position;
+			Assert.Equal(new Vector3(eye.x, 0f, eye.z), picture.position);	// under the camera: the view's centre
 
 			mgr.StartStreamMode();
 			Player.Run(mgr.StreamPlane.IntroTime + 0.1f);

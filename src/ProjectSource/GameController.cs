@@ -72,7 +72,7 @@ public class GameController : MonoBehaviour
 
             Global.Player.GameInfo.CurrentGameStageIndex.SetWarp          ( Global.Player.m_BestWarpInfo.remainCoupon.GetSafty() );
 
-            Global.Player.GameInfo.CurrentHunterScore                     = Global.Player.m_BestWarpInfo.goldSafeInt.GetSafty();
+            Global.Player.GameInfo.Score                                  = Global.Player.m_BestWarpInfo.goldSafeInt.GetSafty();
             Global.Player.GameInfo.CurrentBossDestroyTotalCount           = Global.Player.m_BestWarpInfo.maxCoupon.GetSafty();
             Global.Player.GameInfo.BossKill                = Global.Player.m_BestWarpInfo.maxCoupon.GetSafty();
             Global.Player.GameInfo.CurrentEnemyDestroyCount               = Global.Player.m_BestWarpInfo.enemyDestroyCount.GetSafty();

@@ -225,6 +225,7 @@ namespace Game.Tests
 			Assert.Equal(2, SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetAllClearStageIndex());
 			Assert.Equal(22, UnityEngine.Object.FindObjectOfType<HUDStageInfoHandler>().GetCurrentStage());
 			Assert.Equal(22, Global.Util.GetBestWarpStage());
+			Assert.Equal(1000, Global.Player.GameInfo.Score);	// the warp goes on from its record's score
 			Assert.All(wave, e => Assert.Equal(row.Enemy[0], e.GetEnemyPrefabNum()));
 			Assert.Equal(row.Enemy.Count(id => id != 0), wave.Length);
 			Assert.Empty(Player.Exceptions);

@@ -186,8 +186,13 @@ public class UIInput : MonoBehaviour
 		if (label != null && string.IsNullOrEmpty(mText)) mText = label.text;
 	}
 
-	// selected by a touch (the camera's OnSelect), it takes the text typed while selected
-	void OnSelect(bool isSelected) { selected = isSelected; }
+	// selected by a touch (the camera's OnSelect), it goes on from the text its label shows (which the game may have
+	// written), and takes the text typed while selected
+	void OnSelect(bool isSelected)
+	{
+		selected = isSelected;
+		if (isSelected && label != null) mText = label.text;
+	}
 
 	void Update()
 	{

@@ -385,6 +385,10 @@ namespace Game.Tests
 			Assert.Equal(new[] { MAIN_PLANE_TYPE.Saver1, MAIN_PLANE_TYPE.SkyWing1 }, Global.Player.GameInfo.LeftPlayerPlanes);
 			Assert.Equal(player.GetComponent<DamageInfo>().MaxHP, player.GetComponent<DamageInfo>().CurrentHP);
 			Assert.True(BuffInfo.HasBuff(player, BuffInfo.Buff_Type.ItemShield));
+
+			Spawn("Enemy/EnemyMissileFixed", player.transform.position + new Vector3(44f, 0f, 0f));	// close by: the risk shot again
+			Player.Run(0.1f);
+			Assert.True(player.GetComponent<WeaponEquip>().IsRiskMode);
 			Assert.Empty(Player.Exceptions);
 		}
 

@@ -75,6 +75,14 @@ namespace Game.Tests
 			Player.Step(Frame);
 		}
 
+		// typed as the host types it: the message box's input selected, then the text
+		static void Type(string text)
+		{
+			Find("CommonPanel/CommonMessageBox/MBMessageBox/Input").SendMessage("OnSelect", true);
+			Input.FeedText(text);
+			Player.Step(Frame);
+		}
+
 		// the common message box's text: the two-button box, or the OK-only one
 		static string Message(string box = "MBMessageBox") { return Text("CommonPanel/CommonMessageBox/" + box + "/Message"); }
 
@@ -113,10 +121,7 @@ namespace Game.Tests
 			Assert.True(Shown("PartyPanelPrefab/PartyInitPanel"));
 			Click("PartyPanelPrefab/PartyInitPanel/Button_Create");
 			Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");
-			// the name typed as the host types it: the input selected, then the text
-			Find("CommonPanel/CommonMessageBox/MBMessageBox/Input").SendMessage("OnSelect", true);
-			Input.FeedText("Aces");
-			Player.Step(Frame);
+			Type("Aces");
 			Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");
 			RunUntil(() => Shown("PartyPanelPrefab/PartyMainPanel"));
 			Assert.Equal("Aces", Text("PartyPanelPrefab/PartyMainPanel/Label_PartyName"));
@@ -132,6 +137,14 @@ namespace Game.Tests
 			RunUntil(() => Shown("CommonPanel/CommonMessageBox/EmptyMessageBox"));
 			Assert.Equal("Pilot 1 was invited to the party.", Message("EmptyMessageBox"));
 			Click("PartyInvitePopupPanel/CloseButton");
+
+			// the comment box shows the party's comment, and the typing goes on from it, to the comment's 16 characters
+			Click("PartyPanelPrefab/PartyMainPanel/Button_Edit");
+			Assert.Equal("Let's fly together!", Find("CommonPanel/CommonMessageBox/MBMessageBox/Input").GetComponent<UIInput>().label.text);
+			Type("Fly with us");
+			Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");
+			Assert.True(RunUntil(() => Global.Group.groupData.Comment != "Let's fly together!"));
+			Assert.Equal("Let's fly togeth", Global.Group.groupData.Comment);
 
 			Click("PartyPanelPrefab/PartyMainPanel/Button_Disband");
 			Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");

@@ -47,6 +47,7 @@ public class PlayerBehavior : MonoBehaviour
 	{
 		ApplyPlane();
 		SetState(PLAY_STATE.PLAYING);
+		GetComponentInChildren<RiskArea>().enabled = true;	// 격추 때 꺼진 RiskArea (PlayerDamageHandler.DestroyShip)
 		BuffInfo.AddBuff(gameObject, BuffInfo.Buff_Type.ItemShield).fValue = 4.0f;
 		if (Global.Player.GameInfo.OnPlayerPlay != null) Global.Player.GameInfo.OnPlayerPlay();
 	}

@@ -823,7 +823,6 @@ public class GameInfo
     public long Promotion_Boss;
     public long _bombScore;
     public long _realScore;
-    public long CurrentHunterScore;
     public long currScoring_bonus;      // 직전 스테이지 타임 보너스
     public long currScoring_score;      // 직전 스테이지 점수
     public long onCoreScoreData;        // 직전 스테이지 코어

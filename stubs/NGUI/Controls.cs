@@ -194,9 +194,14 @@ public class UIInput : MonoBehaviour
 		if (isSelected && label != null) mText = label.text;
 	}
 
+	// a backspace ('\b') deletes the character before it
 	void Update()
 	{
-		if (selected && Input.inputString.Length > 0) text = mText + Input.inputString;
+		if (!selected || Input.inputString.Length == 0) return;
+		string typed = mText;
+		foreach (char c in Input.inputString)
+			typed = c != '\b' ? typed + c : typed.Length > 0 ? typed.Substring(0, typed.Length - 1) : typed;
+		text = typed;
 	}
 }
 

@@ -138,13 +138,13 @@ namespace Game.Tests
 			Assert.Equal("Pilot 1 was invited to the party.", Message("EmptyMessageBox"));
 			Click("PartyInvitePopupPanel/CloseButton");
 
-			// the comment box shows the party's comment, and the typing goes on from it, to the comment's 16 characters
+			// the comment box shows the party's comment, and backspaces delete it before the new comment is typed
 			Click("PartyPanelPrefab/PartyMainPanel/Button_Edit");
 			Assert.Equal("Let's fly together!", Find("CommonPanel/CommonMessageBox/MBMessageBox/Input").GetComponent<UIInput>().label.text);
-			Type("Fly with us");
+			Type(new string('\b', 19) + "Fly with us");
 			Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");
 			Assert.True(RunUntil(() => Global.Group.groupData.Comment != "Let's fly together!"));
-			Assert.Equal("Let's fly togeth", Global.Group.groupData.Comment);
+			Assert.Equal("Fly with us", Global.Group.groupData.Comment);
 
 			Click("PartyPanelPrefab/PartyMainPanel/Button_Disband");
 			Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");

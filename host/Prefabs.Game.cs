@@ -92,7 +92,8 @@ namespace Host
 			var go = new GameObject(name) { tag = "EnemyBullet" };
 			var missile = go.AddComponent<T>() as EnemyMissileBehavior;
 			if (missile != null) missile.initialSpeed = 300f;
-			var damage = go.GetComponent<DamageInfo>() ?? go.AddComponent<DamageInfo>();
+			var damage = go.GetComponent<DamageInfo>();
+			if (damage == null) damage = go.AddComponent<DamageInfo>();
 			// a bullet is a collision (damageType 1, as the fire code sets it), whose damage DamageInfo scales by the
 			// frame time: at 30 frames a second a hit takes one of the plane's lives (its table HP)
 			damage.damageType = (int)DamageInfo.DamageType.COLLISION;

@@ -19,6 +19,7 @@ namespace Host
 			music.bgmClip = (AudioClip)Resources.Load("Sound/BGM/Stage", typeof(AudioClip));
 			music.bgmBossRushClip = (AudioClip)Resources.Load("Sound/BGM/BossRush", typeof(AudioClip));	// mode 2's
 			camera.transform.position = new Vector3(0f, 1000f, 540f);
+			camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
 
 			// the scrolling background (one, without art) and the stream mode's plane, which the stage clear and
 			// the stream mode switch on and off (BackGroundControlMgr.StartStreamMode / EndStreamMode)

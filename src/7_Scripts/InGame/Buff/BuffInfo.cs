@@ -30,6 +30,7 @@ public class BuffInfo : UnityEngine.MonoBehaviour {
     private UnityEngine.GameObject m_pShieldEffectChangeParticle = null;
     private float m_remainShieldEffectChange = 1.75f;
     private float m_remainShieldEffectChangeType2 = 1.5f;
+    private bool m_bDespawned = false;
 
     public  bool   HasDuration    { get{ return Buff_Type.Immortal == type || Buff_Type.StreamMode == type || HasShield; } }
     public  bool   IsStunning     { get{ return Buff_Type.Stun == type; } }
@@ -201,6 +202,7 @@ public class BuffInfo : UnityEngine.MonoBehaviour {
                 if(fValue <  m_remainShieldEffectChangeType2) {
                     if(pShieldEffect != null) {
                         Global.PrefabMgr.Despawn( pShieldEffect );
+                        pShieldEffect = null;
                     }
                 }
             }
@@ -216,6 +218,10 @@ public class BuffInfo : UnityEngine.MonoBehaviour {
     }
     
     private void   OnDespawned( bool isAutoDespawn = false ) {
+        if( m_bDespawned ) {
+            return;
+        }
+        m_bDespawned = true;
         UnityEngine.GameObject[] _spawners = UnityEngine.GameObject.FindGameObjectsWithTag("Spawner");
         foreach( UnityEngine.GameObject _obj in _spawners ) {
             _obj.BroadcastMessage( "ReleaseBuff", this, UnityEngine.SendMessageOptions.DontRequireReceiver );
@@ -276,9 +282,7 @@ public class BuffInfo : UnityEngine.MonoBehaviour {
         BuffInfo[] infos = gameobject.GetComponents<BuffInfo>();
         foreach( BuffInfo info in infos ) {
             if( info.type == buffType ) {
-                if( null != buffinfo ) {
-                    buffinfo = info;
-                }
+                buffinfo = info;
                 return true;
             }
         }

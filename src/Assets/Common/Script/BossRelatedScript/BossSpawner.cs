@@ -216,11 +216,15 @@ public class BossSpawner : MonoBehaviour {
 		
 		int count = 0;
 		int randnum = 0;
-		while(count != mNextAppearData.BossCount)
+		bool[] tried = new bool[sortValue.Length];
+		int triedCount = 0;
+		while(count != mNextAppearData.BossCount && triedCount < sortValue.Length)
 		{
 			randnum = Random.Range(0, sortValue.Length);
-			if(!sortValue[randnum])
+			if(!tried[randnum])
 			{
+				tried[randnum] = true;
+				triedCount++;
 				if(isChamp)
 				{
 					if(mNextAppearData.Champ[randnum] != 0)

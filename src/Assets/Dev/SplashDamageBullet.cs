@@ -148,7 +148,7 @@ public class SplashDamageBullet : MonoBehaviour
 			if(null != boxCollider)
 			{
 				Vector3 size = boxCollider.size;
-				totalRadius = size.magnitude;
+				totalRadius += size.magnitude;
 				if (Mathf.Abs(diff.x) < totalRadius)
 				{
 					if (dstPos.z > srcPos.z && dstPos.z < srcPos.z + size_z)
@@ -190,7 +190,7 @@ public class SplashDamageBullet : MonoBehaviour
 			if(null != boxCollider)
 			{
 				Vector3 size = boxCollider.size;
-				totalRadius = size.magnitude;
+				totalRadius += size.magnitude;
 			}
 		}
 		

@@ -18,6 +18,7 @@ public class SubVulcanSpawner : MonoBehaviour
 	public float CommandChargeAmount;	// 총알이 적중하면 채워지는 폭탄 게이지 양
 	
 	int totalBulletCount;
+	int shotCount;
 	
 	private float endAngle = 30f;
 	private float rotationAngle = 5f;
@@ -47,9 +48,9 @@ public class SubVulcanSpawner : MonoBehaviour
 		// 최소 값 보정
 		if (subInterval <= 0) subInterval = 1;
 		
-		if (subInterval > 1) bulletCount *= subInterval;
+		shotCount = bulletCount * subInterval;
 		
-		shootingDelay = vulcanTime / bulletCount;
+		shootingDelay = vulcanTime / shotCount;
 	}
 	
 	
@@ -129,7 +130,7 @@ public class SubVulcanSpawner : MonoBehaviour
 		// 인터벌이상 쏘면 초기화하기
 		totalBulletCount ++;
 
-		if (totalBulletCount >= bulletCount)
+		if (totalBulletCount >= shotCount)
 		{
 			Global.PrefabMgr.EnemyDespawn(gameObject);
 			return;

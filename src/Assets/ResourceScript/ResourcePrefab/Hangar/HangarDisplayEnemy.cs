@@ -11,6 +11,9 @@ public class HangarDisplayEnemy : MonoBehaviour {
 	/// </summary>
 	void Start () {
 		startPos = gameObject.transform.position;
+		if (isRunning && !IsInvoking ("UpdatePosition")) {
+			InvokeRepeating("UpdatePosition", 0f, 3f);
+		}
 	}
 
 	/// <summary>
@@ -30,7 +33,7 @@ public class HangarDisplayEnemy : MonoBehaviour {
 			gameObject.tag = "Enemy";
 
 		} else {
-			gameObject.tag = null;
+			gameObject.tag = "Untagged";
 		}
 	}
 

@@ -16,6 +16,7 @@ public class SubPlaneItemGrid : MonoBehaviour {
 			UIGrid root = this.gameObject.GetComponent<UIGrid>();
 			if(root==null) {
 				this.gameObject.AddComponent<UIGrid>();
+				gridRoot=this.gameObject;
 			} else {
 				gridRoot=this.gameObject;
 			}

@@ -54,7 +54,7 @@ public class EscortABehavior : EnemyBaseBehavior {
 			
 			posToTarget = playerObj.transform.position - transform.position; 
 			Quaternion targetRotation = Quaternion.LookRotation( posToTarget );
-			missileInstance.transform.eulerAngles = new Vector3( 0f, targetRotation.eulerAngles.y + missileCount*10, 0f);
+			missileInstance.transform.eulerAngles = new Vector3( 0f, targetRotation.eulerAngles.y + i*10, 0f);
 			
 			
 			missileInstance.GetComponent<DamageInfo>().damageType = 1;

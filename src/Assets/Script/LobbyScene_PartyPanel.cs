@@ -567,7 +567,7 @@ public class PartyPanel : MonoBehaviour {
     if (Global.Group.groupData == null)
       return;
 
-    if (Global.Group.groupData.EndTime > DateTime.Now)
+    if (Global.Group.groupData.EndTime > DateTime.Now || PartyState == PartyStatus.Play)
       UpdateLabel(PartyLabelType.RedPanelTime);
   }
 

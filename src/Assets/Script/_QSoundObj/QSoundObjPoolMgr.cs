@@ -29,7 +29,10 @@ public class QSoundObjPoolMgr
 				return null;
 			}
 			
-			soundObjPool = AddNewPool(soundObjResource);
+			if(false == objPoolDict.TryGetValue(soundObjResource, out soundObjPool))
+			{
+				soundObjPool = AddNewPool(soundObjResource);
+			}
 			
 			if(soundObjPool == null)
 			{

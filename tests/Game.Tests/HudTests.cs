@@ -495,6 +495,11 @@ namespace Game.Tests
 
 			Ui("IngameResultPanel/lobbyButton").SendMessage("OnClick");
 			Assert.True(RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 2f));
+
+			ShootDown(StartStage());	// a lower flight after it: no high score
+			Assert.True(RunUntil(() => Ui("IngameResultPanel/scoreText") != null));
+			Assert.True(Global.Player.RecentScore < total);
+			Assert.Null(Ui("IngameHighScorePanel/OkButton"));
 			Assert.Empty(Player.Exceptions);
 		}
 

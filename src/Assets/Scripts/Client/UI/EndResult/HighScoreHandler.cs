@@ -31,13 +31,13 @@ public class HighScoreHandler : MonoBehaviour
         if(attributeInfo != recentInfo)
         {
             //지난 점수보다 낮음
-            if(attributeInfo <= Global.Player.GameInfo.BestScore)
+            if(attributeInfo < Global.Player.GameInfo.BestScore)
             {
-                return bIsHighScore = true;
+                return bIsHighScore = false;
             }
             else
             {
-                return bIsHighScore = false;
+                return bIsHighScore = true;
             }
         }
         else

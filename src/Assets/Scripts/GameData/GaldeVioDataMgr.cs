@@ -693,6 +693,7 @@ public class GaldeVioDataMgr : MonoBehaviour
         allList.AddRange(silverHawkPartsGroup);
         allList.AddRange(angelPartsGroup);
         allList.AddRange(ghostPartsGroup);
+        allList.AddRange(soulPartsGroup);
         allList.AddRange(commonPartsSGroup);
         allList.AddRange(commonPartsAGroup);
         allList.AddRange(commonPartsBGroup);

@@ -530,7 +530,7 @@ public class GameInfo
 		
 		request.boss        = safeValue_Boss.GetSafty() ;
 		request.middle_boss = safeValue_HMBoss.GetSafty() ;
-		request.kill        = safeValue_CurCombo.GetSafty() ;
+		request.kill        = safeValue_Kill.GetSafty() ;
 		if(SetupDataInfo.Get.i_ModeLevel == (int)MODE_LEVEL_TYPE.Extreme)
 		{
 			if(Global.Player.IsHellStageClear || Global.Player.GameInfo.IsHellModeLevelUpdate)

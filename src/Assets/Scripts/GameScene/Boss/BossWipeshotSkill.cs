@@ -70,7 +70,7 @@ public class BossWipeshotSkill : MonoBehaviour
 				{
 					bullet.transform.position = ParentObj.transform.position;
 					bullet.transform.position = new Vector3(bullet.transform.position.x, 0, bullet.transform.position.z);
-					bullet.transform.Rotate(new Vector3(0,1,0) * (m_AngleTmp * l_Cnt));
+					bullet.transform.Rotate(new Vector3(0,1,0) * (m_CenterAngle + m_AngleTmp * l_Cnt));
 					
 					MissileBullet bulletScript = (MissileBullet)bullet.GetComponent<MissileBullet>();
 					if( null != bulletScript )

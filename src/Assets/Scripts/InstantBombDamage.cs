@@ -94,7 +94,11 @@ public class InstantBombDamage : MonoBehaviour {
 		Vector3 dstPos = dst.transform.position;
 		Vector3 startToDst = dstPos - start;
 
-		if (Vector3.Cross(Vector3.up, startToDst).magnitude > range) {
+		Vector3 seg = end - start;
+		float t = seg.sqrMagnitude > 0f ? Mathf.Clamp01(Vector3.Dot(startToDst, seg) / seg.sqrMagnitude) : 0f;
+		Vector3 offset = dstPos - (start + seg * t);
+		offset.y = 0f;
+		if (offset.magnitude > range) {
 			return false;//範囲外
 		}
 		return true;

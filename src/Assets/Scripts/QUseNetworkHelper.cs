@@ -880,7 +880,8 @@ public class QUseNetworkHelper : MonoBehaviour {
 			HangarUIManager.Get.UpdateUpgradePanel();
 
             CommonMessageBox msgbox = CommonMessage.GetComponent<CommonMessageBox>();
-            if(null == msgbox) {
+            if(null == msgbox || null == subShip) {
+                WaitNetworkMgr.Ins.Hide("REQ_UPGRADE_SUB");
                 return;
             }
 
@@ -974,7 +975,7 @@ public class QUseNetworkHelper : MonoBehaviour {
         CommonMessageBox msgbox = CommonMessage.GetComponent<CommonMessageBox>();
         if( null != msgbox ) {
             QDataMessage qData = GaldeVioDataMgr.Get.FindMessage(16);
-            if(qData != null) {
+            if(qData != null && setData != null) {
                 msgbox.SendMsg(string.Format(qData.Context, setData.FindPlaneAbilityData.PlaneName), CommonMessageBox.MessageType.OK_MODE);
             }
         }
@@ -1037,7 +1038,7 @@ public class QUseNetworkHelper : MonoBehaviour {
         CommonMessageBox msgbox = CommonMessage.GetComponent<CommonMessageBox>();
         if( null != msgbox ) {
             QDataMessage qData = GaldeVioDataMgr.Get.FindMessage(16);
-            if(qData != null) {
+            if(qData != null && setData != null) {
                 msgbox.SendMsg(string.Format(qData.Context, setData.SubData.SubName), CommonMessageBox.MessageType.OK_MODE);
             }
         }

@@ -109,7 +109,8 @@ public class TutorialMain : MonoBehaviour
             // 튜토리얼 폭탄은 튜토리얼이 준 것 (RemainBombCount): 정산(FINISH) 없이 끝나므로 보유 아이템에서 쓴 수로 빼지 않는다
             Global.Player.GameInfo.UseBombCount = 0;
             
-            UILoadingView loadingView   = GameObject.Find("UILoadingView").GetComponent<UILoadingView>();
+            GameObject loadingViewObj   = GameObject.Find("UILoadingView");
+            UILoadingView loadingView   = (null != loadingViewObj) ? loadingViewObj.GetComponent<UILoadingView>() : null;
             if(null != loadingView)
             {
                 loadingView.LoadingPop("RenewalLobbyScene");

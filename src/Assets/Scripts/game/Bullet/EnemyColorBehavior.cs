@@ -28,7 +28,7 @@ public class EnemyColorBehavior : MonoBehaviour
 	{
 		if (null != targetObject.renderer)
 		{
-			targetObject.renderer.material.color = this.color;
+			targetObject.renderer.material.color = color;
 			return;
 		}
 		for (int i = 0; i < targetObject.transform.GetChildCount(); i++)
@@ -37,7 +37,7 @@ public class EnemyColorBehavior : MonoBehaviour
 			if (null != child.gameObject.renderer)
 			{
 				Debug.Log("render found!!");
-				child.transform.gameObject.renderer.material.color = this.color;
+				child.transform.gameObject.renderer.material.color = color;
 			}
 		}
 	}

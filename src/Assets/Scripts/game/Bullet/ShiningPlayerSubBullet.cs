@@ -32,6 +32,7 @@ public class ShiningPlayerSubBullet : PlayerSubBullet
     private float timer = 0.0f;
     private int StockDamage;
 	private float magnification;
+	private float damageCarry;
 
 
     public enum ShiningBulletState
@@ -127,7 +128,9 @@ public class ShiningPlayerSubBullet : PlayerSubBullet
 		magnification = Time.smoothDeltaTime/revisionTime;
 		if(null != damageInfo)
 		{
-			damageInfo.damage = (int)(magnification * StockDamage);
+			float damage = magnification * StockDamage + damageCarry;
+			damageInfo.damage = (int)damage;
+			damageCarry = damage - damageInfo.damage;
 		}
 	}
 

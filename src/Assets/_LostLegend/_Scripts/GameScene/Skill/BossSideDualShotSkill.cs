@@ -73,6 +73,7 @@ public class BossSideDualShotSkill : MonoBehaviour
 		if(bossPartsInfo[0].mPartDestroyed && bossPartsInfo[1].mPartDestroyed)
 		{
 			Destroy(gameObject);
+			return;
 		}
 		
 		ChangeState(SideDualShotState.Ready);

@@ -125,7 +125,8 @@ public class PartyInvitePopup : MonoBehaviour
 				firstItem.count = i;
 				
 			} else {
-				firstItem.SetData( friendDatas[ firstItem.count ] );
+				firstItem.SetData( data );
+				firstItem.count = i;
 			}
 			
 			PartyEventHandler[] partyEventHander = obj.GetComponentsInChildren< PartyEventHandler >( );

@@ -13,6 +13,10 @@ public class CommonBottomStarSlot : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        if (m_StarSlot[0] != null)
+        {
+            return;
+        }
         //초기.
         for (int i = 0; i < 5; ++i)
         {
@@ -82,6 +86,10 @@ public class CommonBottomStarSlot : MonoBehaviour
     //all remove star 처리 루틴
     private void UpdateDelAllItem()
     {
+        if (m_StarSlot[0] == null)
+        {
+            Start();
+        }
         for (int i = 0; i < 5; ++i)
         {
             if (m_StarSlot[i].active == true)

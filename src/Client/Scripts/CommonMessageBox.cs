@@ -146,6 +146,7 @@ public class CommonMessageBox : MonoBehaviour
         }
 
         NGUITools.SetActive(gameObject, true);
+        m_Elapse = Time.time;
 
         // 표시할 객체, 숨겨질 객체를 가지고 있음
         GameObject DisplayObject = null; //해당 Type에 따라 결정.
@@ -180,6 +181,10 @@ public class CommonMessageBox : MonoBehaviour
         if (ReceiveFun != null)
         {
             m_OnDelegateEvenHandler = new OnDelegateEvenHandler(ReceiveFun);
+        }
+        else
+        {
+            m_OnDelegateEvenHandler = null;
         }
 
         SetLocalPosition(-1030.0f);

@@ -82,6 +82,7 @@ public class ScoreData
         this.HighScoreFlightID = data.HighScoreFlightID;
         this.GroupName = data.GroupName;
         this.GroupWeekHighScore = data.GroupWeekHighScore;
+        this.WeekKeepWin = data.WeekKeepWin;
         this.SendMgs = data.SendMgs;
         this.SendGroup = data.SendGroup;
     }

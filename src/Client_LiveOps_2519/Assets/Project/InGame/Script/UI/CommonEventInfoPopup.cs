@@ -87,7 +87,8 @@ public class CommonEventInfoPopup : MonoBehaviour
 
 	private void SetResource(string atlas_name, string res_name, string reward_item_text)
 	{
-		_RewardItemImg.atlas.name = atlas_name;
+		UIAtlas pAtlas = (UIAtlas)Resources.Load(atlas_name, typeof(UIAtlas));
+		if (null != pAtlas) _RewardItemImg.atlas = pAtlas;
 		_RewardItemImg.spriteName = res_name;
 
 		_RewardItemLabel.text = reward_item_text;

@@ -47,8 +47,7 @@ namespace Host
 					button.gameObject.AddComponent<BoxCollider>();
 					button.oCrossMarketingPanel = go;
 					var label = LobbyWidget<UILabel>(button.gameObject, "Label").gameObject;
-					// Awake puts "Next" on the field CancelButtonLabel and "Close" on NextButtonLabel: the take-part button reads "Next"
-					if (name == "NextButton") cross.CancelButtonLabel = label; else cross.NextButtonLabel = label;
+					if (name == "NextButton") cross.NextButtonLabel = label; else cross.CancelButtonLabel = label;
 				}
 				return go;
 			});

@@ -18,9 +18,9 @@ public class CrossMarketing : MonoBehaviour
 		AllActive (false);
 		
 		// 다음
-		SetUITextMsg(eUIText.Event_NextButtonLabel, CancelButtonLabel);
+		SetUITextMsg(eUIText.Event_NextButtonLabel, NextButtonLabel);
 		// 닫기
-		SetUITextMsg(eUIText.Event_CancelButtonLabel, NextButtonLabel);
+		SetUITextMsg(eUIText.Event_CancelButtonLabel, CancelButtonLabel);
 	}
 	
 	void Start ()

@@ -447,7 +447,7 @@ public class SpawnStreamEnemyMgr : MonoBehaviour
 
     /// 보상 삽입
     RewardInfo pReward = gObjEnemy.GetComponent<RewardInfo>();
-    if (null != pReward)
+    if (null != pReward && null != pEnemyData)
     {
       pReward.SpawnProbability = pEnemyData.LootCount;
       pReward.TrackerScoreType = pEnemyData.EnemyID;

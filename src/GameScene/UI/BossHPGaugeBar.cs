@@ -345,13 +345,13 @@ public class BossHPGaugeBar : MonoBehaviour {
 			
 			CurrentLineHP = PerLineHP;
 			
-			if(CurrentLineHP <= damage)
+			if(CurrentLineHP <= reminderDamage)
 			{
-				int count = PerLineHP / damage;
+				int count = reminderDamage / PerLineHP;
 				for(int i = 0; i < count; i++)
 				{
 					CurrentTotalBossHP -=  Mathf.Max(PerLineHP, 0);
-					reminderDamage =  Mathf.Max( damage - PerLineHP, 0);		
+					reminderDamage =  Mathf.Max( reminderDamage - PerLineHP, 0);		
 					
 					ChangeGaugeBar();
 				}

@@ -52,7 +52,12 @@ public partial class GaldeVioDataTable
                     continue;
                 
                 // 첫번째 칼럼은 key 값이다.
-                int nKey = System.Convert.ToInt32(list[0]);
+                int nKey;
+                if (!int.TryParse(System.Convert.ToString(list[0]), out nKey))
+                {
+                    Debug.LogError(string.Format("Can't convert key [{2}] to int at line {1} in {0}", eType, i, list[0]));
+                    continue;
+                }
                 if (dicData.ContainsKey(nKey))
                 {
                     Debug.LogWarning(string.Format("already hash key index({1}) {0}" , eType.ToString() , nKey ));
@@ -82,7 +87,7 @@ public partial class GaldeVioDataTable
         }
         catch (Exception e)
         {
-            Debug.LogError(eType.ToString());
+            Debug.LogError(string.Format("Error on Load(<{0}>): {1}", eType, e));
         }
 
 

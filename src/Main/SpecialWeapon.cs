@@ -35,6 +35,7 @@ public class SpecialWeapon : MonoBehaviour {
 	public	void	Shot(int damage)
 	{
 		GameObject laser = Shot();		
+		if(null == laser) return;
 		DamageInfo	info	= laser.GetComponentInChildren<DamageInfo>();
 		if(info)
 		{

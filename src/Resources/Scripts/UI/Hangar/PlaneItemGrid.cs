@@ -25,6 +25,7 @@ public class PlaneItemGrid : MonoBehaviour {
 			if(null == uiGrid)
 			{
 				uiGrid = gameObject.AddComponent<UIGrid>();
+				_Grid = gameObject;
 			}
 			else
 				_Grid = gameObject;
@@ -293,7 +294,10 @@ public class PlaneItemGrid : MonoBehaviour {
 	// 드래그 Finish Callback
 	private void OnDragFinished()
 	{
-			PlaneItemUI item = _Grid.GetComponent<UICenterOnChild>().CenteredObject.GetComponent<PlaneItemUI>();
+			GameObject centered = _Grid.GetComponent<UICenterOnChild>().CenteredObject;
+			PlaneItemUI item = null == centered ? null : centered.GetComponent<PlaneItemUI>();
+			if(null == item)
+				return;
 			item.IsSelect = true;
 			
 			PlayerInfo player = Global.Player;
@@ -356,7 +360,10 @@ public class PlaneItemGrid : MonoBehaviour {
 		if(true == _IsMoving)
 			return;
 
-		PlaneItemUI item = GetCenterItem().GetComponent<PlaneItemUI>();
+		GameObject center = GetCenterItem();
+		if(null == center)
+			return;
+		PlaneItemUI item = center.GetComponent<PlaneItemUI>();
 		if(null == item)
 			return;
 

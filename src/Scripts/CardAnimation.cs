@@ -123,7 +123,7 @@ public class CardAnimation : MonoBehaviour
 	{
 		float stop_1 = EffectPlay(cardRotationEffect_3, false);
 		float stop_2 = EffectPlay(cardRotationEffect_1, false);
-		float stop_3 = EffectPlay(cardRotationEffect_2, false);
+		float stop_3 = (null != cardRotationEffect_2) ? EffectPlay(cardRotationEffect_2, false) : 0.0f;
 		
 		if (null != cardButton)
 		{

@@ -81,7 +81,8 @@ public class ContinueGameDialog : MonoBehaviour {
 	void GotoLoginScene()
 	{
 		KakaoManager.Instance.reLogin = false;
-		UILoadingView uiLoadingView = GameObject.Find("UILoadingView").GetComponent<UILoadingView>();
+		GameObject loadingViewObj = GameObject.Find("UILoadingView");
+		UILoadingView uiLoadingView = (null != loadingViewObj) ? loadingViewObj.GetComponent<UILoadingView>() : null;
 		if(null != uiLoadingView)
 		{
 			uiLoadingView.LoadingPop("LoginScene");
@@ -529,7 +530,8 @@ public class ContinueGameDialog : MonoBehaviour {
 		}
 		else
 		{
-			UILoadingView uiLoadingView = GameObject.Find("UILoadingView").GetComponent<UILoadingView>();
+			GameObject loadingViewObj = GameObject.Find("UILoadingView");
+			UILoadingView uiLoadingView = (null != loadingViewObj) ? loadingViewObj.GetComponent<UILoadingView>() : null;
 			Global.LobbyPanelType = TopMenuEvent.TopMenuPanelType.MODE_STORE;
 			if(null != uiLoadingView)
 			{
@@ -583,7 +585,8 @@ public class ContinueGameDialog : MonoBehaviour {
 		
 		if( CheckModeClear() )
 		{
-			UILoadingView uiLoadingView = GameObject.Find("UILoadingView").GetComponent<UILoadingView>();
+			GameObject loadingViewObj = GameObject.Find("UILoadingView");
+			UILoadingView uiLoadingView = (null != loadingViewObj) ? loadingViewObj.GetComponent<UILoadingView>() : null;
 			if(null != uiLoadingView)
 			{
 				uiLoadingView.LoadingPop("RenewalLobbyScene");

@@ -159,6 +159,7 @@ public class RankGridHelper
 				bool bInvokeResult = m_onItemUpdate(i, objNewPrefab);
 				if( false == bInvokeResult ) {
 					m_clsItemObjPool.FreeItem( objNewPrefab );
+					m_itemObjContainer.Remove( i );
 					continue;
 				}
 			}

@@ -117,7 +117,7 @@ public class SpawnEnemyLoader {
 		while (mIter.MoveNext()) {
 			unit = (int)mIter.Current;
 		
-			if (!mEnemyIndexList.Contains(unit))
+			if (!mEnemyIndexList.Contains((unit > 100 && unit < 103) ? 100 : unit))
 			{							
 				RemoveKeys.Add(unit);
 			}		

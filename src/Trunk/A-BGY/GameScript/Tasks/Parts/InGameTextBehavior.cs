@@ -15,6 +15,7 @@ public class InGameTextBehavior : MonoBehaviour
 
         if ( 1f < elapsedTime )
         {
+            elapsedTime = 0f;
             Global.PrefabMgr.Despawn( gameObject );
         }
     }

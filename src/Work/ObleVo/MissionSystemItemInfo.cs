@@ -344,6 +344,7 @@ public class MissionSystemItemInfo : MonoBehaviour
 		
 		if (0 == IsType(data))
 		{
+			UpdateData(data);
 			return;
 		}
 

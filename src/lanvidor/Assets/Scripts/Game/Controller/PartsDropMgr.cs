@@ -88,7 +88,7 @@ PartsDropMgr
     public int GetCurrentStage()
     {
         int CurrentStage = 0;
-        HUDStageInfoHandler UiCtrlStageInfoHandler = m_StageInfoPanelObj.GetComponent<HUDStageInfoHandler>();
+        HUDStageInfoHandler UiCtrlStageInfoHandler = m_StageInfoPanelObj != null ? m_StageInfoPanelObj.GetComponent<HUDStageInfoHandler>() : null;
         if (UiCtrlStageInfoHandler != null)
         {
             CurrentStage = UiCtrlStageInfoHandler.GetCurrentStage();

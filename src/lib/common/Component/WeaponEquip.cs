@@ -141,6 +141,8 @@ public class WeaponEquip : MonoBehaviour
         if (isAutoDespawn)
         {
             bool bRemove = RemoveCurrentWeapon();
+            if (bRemove)
+                go = null;
         }
         else
         {

@@ -52,14 +52,14 @@ public class BackGroundFogController : U.MonoBehaviour
 	
 	int GetTopFigIndex()
 	{
-		int _topIndex = 0;
+		int _topIndex = -1;
 		for ( int i = 0; i < FigList.Count; i++ )
 		{
 			if ( FigList[i] == null )
 				continue;
 			
 			var _pos = FigList[i].transform.position;
-			if ( _pos.z > FigList[_topIndex].transform.position.z )
+			if ( _topIndex < 0 || _pos.z > FigList[_topIndex].transform.position.z )
 				_topIndex = i;
 		}
 		

@@ -38,8 +38,8 @@ public class RotateParentsObject : MonoBehaviour
 			var z = -m_Range * Mathf.Sin (  m_r );
 
 			transform.localPosition = new Vector3( x, 0.0f, z + FixStartAngle );
-			if( m_r >= 360.0f )
-				m_r = 0.0f;
+			if( m_r >= Mathf.PI * 2.0f )
+				m_r -= Mathf.PI * 2.0f;
 		}
 	}
 	

@@ -101,9 +101,11 @@ public class EnemySweepold : MonoBehaviour {
 			if(sweepDataList[i].spawnID == spawnIDQueue[0])
 			{
 				sweepDataList.RemoveAt(i);
-				spawnIDQueue.RemoveAt(0);
+				break;
 			}
 		}
+		
+		spawnIDQueue.RemoveAt(0);
 	}
 	
 	public void AchieveEnemySweep()

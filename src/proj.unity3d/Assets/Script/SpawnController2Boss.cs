@@ -33,8 +33,8 @@ public class SpawnController : MonoBehaviour {
 				
 				for(int shuffleCount=0;shuffleCount<5;shuffleCount++)
 				{
-					int r1 = Random.Range( 0, 4 );
-					int r2 = Random.Range( 0, 4 );
+					int r1 = Random.Range( 0, 5 );
+					int r2 = Random.Range( 0, 5 );
 		
 					// 暫存1
 					int mTempInt = spawnQueue[r2];

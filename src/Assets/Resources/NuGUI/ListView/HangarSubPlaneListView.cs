@@ -196,7 +196,11 @@ public class SubPlaneItemGrid : MonoBehaviour {
 	
 	private void OnDragFinished()
 	{
-		PlaneItemUI sub = gridRoot.GetComponent<UICenterOnChild>().centeredObject.GetComponent<PlaneItemUI>();
+		GameObject centered = gridRoot.GetComponent<UICenterOnChild>().centeredObject;
+		PlaneItemUI sub = null == centered ? null : centered.GetComponent<PlaneItemUI>();
+		if(null == sub) {
+			return;
+		}
 		sub.IsSelect = true;
 		PlayerInfo player = Global.Player;
 		if(player!=null) {
@@ -235,7 +239,11 @@ public class SubPlaneItemGrid : MonoBehaviour {
 			return;
 		}
 		
-		PlaneItemUI current = GetCenterItem().GetComponent<PlaneItemUI>();
+		GameObject center = GetCenterItem();
+		if(null == center) {
+			return;
+		}
+		PlaneItemUI current = center.GetComponent<PlaneItemUI>();
 		if(null == current) {
 			return;
 		}

@@ -76,6 +76,7 @@ public class BossMoveGatlingShotSkill : MonoBehaviour {
 		if (tParts[0].mPartDestroyed && tParts[1].mPartDestroyed)
 		{
 			Destroy(gameObject);
+			return;
 		}
 		
 		ChangeState(MoveGatlingState.MOVE_PARTS);

@@ -393,7 +393,8 @@ public void WarpRefreshPop()
 		Global.LobbyPanelType = TopMenuEvent.TopMenuPanelType.MODE_RANKING;
 		KakaoManager.Instance.ReflashFriendList();
 
-		UILoadingView loadingPanel = GameObject.Find("UILoadingView").GetComponent<UILoadingView>();
+		GameObject loadingViewObj = GameObject.Find("UILoadingView");
+		UILoadingView loadingPanel = (null != loadingViewObj) ? loadingViewObj.GetComponent<UILoadingView>() : null;
 		if(null != loadingPanel)
 		{
 			loadingPanel.LoadingPop("RenewalLobbyScene");
@@ -422,7 +423,8 @@ public void WarpRefreshPop()
 
 		KakaoManager.Instance.ReflashFriendList();
 		
-		UILoadingView loadingPanel = GameObject.Find("UILoadingView").GetComponent<UILoadingView>();
+		GameObject loadingViewObj = GameObject.Find("UILoadingView");
+		UILoadingView loadingPanel = (null != loadingViewObj) ? loadingViewObj.GetComponent<UILoadingView>() : null;
 		if(null != loadingPanel)
 		{
 			loadingPanel.LoadingPop("RenewalLobbyScene");

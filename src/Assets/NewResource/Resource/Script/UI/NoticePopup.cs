@@ -252,7 +252,8 @@ public class EventNoticeChecker : MonoBehaviour
 		if( isYes )
 		{			
 			// 인게임 튜토리한테 이동
-			UILoadingView	uiLoadingView = GameObject.Find("UILoadingView").GetComponent<UILoadingView>();
+			GameObject	loadingViewObj = GameObject.Find("UILoadingView");
+			UILoadingView	uiLoadingView = (null != loadingViewObj) ? loadingViewObj.GetComponent<UILoadingView>() : null;
 			if( uiLoadingView != null)
 			{
 				uiLoadingView.LoadingPop("");

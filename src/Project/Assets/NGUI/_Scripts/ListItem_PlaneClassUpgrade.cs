@@ -263,10 +263,10 @@ public class ListItem_PlaneClassUpgrade : MonoBehaviour
 			switch( this._PlaneType )
 			{
 				case HangarUIManager.UI_PLANETYPE.PLANE_MAIN:
-					isEnable = player.MainInventoryFull;
+					isEnable = !player.MainInventoryFull;
 					break;
 				case  HangarUIManager.UI_PLANETYPE.PLANE_SUB:
-					isEnable = player.SubInventoryFull;
+					isEnable = !player.SubInventoryFull;
 					break;
 			}
 

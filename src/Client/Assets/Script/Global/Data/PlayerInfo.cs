@@ -141,15 +141,15 @@ public class PlayerInfo
 
 
 
-    // 격납고에 남은 자리: 기체 테이블의 종류보다 적게 가지고 있으면 (잠긴 기체는 빼고) 살 수 있다
+    // 격납고가 가득 참: 기체 테이블의 종류만큼 가지고 있으면 (잠긴 기체는 빼고) 더 살 수 없다
     public bool MainInventoryFull
     {
-        get { return this.Inventory.MainShipList.FindAll(ship => !ship.IsLocked).Count < GaldeVioDataMgr.Get.GetDataTable(GAME_DATA_TYPE.ePlaneAbility).Count; }
+        get { return this.Inventory.MainShipList.FindAll(ship => !ship.IsLocked).Count >= GaldeVioDataMgr.Get.GetDataTable(GAME_DATA_TYPE.ePlaneAbility).Count; }
     }
 
     public bool SubInventoryFull
     {
-        get { return this.Inventory.SubShipList.FindAll(ship => !ship.IsLocked).Count < GaldeVioDataMgr.Get.GetDataTable(GAME_DATA_TYPE.eSubAbility).Count; }
+        get { return this.Inventory.SubShipList.FindAll(ship => !ship.IsLocked).Count >= GaldeVioDataMgr.Get.GetDataTable(GAME_DATA_TYPE.eSubAbility).Count; }
     }
 
     public Inventory Inventory

@@ -29,8 +29,8 @@ namespace Game.Tests
 		// a game flown to its end with the bosses it downed (START_V31, FINISH_V31), then the player's state again
 		RES_INIT FlyAGame(RES_INIT init, int bossKill)
 		{
-			var start = Answer<RES_START>((ok, fail) => net.RequestStart(new REQ_START_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = 1 }, ok, fail));
-			Answer<RES_FINISHWARP>((ok, fail) => net.RequestFinishWarp(new REQ_FINISH_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, starthash = start.HashCode, mode = 1, score = 1000, boss_kill = bossKill, end_stage = 1, flight = "", get_parts_list = "", playerkey = "" }, ok, fail));
+			var start = Answer<RES_START>((ok, fail) => net.RequestStart(new REQ_START_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = (int)MODE_LEVEL_TYPE.NORMAL }, ok, fail));
+			Answer<RES_FINISHWARP>((ok, fail) => net.RequestFinishWarp(new REQ_FINISH_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, starthash = start.HashCode, mode = (int)MODE_LEVEL_TYPE.NORMAL, score = 1000, boss_kill = bossKill, end_stage = 1, flight = "", get_parts_list = "", playerkey = "" }, ok, fail));
 			return Init();
 		}
 
@@ -229,7 +229,7 @@ namespace Game.Tests
 			Click("GachaButton");
 			Click("CubeSelectPanel/CrystalCubePanel/1RunButton");
 			RunUntil(() => Shown("CommonPanel/CommonMessageBox"));
-			Assert.Equal(GaldeVioDataMgr.Get.FindMessage(13).Context, Message("MBMessageBox"));
+			Assert.Equal(GaldeVioDataMgr.Get.FindMessageString(eMessage.MSG_MoveCristalBuy), Message("MBMessageBox"));
 			Assert.False(Shown("GachaResultPanel"));
 			Assert.Equal(10, Global.Player.Crystal);
 			Assert.Equal(5000, Global.Player.Core);

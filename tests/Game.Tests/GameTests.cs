@@ -38,7 +38,7 @@ namespace Game.Tests
 		// the flight's finish keeps its warp (at the boss row, the wave and the stage level given); then the lobby's start with the warp
 		void Warp(int boss, int wave, int stageLevel)
 		{
-			Warp(new REQ_FINISH_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, starthash = Global.Player.GameInfo.StartCode, mode = 1, score = 1000, flight = "", get_parts_list = "", playerkey = "",
+			Warp(new REQ_FINISH_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, starthash = Global.Player.GameInfo.StartCode, mode = (int)MODE_LEVEL_TYPE.NORMAL, score = 1000, flight = "", get_parts_list = "", playerkey = "",
 				boss_id = boss, enemy_id = wave, stage_level = stageLevel, get_score = 1000 });
 		}
 

@@ -102,7 +102,7 @@ namespace Game.Tests
 			EnterHangar((net, token) =>
 			{
 				foreach (var next in new[] { 10012, 10013 })
-					Answer<RES_UPGRADE_MAIN>((ok, fail) => net.RequestUpgradeMain(new REQ_UPGRADE_MAIN { userid = "pilot", accesstoken = token, flight_idx = 1, upgrade_type = 0, upgrade_id = next }, ok, fail));
+					Answer<RES_UPGRADE_MAIN>((ok, fail) => net.RequestUpgradeMain(new REQ_UPGRADE_MAIN { userid = "pilot", accesstoken = token, flight_idx = 1, upgrade_type = (int)ListItem_Upgrade.UI_UPGRADE_PARTS.UPGRADE_WEAPON, upgrade_id = next }, ok, fail));
 			});
 			Click(Hangar + "Button_Upgrade");
 			Assert.Equal(0, Global.Player.Core);
@@ -119,8 +119,8 @@ namespace Game.Tests
 		static void UpgradeAllToTheTop(NetPlayManager net, string token)
 		{
 			var init = Init();
-			var start = Answer<RES_START>((ok, fail) => net.RequestStart(new REQ_START_V31 { userid = "pilot", accesstoken = token, main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = 1 }, ok, fail));
-			Answer<RES_FINISHWARP>((ok, fail) => net.RequestFinishWarp(new REQ_FINISH_V31 { userid = "pilot", accesstoken = token, starthash = start.HashCode, mode = 1, core = 60000, flight = "", get_parts_list = "", playerkey = "" }, ok, fail));
+			var start = Answer<RES_START>((ok, fail) => net.RequestStart(new REQ_START_V31 { userid = "pilot", accesstoken = token, main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = (int)MODE_LEVEL_TYPE.NORMAL }, ok, fail));
+			Answer<RES_FINISHWARP>((ok, fail) => net.RequestFinishWarp(new REQ_FINISH_V31 { userid = "pilot", accesstoken = token, starthash = start.HashCode, mode = (int)MODE_LEVEL_TYPE.NORMAL, core = 60000, flight = "", get_parts_list = "", playerkey = "" }, ok, fail));
 			for (int type = 0; type < 3; type++)
 				foreach (var next in new[] { 10012, 10013 })
 					Answer<RES_UPGRADE_MAIN>((ok, fail) => net.RequestUpgradeMain(new REQ_UPGRADE_MAIN { userid = "pilot", accesstoken = token, flight_idx = init.MainFlightIDX, upgrade_type = type, upgrade_id = next }, ok, fail));

@@ -547,8 +547,7 @@ namespace Game.Tests
 		[Fact]
 		public void AFinishTheServerDoesNotAnswerIsKeptAndTheBoxOffersToSendItAgainOrLeave()
 		{
-			var player = StartStage();
-			ShootDown(player);
+			ShootDown(StartStage());
 			server.Stop();
 
 			var box = GameObject.Find("MainUICamera").transform.Find("CommonPanel/CommonMessageBox/MBMessageBox/Message").GetComponent<UILabel>();

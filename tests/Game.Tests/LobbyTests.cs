@@ -21,7 +21,7 @@ namespace Game.Tests
 		static void Click(string name)
 		{
 			GameObject.Find(name).SendMessage("OnClick");
-			Player.Step(1f / 30f);
+			Player.Step(Frame);
 		}
 
 		static string Text(string path) { return GameObject.Find("LobbyPanel/" + path).GetComponent<UILabel>().text; }
@@ -74,7 +74,7 @@ namespace Game.Tests
 			EnterLobby();
 			bool called = false;
 			CommonMessageBox.Instance.SendMsg((eMessage)99999, CommonMessageBox.MessageType.CANCLE_MODE, ok => called = true);
-			Player.Step(1f / 30f);
+			Player.Step(Frame);
 			Assert.False(Shown("CommonPanel/CommonMessageBox"));
 			Assert.False(called);
 		}
@@ -90,7 +90,7 @@ namespace Game.Tests
 
 			NewRun();
 			Application.LoadLevel("RenewalLobbyScene");
-			Player.Step(1f / 30f);
+			Player.Step(Frame);
 			Click("OptionButton");
 			Assert.False(GameObject.Find("Sound_Effect_checkbox").GetComponent<UICheckbox>().isChecked);
 			Assert.True(GameObject.Find("Sound_Bgm_checkbox").GetComponent<UICheckbox>().isChecked);
@@ -102,9 +102,9 @@ namespace Game.Tests
 		{
 			EnterLobby();
 			Input.FeedKey(KeyCode.Escape, true);
-			Player.Step(1f / 30f);
+			Player.Step(Frame);
 			Input.FeedKey(KeyCode.Escape, false);
-			Player.Step(1f / 30f);
+			Player.Step(Frame);
 			Assert.Equal("Do you want to quit the game?", GameObject.Find("ApplicationQuit/QuitNotice").GetComponent<UILabel>().text);
 			Assert.Equal(0f, Time.timeScale);
 			Click("QuitButton");
@@ -142,8 +142,8 @@ namespace Game.Tests
 			var second = QSoundMgr.instance.Play("Sound/Sound/Start_Obj");
 			Assert.NotSame(first, second);
 			Assert.Equal(2, Playing("Start_Obj").Length);
-			Player.Step(1f / 30f);
-			Player.Step(1f / 30f);
+			Player.Step(Frame);
+			Player.Step(Frame);
 			Assert.Same(first, QSoundMgr.instance.Play("Sound/Sound/Start_Obj"));
 		}
 
@@ -196,8 +196,8 @@ namespace Game.Tests
 		{
 			var init = SignInAsPilot();
 			var net = NetPlayManager.Instance;
-			var start = Answer<RES_START>((ok, fail) => net.RequestStart(new REQ_START_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = 0 }, ok, fail));
-			Answer<RES_FINISHWARP>((ok, fail) => net.RequestFinishWarp(new REQ_FINISH_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, starthash = start.HashCode, mode = 0, score = 3000, get_score = 1200, stage_level = 2, flight = "", get_parts_list = "", playerkey = "" }, ok, fail));
+			var start = Answer<RES_START>((ok, fail) => net.RequestStart(new REQ_START_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = (int)MODE_LEVEL_TYPE.Easy }, ok, fail));
+			Answer<RES_FINISHWARP>((ok, fail) => net.RequestFinishWarp(new REQ_FINISH_V31 { userid = "pilot", accesstoken = Global.Account.AccessToken, starthash = start.HashCode, mode = (int)MODE_LEVEL_TYPE.Easy, score = 3000, get_score = 1200, stage_level = 2, flight = "", get_parts_list = "", playerkey = "" }, ok, fail));
 			Global.Player.OnInit(Init());
 			StartInEasyMode();
 			Player.Run(0.5f);

@@ -80,7 +80,7 @@ namespace Game.Tests
 			LocalUserID.Get.m_szUserID = "pilot";
 			LocalUserID.Get.SaveInfo();
 			Application.LoadLevel("LoginScene");
-			Player.Step(1f / 30f);
+			Player.Step(Frame);
 			Assert.False(KakaoManager.Instance.bIsStartLogin);
 			GameObject.Find("GuestButton").SendMessage("OnClick");
 			Assert.True(RunUntil(() => GameObject.FindWithTag("Player") != null));
@@ -95,9 +95,9 @@ namespace Game.Tests
 		{
 			PlayerPrefs.SetString("GuestGameData", JsonMapper.ToJson(new GuestGameData { PlayDate = DateTime.Now, PlayCount = 5 }));
 			Application.LoadLevel("LoginScene");
-			Player.Step(1f / 30f);
+			Player.Step(Frame);
 			GameObject.Find("GuestButton").SendMessage("OnClick");
-			Player.Step(1f / 30f);
+			Player.Step(Frame);
 			Assert.Equal("LoginScene", Application.loadedLevelName);
 			Assert.Equal(GaldeVioDataMgr.Get.FindMessageString(eMessage.MSG_LoginGuestMassage), MessageLabel("EmptyMessageBox").text);
 		}
@@ -110,7 +110,7 @@ namespace Game.Tests
 			try
 			{
 				Application.LoadLevel("LoginScene");
-				Player.Step(1f / 30f);
+				Player.Step(Frame);
 				GameObject.Find("LoginButton").SendMessage("OnClick");
 				RunUntil(() => GameObject.Find("Panel/NoticePopup") != null, 15f);
 				Assert.Equal("Double coins this weekend", GameObject.Find("Panel/NoticePopup/LabelMessage").GetComponent<UILabel>().text);

@@ -74,7 +74,7 @@ namespace Game.Tests
 		{
 			SignIn();
 			var main = Global.Player.Inventory.FindMainShip(init.MainFlightIDX);
-			var up = Answer<RES_UPGRADE_MAIN>((ok, fail) => NetPlayManager.Instance.RequestUpgradeMain(new REQ_UPGRADE_MAIN { userid = "pilot", flight_idx = init.MainFlightIDX, upgrade_type = 0, upgrade_id = main.aeBullet.WeaponData.NextUpgrade, accesstoken = Global.Account.AccessToken }, ok, fail));
+			var up = Answer<RES_UPGRADE_MAIN>((ok, fail) => NetPlayManager.Instance.RequestUpgradeMain(new REQ_UPGRADE_MAIN { userid = "pilot", flight_idx = init.MainFlightIDX, upgrade_type = (int)ListItem_Upgrade.UI_UPGRADE_PARTS.UPGRADE_WEAPON, upgrade_id = main.aeBullet.WeaponData.NextUpgrade, accesstoken = Global.Account.AccessToken }, ok, fail));
 			main.aeBullet.Id = up.UpgradeID;
 			var ship = StartStage();
 			GameObject.Find("SpawnEnemyMgr").SendMessage("OffSpawnEnemy");	// an empty sky: nothing in the way of the shots
@@ -201,8 +201,7 @@ namespace Game.Tests
 		{
 			SignIn();
 			BuyBomb();
-			var ship = StartStage();
-			var gauge = ship.GetComponent<PlayerBombInfo>();
+			var gauge = StartStage().GetComponent<PlayerBombInfo>();
 			var enemies = EnemiesFiring();
 			Assert.NotEmpty(enemies);
 			var hp = enemies.Select(e => e.GetComponent<DamageInfo>().CurrentHP).ToArray();
@@ -228,8 +227,7 @@ namespace Game.Tests
 		{
 			SignIn();
 			BuyBomb();
-			var ship = StartStage();
-			var gauge = ship.GetComponent<PlayerBombInfo>();
+			var gauge = StartStage().GetComponent<PlayerBombInfo>();
 			gauge.Increase(gauge._max_bp - 1);
 
 			GameObject.Find("Bomb Button").SendMessage("OnClick");
@@ -245,8 +243,7 @@ namespace Game.Tests
 		public void WithoutABombItemTheGaugeDoesNotCharge()
 		{
 			SignIn();
-			var ship = StartStage();
-			var gauge = ship.GetComponent<PlayerBombInfo>();
+			var gauge = StartStage().GetComponent<PlayerBombInfo>();
 
 			gauge.Increase(gauge._max_bp);
 

@@ -39,8 +39,8 @@ namespace Game.Tests
 			var net = NetPlayManager.Instance;
 			string id = Global.Player.UserID, token = Global.Account.AccessToken;
 			var init = Answer<RES_INIT>((ok, fail) => net.RequestInit(new REQ_INIT_V31 { userid = id, accesstoken = token, actionlist = "" }, ok, fail));
-			var start = Answer<RES_START>((ok, fail) => net.RequestStart(new REQ_START_V31 { userid = id, accesstoken = token, main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = 1 }, ok, fail));
-			Answer<RES_FINISHWARP>((ok, fail) => net.RequestFinishWarp(new REQ_FINISH_V31 { userid = id, accesstoken = token, starthash = start.HashCode, mode = 1, score = score, flight = "", get_parts_list = "", playerkey = "" }, ok, fail));
+			var start = Answer<RES_START>((ok, fail) => net.RequestStart(new REQ_START_V31 { userid = id, accesstoken = token, main = init.MainFlightIDX, sub = init.SubFlightIDX, mode = (int)MODE_LEVEL_TYPE.NORMAL }, ok, fail));
+			Answer<RES_FINISHWARP>((ok, fail) => net.RequestFinishWarp(new REQ_FINISH_V31 { userid = id, accesstoken = token, starthash = start.HashCode, mode = (int)MODE_LEVEL_TYPE.NORMAL, score = score, flight = "", get_parts_list = "", playerkey = "" }, ok, fail));
 		}
 
 		// the day's check-in taken and the tutorials flown (CHECKIN, LOBBYTUTORIAL): at the next sign-in the notices go on past them

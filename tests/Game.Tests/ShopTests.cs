@@ -28,7 +28,7 @@ namespace Game.Tests
 		static void Click(GameObject go)
 		{
 			go.SendMessage("OnClick");
-			Player.Step(1f / 30f);
+			Player.Step(Frame);
 		}
 
 		static void Click(string path) { Click(Lobby(path)); }
@@ -42,7 +42,7 @@ namespace Game.Tests
 		{
 			Click(path);
 			RunUntil(() => !WaitNetworkMgr.Ins.IsUse(waitKey));
-			Player.Step(1f / 30f);
+			Player.Step(Frame);
 		}
 
 		static int Owned(STOREITEM_VALUETYPE type)
@@ -60,7 +60,7 @@ namespace Game.Tests
 		static void Answered(Func<bool> done)
 		{
 			RunUntil(done);
-			Player.Step(1f / 30f);
+			Player.Step(Frame);
 		}
 
 		[Fact]
@@ -172,13 +172,13 @@ namespace Game.Tests
 			shop.IsEnhanced = true;
 			shop.PanelObj = info;
 			root.SetActive(true);
-			Player.Step(1f / 30f);
+			Player.Step(Frame);
 			Assert.Equal("Magnet", context.transform.Find("ItemName").GetComponent<UILabel>().text);
 			Assert.Equal("1,500", buy.transform.Find("CorePrice").GetComponent<UILabel>().text);
 
 			Click(buy.gameObject);
 			RunUntil(() => !WaitNetworkMgr.Ins.IsUse("StoreBuy"));
-			Player.Step(1f / 30f);
+			Player.Step(Frame);
 			Assert.Equal(3500, Global.Player.Core);
 			Assert.Equal(1, Owned(STOREITEM_VALUETYPE.MagneticRange));
 			Assert.Equal("3,500", coreView.transform.Find("label").GetComponent<UILabel>().text);

@@ -35,7 +35,7 @@ namespace Game.Tests
 			Player.Step(Frame);
 		}
 
-		static string Text(eMessage message) { return GaldeVioDataMgr.Get.FindMessage((int)message).Context; }
+		static string Text(eMessage message) { return GaldeVioDataMgr.Get.FindMessageString(message); }
 
 		// the text of the message box shown (the one-button box of the game, or the lobby's), or null
 		static string Shown(string box = "MainUICamera/CommonPanel/CommonMessageBox")

@@ -48,8 +48,8 @@ namespace GameServer
 			On<REQ_GROUP_REQUEST>("GROUP_REQUEST", r => new RES_GROUP_REQUEST { Applied = player.GroupApplied = true });
 			On<REQ_GROUP_LEAVE>("GROUP_LEAVE", r => new RES_GROUP_LEAVE { GroupPenalty = LeaveGroup() });
 			On<REQ_GROUP_DESTROY>("GROUP_DESTROY", r => new RES_GROUP_DESTROY { GroupPenalty = LeaveGroup() });
-			On<REQ_GROUP_COMMENT>("GROUP_COMMENT", r => { Group(); player.GroupComment = r.comment ?? ""; return new RES_GROUP_COMMENT { Result = true }; });
-			On<REQ_GROUP_RESULT>("GROUP_RESULT", r => { Group(); return new RES_GROUP_RESULT { Name = "", EnemyName = "" }; }); // no party battle has ended: no result
+			On<REQ_GROUP_COMMENT>("GROUP_COMMENT", r => { RequireGroup(); player.GroupComment = r.comment ?? ""; return new RES_GROUP_COMMENT { Result = true }; });
+			On<REQ_GROUP_RESULT>("GROUP_RESULT", r => { RequireGroup(); return new RES_GROUP_RESULT { Name = "", EnemyName = "" }; }); // no party battle has ended: no result
 			On<REQ_CHECKIN>("CHECKIN", CheckIn);
 			On<REQ_STARTICK>("STARTICK", r => player.Fill(new RES_STARTICK()));
 			On<REQ_REVIEW>("REVIEW", r => { player.Review = true; return player.Fill(new RES_REVIEW()); });
@@ -210,8 +210,8 @@ namespace GameServer
 			p.AddItem(STOREITEM_VALUETYPE.GigaBooster, -r.gigabooster);
 			p.AddItem(STOREITEM_VALUETYPE.SlowTime, -r.slowtime);
 			if (r.get_score > w.GetScore) w = p.Warps[r.mode] = new WarpRecord { BossID = r.boss_id, EnemyID = r.enemy_id, GetScore = r.get_score, GetCombo = r.get_combo, DestroyBossCount = r.boss_count, StageLevel = r.stage_level };
-			if (r.mode_clear && r.mode == 0) p.EasyModeClear = p.NormalModeClear = true;	// the easy clear opens normal mode, as the client's clear does
-			if (r.mode_clear && r.mode == 1) p.NormalModeClear = true;
+			if (r.mode_clear && r.mode == (int)MODE_LEVEL_TYPE.Easy) p.EasyModeClear = p.NormalModeClear = true;	// the easy clear opens normal mode, as the client's clear does
+			if (r.mode_clear && r.mode == (int)MODE_LEVEL_TYPE.Normal) p.NormalModeClear = true;
 			foreach (var m in p.Missions.Where(m => m.Status == 0))
 			{
 				var d = data.Missions[m.MissionID];
@@ -325,9 +325,9 @@ namespace GameServer
 				default: throw new Refusal(Malformed, "bad upgrade type");
 			}
 			if (nextId == 0 || nextId != r.upgrade_id || cur.PartsLevel >= max) throw new Refusal(Malformed, "cannot upgrade");
-			next = r.upgrade_type == 0 ? (QPartsData)data.Weapons[nextId] : r.upgrade_type == 1 ? (QPartsData)data.Abilities[nextId] : data.Bombs[nextId];
+			next = r.upgrade_type == (int)ListItem_Upgrade.UI_UPGRADE_PARTS.UPGRADE_WEAPON ? (QPartsData)data.Weapons[nextId] : r.upgrade_type == (int)ListItem_Upgrade.UI_UPGRADE_PARTS.UPGRADE_ABILITY ? (QPartsData)data.Abilities[nextId] : data.Bombs[nextId];
 			player.Pay(BUY_TYPE.Core, next.RequireCore);
-			if (r.upgrade_type == 0) m.WeaponLevelID = nextId; else if (r.upgrade_type == 1) m.AbilityLevelID = nextId; else m.BombLevelID = nextId;
+			if (r.upgrade_type == (int)ListItem_Upgrade.UI_UPGRADE_PARTS.UPGRADE_WEAPON) m.WeaponLevelID = nextId; else if (r.upgrade_type == (int)ListItem_Upgrade.UI_UPGRADE_PARTS.UPGRADE_ABILITY) m.AbilityLevelID = nextId; else m.BombLevelID = nextId;
 			return player.Fill(new RES_UPGRADE_MAIN { FlightIDX = m.IDX, UpgradeType = r.upgrade_type, UpgradeID = nextId });
 		}
 
@@ -412,7 +412,7 @@ namespace GameServer
 		// an invitation to the player's party, held for the friend's next sign-in
 		object GroupInvite(REQ_GROUP_INVITE r)
 		{
-			Group();
+			RequireGroup();
 			var f = Friend(r.friendid);
 			if (!mail.ContainsKey(f.Id)) mail[f.Id] = new List<MsgData>();
 			mail[f.Id].Add(new MsgData { FromUserID = player.UserId, MsgType = (int)eMessageType.PartyInvite, Count = 1, Message = player.GroupName, SendTime = DateTime.Now, EndDate = DateTime.Now.AddDays(1) });
@@ -440,7 +440,7 @@ namespace GameServer
 			player.GroupCreated = DateTime.Now;
 		}
 
-		void Group()
+		void RequireGroup()
 		{
 			if (player.GroupId == "") throw new Refusal(Malformed, "no party");
 		}
@@ -448,7 +448,7 @@ namespace GameServer
 		// the player's party: the player, or the captain who invited the player and the player
 		object GroupInfo()
 		{
-			Group();
+			RequireGroup();
 			var p = player;
 			return new RES_GROUP_INFO
 			{
@@ -460,7 +460,7 @@ namespace GameServer
 
 		DateTime LeaveGroup()
 		{
-			Group();
+			RequireGroup();
 			player.GroupId = "";
 			player.GroupCaptain = null;
 			player.GroupApplied = false;
@@ -554,14 +554,14 @@ namespace GameServer
 				{
 					int part = DrawPart(x => true);
 					player.Parts[part] = PartsCount(part) + 1;
-					res.CapsuleRewardList.Add(new CapsuleRewardInfo { RewardType = 2, RewardID = part, TotalCount = PartsCount(part) });
+					res.CapsuleRewardList.Add(new CapsuleRewardInfo { RewardType = (int)Gacharesult.CapsuleReward.PARTS, RewardID = part, TotalCount = PartsCount(part) });
 					continue;
 				}
 				int roll = random.Next(1000);
 				var gc = data.GoldCapsules.Values.FirstOrDefault(g => roll >= g.CapsuleRangeMin && roll <= g.CapsuleRangeMax) ?? data.GoldCapsules.Values.First();
 				player.Give(gc.ReturnID == 1 ? "Star" : "Item", gc.ReturnID, gc.ReturnValue, data);
 				int total = gc.ReturnID == 1 ? player.Star : data.StoreItems.ContainsKey(gc.ReturnID) ? player.Item(data.StoreItems[gc.ReturnID].ValueType) : 0;
-				res.CapsuleRewardList.Add(new CapsuleRewardInfo { RewardType = 1, RewardID = gc.GoldCapsuleID, TotalCount = total });
+				res.CapsuleRewardList.Add(new CapsuleRewardInfo { RewardType = (int)Gacharesult.CapsuleReward.GOLD_CAPSULE, RewardID = gc.GoldCapsuleID, TotalCount = total });
 			}
 			return player.Fill(res);
 		}
@@ -569,7 +569,7 @@ namespace GameServer
 		// a continue in game at the core the client shows: a final-continue price of the mode in the continue table
 		object Relay(REQ_RELAYGAME r)
 		{
-			var prices = data.Continues.Values.Select(c => r.mode == 0 ? c.Easy_Final_Core : r.mode == 1 ? c.Normal_Final_Core : c.Hell_Final_Core);
+			var prices = data.Continues.Values.Select(c => r.mode == (int)MODE_LEVEL_TYPE.Easy ? c.Easy_Final_Core : r.mode == (int)MODE_LEVEL_TYPE.Normal ? c.Normal_Final_Core : c.Hell_Final_Core);
 			if (r.Core <= 0 || !prices.Contains(r.Core)) throw new Refusal(Malformed, "bad price");
 			player.Pay(BUY_TYPE.Core, r.Core);
 			return player.Fill(new RES_RELAYGAME());

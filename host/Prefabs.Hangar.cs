@@ -53,11 +53,10 @@ namespace Host
 
 			foreach (MAIN_PLANE_TYPE type in System.Enum.GetValues(typeof(MAIN_PLANE_TYPE)))
 			{
-				var plane = type;
 				Player.RegisterPrefab("Prefabs/Hangar/ShopPlayerShip_" + type, () =>
 				{
-					var go = HangarModel("ShopPlayerShip_" + plane);
-					var data = GaldeVioDataMgr.Get.FindPlaneAbilityData(plane);
+					var go = HangarModel("ShopPlayerShip_" + type);
+					var data = GaldeVioDataMgr.Get.FindPlaneAbilityData(type);
 					var weapon = go.AddComponent<WeaponEquip>();
 					weapon.WeaponMesh = GamePrefabs("Player/Weapon")[0];
 					weapon.Root = go.transform.Find("Gun");

@@ -128,7 +128,7 @@ namespace Host
 		// (the spawner's boss ships), the in-game HUD and panels, the items that enemies drop.
 		static partial void GamePlayer(GameObject player);
 		static partial void GameBoss(GameObject bossSpawner);
-		static partial void GameHud(GameObject mainUICamera);
+		static partial void GameHud(GameObject ui);
 		static partial void GameItems(Preloader preloader);
 		static partial void GameVisual(GameObject background);
 	}

@@ -14,9 +14,8 @@ namespace Host
 {
 	public static partial class Scenes
 	{
-		static partial void GameHud(GameObject mainUICamera)
+		static partial void GameHud(GameObject ui)
 		{
-			var ui = mainUICamera;
 			var stage = Add<HUDStageInfoHandler>(ui.transform.Find("StageInfoPanel").gameObject);
 			stage.draggablePanel.gameObject.AddComponent<UIPanel>();
 			HudText<UIScoreView>(ui, "ScoreText");

@@ -918,8 +918,7 @@ public partial class NetPlayManager : MonoBehaviour
 	//Crypt : QCrypt 필드(이름, 값)를 JSON으로 묶어 게임 보안키로 암호화
 	string EnCryptParams(Dictionary<string, string> cryptParams)
 	{
-		string json = JsonMapper.ToJson(cryptParams);
-		return QCameraUtil.Instance.EncryptString(json);
+		return QCameraUtil.Instance.EncryptString(JsonMapper.ToJson(cryptParams));
 	}
 
 	//Encode

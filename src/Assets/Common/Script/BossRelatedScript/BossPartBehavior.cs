@@ -57,7 +57,6 @@ public class BossPartBehavior : EnemyBehavior
 				{
 					di.MaxHP = SpawnEnemyMgr.Instance._YSpawnStageLeveling.AddBossPartsLevelingHpforEditMode(m_PartsAblilty.HP, Global.BossLevel);
 				}
-				di.MaxHP = di.MaxHP;
 				di.Damage = 1;
 			}
 		}

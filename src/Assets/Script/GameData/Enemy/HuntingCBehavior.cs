@@ -75,7 +75,7 @@ public class HuntingCBehavior : EnemyBaseBehavior {
 		EnemyMissileBehavior missileMove = missileInstance.GetComponent<EnemyMissileBehavior>();
 		if ( missileMove != null)
 		{
-			missileMove.speed = missileMove.speed;
+			missileMove.speed = missileMove.initialSpeed;
 			
 			missileMove.dir = transform.forward;
 			missileMove.IsCrossRotateMove = false;

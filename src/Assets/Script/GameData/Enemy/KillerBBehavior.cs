@@ -69,7 +69,7 @@ public class KillerBBehavior : EnemyBaseBehavior {
 		EnemyMissileBehavior missileMove = missileInstance.GetComponent<EnemyMissileBehavior>();
 		if ( missileMove != null)
 		{
-			missileMove.speed = missileMove.speed;
+			missileMove.speed = missileMove.initialSpeed;
 			
 			missileMove.dir = transform.forward;
 			missileMove.IsCrossRotateMove = false;

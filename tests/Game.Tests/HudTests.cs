@@ -482,6 +482,7 @@ namespace Game.Tests
 			var player = StartStage();
 			var wave = FirstWave(player);
 			wave[0].GetComponent<DamageInfo>().OnDamage(wave[0].GetComponent<DamageInfo>().CurrentHP, player);
+			Global.Player.GameInfo.Score += 10000;	// as the score items add to it: above the next flight's
 
 			ShootDown(player);
 			Assert.True(RunUntil(() => Ui("IngameResultPanel/scoreText") != null));

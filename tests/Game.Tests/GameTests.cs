@@ -213,6 +213,7 @@ namespace Game.Tests
 		{
 			StartStage();
 			Warp(3, 4, 2);	// at the first boss of stage 2 (its row 3), wave 4, on stage level 2: stage 22, as the lobby names it
+			Assert.Equal(1000, Global.Player.GameInfo.Score);	// the warp goes on from its record's score
 			var row = GaldeVioDataMgr.Get.FindEnemyAppearData(4, ENEMY_APPEAR_TABLE_TYPE.NORMAL);
 
 			EnemyBaseBehavior[] wave = new EnemyBaseBehavior[0];
@@ -225,7 +226,6 @@ namespace Game.Tests
 			Assert.Equal(2, SpawnEnemyMgr.Instance._YSpawnStageLeveling.GetAllClearStageIndex());
 			Assert.Equal(22, UnityEngine.Object.FindObjectOfType<HUDStageInfoHandler>().GetCurrentStage());
 			Assert.Equal(22, Global.Util.GetBestWarpStage());
-			Assert.Equal(1000, Global.Player.GameInfo.Score);	// the warp goes on from its record's score
 			Assert.All(wave, e => Assert.Equal(row.Enemy[0], e.GetEnemyPrefabNum()));
 			Assert.Equal(row.Enemy.Count(id => id != 0), wave.Length);
 			Assert.Empty(Player.Exceptions);

@@ -82,7 +82,7 @@ namespace Game.Tests
 			Assert.Equal(2, weapon.PartsLevel);
 			var addShot = GaldeVioDataMgr.Get.FindWeaponAddShotData(main.Id, weapon.PartsLevel);
 			var sub = Global.Player.GameInfo.CurrentSubShip.LevelData;
-			var ids = new HashSet<int>();
+			var ids = new HashSet<int>(UnityEngine.Object.FindObjectsOfType<MissileBullet>().Select(b => b.GetInstanceID()));	// the shots fired before
 			var times = new List<float>();
 			var bullets = new List<string>();	// each shot as it left: its damage, size, sprite or heading
 			var sides = new List<string>();
@@ -111,8 +111,8 @@ namespace Game.Tests
 			}
 
 			// the main weapon: a bullet of its level each interval
-			float interval = ship.GetComponentInChildren<Weapon>().m_DefaultBeam_NormalFireInterval;
-			Assert.InRange(times.Count, 5, 6);
+			float interval = ship.GetComponentInChildren<Weapon>().m_DefaultStraight_Normal_FireInterval;
+			Assert.InRange(times.Count, (int)(6f / (interval + Frame)), (int)(6f / interval) + 1);
 			for (int i = 1; i < times.Count; i++) Assert.InRange(times[i] - times[i - 1], interval - Frame, interval + Frame);
 			Assert.All(bullets, b => Assert.Equal(weapon.BulletDamage + " " + weapon.ColliderSize + " " + weapon.Bullet, b));
 

@@ -349,9 +349,9 @@ public class Weapon : MonoBehaviour
         else
         {
             if (m_FireType == WEAPON_FIRE_TYPE.DEFAULT_BEAM)
-                fireInterval = m_DefaultStraight_Normal_FireInterval;
-            else
                 fireInterval = m_DefaultBeam_NormalFireInterval;
+            else
+                fireInterval = m_DefaultStraight_Normal_FireInterval;
 
         }
 		

@@ -110,6 +110,13 @@ namespace Game.Tests
 			Assert.Equal("30,000", RowText(rows[2], "Label_Score"));
 			Assert.Equal("RANK_LIST_BG_MY", rows[1].transform.Find("Sprite_Background").GetComponent<UISprite>().spriteName);
 			Assert.Equal(2, RankScoreMgr.Instance.GetRankByThisweek(Global.Player.UserID));
+
+			// in a party, the player stands in the party ranking too
+			Answer<RES_GROUP_CREATE>((ok, fail) => NetPlayManager.Instance.RequestGroupCreate(new REQ_GROUP_CREATE { userid = Global.Player.UserID, accesstoken = Global.Account.AccessToken, groupname = "Aces", comment = "" }, ok, fail));
+			SignIn();
+			Click("RankingPanelPrefab/TabGroup/Checkbox_PartyRank");
+			var party = Find("RankingPanelPrefab/PartyRankList/PartyRankGrid").GetComponentsInChildren<PartyRankItemScript>();
+			Assert.Equal(new[] { "1st Aces" }, party.Select(r => RowText(r, "Label_Rank") + " " + RowText(r, "Label_PartyName")));
 			Assert.Empty(Player.Exceptions);
 		}
 

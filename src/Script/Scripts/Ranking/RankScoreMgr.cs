@@ -113,12 +113,11 @@ public class RankScoreMgr
 		
 		m_thisweekRankData.Add(playerScoreInfo);
 		m_lastweekRankData.Add(playerScoreInfo);
+		UpdatePlayerInfo();
 		if(!string.IsNullOrEmpty(playerScoreInfo.score.GroupName))
 		{
 			m_partyRankData.Add(playerScoreInfo);
 		}
-		
-		UpdatePlayerInfo();
 		
 		AllSort();
 	}

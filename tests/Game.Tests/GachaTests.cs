@@ -200,6 +200,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AFinishedPlaneEventShowsThePlaneFromItsOwnAtlasAndLeavesTheItemAtlasAsItWas()
+		{
+			server.AddEvents("[{\"EventID\":\"E3\",\"EventTitle\":\"Wing Days\",\"EventContent\":\"Fly the Sky Wing.\",\"RewardType\":3,\"RewardValue\":1101}]");
+			SignIn();
+			Answer<RES_LOBBYTUTORIAL>((ok, fail) => net.RequestLobbyTutorial(new REQ_LOBBYTUTORIAL { userid = "pilot", accesstoken = Global.Account.AccessToken }, ok, fail));
+			Answer<RES_EVENTCONFIRM>((ok, fail) => net.RequestEventConfirm(new REQ_EVENTCONFIRM { userid = "pilot", accesstoken = Global.Account.AccessToken, eventid = "E3" }, ok, fail));
+			EnterLobby(Init());
+			Assert.Equal("Sky Wing unlocked", Text("CommonPanel/CommonEventInfoResultPopupPrefab(Clone)/ContextPanel/RewardItemLabel"));
+			var image = Find("CommonPanel/CommonEventInfoResultPopupPrefab(Clone)/ContextPanel/RewardItemImg").GetComponent<UISprite>();
+			var items = Host.Prefabs.GachaAtlas("ItemAtlas");
+			Assert.Equal("PLANE_ICO_SKYWING1", image.spriteName);
+			Assert.NotSame(items, image.atlas);	// the plane's atlas, not the item atlas the popup came with,
+			Assert.Equal("ItemAtlas", items.name);	// which the other popups go on showing
+			Assert.Empty(Player.Exceptions);
+		}
+
+		[Fact]
 		public void EventsListedAgainKeepOnePanelEachWithButtonsThatSayWhatTheyDo()
 		{
 			server.AddEvents("[{\"EventID\":\"E1\",\"EventTitle\":\"Sky Festival\",\"RewardType\":1,\"RewardValue\":500},{\"EventID\":\"E2\",\"EventTitle\":\"Star Rally\",\"RewardType\":2,\"RewardValue\":5}]");

@@ -81,7 +81,8 @@ public class CommonEventInfoResultPopup : MonoBehaviour
 
 	private void SetResource(string atlas_name, string res_name, string reward_item_text)
 	{
-		_RewardItemImg.atlas.name = atlas_name;
+		UIAtlas pAtlas = (UIAtlas)Resources.Load(atlas_name, typeof(UIAtlas));
+		if (null != pAtlas) _RewardItemImg.atlas = pAtlas;
 		_RewardItemImg.spriteName = res_name;
 
 		_RewardItemLabel.text = reward_item_text;

@@ -1234,9 +1234,7 @@ public class QUseNetworkHelper : MonoBehaviour {
 		// When refresh, invite count is not updated because you can't see.
 		GameObject panelObj = Global.Util.GetChild_AtLobby("CommunityPanelPrefab");
 		
-		if(null == panelObj) return;
-		
-		ComunityPanel panel = panelObj.GetComponent<ComunityPanel>();
+		ComunityPanel panel = (null == panelObj) ? null : panelObj.GetComponent<ComunityPanel>();
 		
 		if(null != panel)
 		{
